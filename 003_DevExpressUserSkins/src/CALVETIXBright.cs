@@ -1,0 +1,17 @@
+namespace DevExpress.UserSkins {
+    using DevExpress.Utils;
+    using System.Drawing.Drawing2D;
+    using DevExpress.LookAndFeel;
+    using DevExpress.Skins;
+
+    public class CALVETIXBright
+    {
+        public CALVETIXBright() {
+        }
+        public string[] SkinInfo1 {
+            // Index 0 is the display name; index 1 is the resource prefix, keeping its trailing
+            // dot.
+            get {return new string[2]{"CALVETIX-Bright-Skin", "calvetix-bright-skin."};}
+        }
+    }
+}

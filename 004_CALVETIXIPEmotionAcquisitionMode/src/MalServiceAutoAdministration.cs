@@ -1,0 +1,70 @@
+using System.Collections.Generic;
+
+namespace CALVETIX.IPEmotion.Acquisition.Model
+{
+    /// <summary>
+    /// This class is used when there are MalServices directly related to a MalMessage.
+    /// </summary>
+    /// <remarks>
+    /// A message has a runtime administration, since it is possible to send the message periodically (automatically by IPEmotion)
+    /// or to send the message only on demand (programmatically by a sequence generator or by a script.
+    /// A service is on demand. Hence administrating the message runtime is not sufficient.
+    /// Therefore a service can register itself as MalServiceAutoAdministration.
+    /// Probably other MAL Services (except requests) can also be added to this class.
+    /// </remarks>
+    public class MalServiceAutoAdministration
+    {
+        List<CALVETIX.IPEmotion.Acquisition.Model.MalService> serviceArray;
+
+        /// <summary>
+        /// This constructor leaves the list null; DoAutoAdministration then throws until AddService
+        /// has run once.
+        /// </summary>
+        public MalServiceAutoAdministration()
+        {
+        }
+
+        public MalServiceAutoAdministration(MalService service)
+        {
+            this.serviceArray = new List<MalService>();
+            this.serviceArray.Add(service);
+        }
+
+        /// <summary>
+        /// Adds the service (if it is not already there).
+        /// </summary>
+        /// <param name="newService">The new service.</param>
+        public void AddService(MalService newService)
+        {
+            if (this.serviceArray == null)
+            {
+                this.serviceArray = new List<MalService>();
+            }
+            // Duplicates are detected by reference, and a service already in the list is not
+            // administered again.
+            foreach (MalService service in this.serviceArray)
+            {
+                if (service == newService)
+                {
+                    return;
+                }
+            }
+            this.serviceArray.Add(newService);
+            // A newly added service is administered at once as well as on every later call.
+            newService.DoAutoAdministration();
+        }
+
+        /// <summary>
+        /// This method is called by the MalMessage containing the administration. 
+        /// Each service can implement this interface, 
+        /// if it wants to cause message adminsitration tasks, when the message is downloaded to the runtime.
+        /// </summary>
+        public void DoAutoAdministration()
+        {
+            foreach (MalService service in this.serviceArray)
+            {
+                service.DoAutoAdministration();
+            }
+        }
+    }
+}

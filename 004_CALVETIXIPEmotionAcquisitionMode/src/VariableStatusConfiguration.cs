@@ -1,0 +1,151 @@
+using System.Collections.Generic;
+using CALVETIX.IPEmotion.Model;
+using CALVETIX.IPEmotion.Acquisition.MalPool;
+using CALVETIX.IPEmotion.Acquisition.Model;
+using CALVETIX.Shared;
+using CALVETIX.Shared.Model;
+
+namespace CALVETIX.IPEmotion.Acquisition.Model
+{
+  /// <summary>
+  /// Class VariableStatusConfiguration is the configuration node of the status variables.
+  /// </summary>
+  public class VariableStatusConfiguration : VariableTypeConfiguration
+  {
+    /// <summary>
+    /// Built once per type on first read of KnownProperties and then shared by every instance of
+    /// this class.
+    /// </summary>
+    private static Dictionary<string, string> commands = null;
+    private static bool commandListInited = false;
+
+    /// <summary>
+    /// Constructor
+    /// </summary>
+    public VariableStatusConfiguration() { }
+
+    /// <summary>
+    /// Constructor, sets the idServer
+    /// </summary>
+    /// <param name="idServer">id server to use</param>
+    public VariableStatusConfiguration(IDServer idServer) : base(idServer)
+    {
+    }
+
+    /// <summary>
+    /// Gets the name of the status configuration node, static.
+    /// </summary>
+    public override string Name
+    {
+      get
+      {
+        return Properties.Resources.STATUS;
+      }
+    }
+
+    /// <summary>
+    /// Returns the acquisition node type.
+    /// </summary>
+    public override AcquisitionNodeType AcquisitionNodeType
+    {
+      get
+      {
+        return AcquisitionNodeType.NODE_TYPE_VARIABLE_STATUS_CONFIGURATION;
+      }
+    }
+
+    /// <summary>
+    /// Gets the percent.show in setup tree.
+    /// </summary>
+    /// <returns></returns>
+    public override int ShownInSetupTree()
+    {
+      return 9;
+    }
+
+    /// <summary>
+    /// Gets the name of the template.
+    /// </summary>
+    /// <returns></returns>
+    protected override string GetTemplateName()
+    {
+      return "VariableStatus.xml";
+    }
+
+    /// <summary>
+    /// Get the collection of known properties for this node
+    /// </summary>
+    public override Dictionary<string, string> KnownProperties
+    {
+      get
+      {
+        // The copy of the base dictionary is taken only once, so base entries added later are not
+        // seen. The check is not locked.
+        if (!commandListInited)
+        {
+          commands = new Dictionary<string, string>(base.KnownProperties);
+
+          commandListInited = true;
+        }
+        return commands;
+      }
+    }
+
+    /// <summary>
+    /// Generate the hierarchie for the VBScript
+    /// </summary>
+    /// <returns></returns>
+    public override string HierarchieToScriptCode()
+    {
+      string hier = string.Empty;
+      // A parent that does not implement IParamObject makes this cast throw instead of yielding
+      // null.
+      IParamObject parent = (IParamObject)Parent;
+      if (parent != null)
+      {
+        // Only VBScript yields a path. Any other recorder language returns an empty string.
+        switch (ScriptRecorder.Language)
+        {
+          case ScriptLanguage.VBScript:
+            hier = ((IMacroRecording)parent).HierarchieToScriptCode();
+            // An empty parent path propagates, so nothing is appended and the result stays empty.
+            if (hier.Length > 0)
+            {
+              hier += ".VariableStatusConfiguration";
+            }
+            break;
+
+          default:
+            break;
+        }
+      }
+      return hier;
+    }
+    /// <summary>
+    /// Get a script of the command
+    /// </summary>
+    /// <param name="command">Some command</param>
+    /// <param name="parameter">parameter of the command</param>
+    /// <param name="hier">Hierachiestring of this object</param>
+    /// <returns></returns>
+    protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
+    {
+      string ret = string.Empty;
+
+      switch (command)
+      {
+        case "AddNewVariable":
+          // parameter[0] must be the variable name as a string. It is quoted without escaping, so
+          // a name containing a double quote breaks the script line.
+          ret = "Set x = " + hier + ".AddNewVariable(\"" + (string)parameter[0] + "\")";
+          break;
+
+        case "DeleteVariable":
+          // parameter[0] must be a ChannelVariableStatus, otherwise the cast throws.
+          ret = "Call " + hier + ".DeleteVariable(" + ((ChannelVariableStatus)parameter[0]).HierarchieToScriptCode() + ")";
+          break;
+      }
+      return ret;
+    }
+  }
+}

@@ -1,0 +1,209 @@
+namespace CALVETIX.IPEmotion.DataPool
+{
+    using Shared.Types;
+    using Sys = System;
+    using TimeVector = System.Collections.Generic.IReadOnlyList<double>;
+
+    /// <summary>
+    /// Defines a vector, which fills up another vector via a time vector.
+    /// The vector shows for each point the minimum value between the current point and the previous point,
+    /// for which exists a corresponding value in the RelativeTimeChannel vector.
+    /// </summary>
+    /// <remarks>
+    ///  It uses 2 different time channels: One as key and one as value for the displayed vector, to represent it in an analog way
+    ///  e.g. to measure the data loss between sent and received values.
+    /// </remarks>
+    ///   <b>
+    /// If created via a constructor all these additional functions e.g. <siteref
+    /// path="IPEmotionDataPool.NumericVector.MathAdd" /> and <siteref path="IPEmotionDataPool.NumericVector.DeriveSin" />
+    /// are not available!
+    /// <br />
+    /// For using this function please use <siteref path="IPEmotionDataPool.NumericVectorGroup.AddCreateIndirectIndexedNumericVector" />
+    /// in order to create the vector
+    ///  </b>
+    public sealed class IndirectIndexedNumericVectorOperationMinimum : IndirectIndexedNumericVector
+    {
+        /// <summary>
+        /// Internal constructor to create a new instance of the <see cref="IndirectIndexedNumericVectorOperationMinimum"/> type.
+        /// </summary>
+        /// <param name="x">The NumericVectorIndirectIterator use as x-axis.</param>
+        /// <param name="vector">The NumericVectorIterator used as vector.</param>
+        /// <param name="relativeTime">The relative time iterator.</param>
+        /// <param name="absoluteTime">The absolute time iterator.</param>
+        /// <param name="round">True if round numbers; false otherwise.</param>
+        internal IndirectIndexedNumericVectorOperationMinimum(NumericVector x, NumericVector vector, NumericVector relativeTime, NumericVector absoluteTime, bool round)
+            : base(x, vector, relativeTime, absoluteTime, round)
+        {
+        }
+
+        /// <summary>
+        /// Gets the value of the inner NumericVector at the given index.
+        /// </summary>
+        /// <param name="index">The current index.</param>
+        /// <param name="innerIndex">The index of the NumericVector, from which the value is get.</param>
+        /// <returns>The calculated value at this index.</returns>
+        protected override double GetCurrentValueOfInnerNumericVector(int index, int innerIndex)
+        {
+            // The first point has no previous point to bound a range, so it takes the base value.
+            if (index - 1 < 0)
+            {
+                return base.GetCurrentValueOfInnerNumericVector(index, innerIndex);
+            }
+
+            double x = this.X.GetValueAsRelativeSeconds(index - 1);
+            // The range runs from the sample crossing the previous target time up to innerIndex.
+            int endIndex = this.relativeTimeChannel.IndexOf(x, SearchType.CrossingNext);
+
+            // A failed search or an index past the source length falls back to the base value.
+            if (endIndex < 0 || endIndex >= this.InnerNumericVector.Count)
+            {
+                return base.GetCurrentValueOfInnerNumericVector(index, innerIndex);
+            }
+
+            // Calculate the min value.
+            int minIndexDummy;
+            // Only the minimum is needed here, so the index of that minimum is discarded.
+            double min = ((INumericVector)this.InnerNumericVector).Minimum(endIndex, innerIndex, out minIndexDummy);
+
+            return min;
+        }
+
+        /// <summary>
+        /// Gets the formatted value of the inner NumericVector at the given index.
+        /// </summary>
+        /// <param name="index">The current index.</param>
+        /// <param name="innerIndex">The index of the NumericVector, from which the value is get.</param>
+        /// <returns>The calculated value at this index, as a formatted string.</returns>
+        protected override string GetFormattedValueOfInnerNumericVector(int index, int innerIndex)
+        {
+            // The first point has no previous range, so the base formatted value is used.
+            if (index - 1 < 0)
+            {
+                return base.GetFormattedValueOfInnerNumericVector(index, innerIndex);
+            }
+
+            double x = this.X.GetValueAsRelativeSeconds(index - 1);
+            int endIndex = this.relativeTimeChannel.IndexOf(x, SearchType.CrossingNext);
+
+            // Without a usable range start, the base formatted value is used.
+            if (endIndex < 0 || endIndex >= this.InnerNumericVector.Count)
+            {
+                return base.GetFormattedValueOfInnerNumericVector(index, innerIndex);
+            }
+
+            // Calculate the min value.
+            int minIndex;
+            ((INumericVector)this.InnerNumericVector).Minimum(endIndex, innerIndex, out minIndex);
+            // Formats the source sample holding the minimum; an out-of-range index falls back to
+            // the base value.
+            if (minIndex >= 0 && minIndex < this.InnerNumericVector.Count)
+            {
+                return this.InnerNumericVector.GetFormattedValue(minIndex);
+            }
+
+            return base.GetFormattedValueOfInnerNumericVector(index, innerIndex);
+        }
+
+        /// <summary>
+        /// Gets the scaled value of the inner NumericVector at the given index.
+        /// </summary>
+        /// <param name="index">The current index.</param>
+        /// <param name="innerIndex">The index of the NumericVector, from which the value is get.</param>
+        /// <returns>The calculated value at this index.</returns>
+        protected override double GetScaledValueOfInnerNumericVector(int index, int innerIndex)
+        {
+            // The first point has no previous range, so the base scaled value is used.
+            if (index - 1 < 0)
+            {
+                return base.GetScaledValueOfInnerNumericVector(index, innerIndex);
+            }
+
+            double x = this.X.GetValueAsRelativeSeconds(index - 1);
+            int endIndex = this.relativeTimeChannel.IndexOf(x, SearchType.CrossingNext);
+
+            // Without a usable range start, the base scaled value is used.
+            if (endIndex < 0 || endIndex >= this.InnerNumericVector.Count)
+            {
+                return base.GetScaledValueOfInnerNumericVector(index, innerIndex);
+            }
+
+            // Calculate the min value.
+            int minIndex;
+            ((INumericVector)this.InnerNumericVector).Minimum(endIndex, innerIndex, out minIndex);
+
+            // Reads the scaled value of the sample holding the minimum, so the result is an actual
+            // source sample.
+            if (minIndex >= 0 && minIndex < this.InnerNumericVector.Count)
+            {
+                return this.InnerNumericVector.GetScaledValue(minIndex);
+            }
+
+            return base.GetScaledValueOfInnerNumericVector(index, innerIndex);
+        }
+
+        /// <summary>
+        /// Gets the unscaled value of the inner NumericVector at the given index.
+        /// </summary>
+        /// <param name="index">The current index.</param>
+        /// <param name="innerIndex">The index of the NumericVector, from which the value is get.</param>
+        /// <returns>The calculated value at this index.</returns>
+        protected override double GetUnscaledValueOfInnerNumericVector(int index, int innerIndex)
+        {
+            // The first point has no previous range, so the base unscaled value is used.
+            if (index - 1 < 0)
+            {
+                return base.GetUnscaledValueOfInnerNumericVector(index, innerIndex);
+            }
+
+            double x = this.X.GetValueAsRelativeSeconds(index - 1);
+            int endIndex = this.relativeTimeChannel.IndexOf(x, SearchType.CrossingNext);
+
+            // Without a usable range start, the base unscaled value is used.
+            if (endIndex < 0 || endIndex >= this.InnerNumericVector.Count)
+            {
+                return base.GetUnscaledValueOfInnerNumericVector(index, innerIndex);
+            }
+
+            // Calculate the min value.
+            int minIndex;
+            ((INumericVector)this.InnerNumericVector).Minimum(endIndex, innerIndex, out minIndex);
+
+            // Returns the raw value of the sample holding the scaled minimum; the minimum is
+            // chosen on scaled values.
+            if (minIndex >= 0 && minIndex < this.InnerNumericVector.Count)
+            {
+                return this.InnerNumericVector.GetUnscaledValue(minIndex);
+            }
+
+            return base.GetUnscaledValueOfInnerNumericVector(index, innerIndex);
+        }
+
+        /// <summary>
+        /// Gets the binary value of the inner NumericVector at the given index.
+        /// </summary>
+        /// <param name="index">The current index.</param>
+        /// <param name="innerIndex">The index of the NumericVector, from which the value is get.</param>
+        /// <returns>The calculated value at this index.</returns>
+        protected override byte[] GetBinaryElementOfInnerNumericVector(int index, int innerIndex)
+        {
+            // The first point has no previous range, so the base binary element is used.
+            if (index - 1 < 0)
+            {
+                return base.GetBinaryElementOfInnerNumericVector(index, innerIndex);
+            }
+
+            double x = this.X.GetValueAsRelativeSeconds(index - 1);
+            int endIndex = this.relativeTimeChannel.IndexOf(x, SearchType.CrossingNext);
+
+            if (endIndex < 0 || endIndex >= this.InnerNumericVector.Count)
+            {
+                return base.GetBinaryElementOfInnerNumericVector(index, innerIndex);
+            }
+
+            // Calculate the min value.
+            double value = ((INumericVector)this.InnerNumericVector).Minimum(endIndex, innerIndex);
+            // Converts the scaled minimum back to the raw binary layout of the inner vector.
+            return this.InnerNumericVector.ConvertScaledValueToBinaryElement(value);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace CALVETIX.IPEmotion.Model.Plugins
+{
+	/// <summary>
+    /// Represents a plugin command of data type "uint8".
+	/// </summary>
+	public class PluginCommandUInt8 : PluginCommand
+	{
+	    /// <summary>
+	    /// Command type
+	    /// </summary>
+	    public override PluginCommandType CommandType
+	    {
+            // The command type is fixed by the subclass and is not stored.
+            get { return PluginCommandType.UINT8; }
+	    }
+	}
+}

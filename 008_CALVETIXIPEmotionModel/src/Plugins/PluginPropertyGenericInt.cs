@@ -1,0 +1,13 @@
+namespace CALVETIX.IPEmotion.Model.Plugins
+{
+  /// <summary>
+  /// Shared key names for range limits of integer properties.
+  /// </summary>
+  public abstract class PluginPropertyGenericInt : PluginProperty
+  {
+    // Constants :
+    //============
+    public const string PARAMETER_MIN_VALUE = "minValue";
+    public const string PARAMETER_MAX_VALUE = "maxValue";
+  }
+}

@@ -1,0 +1,9 @@
+namespace CALVETIX.IPEmotion.Model.Plugins
+{
+	/// <summary>
+	/// PluginSubPlugIns class definition
+	/// </summary>
+    public class PluginSubPlugIns : PluginObject
+    {
+    }
+}

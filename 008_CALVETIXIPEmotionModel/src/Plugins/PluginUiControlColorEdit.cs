@@ -1,0 +1,23 @@
+using CALVETIX.IPEmotion.Model.Plugins;
+using CALVETIX.Shared.Base.ErrorHandling;
+
+namespace CALVETIX.IPEmotion.Model.Plugins
+{
+    /// <summary>
+    /// Represents a plugin user ui control integer edit.
+    /// </summary>
+    public class PluginUiControlColorEdit : PluginUiControlDynamic
+    {
+        #region constructor
+        /// <summary>
+        /// Initializes a new instance of this class.
+        /// </summary>
+        public PluginUiControlColorEdit()
+            : base()
+        {
+            // Uses all dynamic defaults; only the control type differs.
+            controlType = PluginControlType.COLOR;
+        }
+        #endregion
+    }
+}

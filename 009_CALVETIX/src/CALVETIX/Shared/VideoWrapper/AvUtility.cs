@@ -1,0 +1,112 @@
+using MotionPixelFormat = CALVETIX.Shared.Types.MotionPixelFormat;
+using MotionCodecId = CALVETIX.Shared.Types.MotionCodecId;
+
+namespace CALVETIX.Shared.VideoWrapper
+{
+	/// <summary>
+	/// Translates between the application's pixel format and codec enums and the library's enums.
+	/// Each listed value maps both ways, so a round trip returns the value it started with.
+	/// </summary>
+	public class AvUtility
+	{
+		/// <summary>
+		/// Any pixel format without a case, including values added to the enum later, becomes
+		/// AV_PIX_FMT_NONE.
+		/// </summary>
+		public static AVPixelFormat MotionToAVPixelFormat(MotionPixelFormat fmt)
+		{
+			switch (fmt)
+			{
+				case MotionPixelFormat.None:
+					return AVPixelFormat.AV_PIX_FMT_NONE;
+				case MotionPixelFormat.Bgr24:
+					return AVPixelFormat.AV_PIX_FMT_BGR24;
+				case MotionPixelFormat.Rgb24:
+					return AVPixelFormat.AV_PIX_FMT_RGB24;
+				case MotionPixelFormat.Yuv420p:
+					return AVPixelFormat.AV_PIX_FMT_YUV420P;
+				case MotionPixelFormat.Yuv422p:
+					return AVPixelFormat.AV_PIX_FMT_YUV422P;
+				case MotionPixelFormat.Yuv444p:
+					return AVPixelFormat.AV_PIX_FMT_YUV444P;
+				case MotionPixelFormat.Yuvj420p:
+					return AVPixelFormat.AV_PIX_FMT_YUVJ420P;
+				case MotionPixelFormat.Yuvj422p:
+					return AVPixelFormat.AV_PIX_FMT_YUVJ422P;
+				case MotionPixelFormat.Yuvj444p:
+					return AVPixelFormat.AV_PIX_FMT_YUVJ444P;
+			}
+			return AVPixelFormat.AV_PIX_FMT_NONE;
+		}
+
+		/// <summary>
+		/// Library formats outside the nine listed read as None, so a caller cannot tell "no
+		/// format" from "format not mapped".
+		/// </summary>
+		public static MotionPixelFormat AVToMotionPixelFormat(AVPixelFormat fmt)
+		{
+			switch (fmt)
+			{
+				case AVPixelFormat.AV_PIX_FMT_NONE:
+					return MotionPixelFormat.None;
+				case AVPixelFormat.AV_PIX_FMT_RGB24:
+					return MotionPixelFormat.Rgb24;
+				case AVPixelFormat.AV_PIX_FMT_YUV420P:
+					return MotionPixelFormat.Yuv420p;
+				case AVPixelFormat.AV_PIX_FMT_BGR24:
+					return MotionPixelFormat.Bgr24;
+				case AVPixelFormat.AV_PIX_FMT_YUV422P:
+					return MotionPixelFormat.Yuv422p;
+				case AVPixelFormat.AV_PIX_FMT_YUV444P:
+					return MotionPixelFormat.Yuv444p;
+				case AVPixelFormat.AV_PIX_FMT_YUVJ420P:
+					return MotionPixelFormat.Yuvj420p;
+				case AVPixelFormat.AV_PIX_FMT_YUVJ422P:
+					return MotionPixelFormat.Yuvj422p;
+				case AVPixelFormat.AV_PIX_FMT_YUVJ444P:
+					return MotionPixelFormat.Yuvj444p;
+			}
+
+			return MotionPixelFormat.None;
+		}
+
+		/// <summary>
+		/// Only these four codec ids are known; any other id maps to AV_CODEC_ID_NONE, for which no
+		/// codec will be found.
+		/// </summary>
+		public static AVCodecID MotionToAVCodecId(MotionCodecId id)
+		{
+			switch (id)
+			{
+				case MotionCodecId.None:
+					return AVCodecID.AV_CODEC_ID_NONE;
+				case MotionCodecId.MotionJpeg:
+					return AVCodecID.AV_CODEC_ID_MJPEG;
+				case MotionCodecId.Mpeg4:
+					return AVCodecID.AV_CODEC_ID_MPEG4;
+				case MotionCodecId.H264:
+					return AVCodecID.AV_CODEC_ID_H264;
+			}
+			return AVCodecID.AV_CODEC_ID_NONE;
+		}
+
+		/// <summary>
+		/// Audio and other codec ids reported by the library come back as None.
+		/// </summary>
+		public static MotionCodecId AVToMotionCodecId(AVCodecID id)
+		{
+			switch (id)
+			{
+				case AVCodecID.AV_CODEC_ID_NONE:
+					return MotionCodecId.None;
+				case AVCodecID.AV_CODEC_ID_MJPEG:
+					return MotionCodecId.MotionJpeg;
+				case AVCodecID.AV_CODEC_ID_MPEG4:
+					return MotionCodecId.Mpeg4;
+				case AVCodecID.AV_CODEC_ID_H264:
+					return MotionCodecId.H264;
+			}
+			return MotionCodecId.None;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace CALVETIX.IPEmotion.Acquisition.Base
+{
+    /// <summary>
+    /// Carries only the common ID and name properties.
+    /// </summary>
+    public class FibexProject : FibexObject
+    {
+    }
+}

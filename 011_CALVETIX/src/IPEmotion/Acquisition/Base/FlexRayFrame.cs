@@ -1,0 +1,9 @@
+namespace CALVETIX.IPEmotion.Acquisition.Base
+{
+    /// <summary>
+    /// FlexRay frame element.
+    /// </summary>
+    public class FlexRayFrame : FibexFrame
+    {
+    }
+}

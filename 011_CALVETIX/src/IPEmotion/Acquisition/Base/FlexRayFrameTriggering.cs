@@ -1,0 +1,9 @@
+namespace CALVETIX.IPEmotion.Acquisition.Base
+{
+    /// <summary>
+    /// FlexRay frame triggering element.
+    /// </summary>
+    public class FlexRayFrameTriggering : FibexFrameTriggering
+    {
+    }
+}

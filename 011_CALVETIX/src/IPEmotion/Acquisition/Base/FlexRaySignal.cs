@@ -1,0 +1,9 @@
+namespace CALVETIX.IPEmotion.Acquisition.Base
+{
+    /// <summary>
+    /// FlexRay signal element.
+    /// </summary>
+    public class FlexRaySignal : FibexSignal
+    {
+    }
+}

@@ -1,0 +1,166 @@
+using System;
+
+using CALVETIX.Shared.Base.ErrorHandling;
+
+namespace CALVETIX.IPEmotion.Acquisition.MalPool
+{
+    ///-------------------------------------------------------------------------------------------------
+    /// <summary>   Mal parameter enum u int 16. </summary>
+    ///-------------------------------------------------------------------------------------------------
+    public class MalParameterEnumUInt16 : MalParameterUInt16
+    {
+        #region Properties
+
+        public override MalParameterType ParameterType
+        {
+            get { return MalParameterType.ENUM_UINT16; }
+        }
+
+        #endregion Properties
+
+        #region Get/Set
+
+        ///-------------------------------------------------------------------------------------------------
+        /// <summary>   Get a checked value that is up to writing the measurement file
+        ///             format. </summary>
+        ///
+        /// <param name="value">            The value.</param>
+        /// <param name="errorDescription"> [in,out] The error description.</param>
+        ///
+        /// <returns>   The checked value. </returns>
+        ///-------------------------------------------------------------------------------------------------
+        public override object GetCheckedValue(object value, ref string errorDescription)
+        {
+            UInt16 result;
+
+            // An already typed value skips parsing and goes straight to the value-list check.
+            if (value is UInt16)
+            {
+                result = (UInt16)value;
+            }
+            else if (value is string)
+            {
+                string caption = value as string;
+
+                // A string is matched against captions first; this loop requires a non-null
+                // ValueList.
+                foreach (MalValue valueListValue in ValueList)
+                {
+                    if (caption == valueListValue.Caption)
+                    {
+                        return valueListValue.Value;
+                    }
+                }
+
+                // If no caption matches, the string is parsed as a number. Numbers outside UInt16
+                // get "not available", because enums have no range message.
+                if (!UInt16.TryParse(value.ToString(), out result))
+                {
+                    // check if value is within range for UINT64 and give better specific error message
+                    UInt64 uint64Value;
+
+                    if (UInt64.TryParse(value.ToString(), out uint64Value))
+                    {
+                        // value is within UINT64 range -- maybe there are special values
+                        errorDescription = String.Format(Properties.Resources.VALUE_NOT_AVAILABLE);
+                    }
+                    else
+                    {
+                        // value is not within UINT64 range --> invalid format OR uint64-value that is outside of UINT16-range -- could also be a realtime-signal-expression!
+                        errorDescription = Properties.Resources.VALUE_INVALID_FORMAT;
+                    }
+
+                    return null;
+                }
+            }
+            else
+            {
+                if (!UInt16.TryParse(value.ToString(), out result))
+                {
+                    // Only non-string, non-UInt16 input reaches here, so the wrong type is traced.
+                    IpeTrace.Trace(IpeTrace.Severity.SEV_ERROR, IpeTrace.Filter.APP_CONFIG, "CONFIGURATION", "GetCheckedValueUInt16 of wrong type");
+                    // check if value is within range for UINT64 and give better specific error message
+                    UInt64 uint64Value;
+
+                    if (UInt64.TryParse(value.ToString(), out uint64Value))
+                    {
+                        // value is within UINT64 range -- maybe there are special values
+                        errorDescription = String.Format(Properties.Resources.VALUE_NOT_AVAILABLE);
+                    }
+                    else
+                    {
+                        // value is not within UINT64 range --> invalid format OR uint64-value that is outside of UINT16-range -- could also be a realtime-signal-expression!
+                        errorDescription = Properties.Resources.VALUE_INVALID_FORMAT;
+                    }
+
+                    return null;
+                }
+            }
+
+
+            object returnValue = null; // could be valid UINT16 or a realtime-signal-expression
+
+            // Only listed values are accepted for enums.
+            if (null != ValueList)
+            {
+                foreach (MalValue valueListValue in ValueList)
+                {
+                    if (result == (UInt16)valueListValue.Value)
+                    {
+                        returnValue = result;
+
+                        return returnValue;
+                    }
+                }
+
+                errorDescription = String.Format(Properties.Resources.VALUE_NOT_AVAILABLE);
+                return null;
+            }
+
+            // Without a value list this returns null without setting errorDescription.
+            return returnValue;
+        }
+
+        ///-------------------------------------------------------------------------------------------------
+        /// <summary>   Gets the display value from value. </summary>
+        ///
+        /// <param name="value">    The value.</param>
+        ///
+        /// <returns>   The display value from value. </returns>
+        ///-------------------------------------------------------------------------------------------------
+
+        public override string GetDisplayValue(object value)
+        {
+            // An empty string means no caption is known.
+            if (ValueList == null)
+            {
+                return string.Empty;
+            }
+            foreach (MalValue valueListValue in ValueList)
+            {
+                // The comparison uses ToString, so a boxed value of another integer type with the
+                // same digits still matches.
+                if (value.ToString() == valueListValue.Value.ToString())
+                {
+                    return valueListValue.Caption;
+                }
+            }
+            return string.Empty;
+
+        }
+        ///-------------------------------------------------------------------------------------------------
+        /// <summary>   Gets the display value from value. </summary>
+        ///
+        /// <param name="value">    The value.</param>
+        ///
+        /// <returns>   The display value from value. </returns>
+        ///-------------------------------------------------------------------------------------------------
+
+        public override string GetDisplayValue(MalValue value)
+        {
+            return value.Caption;
+        }
+
+        #endregion Get/Set
+    }
+}

@@ -1,0 +1,22 @@
+namespace CALVETIX.Shared.Types {
+    /// <summary>
+    /// Color interpolation mode.
+    /// </summary>
+    public enum ColorRangeInterpolationMode {
+
+        /// <summary>
+        /// No color interpolation between the ranges.
+        /// </summary>
+        NoInterpolation,
+
+        /// <summary>
+        /// Red-Green-Blue color mode for interpolation.
+        /// </summary>
+        RgbInterpolation,
+
+        /// <summary>
+        /// Hue-Saturation-Brightness color mode for interpolation.
+        /// </summary>
+        HslInterpolation,
+    }
+}

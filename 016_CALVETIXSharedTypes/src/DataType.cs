@@ -1,0 +1,41 @@
+namespace CALVETIX.Shared.Types {
+
+    /// <summary>
+    /// Signed and unsigned 32-bit are swapped compared with the other widths: INT32 is 5 and
+    /// U_INT32 is 6. Values are stored numbers; 256 and up are compound types, 4096 and up media
+    /// types.
+    /// </summary>
+    public enum DataType {
+
+        BIT = 0,
+        U_INT8 = 1, INT8 = 2,
+        U_INT16 = 3, INT16 = 4,
+        U_INT32 = 6, INT32 = 5,
+        U_INT64 = 7, INT64 = 8,
+        FLOAT32 = 9,
+        FLOAT64 = 10,
+        FLOAT96 = 14,
+        BLOCK_FIXED = 256,
+        TEXT_FIXED = 257,
+        CAN_TRAFFIC = 258,
+        CAN_FD_TRAFFIC = 259,
+        CLASSIFICATION_1D = 260,
+        CLASSIFICATION_2D = 261,
+        FLEXRAY_TRAFFIC = 262,
+        FFT = 263,
+        CAN_TRAFFIC_INDEX = 264,
+        CAN_FD_TRAFFIC_INDEX = 265,
+        FLEXRAY_TRAFFIC_INDEX = 266,
+        LIN_TRAFFIC = 267,
+        LIN_TRAFFIC_INDEX = 268,
+        ETH_TRAFFIC = 269,
+        ETH_TRAFFIC_INDEX = 270,
+        BLOCK = 4096,
+        TEXT = 4097,
+        PICTURE = 4098,
+        VIDEO = 4099,
+        MOTION = 4100,
+        MOTION_PICTURE = 4101,
+        UNDEFINED = 65535,
+    }
+}

@@ -1,0 +1,11 @@
+namespace CALVETIX.Shared.Types {
+    /// <summary>
+    /// EN is the 0 default.
+    /// </summary>
+    public enum Language {
+
+        EN,
+
+        DE,
+    }
+}

@@ -1,0 +1,11 @@
+namespace CALVETIX.Shared.Types {
+    /// <summary>
+    /// Single member, always 0.
+    /// </summary>
+    public enum PowerUnits {
+        /// <summary>
+        /// W
+        /// </summary>
+        Watt,
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+
+namespace CALVETIX.Shared.Types {
+
+    /// <summary>
+    /// Each protocol is one bit, so a set of protocols fits in one value, e.g. CCP | UDS = 129.
+    /// </summary>
+    [Flags]
+    public enum ProtocolTypes {
+
+        None = 0,
+
+        CCP = 1,
+
+        KWPonCAN = 2,
+
+        FreeRunning = 4,
+
+        GMLan = 8,
+
+        XCPonCAN = 16,
+
+        LIN = 32,
+
+        XCPonFlexRay = 64,
+
+        UDS = 128,
+
+        XCPonUDP = 256,
+
+        XCPonTCP = 512,
+
+        XCPonTCPfx = 1024,
+
+        FlexRay = 2048,
+
+        J1939 = 4096,
+
+        J1939WithDiagnostic = 8192,
+    }
+}

@@ -1,0 +1,22 @@
+using System;
+
+namespace CALVETIX.Shared.Types {
+
+    /// <summary>
+    /// Groups by tens: 0 to 1 numeric, 10 to 11 verbal, 20 to 21 time.
+    /// </summary>
+    public enum TransformationMode {
+
+        FactorOffset = 0,
+
+        InterpolationTable = 1,
+
+        VerbalTable = 10,
+
+        VerbalTableRange = 11,
+
+        TimeSpan = 20,
+
+        TimeAbsolute = 21,
+    }
+}

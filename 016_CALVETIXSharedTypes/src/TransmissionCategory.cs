@@ -1,0 +1,17 @@
+namespace CALVETIX.Shared.Types {
+    /// <summary>
+    /// Polling is 0 while NotAssigned is last (4).
+    /// </summary>
+    public enum TransmissionCategory {
+
+        Polling,
+
+        Slow,
+
+        Medium,
+
+        Fast,
+
+        NotAssigned
+    }
+}

@@ -1,0 +1,150 @@
+#pragma warning disable 1591
+
+namespace CALVETIX.Bootstrapper {
+    using System;
+    using System.Diagnostics;
+    using System.Windows;
+    using System.Windows.Automation;
+    using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using System.Windows.Ink;
+    using System.Windows.Input;
+    using System.Windows.Markup;
+    using System.Windows.Media.Animation;
+    using System.Windows.Threading;
+    using ERGOSIGN.XControls;
+    using CALVETIX.Bootstrapper;
+    
+    
+    /// <summary>
+    /// RepairUninstall
+    /// </summary>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+    public partial class RepairUninstall : System.Windows.Controls.Page, System.Windows.Markup.IComponentConnector {
+        
+        
+        #line 33 "..\..\..\Views\RepairUninstall.xaml"
+        internal System.Windows.Controls.WebBrowser DetailsHtmlView;
+        
+        #line default
+        #line hidden
+        
+
+        #line 41 "..\..\..\Views\RepairUninstall.xaml"
+        internal System.Windows.Controls.TextBlock optionTitle;
+        
+        #line default
+        #line hidden
+        
+
+        #line 48 "..\..\..\Views\RepairUninstall.xaml"
+        internal ERGOSIGN.XControls.XRadioButton Modify;
+        
+        #line default
+        #line hidden
+        
+
+        #line 54 "..\..\..\Views\RepairUninstall.xaml"
+        internal ERGOSIGN.XControls.XRadioButton Repair;
+        
+        #line default
+        #line hidden
+        
+
+        #line 60 "..\..\..\Views\RepairUninstall.xaml"
+        internal ERGOSIGN.XControls.XRadioButton Uninstall;
+        
+        #line default
+        #line hidden
+        
+
+        #line 66 "..\..\..\Views\RepairUninstall.xaml"
+        internal ERGOSIGN.XControls.XRadioButton Exit;
+        
+        #line default
+        #line hidden
+        
+
+        #line 75 "..\..\..\Views\RepairUninstall.xaml"
+        internal ERGOSIGN.XControls.XButton Back;
+        
+        #line default
+        #line hidden
+        
+
+        #line 85 "..\..\..\Views\RepairUninstall.xaml"
+        internal ERGOSIGN.XControls.XButton Next;
+        
+        #line default
+        #line hidden
+        
+        private bool _contentLoaded;
+        
+        /// <summary>
+        /// InitializeComponent
+        /// </summary>
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Uri resourceLocater = new System.Uri("/CALVETIX.Bootstrapper;component/views/repairuninstall.xaml", System.UriKind.Relative);
+            
+            #line 1 "..\..\..\Views\RepairUninstall.xaml"
+            System.Windows.Application.LoadComponent(this, resourceLocater);
+            
+            #line default
+            #line hidden
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        internal System.Delegate _CreateDelegate(System.Type delegateType, string handler) {
+            return System.Delegate.CreateDelegate(delegateType, this, handler);
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Never)]
+        void System.Windows.Markup.IComponentConnector.Connect(int connectionId, object target) {
+            switch (connectionId)
+            {
+            case 1:
+            this.DetailsHtmlView = ((System.Windows.Controls.WebBrowser)(target));
+            
+            #line 31 "..\..\..\Views\RepairUninstall.xaml"
+            this.DetailsHtmlView.PreviewKeyDown += new System.Windows.Input.KeyEventHandler(this.DetailsHtmlView_PreviewKeyDown);
+            
+            #line default
+            #line hidden
+            return;
+            case 2:
+            this.optionTitle = ((System.Windows.Controls.TextBlock)(target));
+            return;
+            case 3:
+            this.Modify = ((ERGOSIGN.XControls.XRadioButton)(target));
+            return;
+            case 4:
+            this.Repair = ((ERGOSIGN.XControls.XRadioButton)(target));
+            return;
+            case 5:
+            this.Uninstall = ((ERGOSIGN.XControls.XRadioButton)(target));
+            return;
+            case 6:
+            this.Exit = ((ERGOSIGN.XControls.XRadioButton)(target));
+            return;
+            case 7:
+            this.Back = ((ERGOSIGN.XControls.XButton)(target));
+            return;
+            case 8:
+            this.Next = ((ERGOSIGN.XControls.XButton)(target));
+            return;
+            }
+            this._contentLoaded = true;
+        }
+    }
+}
+
+#pragma warning restore 1591

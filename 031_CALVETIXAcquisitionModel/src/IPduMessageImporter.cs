@@ -1,0 +1,41 @@
+namespace CALVETIX.Acquisition.Model
+{
+    /// <summary>
+    /// Importer view of a PDU message, with comment, timing, sender and receivers.
+    /// </summary>
+    public interface IPduMessageImporter : IPduMessage
+    {
+        string Comment
+        {
+            get;
+            set;
+        }
+
+        double CycleTime
+        {
+            get;
+            set;
+        }
+
+        bool Cyclic
+        {
+            get;
+            set;
+        }
+
+        string Sender
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// All receivers kept in a single string.
+        /// </summary>
+        string ReceiverNames
+        {
+            get;
+            set;
+        }
+    }
+}

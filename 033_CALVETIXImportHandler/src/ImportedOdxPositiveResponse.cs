@@ -1,0 +1,15 @@
+#region
+
+using CALVETIX.Import.Interfaces;
+
+#endregion
+
+namespace CALVETIX.Import.Handler
+{
+    /// <summary>
+    /// Adds no members to the shared response base.
+    /// </summary>
+    public class ImportedOdxPositiveResponse : ImportedOdxResponse, IOdxDiagnosticPositiveResponse
+    {
+    }
+}

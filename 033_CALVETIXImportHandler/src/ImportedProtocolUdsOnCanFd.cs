@@ -1,0 +1,45 @@
+using CALVETIX.Acquisition.Model;
+using CALVETIX.Shared.Types;
+using ISignal = CALVETIX.Acquisition.Model.ISignal;
+using CALVETIX.Shared.Model;
+
+namespace CALVETIX.Import.Handler
+{
+    /// <summary>
+    /// CAN FD variant, which inherits the CAN defaults and then replaces the protocol type and baud
+    /// rate.
+    /// </summary>
+    public class ImportedProtocolUdsOnCanFd : ImportedProtocolUdsOnCan, IImportedProtocolUdsCanFd
+    {
+        public ImportedProtocolUdsOnCanFd()
+        {
+            // Runs after the CAN constructor, so this type and a baud rate of 2000000 overwrite
+            // the CAN values, while the hexadecimal trace format is kept.
+            ProtocolType = ProtocolTypes.PROTOCOL_TYPE_UDS_ON_CAN_FD;
+            Baudrate = 2000000;
+            UseFd = true;
+        }
+
+        /// <summary>
+        /// Copies only the four FD fields listed here; the base constructors still apply the CAN
+        /// defaults, and UseFd stays false.
+        /// </summary>
+        public ImportedProtocolUdsOnCanFd(IImportedProtocolUdsCanFd srcProto)
+        {
+            FdMaxDlc = srcProto.FdMaxDlc;
+            FdSenderSamplePoint = srcProto.FdSenderSamplePoint;
+            FdSjw = srcProto.FdSjw;
+            FdReceiverSamplePoint = srcProto.FdReceiverSamplePoint;
+        }
+
+        public double Datarate { get; set; }
+        public bool UseFd { get; set; }
+        public byte FdBtlCycles { get; set; }
+        public byte FdSjw { get; set; }
+        public byte FdReceiverSamplePoint { get; set; }
+        public byte FdSyncEdge { get; set; }
+        public byte FdSenderSamplePoint { get; set; }
+        public bool FdTransceiverDelayCompensation { get; set; }
+        public byte FdMaxDlc { get; set; }
+    }
+}

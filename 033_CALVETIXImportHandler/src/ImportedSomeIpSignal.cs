@@ -1,0 +1,240 @@
+using CALVETIX.Acquisition.Model;
+using CALVETIX.Shared.Model;
+using CALVETIX.Shared.Types;
+
+namespace CALVETIX.Import.Handler
+{
+  public class ImportedSomeIpSignal : ImportedSignal, ISomeIpSignal, IParamObject, System.Collections.IEnumerable, ISerializable, ITraversable, ICloneableWithID, INamedObject, IImportedSignal, ISignal, IImportedProtocolSomeIp, IImportedProtocolEthernetBased, IImportedProtocol
+  {
+    private IImportedProtocol protocol;
+    private uint messageId;
+
+    public ImportedSomeIpSignal(bool s, string n, string k, string d)
+      : base(s, n, k, d)
+    {
+      // Same defaults as the PDU signal, except that there is no update bit position.
+      this.MessageID = 0U;
+      this.Timeout = 0.0;
+      this.Cyclic = true;
+      this.TimeoutMixed = false;
+      this.CyclicMixed = false;
+      this.MessageIdMixed = false;
+    }
+
+    public bool TimeoutMixed { get; set; }
+
+    public bool CyclicMixed { get; set; }
+
+    public bool MessageIdMixed { get; set; }
+
+    /// <summary>
+    /// Copy constructor used when merging; mixed flags start false because nothing has been
+    /// compared yet.
+    /// </summary>
+    protected internal ImportedSomeIpSignal(ImportedSomeIpSignal sig) : base((ImportedSignal)sig)
+    {
+      this.Timeout = sig.Timeout;
+      this.MessageID = sig.MessageId;
+      this.Cyclic = sig.Cyclic;
+      this.TimeoutMixed = false;
+      this.CyclicMixed = false;
+      this.MessageIdMixed = false;
+    }
+
+    public override IParamObject Parent
+    {
+      set
+      {
+        base.Parent = value;
+        // The parent must have a SOME/IP transport layer whose parent is a protocol, otherwise the
+        // casts throw.
+        ISomeIpTransportLayer parent = (ISomeIpTransportLayer)value.Parent;
+        this.protocol = (IImportedProtocol)parent.Parent;
+      }
+    }
+
+    public uint MessageID
+    {
+      get
+      {
+        return this.messageId;
+      }
+      set
+      {
+        this.messageId = value;
+      }
+    }
+
+    public double Timeout { get; set; }
+
+    /// <summary>
+    /// The setter does nothing; the value always comes from the owning Ethernet protocol.
+    /// </summary>
+    public uint Baudrate
+    {
+      get
+      {
+        return ((IImportedProtocolEthernetBased)this.Protocol).Baudrate;
+      }
+      set
+      {
+      }
+    }
+
+    public uint MTU
+    {
+      get
+      {
+        return ((IImportedProtocolEthernetBased)this.Protocol).MTU;
+      }
+      set
+      {
+      }
+    }
+
+    /// <summary>
+    /// Falls back to 1 when the text is empty or does not parse as a byte.
+    /// </summary>
+    public byte Version
+    {
+      get
+      {
+        if (string.IsNullOrEmpty(this.VersionString))
+        {
+          return 1;
+        }
+        byte result;
+        if (byte.TryParse(this.VersionString, out result))
+        {
+          return result;
+        }
+        else
+        {
+          return 1;
+        }
+      }
+    }
+
+    public string VersionString { get; set; }
+
+    public override string ProtocolName
+    {
+      get
+      {
+        return this.protocol.ProtocolName;
+      }
+    }
+
+    public override CALVETIX.Shared.Types.ProtocolTypes ProtocolType
+    {
+      get
+      {
+        return this.protocol.ProtocolType;
+      }
+    }
+
+    public override IImportedProtocol Protocol
+    {
+      get
+      {
+        return this.protocol;
+      }
+    }
+
+    public override string Sender
+    {
+      get
+      {
+        return ((ISomeIpMessageImporter)this.Parent).Sender;
+      }
+    }
+
+    public override uint MessageId
+    {
+      get
+      {
+        return this.MessageID;
+      }
+    }
+
+    public override string Message
+    {
+      get
+      {
+        return this.Parent.Name;
+      }
+    }
+
+    public override string IpAddress
+    {
+      get
+      {
+        // IPv6 is tried before IPv4; the address is formatted the same way as for PDU signals.
+        IEthernetIp6TransportLayer ip6Layer = this.Parent.Parent as IEthernetIp6TransportLayer;
+        if (ip6Layer != null && ip6Layer.Ip6Address != null)
+        {
+          string[] groups = new string[8];
+          int group0 = ((int)ip6Layer.Ip6Address[0] << 8) + (int)ip6Layer.Ip6Address[1];
+          groups[0] = group0.ToString("X4");
+          int group1 = ((int)ip6Layer.Ip6Address[2] << 8) + (int)ip6Layer.Ip6Address[3];
+          groups[1] = group1.ToString("X4");
+          int group2 = ((int)ip6Layer.Ip6Address[4] << 8) + (int)ip6Layer.Ip6Address[5];
+          groups[2] = group2.ToString("X4");
+          int group3 = ((int)ip6Layer.Ip6Address[6] << 8) + (int)ip6Layer.Ip6Address[7];
+          groups[3] = group3.ToString("X4");
+          int group4 = ((int)ip6Layer.Ip6Address[8] << 8) + (int)ip6Layer.Ip6Address[9];
+          groups[4] = group4.ToString("X4");
+          int group5 = ((int)ip6Layer.Ip6Address[10] << 8) + (int)ip6Layer.Ip6Address[11];
+          groups[5] = group5.ToString("X4");
+          int group6 = ((int)ip6Layer.Ip6Address[12] << 8) + (int)ip6Layer.Ip6Address[13];
+          groups[6] = group6.ToString("X4");
+          int group7 = ((int)ip6Layer.Ip6Address[14] << 8) + (int)ip6Layer.Ip6Address[15];
+          groups[7] = group7.ToString("X4");
+          return string.Format("{0}:{1}:{2}:{3}:{4}:{5}:{6}:{7}", groups);
+        }
+        IEthernetIp4TransportLayer ip4Layer = this.Parent.Parent as IEthernetIp4TransportLayer;
+        if (ip4Layer == null)
+        {
+          return string.Empty;
+        }
+        int octet1 = (int)((long)(ip4Layer.Ip4Address & 4278190080U) >> 24);
+        int octet2 = (int)((long)(ip4Layer.Ip4Address & 16711680U) >> 16);
+        int octet3 = (int)((long)(ip4Layer.Ip4Address & 65280U) >> 8);
+        int octet4 = (int)((long)ip4Layer.Ip4Address & (long)byte.MaxValue);
+        return string.Format("{0}.{1}.{2}.{3}", octet1, octet2, octet3, octet4);
+      }
+    }
+
+    public override int PortNumber
+    {
+      get
+      {
+        // Port is 0 when the parent layer is neither IPv6 nor IPv4.
+        IEthernetIp6TransportLayer ip6Layer = this.Parent.Parent as IEthernetIp6TransportLayer;
+        if (ip6Layer != null)
+        {
+          return ip6Layer.PortNumber;
+        }
+        IEthernetIp4TransportLayer ip4Layer = this.Parent.Parent as IEthernetIp4TransportLayer;
+        if (ip4Layer != null)
+        {
+          return ip4Layer.PortNumber;
+        }
+        return 0;
+      }
+    }
+
+    public override string ReceiverNames
+    {
+      get
+      {
+        ISomeIpMessageImporter parent = this.Parent as ISomeIpMessageImporter;
+        if (parent != null)
+        {
+          return parent.ReceiverNames;
+        }
+        return string.Empty;
+      }
+    }
+  }
+}

@@ -1,0 +1,12 @@
+using System.Runtime.CompilerServices;
+
+namespace CALVETIX.Shared.Base.ErrorHandling
+{
+    /// <summary>
+    /// Summary description for NamespaceDoc.
+    /// </summary>
+    [CompilerGenerated]
+    class NamespaceDoc
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CALVETIX.Visual.Controls
+{
+    /// <summary>
+    /// Signature for event on extended mode changing.
+    /// </summary>
+    /// <param name="source">The object that changed.</param>
+    /// <param name="e">The old and new extended mode.</param>
+    public delegate void ExtendedChangingEventHandler(object source, ExtendedChangingEventArgs e);
+}
