@@ -1,8 +1,5 @@
 namespace DevExpress.UserSkins {
-    using DevExpress.Utils;
     using System.Drawing.Drawing2D;
-    using DevExpress.LookAndFeel;
-    using DevExpress.Skins;
 
     public class CALVETIXBright
     {

@@ -393,6 +393,78 @@ namespace CALVETIX.Shared.Types.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to All.
+        /// </summary>
+        internal static string DLT_LOG_LEVEL_DLT_LOG_ALL {
+            get {
+                return ResourceManager.GetString("DLT_LOG_LEVEL_DLT_LOG_ALL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Debug.
+        /// </summary>
+        internal static string DLT_LOG_LEVEL_DLT_LOG_DEBUG {
+            get {
+                return ResourceManager.GetString("DLT_LOG_LEVEL_DLT_LOG_DEBUG", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Error.
+        /// </summary>
+        internal static string DLT_LOG_LEVEL_DLT_LOG_ERROR {
+            get {
+                return ResourceManager.GetString("DLT_LOG_LEVEL_DLT_LOG_ERROR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Fatal.
+        /// </summary>
+        internal static string DLT_LOG_LEVEL_DLT_LOG_FATAL {
+            get {
+                return ResourceManager.GetString("DLT_LOG_LEVEL_DLT_LOG_FATAL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Info.
+        /// </summary>
+        internal static string DLT_LOG_LEVEL_DLT_LOG_INFO {
+            get {
+                return ResourceManager.GetString("DLT_LOG_LEVEL_DLT_LOG_INFO", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Off.
+        /// </summary>
+        internal static string DLT_LOG_LEVEL_DLT_LOG_OFF {
+            get {
+                return ResourceManager.GetString("DLT_LOG_LEVEL_DLT_LOG_OFF", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Verbose.
+        /// </summary>
+        internal static string DLT_LOG_LEVEL_DLT_LOG_VERBOSE {
+            get {
+                return ResourceManager.GetString("DLT_LOG_LEVEL_DLT_LOG_VERBOSE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Warning.
+        /// </summary>
+        internal static string DLT_LOG_LEVEL_DLT_LOG_WARN {
+            get {
+                return ResourceManager.GetString("DLT_LOG_LEVEL_DLT_LOG_WARN", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Full Bridge.
         /// </summary>
         internal static string DMS_BRIDGE_TYPE_FULL {
