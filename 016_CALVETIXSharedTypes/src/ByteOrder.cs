@@ -13,5 +13,9 @@ namespace CALVETIX.Shared.Types {
 		MOTOROLA = 2,
 		MOTOROLA_FORW = 3,
 		INVALID = -1,
+		/// <summary>
+		/// Motorola with the start bit at the signal's least significant bit.
+		/// </summary>
+		MotorolaForwardLsb = 4,
 	}
 }

@@ -13,6 +13,9 @@ namespace CALVETIX.Shared.Types {
         REMOTE      = 0x08,
         TX_ACQ      = 0x10, //transmitt acquisition
         STATISTICS  = 0x20,
+        FDFrame     = 0x40, //CAN FD frame
+        BitrateSwitch = 0x80, //CAN FD bitrate switch
+        Default     = 0x00, //none of the frame kinds above
     }
 
 

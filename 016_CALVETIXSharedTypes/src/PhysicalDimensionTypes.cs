@@ -36,7 +36,19 @@ namespace CALVETIX.Shared.Types {
         SpecificEnthalpy,
         EnergyFluxDensity,
         BridgeDetuning,
+        Density,
+        RelativeHumidity,
+        FrameRate,
+        TransferRate,
+        MolarConcentration,
+        VolumetricConcentration,
+        Area,
 
-        UNKNOWN = 65535
+        UNKNOWN = 65535,
+
+        /// <summary>
+        /// A value whose dimension matches no known one, e.g. a ratio of two equal dimensions.
+        /// </summary>
+        Undefined = 65534
     }
 }

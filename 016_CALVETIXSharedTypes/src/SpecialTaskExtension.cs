@@ -65,7 +65,7 @@ namespace CALVETIX.Shared.Types
         /// Unknown numeric values (e.g. a cast 99) get the Nothing name, so GetTask of the result
         /// returns Nothing, not the original value.
         /// </summary>
-        public static string GetTaskName(SpecialTask task)
+        public static string GetTaskName(this SpecialTask task)
         {
             switch (task)
             {

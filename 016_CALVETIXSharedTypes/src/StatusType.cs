@@ -14,5 +14,7 @@ namespace CALVETIX.Shared.Types {
         STATUS_WARNING,
 
         STATUS_ERROR,
+
+        STATUS_CONFIGURATION,
     }
 }

@@ -102,19 +102,19 @@ namespace CALVETIX.Shared.Base
 
 			if (isError)
 			{
-				type |= (byte)CanMessageType.ErrorFrame;
+				type |= (byte)CanMessageType.ERROR;
 			}
 			else if (isRemote)
 			{
-				type |= (byte)CanMessageType.RemoteFrame;
+				type |= (byte)CanMessageType.REMOTE;
 			}
 			else if (isTransmit)
 			{
-				type |= (byte)CanMessageType.TransmitFrame;
+				type |= (byte)CanMessageType.TRANSMIT;
 			}
 			else
 			{
-				type |= (byte)CanMessageType.ReceiveFrame;
+				type |= (byte)CanMessageType.RECEIVE;
 			}
 
 			return type;
@@ -126,9 +126,9 @@ namespace CALVETIX.Shared.Base
 		/// </summary>
 		protected void SetMessageType(byte type)
 		{
-			IsRx = (type == (byte)CanMessageType.ReceiveFrame) ? true : false;
-			IsTx = (type == (byte)CanMessageType.TransmitFrame) ? true : false;
-			IsRemote = (type == (byte)CanMessageType.RemoteFrame) ? true : false;
+			IsRx = (type == (byte)CanMessageType.RECEIVE) ? true : false;
+			IsTx = (type == (byte)CanMessageType.TRANSMIT) ? true : false;
+			IsRemote = (type == (byte)CanMessageType.REMOTE) ? true : false;
 		}
 
 		/// <summary>

@@ -26,7 +26,7 @@ namespace CALVETIX.Shared.Base
         /// </summary>
         private double normalizedValue = Double.NaN;
         private string unitString = String.Empty;
-        private PhysicalDimensionTypes type = PhysicalDimensionTypes.Unknown;
+        private PhysicalDimensionTypes type = PhysicalDimensionTypes.UNKNOWN;
         /// <summary>
         /// The plain formats print the number only ({0}). The unit formats print the unit only
         /// ({1}). Each ...FormatWithUnit string is the plain format followed by the unit format,
@@ -82,7 +82,7 @@ namespace CALVETIX.Shared.Base
         {
             this.normalizedValue = Double.NaN;
             this.unitString = String.Empty;
-            this.type = PhysicalDimensionTypes.Unknown;
+            this.type = PhysicalDimensionTypes.UNKNOWN;
             this.positiveFormat = "{0:G9}";
             this.negativeFormat = "{0:G9}";
             this.zeroFormat = "{0:G9}";
@@ -96,7 +96,7 @@ namespace CALVETIX.Shared.Base
             this.negativeFormatPrefix = String.Empty;
             this.zeroFormatPrefix = String.Empty;
             this.normalizedValue = val;
-            if (unitType == Types.PhysicalDimensionTypes.Unknown
+            if (unitType == Types.PhysicalDimensionTypes.UNKNOWN
             || unitType == Types.PhysicalDimensionTypes.Undefined)
             {
                 this.type = unitType;
@@ -179,7 +179,7 @@ namespace CALVETIX.Shared.Base
                 }
                 return;
             }
-            if (dimType != Types.PhysicalDimensionTypes.Unknown)
+            if (dimType != Types.PhysicalDimensionTypes.UNKNOWN)
             {
                 System.Double imageFactor;
                 foreach (CALVETIX.Shared.Base.PhysicalDimension dim in UnitConverter.PhysicalDimensions)
@@ -539,7 +539,7 @@ namespace CALVETIX.Shared.Base
                 this.subType = ((ushort) (value & 0xFFFF));
                 this.physicalDimension = null;
                 this.unit = null;
-                if ((this.type != Types.PhysicalDimensionTypes.Unknown))
+                if ((this.type != Types.PhysicalDimensionTypes.UNKNOWN))
                 {
                     this.unitString = string.Empty;
                     this.physicalDimension = UnitConverter.PhysicalDimensions.Find(
@@ -603,7 +603,7 @@ namespace CALVETIX.Shared.Base
                         return;
                     }
                 }
-                this.type = Types.PhysicalDimensionTypes.Unknown;
+                this.type = Types.PhysicalDimensionTypes.UNKNOWN;
                 this.subType = 0;
                 this.physicalDimension = null;
                 this.unit = null;
@@ -725,7 +725,7 @@ namespace CALVETIX.Shared.Base
             if ((index < 0))
             {
                 return this.ValueAs(
-                CALVETIX.Shared.Types.PhysicalDimensionTypes.Unknown, 
+                CALVETIX.Shared.Types.PhysicalDimensionTypes.UNKNOWN, 
                 ((ushort) 0));
             }
             uint unitType = UnitConverter.UnitTag(name);
@@ -740,8 +740,8 @@ namespace CALVETIX.Shared.Base
         public double ValueAs(Types.PhysicalDimensionTypes unitType, ushort unitSubType)
         {
             if (((this.type == Types.PhysicalDimensionTypes.Undefined)
-              && (unitType == Types.PhysicalDimensionTypes.Unknown))
-              || ((this.type == Types.PhysicalDimensionTypes.Unknown)
+              && (unitType == Types.PhysicalDimensionTypes.UNKNOWN))
+              || ((this.type == Types.PhysicalDimensionTypes.UNKNOWN)
               && (unitType == Types.PhysicalDimensionTypes.Undefined)))
             {
                 return this.normalizedValue;
@@ -889,7 +889,7 @@ namespace CALVETIX.Shared.Base
         {
             get
             {
-                if ((this.type == Types.PhysicalDimensionTypes.Unknown)
+                if ((this.type == Types.PhysicalDimensionTypes.UNKNOWN)
                  || (this.type == Types.PhysicalDimensionTypes.Undefined))
                 {
                     return this.Value;
@@ -907,7 +907,7 @@ namespace CALVETIX.Shared.Base
         {
             get
             {
-                if ((this.type == Types.PhysicalDimensionTypes.Unknown)
+                if ((this.type == Types.PhysicalDimensionTypes.UNKNOWN)
                  || (this.type == Types.PhysicalDimensionTypes.Undefined))
                 {
                     return this.unitString;
@@ -1149,8 +1149,8 @@ namespace CALVETIX.Shared.Base
                 return new ValueWithUnit((a.Value / b.Value), CALVETIX.Shared.Types.PhysicalDimensionTypes.Speed);
             }
             
-            if (a.UnitType == CALVETIX.Shared.Types.PhysicalDimensionTypes.RotationalSpeed
-            && b.UnitType == CALVETIX.Shared.Types.PhysicalDimensionTypes.UnitTimeFrequency) 
+            if (a.UnitType == CALVETIX.Shared.Types.PhysicalDimensionTypes.Rpm
+            && b.UnitType == CALVETIX.Shared.Types.PhysicalDimensionTypes.Frequency) 
             {
                 return new ValueWithUnit((a.Value / (b.Value * 60d)), CALVETIX.Shared.Types.PhysicalDimensionTypes.Undefined);
             }

@@ -1,4 +1,5 @@
 using System.Globalization;
+using CALVETIX.Shared.Types;
 using System.Text;
 using System;
 
@@ -62,7 +63,7 @@ namespace CALVETIX.Shared.Base
 		{
 			// Builds only the raw frame bytes; properties such as InterfaceNo and Identifier keep
 			// their defaults.
-			this.FrameDataBytes[PosType] = (byte)CanMessageType.ErrorFrame;
+			this.FrameDataBytes[PosType] = (byte)CanMessageType.ERROR;
 			// DLC is clamped to the payload size of the data type.
 			this.FrameDataBytes[this.PosDlc] = Math.Min(dlc, this.MaxPayloadDataLength);
 			this.FrameDataBytes[this.PosInterface] = (byte)(interfaceIndex - 1);
@@ -83,7 +84,7 @@ namespace CALVETIX.Shared.Base
 			return "CANFD ErrorFrame";
 		}
 
-		public override byte FrameType { get { return (byte)CanMessageType.ErrorFrame; } }
+		public override byte FrameType { get { return (byte)CanMessageType.ERROR; } }
 		/// <summary>
 		/// Always 0 for error frames, whatever DLC was written into the frame bytes.
 		/// </summary>
@@ -97,7 +98,7 @@ namespace CALVETIX.Shared.Base
 		{
 			this.IsCanFd = true;
 
-			this.FrameDataBytes[PosType] = (byte)CanMessageType.ErrorFrame;
+			this.FrameDataBytes[PosType] = (byte)CanMessageType.ERROR;
 			this.FrameDataBytes[PosType] |= (byte)CanMessageType.FDFrame;
 
 			this.FrameDataBytes[PosDlc] = Math.Min(dlc, this.MaxPayloadDataLength);
@@ -325,15 +326,15 @@ namespace CALVETIX.Shared.Base
 			{
 				if (IsRemote)
 				{
-					return (byte)CanMessageType.RemoteFrame;
+					return (byte)CanMessageType.REMOTE;
 				}
 				if (IsRx)
 				{
-					return (byte)CanMessageType.ReceiveFrame;
+					return (byte)CanMessageType.RECEIVE;
 				}
 				if (IsTx)
 				{
-					return (byte)CanMessageType.TransmitFrame;
+					return (byte)CanMessageType.TRANSMIT;
 				}
 				return (byte)CanMessageType.Default;
 			}

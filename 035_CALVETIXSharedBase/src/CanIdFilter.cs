@@ -678,7 +678,7 @@ namespace CALVETIX.Shared.Base
 		/// <param name="idStart">The identifier start.</param>
 		/// <param name="idEnd">The identifier end.</param>
 		public CanIdFilterEntry(int connector, uint idStart, uint idEnd)
-			: this(connector, idStart, idEnd, System.String.Empty, System.String.Empty, System.String.Empty, Types.ProtocolTypes.NONE)
+			: this(connector, idStart, idEnd, System.String.Empty, System.String.Empty, System.String.Empty, Types.ProtocolTypes.None)
 		{
 		}
 

@@ -649,7 +649,7 @@ namespace CALVETIX.Shared.Base
 						{
 							// in order to check if file exists, we would have to check for length as well,
 							// however, we dont have a length in the acceptance filter file
-							ProtocolTypes proto = ProtocolTypes.Unknown;
+							ProtocolTypes proto = ProtocolTypes.None;
 
 							// get protocol used in this database
 							XmlNode protoTypeNode = dbFile.SelectSingleNode(CAN_DB_PROTOCOL_TYPE);
@@ -660,19 +660,19 @@ namespace CALVETIX.Shared.Base
 								switch (protoTypeNode.InnerText)
 								{
 									case "FreeRunning":
-										proto = ProtocolTypes.CAN;
+										proto = ProtocolTypes.FreeRunning;
 										break;
 									case "LIN":
 										proto = ProtocolTypes.LIN;
 										break;
 									case "FlexRay":
-										proto = ProtocolTypes.FLEXRAY;
+										proto = ProtocolTypes.FlexRay;
 										break;
 								}
 							}
 
 							// don't handle unknown
-							if (proto == ProtocolTypes.CAN || proto == ProtocolTypes.LIN)
+							if (proto == ProtocolTypes.FreeRunning || proto == ProtocolTypes.LIN)
 							{
 								string variantName = string.Empty;
 								XmlNode variantNameNode = dbFile.SelectSingleNode(CAN_DB_VARIANT_NAME);
@@ -904,13 +904,13 @@ namespace CALVETIX.Shared.Base
 						XmlNode protoTypeNode = xmlDoc.CreateElement(CAN_DB_PROTOCOL_TYPE);
 						switch (msgEntry.ProtocolType)
 						{
-							case ProtocolTypes.CAN:
+							case ProtocolTypes.FreeRunning:
 								protoTypeNode.InnerText = "FreeRunning";
 								break;
 							case ProtocolTypes.LIN:
 								protoTypeNode.InnerText = "LIN";
 								break;
-							case ProtocolTypes.FLEXRAY:
+							case ProtocolTypes.FlexRay:
 								protoTypeNode.InnerText = "FlexRay";
 								break;
 							default:

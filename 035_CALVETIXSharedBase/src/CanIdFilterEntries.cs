@@ -379,7 +379,6 @@ namespace CALVETIX.Shared.Base
 		IUdsDiagnosticStatusBit Bit6 { get; }
 		IUdsDiagnosticStatusBit Bit7 { get; }
 	}
-	public delegate String UdsDiagnosticTroubleCodeToTextDelegate(double value);
 	public interface IUdsDiagnosticTroubleCode
 	{
 		Int32 Value { get; }

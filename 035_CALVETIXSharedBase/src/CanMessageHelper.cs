@@ -109,12 +109,12 @@ namespace CALVETIX.Shared.Base
         {
             switch (byteOrder)
             {
-                case ByteOrder.Intel:
+                case ByteOrder.INTEL:
                     firstBit = startBit;
                     lastBit = firstBit + bitCount - 1;
                     break;
 
-                case ByteOrder.MotorolaForwardMsb:
+                case ByteOrder.MOTOROLA_FORW:
                     firstBit = CanMessageHelper.MotorolaToIntelStartbit(startBit, bitCount);
                     lastBit = firstBit + bitCount - 1;
                     break;
@@ -135,7 +135,7 @@ namespace CALVETIX.Shared.Base
         /// CAN FD DLC values 9 to 15 map to the fixed lengths 12 to 64. Values 0 to 8, and any
         /// value above 15, are returned unchanged.
         /// </summary>
-        public static byte GetCanFdLengthFromDlc(byte dlc)
+        public static byte GetCanFdLengthFromDlc(this byte dlc)
         {
             switch (dlc)
             {
@@ -162,7 +162,7 @@ namespace CALVETIX.Shared.Base
         /// Only the exact CAN FD lengths are accepted. Any length in between, such as 10, returns
         /// 255, and callers must treat 255 as invalid.
         /// </summary>
-        public static byte GetCanFdDlcFromLength(byte length)
+        public static byte GetCanFdDlcFromLength(this byte length)
         {
             switch (length)
             {
@@ -300,7 +300,7 @@ namespace CALVETIX.Shared.Base
 
             switch (byteOrder)
             {
-                case ByteOrder.Intel:
+                case ByteOrder.INTEL:
                     for (int i = startBit; i < startBit + bitCount; i++)
                     {
                         if (bits[i])
@@ -315,7 +315,7 @@ namespace CALVETIX.Shared.Base
 
                     break;
 
-                case ByteOrder.MotorolaForwardMsb:
+                case ByteOrder.MOTOROLA_FORW:
                     // Whole bytes that start at bit 7 of a byte lie in a contiguous Intel range,
                     // so one loop is enough and no per-bit conversion is needed.
                     if (bitCount % 8 == 0 && ((startBit + 1) % 8 == 0))

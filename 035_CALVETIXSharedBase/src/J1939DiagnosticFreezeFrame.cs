@@ -102,7 +102,7 @@ namespace CALVETIX.Shared.Base
         /// </summary>
         public ValueWithUnit ScaledValue 
         {
-            get { return new ValueWithUnit(RawValue, PhysicalDimensionTypes.Degree, 0); }
+            get { return new ValueWithUnit(RawValue, PhysicalDimensionTypes.Percent, 0); }
         }
     }
 

@@ -15,7 +15,7 @@ namespace CALVETIX.Shared.Base
 
 		//CREATE
 		public LinFrame(UInt16 interfaceIndex, UInt32 identifier, byte dlc, bool isTransmit, byte[] payloadData)
-			 : base(DataType.Lin)
+			 : base(DataType.LIN_TRAFFIC)
 		{
 			byte t = GetMessageType(false, isTransmit, false);
 			SetMessageType(t);
@@ -32,10 +32,10 @@ namespace CALVETIX.Shared.Base
 				// The copy length is capped at the maximum payload length, but payloadData must
 				// still hold at least dlc bytes.
 				dlc = Math.Min(dlc, (byte)MaxPayloadDataLength);
-				Array.Copy(payloadData, 0, FrameDataBytes, CanFrame.PosFirstData, dlc);
-				FrameDataBytes[CanFrame.PosDlc] = Math.Min(dlc, (byte)MaxPayloadDataLength);
+				Array.Copy(payloadData, 0, FrameDataBytes, PosFirstData, dlc);
+				FrameDataBytes[PosDlc] = Math.Min(dlc, (byte)MaxPayloadDataLength);
 			}
-			Array.Copy(bufferId, 0, FrameDataBytes, CanFrame.PosId, bufferId.Length);
+			Array.Copy(bufferId, 0, FrameDataBytes, PosId, bufferId.Length);
 		}
 
 		#region ITrafficData Members

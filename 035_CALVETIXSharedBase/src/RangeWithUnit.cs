@@ -97,7 +97,7 @@ namespace CALVETIX.Shared.Base
 			// incoming value, so both bounds end up with the same unit.
 			set
 			{
-				if (minValue.UnitType == PhysicalDimensionTypes.invalid)
+				if (minValue.UnitType == PhysicalDimensionTypes.UNKNOWN)
 					maxValue.UnitString = value.UnitString;
 				minValue = value;
 			}
@@ -112,7 +112,7 @@ namespace CALVETIX.Shared.Base
 			// This mirrors MinValue: an invalid maximum makes the minimum take the new unit text.
 			set
 			{
-				if (maxValue.UnitType == PhysicalDimensionTypes.invalid)
+				if (maxValue.UnitType == PhysicalDimensionTypes.UNKNOWN)
 					minValue.UnitString = value.UnitString;
 				maxValue = value;
 			}
@@ -189,8 +189,8 @@ namespace CALVETIX.Shared.Base
 		public string ToString(bool asUserUnit)
 		{
 			if (!asUserUnit ||
-					PhysicalDimension == PhysicalDimensionTypes.invalid ||
-					PhysicalDimension == PhysicalDimensionTypes.unknown)
+					PhysicalDimension == PhysicalDimensionTypes.UNKNOWN ||
+					PhysicalDimension == PhysicalDimensionTypes.UNKNOWN)
 				return ToString();
 			UInt16 userUnit = UnitConverter.UserUnit(PhysicalDimension);
 			ValueWithUnit minUser = new ValueWithUnit(minValue.UserUnitValue, PhysicalDimension, userUnit);

@@ -13,8 +13,8 @@ namespace CALVETIX.Shared.Base
 			// LIN keeps the low seven bits. Other buses keep mask 0x2F, so bits 0x10, 0x40 and
 			// 0x80 are ignored, including the LIN flag 0x80 that LinFrame sets.
 			byte t = buffer[offset];
-			// Only DataType.Lin uses the 0x7F mask, so Lin2 records are masked with 0x2F.
-			if (dataType == Shared.Types.DataType.Lin)
+			// Only DataType.LIN_TRAFFIC uses the 0x7F mask, so Lin2 records are masked with 0x2F.
+			if (dataType == Shared.Types.DataType.LIN_TRAFFIC)
 				t = (byte)(t & 0x7F);
 			else
 				t = (byte)(t & 0x2F);
@@ -83,15 +83,15 @@ namespace CALVETIX.Shared.Base
 		{
 			switch (dataType)
 			{
-				case Shared.Types.DataType.Can:
+				case Shared.Types.DataType.CAN_TRAFFIC:
 				case Shared.Types.DataType.Can2:
 				case Shared.Types.DataType.Obdii:
 				case Shared.Types.DataType.SimOut:
 					return InterpreteCanFromBuffer(buffer, offset, dataType);
-				case Shared.Types.DataType.Flexray:
+				case Shared.Types.DataType.FLEXRAY_TRAFFIC:
 				case Shared.Types.DataType.FlexrayDynamic:
 					return InterpreteFlexRayFromBuffer(buffer, offset, dataType);
-				case Shared.Types.DataType.Lin:
+				case Shared.Types.DataType.LIN_TRAFFIC:
 				case Shared.Types.DataType.Lin2:
 					return InterpreteLinFromBuffer(buffer, offset, dataType);
 				default:
@@ -265,12 +265,12 @@ namespace CALVETIX.Shared.Base
 
 		static internal bool IsLin(Shared.Types.DataType dataType)
 		{
-			return dataType == Shared.Types.DataType.Lin || dataType == Shared.Types.DataType.Lin2;
+			return dataType == Shared.Types.DataType.LIN_TRAFFIC || dataType == Shared.Types.DataType.Lin2;
 		}
 
 		static internal bool IsCan(Shared.Types.DataType dataType)
 		{
-			return dataType == Shared.Types.DataType.Can ||
+			return dataType == Shared.Types.DataType.CAN_TRAFFIC ||
 					 dataType == Shared.Types.DataType.Can2 ||
 					 dataType == Shared.Types.DataType.Obdii ||
 					 dataType == Shared.Types.DataType.SimOut;

@@ -77,7 +77,7 @@ namespace CALVETIX.Shared.Base
 			standardUnits.Add(PhysicalDimensionTypes.MassFlowRate, new StandardUnitDef(Resources.PHYSICAL_DIMENSION_NAME_MASS_FLOW_RATE, "kg/s", true));
 			standardUnits.Add(PhysicalDimensionTypes.Angle, new StandardUnitDef(Resources.PHYSICAL_DIMENSION_NAME_ANGLE, "rad", false));
 			standardUnits.Add(PhysicalDimensionTypes.Strain, new StandardUnitDef(Resources.PHYSICAL_DIMENSION_NAME_STRAIN, "µm/m", true));
-			standardUnits.Add(PhysicalDimensionTypes.BaudRate, new StandardUnitDef(Resources.PHYSICAL_DIMENSION_NAME_BAUD_RATE, "Bd", true));
+			standardUnits.Add(PhysicalDimensionTypes.BaudeRate, new StandardUnitDef(Resources.PHYSICAL_DIMENSION_NAME_BAUD_RATE, "Bd", true));
 			standardUnits.Add(PhysicalDimensionTypes.Percent, new StandardUnitDef(Resources.PHYSICAL_DIMENSION_NAME_PERCENT, "%", false));
 			standardUnits.Add(PhysicalDimensionTypes.ByteSpace, new StandardUnitDef(Resources.PHYSICAL_DIMENSION_NAME_BYTE_SPACE, "MB", false));
 			standardUnits.Add(PhysicalDimensionTypes.Acceleration, new StandardUnitDef(Resources.PHYSICAL_DIMENSION_NAME_ACCELERATION, "m/s²", true));
@@ -594,7 +594,7 @@ namespace CALVETIX.Shared.Base
 		public static PhysicalDimensionTypes PhysicalDimensionType(string name)
 		{
 			if(string.IsNullOrEmpty(name))
-				return PhysicalDimensionTypes.None;
+				return PhysicalDimensionTypes.NONE;
 			
 			// Throws when no list has been loaded, because PhysicalDimensions is null then.
 			foreach(PhysicalDimension pd in PhysicalDimensions)

@@ -57,7 +57,7 @@ namespace CALVETIX.Shared.Base
         /// <summary>
         /// physical dimension type
         /// </summary>
-        private PhysicalDimensionTypes type = PhysicalDimensionTypes.Unknown;
+        private PhysicalDimensionTypes type = PhysicalDimensionTypes.UNKNOWN;
 
         /// <summary>
         /// unit subtype
@@ -122,7 +122,7 @@ namespace CALVETIX.Shared.Base
         /// <param name="inverseUnit">flag for inverse unit coefficient (inverse = true)</param>
         /// <param name="metricUnit">flag for metric (SI_Praefix allowed) units</param>
         /// <param name="unitDisplayVariants">additional display variants</param>
-        public UnitDefinition(PhysicalDimensionTypes dimType, ushort unitSubType, double unitScalingFactor, double unitScalingOffset, string unitName, bool inverseUnit, bool metricUnit, List<UnitDisplayVariant> unitDisplayVariants)
+        public UnitDefinition(PhysicalDimensionTypes dimType, ushort unitSubType, double unitScalingFactor, double unitScalingOffset, string unitName, bool inverseUnit, bool metricUnit, List<UnitDisplayVariant> unitDisplayVariants = null)
         {
             type = dimType;
             subType = unitSubType;

@@ -1,0 +1,61 @@
+using System;
+using CALVETIX.Shared.Base;
+using CALVETIX.Shared.Types;
+using Xunit;
+
+namespace CALVETIX.Tests.SharedBase
+{
+    public class TrafficTests
+    {
+        // Record layout: type, DLC, payload, then flags, interface and identifier in the last 6 bytes.
+        private static byte[] Record(int size, byte type, byte dlc, uint id, params byte[] data)
+        {
+            var buffer = new byte[size];
+            buffer[0] = type;
+            buffer[1] = dlc;
+            Array.Copy(data, 0, buffer, 2, data.Length);
+            Array.Copy(BitConverter.GetBytes(id), 0, buffer, size - 4, 4);
+            return buffer;
+        }
+
+        [Fact]
+        public void CanFrameIsDecoded()
+        {
+            var frame = TrafficInterpretationHelper.HandleTraffic(Record(16, 0x01, 3, 0x123, 0xAA, 0xBB, 0xCC), 0, DataType.CAN_TRAFFIC);
+            Assert.True(frame.IsCan && frame.IsRx && !frame.IsCanFd);
+            Assert.Equal("123 Rx d 3 AA BB CC", frame.ToString());
+
+            var extended = TrafficInterpretationHelper.HandleTraffic(Record(16, 0x02, 0, 0x80000000 | 0x1ABCDE), 0, DataType.CAN_TRAFFIC);
+            Assert.Equal("1ABCDEx Tx d 0", extended.ToString());
+        }
+
+        [Fact]
+        public void CanFdFrameIsDecoded()
+        {
+            var data = new byte[12];
+            for (byte i = 0; i < data.Length; i++) data[i] = i;
+            // Receive frame with FD and bitrate-switch bits; DLC 9 stands for 12 bytes.
+            var buffer = Record(72, 0xC1, 9, 0x123, data);
+            buffer[66] = 0x80;
+            var frame = TrafficInterpretationHelper.InterpreteCanFromBuffer(buffer, 0, DataType.CanIfCtrlRx);
+            Assert.True(frame.IsCanFd);
+            Assert.Equal("CANFD Rx 123 1 0 9 12 00 01 02 03 04 05 06 07 08 09 0A 0B", frame.ToTrafficAsciiString());
+        }
+
+        [Fact]
+        public void LinFrameIsDecoded()
+        {
+            var frame = TrafficInterpretationHelper.HandleTraffic(Record(16, 0x81, 2, 0x3C, 0x11, 0x22), 0, DataType.LIN_TRAFFIC);
+            Assert.True(frame.IsLin && !frame.IsCan);
+            Assert.Equal("3C Rx d 2 11 22", frame.ToString());
+        }
+
+        [Theory]
+        [InlineData(0x03, DataType.CAN_TRAFFIC)] // no such frame type
+        [InlineData(0x01, DataType.FLOAT64)]     // no traffic decoder for the type
+        public void UndecodableRecordGivesNothing(byte type, DataType dataType)
+        {
+            Assert.Equal(string.Empty, TrafficInterpretationHelper.HandleTrafficAsString(Record(16, type, 0, 1), 0, dataType));
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using CALVETIX.Shared.Base;
+using CALVETIX.Shared.Types;
+using Xunit;
+
+namespace CALVETIX.Tests.SharedBase
+{
+    // UnitConverter keeps its unit list in static state: all its tests stay in this one class.
+    public class UnitTests
+    {
+        public UnitTests()
+        {
+            UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
+        }
+
+        [Fact]
+        public void UnitLookupAndConversion()
+        {
+            Assert.Equal(((uint)PhysicalDimensionTypes.Speed << 16) + 1, UnitConverter.UnitTag("km/h"));
+            Assert.Equal("°F", UnitConverter.UnitName(PhysicalDimensionTypes.Temperature, 1));
+            Assert.Equal(PhysicalDimensionTypes.Length, UnitConverter.PhysicalDimensionType("Length"));
+
+            var speed = new ValueWithUnit("72 km/h", PhysicalDimensionTypes.Speed);
+            Assert.Equal(20, speed.Value, 9);
+            Assert.Equal(44.7387, speed.ValueAs("mph"), 3);
+            Assert.Equal(20, new ValueWithUnit("68 °F", PhysicalDimensionTypes.Temperature).Value, 9);
+            Assert.Equal(0.005, new ValueWithUnit("5 mV", PhysicalDimensionTypes.Voltage).Value, 12);
+        }
+
+        [Fact]
+        public void UnknownUnitOrDimensionNameIsReported()
+        {
+            Assert.Equal(0xFFFF0000u, UnitConverter.UnitTag("furlong"));
+            Assert.Equal(PhysicalDimensionTypes.Undefined, UnitConverter.PhysicalDimensionType("Charm"));
+            Assert.Equal(PhysicalDimensionTypes.NONE, UnitConverter.PhysicalDimensionType(""));
+            var e = Assert.Throws<ApplicationException>(() => new ValueWithUnit("5 s", PhysicalDimensionTypes.Voltage));
+            Assert.Contains("Voltage", e.Message);
+        }
+    }
+}
