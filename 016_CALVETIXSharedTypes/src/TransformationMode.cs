@@ -18,5 +18,15 @@ namespace CALVETIX.Shared.Types {
         TimeSpan = 20,
 
         TimeAbsolute = 21,
+
+        /// <summary>
+        /// No mode set yet (the start value of an imported verbal table).
+        /// </summary>
+        Unkown = -1,
+
+        /// <summary>
+        /// Numeric: the raw value taken as integer.
+        /// </summary>
+        Integer = 2,
     }
 }

@@ -59,7 +59,7 @@ namespace CALVETIX.Acquisition.Model
 			// Reverse byte order?
 			if (tempData.Length > 1)
 			{
-				if (axisDesc.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_FIRST || axisDesc.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_LAST)
+				if (axisDesc.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_FORW || axisDesc.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_BACK)
 				{
 					Array.Reverse(tempData);
 				}
@@ -128,7 +128,7 @@ namespace CALVETIX.Acquisition.Model
 			// Reverse byte order?
 			if (tempData.Length > 1)
 			{
-				if (description.AxisDescriptionX.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_FIRST || description.AxisDescriptionX.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_LAST)
+				if (description.AxisDescriptionX.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_FORW || description.AxisDescriptionX.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_BACK)
 				{
 					Array.Reverse(tempData);
 				}
@@ -168,7 +168,7 @@ namespace CALVETIX.Acquisition.Model
 			// Reverse byte order?
 			if (tempData.Length > 1)
 			{
-				if (axisDesc.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_FIRST || axisDesc.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_LAST)
+				if (axisDesc.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_FORW || axisDesc.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_BACK)
 				{
 					Array.Reverse(tempData);
 				}
@@ -249,8 +249,8 @@ namespace CALVETIX.Acquisition.Model
 
 			if (rawPointValue.Length > 1)
 			{
-				if (characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_FIRST ||
-					characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_LAST)
+				if (characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_FORW ||
+					characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_BACK)
 				{
 					Array.Reverse(rawPointValue);
 				}
@@ -299,8 +299,8 @@ namespace CALVETIX.Acquisition.Model
 
 			if (rawPointValue.Length > 1)
 			{
-				if (characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_FIRST ||
-					characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_LAST)
+				if (characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_FORW ||
+					characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_BACK)
 				{
 					Array.Reverse(rawPointValue);
 				}
@@ -390,7 +390,7 @@ namespace CALVETIX.Acquisition.Model
 			// Reverse byte order?
 			if (tempData.Length > 1)
 			{
-				if (description.AxisDescriptionY.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_FIRST || description.AxisDescriptionY.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_LAST)
+				if (description.AxisDescriptionY.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_FORW || description.AxisDescriptionY.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_BACK)
 				{
 					Array.Reverse(tempData);
 				}
@@ -493,8 +493,8 @@ namespace CALVETIX.Acquisition.Model
 
 			if (rawPointValue.Length > 1)
 			{
-				if (characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_FIRST ||
-					characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_LAST)
+				if (characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_FORW ||
+					characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_BACK)
 				{
 					Array.Reverse(rawPointValue);
 				}
@@ -528,8 +528,8 @@ namespace CALVETIX.Acquisition.Model
 
 			if (rawPointValue.Length > 1)
 			{
-				if (characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_FIRST ||
-					characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_LAST)
+				if (characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_FORW ||
+					characteristic.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_BACK)
 				{
 					Array.Reverse(rawPointValue);
 				}
@@ -626,7 +626,7 @@ namespace CALVETIX.Acquisition.Model
 			}
 
 			double value = 0;
-			if (desc.DepositType == InputQuantityDepositType.Absolute)
+			if (desc.DepositType == DepositType.Absolute)
 			{
 				value = desc.FixAxisDescription.FixAxisPoints[index];
 			}
@@ -776,7 +776,7 @@ namespace CALVETIX.Acquisition.Model
 				return true;
 			}
 
-			if (description.CalibrationAccess != ReadWriteAccessTypes.ReadWrite)
+			if (description.CalibrationAccess != CalibrationAccess.CALIBRATION)
 			{
 				return false;
 			}
@@ -801,7 +801,7 @@ namespace CALVETIX.Acquisition.Model
 				return true;
 			}
 
-			if (description.CalibrationAccess != ReadWriteAccessTypes.ReadWrite)
+			if (description.CalibrationAccess != CalibrationAccess.CALIBRATION)
 			{
 				return false;
 			}
@@ -839,7 +839,7 @@ namespace CALVETIX.Acquisition.Model
 				return true;
 			}
 
-			if (description.CalibrationAccess != ReadWriteAccessTypes.ReadWrite)
+			if (description.CalibrationAccess != CalibrationAccess.CALIBRATION)
 			{
 				return false;
 			}
@@ -1144,25 +1144,25 @@ namespace CALVETIX.Acquisition.Model
 		{
 			switch (dataType)
 			{
-				case DataType.UBYTE:
+				case DataType.U_INT8:
 					return "UINT(8)";
-				case DataType.SBYTE:
+				case DataType.INT8:
 					return "INT(8)";
-				case DataType.UWORD:
+				case DataType.U_INT16:
 					return "UINT(16)";
-				case DataType.SWORD:
+				case DataType.INT16:
 					return "INT(16)";
-				case DataType.ULONG:
+				case DataType.U_INT32:
 					return "UINT(32)";
-				case DataType.SLONG:
+				case DataType.INT32:
 					return "INT(32)";
-				case DataType.UINT64:
+				case DataType.U_INT64:
 					return "UINT(64)";
-				case DataType.SINT64:
+				case DataType.INT64:
 					return "INT(64)";
-				case DataType.FLOAT:
+				case DataType.FLOAT32:
 					return "FLOAT";
-				case DataType.DOUBLE:
+				case DataType.FLOAT64:
 					return "DOUBLE";
 				default:
 					return string.Empty;
@@ -1284,7 +1284,7 @@ namespace CALVETIX.Acquisition.Model
 			characteristicName = string.Empty;
 			arraySizeY = 0;
 			arraySizeX = 0;
-			dataType = DataType.UNDEF;
+			dataType = DataType.UNDEFINED;
 			unscaledFirstValue = 0;
 
 			// Skip empty lines
@@ -1377,16 +1377,16 @@ namespace CALVETIX.Acquisition.Model
 						switch (tokens[1])
 						{
 							case "8":
-								dataType = DataType.UBYTE;
+								dataType = DataType.U_INT8;
 								break;
 							case "16":
-								dataType = DataType.UWORD;
+								dataType = DataType.U_INT16;
 								break;
 							case "32":
-								dataType = DataType.ULONG;
+								dataType = DataType.U_INT32;
 								break;
 							case "64":
-								dataType = DataType.UINT64;
+								dataType = DataType.U_INT64;
 								break;
 						}
 					}
@@ -1397,16 +1397,16 @@ namespace CALVETIX.Acquisition.Model
 						switch (tokens[1].Trim(' ', ')'))
 						{
 							case "8":
-								dataType = DataType.SBYTE;
+								dataType = DataType.INT8;
 								break;
 							case "16":
-								dataType = DataType.SWORD;
+								dataType = DataType.INT16;
 								break;
 							case "32":
-								dataType = DataType.SLONG;
+								dataType = DataType.INT32;
 								break;
 							case "64":
-								dataType = DataType.SINT64;
+								dataType = DataType.INT64;
 								break;
 						}
 					}
@@ -1414,19 +1414,19 @@ namespace CALVETIX.Acquisition.Model
 				case "FLOAT":
 					if (tokens.Length == 1)
 					{
-						dataType = DataType.FLOAT;
+						dataType = DataType.FLOAT32;
 					}
 					break;
 				case "DOUBLE":
 					if (tokens.Length == 1)
 					{
-						dataType = DataType.DOUBLE;
+						dataType = DataType.FLOAT64;
 					}
 					break;
 			}
 
 			// Unknown type names or bit widths leave UNDEF, and the block is rejected.
-			if (dataType == DataType.UNDEF)
+			if (dataType == DataType.UNDEFINED)
 			{
 				return false;
 			}
@@ -1549,45 +1549,45 @@ namespace CALVETIX.Acquisition.Model
 
 			switch (dataType)
 			{
-				case DataType.UBYTE:
+				case DataType.U_INT8:
 					byte outVal = Convert.ToByte(unscaled);
 					retVal = new byte[] { outVal };
 					break;
 
-				case DataType.SBYTE:
+				case DataType.INT8:
 					SByte outValS = Convert.ToSByte(unscaled);
 					retVal = new byte[] { (byte)outValS };
 					break;
 
-				case DataType.UWORD:
+				case DataType.U_INT16:
 					retVal = BitConverter.GetBytes(Convert.ToUInt16(unscaled));
 					break;
 
-				case DataType.SWORD:
+				case DataType.INT16:
 					retVal = BitConverter.GetBytes(Convert.ToInt16(unscaled));
 					break;
 
-				case DataType.ULONG:
+				case DataType.U_INT32:
 					retVal = BitConverter.GetBytes(Convert.ToUInt32(unscaled));
 					break;
 
-				case DataType.SLONG:
+				case DataType.INT32:
 					retVal = BitConverter.GetBytes(Convert.ToInt32(unscaled));
 					break;
 
-				case DataType.UINT64:
+				case DataType.U_INT64:
 					retVal = BitConverter.GetBytes(Convert.ToUInt64(unscaled));
 					break;
 
-				case DataType.SINT64:
+				case DataType.INT64:
 					retVal = BitConverter.GetBytes(Convert.ToInt64(unscaled));
 					break;
 
-				case DataType.FLOAT:
+				case DataType.FLOAT32:
 					retVal = BitConverter.GetBytes(Convert.ToSingle(unscaled));
 					break;
 
-				case DataType.DOUBLE:
+				case DataType.FLOAT64:
 					retVal = BitConverter.GetBytes(Convert.ToDouble(unscaled));
 					break;
 			}
@@ -1611,8 +1611,8 @@ namespace CALVETIX.Acquisition.Model
 			switch (dataType)
 			{
 				// Align 8bit data. For performance just return if alignment is set to 0 or 1.
-				case DataType.UBYTE:
-				case DataType.SBYTE:
+				case DataType.U_INT8:
+				case DataType.INT8:
 					if (recordLayout.AlignmentByte > 1)
 					{
 						uint alignmentOffset = address % recordLayout.AlignmentByte;
@@ -1624,8 +1624,8 @@ namespace CALVETIX.Acquisition.Model
 					break;
 
 				// Align 16bit data.
-				case DataType.UWORD:
-				case DataType.SWORD:
+				case DataType.U_INT16:
+				case DataType.INT16:
 					if (recordLayout.AlignmentWord > 1)
 					{
 						uint alignmentOffset = address % recordLayout.AlignmentWord;
@@ -1637,8 +1637,8 @@ namespace CALVETIX.Acquisition.Model
 					break;
 
 				// Align 32bit data.
-				case DataType.ULONG:
-				case DataType.SLONG:
+				case DataType.U_INT32:
+				case DataType.INT32:
 					if (recordLayout.AlignmentLong > 1)
 					{
 						uint alignmentOffset = address % recordLayout.AlignmentLong;
@@ -1650,8 +1650,8 @@ namespace CALVETIX.Acquisition.Model
 					break;
 
 				// Align 64bit data.
-				case DataType.UINT64:
-				case DataType.SINT64:
+				case DataType.U_INT64:
+				case DataType.INT64:
 					if (recordLayout.AlignmentInt64 > 1)
 					{
 						uint alignmentOffset = address % recordLayout.AlignmentInt64;
@@ -1663,7 +1663,7 @@ namespace CALVETIX.Acquisition.Model
 					break;
 
 				// Align float data.
-				case DataType.FLOAT:
+				case DataType.FLOAT32:
 					if (recordLayout.AlignmentFloat32 > 1)
 					{
 						uint alignmentOffset = address % recordLayout.AlignmentFloat32;
@@ -1674,7 +1674,7 @@ namespace CALVETIX.Acquisition.Model
 					}
 					break;
 
-				case DataType.DOUBLE:
+				case DataType.FLOAT64:
 					if (recordLayout.AlignmentFloat64 > 1)
 					{
 						uint alignmentOffset = address % recordLayout.AlignmentFloat64;
@@ -1714,7 +1714,7 @@ namespace CALVETIX.Acquisition.Model
 
 			if (axisPointData.Length > 1)
 			{
-				if (description.AxisDescriptionX.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_FIRST || description.AxisDescriptionX.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_LAST)
+				if (description.AxisDescriptionX.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_FORW || description.AxisDescriptionX.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_BACK)
 				{
 					Array.Reverse(axisPointData);
 				}
@@ -1751,7 +1751,7 @@ namespace CALVETIX.Acquisition.Model
 
 			if (axisPointData.Length > 1)
 			{
-				if (description.AxisDescriptionY.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_FIRST || description.AxisDescriptionY.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MSB_LAST)
+				if (description.AxisDescriptionY.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_FORW || description.AxisDescriptionY.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_BACK)
 				{
 					Array.Reverse(axisPointData);
 				}
@@ -1954,34 +1954,34 @@ namespace CALVETIX.Acquisition.Model
 		{
 			switch (dataType)
 			{
-				case DataType.SBYTE:
+				case DataType.INT8:
 					return (sbyte)bytes[0];
 
-				case DataType.UBYTE:
+				case DataType.U_INT8:
 					return (byte)bytes[0];
 
-				case DataType.SWORD:
+				case DataType.INT16:
 					return BitConverter.ToInt16(bytes, 0);
 
-				case DataType.UWORD:
+				case DataType.U_INT16:
 					return BitConverter.ToUInt16(bytes, 0);
 
-				case DataType.SLONG:
+				case DataType.INT32:
 					return BitConverter.ToInt32(bytes, 0);
 
-				case DataType.ULONG:
+				case DataType.U_INT32:
 					return BitConverter.ToUInt32(bytes, 0);
 
-				case DataType.FLOAT:
+				case DataType.FLOAT32:
 					return BitConverter.ToSingle(bytes, 0);
 
-				case DataType.SINT64:
+				case DataType.INT64:
 					return BitConverter.ToInt64(bytes, 0);
 
-				case DataType.UINT64:
+				case DataType.U_INT64:
 					return BitConverter.ToUInt64(bytes, 0);
 
-				case DataType.DOUBLE:
+				case DataType.FLOAT64:
 					return BitConverter.ToDouble(bytes, 0);
 
 				default:
@@ -1999,38 +1999,38 @@ namespace CALVETIX.Acquisition.Model
 			byte[] temp;
 			switch (dataType)
 			{
-				case DataType.SBYTE:
+				case DataType.INT8:
 					// SBYTE goes through short so that the low byte carries the two's-complement
 					// pattern. For example, -1 gives 0xFF.
 					temp = BitConverter.GetBytes((short)Convert.ToSByte(doubleValue));
 					return new byte[] { temp[0] };
 
-				case DataType.UBYTE:
+				case DataType.U_INT8:
 					temp = BitConverter.GetBytes((short)Convert.ToByte(doubleValue));
 					return new byte[] { temp[0] };
 
-				case DataType.SWORD:
+				case DataType.INT16:
 					return BitConverter.GetBytes(Convert.ToInt16(doubleValue));
 
-				case DataType.UWORD:
+				case DataType.U_INT16:
 					return BitConverter.GetBytes(Convert.ToUInt16(doubleValue));
 
-				case DataType.SLONG:
+				case DataType.INT32:
 					return BitConverter.GetBytes(Convert.ToInt32(doubleValue));
 
-				case DataType.ULONG:
+				case DataType.U_INT32:
 					return BitConverter.GetBytes(Convert.ToUInt32(doubleValue));
 
-				case DataType.FLOAT:
+				case DataType.FLOAT32:
 					return BitConverter.GetBytes(Convert.ToSingle(doubleValue));
 
-				case DataType.SINT64:
+				case DataType.INT64:
 					return BitConverter.GetBytes(Convert.ToInt64(doubleValue));
 
-				case DataType.UINT64:
+				case DataType.U_INT64:
 					return BitConverter.GetBytes(Convert.ToUInt64(doubleValue));
 
-				case DataType.DOUBLE:
+				case DataType.FLOAT64:
 					return BitConverter.GetBytes(doubleValue);
 
 				default:

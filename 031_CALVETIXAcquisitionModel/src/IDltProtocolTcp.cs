@@ -1,0 +1,9 @@
+namespace CALVETIX.Acquisition.Model
+{
+    /// <summary>
+    /// DLT over TCP.
+    /// </summary>
+    public interface IDltProtocolTcp : IDltProtocolEthernet
+    {
+    }
+}

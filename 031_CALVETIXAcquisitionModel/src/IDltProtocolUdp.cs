@@ -1,0 +1,9 @@
+namespace CALVETIX.Acquisition.Model
+{
+    /// <summary>
+    /// DLT over UDP.
+    /// </summary>
+    public interface IDltProtocolUdp : IDltProtocolEthernet
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CALVETIX.Acquisition.Model
+{
+    /// <summary>
+    /// The ODTs of a predefined DAQ list.
+    /// </summary>
+    public interface IOdtList : IGenericParamObjectCollection<IOdt>
+    {
+    }
+}

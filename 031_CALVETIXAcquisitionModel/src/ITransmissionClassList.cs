@@ -1,0 +1,9 @@
+namespace CALVETIX.Acquisition.Model
+{
+    /// <summary>
+    /// The transmission classes of a GMLAN protocol.
+    /// </summary>
+    public interface ITransmissionClassList : IGenericParamObjectCollection<ITransmissionClass>
+    {
+    }
+}
