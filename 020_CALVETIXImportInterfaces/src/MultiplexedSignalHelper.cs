@@ -17,7 +17,7 @@ namespace CALVETIX.Import.Interfaces
         {
             int correctStartBit = mltiplexerSignal.MultiplexerStartBit;
             // If signal is motorola (or inverse motorola) convert the start bit into intel then calculate the filter value
-            if (mltiplexerSignal.MultiplexerByteOrder == Shared.Types.ByteOrder.MotorolaLsb || mltiplexerSignal.MultiplexerByteOrder == Shared.Types.ByteOrder.MotorolaMsb)
+            if (mltiplexerSignal.MultiplexerByteOrder == Shared.Types.ByteOrder.MOTOROLA_BACK || mltiplexerSignal.MultiplexerByteOrder == Shared.Types.ByteOrder.MOTOROLA_FORW)
             {
                 correctStartBit = CanMessageHelper.MotorolaToIntelStartbit(correctStartBit,
                                                                            mltiplexerSignal.MultiplexerBitCount);
@@ -40,7 +40,7 @@ namespace CALVETIX.Import.Interfaces
                 IDataFilter filter = factory.CreateDataFilter();
                 // Motorola filters are placed at descending byte indexes from the start byte,
                 // Intel filters at ascending ones.
-                if (mltiplexerSignal.MultiplexerByteOrder == Shared.Types.ByteOrder.MotorolaLsb || mltiplexerSignal.MultiplexerByteOrder == Shared.Types.ByteOrder.MotorolaMsb)
+                if (mltiplexerSignal.MultiplexerByteOrder == Shared.Types.ByteOrder.MOTOROLA_BACK || mltiplexerSignal.MultiplexerByteOrder == Shared.Types.ByteOrder.MOTOROLA_FORW)
                 {
                     filter.FilterIndex = (byte)((correctStartBit / 8) - i);
                 }

@@ -148,7 +148,7 @@ namespace CALVETIX.IPEmotion.Base
         {
             // The fixed Guid is passed with every print error message, so all of them carry the
             // same identifier.
-            LogMessageHandler.AddMessage(Shared.Base.ErrorHandling.MsgSink.Output, DateTime.Now, MessageType.Error,
+            LogMessageHandler.AddMessage(Shared.Base.ErrorHandling.MsgSink.MsgSinkOutputWindow, DateTime.Now, MessageType.Error,
                 Properties.Resources.ERROR_WHILE_PRINTING,
                 ApplicationSettings.ApplicationName, new Guid("D2A7CC78-D047-481D-B340-603D098A61AF"));
         }

@@ -396,7 +396,7 @@ namespace CALVETIX.IPEmotion.Base
       Init();
 
       // Calculate model version.
-      modelVersion = productVersionMajor << 16 | productVersionMinor << 8;
+      modelVersion = ProductVersionMajor << 16 | ProductVersionMinor << 8;
 
       // Update expert mode
       UpdateExpertMode();
@@ -2522,7 +2522,7 @@ namespace CALVETIX.IPEmotion.Base
       // A single information entry is reported when any option differed, not one per option.
       if (changed)
       {
-        ObjectStatusHandler.AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.Information, ApplicationName, Resources.OptionsAdapted));
+        ObjectStatusHandler.AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_INFORMATION, ApplicationName, Resources.OptionsAdapted));
       }
     }
 

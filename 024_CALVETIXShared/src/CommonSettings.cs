@@ -162,6 +162,23 @@ namespace CALVETIX.Shared
         }
         //---------------------------------------------------------
 
+        /// <summary>
+        /// Writes the settings file with the given formatting; the version attribute is left as it is.
+        /// </summary>
+        public void Save(string fileName, Formatting formatting)
+        {
+            if (settingsRootNode == null)
+            {
+                return;
+            }
+
+            using (XmlTextWriter writer = new XmlTextWriter(fileName, System.Text.Encoding.UTF8) { Formatting = formatting })
+            {
+                settingsFile.Save(writer);
+            }
+        }
+        //---------------------------------------------------------
+
         public int GetVersion()
         {
             if (settingsRootNode == null)

@@ -22,7 +22,7 @@ namespace CALVETIX.Shared.Base.ErrorHandling
         /// </summary>
         /// <param name="source">Source of the status info</param>
         /// <param name="info">Information of the status info</param>
-        public ConfigurationStatusInfo(String source, String info) : base(StatusType.Configuration, source, info) { }
+        public ConfigurationStatusInfo(String source, String info) : base(StatusType.STATUS_CONFIGURATION, source, info) { }
 
         /// <summary>
         /// Creates a new <see cref="ConfigurationStatusInfo"/> object.
@@ -48,7 +48,7 @@ namespace CALVETIX.Shared.Base.ErrorHandling
         /// <param name="source">Source of the status info</param>
         /// <param name="info">Information of the status info</param>
         /// <param name="sourceObject">Additional object as source</param>
-        public ConfigurationStatusInfo(String source, String info, Object sourceObject) : base(StatusType.Configuration, source, info, sourceObject) { }
+        public ConfigurationStatusInfo(String source, String info, Object sourceObject) : base(StatusType.STATUS_CONFIGURATION, source, info, sourceObject) { }
 
         /// <summary>
         /// Creates a new <see cref="ConfigurationStatusInfo"/> object.

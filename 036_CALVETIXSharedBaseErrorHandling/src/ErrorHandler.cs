@@ -150,9 +150,8 @@ namespace CALVETIX.Shared.Base.ErrorHandling
 			// entry.
 			errorInfos.Remove(errorInfo);
 
-			foreach(DictionaryEntry collection in errorInfosByContextName.Values)
+			foreach(ArrayList ai in errorInfosByContextName.Values)
 			{								
-				ArrayList ai = (ArrayList)collection.Value;
 				ai.Remove(errorInfo);
 			}
 		}

@@ -62,14 +62,14 @@ namespace CALVETIX.Shared.Base.ErrorHandling
 
       public bool ContainsInformation()
       {
-         return this.Any(status => status.StatusType == CALVETIX.Shared.Types.StatusType.Information);
+         return this.Any(status => status.StatusType == CALVETIX.Shared.Types.StatusType.STATUS_INFORMATION);
       }
 
       public void RemoveInformations()
       {
          for (int i = Count - 1; i >= 0; i--)
          {
-            if (this[i].StatusType == CALVETIX.Shared.Types.StatusType.Information)
+            if (this[i].StatusType == CALVETIX.Shared.Types.StatusType.STATUS_INFORMATION)
             {
                RemoveAt(i);
             }

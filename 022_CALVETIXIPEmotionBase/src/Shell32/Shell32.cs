@@ -18,6 +18,21 @@ namespace Shell32
     }
   }
   #endregion class Folder2 : Folder
+  #region class Folder
+  [Guid("BBCBDE60-C3FF-11CE-8350-444553540000")]
+  [DefaultMember("Title")]
+  [TypeIdentifier]
+  [ComImport]
+  public interface Folder
+  {
+    string Title
+    {
+      [DispId(0)]
+      [return: MarshalAs(UnmanagedType.BStr)]
+      get;
+    }
+  }
+  #endregion class Folder
   #region class FolderItem
   [Guid("FAC32C80-CBE4-11CE-8350-444553540000")]
   [DefaultMember("Name")]

@@ -1,0 +1,16 @@
+using System;
+
+namespace CALVETIX.Shared.Base.ErrorHandling
+{
+    /// <summary>Thrown by a property setter when the given value is not valid for it.</summary>
+    public class ParameterValueInvalidException : Exception
+    {
+        public ParameterValueInvalidException()
+        {
+        }
+
+        public ParameterValueInvalidException(string message) : base(message)
+        {
+        }
+    }
+}

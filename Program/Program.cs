@@ -1,0 +1,43 @@
+using System;
+using System.Windows.Forms;
+
+using CALVETIX.IPEmotion.Base;
+using CALVETIX.Shared;
+
+namespace CALVETIX.IPEmotion
+{
+    /// <summary>
+    /// The program's start: opens the settings from the workspace file beside the program, stops
+    /// an expired beta or release candidate, and closes the settings again on exit.
+    /// </summary>
+    internal static class Program
+    {
+        private const string WORKSPACE_FILE = "Workspace.bin";
+
+        [STAThread]
+        private static int Main()
+        {
+            ApplicationSettings.SetWorkspaceFile(WORKSPACE_FILE);
+            // Open runs ApplicationSettings.Init: settings file, culture, trace and message log.
+            Settings.Open();
+            try
+            {
+                int daysUsed, daysTotal;
+                if (!ApplicationSettings.IsRelease() &&
+                    ApplicationSettings.CheckBetaOrRcExpired(ApplicationSettings.WorkspaceFile, out daysUsed, out daysTotal))
+                {
+                    MessageBox.Show(string.Format("This {0} version has expired ({1} of {2} days used).",
+                                                  ApplicationSettings.ProductVersionEdition, daysUsed, daysTotal),
+                                    ApplicationSettings.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                    return 1;
+                }
+                return 0;
+            }
+            finally
+            {
+                // Close runs ApplicationSettings.Exit, which saves the settings if they changed.
+                Settings.Close();
+            }
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System.IO;
+using CALVETIX.Shared;
+
+namespace CALVETIX.Tests.Shared
+{
+    /// <summary>
+    /// The application settings are static: the tests that use them share one workspace, a temp
+    /// folder whose Workspace.bin keeps the settings (XmlPath) in the folder itself.
+    /// </summary>
+    internal static class TestWorkspace
+    {
+        private static string folder;
+
+        public static string Open()
+        {
+            if (folder == null)
+            {
+                folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
+                Directory.CreateDirectory(folder);
+                File.WriteAllText(folder + "Workspace.bin", "<Workspace><Version><major>2</major><minor>1</minor></Version><XmlPath>" + folder + "</XmlPath><Cultures><culture>en-US</culture></Cultures></Workspace>");
+                File.WriteAllText(folder + "Settings.xml", "<Settings Version=\"1\"><TraceSettings><categoryFilter>FF</categoryFilter></TraceSettings></Settings>");
+                ApplicationSettings.SetWorkspaceFile(folder, "Workspace.bin");
+                ApplicationSettings.Init();
+            }
+            return folder;
+        }
+    }
+}
