@@ -126,7 +126,7 @@ namespace CALVETIX.IPEmotion.Model
                 // Errors are traced and not rethrown. Properties read before the error keep their
                 // new values.
                 IpeTrace.Trace(IpeTrace.Severity.Error,
-                               IpeTrace.Filter.SyntaxError,
+                               IpeTrace.Filter.Error,
                                "IO",
                                "Error reding file {0}: {1}",
                                fileName,

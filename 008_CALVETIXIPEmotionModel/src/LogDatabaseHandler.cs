@@ -414,7 +414,7 @@ namespace CALVETIX.IPEmotion.Model
             try
             {
                 IpeTrace.Trace(IpeTrace.Severity.Error,
-                               IpeTrace.Filter.SyntaxError,
+                               IpeTrace.Filter.Error,
                                "Database",
                                "LogdatabaseHandler: Unerwartete Ausnahme: {0}",
                                exception.ToString());

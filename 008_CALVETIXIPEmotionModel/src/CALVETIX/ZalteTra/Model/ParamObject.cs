@@ -11,7 +11,7 @@ using CALVETIX.Shared.Types;
 using CALVETIX.Shared.Base.UndoRedo;
 using CALVETIX.Shared.Base.ErrorHandling;
 
-namespace CALVETIX.ZalteTra.Model
+namespace CALVETIX.IPEmotion.Model
 {
 	/// <summary>
 	/// Instances of this class and its derivatives form the object tree. Parents are responsible
@@ -227,14 +227,14 @@ namespace CALVETIX.ZalteTra.Model
 			// SetValue needs an existing key and AddValue needs a missing one; SetOrAddValue
 			// accepts either.
 			if(!HasValue(key))
-				throw new ExtendedApplicationException(ErrorCode.NOT_FOUND).AddInfo(AddInfoKey.VALUE, key).AddInfo(AddInfoKey.PARENT, this);
+				throw new ExtendedApplicationException(ErrorCode.KeyNotExists).AddInfo(AddInfoKey.VALUE, key).AddInfo(AddInfoKey.PARENT, this);
 			SetOrAddValue(key, value);
 		}
 
 		public void AddValue(object key, object value)
 		{
 			if(HasValue(key))
-				throw new ExtendedApplicationException(ErrorCode.ALREADY_EXISTING).AddInfo(AddInfoKey.VALUE, key).AddInfo(AddInfoKey.PARENT, this);
+				throw new ExtendedApplicationException(ErrorCode.KeyAlreadyExists).AddInfo(AddInfoKey.VALUE, key).AddInfo(AddInfoKey.PARENT, this);
 			SetOrAddValue(key, value);
 		}
 
@@ -888,7 +888,7 @@ namespace CALVETIX.ZalteTra.Model
 		public void SetRecordableValue(object key, object value)
 		{
 			if (!HasValue(key))
-				throw new ExtendedApplicationException(ErrorCode.NOT_FOUND).AddInfo(AddInfoKey.VALUE, key).AddInfo(AddInfoKey.PARENT, this);
+				throw new ExtendedApplicationException(ErrorCode.KeyNotExists).AddInfo(AddInfoKey.VALUE, key).AddInfo(AddInfoKey.PARENT, this);
 			SetOrAddRecordableValue(key, value);
 		}
 
