@@ -38,6 +38,16 @@ namespace CALVETIX.GarleVia.Wrapper
         /// <summary>
         /// Instance is variable double
         /// </summary>
-        OperandVariableDouble = 18
+        OperandVariableDouble = 18,
+
+        /// <summary>
+        /// Instance is external operator (user function or user object) with operands of any data type
+        /// </summary>
+        OperatorExternalGeneral = 3,
+
+        /// <summary>
+        /// Instance is external operator (user function or user object) whose operands are all FLOAT64
+        /// </summary>
+        OperatorExternalNumerical = 4
     }
 }

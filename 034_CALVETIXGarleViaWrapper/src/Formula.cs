@@ -172,6 +172,18 @@ namespace CALVETIX.GarleVia.Wrapper
         /// </summary>
         public const UInt32 E_BUFFER_SIZE = 0xE1000020;
 
+        /// <summary>
+        /// Parse results that callers test for by name.
+        /// </summary>
+        public enum PARSE_FORMULA_RESULT : uint
+        {
+            /// <summary>
+            /// A name in the formula (a user function, or a variable in quotes) is not known; the engine reports it with
+            /// the code of E_INVALID_VARIABLE.
+            /// </summary>
+            PARSE_FORMULA_ERROR_USER_FUNCTION_NOT_FOUND = E_INVALID_VARIABLE
+        }
+
         #endregion
 
         /// <summary>

@@ -87,6 +87,17 @@ namespace CALVETIX.GarleVia.Wrapper
 	public class UserFunctionInitParameter : UserFunctionParameter
 	{
 	    /// <summary>
+	    /// Parameter type codes of init parameters, as GetParameterType returns them.
+	    /// </summary>
+		public enum Type
+		{
+			/// <summary>
+			/// Init parameter of the type string.
+			/// </summary>
+			PARAMETER_TYPE_INITPARAM_TEXT = ExternalParameterType.PARAMETER_TYPE_INIT_PARAMETER_STRING
+		}
+
+	    /// <summary>
 	    /// Determines whether this instance is init parameter.
 	    /// </summary>
 	    /// <returns><c>true</c> if this instance is init parameter; otherwise, <c>false</c>.</returns>

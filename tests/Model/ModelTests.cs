@@ -142,6 +142,7 @@ namespace CALVETIX.Tests.Model
         }
     }
 
+    [Collection("ApplicationSettings")]
     public class LogDatabaseTests
     {
         [Fact]
