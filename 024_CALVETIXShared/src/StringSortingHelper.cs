@@ -2,14 +2,14 @@ using System;
 using System.Collections.Generic;
 using CALVETIX.Shared.Base;
 
-namespace CALVETIX.Visual.Controls
+namespace CALVETIX.Shared
 {
-	internal static class StringSortingHelper
+	public static class StringSortingHelper
 	{
 		/// <summary>
 		/// Runs of digits compare by value, not char by char, so "a9" sorts before "a10".
 		/// </summary>
-		internal static int CompareNaturally(string s1, string s2)
+		public static int CompareNaturally(string s1, string s2)
 		{
 			IEnumerator<char> itrL = s1.GetEnumerator();
 			IEnumerator<char> itrR = s2.GetEnumerator();
@@ -111,7 +111,7 @@ namespace CALVETIX.Visual.Controls
 			return 0;
 		}
 
-		internal static int ComparePhysicalValues(string s1, string s2)
+		public static int ComparePhysicalValues(string s1, string s2)
 		{
 			try
 			{

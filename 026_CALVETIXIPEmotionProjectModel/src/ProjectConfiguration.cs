@@ -282,17 +282,17 @@ namespace CALVETIX.IPEmotion.Project.Model
           TemplateTableList.Clear();
           // Runs again after the catch block, so on failure the adjustment happens twice.
           AdjustWithTemplates();
-          Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.error,
-            Shared.Base.ErrorHandling.IpeTrace.Filter.application, "",
+          Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Error,
+            Shared.Base.ErrorHandling.IpeTrace.Filter.Error, "",
             Properties.Resources.ERROR_LOADING_PROJECTTEMPLATES + ":" + ex.Message);
           // add an error message
-          LogMessageHandler.AddMessage(MsgSink.StatusBar, DateTime.Now, MessageType.Error, Properties.Resources.ERROR_LOADING_PROJECTTEMPLATES + " " +
+          LogMessageHandler.AddMessage(MsgSink.MsgSinkOutputWindow, DateTime.Now, MessageType.Error, Properties.Resources.ERROR_LOADING_PROJECTTEMPLATES + " " +
             ex.Message, ApplicationSettings.ApplicationName);
         }
       }
       else
         // add an error message
-        LogMessageHandler.AddMessage(MsgSink.StatusBar, DateTime.Now, MessageType.Error, Properties.Resources.ERROR_LOADING_PROJECTTEMPLATES, ApplicationSettings.ApplicationName);
+        LogMessageHandler.AddMessage(MsgSink.MsgSinkOutputWindow, DateTime.Now, MessageType.Error, Properties.Resources.ERROR_LOADING_PROJECTTEMPLATES, ApplicationSettings.ApplicationName);
 
       // manage differenced between config and templates
       AdjustWithTemplates();
@@ -624,7 +624,7 @@ namespace CALVETIX.IPEmotion.Project.Model
         {
           param.SetConfigurationStatusInfo(
             new ConfigurationStatusInfo(
-            StatusType.Warning,
+            StatusType.STATUS_WARNING,
             param.ParameterName,
             Properties.Resources.WARNING_EMPTY_VALUE, param));
         }

@@ -130,7 +130,7 @@ namespace CALVETIX.IPEmotion.Project.Model
               // when a value is given.
               SetConfigurationStatusInfo(value == string.Empty ?
                 new ConfigurationStatusInfo(
-                StatusType.Warning,
+                StatusType.STATUS_WARNING,
                 ParameterName,
                 Properties.Resources.WARNING_EMPTY_VALUE, this) : null);
             }
@@ -405,7 +405,7 @@ namespace CALVETIX.IPEmotion.Project.Model
           {
             SetConfigurationStatusInfo(value == ParameterType.notEmpty ?
               new ConfigurationStatusInfo(
-                              StatusType.Warning,
+                              StatusType.STATUS_WARNING,
                               ParameterName,
                               Properties.Resources.WARNING_EMPTY_VALUE, this) : null);
           }

@@ -1,0 +1,9 @@
+namespace CALVETIX.IPEmotion.Acquisition.MalApi
+{
+    /// <summary>
+    /// Interface eines Containers von Kanalverknüpfungen
+    /// </summary>
+    public interface IMalChannelLinkContainer : IMalNode
+    {
+    }
+}

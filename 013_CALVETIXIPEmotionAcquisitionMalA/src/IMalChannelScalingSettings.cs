@@ -1,0 +1,9 @@
+namespace CALVETIX.IPEmotion.Acquisition.MalApi
+{
+    /// <summary>
+    /// Scaling settings of a channel.
+    /// </summary>
+    public interface IMalChannelScalingSettings
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CALVETIX.IPEmotion.Acquisition.MalApi
+{
+    /// <summary>
+    /// Interface eines Diagnosejobs
+    /// </summary>
+    public interface IMalDiagnosticJob : IMalNode
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CALVETIX.IPEmotion.Acquisition.MalApi
+{
+    /// <summary>
+    /// Interface eines Diagnosejob-Parameters
+    /// </summary>
+    public interface IMalDiagnosticJobParameter : IMalNode
+    {
+    }
+}

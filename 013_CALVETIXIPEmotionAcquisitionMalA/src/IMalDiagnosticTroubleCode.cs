@@ -1,0 +1,9 @@
+namespace CALVETIX.IPEmotion.Acquisition.MalApi
+{
+    /// <summary>
+    /// Interface eines Fehlercodes (DTC)
+    /// </summary>
+    public interface IMalDiagnosticTroubleCode
+    {
+    }
+}

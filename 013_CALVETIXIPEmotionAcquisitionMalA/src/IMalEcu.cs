@@ -1,0 +1,9 @@
+namespace CALVETIX.IPEmotion.Acquisition.MalApi
+{
+    /// <summary>
+    /// Interface eines Steuergeräts
+    /// </summary>
+    public interface IMalEcu : IMalNode
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CALVETIX.IPEmotion.Acquisition.MalApi
+{
+    /// <summary>
+    /// Interface eines FlexRay-Frames
+    /// </summary>
+    public interface IMalFrameFlexRay : IMalNode
+    {
+    }
+}

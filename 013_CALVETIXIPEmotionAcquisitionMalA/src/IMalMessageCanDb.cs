@@ -1,0 +1,9 @@
+namespace CALVETIX.IPEmotion.Acquisition.MalApi
+{
+    /// <summary>
+    /// Interface einer CAN-Botschaft
+    /// </summary>
+    public interface IMalMessageCanDb : IMalNode
+    {
+    }
+}

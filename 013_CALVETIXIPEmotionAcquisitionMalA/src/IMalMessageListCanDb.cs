@@ -1,0 +1,9 @@
+namespace CALVETIX.IPEmotion.Acquisition.MalApi
+{
+    /// <summary>
+    /// Interface der CAN-Botschaftsliste
+    /// </summary>
+    public interface IMalMessageListCanDb : IMalNode
+    {
+    }
+}

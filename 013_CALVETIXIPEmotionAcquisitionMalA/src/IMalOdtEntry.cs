@@ -1,0 +1,9 @@
+namespace CALVETIX.IPEmotion.Acquisition.MalApi
+{
+    /// <summary>
+    /// Interface eines ODT-Eintrags
+    /// </summary>
+    public interface IMalOdtEntry : IMalNode
+    {
+    }
+}
