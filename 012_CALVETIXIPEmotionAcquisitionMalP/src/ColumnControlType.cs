@@ -11,5 +11,6 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         IntegerEdit,
         CanIdEdit,
         IpEdit,
+        DropEdit,
     }
 }

@@ -86,7 +86,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             }
             // On no match the previous template stays assigned; an empty template list always ends
             // here and returns false.
-            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.General, "MAL_POOL", "MalChildSubstitution {0} ({1}) not found", this.TypeId, this.TypeName);
+            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL_POOL", "MalChildSubstitution {0} ({1}) not found", this.TypeId, this.TypeName);
             return false;
         }
 

@@ -348,7 +348,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 }
                 catch (Exception ex)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Default, "MAL", "{0}: UpdateOption {1}: {2}", Name, malOption.Name, ex.Message);
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL", "{0}: UpdateOption {1}: {2}", Name, malOption.Name, ex.Message);
                 }
             }
         }

@@ -32,8 +32,8 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         [XmlAttribute(PARAMETER_DATA_TYPE)]
         public Ipe.DataType DataType
         {
-            // The type is stored as an int and cast back; the default is DataTypeNone.
-            get { return (Ipe.DataType)(int)GetValue(PARAMETER_DATA_TYPE, (int)Ipe.DataType.DataTypeNone); }
+            // The type is stored as an int and cast back; the default is UNDEFINED.
+            get { return (Ipe.DataType)(int)GetValue(PARAMETER_DATA_TYPE, (int)Ipe.DataType.UNDEFINED); }
             set { ChangeValue(PARAMETER_DATA_TYPE, (int)value); }
         }
 
@@ -50,7 +50,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 {
                     return DataType.GetDataSize();
                 }
-                else if (DataType == Ipe.DataType.DataTypeStringUnicode)
+                else if (DataType == Ipe.DataType.TEXT)
                 {
                     // Unicode strings use a fixed 16, which matches the 16-byte no-value pattern
                     // below.
@@ -241,18 +241,18 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             switch (dataType)
             {
-                case Ipe.DataType.DataTypeInt8: return new Byte[] { 0xFF };
-                case Ipe.DataType.DataTypeInt16: return new Byte[] { 0x00, 0x00 };
-                case Ipe.DataType.DataTypeUInt8: return new Byte[] { 0x80 };
-                case Ipe.DataType.DataTypeBoolean: return new Byte[] { 0x00 };
-                case Ipe.DataType.DataTypeInt32: return new Byte[] { 0x00, 0x00, 0x00, 0x80 }; ;
-                case Ipe.DataType.DataTypeUInt16: return new Byte[] { 0x00, 0x80 };
-                case Ipe.DataType.DataTypeInt64: return new Byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x80 };
-                case Ipe.DataType.DataTypeUInt32: return new Byte[] { 0x00, 0x00, 0x00, 0x00 };
-                case Ipe.DataType.DataTypeUInt64: return new Byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
-                case Ipe.DataType.DataTypeTime32: return new Byte[] { 0xFF, 0xFF, 0xFF, 0x7F }; ;
-                case Ipe.DataType.DataTypeTime64: return new Byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x7F }; ;
-                case Ipe.DataType.DataTypeStringUnicode: return new Byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF};
+                case Ipe.DataType.INT8: return new Byte[] { 0xFF };
+                case Ipe.DataType.INT16: return new Byte[] { 0x00, 0x00 };
+                case Ipe.DataType.U_INT8: return new Byte[] { 0x80 };
+                case Ipe.DataType.BIT: return new Byte[] { 0x00 };
+                case Ipe.DataType.INT32: return new Byte[] { 0x00, 0x00, 0x00, 0x80 }; ;
+                case Ipe.DataType.U_INT16: return new Byte[] { 0x00, 0x80 };
+                case Ipe.DataType.INT64: return new Byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x80 };
+                case Ipe.DataType.U_INT32: return new Byte[] { 0x00, 0x00, 0x00, 0x00 };
+                case Ipe.DataType.U_INT64: return new Byte[] { 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0x00 };
+                case Ipe.DataType.TIME32: return new Byte[] { 0xFF, 0xFF, 0xFF, 0x7F }; ;
+                case Ipe.DataType.TIME64: return new Byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0x7F }; ;
+                case Ipe.DataType.TEXT: return new Byte[] { 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF, 0xFF};
             }
 
             return new Byte[] { };

@@ -806,7 +806,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 }
             }
 
-            IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Mal,
+            IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Communication,
                 "MAL", "MAL {0}: Version: V{1} Path:{2}", Caption, Version, directoryInfo.FullName);
 
             // Init failure is only logged; runtime data and options are still built.
@@ -878,7 +878,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                     else
                     {
                         AddValidationError(MalPoolValidationErrorType.INVALID_FILE_FORMAT, fullFileName).SourceName = fullFileName;
-                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Mal_Pool,
+                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication,
                             "MAL_POOL", "{0} could not be loaded", fileInfo.Name);
                     }
                 }
@@ -977,7 +977,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                         }
                         else
                         {
-                            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Mal_Pool,
+                            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication,
                                 "MAL_POOL", "{0} could not be loaded", fileInfo.Name);
                         }
 
@@ -1003,7 +1003,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             // kein doppeltes Init
             if (malMainTemplate != null)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Warn, IpeTrace.Filter.Mal_Pool,
+                IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Communication,
                     "MAL", "MAL {0} wurde bereits initailisiert", Caption);
                 return true;
             }
@@ -1027,7 +1027,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 {
                     if (this.malMainTemplate != null)
                     {
-                        IpeTrace.Trace(IpeTrace.Severity.Warn, IpeTrace.Filter.Mal_Pool,
+                        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Communication,
                             "MAL", "MAL {0} besitzt mehrere MalConfiguration-Templates", Caption);
 
                         // Every extra configuration template overwrites success, so it can also
@@ -1047,7 +1047,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
             if (this.malMainTemplate == null)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Warn, IpeTrace.Filter.Mal_Pool,
+                IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Communication,
                     "MAL", "MAL {0} besitzt kein MalConfiguration-Template", Caption);
 
                 success = false;
@@ -1102,7 +1102,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 }
                 else
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Mal_Pool, "MAL", "{0}: ConfiguratonFile not available", this.Name);
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "MAL", "{0}: ConfiguratonFile not available", this.Name);
                 }
             }
 
@@ -1154,7 +1154,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 case "334B4C41":
                 case "33572B57":
                     {
-                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Mal_Pool,
+                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication,
                             "MAL", "Manufacturer no longer supported: {0}", manuCode);
 
                         return false;
@@ -1174,7 +1174,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 //Für PlugIns ohne Erweiterungsmöglichkeit
                 if (productCode != onePlugInOnlyProductTypeId)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Mal_Pool,
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication,
                         "MAL", "One plugin only: {0}", manuCode);
                     return false;
                 }
@@ -1237,7 +1237,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             if (optionsSettings != null && optionsSettings.ParamList.Count > 0)
             {
                 string fileName = pathName + TypeName + ".IMO";
-                XmlModelWriter xmlWriter = new XmlModelWriter(fileName, DocumentType.MalOptions, ModelVersion);
+                XmlModelWriter xmlWriter = new XmlModelWriter(fileName, DocumentType.MalOptionSettings, ModelVersion);
 
                 xmlWriter.Write(optionsSettings);
             }
@@ -1467,7 +1467,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             }
             catch (Exception error)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Warn, IpeTrace.Filter.Mal_Pool,
+                IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Communication,
                     "MAL_POOL", "Error creating MalOptionExtension {0}-{1}: {2}", this.Name, this.OptionClass, error.Message);
                 return false;
             }
@@ -1558,7 +1558,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             }
             catch (Exception error)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Warn, IpeTrace.Filter.Mal_Pool, "MAL", "{0}: CallOptionSetter: {1}", this.Name, error.Message);
+                IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Communication, "MAL", "{0}: CallOptionSetter: {1}", this.Name, error.Message);
             }
         }
 
@@ -1876,6 +1876,71 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         public object GetParameterData(string parameterName)
         {
             return GetOption(parameterName);
+        }
+
+        public List<IMalNode> ChildMalNodeList
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public IMalNodeIPEmotion ParentNode
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public IMalNodeIPEmotion ParentSystem
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        public IMalNodeIPEmotion ParentModule
+        {
+            get { throw new NotImplementedException(); }
+        }
+
+        /// <summary>
+        /// Gibt die Default-Einstellung für MALs zurück [in sec].
+        /// </summary>
+        public double NoValueTimeout
+        {
+            get { return IpeSettings.NoValueTimeout; }
+        }
+
+        /// <summary>
+        /// Gibt die Version der Anwendung zurück, z.B. "12.4".
+        /// </summary>
+        public string ApplicationVersion
+        {
+            get { return ApplicationSettings.DisplayVersionName; }
+        }
+
+        /// <summary>
+        /// User option blocks and a GPG key are not kept by this version: no block is found, no key
+        /// is set and no file is encrypted.
+        /// </summary>
+        public object GetSubConfigOptionValue(string subConfigName, string optionName)
+        {
+            return null;
+        }
+
+        public void SetSubConfigOptionValue(string subConfigName, string optionName, object optionValue)
+        {
+            throw new NotSupportedException();
+        }
+
+        public string DefaultGpgKeyFileName
+        {
+            get { return string.Empty; }
+        }
+
+        public bool EncryptFile(string srcFileName, string keyUserId, string dstFileName)
+        {
+            return false;
+        }
+
+        public MemoryStream GetPrivateKeyWithRemovedPassphrase()
+        {
+            return null;
         }
 
         #endregion

@@ -205,7 +205,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
       {
         // A failing handler call is also reported as invalid, with a general message.
         errorDescription = Resources.ERROR_CALLING_MAL;
-        IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.FUNCTION, "MAL", "{0}: Fehler beim Aufruf der Validierungsfunktion: {1}", Name, e.Message);
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL", "{0}: Fehler beim Aufruf der Validierungsfunktion: {1}", Name, e.Message);
       }
       if (errorDescription != string.Empty)
         throw new ParameterValueInvalidException(errorDescription);
@@ -232,7 +232,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
       }
       catch (Exception e)
       {
-        IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.FUNCTION, "MAL", "{0}: Name-Notification: {1}", Name, e.Message);
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL", "{0}: Name-Notification: {1}", Name, e.Message);
       }
       finally
       {
@@ -255,7 +255,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
       }
       catch (Exception e)
       {
-        IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.FUNCTION, "MAL", "{0}: Modify: {1}", Name, e.Message);
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL", "{0}: Modify: {1}", Name, e.Message);
       }
     }
     #endregion

@@ -2,7 +2,6 @@ using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Model;
 using System;
-using CALVETIX.IPEmotion.Model.Model;
 
 namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {

@@ -63,7 +63,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 			{
 				// A non-Int32, non-string input is traced as a warning before the error is
 				// reported.
-				IpeTrace.Trace(IpeTrace.Severity.WARNING, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "GetCheckedValue of wrong type");
+				IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "GetCheckedValue of wrong type");
 				Int64 value64;
 				if (Int64.TryParse(value.ToString(), out value64))
 				{

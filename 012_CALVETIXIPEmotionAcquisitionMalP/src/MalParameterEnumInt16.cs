@@ -81,7 +81,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 {
                     // Only non-string, non-Int16 input reaches here, so the wrong type is traced
                     // before the error is set.
-                    IpeTrace.Trace(IpeTrace.Severity.SEV_ERROR, IpeTrace.Filter.APP_CONFIG, "CONFIGURATION", "GetCheckedValueInt16 of wrong type");
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "GetCheckedValueInt16 of wrong type");
                     // check if value is within range for INT64 and give better specific error message
                     Int64 int64Value;
 

@@ -77,7 +77,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 if (!Int32.TryParse(value.ToString(), out result))
                 {
                     // Only non-string, non-Int32 input reaches here, so the wrong type is traced.
-                    IpeTrace.Trace(IpeTrace.Severity.SEV_ERROR, IpeTrace.Filter.APP_CONFIG, "CONFIGURATION", "GetCheckedValueInt32 of wrong type");
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "GetCheckedValueInt32 of wrong type");
                     // check if value is within range for INT64 and give better specific error message
                     Int64 int64Value;
 

@@ -77,7 +77,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 if (!UInt32.TryParse(value.ToString(), out result))
                 {
                     // Only non-string, non-UInt32 input reaches here, so the wrong type is traced.
-                    IpeTrace.Trace(IpeTrace.Severity.SEV_ERROR, IpeTrace.Filter.APP_CONFIG, "CONFIGURATION", "GetCheckedValueUInt32 of wrong type");
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "GetCheckedValueUInt32 of wrong type");
                     // check if value is within range for UINT64 and give better specific error message
                     UInt64 uint64Value;
 

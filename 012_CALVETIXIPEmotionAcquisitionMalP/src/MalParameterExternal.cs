@@ -58,7 +58,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 			}
 			catch (Exception e)
 			{
-				IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.MAL, "MAL", "{0}: GetMemberValue-GetProperty: {1}", this.Name, e.Message);
+				IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.Communication, "MAL", "{0}: GetMemberValue-GetProperty: {1}", this.Name, e.Message);
 			}
 			return null;
         }
@@ -83,7 +83,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 			}
 			catch (Exception e)
 			{
-				IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.MAL, "MAL", "{0}: GetMemberValue-GetProperty: {1}", this.Name, e.Message);
+				IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.Communication, "MAL", "{0}: GetMemberValue-GetProperty: {1}", this.Name, e.Message);
 			}
             // Null means the value is unreadable or not common to all nodes; a read failure on the
             // first node also ends here with null.
@@ -100,7 +100,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 				}
 				catch (Exception e)
 				{
-					IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.MAL, "MAL", "{0}: GetMemberValue-GetProperty: {1}", this.Name, e.Message);
+					IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.Communication, "MAL", "{0}: GetMemberValue-GetProperty: {1}", this.Name, e.Message);
 				}
                 // value is not reset between nodes, so a failed read keeps the previous node's
                 // value for this comparison.
@@ -138,7 +138,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                     // A validator that throws counts as a rejection; an empty string returned
                     // means the value is accepted.
                     errorDescription = Properties.Resources.ERROR_CALLING_MAL;
-					IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.MAL, "MAL", "{0}: SetParameterValue-ValidationEx: {1}", this.Name, e.Message);
+					IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.Communication, "MAL", "{0}: SetParameterValue-ValidationEx: {1}", this.Name, e.Message);
                 }
                 if (errorDescription != String.Empty)
                     throw new ParameterValueInvalidException(errorDescription);
@@ -153,7 +153,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 catch (Exception e)
                 {
                     errorDescription = Properties.Resources.ERROR_CALLING_MAL;
-					IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.MAL, "MAL", "{0}: SetParameterValue-Validation: {1}", this.Name, e.Message);
+					IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.Communication, "MAL", "{0}: SetParameterValue-Validation: {1}", this.Name, e.Message);
                 }
                 if (errorDescription != String.Empty)
                     throw new ParameterValueInvalidException(errorDescription);
@@ -167,7 +167,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 			}
 			catch (Exception e)
 			{
-				IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.MAL, "MAL", "{0}: GetMemberValue-SetProperty: {1}", this.Name, e.Message);
+				IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.Communication, "MAL", "{0}: GetMemberValue-SetProperty: {1}", this.Name, e.Message);
 			}
             
             // Wertebenachrichtigung im IPEmotion-DM durchfuehren und Mal-Events-Objekt uebergeben
@@ -180,7 +180,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 }
                 catch (Exception e)
                 {
-					IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.MAL, "MAL", "{0}: SetParameterValue-NotificationEx: {1}", this.Name, e.Message);
+					IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.Communication, "MAL", "{0}: SetParameterValue-NotificationEx: {1}", this.Name, e.Message);
                 }
             }
             // Wertebenachrichtigung im IPEmotion-DM durchfuehren
@@ -192,7 +192,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 }
                 catch (Exception e)
                 {
-					IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.MAL, "MAL", "{0}: SetParameterValue-Notification: {1}", this.Name, e.Message);
+					IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.Communication, "MAL", "{0}: SetParameterValue-Notification: {1}", this.Name, e.Message);
                 }
             }
         }
@@ -225,7 +225,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                     catch (Exception e)
                     {
                         errorDescription = Properties.Resources.ERROR_CALLING_MAL;
-                        IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.MAL, "MAL", "MAL-Parameter {0}: Fehler beim Aufruf der ValidierungsfunktionEx {1}: {2}", this.Name, this.Validation, e.Message);
+                        IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.Communication, "MAL", "MAL-Parameter {0}: Fehler beim Aufruf der ValidierungsfunktionEx {1}: {2}", this.Name, this.Validation, e.Message);
                     }
                     if (errorDescription != String.Empty)
                         throw new ParameterValueInvalidException(errorDescription);
@@ -243,7 +243,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                     catch (Exception e)
                     {
                         errorDescription = Properties.Resources.ERROR_CALLING_MAL;
-						IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.MAL, "MAL", "MAL-Parameter {0}: Fehler beim Aufruf der Validierungsfunktion {1}: {2}", this.Name, this.Validation, e.Message);
+						IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.Communication, "MAL", "MAL-Parameter {0}: Fehler beim Aufruf der Validierungsfunktion {1}: {2}", this.Name, this.Validation, e.Message);
                     }
                     if (errorDescription != String.Empty)
                         throw new ParameterValueInvalidException(errorDescription);
@@ -259,7 +259,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 				}
 				catch (Exception e)
 				{
-					IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.MAL, "MAL", "{0}: GetMemberValue-SetProperty: {1}", this.Name, e.Message);
+					IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.Communication, "MAL", "{0}: GetMemberValue-SetProperty: {1}", this.Name, e.Message);
 				}
             }
 
@@ -283,7 +283,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 					}
 					catch (Exception e)
 					{
-						IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.MAL, "MAL", "MAL-Parameter {0}: Fehler beim Aufruf der Benachrichtigungsfunktion {1}: {2}", this.Name, this.Notification, e.Message);
+						IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.Communication, "MAL", "MAL-Parameter {0}: Fehler beim Aufruf der Benachrichtigungsfunktion {1}: {2}", this.Name, this.Notification, e.Message);
 					}
 				}
 				// Wertebenachrichtigung im IPEmotion-DM durchfuehren
@@ -296,7 +296,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 					}
 					catch (Exception e)
 					{
-						IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.MAL, "MAL", "MAL-Parameter {0}: Fehler beim Aufruf der Benachrichtigungsfunktion {1}: {2}", this.Name, this.Notification, e.Message);
+						IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.Communication, "MAL", "MAL-Parameter {0}: Fehler beim Aufruf der Benachrichtigungsfunktion {1}: {2}", this.Name, this.Notification, e.Message);
 					}
 				}
 			}

@@ -49,7 +49,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
                     // The enum value serves only to reach the MalApi namespace and its assembly,
                     // so MalApi types can be created by the same factory.
-                    type = CALVETIX.IPEmotion.Acquisition.MalApi.SensorMode.SINGLE.GetType();
+                    type = CALVETIX.IPEmotion.Acquisition.MalApi.SensorMode.NoUnit.GetType();
                     malPoolFactory.AddPrefix(type.Namespace, type.Assembly);
                 }
 
@@ -113,6 +113,14 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         virtual protected Bitmap GetDefaultGlyph()
         {
             return null;
+        }
+
+        /// <summary>
+        /// Typed parameter value; the default is returned when the parameter is not stored.
+        /// </summary>
+        public T GetValue<T>(System.Object key, T defaultValue)
+        {
+            return (T)base.GetValue(key, defaultValue);
         }
 
         /// <summary>

@@ -321,7 +321,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             // Only the low byte decides; for example 0x0110 gives 0x10 and can be added, while
             // 0x010F gives 0x0F and cannot.
-            uint templateSetSignificance = (ushort) classIdType & 0xFF;
+            uint templateSetSignificance = (ushort) classIdType & 0xFFu;
             return templateSetSignificance >= 0x10;
         }
 

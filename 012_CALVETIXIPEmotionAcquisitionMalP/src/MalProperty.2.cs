@@ -2,7 +2,6 @@ using System;
 using CALVETIX.IPEmotion.Acquisition.MalApiEx;
 using CALVETIX.IPEmotion.Base;
 using CALVETIX.IPEmotion.Acquisition.MalPool.Properties;
-using CALVETIX.IPEmotion.Model.Acquisition;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
@@ -1042,7 +1041,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
         public const string PARAMETER_UNIT_TYPE = "unitType";
 
-        private const PhysicalDimensionTypes defaultValueUnitTypeDefault = PhysicalDimensionTypes.UNIT_NONE;
+        private const PhysicalDimensionTypes defaultValueUnitTypeDefault = PhysicalDimensionTypes.NONE;
         public PhysicalDimensionTypes UnitType
         {
             // The unit type is stored as an int, so the stored parameter type stays numeric.

@@ -80,7 +80,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             }
             catch (Exception e)
             {
-                IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.MAL, "MAL", "{0}: GetMemberValue: {1}", this.Name, e.Message);
+                IpeTrace.Trace(IpeTrace.Severity.MESSAGE, IpeTrace.Filter.Communication, "MAL", "{0}: GetMemberValue: {1}", this.Name, e.Message);
                 return null;
             }
         }

@@ -39,7 +39,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (SensorMode)GetValue(PARAMETER_SENSOR_MODE, SensorMode.ModeInvalid);
+                return (SensorMode)GetValue(PARAMETER_SENSOR_MODE, SensorMode.Undefined);
             }
             set
             {
@@ -346,7 +346,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
             // Only a mode without a physical dimension lets the unit vary between ranges, so only
             // then does the unit take part in the match.
-            if (UnitType == PhysicalDimensionTypes.UnitIdntNone)
+            if (UnitType == PhysicalDimensionTypes.NONE)
             {
                 return FindSensorRangeByMin(minValue, maxValue, unit, ref newMaxValue, ref newUnit);
             }
@@ -466,7 +466,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 return false;
             }
 
-            if (UnitType == PhysicalDimensionTypes.UnitIdntNone)
+            if (UnitType == PhysicalDimensionTypes.NONE)
             {
                 return FindSensorRangeByMax(minValue, maxValue, unit, ref newMinValue, ref newUnit);
             }
@@ -756,7 +756,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return UnitType == PhysicalDimensionTypes.UnitIdntVoltage;
+                return UnitType == PhysicalDimensionTypes.Voltage;
             }
         }
 
@@ -831,7 +831,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
                 // Units are offered only for modes without a physical dimension; otherwise the
                 // unit list stays empty and the unit property becomes read-only.
-                if (UnitType == PhysicalDimensionTypes.UnitIdntNone && !unitDictionary.ContainsKey(sensorRange.Unit))
+                if (UnitType == PhysicalDimensionTypes.NONE && !unitDictionary.ContainsKey(sensorRange.Unit))
                 {
                     sensorUnitProperty.ValueList.AddChild(new MalValue(sensorRange.Unit));
                     unitDictionary.Add(sensorRange.Unit, sensorRange);
@@ -846,125 +846,125 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         }
 
         /// <summary>
-        /// Maps a mode to its localized display name; any mode not listed, including ModeInvalid,
+        /// Maps a mode to its localized display name; any mode not listed, including Undefined,
         /// gets the undefined-mode text.
         /// </summary>
         public static string GetModeName(SensorMode mode)
         {
             switch (mode)
             {
-                case SensorMode.ModeUndefined:
+                case SensorMode.NoUnit:
                     return Resources.SENSOR_MODE_NO_UNIT;
-                case SensorMode.ModeIntern:
+                case SensorMode.Status:
                     return Resources.SENSOR_MODE_STATUS;
-                case SensorMode.ModeLength:
+                case SensorMode.Length:
                     return Resources.SENSOR_MODE_LENGTH;
-                case SensorMode.ModeMass:
+                case SensorMode.Mass:
                     return Resources.SENSOR_MODE_MASS;
-                case SensorMode.ModeTime:
+                case SensorMode.Time:
                     return Resources.SENSOR_MODE_TIME;
-                case SensorMode.ModeCurrent:
+                case SensorMode.Current:
                     return Resources.SENSOR_MODE_CURRENT;
-                case SensorMode.ModeTemperature:
+                case SensorMode.Temperature:
                     return Resources.SENSOR_MODE_TEMPERATURE;
-                case SensorMode.ModeMolAmount:
+                case SensorMode.MolarAmount:
                     return Resources.SENSOR_MODE_MOLAR_AMOUNT;
-                case SensorMode.ModeLight:
+                case SensorMode.LuminousIntensity:
                     return Resources.SENSOR_MODE_LUMINOUS_INTENSITY;
-                case SensorMode.ModeVoltage:
+                case SensorMode.Voltage:
                     return Resources.SENSOR_MODE_VOLTAGE;
-                case SensorMode.ModeResistance:
+                case SensorMode.Resistance:
                     return Resources.SENSOR_MODE_RESISTANCE;
-                case SensorMode.ModeFrequency:
+                case SensorMode.Frequency:
                     return Resources.SENSOR_MODE_FREQUENCY;
-                case SensorMode.ModeForce:
+                case SensorMode.Force:
                     return Resources.SENSOR_MODE_FORCE;
-                case SensorMode.ModeEnergy:
+                case SensorMode.Energy:
                     return Resources.SENSOR_MODE_ENERGY;
-                case SensorMode.ModePower:
+                case SensorMode.Power:
                     return Resources.SENSOR_MODE_POWER;
-                case SensorMode.ModePressure:
+                case SensorMode.Pressure:
                     return Resources.SENSOR_MODE_PRESSURE;
-                case SensorMode.ModeSpeed:
+                case SensorMode.Speed:
                     return Resources.SENSOR_MODE_SPEED;
-                case SensorMode.ModeRpm:
+                case SensorMode.Rpm:
                     return Resources.SENSOR_MODE_RPM;
-                case SensorMode.ModeMassFlowRate:
+                case SensorMode.MassFlowRate:
                     return Resources.SENSOR_MODE_MASSFLOWRATE;
-                case SensorMode.ModeAngle:
+                case SensorMode.Angle:
                     return Resources.SENSOR_MODE_ANGLE;
-                case SensorMode.ModeStrain:
+                case SensorMode.Strain:
                     return Resources.SENSOR_MODE_STRAIN;
-                case SensorMode.ModeBaudRate:
+                case SensorMode.BaudRate:
                     return Resources.SENSOR_MODE_BAUDRATE;
-                case SensorMode.ModePercent:
+                case SensorMode.Percent:
                     return Resources.SENSOR_MODE_PERCENT;
-                case SensorMode.ModeByteSpace:
+                case SensorMode.ByteSpace:
                     return Resources.SENSOR_MODE_BYTE_SPACE;
-                case SensorMode.ModeAcceleration:
+                case SensorMode.Acceleration:
                     return Resources.SENSOR_MODE_ACCELERATION;
-                case SensorMode.ModeTorque:
+                case SensorMode.Torque:
                     return Resources.SENSOR_MODE_TORQUE;
-                case SensorMode.ModeVolumetricFlowRate:
+                case SensorMode.VolumetricFlowRate:
                     return Resources.SENSOR_MODE_VOLUMETRIC_FLOW_RATE;
-                case SensorMode.ModeSpecificEnthalpy:
+                case SensorMode.SpecificEnthalpy:
                     return Resources.SENSOR_MODE_SPECIFIC_ENTHALPY;
-                case SensorMode.ModeEnergyFluxDensity:
+                case SensorMode.EnergyFluxDensity:
                     return Resources.SENSOR_MODE_ENERGY_FLUX_DENSITY;
-                case SensorMode.ModeBridgeDetuning:
+                case SensorMode.BridgeDetuning:
                     return Resources.SENSOR_MODE_BRIDGE_DETUNING;
 
-                case SensorMode.ModeCurrentSens:
+                case SensorMode.CurrentWithSens:
                     return Resources.SENSOR_MODE_CURRENT_SENS;
-                case SensorMode.ModeThermoCouple:
+                case SensorMode.Thermocouple:
                     return Resources.SENSOR_MODE_THERMOCOUPLE;
-                case SensorMode.ModeThermoCouple_TypeK:
+                case SensorMode.ThermocoupleTypeK:
                     return Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_K;
-                case SensorMode.ModeThermoCouple_TypeJ:
+                case SensorMode.ThermocoupleTypeJ:
                     return Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_J;
-                case SensorMode.ModeThermoCouple_TypeN:
+                case SensorMode.ThermocoupleTypeN:
                     return Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_N;
-                case SensorMode.ModeThermoCouple_TypeR:
+                case SensorMode.ThermocoupleTypeR:
                     return Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_R;
-                case SensorMode.ModeThermoCouple_TypeS:
+                case SensorMode.ThermocoupleTypeS:
                     return Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_S;
-                case SensorMode.ModeThermoCouple_TypeB:
+                case SensorMode.ThermocoupleTypeB:
                     return Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_B;
-                case SensorMode.ModeThermoCouple_TypeT:
+                case SensorMode.ThermocoupleTypeT:
                     return Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_T;
-                case SensorMode.ModeThermoCouple_TypeE:
+                case SensorMode.ThermocoupleTypeE:
                     return Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_E;
-                case SensorMode.ModePt100:
+                case SensorMode.Pt100:
                     return Resources.SENSOR_MODE_PT100;
-                case SensorMode.ModePt200:
+                case SensorMode.Pt200:
                     return Resources.SENSOR_MODE_PT200;
-                case SensorMode.ModePt1000:
+                case SensorMode.Pt1000:
                     return Resources.SENSOR_MODE_PT1000;
-                case SensorMode.ModePt500:
+                case SensorMode.Pt500:
                     return Resources.SENSOR_MODE_PT500;
-                case SensorMode.ModeSens:
+                case SensorMode.Sens:
                     return Resources.SENSOR_MODE_SENS;
-                case SensorMode.ModeStg:
+                case SensorMode.Stg:
                     return Resources.SENSOR_MODE_STG;
-                case SensorMode.ModeIcp:
+                case SensorMode.Icp:
                     return Resources.SENSOR_MODE_ICP;
-                case SensorMode.ModeFreqFromPeriod:
+                case SensorMode.FrequencyFromPeriod:
                     return Resources.SENSOR_MODE_FREQUENCY_FROM_PERIOD;
-                case SensorMode.ModeFrequencyWithDirection:
+                case SensorMode.FrequencyWithDirection:
                     return Resources.SENSOR_MODE_FREQUENCY_WITH_DIRECTION;
-                case SensorMode.ModePeriodDuration:
+                case SensorMode.PeriodicDuration:
                     return Resources.SENSOR_MODE_PERIOD_DURATION;
-                case SensorMode.ModePulseDuration:
+                case SensorMode.PulseDuration:
                     return Resources.SENSOR_MODE_PULSE_DURATION;
-                case SensorMode.ModePauseDuration:
+                case SensorMode.PauseDuration:
                     return Resources.SENSOR_MODE_PAUSE_DURATION;
-                case SensorMode.ModeEventCountReset:
+                case SensorMode.EventCounter:
                     return Resources.SENSOR_MODE_EVENT_COUNTER;
-                case SensorMode.ModeEventCountWithDirection:
+                case SensorMode.EventCounterWithDirection:
                     return Resources.SENSOR_MODE_EVENT_COUNTER_WITH_DIRECTION;
-                case SensorMode.ModeDutyCycle:
+                case SensorMode.DutyCycle:
                     return Resources.SENSOR_MODE_DUTY_CYCLE;
-                case SensorMode.ModeTimingOffset:
+                case SensorMode.TimingOffset:
                     return Resources.SENSOR_MODE_TIMING_OFFSET;
             }
 
@@ -973,7 +973,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
         /// <summary>
         /// Inverse of GetModeName using an ordinal-free, culture-sensitive comparison with the
-        /// current culture. Unknown names return ModeInvalid, not ModeUndefined. The first matching
+        /// current culture. Unknown names return Undefined, not NoUnit. The first matching
         /// resource wins, so two modes with identical localized names always resolve to the earlier
         /// one in this list.
         /// </summary>
@@ -981,230 +981,230 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             if (String.Compare(modeName, Resources.SENSOR_MODE_NO_UNIT) == 0)
             {
-                return SensorMode.ModeUndefined;
+                return SensorMode.NoUnit;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_STATUS) == 0)
             {
-                return SensorMode.ModeIntern;
+                return SensorMode.Status;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_LENGTH) == 0)
             {
-                return SensorMode.ModeLength;
+                return SensorMode.Length;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_MASS) == 0)
             {
-                return SensorMode.ModeMass;
+                return SensorMode.Mass;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_TIME) == 0)
             {
-                return SensorMode.ModeTime;
+                return SensorMode.Time;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_CURRENT) == 0)
             {
-                return SensorMode.ModeCurrent;
+                return SensorMode.Current;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_CURRENT_SENS) == 0)
             {
-                return SensorMode.ModeCurrentSens;
+                return SensorMode.CurrentWithSens;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_TEMPERATURE) == 0)
             {
-                return SensorMode.ModeTemperature;
+                return SensorMode.Temperature;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_THERMOCOUPLE) == 0)
             {
-                return SensorMode.ModeThermoCouple;
+                return SensorMode.Thermocouple;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_K) == 0)
             {
-                return SensorMode.ModeThermoCouple_TypeK;
+                return SensorMode.ThermocoupleTypeK;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_J) == 0)
             {
-                return SensorMode.ModeThermoCouple_TypeJ;
+                return SensorMode.ThermocoupleTypeJ;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_N) == 0)
             {
-                return SensorMode.ModeThermoCouple_TypeN;
+                return SensorMode.ThermocoupleTypeN;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_R) == 0)
             {
-                return SensorMode.ModeThermoCouple_TypeR;
+                return SensorMode.ThermocoupleTypeR;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_S) == 0)
             {
-                return SensorMode.ModeThermoCouple_TypeS;
+                return SensorMode.ThermocoupleTypeS;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_B) == 0)
             {
-                return SensorMode.ModeThermoCouple_TypeB;
+                return SensorMode.ThermocoupleTypeB;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_T) == 0)
             {
-                return SensorMode.ModeThermoCouple_TypeT;
+                return SensorMode.ThermocoupleTypeT;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_THERMOCOUPLE_TYPE_E) == 0)
             {
-                return SensorMode.ModeThermoCouple_TypeE;
+                return SensorMode.ThermocoupleTypeE;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_PT100) == 0)
             {
-                return SensorMode.ModePt100;
+                return SensorMode.Pt100;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_PT200) == 0)
             {
-                return SensorMode.ModePt200;
+                return SensorMode.Pt200;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_PT1000) == 0)
             {
-                return SensorMode.ModePt1000;
+                return SensorMode.Pt1000;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_PT500) == 0)
             {
-                return SensorMode.ModePt500;
+                return SensorMode.Pt500;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_MOLAR_AMOUNT) == 0)
             {
-                return SensorMode.ModeMolAmount;
+                return SensorMode.MolarAmount;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_LUMINOUS_INTENSITY) == 0)
             {
-                return SensorMode.ModeLight;
+                return SensorMode.LuminousIntensity;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_VOLTAGE) == 0)
             {
-                return SensorMode.ModeVoltage;
+                return SensorMode.Voltage;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_SENS) == 0)
             {
-                return SensorMode.ModeSens;
+                return SensorMode.Sens;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_STG) == 0)
             {
-                return SensorMode.ModeStg;
+                return SensorMode.Stg;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_ICP) == 0)
             {
-                return SensorMode.ModeIcp;
+                return SensorMode.Icp;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_RESISTANCE) == 0)
             {
-                return SensorMode.ModeResistance;
+                return SensorMode.Resistance;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_FREQUENCY) == 0)
             {
-                return SensorMode.ModeFrequency;
+                return SensorMode.Frequency;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_FREQUENCY_FROM_PERIOD) == 0)
             {
-                return SensorMode.ModeFreqFromPeriod;
+                return SensorMode.FrequencyFromPeriod;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_FREQUENCY_WITH_DIRECTION) == 0)
             {
-                return SensorMode.ModeFrequencyWithDirection;
+                return SensorMode.FrequencyWithDirection;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_PERIOD_DURATION) == 0)
             {
-                return SensorMode.ModePeriodDuration;
+                return SensorMode.PeriodicDuration;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_PULSE_DURATION) == 0)
             {
-                return SensorMode.ModePulseDuration;
+                return SensorMode.PulseDuration;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_PAUSE_DURATION) == 0)
             {
-                return SensorMode.ModePauseDuration;
+                return SensorMode.PauseDuration;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_EVENT_COUNTER) == 0)
             {
-                return SensorMode.ModeEventCountReset;
+                return SensorMode.EventCounter;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_EVENT_COUNTER_WITH_DIRECTION) == 0)
             {
-                return SensorMode.ModeEventCountWithDirection;
+                return SensorMode.EventCounterWithDirection;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_DUTY_CYCLE) == 0)
             {
-                return SensorMode.ModeDutyCycle;
+                return SensorMode.DutyCycle;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_TIMING_OFFSET) == 0)
             {
-                return SensorMode.ModeTimingOffset;
+                return SensorMode.TimingOffset;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_FORCE) == 0)
             {
-                return SensorMode.ModeForce;
+                return SensorMode.Force;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_ENERGY) == 0)
             {
-                return SensorMode.ModeEnergy;
+                return SensorMode.Energy;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_POWER) == 0)
             {
-                return SensorMode.ModePower;
+                return SensorMode.Power;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_PRESSURE) == 0)
             {
-                return SensorMode.ModePressure;
+                return SensorMode.Pressure;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_SPEED) == 0)
             {
-                return SensorMode.ModeSpeed;
+                return SensorMode.Speed;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_RPM) == 0)
             {
-                return SensorMode.ModeRpm;
+                return SensorMode.Rpm;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_MASSFLOWRATE) == 0)
             {
-                return SensorMode.ModeMassFlowRate;
+                return SensorMode.MassFlowRate;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_ANGLE) == 0)
             {
-                return SensorMode.ModeAngle;
+                return SensorMode.Angle;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_STRAIN) == 0)
             {
-                return SensorMode.ModeStrain;
+                return SensorMode.Strain;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_BAUDRATE) == 0)
             {
-                return SensorMode.ModeBaudRate;
+                return SensorMode.BaudRate;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_PERCENT) == 0)
             {
-                return SensorMode.ModePercent;
+                return SensorMode.Percent;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_BYTE_SPACE) == 0)
             {
-                return SensorMode.ModeByteSpace;
+                return SensorMode.ByteSpace;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_ACCELERATION) == 0)
             {
-                return SensorMode.ModeAcceleration;
+                return SensorMode.Acceleration;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_TORQUE) == 0)
             {
-                return SensorMode.ModeTorque;
+                return SensorMode.Torque;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_VOLUMETRIC_FLOW_RATE) == 0)
             {
-                return SensorMode.ModeVolumetricFlowRate;
+                return SensorMode.VolumetricFlowRate;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_SPECIFIC_ENTHALPY) == 0)
             {
-                return SensorMode.ModeSpecificEnthalpy;
+                return SensorMode.SpecificEnthalpy;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_ENERGY_FLUX_DENSITY) == 0)
             {
-                return SensorMode.ModeEnergyFluxDensity;
+                return SensorMode.EnergyFluxDensity;
             }
             if (String.Compare(modeName, Resources.SENSOR_MODE_BRIDGE_DETUNING) == 0)
             {
-                return SensorMode.ModeBridgeDetuning;
+                return SensorMode.BridgeDetuning;
             }
 
-            return SensorMode.ModeInvalid;
+            return SensorMode.Undefined;
         }
 
         /// <summary>

@@ -260,7 +260,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Important, "MAL_POOL", "Error reading MAL-Pool: {0}", ex.Message);
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, "MAL_POOL", "Error reading MAL-Pool: {0}", ex.Message);
             }
         }
 
@@ -282,7 +282,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 if ((regDebugMode != null) && !uint.TryParse(regDebugMode.ToString(), out debugMode))
                     debugMode = 0;
 
-                IpeTrace.Trace(IpeTrace.Severity.Information, IpeTrace.Filter.Important, "MAL_POOL", "-----------------Teldabex-Edition----------------");
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Release, "MAL_POOL", "-----------------Teldabex-Edition----------------");
 
                 string[] malTypeIdArray = rkMalPool.GetSubKeyNames();
                 foreach (string malTypeId in malTypeIdArray)
@@ -292,7 +292,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                         continue;
                     if (!MalDescription.IsValidMalTypeId(malTypeId))
                     {
-                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Important, "MAL_POOL", "Invalid MAL-UUID: {0}", malTypeId);
+                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, "MAL_POOL", "Invalid MAL-UUID: {0}", malTypeId);
                         continue;
                     }
                     
@@ -306,7 +306,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
                         if (versionList.GetVersionCount() <= 0)
                         {
-                            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Important, "MAL_POOL", "Invalid MAL-UUID: Keine geeignete Version gefunden");
+                            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, "MAL_POOL", "Invalid MAL-UUID: Keine geeignete Version gefunden");
                             continue;
                         }
 
@@ -367,7 +367,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Important, "MAL_POOL", "Error reading MAL-Pool: {0}", ex.Message);
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, "MAL_POOL", "Error reading MAL-Pool: {0}", ex.Message);
                 return false;
             }
 
@@ -404,9 +404,9 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                             if (!File.Exists(malPath + malDescriptionFile) && !File.Exists(malPath + malDescriptionFileZipped))
                             {
                                 if(!Directory.Exists(malPath))
-                                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Important, "MAL_POOL", "Invalid MAL-Path: {0} ({1})", malPath, versionString);
+                                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, "MAL_POOL", "Invalid MAL-Path: {0} ({1})", malPath, versionString);
                                 else
-                                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Important, "MAL_POOL", "Invalid MAL-Version: {0} ({1})", malPath, versionString);
+                                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, "MAL_POOL", "Invalid MAL-Version: {0} ({1})", malPath, versionString);
                             }
                             else
                             {
@@ -438,7 +438,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 return; // no preferred version requested for connection
 
             if (!list.SetPreferredVersion(requestedVersion))
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Important, "MAL_POOL", "Die Version {0} der MAL {1} ist nicht verfügbar", requestedVersion, malTypeId);
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, "MAL_POOL", "Die Version {0} der MAL {1} ist nicht verfügbar", requestedVersion, malTypeId);
 
             return;
         }
@@ -467,7 +467,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                     if (!File.Exists(fileZipped))
                     {
                         malDescription = null;
-                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Important, "MAL_POOL", "{0} not found", file);
+                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, "MAL_POOL", "{0} not found", file);
                         return false;
                     }
                     //extract files to temp folder
@@ -494,7 +494,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 }
                 if ((malDescription.MalDefinition > actualMalDefinition) || (malDescription.MalDefinition < minimalMalDefinition))
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Important, "MAL_POOL", "{0} mit ungültiger MAL-Definition {1}", malDescription.TypeId, malDescription.MalDefinition);
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, "MAL_POOL", "{0} mit ungültiger MAL-Definition {1}", malDescription.TypeId, malDescription.MalDefinition);
                     result = false;
                 }
 
@@ -518,7 +518,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 AddValidationError(MalPoolValidationErrorType.INVALID_FILE_FORMAT, ex.Message);
                 malDescription = null;
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Important, "MAL_POOL", "Error reading MAL-Description: Error: {0} File: {1}", ex.Message, file);
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, "MAL_POOL", "Error reading MAL-Description: Error: {0} File: {1}", ex.Message, file);
                 return false;
             }
             finally
@@ -667,13 +667,13 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 if (File.Exists(fileName))
                     File.Delete(fileName);
 
-                XmlModelWriter writer = new XmlModelWriter(Settings.MalFileName, DocumentType.Configuration, ModelVersion);
+                XmlModelWriter writer = new XmlModelWriter(Settings.MalFileName, DocumentType.MalSetup, ModelVersion);
                 writer.Write(this);
                 writer.Close();
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Fatal, IpeTrace.Filter.Important, "MAL_POOL", "SaveMalSetup: {0}", ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, "MAL_POOL", "SaveMalSetup: {0}", ex.ToString());
             }
         }
 

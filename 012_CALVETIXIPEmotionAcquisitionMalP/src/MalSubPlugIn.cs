@@ -91,7 +91,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 if (File.Exists(configurationFileName))
                     configurationAssembly = Assembly.LoadFrom(configurationFileName);
                 else
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Important, "MAL", "{0}: ConfiguratonFile not available", Name);
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, "MAL", "{0}: ConfiguratonFile not available", Name);
             }
             return true;
         }

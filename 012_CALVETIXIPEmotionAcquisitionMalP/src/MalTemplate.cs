@@ -1369,7 +1369,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 }
                 else
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Hints, IpeTrace.Filter.Unspecified, "MAL",
+                    IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "MAL",
                         "{0}: BaseTemplate {1} wurde nicht gefunden", TypeName, BaseTemplateTypeId);
                 }
             }
@@ -1633,7 +1633,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             baseTemplate = FindBaseClass(baseTemplate.BaseTemplateTypeId, templateList);
             if (baseTemplate == null)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Hints, IpeTrace.Filter.Unspecified, "MAL",
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "MAL",
                         "{0}: Basisklasse nicht gefunden", TypeName);
                 return false;
             }
@@ -1676,7 +1676,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 return;
 
             String fileName = pathName + TypeName + ".IMS";
-            XmlModelWriter modelWriter = new XmlModelWriter(fileName, DocumentType.MasterDataTemplateSettings, ModelVersion);
+            XmlModelWriter modelWriter = new XmlModelWriter(fileName, DocumentType.MalTemplateSettings, ModelVersion);
             modelWriter.Write(settings);
         }
         #endregion
@@ -1995,29 +1995,29 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 				if (templateChild.Template.ClassType != MalClassType.MalEcu)
 					continue;
 
-				if ((protocolType & ProtocolTypes.Freerunning) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolFreerunning, false) == null)
+				if ((protocolType & ProtocolTypes.FreeRunning) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolFreerunning, false) == null)
 					continue;
-				if ((protocolType & ProtocolTypes.Ccp) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolCcp, false) == null)
+				if ((protocolType & ProtocolTypes.CCP) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolCcp, false) == null)
 					continue;
-				if ((protocolType & ProtocolTypes.XcpOnCan) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolXcpCan, false) == null)
+				if ((protocolType & ProtocolTypes.XCPonCAN) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolXcpCan, false) == null)
 					continue;
-				if ((protocolType & ProtocolTypes.XcpOnUdp) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolXcpUdp, false) == null)
+				if ((protocolType & ProtocolTypes.XCPonUDP) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolXcpUdp, false) == null)
 					continue;
-				if ((protocolType & ProtocolTypes.XcpOnTcp) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolXcpTcp, false) == null)
+				if ((protocolType & ProtocolTypes.XCPonTCP) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolXcpTcp, false) == null)
 					continue;
-				if ((protocolType & ProtocolTypes.XcpOnTcpFx) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolXcpTcpFx, false) == null)
+				if ((protocolType & ProtocolTypes.XCPonTCPfx) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolXcpTcpFx, false) == null)
 					continue;
-				if ((protocolType & ProtocolTypes.XcpOnFlexRay) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolXcpFlexRay, false) == null)
+				if ((protocolType & ProtocolTypes.XCPonFlexRay) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolXcpFlexRay, false) == null)
 					continue;
-				if ((protocolType & ProtocolTypes.Kwp) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolKwpOnCan, false) == null)
+				if ((protocolType & ProtocolTypes.KWPonCAN) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolKwpOnCan, false) == null)
 					continue;
-				if ((protocolType & ProtocolTypes.Uds) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolUds, false) == null)
+				if ((protocolType & ProtocolTypes.UDS) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolUds, false) == null)
 					continue;
-				if ((protocolType & ProtocolTypes.Lin) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolLin, false) == null)
+				if ((protocolType & ProtocolTypes.LIN) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolLin, false) == null)
 					continue;
 				if ((protocolType & ProtocolTypes.J1939) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolJ1939, false) == null)
 					continue;
-				if ((protocolType & ProtocolTypes.GmLan) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolGmLan, false) == null)
+				if ((protocolType & ProtocolTypes.GMLan) != 0 && templateChild.Template.FindChildFromClass(MalClassType.MalProtocolGmLan, false) == null)
 					continue;
 				return templateChild.Template;
 			}
@@ -2062,7 +2062,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 			{
 				if (child2 is MalTemplateChildGroup && child2.Name == baseTemplateChildGroup.Name)
 				{
-					IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Unspecified, "MAL",
+					IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL",
 						"{0}: Child-Group {1} ist mehrfach definiert", TypeName, child2.Name);
 					return false;
 				}
@@ -2074,7 +2074,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 			{
 				if (templateChildMap.ContainsKey(child.TypeId))
 				{
-					IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Unspecified, "MAL",
+					IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL",
 						"{0}: Child {1} ist mehrfach definiert", TypeName, child.TypeName);
 					return false;
 				}
@@ -2191,7 +2191,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		{
 			if (SensorDefinition == null)
 			{
-				newMode = SensorMode.Undefinded;
+				newMode = SensorMode.Undefined;
 				newMinValue = 0;
 				newMaxValue = 0;
 				return false;
@@ -2204,7 +2204,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		{
 			if (SensorDefinition == null)
 			{
-				newMode = SensorMode.Undefinded;
+				newMode = SensorMode.Undefined;
 				newMinValue = 0;
 				newMaxValue = 0;
 				return false;
@@ -2217,7 +2217,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		{
 			if (SensorDefinition == null)
 			{
-				newMode = SensorMode.Undefinded;
+				newMode = SensorMode.Undefined;
 				newMinValue = 0;
 				newMaxValue = 0;
 				return false;
@@ -2230,7 +2230,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		{
 			if (SensorDefinition == null)
 			{
-				newMode = SensorMode.Undefinded;
+				newMode = SensorMode.Undefined;
 				newMinValue = 0;
 				newMaxValue = 0;
 				return false;
@@ -2319,7 +2319,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             }
             catch (Exception exception)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Hints, IpeTrace.Filter.Unspecified, "MAL_POOL",
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "MAL_POOL",
                         "Error creating MalNodeExtension {0}-{1}: {2}", Name, configurationClass, exception.ToString());
                 return null;
             }
@@ -2896,7 +2896,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             if(child.Parent == null)
                 return false;
             // The flattened cache is rebuilt because the child may have sat inside a group.
-            child.Parent.RemoveChild(child);
+            ((ParamObject)child.Parent).RemoveChild(child);
             if(TemplateChildAndGroupList != null)
                 templateChildList = TemplateChildAndGroupList.GetCompleteTemplateChildList();
             SetModified();
@@ -2910,7 +2910,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 return false;
             // Unlike RemoveTemplateChild, this does not refresh templateChildList, so the removed
             // group's children stay in the cache until the next rebuild.
-            childGroup.Parent.RemoveChild(childGroup);
+            ((ParamObject)childGroup.Parent).RemoveChild(childGroup);
             SetModified();
             return true;
         }
@@ -3427,7 +3427,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             if(!newPathName.EndsWith(Path.DirectorySeparatorChar.ToString()))
                 newPathName = newPathName + Path.DirectorySeparatorChar;
             // A file with the same name is overwritten.
-            XmlModelWriter modelWriter = new XmlModelWriter(newPathName + TypeName + ".IMT", DocumentType.MasterDataTemplate, ModelVersion);
+            XmlModelWriter modelWriter = new XmlModelWriter(newPathName + TypeName + ".IMT", DocumentType.MalTemplate, ModelVersion);
             modelWriter.Write(this);
             modelWriter.Close();
             return true;

@@ -85,7 +85,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
           return true;
         }
       
-      IpeTrace.Trace(IpeTrace.Severity.INFO, IpeTrace.Filter.FUNCTION, "MAL_POOL", "MalTemplateChild {0} ({1}) not found", TypeId, TypeName);
+      IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "MAL_POOL", "MalTemplateChild {0} ({1}) not found", TypeId, TypeName);
       return false;
     }
 
@@ -144,7 +144,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
       {
         // Any failure of the handler, including a missing method or a non-bool result, counts as
         // not addable.
-        IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.FUNCTION, "MAL", "{0} - IsAddable: {1}", Name, e.Message);
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL", "{0} - IsAddable: {1}", Name, e.Message);
         return false;
       }
     }

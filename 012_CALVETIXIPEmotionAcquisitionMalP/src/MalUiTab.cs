@@ -452,7 +452,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             if(!newPathName.EndsWith(Path.DirectorySeparatorChar.ToString()))
                  newPathName += Path.DirectorySeparatorChar;
 
-            XmlModelWriter modelWriter = new XmlModelWriter(newPathName + TypeName + ".IUT", DocumentType.Tab, ModelVersion);
+            XmlModelWriter modelWriter = new XmlModelWriter(newPathName + TypeName + ".IUT", DocumentType.MalUiTab, ModelVersion);
             modelWriter.Write(this);
             modelWriter.Close();
             return true;

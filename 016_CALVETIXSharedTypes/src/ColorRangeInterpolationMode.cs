@@ -18,5 +18,10 @@ namespace CALVETIX.Shared.Types {
         /// Hue-Saturation-Brightness color mode for interpolation.
         /// </summary>
         HslInterpolation,
+
+        /// <summary>
+        /// Hue-Saturation-Brightness interpolation, before the ranges snap to it.
+        /// </summary>
+        HslGradientBeforeSnap,
     }
 }

@@ -63,5 +63,15 @@ namespace CALVETIX.Shared.Types {
         CAN1939DM31TroubleCodesMessage = 294,
         CURVE = 295,
         MAP = 296,
+        TIME32 = 297,
+        TIME64 = 298,
+        /// <summary>
+        /// CAN and CAN FD traffic in the extended record layout, whose statistics counters sit
+        /// one byte lower, and the traffic channels of their messages.
+        /// </summary>
+        CanExt = 299,
+        CanFdExt = 300,
+        CanXMessages = 301,
+        CanFDXMessages = 302,
     }
 }

@@ -1,3 +1,6 @@
+using System;
+using System.Globalization;
+
 namespace CALVETIX.Shared.Types
 {
     public static class DataTypeExtension
@@ -61,6 +64,137 @@ namespace CALVETIX.Shared.Types
                 default:
                     return 0;
             }
+        }
+
+        /// <summary>
+        /// True for the numeric data types, those with a value size.
+        /// </summary>
+        public static bool IsNumber(this DataType dataType)
+        {
+            return dataType.GetDataSize() > 0;
+        }
+
+        public static bool IsFloat(this DataType dataType)
+        {
+            return dataType == DataType.FLOAT32 || dataType == DataType.FLOAT64 || dataType == DataType.FLOAT96;
+        }
+
+        public static bool IsNumberSigned(this DataType dataType)
+        {
+            return dataType == DataType.INT8 || dataType == DataType.INT16 || dataType == DataType.INT32 || dataType == DataType.INT64;
+        }
+
+        /// <summary>
+        /// Localized display name; types without a name get the undefined text.
+        /// </summary>
+        public static string GetDataTypeName(this DataType dataType)
+        {
+            switch (dataType)
+            {
+                case DataType.BIT: return Properties.Resources.DATA_TYPE_BIT;
+                case DataType.U_INT8: return Properties.Resources.DATA_TYPE_UINT8;
+                case DataType.INT8: return Properties.Resources.DATA_TYPE_INT8;
+                case DataType.U_INT16: return Properties.Resources.DATA_TYPE_UINT16;
+                case DataType.INT16: return Properties.Resources.DATA_TYPE_INT16;
+                case DataType.U_INT32: return Properties.Resources.DATA_TYPE_UINT32;
+                case DataType.INT32: return Properties.Resources.DATA_TYPE_INT32;
+                case DataType.U_INT64: return Properties.Resources.DATA_TYPE_UINT64;
+                case DataType.INT64: return Properties.Resources.DATA_TYPE_INT64;
+                case DataType.FLOAT32: return Properties.Resources.DATA_TYPE_FLOAT;
+                case DataType.FLOAT64: return Properties.Resources.DATA_TYPE_DOUBLE;
+                case DataType.TEXT: return Properties.Resources.DATA_TYPE_TEXT;
+                case DataType.TEXT_FIXED: return Properties.Resources.DATA_TYPE_TEXT_FIXED;
+                case DataType.BLOCK: return Properties.Resources.DATA_TYPE_BLOCK;
+                case DataType.BLOCK_FIXED: return Properties.Resources.DATA_TYPE_BLOCK_FIXED;
+                default: return Properties.Resources.DATA_TYPE_UNDEFINED;
+            }
+        }
+
+        /// <summary>
+        /// Inverse of GetDataTypeName; an unknown name gives UNDEFINED.
+        /// </summary>
+        public static DataType GetDataType(string dataTypeName)
+        {
+            foreach (DataType dataType in Enum.GetValues(typeof(DataType)))
+            {
+                if (dataType.GetDataTypeName() == dataTypeName)
+                    return dataType;
+            }
+            return DataType.UNDEFINED;
+        }
+
+        /// <summary>
+        /// Smallest raw value of a numeric data type; 0 for all others.
+        /// </summary>
+        public static double BinaryMin(this DataType dataType)
+        {
+            switch (dataType)
+            {
+                case DataType.INT8: return sbyte.MinValue;
+                case DataType.INT16: return short.MinValue;
+                case DataType.INT32: return int.MinValue;
+                case DataType.INT64: return long.MinValue;
+                case DataType.FLOAT32: return float.MinValue;
+                case DataType.FLOAT64: return double.MinValue;
+                default: return 0;
+            }
+        }
+
+        /// <summary>
+        /// Largest raw value of a numeric data type; 0 for all others.
+        /// </summary>
+        public static double BinaryMax(this DataType dataType)
+        {
+            switch (dataType)
+            {
+                case DataType.BIT: return 1;
+                case DataType.U_INT8: return byte.MaxValue;
+                case DataType.INT8: return sbyte.MaxValue;
+                case DataType.U_INT16: return ushort.MaxValue;
+                case DataType.INT16: return short.MaxValue;
+                case DataType.U_INT32: return uint.MaxValue;
+                case DataType.INT32: return int.MaxValue;
+                case DataType.U_INT64: return ulong.MaxValue;
+                case DataType.INT64: return long.MaxValue;
+                case DataType.FLOAT32: return float.MaxValue;
+                case DataType.FLOAT64: return double.MaxValue;
+                default: return 0;
+            }
+        }
+
+        /// <summary>
+        /// Numeric types know every no-value kind; NaN only the floating point ones.
+        /// </summary>
+        public static bool HasNoValueType(this DataType dataType, NoValueType noValueType)
+        {
+            if (!dataType.IsNumber() || noValueType == NoValueType.UNKNOWN)
+                return false;
+            return noValueType != NoValueType.NaN || dataType == DataType.FLOAT32 || dataType == DataType.FLOAT64 || dataType == DataType.FLOAT96;
+        }
+
+        /// <summary>
+        /// The no-value value of a data type as text: from a no-value kind, or a number given as
+        /// text, which must be written with the characters of a number and lie in the type's range.
+        /// </summary>
+        public static string GetNoValueValueAsString(string value, DataType dataType)
+        {
+            NoValueType noValueType;
+            if (Enum.TryParse(value, out noValueType) && Enum.IsDefined(typeof(NoValueType), noValueType))
+            {
+                switch (noValueType)
+                {
+                    case NoValueType.FullScaleNegative: return dataType.BinaryMin().ToString(CultureInfo.InvariantCulture);
+                    case NoValueType.Thero: return "0";
+                    case NoValueType.FullScalePositive: return dataType.BinaryMax().ToString(CultureInfo.InvariantCulture);
+                    case NoValueType.NaN: return double.NaN.ToString(CultureInfo.InvariantCulture);
+                }
+            }
+            double number;
+            if (!double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+                throw new ApplicationException(Properties.Resources.WRONG_CHARACTERS);
+            if (number < dataType.BinaryMin() || number > dataType.BinaryMax())
+                throw new ApplicationException(Properties.Resources.WRONG_SIZE);
+            return value;
         }
     }
 }

@@ -16,5 +16,7 @@ namespace CALVETIX.Shared.Types {
         NaN,
 
         Free,
+
+        UNKNOWN,
     }
 }

@@ -37,5 +37,19 @@ namespace CALVETIX.Shared.Types {
         J1939 = 4096,
 
         J1939WithDiagnostic = 8192,
+
+        XCPonCANFD = 16384,
+
+        SomeIp = 32768,
+
+        Pdu = 65536,
+
+        UDSonCANFD = 131072,
+
+        UDSonEthernet = 262144,
+
+        DltTcp = 524288,
+
+        DltUdp = 1048576,
     }
 }

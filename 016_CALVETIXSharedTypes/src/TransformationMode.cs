@@ -28,5 +28,17 @@ namespace CALVETIX.Shared.Types {
         /// Numeric: the raw value taken as integer.
         /// </summary>
         Integer = 2,
+
+        /// <summary>
+        /// Sensor characteristics of a device plug-in: none, a free assignment, a polynomial
+        /// approximation or a logarithmic interpolation.
+        /// </summary>
+        None,
+
+        FreeAssignment,
+
+        PolynomeApproximation,
+
+        LogrithmicInterpolation,
     }
 }
