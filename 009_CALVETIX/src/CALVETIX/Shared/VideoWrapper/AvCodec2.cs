@@ -3,15 +3,16 @@ using System;
 namespace CALVETIX.Shared.VideoWrapper
 {
 	/// <summary>
-	/// Holds a library codec pointer without allocating it. Cleanup here only marks the wrapper, so
-	/// disposing never frees the codec.
+	/// Holds a library codec pointer without allocating it. Cleanup disposes the codec context and
+	/// marks the wrapper, so disposing never frees the codec.
 	/// </summary>
-	public class AvCodec2 : IDisposable
+	public class AvCodec : IDisposable
 	{
 		protected bool Cleaned;
 		private unsafe AVCodec* handle;
+		internal AvCodecContext context;
 
-		internal unsafe AvCodec2(AVCodec* ptr)
+		internal unsafe AvCodec(AVCodec* ptr)
 		{
 			handle = ptr;
 		}
@@ -31,6 +32,10 @@ namespace CALVETIX.Shared.VideoWrapper
 
 		protected virtual void Cleanup(bool disposing)
 		{
+			if (disposing && context != null)
+			{
+				context.Dispose();
+			}
 			Cleaned = true;
 		}
 

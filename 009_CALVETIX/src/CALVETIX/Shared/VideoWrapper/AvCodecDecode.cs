@@ -28,11 +28,11 @@ namespace CALVETIX.Shared.VideoWrapper
 			AVCodecID av_id;
 			switch (id)
 			{
-				case MotionCodecId.None: av_id = AVCodecID.AV_CODEC_ID_NONE;
+				case MotionCodecId.NONE: av_id = AVCodecID.AV_CODEC_ID_NONE;
 					break;
-				case MotionCodecId.MotionJpeg: av_id = AVCodecID.AV_CODEC_ID_MJPEG;
+				case MotionCodecId.MJPEG: av_id = AVCodecID.AV_CODEC_ID_MJPEG;
 					break;
-				case MotionCodecId.Mpeg4: av_id = AVCodecID.AV_CODEC_ID_MPEG4;
+				case MotionCodecId.MPEG4: av_id = AVCodecID.AV_CODEC_ID_MPEG4;
 					break;
 				case MotionCodecId.H264: av_id = AVCodecID.AV_CODEC_ID_H264;
 					break;
@@ -116,6 +116,13 @@ namespace CALVETIX.Shared.VideoWrapper
 				if (ptrPictureBufferHandle != null)
 				{
 					System.Runtime.InteropServices.Marshal.FreeHGlobal(new IntPtr(ptrPictureBuffer));
+				}
+
+				// Free decoded frame
+				AVFrame* srcFrame = frame;
+				if (srcFrame != null)
+				{
+					ffmpeg.av_frame_free(&srcFrame);
 				}
 
 				// Free destFrame

@@ -22,11 +22,15 @@ namespace CALVETIX.Shared.VideoWrapper
 		}
 
 		/// <summary>
-		/// The base cleanup runs first and frees an owned frame, and the scaling context is
-		/// released afterwards. The managed buffer is dropped only on an explicit dispose.
+		/// The picture is freed first, then the base cleanup frees an owned frame, and the scaling
+		/// context is released afterwards. The managed buffer is dropped only on an explicit dispose.
 		/// </summary>
 		protected unsafe override void Cleanup(bool disposing)
 		{
+			if (!Cleaned)
+			{
+				ffmpeg.avpicture_free(op_Explicit());
+			}
 			base.Cleanup(disposing);
 
 			if (disposing && bufferArr != null)

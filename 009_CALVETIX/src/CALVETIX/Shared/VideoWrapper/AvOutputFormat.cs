@@ -37,11 +37,11 @@ namespace CALVETIX.Shared.VideoWrapper
 				AVCodecID av_id;
 				switch (value)
 				{
-					case MotionCodecId.None: av_id = AVCodecID.AV_CODEC_ID_NONE;
+					case MotionCodecId.NONE: av_id = AVCodecID.AV_CODEC_ID_NONE;
 						break;
-					case MotionCodecId.MotionJpeg: av_id = AVCodecID.AV_CODEC_ID_MJPEG;
+					case MotionCodecId.MJPEG: av_id = AVCodecID.AV_CODEC_ID_MJPEG;
 						break;
-					case MotionCodecId.Mpeg4: av_id = AVCodecID.AV_CODEC_ID_MPEG4;
+					case MotionCodecId.MPEG4: av_id = AVCodecID.AV_CODEC_ID_MPEG4;
 						break;
 					case MotionCodecId.H264: av_id = AVCodecID.AV_CODEC_ID_H264;
 						break;
@@ -66,11 +66,11 @@ namespace CALVETIX.Shared.VideoWrapper
 				AVCodecID av_id;
 				switch (value)
 				{
-					case MotionCodecId.None: av_id = AVCodecID.AV_CODEC_ID_NONE;
+					case MotionCodecId.NONE: av_id = AVCodecID.AV_CODEC_ID_NONE;
 						break;
-					case MotionCodecId.MotionJpeg: av_id = AVCodecID.AV_CODEC_ID_MJPEG;
+					case MotionCodecId.MJPEG: av_id = AVCodecID.AV_CODEC_ID_MJPEG;
 						break;
-					case MotionCodecId.Mpeg4: av_id = AVCodecID.AV_CODEC_ID_MPEG4;
+					case MotionCodecId.MPEG4: av_id = AVCodecID.AV_CODEC_ID_MPEG4;
 						break;
 					case MotionCodecId.H264: av_id = AVCodecID.AV_CODEC_ID_H264;
 						break;
@@ -161,7 +161,7 @@ namespace CALVETIX.Shared.VideoWrapper
 		/// </summary>
 		public AvCodec CreateAudioEncoder()
 		{
-			if (this.AudioCodec == MotionCodecId.None)
+			if (this.AudioCodec == MotionCodecId.NONE)
 			{
 				return null;
 			}
@@ -174,7 +174,7 @@ namespace CALVETIX.Shared.VideoWrapper
 		/// </summary>
 		public AvCodec CreateVideoEncoder()
 		{
-			if (this.VideoCodec == MotionCodecId.None)
+			if (this.VideoCodec == MotionCodecId.NONE)
 			{
 				return null;
 			}

@@ -26,6 +26,14 @@ namespace CALVETIX.Shared.VideoWrapper
 		}
 
 		/// <summary>
+		/// A new empty packet that this object owns.
+		/// </summary>
+		unsafe public AvPacket()
+			: this(ffmpeg.av_packet_alloc())
+		{
+		}
+
+		/// <summary>
 		/// Copied from native memory on the first read and then cached, so later changes to the
 		/// native data or size are not seen here.
 		/// </summary>

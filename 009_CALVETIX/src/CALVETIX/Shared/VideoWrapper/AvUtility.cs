@@ -17,23 +17,23 @@ namespace CALVETIX.Shared.VideoWrapper
 		{
 			switch (fmt)
 			{
-				case MotionPixelFormat.None:
+				case MotionPixelFormat.NONE:
 					return AVPixelFormat.AV_PIX_FMT_NONE;
-				case MotionPixelFormat.Bgr24:
+				case MotionPixelFormat.BGR24:
 					return AVPixelFormat.AV_PIX_FMT_BGR24;
-				case MotionPixelFormat.Rgb24:
+				case MotionPixelFormat.RGB24:
 					return AVPixelFormat.AV_PIX_FMT_RGB24;
-				case MotionPixelFormat.Yuv420p:
+				case MotionPixelFormat.YUV420P:
 					return AVPixelFormat.AV_PIX_FMT_YUV420P;
-				case MotionPixelFormat.Yuv422p:
+				case MotionPixelFormat.YUV422P:
 					return AVPixelFormat.AV_PIX_FMT_YUV422P;
-				case MotionPixelFormat.Yuv444p:
+				case MotionPixelFormat.YUV444P:
 					return AVPixelFormat.AV_PIX_FMT_YUV444P;
-				case MotionPixelFormat.Yuvj420p:
+				case MotionPixelFormat.YUVJ420P:
 					return AVPixelFormat.AV_PIX_FMT_YUVJ420P;
-				case MotionPixelFormat.Yuvj422p:
+				case MotionPixelFormat.YUVJ422P:
 					return AVPixelFormat.AV_PIX_FMT_YUVJ422P;
-				case MotionPixelFormat.Yuvj444p:
+				case MotionPixelFormat.YUVJ444P:
 					return AVPixelFormat.AV_PIX_FMT_YUVJ444P;
 			}
 			return AVPixelFormat.AV_PIX_FMT_NONE;
@@ -48,26 +48,26 @@ namespace CALVETIX.Shared.VideoWrapper
 			switch (fmt)
 			{
 				case AVPixelFormat.AV_PIX_FMT_NONE:
-					return MotionPixelFormat.None;
+					return MotionPixelFormat.NONE;
 				case AVPixelFormat.AV_PIX_FMT_RGB24:
-					return MotionPixelFormat.Rgb24;
+					return MotionPixelFormat.RGB24;
 				case AVPixelFormat.AV_PIX_FMT_YUV420P:
-					return MotionPixelFormat.Yuv420p;
+					return MotionPixelFormat.YUV420P;
 				case AVPixelFormat.AV_PIX_FMT_BGR24:
-					return MotionPixelFormat.Bgr24;
+					return MotionPixelFormat.BGR24;
 				case AVPixelFormat.AV_PIX_FMT_YUV422P:
-					return MotionPixelFormat.Yuv422p;
+					return MotionPixelFormat.YUV422P;
 				case AVPixelFormat.AV_PIX_FMT_YUV444P:
-					return MotionPixelFormat.Yuv444p;
+					return MotionPixelFormat.YUV444P;
 				case AVPixelFormat.AV_PIX_FMT_YUVJ420P:
-					return MotionPixelFormat.Yuvj420p;
+					return MotionPixelFormat.YUVJ420P;
 				case AVPixelFormat.AV_PIX_FMT_YUVJ422P:
-					return MotionPixelFormat.Yuvj422p;
+					return MotionPixelFormat.YUVJ422P;
 				case AVPixelFormat.AV_PIX_FMT_YUVJ444P:
-					return MotionPixelFormat.Yuvj444p;
+					return MotionPixelFormat.YUVJ444P;
 			}
 
-			return MotionPixelFormat.None;
+			return MotionPixelFormat.NONE;
 		}
 
 		/// <summary>
@@ -78,11 +78,11 @@ namespace CALVETIX.Shared.VideoWrapper
 		{
 			switch (id)
 			{
-				case MotionCodecId.None:
+				case MotionCodecId.NONE:
 					return AVCodecID.AV_CODEC_ID_NONE;
-				case MotionCodecId.MotionJpeg:
+				case MotionCodecId.MJPEG:
 					return AVCodecID.AV_CODEC_ID_MJPEG;
-				case MotionCodecId.Mpeg4:
+				case MotionCodecId.MPEG4:
 					return AVCodecID.AV_CODEC_ID_MPEG4;
 				case MotionCodecId.H264:
 					return AVCodecID.AV_CODEC_ID_H264;
@@ -98,15 +98,15 @@ namespace CALVETIX.Shared.VideoWrapper
 			switch (id)
 			{
 				case AVCodecID.AV_CODEC_ID_NONE:
-					return MotionCodecId.None;
+					return MotionCodecId.NONE;
 				case AVCodecID.AV_CODEC_ID_MJPEG:
-					return MotionCodecId.MotionJpeg;
+					return MotionCodecId.MJPEG;
 				case AVCodecID.AV_CODEC_ID_MPEG4:
-					return MotionCodecId.Mpeg4;
+					return MotionCodecId.MPEG4;
 				case AVCodecID.AV_CODEC_ID_H264:
 					return MotionCodecId.H264;
 			}
-			return MotionCodecId.None;
+			return MotionCodecId.NONE;
 		}
 	}
 }

@@ -227,6 +227,107 @@ namespace CALVETIX.Shared.VideoWrapper
 		}
 
 		/// <summary>
+		/// Opens a video file for reading and reads its stream information.
+		/// </summary>
+		public static unsafe AvFormatContext Open(string filename)
+		{
+			AVFormatContext* context = null;
+			IntPtr name = Marshal.StringToHGlobalAnsi(filename);
+			try
+			{
+				if (Module1.avformat_open_input(&context, (sbyte*)(void*)name, null, null) < 0)
+				{
+					throw new Exception(string.Format("Cannot open file {0}", filename));
+				}
+			}
+			finally
+			{
+				Marshal.FreeHGlobal(name);
+			}
+			if (Module1.avformat_find_stream_info(context, null) < 0)
+			{
+				Module1.avformat_close_input(&context);
+				throw new Exception(string.Format("Cannot read stream information of {0}", filename));
+			}
+			return new AvFormatContext(context);
+		}
+
+		public unsafe AvStream[] GetStreams()
+		{
+			AvStream[] streams = new AvStream[*(int*)((byte*)this.Handle + 24)];
+			for (int i = 0; i < streams.Length; i++)
+			{
+				streams[i] = new AvStream((*(AVStream***)((byte*)this.Handle + 1072))[i]);
+			}
+			return streams;
+		}
+
+		/// <summary>
+		/// Seeks the stream to the position in seconds, counted in the stream's time base.
+		/// </summary>
+		public unsafe void SeekPosition(double position, int streamIndex, int flags)
+		{
+			AVStream* stream = (*(AVStream***)((byte*)this.Handle + 1072))[streamIndex];
+			long timestamp = (long)(position * *(int*)((byte*)stream + 44) / *(int*)((byte*)stream + 40));
+			int num = Module1.av_seek_frame(this.Handle, streamIndex, timestamp, flags);
+			if (num < 0)
+			{
+				throw new Exception(string.Format("Seeking error {0}", num));
+			}
+		}
+
+		/// <summary>
+		/// Opens the file and writes the header of the streams added so far.
+		/// </summary>
+		public unsafe void WriteHeader()
+		{
+			int num = Module1.avformat_write_header(this.Handle, null);
+			if (num < 0)
+			{
+				throw new Exception(string.Format("Writing header error {0}", num));
+			}
+			this.setHeader = true;
+		}
+
+		/// <summary>
+		/// Writes the trailer and closes the file; does nothing when no header was written.
+		/// </summary>
+		public unsafe void WriteTrailer()
+		{
+			if (this.setHeader)
+			{
+				this.setHeader = false;
+				Module1.av_write_trailer(this.Handle);
+			}
+		}
+
+		/// <summary>
+		/// Closes a file opened for reading.
+		/// </summary>
+		public unsafe void Close()
+		{
+			if (this.opened)
+			{
+				this.opened = false;
+				AVFormatContext* handle = this.Handle;
+				Module1.avformat_close_input(&handle);
+			}
+		}
+
+		protected override unsafe void Cleanup([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (!this.Cleaned)
+			{
+				this.Close();
+				if (this.needExplicitFree)
+				{
+					Module1.avformat_free_context(this.Handle);
+				}
+			}
+			base.Cleanup(disposing);
+		}
+
+		/// <summary>
 		/// Registers all formats and codecs; call this before any lookup of a format or codec.
 		/// </summary>
 		public static void RegisterAll()

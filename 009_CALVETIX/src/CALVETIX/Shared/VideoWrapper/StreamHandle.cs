@@ -162,6 +162,57 @@ namespace CALVETIX.Shared.VideoWrapper
 			}
 		}
 
+		/// <summary>
+		/// Adds a new stream with the given id to the format context, for writing.
+		/// </summary>
+		public unsafe AvStream(AvFormatContext formatContext, int id) : this(Module1.avformat_new_stream(formatContext.op_Explicit(), null))
+		{
+			*(int*)((byte*)this.Handle + 4) = id;
+		}
+
+		/// <summary>
+		/// Encodes the frame and writes the packet, if the encoder gave one, to this stream.
+		/// Returns false when the encoder fails.
+		/// </summary>
+		public unsafe bool WriteVideoFrame(AvFormatContext formatContext, AvFrameWrite frame)
+		{
+			return this.EncodeAndWrite(formatContext, frame.Handle);
+		}
+
+		/// <summary>
+		/// Writes up to count frames that the encoder still holds; it stops when none is left.
+		/// </summary>
+		public unsafe void WriteBufferedVideoFrames(AvFormatContext formatContext, int count)
+		{
+			for (int i = 0; i < count; i++)
+			{
+				if (!this.EncodeAndWrite(formatContext, null))
+				{
+					break;
+				}
+			}
+		}
+
+		private unsafe bool EncodeAndWrite(AvFormatContext formatContext, AVFrame* frame)
+		{
+			using (AvPacket avPacket = new AvPacket())
+			{
+				int gotPacket = 0;
+				if (Module1.avcodec_encode_video2(this.CodecContext.op_Explicit(), avPacket.op_Explicit(), frame, &gotPacket) < 0)
+				{
+					return false;
+				}
+				if (gotPacket != 0)
+				{
+					avPacket.StreamIndex = this.Index;
+					formatContext.WritePacket(avPacket, this);
+				}
+				// A frame the encoder keeps for later counts as written; without a frame, no packet
+				// means that none is left.
+				return gotPacket != 0 || frame != null;
+			}
+		}
+
 		protected override unsafe void Cleanup([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
 			// needFree is never set in the code shown, so this branch stays false.

@@ -233,21 +233,25 @@ namespace CALVETIX.Shared.VideoWrapper
 		}
 
 		/// <summary>
-		/// Write-only. Only MJPEG, MPEG4 and H264 are mapped; None and any other value are stored
-		/// as AV_CODEC_ID_NONE.
+		/// Only MJPEG, MPEG4 and H264 are mapped; None and any other value are stored as
+		/// AV_CODEC_ID_NONE, and other library ids read back as None.
 		/// </summary>
 		public unsafe MotionCodecId Id
 		{
+			get
+			{
+				return AvUtility.AVToMotionCodecId((AVCodecID)(*(int*)((byte*)this.Handle + 48)));
+			}
 			set
 			{
 				AVCodecID avcodecID;
-				if (value != MotionCodecId.None)
+				if (value != MotionCodecId.NONE)
 				{
-					if (value != MotionCodecId.AV_CODEC_ID_MJPEG)
+					if (value != MotionCodecId.MJPEG)
 					{
-						if (value != MotionCodecId.AV_CODEC_ID_MPEG4)
+						if (value != MotionCodecId.MPEG4)
 						{
-							avcodecID = ((value == MotionCodecId.AV_CODEC_ID_H264) ? AVCodecID.AV_CODEC_ID_H264 : AVCodecID.AV_CODEC_ID_NONE);
+							avcodecID = ((value == MotionCodecId.H264) ? AVCodecID.AV_CODEC_ID_H264 : AVCodecID.AV_CODEC_ID_NONE);
 						}
 						else
 						{
@@ -387,9 +391,9 @@ namespace CALVETIX.Shared.VideoWrapper
 				int* ptr = (int*)((byte*)this.Handle + 88);
 				*ptr |= 4194304;
 			}
-			// Extra fields are set only when the stored codec id equals 28, the value that the Id
-			// setter writes.
-			if (*(int*)((byte*)this.Handle + 48) == 28)
+			// Extra fields are set only when the stored codec id is H264, the value that the Id
+			// setter writes for it.
+			if (*(int*)((byte*)this.Handle + 48) == (int)AVCodecID.AV_CODEC_ID_H264)
 			{
 				*(int*)((byte*)this.Handle + 504) = 51;
 				*(int*)((byte*)this.Handle + 500) = 2;
