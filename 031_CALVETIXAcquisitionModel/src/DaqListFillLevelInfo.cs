@@ -30,6 +30,14 @@ namespace CALVETIX.Acquisition.Model
         }
 
         /// <summary>
+        /// Whether all active signals of the DAQ list fit into the DTOs it may use.
+        /// </summary>
+        public static bool IsValid(IDaqList daqList)
+        {
+            return new Packing(daqList).Rejected.Count == 0;
+        }
+
+        /// <summary>
         /// Memory usage of the DAQ list in percent: the end offset of the packed signals against
         /// the end offset of all DTOs the list may use.
         /// </summary>

@@ -3,7 +3,7 @@ namespace CALVETIX.Acquisition.Model
     /// <summary>
     /// This class represents a calibration page.
     /// </summary>
-    public interface ICalibrationPage : ISignalList
+    public interface ICalibrationPage : Shared.Model.IParamObject, ISignalList
     {
         /// <summary>
         /// Gets/sets the page number.

@@ -3,7 +3,7 @@ namespace CALVETIX.Acquisition.Model
     /// <summary>
     /// This class represents a CAN/CANFD message.
     /// </summary>
-    public interface ICanMessage : ISignalList
+    public interface ICanMessage : Shared.Model.IParamObject, ISignalList
     {
         #region Methodes
         /// <summary>

@@ -3,7 +3,7 @@ namespace CALVETIX.Acquisition.Model
     /// <summary>
     /// Represents a list of CAN messages
     /// </summary>
-    public interface ICanMessageList : ISignalList
+    public interface ICanMessageList : Shared.Model.IParamObject, ISignalList
     {
         #region Methodes
         /// <summary>

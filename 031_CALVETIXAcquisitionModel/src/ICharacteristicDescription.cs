@@ -13,5 +13,11 @@ namespace CALVETIX.Acquisition.Model
         double LowerLimit { get; }
         double UpperLimit { get; }
         CalibrationAccess CalibrationAccess { get; }
+        uint DataAddress { get; }
+        uint DataSize { get; }
+        uint XAxisDataAddress { get; }
+        uint XAxisDataSize { get; }
+        uint YAxisDataAddress { get; }
+        uint YAxisDataSize { get; }
     }
 }

@@ -5,5 +5,10 @@ namespace CALVETIX.Acquisition.Model
     /// </summary>
     public interface IDiagnosticResponseParameter : IImportedSignal
     {
+        StringEncodingType StringEncoding { get; set; }
+        StringLengthInfoType StringLengthInfo { get; set; }
+        StringTerminationType StringTermination { get; set; }
+        uint StringMinLength { get; set; }
+        uint StringMaxLength { get; set; }
     }
 }

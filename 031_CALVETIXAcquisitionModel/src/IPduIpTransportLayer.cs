@@ -6,7 +6,7 @@ namespace CALVETIX.Acquisition.Model
     /// <summary>
     /// A transport layer (i.e. UDP or TCP) for IP
     /// </summary>
-    public interface IPduIpTransportLayer : IEthernetTransportLayer
+    public interface IPduIpTransportLayer : IEthernetTransportLayer, IEthernetTransportLayerProperties
     {
         /// <summary>
         /// List of all containing messages

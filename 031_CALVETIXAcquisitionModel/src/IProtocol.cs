@@ -5,7 +5,7 @@ namespace CALVETIX.Acquisition.Model
     /// <summary>
     /// Base of all bus and ECU protocols an <see cref="IEcu"/> holds.
     /// </summary>
-    public interface IProtocol : IParamObject
+    public interface IProtocol : IParamObject, ISignalList
     {
     }
 }

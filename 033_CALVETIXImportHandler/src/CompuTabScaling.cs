@@ -27,12 +27,12 @@ namespace CALVETIX.Import.Handler
         {
             get
             {
-                return TransformationMode.Writable;
+                return TransformationMode.InterpolationTable;
             }
             set
             {
                 // Any mode other than Writable throws, so the getter can always return Writable.
-                if (value != TransformationMode.Writable)
+                if (value != TransformationMode.InterpolationTable)
                 {
                     throw new ApplicationException(Properties.Resources.ERROR_UNSUPPORTED_COMPU_TAB_MODE);
                 }

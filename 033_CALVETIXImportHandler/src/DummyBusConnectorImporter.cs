@@ -158,16 +158,16 @@ namespace CALVETIX.Import.Handler
     {
       return new List<DataType>
       {
-        DataType.Type32Bit,
-        DataType.Type8Bit,
-        DataType.Type64Bit,
-        DataType.Type16Bit,
-        DataType.TypeUnsigned8Bit,
-        DataType.TypeUnsigned16Bit,
-        DataType.TypeUnsigned64Bit,
-        DataType.TypeUnsigned32Bit,
-        DataType.TypeFloatIeee,
-        DataType.TypeFloatHalf
+        DataType.INT32,
+        DataType.INT8,
+        DataType.INT64,
+        DataType.INT16,
+        DataType.U_INT8,
+        DataType.U_INT16,
+        DataType.U_INT64,
+        DataType.U_INT32,
+        DataType.FLOAT32,
+        DataType.FLOAT64
       };
     }
 
@@ -223,7 +223,7 @@ namespace CALVETIX.Import.Handler
       {
         if (this.busConnector == null)
         {
-          return ProtocolTypes.AutosarPdu | ProtocolTypes.J1939 | ProtocolTypes.PduIp;
+          return ProtocolTypes.Pdu | ProtocolTypes.J1939 | ProtocolTypes.SomeIp;
         }
         return this.busConnector.SupportedProtocols;
       }
@@ -276,7 +276,7 @@ namespace CALVETIX.Import.Handler
 
     public CharacteristicSupport SupportsCharacteristics(ProtocolTypes proto)
     {
-      return CharacteristicSupport.A2lCharacteristics;
+      return CharacteristicSupport.AsCharacteristic;
     }
 
     public bool SupportsCanFD(ProtocolTypes proto)
@@ -294,11 +294,11 @@ namespace CALVETIX.Import.Handler
       switch (protoType)
       {
         case ProtocolTypes.FlexRay:
-        case ProtocolTypes.PduEthSomeIp:
-        case ProtocolTypes.Xcp:
-        case ProtocolTypes.ScopeSignal:
-        case ProtocolTypes.Ccp:
-        case ProtocolTypes.XcpOnEthernet:
+        case ProtocolTypes.XCPonTCP:
+        case ProtocolTypes.XCPonCAN:
+        case ProtocolTypes.XCPonCANFD:
+        case ProtocolTypes.CCP:
+        case ProtocolTypes.XCPonUDP:
           return true;
         default:
           return false;
@@ -307,7 +307,7 @@ namespace CALVETIX.Import.Handler
 
     public bool SupportsDynamicPdus(ProtocolTypes protoType)
     {
-      if (protoType == ProtocolTypes.AutosarPdu)
+      if (protoType == ProtocolTypes.Pdu)
       {
         return true;
       }
@@ -367,12 +367,12 @@ namespace CALVETIX.Import.Handler
     {
       switch (protoType)
       {
-        case ProtocolTypes.AutosarPdu:
-        case ProtocolTypes.PduCan:
-        case ProtocolTypes.PduCanFd:
+        case ProtocolTypes.Pdu:
+        case ProtocolTypes.FreeRunning:
+        case ProtocolTypes.FlexRay:
           return true;
         // PduIp also allows several multiplexer values per signal.
-        case ProtocolTypes.PduIp:
+        case ProtocolTypes.SomeIp:
           return true;
         default:
           return false;
@@ -411,10 +411,10 @@ namespace CALVETIX.Import.Handler
     {
       switch (proto)
       {
-        case ProtocolTypes.Kwp2000:
-        case ProtocolTypes.Uds:
-        case ProtocolTypes.UdsOnIp:
-        case ProtocolTypes.DoipUds:
+        case ProtocolTypes.KWPonCAN:
+        case ProtocolTypes.UDS:
+        case ProtocolTypes.UDSonEthernet:
+        case ProtocolTypes.UDSonCANFD:
           return true;
         default:
           return false;

@@ -21,11 +21,11 @@ namespace CALVETIX.Import.Handler
 
         public TransformationMode TransformationMode
         {
-            get => TransformationMode.Linear;
+            get => TransformationMode.FactorOffset;
             // Only Linear is accepted. Any other mode throws instead of being ignored.
             set
             {
-                if (value != TransformationMode.Linear)
+                if (value != TransformationMode.FactorOffset)
                 {
                     throw new ApplicationException(Resources.ERROR_UNSUPPORTED_FACTOR_OFFSET_SCALING_MODE);
                 }

@@ -28,7 +28,7 @@ namespace CALVETIX.Import.Handler
 
         protected IImporterInterface GetImporter(string fileName, IBusConnectorImporter connector, ProtocolTypes protocolToImport)
         {
-            FireErrorMessage(string.Format(Properties.Resources.HINT_IMPORTING_FILE, fileName), MessageType.UserInformation);
+            FireErrorMessage(string.Format(Properties.Resources.HINT_IMPORTING_FILE, fileName), MessageType.Info);
 
             FileInfo fileInfo = new FileInfo(fileName);
             string extension = fileInfo.Extension.ToUpper();
@@ -52,7 +52,7 @@ namespace CALVETIX.Import.Handler
                         // Auto-select tries CanDB XML first, then UDS acquisition XML, then FIBEX;
                         // the first probe that recognises the file wins, so the order decides
                         // files that match more than one.
-                        case ProtocolTypes.NONE:    // The auto-select mode
+                        case ProtocolTypes.None:    // The auto-select mode
                         {
                             importer = IsCanDbXmlFile(fileName, connector);
                             if (importer != null) return importer;
@@ -63,7 +63,7 @@ namespace CALVETIX.Import.Handler
 
                             throw new ApplicationException(string.Format(Properties.Resources.ERROR_UNABLE_TO_IMPORT_FILE, fileName));
                         }
-                        case ProtocolTypes.CAN:
+                        case ProtocolTypes.FreeRunning:
                         {
                             importer = IsCanDbXmlFile(fileName, connector);
                             if (importer != null) return importer;
@@ -72,8 +72,7 @@ namespace CALVETIX.Import.Handler
 
                             throw new ApplicationException(string.Format(Properties.Resources.ERROR_UNABLE_TO_IMPORT_FILE, fileName));
                         }
-                        case ProtocolTypes.CAN_FD:
-                        case ProtocolTypes.CAN_FD_BOOT:
+                        case ProtocolTypes.XCPonCANFD:
                         {
                             importer = IsCanDbXmlFile(fileName, connector);
                             if (importer != null) return importer;
@@ -82,15 +81,15 @@ namespace CALVETIX.Import.Handler
                         }
                         // UDPIP and FlexRay are chosen by protocol alone, without looking at the
                         // file content.
-                        case ProtocolTypes.UDPIP:
+                        case ProtocolTypes.UDS:
                         {
                             return new UdsAcquisitionXmlImporter.UdsAcquisitionXmlImporter();
                         }
-                        case ProtocolTypes.FLEXRAY:
+                        case ProtocolTypes.FlexRay:
                         {
                             return SetupFibexImporter();
                         }
-                        case ProtocolTypes.ETH:                 // Ethernet
+                        case ProtocolTypes.SomeIp:                 // Ethernet
                         {
                             importer = IsFibexFile(fileName, connector);
                             if (importer != null) return importer;
@@ -98,7 +97,6 @@ namespace CALVETIX.Import.Handler
                             throw new ApplicationException(string.Format(Properties.Resources.ERROR_UNABLE_TO_IMPORT_FILE, fileName));
                         }
                         case ProtocolTypes.LIN:
-                        case ProtocolTypes.LINnoLOGCHANNEL:
                         {
                             return SetupFibexImporter();
                         }
@@ -107,21 +105,21 @@ namespace CALVETIX.Import.Handler
                             // Combined protocol flags end up here. Each probe runs only when its
                             // protocol bits are set, and importer stays null for a probe that is
                             // skipped.
-                            if ((protocolToImport & (ProtocolTypes.CAN | ProtocolTypes.XCPonIP)) > 0) // CAN and XCP-on-IP
+                            if ((protocolToImport & (ProtocolTypes.FreeRunning | ProtocolTypes.XCPonUDP)) > 0) // CAN and XCP-on-IP
                             {
                                 // try !!NON!! diagnostic CanDB (.xml)
                                 importer = IsCanDbXmlFile(fileName, connector);
                             }
                             if (importer != null) return importer;
 
-                            if ((protocolToImport & (ProtocolTypes.FLEXRAY | ProtocolTypes.LIN | ProtocolTypes.LINnoLOGCHANNEL
-                                | ProtocolTypes.CAN | ProtocolTypes.ETH)) > 0) // CAN FlexRay Lin Ethernet
+                            if ((protocolToImport & (ProtocolTypes.FlexRay | ProtocolTypes.LIN | ProtocolTypes.LIN
+                                | ProtocolTypes.FreeRunning | ProtocolTypes.SomeIp)) > 0) // CAN FlexRay Lin Ethernet
                             {
                                 importer = IsFibexFile(fileName, connector);
                             }
                             if (importer != null) return importer;
 
-                            if ((protocolToImport & ProtocolTypes.UDPIP) > 0) // IP Protocol
+                            if ((protocolToImport & ProtocolTypes.UDS) > 0) // IP Protocol
                             {
                                 importer = IsUdsMessenFile(fileName, connector);
                             }
@@ -164,7 +162,7 @@ namespace CALVETIX.Import.Handler
 
         protected IImporterInterface GetDiagnosticImporter(string fileName, IBusConnectorImporter connector, ProtocolTypes protocolToImport)
         {
-            FireErrorMessage(string.Format(Properties.Resources.HINT_IMPORTING_FILE, fileName), MessageType.UserInformation);
+            FireErrorMessage(string.Format(Properties.Resources.HINT_IMPORTING_FILE, fileName), MessageType.Info);
 
             FileInfo fileInfo = new FileInfo(fileName);
             string extension = fileInfo.Extension.ToUpper();
@@ -189,7 +187,7 @@ namespace CALVETIX.Import.Handler
         /// </summary>
         private IImporterInterface IsUdsMessenFile(string fileName, IBusConnectorImporter connector)
         {
-            if ((connector.SupportedProtocols & ProtocolTypes.UDPIP) == 0) return null;
+            if ((connector.SupportedProtocols & ProtocolTypes.UDS) == 0) return null;
 
             if (!DetectIdentificationString(fileName, "<IPEmotionXmlFile")) return null;
 
@@ -249,11 +247,11 @@ namespace CALVETIX.Import.Handler
         /// </summary>
         private IImporterInterface IsCanDbXmlFile(string fileName, IBusConnectorImporter connector)
         {
-            if ((connector.SupportedProtocols & ProtocolTypes.CAN) == 0
-                && (connector.SupportedProtocols & ProtocolTypes.CANFD) == 0
-                && (connector.SupportedProtocols & (ProtocolTypes.CAN_FD)) == 0
-                && (connector.SupportedProtocols & (ProtocolTypes.CAN_FD_BOOT)) == 0
-                && (connector.SupportedProtocols & ProtocolTypes.XCPonIP) == 0) return null;
+            if ((connector.SupportedProtocols & ProtocolTypes.FreeRunning) == 0
+                && (connector.SupportedProtocols & ProtocolTypes.XCPonCANFD) == 0
+                && (connector.SupportedProtocols & (ProtocolTypes.XCPonCANFD)) == 0
+                && (connector.SupportedProtocols & (ProtocolTypes.XCPonCANFD)) == 0
+                && (connector.SupportedProtocols & ProtocolTypes.XCPonUDP) == 0) return null;
 
             if (!DetectIdentificationString(fileName, "<Network")) return null;
 
@@ -302,28 +300,28 @@ namespace CALVETIX.Import.Handler
         private IImporterInterface IsFibexFile(string fileName, IBusConnectorImporter connector)
         {
             if ((connector.SupportedProtocols & (
-                ProtocolTypes.CAN |
-                ProtocolTypes.XCPonIP |
-                ProtocolTypes.FLEXRAY |
-                ProtocolTypes.ETH)) == 0) return null;
+                ProtocolTypes.FreeRunning |
+                ProtocolTypes.XCPonUDP |
+                ProtocolTypes.FlexRay |
+                ProtocolTypes.SomeIp)) == 0) return null;
 
             // Beyond the general check, each connector kind must also support its own protocol. A
             // LIN connector must support XCPonIP here.
             if (connector is IFlexRayConnectorImporter)
             {
-                if ((connector.SupportedProtocols & ProtocolTypes.FLEXRAY) == 0) return null;
+                if ((connector.SupportedProtocols & ProtocolTypes.FlexRay) == 0) return null;
             }
             else if (connector is ILinConnector)
             {
-                if ((connector.SupportedProtocols & ProtocolTypes.XCPonIP) == 0) return null;
+                if ((connector.SupportedProtocols & ProtocolTypes.XCPonUDP) == 0) return null;
             }
             else if (connector is ICanConnector)
             {
-                if ((connector.SupportedProtocols & ProtocolTypes.CAN) == 0) return null;
+                if ((connector.SupportedProtocols & ProtocolTypes.FreeRunning) == 0) return null;
             }
             else if (connector is IEthConnector)
             {
-                if ((connector.SupportedProtocols & ProtocolTypes.ETH) == 0) return null;
+                if ((connector.SupportedProtocols & ProtocolTypes.SomeIp) == 0) return null;
             }
 
             // Unlike the other probes, a FIBEX file is not prescanned. Finding the marker is
@@ -374,7 +372,7 @@ namespace CALVETIX.Import.Handler
         {
             // For VARCOM the ASAP2 importer is told to import a fake XCP protocol before Import
             // runs; other importers are not affected.
-            if (protocolToImport == ProtocolTypes.VARCOM) SetImportFakeXcpProtocol();
+            if (protocolToImport == ProtocolTypes.XCPonCAN) SetImportFakeXcpProtocol();
 
             Importer.Import(protocolToImport);
 
@@ -396,24 +394,24 @@ namespace CALVETIX.Import.Handler
         {
             ProtocolTypes supportedImportTypes = Importer.AvailableProtocols;
 
-            if (supportedImportTypes == ProtocolTypes.NONE)
+            if (supportedImportTypes == ProtocolTypes.None)
             {
                 return false;
             }
 
-            if (protocolToImport != ProtocolTypes.NONE)
+            if (protocolToImport != ProtocolTypes.None)
             {
                 // Requesting CAN_FD is also accepted when the file offers only CAN_FD_BOOT, as
                 // long as the bus connector supports CAN_FD.
-                if ((protocolToImport == ProtocolTypes.CAN_FD) && ((supportedImportTypes & ProtocolTypes.CAN_FD_BOOT) > 0)
-                    && ((BusConnector.SupportedProtocols & ProtocolTypes.CAN_FD) > 0))
+                if ((protocolToImport == ProtocolTypes.XCPonCANFD) && ((supportedImportTypes & ProtocolTypes.XCPonCANFD) > 0)
+                    && ((BusConnector.SupportedProtocols & ProtocolTypes.XCPonCANFD) > 0))
                 {
-                    supportedImportTypes |= ProtocolTypes.CAN_FD;
+                    supportedImportTypes |= ProtocolTypes.XCPonCANFD;
                 }
 
                 // Check, if the selected import protocol is supported by the Importer
                 protocolToImport &= supportedImportTypes;
-                if (protocolToImport == ProtocolTypes.NONE)
+                if (protocolToImport == ProtocolTypes.None)
                 {
                     return false;
                 }
@@ -642,8 +640,8 @@ namespace CALVETIX.Import.Handler
             // Transportlayer only for XCP, VARCOM, XCPonCAN, CANFD, UDP, TCP
             if (!(Importer is ASAP2Importer.ASAP2Importer)) return true;
 
-            if ((protocols & (ProtocolTypes.XCP |
-                              ProtocolTypes.VARCOM |
+            if ((protocols & (ProtocolTypes.XCPonCAN |
+                              ProtocolTypes.XCPonCAN |
                               ProtocolTypes.XCPonCAN |
                               ProtocolTypes.XCPonCANFD |
                               ProtocolTypes.XCPonTCP |

@@ -39,11 +39,11 @@ namespace CALVETIX.Import.Handler
             // Switch to chosen protocol if possible and import it alone.
             switch (protocols)
             {
-                case ProtocolTypes.PKW_XCP_CAN:
-                case ProtocolTypes.KW_XCP_FLEXRAY:
-                case ProtocolTypes.KW_XCP_CAN:
-                case ProtocolTypes.BOSCH_XETK:
-                case ProtocolTypes.LIN22_IP:
+                case ProtocolTypes.Pdu:
+                case ProtocolTypes.XCPonFlexRay:
+                case ProtocolTypes.DltTcp:
+                case ProtocolTypes.FlexRay:
+                case ProtocolTypes.DltUdp:
                     Importer.Import(protocols);
                     break;
                 default:
@@ -52,8 +52,8 @@ namespace CALVETIX.Import.Handler
                         // Only when the file offers both CCP and CCP over LIN can the import
                         // switch to the other layer type; otherwise it falls through to the normal
                         // handling below.
-                        if ((protocols == ProtocolTypes.CCP || protocols == ProtocolTypes.CCP_OVER_LIN) &&
-                            ((Importer.AvailableProtocols & (ProtocolTypes.CCP | ProtocolTypes.CCP_OVER_LIN)) == (ProtocolTypes.CCP | ProtocolTypes.CCP_OVER_LIN)))
+                        if ((protocols == ProtocolTypes.CCP || protocols == ProtocolTypes.XCPonCAN) &&
+                            ((Importer.AvailableProtocols & (ProtocolTypes.CCP | ProtocolTypes.XCPonCAN)) == (ProtocolTypes.CCP | ProtocolTypes.XCPonCAN)))
                         {
                             /* Origin import might have failed, because the intended layer was not available.
                              * Synchronize with the other layer type. */
@@ -61,7 +61,7 @@ namespace CALVETIX.Import.Handler
                             break;
                         }
                     }
-                    if (protocols == ProtocolTypes.LIN_XCP)
+                    if (protocols == ProtocolTypes.LIN)
                     {
                         AutosarImporter.AutosarImporter xcpOverLinImporter = this.Importer as AutosarImporter.AutosarImporter;
                         if (xcpOverLinImporter != null)
@@ -101,7 +101,7 @@ namespace CALVETIX.Import.Handler
                     }
                     else
                     {
-                        if (protocols == ProtocolTypes.ASAP2)
+                        if (protocols == ProtocolTypes.XCPonCANFD)
                         {
                             // Setting this to TRUE shall trigger importing the XCP protocol when having an ASAP2.
                             // There is no other way to determine it later on, because we import the ASAP2 without
@@ -119,14 +119,14 @@ namespace CALVETIX.Import.Handler
 
                         // Only the protocol selected for synchronization is imported; any other
                         // value imports with NONE.
-                        if (protocols != ProtocolTypes.NONE && protocols == this.SelectedProtocol)
+                        if (protocols != ProtocolTypes.None && protocols == this.SelectedProtocol)
                         {
                             /* Only import the protocol we want to sync with. Browser uses the same process.*/
                             Importer.Import(protocols);
                         }
                         else
                         {
-                            Importer.Import(ProtocolTypes.NONE);
+                            Importer.Import(ProtocolTypes.None);
                         }
                     }
                     break;
@@ -152,34 +152,34 @@ namespace CALVETIX.Import.Handler
 
             switch (protocols)
             {
-                case ProtocolTypes.STANDARD:
-                case ProtocolTypes.PKW_KWP_2000_OVER_K_LINE:
-                case ProtocolTypes.PKW_KWP_2000_OVER_CAN:
-                case ProtocolTypes.PKW_KWP_RAW:
+                case ProtocolTypes.FreeRunning:
+                case ProtocolTypes.UDS:
+                case ProtocolTypes.KWPonCAN:
+                case ProtocolTypes.UDSonCANFD:
                 case ProtocolTypes.CCP:
-                case ProtocolTypes.LIN_XCP:
-                case ProtocolTypes.ASAP2:
-                case ProtocolTypes.PKW_XCP_CAN:
-                case ProtocolTypes.XCP_SXI:
+                case ProtocolTypes.LIN:
+                case ProtocolTypes.XCPonCANFD:
+                case ProtocolTypes.Pdu:
+                case ProtocolTypes.XCPonTCPfx:
                 case ProtocolTypes.XCPonUDP:
-                case ProtocolTypes.XCPonUDP_UDS:
+                case ProtocolTypes.XCPonTCP:
                 case ProtocolTypes.J1939:
-                case ProtocolTypes.PKW_XCP_ETHERNET:
-                case ProtocolTypes.KW_XCP_ETHERNET:
-                case ProtocolTypes.CCP_OVER_LIN:
-                case ProtocolTypes.GM_SWCAN:
-                case ProtocolTypes.GM_MSCAN:
-                case ProtocolTypes.KW_XCP_FLEXRAY:
-                case ProtocolTypes.BOSCH_XETK:
-                case ProtocolTypes.KW_XCP_CAN:
-                case ProtocolTypes.LIN22_IP:
+                case ProtocolTypes.SomeIp:
+                case ProtocolTypes.UDSonEthernet:
+                case ProtocolTypes.XCPonCAN:
+                case ProtocolTypes.GMLan:
+                case ProtocolTypes.J1939WithDiagnostic:
+                case ProtocolTypes.XCPonFlexRay:
+                case ProtocolTypes.FlexRay:
+                case ProtocolTypes.DltTcp:
+                case ProtocolTypes.DltUdp:
                     missingSignals = DetectExistingSignals(importedSignals, protocols, true, SynchronizeSignalsByName, signalsMoved);
                     break;
                 default:
                     // Protocols not listed are matched as NONE, and no protocol type change may
                     // follow.
                     this.ChangeProtocolType = false;
-                    missingSignals = DetectExistingSignals(importedSignals, ProtocolTypes.NONE, true, SynchronizeSignalsByName, signalsMoved);
+                    missingSignals = DetectExistingSignals(importedSignals, ProtocolTypes.None, true, SynchronizeSignalsByName, signalsMoved);
                     break;
             }
 
@@ -270,9 +270,9 @@ namespace CALVETIX.Import.Handler
                 // setting unchanged.
                 switch (protocols)
                 {
-                    case ProtocolTypes.PKW_XCP_CAN:
-                    case ProtocolTypes.KW_XCP_FLEXRAY:
-                    case ProtocolTypes.KW_XCP_CAN:
+                    case ProtocolTypes.Pdu:
+                    case ProtocolTypes.XCPonFlexRay:
+                    case ProtocolTypes.DltTcp:
                         importer.ProtocolToImport = protocols;
                         break;
                 }
@@ -293,14 +293,14 @@ namespace CALVETIX.Import.Handler
             // stops the sync.
             availableProtocols = availableProtocols & this.supportedProtocols;
 
-            if (availableProtocols == ProtocolTypes.NONE)
+            if (availableProtocols == ProtocolTypes.None)
             {
                 throw new ApplicationException(Properties.Resources.ERROR_NO_SUPPORTED_PROTOCOL_FOUND);
             }
 
             // Check detected protocol versions with protocol settings in BusConnector
 
-            ProtocolTypes protocolVersion = ProtocolTypes.NONE;
+            ProtocolTypes protocolVersion = ProtocolTypes.None;
             string checkName = oldFileName.EndsWith(".JBC", StringComparison.OrdinalIgnoreCase) ? Path.GetFileName(oldFileName.ToUpper().Replace(".JBC", ".dbc")) : Path.GetFileName(oldFileName);
 
             foreach (IEcu ecu in BusConnector.EcuList)
@@ -316,19 +316,19 @@ namespace CALVETIX.Import.Handler
 
             // An ECU configured for the PKW XCP Ethernet variant also accepts the KW variant from
             // the file.
-            if ((protocolVersion & ProtocolTypes.PKW_XCP_ETHERNET) != ProtocolTypes.NONE)
+            if ((protocolVersion & ProtocolTypes.SomeIp) != ProtocolTypes.None)
             {
-                protocolVersion |= ProtocolTypes.KW_XCP_ETHERNET;
+                protocolVersion |= ProtocolTypes.UDSonEthernet;
             }
 
             availableProtocols = availableProtocols & protocolVersion;
 
-            if (availableProtocols == ProtocolTypes.NONE)
+            if (availableProtocols == ProtocolTypes.None)
             {
                 // When the file and the configuration share no protocol, a fallback to the
                 // configured protocols is allowed only for CCP or CCP over LIN and only with
                 // changeEcuVariant set.
-                if ((protocolVersion & (ProtocolTypes.CCP | ProtocolTypes.CCP_OVER_LIN)) == ProtocolTypes.NONE || !changeEcuVariant)
+                if ((protocolVersion & (ProtocolTypes.CCP | ProtocolTypes.XCPonCAN)) == ProtocolTypes.None || !changeEcuVariant)
                 {
                     throw new ApplicationException(Properties.Resources.ERROR_PROTOCOL_NOT_FOUND_DURING_SYNC);
                 }
@@ -336,7 +336,7 @@ namespace CALVETIX.Import.Handler
                 {
                     availableProtocols = protocolVersion;
                     availableProtocols = availableProtocols & this.supportedProtocols;
-                    if (availableProtocols == ProtocolTypes.NONE)
+                    if (availableProtocols == ProtocolTypes.None)
                     {
                         throw new ApplicationException(Properties.Resources.ERROR_PROTOCOL_NOT_FOUND_DURING_SYNC);
                     }
@@ -412,24 +412,24 @@ namespace CALVETIX.Import.Handler
                     switch (protocol)
                     {
                         case ProtocolTypes.CCP:
-                        case ProtocolTypes.CCP_OVER_LIN:
-                        case ProtocolTypes.ASAP2:
+                        case ProtocolTypes.XCPonCAN:
+                        case ProtocolTypes.XCPonCANFD:
                         case ProtocolTypes.XCPonUDP:
-                        case ProtocolTypes.XCPonUDP_UDS:
-                        case ProtocolTypes.XCP_SXI:
+                        case ProtocolTypes.XCPonTCP:
+                        case ProtocolTypes.XCPonTCPfx:
                             this.SelectedProtocol = protocol;
 
-                            if (protocol == ProtocolTypes.CCP || protocol == ProtocolTypes.CCP_OVER_LIN)
+                            if (protocol == ProtocolTypes.CCP || protocol == ProtocolTypes.XCPonCAN)
                             {
                                 // When the file offers both CCP and CCP over LIN, layer names of
                                 // both are collected in one pass so the requested layer can be
                                 // found in either.
-                                if ((asap2Importer.AvailableProtocols & (ProtocolTypes.CCP | ProtocolTypes.CCP_OVER_LIN)) == (ProtocolTypes.CCP | ProtocolTypes.CCP_OVER_LIN))
+                                if ((asap2Importer.AvailableProtocols & (ProtocolTypes.CCP | ProtocolTypes.XCPonCAN)) == (ProtocolTypes.CCP | ProtocolTypes.XCPonCAN))
                                 {
                                     /* Instead of having two dialog requests we query the importer to find out,
                                      * which kind of EV is available in the selected file. According to the DESAT-13321
                                      * at this point we should not care about what was imported before, but do a new import. */
-                                    asap2Importer.CollectTransportLayerInstanceNames(ProtocolTypes.CCP | ProtocolTypes.CCP_OVER_LIN);
+                                    asap2Importer.CollectTransportLayerInstanceNames(ProtocolTypes.CCP | ProtocolTypes.XCPonCAN);
                                 }
                                 else
                                 {
@@ -470,7 +470,7 @@ namespace CALVETIX.Import.Handler
                         // that still hold signals are named in the warning.
                         if (list.GetSignalList().Count < 1)
                         {
-                            list.DaqType = DaqType.REMOVED;
+                            list.DaqType = DaqType.NotAssigned;
                         }
                         else
                         {
@@ -484,7 +484,7 @@ namespace CALVETIX.Import.Handler
                         // ", \"A\", \"B\"" becomes "\"A\", \"B\"".
                         daqNames = daqNames.Remove(0, 2);
                         string msg = string.Format(Properties.Resources.INFORMATION_DAQ_LISTS_NOT_FOUND_DURING_SYNC_KEEP, daqNames);
-                        this.FireErrorMessage(msg, MessageType.WARNING, true);
+                        this.FireErrorMessage(msg, MessageType.Warning, true);
                     }
                 }
 
@@ -525,14 +525,14 @@ namespace CALVETIX.Import.Handler
                     }
 
                     string msg = string.Format(Properties.Resources.INFORMATION_SIGNALS_NOT_FOUND_DURING_SYNC_KEEP, missingSignalsString);
-                    this.FireErrorMessage(msg, MessageType.WARNING, true);
+                    this.FireErrorMessage(msg, MessageType.Warning, true);
                 }
             }
             catch (Exception ex)
             {
                 // The message is reported and the exception rethrown unchanged, so the caller
                 // still sees the failure.
-                this.FireErrorMessage(ex.Message, MessageType.ERROR, false);
+                this.FireErrorMessage(ex.Message, MessageType.Error, false);
                 throw;
             }
             finally
@@ -600,11 +600,11 @@ namespace CALVETIX.Import.Handler
                                 /* As the layer is found, change the SerlectedProtocol.
                                  * For example we have a CCP-layer in BusConnector, but only XCPonCAN is available in the EV,
                                  * so we will choose XCPonCAN instead. */
-                                if (protType == ProtocolTypes.CCP || protType == ProtocolTypes.CCP_OVER_LIN)
+                                if (protType == ProtocolTypes.CCP || protType == ProtocolTypes.XCPonCAN)
                                 {
                                     /* Check the possibility to find the layer within the CCP/XCP-counterpart */
                                     IList<string> availableCounterpartLayers = asap2Importer.GetImportableElements(
-                                        (this.SelectedProtocol == ProtocolTypes.CCP ? ProtocolTypes.CCP_OVER_LIN : ProtocolTypes.CCP)
+                                        (this.SelectedProtocol == ProtocolTypes.CCP ? ProtocolTypes.XCPonCAN : ProtocolTypes.CCP)
                                     );
                                     // The layer exists only in the CCP counterpart, so the
                                     // protocol type is switched and the layer is preselected for
@@ -612,7 +612,7 @@ namespace CALVETIX.Import.Handler
                                     if (availableCounterpartLayers.Contains(newTransportLayerName))
                                     {
                                         this.ChangeProtocolType = true;
-                                        this.SelectedProtocol = (this.SelectedProtocol == ProtocolTypes.CCP ? ProtocolTypes.CCP_OVER_LIN : ProtocolTypes.CCP);
+                                        this.SelectedProtocol = (this.SelectedProtocol == ProtocolTypes.CCP ? ProtocolTypes.XCPonCAN : ProtocolTypes.CCP);
                                         /* We already know, that the name is available with this Transport-layer */
                                         asap2Importer.SetSelectedLayerName(this.SelectedProtocol, newTransportLayerName);
                                         return;
@@ -780,7 +780,7 @@ namespace CALVETIX.Import.Handler
                         msg = string.Format(Properties.Resources.INFORMATION_SIGNAL_MOVED_FROM_MESSAGE_TO_PDU,
                             originSignal.Name, parentImporter.Name, destinationMovePdu.Name);
                     }
-                    FireErrorMessage(msg, MessageType.DEBUG, false);
+                    FireErrorMessage(msg, MessageType.Info, false);
                 }
                 else
                 {
@@ -804,7 +804,7 @@ namespace CALVETIX.Import.Handler
                         msg = string.Format(Properties.Resources.INFORMATION_SIGNAL_MOVED_TO_MESSAGE,
                             originSignal.Name, parentImporter.Name, destinationMessage.Name);
                     }
-                    FireErrorMessage(msg, MessageType.DEBUG, false);
+                    FireErrorMessage(msg, MessageType.Info, false);
                 }
             }
 

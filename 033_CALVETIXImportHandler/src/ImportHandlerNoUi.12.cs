@@ -203,12 +203,12 @@ namespace CALVETIX.Import.Handler
                 case ProtocolTypes.CCP:
                     newCcp = newSignalListProtocol as ICcpProtocol;
                     break;
-                case ProtocolTypes.XCP:
+                case ProtocolTypes.XCPonCANFD:
                 case ProtocolTypes.XCPonCAN:
-                case ProtocolTypes.XCPonSxI:
-                case ProtocolTypes.XCPonEth:
-                case ProtocolTypes.XCPonUSB:
-                case ProtocolTypes.XCPonFlx:
+                case ProtocolTypes.XCPonTCPfx:
+                case ProtocolTypes.XCPonUDP:
+                case ProtocolTypes.XCPonTCP:
+                case ProtocolTypes.XCPonFlexRay:
                     newXcp = newSignalListProtocol as IXcpProtocol;
                     break;
             }
@@ -312,9 +312,9 @@ namespace CALVETIX.Import.Handler
                 if (oldDaqList.ListNumber == newDaqList.ListNumber && oldDaqList.EventNumber == newDaqList.EventNumber)
                 {
                     // daq list can have dynamic DaqType, check this case with both lists
-                    if (oldDaqList.DaqType == DaqTypes.Dynamic)
+                    if (oldDaqList.DaqType == DaqType.TimeSync)
                     {
-                        if (newDaqList.DaqType == DaqTypes.Dynamic)
+                        if (newDaqList.DaqType == DaqType.TimeSync)
                         {
                             // match of dynamic to dynamic daq lists are preferred
                             return newDaqList;
@@ -322,7 +322,7 @@ namespace CALVETIX.Import.Handler
                     }
                     else
                     {
-                        if (newDaqList.DaqType != DaqTypes.Dynamic)
+                        if (newDaqList.DaqType != DaqType.TimeSync)
                         {
                             // perfect match found
                             return newDaqList;
@@ -349,9 +349,9 @@ namespace CALVETIX.Import.Handler
                 if (oldDaqList.ListNo == newDaqList.ListNo && oldDaqList.EventNo == newDaqList.EventNo)
                 {
                     // daq list can have dynamic DaqType, check this case with both lists
-                    if (oldDaqList.DaqType == DaqTypes.Dynamic)
+                    if (oldDaqList.DaqType == DaqType.TimeSync)
                     {
-                        if (newDaqList.DaqType == DaqTypes.Dynamic)
+                        if (newDaqList.DaqType == DaqType.TimeSync)
                         {
                             // match of dynamic to dynamic daq lists are preferred
                             return newDaqList;
@@ -359,7 +359,7 @@ namespace CALVETIX.Import.Handler
                     }
                     else
                     {
-                        if (newDaqList.DaqType != DaqTypes.Dynamic)
+                        if (newDaqList.DaqType != DaqType.TimeSync)
                         {
                             // perfect match found
                             return newDaqList;
@@ -745,12 +745,12 @@ namespace CALVETIX.Import.Handler
         /// <returns>Found model job.</returns>
         private static IDiagnosticJob FindJobInModel(IEnumerable<IProtocol> modelProtocols, IImportedDiagnosticJob job, IDictionary<string, IDiagnosticJob> oldJobList)
         {
-            // KWPonCAN is preferred and KWP is the fallback. Either one only gates the lookup: the
+            // KWP on CAN is preferred and UDS is the fallback. Either one only gates the lookup: the
             // job itself is looked up by key across all collected jobs.
             IDiagnosticUnitContainer oldDiagProtocol = FindDiagnosticProtocolInModel(modelProtocols, ProtocolTypes.KWPonCAN) as IDiagnosticUnitContainer;
             if (oldDiagProtocol == null)
             {
-                oldDiagProtocol = FindDiagnosticProtocolInModel(modelProtocols, ProtocolTypes.KWP) as IDiagnosticUnitContainer;
+                oldDiagProtocol = FindDiagnosticProtocolInModel(modelProtocols, ProtocolTypes.UDS) as IDiagnosticUnitContainer;
             }
 
             if (oldDiagProtocol == null)
@@ -864,6 +864,60 @@ namespace CALVETIX.Import.Handler
         }
 
         /// <summary>
+        /// Transfers the selected signals of every imported ECU to the bus connector. The ECU
+        /// configured from the same file (with the same EcuKey, else the first one) takes them;
+        /// without one a new ECU is created, or, when synchronizing, the imported ECU is skipped.
+        /// A new ECU that ends up without protocols is removed again.
+        /// </summary>
+        protected void TransferSelectedSignalsToModel(bool removeUnselectedSignals, bool sync, bool configViaDaqList, bool diagnosticImport)
+        {
+            foreach (IEcu importedEcu in signalList.EcuList)
+            {
+                List<IEcu> oldEcus = FindOldEcusFromSameFile(importedEcu.A2LFile, importedEcu.SourcePath, diagnosticImport);
+                IEcu ecu = oldEcus.Find(o => o.EcuKey == importedEcu.EcuKey) ?? (oldEcus.Count > 0 ? oldEcus[0] : null);
+                bool newEcu = ecu == null;
+                if (newEcu)
+                {
+                    if (sync) continue;
+                    ecu = Factory.CreateEcu(importedEcu.Protocols.Count > 0 ? ProtocolInterface2ProtocolType((IProtocol)importedEcu.Protocols[0]) : ProtocolTypes.None);
+                    ecu.Name = importedEcu.Name;
+                    ecu.A2LFile = importedEcu.A2LFile;
+                    ecu.EcuKey = importedEcu.EcuKey;
+                    ecu.SourcePath = importedEcu.SourcePath;
+                    ecu.SourceDate = importedEcu.SourceDate;
+                    ecu.Version = importedEcu.Version;
+                    ecu.Epk = importedEcu.Epk;
+                    ecu.EpkAddress = importedEcu.EpkAddress;
+                    ecu.Sgbd = importedEcu.Sgbd;
+                    ecu.EcuType = importedEcu.EcuType;
+                    if (BusConnector.EcuList == null) BusConnector.AddEcuList(Factory.CreateEcuList());
+                    BusConnector.EcuList.AddEcu(ecu);
+                }
+
+                foreach (IProtocol proto in importedEcu.Protocols)
+                {
+                    if (proto is ICcpProtocol ccp) TransferCcpProtocolToModel(ccp, ecu, removeUnselectedSignals, configViaDaqList, sync);
+                    else if (proto is IXcpProtocol xcp) TransferXcpProtocolToModel(xcp, ecu, removeUnselectedSignals, configViaDaqList, sync);
+                    else if (proto is IGmLanProtocol gmLan) TransferGmLanProtocolToModel(gmLan, ecu, removeUnselectedSignals, configViaDaqList, sync);
+                    else if (proto is IKwpOnCanProtocol kwp) TransferKwpOnCanProtocolToModel(kwp, ecu, removeUnselectedSignals, sync);
+                    else if (proto is IUdsProtocolBase uds) TransferUdsProtocolToModel(uds, ecu, removeUnselectedSignals, sync);
+                    else if (proto is IJ1939Protocol j1939) TransferJ1939ProtocolToModel(j1939, ecu, removeUnselectedSignals, sync);
+                    else if (proto is IFreeRunningProtocol freeRunning) TransferFreeRunningProtocolToModel(freeRunning, ecu, removeUnselectedSignals, sync);
+                    else if (proto is ILinProtocol lin) TransferLinProtocolToModel(lin, ecu, removeUnselectedSignals, sync);
+                    else if (proto is IFlexRayProtocol flexRay) TransferFlexRayProtocolToModel(flexRay, ecu, removeUnselectedSignals, sync);
+                    else if (proto is ISomeIpProtocol someIp) TransferSomeIpProtocolToModel(someIp, ecu, removeUnselectedSignals, sync);
+                    else if (proto is IPduProtocol pdu) TransferPduProtocolToModel(pdu, ecu, removeUnselectedSignals, sync);
+                    else if (proto is IDltProtocol dlt) TransferDltProtocolToModel(dlt, ecu, removeUnselectedSignals, sync);
+                }
+
+                if (newEcu && ecu.Protocols.Count == 0)
+                {
+                    BusConnector.EcuList.RemoveEcu(ecu);
+                }
+            }
+        }
+
+        /// <summary>
         /// Transfer the imported diag jobs to the live model.
         /// </summary>
         /// <param name="removeMissingJobs">Determines if missing jobs should be removed</param>
@@ -878,7 +932,7 @@ namespace CALVETIX.Import.Handler
 
             // Signals missing from the import are kept rather than deleted, and the protocol type
             // is never changed by a job transfer.
-            missingSignalHandling = MissingSignalHandling.KeepSignal;
+            missingSignalHandling = MissingSignalHandling.KeepSignals;
             ChangeProtocolType = false;
 
             TransferSelectedSignalsToModel(removeMissingJobs, sync, false, true);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.Interfaces;
-using CALVETIX.Import.Interfaces.Descriptor;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Types;
 
@@ -376,13 +375,13 @@ namespace CALVETIX.Import.Handler
                 {
                     destParam.Comment = param.Comment;
                     destParam.DataCategory = param.DataCategory;
-                    if (param.DataType == DataType.Undefined)
+                    if (param.DataType == DataType.UNDEFINED)
                     {
-                        if (param.DataCategory == DataCategory.Value)
+                        if (param.DataCategory == DataCategory.BLOCK)
                         {
                             // For Value parameters a positive length gives a byte array, and zero
                             // gives a value array.
-                            destParam.DataType = param.LengthInByteStreamLong > 0 ? DataType.Byte_Array : DataType.Value_Array;
+                            destParam.DataType = param.LengthInByteStreamLong > 0 ? DataType.BLOCK : DataType.BLOCK_FIXED;
                         }
                         else
                         {
@@ -391,27 +390,27 @@ namespace CALVETIX.Import.Handler
                             // is Float64. For example a length of 4 maps to Unsigned24.
                             if (param.LengthInByteStreamLong == 0)
                             {
-                                destParam.DataType = DataType.Empty;
+                                destParam.DataType = DataType.UNDEFINED;
                             }
                             else if (param.LengthInByteStreamLong == 1)
                             {
-                                destParam.DataType = DataType.Unsigned8;
+                                destParam.DataType = DataType.U_INT8;
                             }
                             else if (param.LengthInByteStreamLong == 2)
                             {
-                                destParam.DataType = DataType.Unsigned16;
+                                destParam.DataType = DataType.U_INT16;
                             }
                             else if (param.LengthInByteStreamLong < 5)
                             {
-                                destParam.DataType = DataType.Unsigned24;
+                                destParam.DataType = DataType.U_INT32;
                             }
                             else if (param.LengthInByteStreamLong < 9)
                             {
-                                destParam.DataType = DataType.Unsigned32;
+                                destParam.DataType = DataType.U_INT64;
                             }
                             else
                             {
-                                destParam.DataType = DataType.Float64;
+                                destParam.DataType = DataType.FLOAT64;
                             }
                         }
                     }
@@ -420,7 +419,7 @@ namespace CALVETIX.Import.Handler
                     if (destParam is ISignal)
                     {
                         IOdxDiagnosticParam odxParam = param as IOdxDiagnosticParam;
-                        ((ISignal)destParam).ByteOrder = odxParam == null ? ByteOrder.Undefined : (odxParam.ByteOrder == ByteOrder.Undefined || odxParam.ByteOrder == ByteOrder.None) ? ByteOrder.Undefined : odxParam.ByteOrder;
+                        ((ISignal)destParam).ByteOrder = odxParam == null ? ByteOrder.NO_ORDER : (odxParam.ByteOrder == ByteOrder.NO_ORDER || odxParam.ByteOrder == ByteOrder.INVALID) ? ByteOrder.NO_ORDER : odxParam.ByteOrder;
                     }
                     destParam.LengthInByteStreamLong = param.LengthInByteStreamLong;
                     // Equal minimum and maximum are taken as no range and keep the existing
@@ -603,7 +602,7 @@ namespace CALVETIX.Import.Handler
             {
                 // The first ODX parameter with Service_ID semantics and exactly one value byte is
                 // used as the sub-function.
-                if (param.Semantic == OdxParamSemantic.Service_ID &&
+                if (param.Semantic == OdxParamSemantic.SERVICE_ID &&
                     param.Value != null && param.Value.Length == 1)
                 {
                     return param;
@@ -627,12 +626,12 @@ namespace CALVETIX.Import.Handler
                 || subFunctionParam.Value[0] == 0x0C || subFunctionParam.Value[0] == 0x0D || subFunctionParam.Value[0] == 0x0E
                 || subFunctionParam.Value[0] == 0x0F || subFunctionParam.Value[0] == 0x13)
             {
-                IDiagnosticResponseParameter destSignal = GetDiagnosticResponseParameterByDataType(destResponse, DataType.Block);
+                IDiagnosticResponseParameter destSignal = GetDiagnosticResponseParameterByDataType(destResponse, DataType.BLOCK);
                 // With no parameters in the response nothing is transferred and false is returned.
                 if (positiveResponse.ParameterList.Count > 0)
                 {
                     IDiagnosticResponseParameter param = positiveResponse.ParameterList[0];
-                    return TransferJobPositiveResponseBlockSignal(job, param, destSignal, destResponse, DataType.Block, true, sync);
+                    return TransferJobPositiveResponseBlockSignal(job, param, destSignal, destResponse, DataType.BLOCK, true, sync);
                 }
             }
             return false;
@@ -679,9 +678,9 @@ namespace CALVETIX.Import.Handler
 
                 // The existing block is looked up by the job's key with the Empty data type, so
                 // each job reuses its own block signal.
-                IDiagnosticResponseParameter destSignal = GetDiagnosticResponseParameterByDataTypeAndServiceKey(destResponse, DataType.Empty, job.JobKey);
+                IDiagnosticResponseParameter destSignal = GetDiagnosticResponseParameterByDataTypeAndServiceKey(destResponse, DataType.UNDEFINED, job.JobKey);
 
-                return TransferJobPositiveResponseBlockSignal(job, param, destSignal, destResponse, DataType.Empty, false, sync);
+                return TransferJobPositiveResponseBlockSignal(job, param, destSignal, destResponse, DataType.UNDEFINED, false, sync);
             }
             return false;
         }

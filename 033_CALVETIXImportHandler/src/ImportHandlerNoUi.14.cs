@@ -57,8 +57,8 @@ namespace CALVETIX.Import.Handler
         }
         newParam.Active = true;
         newParam.Cyclic = false;
-        newParam.DataDirection = DataDirection.Input;
-        newParam.ByteOrder = ByteOrder.Intel;
+        newParam.DataDirection = DataDirection.INPUT;
+        newParam.ByteOrder = ByteOrder.INTEL;
         // Bit count is fixed at 32768 rather than taken from the job or the signal.
         newParam.BitCount = 32768;
         newSignalCreated = true;
@@ -74,7 +74,7 @@ namespace CALVETIX.Import.Handler
             // Each trouble code of the first DTC list becomes one table entry covering [code, code
             // + 1), so code 17 maps sensor 17 up to but excluding 18 onto its text.
             Acquisition.Model.IVTabScaling scaling = Factory.CreateVTabScaling(newParam);
-            scaling.TransformationMode = TransformationMode.DtcVerbalTable;
+            scaling.TransformationMode = TransformationMode.VerbalTable;
             scaling.DefaultText = string.Empty;
             if (scaling != null)
             {
@@ -373,25 +373,25 @@ namespace CALVETIX.Import.Handler
             foreach (Acquisition.Model.IProtocol protocol in existingEcu.Protocols)
             {
               // search
-              if ((protocol is Acquisition.Model.ICcpProtocol && p == ProtocolTypes.Ccp) ||
-               (protocol is Acquisition.Model.IFreeRunningProtocol && p == ProtocolTypes.MeasurementDataFilter) ||
-               (protocol is Acquisition.Model.IGmLanProtocol && p == ProtocolTypes.GmLan) ||
-               (protocol is Acquisition.Model.IKwpOnCanProtocol && p == ProtocolTypes.UdsKwpOnCan) ||
+              if ((protocol is Acquisition.Model.ICcpProtocol && p == ProtocolTypes.CCP) ||
+               (protocol is Acquisition.Model.IFreeRunningProtocol && p == ProtocolTypes.FreeRunning) ||
+               (protocol is Acquisition.Model.IGmLanProtocol && p == ProtocolTypes.GMLan) ||
+               (protocol is Acquisition.Model.IKwpOnCanProtocol && p == ProtocolTypes.KWPonCAN) ||
                (protocol is Acquisition.Model.ILinProtocol && p == ProtocolTypes.LIN) ||
-               (protocol is Acquisition.Model.IUdsProtocol && p == ProtocolTypes.UdsCan) ||
-               (protocol is Acquisition.Model.IUdsProtocolCanFd && p == ProtocolTypes.UdsCanFd) ||
-               (protocol is Acquisition.Model.IUdsProtocolEth && p == ProtocolTypes.UdsEthernet) ||
-               (protocol is Acquisition.Model.IXcpProtocolCan && p == ProtocolTypes.XcpOnCan) ||
-               (protocol is Acquisition.Model.IXcpProtocolCanFd && p == ProtocolTypes.XcpOnCanFd) ||
-               (protocol is Acquisition.Model.IXcpProtocolIxxatFlexRay && p == ProtocolTypes.XcpOnFlexRayIxxat) ||
-               (protocol is Acquisition.Model.IXcpProtocolUdp && p == ProtocolTypes.XcpOnTcpIp) ||
-               (protocol is Acquisition.Model.IXcpProtocolTcp && !(protocol is Acquisition.Model.IXcpProtocolIxxatFlexRay) && p == ProtocolTypes.XcpOnUdpIp) ||
-               (protocol is Acquisition.Model.IXcpProtocolFlexRay && p == ProtocolTypes.XcpOnFlexRay) ||
+               (protocol is Acquisition.Model.IUdsProtocol && p == ProtocolTypes.UDS) ||
+               (protocol is Acquisition.Model.IUdsProtocolCanFd && p == ProtocolTypes.UDSonCANFD) ||
+               (protocol is Acquisition.Model.IUdsProtocolEth && p == ProtocolTypes.UDSonEthernet) ||
+               (protocol is Acquisition.Model.IXcpProtocolCan && p == ProtocolTypes.XCPonCAN) ||
+               (protocol is Acquisition.Model.IXcpProtocolCanFd && p == ProtocolTypes.XCPonCANFD) ||
+               (protocol is Acquisition.Model.IXcpProtocolIxxatFlexRay && p == ProtocolTypes.XCPonTCPfx) ||
+               (protocol is Acquisition.Model.IXcpProtocolUdp && p == ProtocolTypes.XCPonUDP) ||
+               (protocol is Acquisition.Model.IXcpProtocolTcp && !(protocol is Acquisition.Model.IXcpProtocolIxxatFlexRay) && p == ProtocolTypes.XCPonTCP) ||
+               (protocol is Acquisition.Model.IXcpProtocolFlexRay && p == ProtocolTypes.XCPonFlexRay) ||
                (protocol is Acquisition.Model.IFlexRayProtocol && p == ProtocolTypes.FlexRay) ||
-               (protocol is Acquisition.Model.IPduProtocol && p == ProtocolTypes.PduProtocol) ||
+               (protocol is Acquisition.Model.IPduProtocol && p == ProtocolTypes.Pdu) ||
                (protocol is Acquisition.Model.ISomeIpProtocol && p == ProtocolTypes.SomeIp) ||
-               (protocol is Acquisition.Model.IJ1939Protocol && p == ProtocolTypes.SaeJ1939) ||
-               (protocol is Acquisition.Model.IJ1939Protocol && p == ProtocolTypes.SaeJ1939RxTp))
+               (protocol is Acquisition.Model.IJ1939Protocol && p == ProtocolTypes.J1939) ||
+               (protocol is Acquisition.Model.IJ1939Protocol && p == ProtocolTypes.J1939WithDiagnostic))
               {
                 isAllowed = true;
                 // protocol exists
@@ -413,7 +413,7 @@ namespace CALVETIX.Import.Handler
           if (protocolCountCount > 0 && protocolCount[p] >= protocolCountCount)
           {
             //limit exceeded
-            string s = new EProtocolToString(p, EProtocolToString.EConvert.Full).ToString();
+            string s = new EProtocolToString(p, EProtocolToStringType.Full).ToString();
             string warning = string.Format(Properties.Resources.ERROR_ECU_LIMIT_FOR_PROTOCOL_EXCEEDED, protocolCountCount, s);
             FireErrorMessage(warning, MessageType.Warning);
 
@@ -444,9 +444,9 @@ namespace CALVETIX.Import.Handler
 
       if (!supportedDataTypes.Contains(signal.DataType))
       {
-        if (signal.DataType == DataType.Boolean && supportedDataTypes.Contains(DataType.SignedInteger))
+        if (signal.DataType == DataType.BIT && supportedDataTypes.Contains(DataType.INT8))
         {
-          ((ImportedSignal)signal).DataType = DataType.SignedInteger;
+          ((ImportedSignal)signal).DataType = DataType.INT8;
         }
         else // default fallback types cannot be found
         {
@@ -455,8 +455,8 @@ namespace CALVETIX.Import.Handler
       }
 
       // Data-type is Ascii or Octet-String -> BitCount is not important
-      if (signal.DataType == DataType.Ascii
-        || signal.DataType == DataType.OctetString
+      if (signal.DataType == DataType.TEXT
+        || signal.DataType == DataType.BLOCK
         )
         return true;
 
@@ -483,34 +483,34 @@ namespace CALVETIX.Import.Handler
       {
         switch (dataType)
         {
-          case DataType.Boolean:
+          case DataType.BIT:
             if (bitCount < 1)
               bitCount = 1;
             break;
-          case DataType.UnsignedInteger:
-          case DataType.SignedInteger:
+          case DataType.U_INT8:
+          case DataType.INT8:
             if (bitCount < 8)
               bitCount = 8;
             break;
-          case DataType.SignedIntegerBigEndian:
-          case DataType.UnsignedIntegerBigEndian:
+          case DataType.INT16:
+          case DataType.U_INT16:
             if (bitCount < 16)
               bitCount = 16;
             break;
-          case DataType.UnsignedLongInteger:
-          case DataType.SignedLongInteger:
-          case DataType.Single:
+          case DataType.U_INT32:
+          case DataType.INT32:
+          case DataType.FLOAT32:
             if (bitCount < 32)
               bitCount = 32;
             break;
-          case DataType.UnsignedDoubleInteger:
-          case DataType.SignedDoubleInteger:
-          case DataType.Double:
+          case DataType.U_INT64:
+          case DataType.INT64:
+          case DataType.FLOAT64:
             if (bitCount < 64)
               bitCount = 64;
             break;
-          case DataType.VerbalTable:
-          case DataType.Utf8:
+          case DataType.BLOCK_FIXED:
+          case DataType.TEXT_FIXED:
             // VerbalTable and Utf8 remove the bit limit entirely, since no bit count can exceed
             // int.MaxValue.
             if (bitCount < int.MaxValue)

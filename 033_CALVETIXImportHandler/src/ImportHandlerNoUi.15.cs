@@ -1,7 +1,5 @@
 using CALVETIX.Acquisition.Model;
-using CALVETIX.Acquisition.Model.Utility;
 using CALVETIX.Import.Handler.Properties;
-using CALVETIX.Shared.Communication;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 using System;
@@ -25,26 +23,26 @@ namespace CALVETIX.Import.Handler
 
             ecuCountByProtocol = new Dictionary<ProtocolTypes, int> {
                 { ProtocolTypes.CCP, 0 },
-                { ProtocolTypes.KWP1281_OverCAN, 0 },
+                { ProtocolTypes.KWPonCAN, 0 },
                 { ProtocolTypes.FreeRunning, 0 },
-                { ProtocolTypes.GM_LAN, 0 },
+                { ProtocolTypes.GMLan, 0 },
                 { ProtocolTypes.LIN, 0 },
                 { ProtocolTypes.UDS, 0 },
-                { ProtocolTypes.UDS_over_CANFD, 0 },
-                { ProtocolTypes.UDS_over_Ethernet, 0 },
-                { ProtocolTypes.XCP_CAN, 0 },
-                { ProtocolTypes.XCP_CANFD, 0 },
-                { ProtocolTypes.XCP_UDP, 0 },
-                { ProtocolTypes.XCP_TCP, 0 },
-                { ProtocolTypes.XCPIxxatFlexray, 0 },
-                { ProtocolTypes.XCP_FlexRay, 0 },
-                { ProtocolTypes.BMW_FlexRay, 0 },
-                { ProtocolTypes.SAE_J1939, 0 },
-                { ProtocolTypes.IEEE802_3_Frame, 0 },
-                { ProtocolTypes.SOME_IP, 0 },
-                { ProtocolTypes.CAN_PDU, 0 },
-                { ProtocolTypes.CANOPEN, 0 },
-                { ProtocolTypes.XCP_CAN_LIN, 0 }
+                { ProtocolTypes.UDSonCANFD, 0 },
+                { ProtocolTypes.UDSonEthernet, 0 },
+                { ProtocolTypes.XCPonCAN, 0 },
+                { ProtocolTypes.XCPonCANFD, 0 },
+                { ProtocolTypes.XCPonUDP, 0 },
+                { ProtocolTypes.XCPonTCP, 0 },
+                { ProtocolTypes.XCPonTCPfx, 0 },
+                { ProtocolTypes.XCPonFlexRay, 0 },
+                { ProtocolTypes.FlexRay, 0 },
+                { ProtocolTypes.J1939, 0 },
+                { ProtocolTypes.J1939WithDiagnostic, 0 },
+                { ProtocolTypes.SomeIp, 0 },
+                { ProtocolTypes.Pdu, 0 },
+                { ProtocolTypes.DltTcp, 0 },
+                { ProtocolTypes.DltUdp, 0 }
             };
 
             // Returns with every protocol count still zero, so callers can index the dictionary
@@ -89,32 +87,32 @@ namespace CALVETIX.Import.Handler
                         // Order matters in this chain: the first matching interface wins, so a
                         // more specific interface must be tested before any interface it may also
                         // implement.
-                        ecuCountByProtocol[ProtocolTypes.KWP1281_OverCAN]++;
+                        ecuCountByProtocol[ProtocolTypes.KWPonCAN]++;
                         hasProtocol = true;
                     }
                     else if (protocol is IXcpProtocolCanFd)
                     {
-                        ecuCountByProtocol[ProtocolTypes.XCP_CANFD]++;
+                        ecuCountByProtocol[ProtocolTypes.XCPonCANFD]++;
                         hasProtocol = true;
                     }
                     else if (protocol is IXcpProtocolCan)
                     {
-                        ecuCountByProtocol[ProtocolTypes.XCP_CAN]++;
+                        ecuCountByProtocol[ProtocolTypes.XCPonCAN]++;
                         hasProtocol = true;
                     }
                     else if (protocol is IXcpProtocolUdp)
                     {
-                        ecuCountByProtocol[ProtocolTypes.XCP_UDP]++;
+                        ecuCountByProtocol[ProtocolTypes.XCPonUDP]++;
                         hasProtocol = true;
                     }
                     else if (protocol is IXcpProtocolTcp && !(protocol is IXcpProtocolIxxatFlexRay))
                     {
-                        ecuCountByProtocol[ProtocolTypes.XCP_TCP]++;
+                        ecuCountByProtocol[ProtocolTypes.XCPonTCP]++;
                         hasProtocol = true;
                     }
                     else if (protocol is IXcpProtocolIxxatFlexRay)
                     {
-                        ecuCountByProtocol[ProtocolTypes.XCPIxxatFlexray]++;
+                        ecuCountByProtocol[ProtocolTypes.XCPonTCPfx]++;
                         hasProtocol = true;
                     }
                     else if (protocol is ILinProtocol)
@@ -127,19 +125,19 @@ namespace CALVETIX.Import.Handler
                     }
                     else if (protocol is IJ1939Protocol)
                     {
-                        ecuCountByProtocol[ProtocolTypes.SAE_J1939]++;
+                        ecuCountByProtocol[ProtocolTypes.J1939]++;
                         // A J1939 protocol also counts toward IEEE802_3_Frame, because status
                         // signals are handled under that protocol type.
-                        ecuCountByProtocol[ProtocolTypes.IEEE802_3_Frame]++; // Status Signals
+                        ecuCountByProtocol[ProtocolTypes.J1939WithDiagnostic]++; // Status Signals
                     }
                     else if (protocol is IGmLanProtocol)
                     {
-                        ecuCountByProtocol[ProtocolTypes.GM_LAN]++;
+                        ecuCountByProtocol[ProtocolTypes.GMLan]++;
                         hasProtocol = true;
                     }
                     else if (protocol is IUdsProtocolCanFd)
                     {
-                        ecuCountByProtocol[ProtocolTypes.UDS_over_CANFD]++;
+                        ecuCountByProtocol[ProtocolTypes.UDSonCANFD]++;
                         hasProtocol = true;
                     }
                     else if (protocol is IUdsProtocol)
@@ -149,27 +147,27 @@ namespace CALVETIX.Import.Handler
                     }
                     else if (protocol is IUdsProtocolEth)
                     {
-                        ecuCountByProtocol[ProtocolTypes.UDS_over_Ethernet]++;
+                        ecuCountByProtocol[ProtocolTypes.UDSonEthernet]++;
                         hasProtocol = true;
                     }
                     else if (protocol is IXcpProtocolFlexRay)
                     {
-                        ecuCountByProtocol[ProtocolTypes.XCP_FlexRay]++;
+                        ecuCountByProtocol[ProtocolTypes.XCPonFlexRay]++;
                         hasProtocol = true;
                     }
                     else if (protocol is IFlexRayProtocol)
                     {
-                        ecuCountByProtocol[ProtocolTypes.BMW_FlexRay]++;
+                        ecuCountByProtocol[ProtocolTypes.FlexRay]++;
                         hasProtocol = true;
                     }
                     else if (protocol is ISomeIpProtocol)
                     {
-                        ecuCountByProtocol[ProtocolTypes.SOME_IP]++;
+                        ecuCountByProtocol[ProtocolTypes.SomeIp]++;
                         hasProtocol = true;
                     }
                     else if (protocol is IPduProtocol)
                     {
-                        ecuCountByProtocol[ProtocolTypes.CAN_PDU]++;
+                        ecuCountByProtocol[ProtocolTypes.Pdu]++;
                         hasProtocol = true;
                     }
                 }
@@ -188,7 +186,7 @@ namespace CALVETIX.Import.Handler
         /// </summary>
         public static bool IsProtocolSupported(ProtocolTypes proto)
         {
-            // ProtocolTypes.NONE is tested separately by callers, so this check is not relied on
+            // ProtocolTypes.None is tested separately by callers, so this check is not relied on
             // to reject it.
             return ((int)proto & SupportedProtocolsMask) != 0;
         }
@@ -241,16 +239,16 @@ namespace CALVETIX.Import.Handler
 
             int step = 0;
 
-            bool nonArrayProtocol = selectedProto == ProtocolTypes.XCP_CAN ||
-                selectedProto == ProtocolTypes.XCP_CANFD ||
-                selectedProto == ProtocolTypes.XCP_FlexRay ||
-                selectedProto == ProtocolTypes.XCP_TCP ||
-                selectedProto == ProtocolTypes.XCPIxxatFlexray ||
-                selectedProto == ProtocolTypes.XCP_UDP ||
+            bool nonArrayProtocol = selectedProto == ProtocolTypes.XCPonCAN ||
+                selectedProto == ProtocolTypes.XCPonCANFD ||
+                selectedProto == ProtocolTypes.XCPonFlexRay ||
+                selectedProto == ProtocolTypes.XCPonTCP ||
+                selectedProto == ProtocolTypes.XCPonTCPfx ||
+                selectedProto == ProtocolTypes.XCPonUDP ||
                 selectedProto == ProtocolTypes.CCP ||
-                selectedProto == ProtocolTypes.GM_LAN;
+                selectedProto == ProtocolTypes.GMLan;
 
-            checkForStatusSignals = (selectedProto == ProtocolTypes.IEEE802_3_Frame);
+            checkForStatusSignals = (selectedProto == ProtocolTypes.J1939WithDiagnostic);
             List<ISignal> signalsNotFoundInImport = new List<ISignal>();
 
             // Starts with every configured signal. Each match below removes one, so whatever is
@@ -266,27 +264,27 @@ namespace CALVETIX.Import.Handler
 
             int sigBitCount = 0;
             ICollection<DataType> supportedDataTypes = null;
-            ProtocolTypes protoOfSupportedDataTypes = ProtocolTypes.NONE;
+            ProtocolTypes protoOfSupportedDataTypes = ProtocolTypes.None;
 
             // Gå igenom alla signaler i konverteringsfilen
             foreach (IImportDialogSignal signal in signalList.AllSignals)
             {
                 ProtocolTypes sigProtocol = signal.ProtocolType;
                 // Sync J1939 to Status Signals
-                if (sigProtocol == ProtocolTypes.SAE_J1939 && selectedProto == ProtocolTypes.IEEE802_3_Frame)
+                if (sigProtocol == ProtocolTypes.J1939 && selectedProto == ProtocolTypes.J1939WithDiagnostic)
                 {
-                    sigProtocol = ProtocolTypes.IEEE802_3_Frame;
+                    sigProtocol = ProtocolTypes.J1939WithDiagnostic;
                 }
                 // workaround to identify Status Signals in Import dialog
-                if (sync && selectedProto == ProtocolTypes.NONE)
+                if (sync && selectedProto == ProtocolTypes.None)
                 {
-                    checkForStatusSignals = sigProtocol == ProtocolTypes.IEEE802_3_Frame ||
-                                            sigProtocol == ProtocolTypes.SAE_J1939;
+                    checkForStatusSignals = sigProtocol == ProtocolTypes.J1939WithDiagnostic ||
+                                            sigProtocol == ProtocolTypes.J1939;
                 }
 
-                if (IsProtocolSupported(sigProtocol) && sigProtocol != ProtocolTypes.NONE)
+                if (IsProtocolSupported(sigProtocol) && sigProtocol != ProtocolTypes.None)
                 {
-                    if (selectedProto == ProtocolTypes.NONE || sigProtocol == selectedProto) // Om rätt ProtocolType
+                    if (selectedProto == ProtocolTypes.None || sigProtocol == selectedProto) // Om rätt ProtocolType
                     {
                         if (signalsToSyncWith.Count > 0)
                         {
@@ -306,18 +304,18 @@ namespace CALVETIX.Import.Handler
                                     // model signal itself is not removed here.
                                     if (splitArrayOld)
                                     {
-                                        string sigKey = signalInModel.SignalKey;
+                                        string sigKey = ((IImportedSignal)signalInModel).SignalKey;
 
                                         IProtocol parentProtocol = signalInModel.GetAncestorWithType(typeof(IProtocol)) as IProtocol;
-                                        int newArrayIndex = signal.ArrayIndex;
+                                        int newArrayIndex = ((IArraySignal)signal).ArrayIndex;
 
                                         // gather all old array signals
                                         List<ISignal> oldArraySignals = signalsNotFoundInImport.FindAll(o =>
                                         {
-                                            return o.ArrayIndex >= 0 &&
-                                                o.SignalKey.Equals(sigKey) &&
+                                            return ((IArraySignal)o).ArrayIndex >= 0 &&
+                                                ((IImportedSignal)o).SignalKey.Equals(sigKey) &&
                                                 parentProtocol.Equals(o.GetAncestorWithType(typeof(IProtocol))) &&
-                                                o.ArrayIndex < newArrayIndex;
+                                                ((IArraySignal)o).ArrayIndex < newArrayIndex;
                                         });
 
                                         // setup CSV array index list
@@ -446,8 +444,8 @@ namespace CALVETIX.Import.Handler
                                     // included
                                     if (sigProtocol != ProtocolTypes.LIN &&
                                         sigProtocol != ProtocolTypes.FreeRunning &&
-                                        sigProtocol != ProtocolTypes.IEEE802_3_Frame &&
-                                        sigProtocol != ProtocolTypes.SAE_J1939
+                                        sigProtocol != ProtocolTypes.J1939WithDiagnostic &&
+                                        sigProtocol != ProtocolTypes.J1939
                                     )
                                     {
                                         signal.SamplingRate = signalInModel.SamplingRate;
@@ -457,16 +455,16 @@ namespace CALVETIX.Import.Handler
                                     // whenever the signal's own protocol is one of the DAQ-based
                                     // ones.
                                     if (nonArrayProtocol ||
-                                        selectedProto == ProtocolTypes.NONE &&
+                                        selectedProto == ProtocolTypes.None &&
                                         (
-                                            sigProtocol == ProtocolTypes.XCP_CANFD ||
-                                            sigProtocol == ProtocolTypes.XCP_FlexRay ||
-                                            sigProtocol == ProtocolTypes.XCPIxxatFlexray ||
-                                            sigProtocol == ProtocolTypes.XCP_UDP ||
-                                            sigProtocol == ProtocolTypes.XCP_TCP ||
-                                            sigProtocol == ProtocolTypes.GM_LAN ||
+                                            sigProtocol == ProtocolTypes.XCPonCANFD ||
+                                            sigProtocol == ProtocolTypes.XCPonFlexRay ||
+                                            sigProtocol == ProtocolTypes.XCPonTCPfx ||
+                                            sigProtocol == ProtocolTypes.XCPonUDP ||
+                                            sigProtocol == ProtocolTypes.XCPonTCP ||
+                                            sigProtocol == ProtocolTypes.GMLan ||
                                             sigProtocol == ProtocolTypes.CCP ||
-                                            sigProtocol == ProtocolTypes.XCP_CAN
+                                            sigProtocol == ProtocolTypes.XCPonCAN
                                         )
                                     )
                                     {
@@ -474,7 +472,7 @@ namespace CALVETIX.Import.Handler
                                         // is copied across.
                                         bool isXcpEvent = false;
                                         ICcpSignal ccpSig = signalInModel as ICcpSignal;
-                                        if (ccpSig != null && ccpSig.SignalType == ImportedSignalType.XcpEvent)
+                                        if (ccpSig != null && ccpSig.SignalType == ImportedSignalType.Measurement)
                                         {
                                             isXcpEvent = true;
                                         }

@@ -1,14 +1,11 @@
 using System.Collections.Generic;
 using CALVETIX.Acquisition.Model;
-using CALVETIX.Import.Handler.Helper;
 using CALVETIX.Import.Handler.Properties;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 using MessageType = CALVETIX.Shared.Base.ErrorHandling.MessageType;
 
-using CALVETIX.Import.Dialog;
-using CALVETIX.Import.Dialog.Model;
 
 namespace CALVETIX.Import.Handler
 {
@@ -242,7 +239,7 @@ namespace CALVETIX.Import.Handler
                         // A null FrameList simply contributes no signals.
                         if (null != flexRayProtocol.FrameList)
                         {
-                            foreach (var frame in flexRayProtocol.FrameList)
+                            foreach (IFlexRayFrame frame in flexRayProtocol.FrameList)
                             {
                                 foreach (IFlexRaySignal flexRaySignal in frame.GetSignalList())
                                 {

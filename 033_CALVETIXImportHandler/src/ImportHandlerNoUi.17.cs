@@ -36,7 +36,7 @@ namespace CALVETIX.Import.Handler
             {
                 switch (protoType)
                 {
-                    case ProtocolTypes.PTCCP:
+                    case ProtocolTypes.CCP:
                         if (mp is ICcpProtocol)
                         {
                             return mp;
@@ -44,7 +44,7 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case ProtocolTypes.PTKWPCAN:
+                    case ProtocolTypes.KWPonCAN:
                         // Only KWP protocols without a DiagnosticUnit match. The UDS cases below
                         // apply the same rule.
                         if (mp is IKwpOnCanProtocol && (mp as IKwpOnCanProtocol).DiagnosticUnit == null)
@@ -54,7 +54,7 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case ProtocolTypes.PTCAN:
+                    case ProtocolTypes.XCPonCAN:
                         // Plain CAN is told apart from CAN FD by excluding IXcpProtocolCanFd,
                         // since a CAN FD protocol can also be an IXcpProtocolCan.
                         if (mp is IXcpProtocolCan && !(mp is IXcpProtocolCanFd))
@@ -68,7 +68,7 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case ProtocolTypes.PTCANFD:
+                    case ProtocolTypes.XCPonCANFD:
                         if (mp is IXcpProtocolCanFd)
                         {
                             return mp;
@@ -80,7 +80,7 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case ProtocolTypes.PTETH:
+                    case ProtocolTypes.XCPonUDP:
                         if (mp is IXcpProtocolUdp)
                         {
                             return mp;
@@ -88,7 +88,7 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case ProtocolTypes.PTIXXATFLEXRAY:
+                    case ProtocolTypes.XCPonTCPfx:
                         if (mp is IXcpProtocolIxxatFlexRay)
                         {
                             return mp;
@@ -96,7 +96,7 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case ProtocolTypes.PTFLEXRAY:
+                    case ProtocolTypes.XCPonFlexRay:
                         if (mp is IXcpProtocolFlexRay)
                         {
                             return mp;
@@ -104,7 +104,7 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case ProtocolTypes.PTSERIAL:
+                    case ProtocolTypes.XCPonTCP:
                         // An IXCP FlexRay protocol is excluded here even if it is also an
                         // IXcpProtocolTcp, so that it is only picked up for PTIXXATFLEXRAY.
                         if (mp is IXcpProtocolTcp && !(mp is IXcpProtocolIxxatFlexRay))
@@ -114,7 +114,7 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case ProtocolTypes.PTFREE:
+                    case ProtocolTypes.FreeRunning:
                         if (mp is IFreeRunningProtocol)
                         {
                             return mp;
@@ -122,7 +122,7 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case ProtocolTypes.PTLIN:
+                    case ProtocolTypes.LIN:
                         if (mp is ILinProtocol)
                         {
                             return mp;
@@ -130,9 +130,9 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case ProtocolTypes.PTJ1939:
+                    case ProtocolTypes.J1939:
                     // Both J1939 enumeration values map to the same protocol interface.
-                    case ProtocolTypes.PTSAEJ1939:
+                    case ProtocolTypes.J1939WithDiagnostic:
                         if (mp is IJ1939Protocol)
                         {
                             return mp;
@@ -140,7 +140,7 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case ProtocolTypes.PTUDSOFCANFD:
+                    case ProtocolTypes.UDSonCANFD:
                         if (mp is IUdsProtocolCanFd && (mp as IUdsProtocolCanFd).DiagnosticUnit == null)
                         {
                             return mp;
@@ -148,7 +148,7 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case ProtocolTypes.PTUDSOFCAN:
+                    case ProtocolTypes.UDS:
                         if (mp is IUdsProtocol && (mp as IUdsProtocol).DiagnosticUnit == null)
                         {
                             return mp;
@@ -156,7 +156,7 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case ProtocolTypes.PTUDSOFETHERNET:
+                    case ProtocolTypes.UDSonEthernet:
                         if (mp is IUdsProtocolEth && (mp as IUdsProtocolEth).DiagnosticUnit == null)
                         {
                             return mp;
@@ -164,7 +164,7 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case ProtocolTypes.PTFLEXRAYGENERIC:
+                    case ProtocolTypes.FlexRay:
                         if (mp is IFlexRayProtocol)
                         {
                             return mp;
@@ -172,35 +172,35 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case ProtocolTypes.PTGMLAN:
+                    case ProtocolTypes.GMLan:
                         if (mp is IGmLanProtocol)
                         {
                             return mp;
                         }
 
                         break;
-                    case ProtocolTypes.PTSOMEIP:
+                    case ProtocolTypes.SomeIp:
                         if (mp is ISomeIpProtocol)
                         {
                             return mp;
                         }
 
                         break;
-                    case ProtocolTypes.PTPDULAYER:
+                    case ProtocolTypes.Pdu:
                         if (mp is IPduProtocol)
                         {
                             return mp;
                         }
 
                         break;
-                    case ProtocolTypes.PTDLTETH:
+                    case ProtocolTypes.DltTcp:
                         if (mp is IDltProtocol)
                         {
                             return mp;
                         }
 
                         break;
-                    case ProtocolTypes.PTDLTSERIAL:
+                    case ProtocolTypes.DltUdp:
                         if (mp is IDltProtocolUdp)
                         {
                             return mp;
@@ -212,6 +212,24 @@ namespace CALVETIX.Import.Handler
                         // Any protocol type not listed throws as soon as the list holds at least
                         // one protocol.
                         throw new NotImplementedException("Unknown protocol type in FindProtocolInModel");
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Like FindProtocolInModel, but only protocols that hold a diagnostic unit: KWPonCAN finds
+        /// a KWP on CAN protocol, any other type a UDS protocol.
+        /// </summary>
+        private static IProtocol FindDiagnosticProtocolInModel(IEnumerable<IProtocol> modelProtocols, ProtocolTypes protoType)
+        {
+            foreach (var mp in modelProtocols)
+            {
+                if ((mp as IDiagnosticUnitContainer)?.DiagnosticUnit != null
+                    && (protoType == ProtocolTypes.KWPonCAN ? mp is IKwpOnCanProtocol : mp is IUdsProtocolBase))
+                {
+                    return mp;
                 }
             }
 
@@ -521,7 +539,7 @@ namespace CALVETIX.Import.Handler
         /// <param name="yDim">Y index</param>
         private static void GetXandYIndex(ImportedArraySignal signal, int idx, out int xDim, out int yDim)
         {
-            if (signal.ArrayLayoutMode == IndexMode.RowMajorOrder)
+            if (signal.ArrayLayoutMode == IndexMode.RowDir)
             {
                 // Row-major order keeps elements of one row next to each other, so y runs fastest.
                 // With X=3, Y=4 and idx=7, y=7%4=3 and x=7/4=1, giving "[1][3]". Both divisions
@@ -599,15 +617,15 @@ namespace CALVETIX.Import.Handler
             double importedScalingOffset;
 
             // taken from previous code, it differs from grid display min/max values increasing..
-            double minFloat = destSignal.DataType == DataType.Float32 ? float.MinValue : double.MinValue;
-            double maxFloat = destSignal.DataType == DataType.Float32 ? float.MaxValue : double.MaxValue;
+            double minFloat = destSignal.DataType == DataType.FLOAT32 ? float.MinValue : double.MinValue;
+            double maxFloat = destSignal.DataType == DataType.FLOAT32 ? float.MaxValue : double.MaxValue;
             double physMin = importedSignal.PhysMin;
             double physMax = importedSignal.PhysMax;
 
             // float signals that are invariant (nan, ...) may need clamping
             switch (destSignal.DataType)
             {
-                case DataType.Float32:
+                case DataType.FLOAT32:
                     // NaN or infinite bounds are replaced by the finite limit of the type, so
                     // later comparisons and clamps stay defined.
                     if (double.IsNaN(importedSignal.PhysMin) || double.IsInfinity(importedSignal.PhysMin))
@@ -622,7 +640,7 @@ namespace CALVETIX.Import.Handler
 
                     break;
 
-                case DataType.Float64:
+                case DataType.FLOAT64:
                 default:
                     if (double.IsNaN(importedSignal.PhysMin) || double.IsInfinity(importedSignal.PhysMin))
                     {
@@ -739,15 +757,15 @@ namespace CALVETIX.Import.Handler
 
             switch (destSignal.DataType)
             {
-                case DataType.Bool:
-                case DataType.Int8:
-                case DataType.UInt8:
-                case DataType.Int16:
-                case DataType.UInt16:
-                case DataType.Int32:
-                case DataType.UInt32:
-                case DataType.Int64:
-                case DataType.UInt64:
+                case DataType.BIT:
+                case DataType.INT8:
+                case DataType.U_INT8:
+                case DataType.INT16:
+                case DataType.U_INT16:
+                case DataType.INT32:
+                case DataType.U_INT32:
+                case DataType.INT64:
+                case DataType.U_INT64:
                 // Every data type not listed in the float cases, including unknown ones, takes the
                 // integer path.
                 default:
@@ -863,9 +881,9 @@ namespace CALVETIX.Import.Handler
                     break;
                 }
 
-                case DataType.Float32:
-                case DataType.Float64:
-                case DataType.P2STRING:
+                case DataType.FLOAT32:
+                case DataType.FLOAT64:
+                case DataType.TEXT:
                     TransferFloatDisplayRange(importedSignal, destSignal);
 
                     break;
@@ -897,11 +915,11 @@ namespace CALVETIX.Import.Handler
             // The direction changes only when the protocol supports outputs and the imported
             // signal is not a measurement. A signal whose parent is a DAQ list is always made an
             // output.
-            if (protocolSupportsOutputMeasurements && importedSignal.DataDirection != DataDirection.Measurement)
+            if (protocolSupportsOutputMeasurements && importedSignal.DataDirection != DataDirection.INPUT)
             {
                 if (importedSignal.Parent is IDaqList)
                 {
-                    destSignal.DataDirection = DataDirection.Output;
+                    destSignal.DataDirection = DataDirection.OUTPUT;
                 }
                 else
                 {

@@ -49,18 +49,18 @@ namespace CALVETIX.Import.Handler
 			// The switch reads the OptScaling that may have just been replaced above.
 			switch (importedSignal.OptScaling.TransformationMode)
 			{
-				case TransformationMode.LinearScaling:
+				case TransformationMode.FactorOffset:
 					// A destination that already has linear scaling is kept as it is. Only a
 					// missing or different kind gets a fresh factor/offset scaling.
 					if (!(destSignal.OptScaling is IFactorOffsetScaling factorOffsetScaling) ||
-						factorOffsetScaling.TransformationMode != TransformationMode.LinearScaling)
+						factorOffsetScaling.TransformationMode != TransformationMode.FactorOffset)
 					{
 						factorOffsetScaling = Factory.CreateFactorOffsetScaling();
 						destSignal.OptScaling = factorOffsetScaling;
 					}
 					break;
 
-				case TransformationMode.TableInterpolation:
+				case TransformationMode.InterpolationTable:
 					if (!(importedSignal.OptScaling is ICompuTabScaling compuTabScaling)) break;
 					if (!(destSignal.OptScaling is ICompuTabScaling destCompuTabScaling))
 					{
@@ -112,8 +112,8 @@ namespace CALVETIX.Import.Handler
 					// Only table interpolation reports true. Every other mode falls through to
 					// false.
 					return true;
-				case TransformationMode.VTabRange:
-				case TransformationMode.VTab:
+				case TransformationMode.VerbalTableRange:
+				case TransformationMode.VerbalTable:
 					importedVTab = importedSignal.OptScaling as IVTabScaling;
 					if (importedVTab != null)
 					{
@@ -217,7 +217,7 @@ namespace CALVETIX.Import.Handler
 			var vTabIsInt = srcVTabScaling != null && srcVTabScaling.IsIntegerRange;
 			// Integer VTabRange entries are stored with SensorMax one higher. For example, [0,3]
 			// becomes [0,4].
-			var add1 = vTabIsInt && srcVTabScaling.TransformationMode == TransformationMode.VTabRange ? 1 : 0;
+			var add1 = vTabIsInt && srcVTabScaling.TransformationMode == TransformationMode.VerbalTableRange ? 1 : 0;
 			var vTabIsOutRange = lastEntry.SensorMax + add1 > maxValue;
 			// Transfer model or table Range
 			if (!vTabIsOutIntRange && !vTabIsOutRange)
@@ -511,33 +511,33 @@ namespace CALVETIX.Import.Handler
 			// Order matters where a protocol implements several of these interfaces. The more
 			// specific checks, such as CAN FD before CAN and XCP on FlexRay before plain FlexRay,
 			// must stay first.
-			if ((proto as ICcpProtocol) != null) { return ProtocolTypes.Ccp; }
-			if ((proto as IXcpProtocolCanFd) != null) { return ProtocolTypes.Xcp_CAN_FD; }
-			if ((proto as IXcpProtocolCan) != null) { return ProtocolTypes.Xcp_CAN; }
-			if ((proto as IXcpProtocolUdp) != null) { return ProtocolTypes.Xcp_UDP; }
+			if ((proto as ICcpProtocol) != null) { return ProtocolTypes.CCP; }
+			if ((proto as IXcpProtocolCanFd) != null) { return ProtocolTypes.XCPonCANFD; }
+			if ((proto as IXcpProtocolCan) != null) { return ProtocolTypes.XCPonCAN; }
+			if ((proto as IXcpProtocolUdp) != null) { return ProtocolTypes.XCPonUDP; }
 			// An IXAT FlexRay protocol that also implements the TCP interface must not be reported
 			// as XCP on TCP.
-			if ((proto as IXcpProtocolTcp) != null && (!(proto is IXcpProtocolIxxatFlexRay))) { return ProtocolTypes.Xcp_TCP; }
-			if ((proto as IXcpProtocolIxxatFlexRay) != null) { return ProtocolTypes.Xcp_FLEXRAY_IXXAT; }
-			if ((proto as IKwpOnCanProtocol) != null) { return ProtocolTypes.Kwp_On_CAN; }
+			if ((proto as IXcpProtocolTcp) != null && (!(proto is IXcpProtocolIxxatFlexRay))) { return ProtocolTypes.XCPonTCP; }
+			if ((proto as IXcpProtocolIxxatFlexRay) != null) { return ProtocolTypes.XCPonTCPfx; }
+			if ((proto as IKwpOnCanProtocol) != null) { return ProtocolTypes.KWPonCAN; }
 			if ((proto as IFreeRunningProtocol) != null) { return ProtocolTypes.FreeRunning; }
-			if ((proto as IGmLanProtocol) != null) { return ProtocolTypes.GM_LAN; }
+			if ((proto as IGmLanProtocol) != null) { return ProtocolTypes.GMLan; }
 			if ((proto as ILinProtocol) != null) { return ProtocolTypes.LIN; }
 			if ((proto as IJ1939Protocol) != null) { return ProtocolTypes.J1939; }
 			// UDS variants other than CAN FD and Ethernet default to UDS on CAN.
 			if (proto is IUdsProtocolBase)
 			{
-				if (proto is IUdsProtocolCanFd) { return ProtocolTypes.Uds_CAN_FD; }
-				if (proto is IUdsProtocolEth) { return ProtocolTypes.Uds_Eth; }
-				return ProtocolTypes.Uds_CAN;
+				if (proto is IUdsProtocolCanFd) { return ProtocolTypes.UDSonCANFD; }
+				if (proto is IUdsProtocolEth) { return ProtocolTypes.UDSonEthernet; }
+				return ProtocolTypes.UDS;
 			}
-			if ((proto as IXcpProtocolFlexRay) != null) { return ProtocolTypes.Xcp_FLEXRAY; }
+			if ((proto as IXcpProtocolFlexRay) != null) { return ProtocolTypes.XCPonFlexRay; }
 			if ((proto as IFlexRayProtocol) != null) { return ProtocolTypes.FlexRay; }
-			if ((proto as ISomeIpProtocol) != null) { return ProtocolTypes.SOMEIP; }
-			if ((proto as IPduProtocol) != null) { return ProtocolTypes.PDU; }
-			if ((proto as IDltProtocolTcp) != null) { return ProtocolTypes.Dlt_Tcp; }
-			if ((proto as IDltProtocolUdp) != null) { return ProtocolTypes.Dlt_Udp; }
-			return ProtocolTypes.NoProtocol;
+			if ((proto as ISomeIpProtocol) != null) { return ProtocolTypes.SomeIp; }
+			if ((proto as IPduProtocol) != null) { return ProtocolTypes.Pdu; }
+			if ((proto as IDltProtocolTcp) != null) { return ProtocolTypes.DltTcp; }
+			if ((proto as IDltProtocolUdp) != null) { return ProtocolTypes.DltUdp; }
+			return ProtocolTypes.None;
 		}
 
 		#region FindDaqLists
@@ -704,7 +704,7 @@ namespace CALVETIX.Import.Handler
 					double samplingRateDelta = Math.Abs(currentDaqListSamplingRate - currentSamplingRate);
 					switch (daqList.DaqType)
 					{
-						case CALVETIX.Shared.Types.DaqType.SynchonousDaq:
+						case CALVETIX.Shared.Types.DaqType.TimeSync:
 							// Rates within a relative 1e-7 of the chosen one count as equal, so
 							// small rounding from 1000/interval does not split groups.
 							if ((samplingRateDelta / currentSamplingRate) < 0.0000001)
@@ -721,7 +721,7 @@ namespace CALVETIX.Import.Handler
 							}
 							break;
 
-						case CALVETIX.Shared.Types.DaqType.AsynchronousDaq:
+						case CALVETIX.Shared.Types.DaqType.AngularSync:
 							if ((samplingRateDelta / currentSamplingRate) < 0.0000001)
 							{
 								asyncEqualSamplingRateDaqLists.Add(daqList);
@@ -763,11 +763,11 @@ namespace CALVETIX.Import.Handler
 				{
 					switch (daqList.DaqType)
 					{
-						case DaqType.SynchonousDaq:
+						case DaqType.TimeSync:
 							syncDaqLists.Add(daqList);
 							break;
 
-						case DaqType.AsynchronousDaq:
+						case DaqType.AngularSync:
 							asyncDaqLists.Add(daqList);
 							break;
 

@@ -1,5 +1,4 @@
 using CALVETIX.Acquisition.Model;
-using CALVETIX.Import.Base;
 using CALVETIX.Import.Handler.Properties;
 using CALVETIX.Import.Interfaces;
 using CALVETIX.Shared;
@@ -180,7 +179,7 @@ namespace CALVETIX.Import.Handler
                     {
                         // A working page that fits wins at once; otherwise the last fitting
                         // non-working page is kept.
-                        if (page.MemoryType == MemorySegmentMemoryType.Working)
+                        if (page.MemoryType == MemorySegmentMemoryType.RAM)
                         {
                             return page;
                         }
@@ -655,7 +654,7 @@ namespace CALVETIX.Import.Handler
         private void TransferTransmissionClassToModel(ITransmissionClass importedTransmissionClass, IGmLanProtocol gmLanProto, bool sync)
         {
             // Diagnostic classes are never copied to the model.
-            if (importedTransmissionClass.TransmissionCategory == TransmissionCategory.Diagnostick)
+            if (importedTransmissionClass.TransmissionCategory == TransmissionCategory.NotAssigned)
             {
                 return;
             }
@@ -701,7 +700,7 @@ namespace CALVETIX.Import.Handler
 
                 // Event classes have no periodic rate, so a rate set for a new event class during
                 // creation is kept and a failed rate still logs a note.
-                if (transmissionClass.TransmissionCategory != TransmissionCategory.Event)
+                if (transmissionClass.TransmissionCategory != TransmissionCategory.Polling)
                 {
                     samplingRateSet = this.SetBestMatchingSampleRate((IProtocol)gmLanProto, transmissionClass, importedTransmissionClass.RequestRate);
                 }
@@ -709,7 +708,7 @@ namespace CALVETIX.Import.Handler
                 if (!samplingRateSet)
                 {
                     string msg = string.Format(Resources.WARNING_SAMPLE_RATE_NOT_SET_FOR_DAQ_LIST, transmissionClass.Name, importedTransmissionClass.RequestRate);
-                    this.FireErrorMessage(msg, MessageType.Note);
+                    this.FireErrorMessage(msg, MessageType.Info);
                 }
             }
         }

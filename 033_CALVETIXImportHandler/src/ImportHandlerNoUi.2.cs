@@ -233,7 +233,7 @@ namespace CALVETIX.Import.Handler
                         {
                             if (removeUnselectedSignals) //implicitly regards array signals
                             {
-                                if (existingSignal.SignalType == Shared.Types.ImportedSignalType.CalibrationValue)
+                                if (existingSignal.SignalType == Shared.Types.ImportedSignalType.Characteristic)
                                 {
                                     ((ICcpCalibrationPage)existingSignal.Parent).RemoveSignal(existingSignal, false);
                                 }
@@ -279,7 +279,7 @@ namespace CALVETIX.Import.Handler
                 // inactive signals are removed and active ones are kept.
                 switch (missingSignalHandling)
                 {
-                    case MissingSignalHandling.Off:
+                    case MissingSignalHandling.KeepSignals:
                         if (removeUnselectedSignals) //i.e. implicitly on, whenever csv with header is treated
                         {
                             //remove signals missing within csv (and not yet removed within dialog):
@@ -299,7 +299,7 @@ namespace CALVETIX.Import.Handler
                             }
                         }
                         break;
-                    case MissingSignalHandling.Disable:
+                    case MissingSignalHandling.DisableMissingSignals:
                         // Disable acts here only without removeUnselectedSignals. With it, missing
                         // signals are disabled in the final loop instead.
                         if (!removeUnselectedSignals)
@@ -311,7 +311,7 @@ namespace CALVETIX.Import.Handler
                             }
                         }
                         break;
-                    case MissingSignalHandling.Remove:
+                    case MissingSignalHandling.RemoveMissingSignals:
                         if (removeUnselectedSignals) //i.e. implicitly on, whenever csv with header is treated
                         {
                             //remove signals missing within csv (and not yet removed within dialog):
@@ -360,7 +360,7 @@ namespace CALVETIX.Import.Handler
                     // Only lists with DaqType AUTO_NOT_SET that have no counterpart in the import
                     // are removed. A freshly created protocol is skipped because all of its lists
                     // came from the import.
-                    if (FindMatchingCcpDaqList(daqList, importedCcpProto.DaqLists) == null && daqList.DaqType == DaqType.AUTO_NOT_SET)
+                    if (FindMatchingCcpDaqList(daqList, importedCcpProto.DaqLists) == null && daqList.DaqType == DaqType.NotAssigned)
                     {
                         daqListsToBeRemoved.Add(daqList);
                     }
@@ -514,7 +514,7 @@ namespace CALVETIX.Import.Handler
 
             // Keys still present in newSignalList were not matched by any transferred signal. With
             // Off they stay unchanged.
-            if (removeUnselectedSignals && newSignalList.Count > 0 && missingSignalHandling != MissingSignalHandling.Off)
+            if (removeUnselectedSignals && newSignalList.Count > 0 && missingSignalHandling != MissingSignalHandling.KeepSignals)
             {
                 foreach (KeyValuePair<String, List<IArraySignal>> pair in newSignalList)
                 {
@@ -522,10 +522,10 @@ namespace CALVETIX.Import.Handler
                     {
                         switch (missingSignalHandling)
                         {
-                            case MissingSignalHandling.Disable:
+                            case MissingSignalHandling.DisableMissingSignals:
                                 nodeSignal.Active = false;
                                 break;
-                            case MissingSignalHandling.Remove:
+                            case MissingSignalHandling.RemoveMissingSignals:
                                 if (nodeSignal.Parent is ICcpCalibrationPage)
                                 {
                                     ((ICcpCalibrationPage)nodeSignal.Parent).RemoveSignal(nodeSignal, false);
@@ -773,7 +773,7 @@ namespace CALVETIX.Import.Handler
                     String colName = (String)obj;
                     if (interestRowsCapitalized.Contains(colName))
                     {
-                        IpeTrace.Trace(IpeTrace.Severity.WARNING, IpeTrace.Filter.TRACEFILTER_NONE_ACTIVE, "IMPORT", "Csv filter line contains duplicate column definition \"" + colName + "\".");
+                        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Warning, "IMPORT", "Csv filter line contains duplicate column definition \"" + colName + "\".");
                         unknownColumnNames.Add(String.Format(Properties.Resources.ERROR_DUPLICATE_CSV_COLUMN_NAME, colName));
                         // A duplicate gets a prefixed name instead of being dropped, so column
                         // positions stay aligned with the data tokens.

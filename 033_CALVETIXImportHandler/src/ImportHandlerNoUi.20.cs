@@ -152,7 +152,7 @@ namespace CALVETIX.Import.Handler
                 // already inactive. SetSignalInactive only acts when removal is off.
                 switch (missingSignalHandling)
                 {
-                    case MissingSignalHandling.RemoveInactiveSignal:
+                    case MissingSignalHandling.KeepSignals:
                         if (removeUnselectedSignals)
                         {
                             foreach (IGmLanSignal gmLanSignal in gmLanSignals)
@@ -164,7 +164,7 @@ namespace CALVETIX.Import.Handler
                             }
                         }
                         break;
-                    case MissingSignalHandling.SetSignalInactive:
+                    case MissingSignalHandling.DisableMissingSignals:
                         if (!removeUnselectedSignals)
                         {
                             foreach (IGmLanSignal gmLanSignal in gmLanSignals)
@@ -173,7 +173,7 @@ namespace CALVETIX.Import.Handler
                             }
                         }
                         break;
-                    case MissingSignalHandling.RemoveCachedSignal:
+                    case MissingSignalHandling.RemoveMissingSignals:
                         if (removeUnselectedSignals)
                         {
                             foreach (IGmLanSignal gmLanSignal in gmLanSignals)
@@ -280,7 +280,7 @@ namespace CALVETIX.Import.Handler
             // destination. RemoveInactiveSignal is excluded because it never touches active
             // signals.
             if (removeUnselectedSignals && oldArraySignalList.Count > 0 &&
-                missingSignalHandling != MissingSignalHandling.RemoveInactiveSignal)
+                missingSignalHandling != MissingSignalHandling.KeepSignals)
             {
                 foreach (KeyValuePair<string, List<IArraySignal>> signals in oldArraySignalList)
                 {
@@ -288,10 +288,10 @@ namespace CALVETIX.Import.Handler
                     {
                         switch (missingSignalHandling)
                         {
-                            case MissingSignalHandling.SetSignalInactive:
+                            case MissingSignalHandling.DisableMissingSignals:
                                 signal.Active = false;
                                 break;
-                            case MissingSignalHandling.RemoveCachedSignal:
+                            case MissingSignalHandling.RemoveMissingSignals:
                                 ((ITransmissionClass)signal.Parent).RemoveSignal(signal);
                                 break;
                         }
@@ -420,7 +420,7 @@ namespace CALVETIX.Import.Handler
                     if (configViaDaqList)
                     {
                         changeTc = oldTc.TransmissionCategory != tc.TransmissionCategory ||
-                                   tc.TransmissionCategory == TransmissionCategory.Variable;
+                                   tc.TransmissionCategory == TransmissionCategory.NotAssigned;
                     }
                     else
                     {
@@ -709,8 +709,8 @@ namespace CALVETIX.Import.Handler
                 }
             }
 
-            var removeMissingSignals = missingSignalHandling == MissingSignalHandling.RemoveCachedSignal;
-            var deactivateMissingSignals = missingSignalHandling == MissingSignalHandling.SetSignalInactive;
+            var removeMissingSignals = missingSignalHandling == MissingSignalHandling.RemoveMissingSignals;
+            var deactivateMissingSignals = missingSignalHandling == MissingSignalHandling.DisableMissingSignals;
 
             // An existing frame whose imported signals are all inactive is either removed, or has
             // its unmatched signals removed or deactivated. The return value 0 means that no

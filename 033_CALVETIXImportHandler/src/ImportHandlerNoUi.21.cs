@@ -1,13 +1,7 @@
-using CALVETIX.Acquisition.ImportXml;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
-using CALVETIX.Shared.Base.Logging;
-using CALVETIX.Shared.Base.Utility;
-using CALVETIX.Shared.Base.Validation;
-using CALVETIX.Shared.Extensions;
 using CALVETIX.Shared.Model;
-using CALVETIX.Shared.Model.Extensions;
 using CALVETIX.Shared.Types;
 using System;
 using System.Collections.Generic;
@@ -35,7 +29,7 @@ namespace CALVETIX.Import.Handler
                 {
                     // Overwrite removes unmatched signals only when unselected signals are to be
                     // removed; otherwise they stay unchanged.
-                    case MissingSignalHandling.OverwriteSignals:
+                    case MissingSignalHandling.KeepSignals:
                         if (removeUnselectedSignals)
                         {
                             if (!entry.Value)
@@ -45,7 +39,7 @@ namespace CALVETIX.Import.Handler
                         }
                         break;
                     // Enable removes signals marked false and sets the rest active.
-                    case MissingSignalHandling.EnableMissingSignals:
+                    case MissingSignalHandling.RemoveMissingSignals:
                         if (!entry.Value)
                         {
                             frame.RemoveSignal(entry.Key);
@@ -82,7 +76,7 @@ namespace CALVETIX.Import.Handler
             {
                 switch (missingSignalHandling)
                 {
-                    case MissingSignalHandling.OverwriteSignals:
+                    case MissingSignalHandling.KeepSignals:
                         if (removeUnselectedSignals)
                         {
                             if (!entry.Value)
@@ -97,7 +91,7 @@ namespace CALVETIX.Import.Handler
                             }
                         }
                         break;
-                    case MissingSignalHandling.EnableMissingSignals:
+                    case MissingSignalHandling.RemoveMissingSignals:
                         if (!entry.Value)
                         {
                             IPdu pdu = entry.Key.Parent as IPdu;
@@ -350,7 +344,7 @@ namespace CALVETIX.Import.Handler
             catch (Exception e)
             {
                 string warningText = string.Format(Properties.Resources.WARNING_UNABLE_TO_SET_FRAME_NAME, importedFrame.Name, frame.Name, e.Message);
-                FireErrorMessage(warningText, MessageType.WARNING, false);
+                FireErrorMessage(warningText, MessageType.Warning, false);
             }
             return frame;
         }
@@ -409,7 +403,7 @@ namespace CALVETIX.Import.Handler
                 return false;
             }
 
-            if (sig1.MultiplexerType != MultiplexerType.Multiplexed)
+            if (sig1.MultiplexerType != MultiplexerType.MultiplexedSignal)
             {
                 return true;
             }
@@ -482,7 +476,7 @@ namespace CALVETIX.Import.Handler
                         catch { nameIndexTemp++; uniqeName = destSignal.Name + (signalIndex + nameIndexTemp).ToString(); }
                     }
                     string informationText = string.Format(Properties.Resources.WARNING_UNABLE_TO_SET_SIGNAL_NAME, importedSignal.Name, destSignal.Name, e.Message);
-                    FireErrorMessage(informationText, MessageType.WARNING, false);
+                    FireErrorMessage(informationText, MessageType.Warning, false);
                 }
 
                 try
@@ -492,7 +486,7 @@ namespace CALVETIX.Import.Handler
                 catch (Exception e)
                 {
                     string informationText = string.Format(Properties.Resources.WARNING_UNABLE_TO_SET_SIGNAL_ACTIVE, destSignal.Name, e.Message);
-                    FireErrorMessage(informationText, MessageType.WARNING, false);
+                    FireErrorMessage(informationText, MessageType.Warning, false);
                 }
 
                 //Otherwise it will be overwritten by sync
@@ -531,7 +525,7 @@ namespace CALVETIX.Import.Handler
 
                 //Multiplexer
                 destSignal.MultiplexerType = importedSignal.MultiplexerType;
-                if (importedSignal.MultiplexerType == MultiplexerType.Multiplexed)
+                if (importedSignal.MultiplexerType == MultiplexerType.MultiplexedSignal)
                 {
                     if (!supportsMultipleMultiplexerValuesPerSignal)
                     {
@@ -540,7 +534,7 @@ namespace CALVETIX.Import.Handler
                         if (importedSignal.MultiplexerValues.Count > 1)
                         {
                             string informationText = string.Format(Properties.Resources.WARNING_MULTIPLE_MULTIPLEXER, importedSignal.MultiplexerValues.Count, destSignal.Name, importedSignal.MultiplexerValues[0]);
-                            FireErrorMessage(informationText, MessageType.WARNING, false);
+                            FireErrorMessage(informationText, MessageType.Warning, false);
                         }
                     }
                     destSignal.MultiplexerSignalKey = importedSignal.MultiplexerSignalKey;

@@ -8,8 +8,6 @@ using CALVETIX.Acquisition.Model;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
-using CALVETIX.Shared.UdsDiagnostics;
-using CALVETIX.Shared.DoIp;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Import.CanDbImporter;
@@ -105,7 +103,7 @@ namespace CALVETIX.Import.Handler
                 destSignal.SignalKey = importedSignal.SignalKey;
 
                 // Multiplexer information
-                if (importedSignal.MultiplexerType == MultiplexerType.MASTER)
+                if (importedSignal.MultiplexerType == MultiplexerType.MultiplexedSignal)
                 {
                     // A device that cannot hold several multiplexer values per signal is only
                     // warned about. The values are still passed to TransferMultiplexerValues. The
@@ -298,7 +296,7 @@ namespace CALVETIX.Import.Handler
             {
                 switch (this.missingSignalHandling)
                 {
-                    case MissingSignalHandling.REMOVE:
+                    case MissingSignalHandling.RemoveMissingSignals:
                         if (removeUnselectedSignals)
                         {
                             foreach (IFlexRayFrame frameWithoutImportedSignal in kvp.Value)
@@ -326,7 +324,7 @@ namespace CALVETIX.Import.Handler
                             }
                         }
                         break;
-                    case MissingSignalHandling.DEACTIVATE:
+                    case MissingSignalHandling.DisableMissingSignals:
                         if (!removeUnselectedSignals)
                         {
                             foreach (IFlexRayFrame frameWithoutImportedSignal in kvp.Value)
@@ -338,7 +336,7 @@ namespace CALVETIX.Import.Handler
                             }
                         }
                         break;
-                    case MissingSignalHandling.ASK_USER:
+                    case MissingSignalHandling.KeepSignals:
                         foreach (IFlexRayFrame frameWithoutImportedSignal in kvp.Value)
                         {
                             bool foundActive = false;

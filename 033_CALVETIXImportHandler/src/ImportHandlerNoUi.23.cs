@@ -266,7 +266,7 @@ namespace CALVETIX.Import.Handler {
             }
             bool removeMissingSignals = (missingSignalHandling == MissingSignalHandling.RemoveMissingSignals);
             bool deactivateMissingSignals =
-                (missingSignalHandling == MissingSignalHandling.DeactivateMissingSignals);
+                (missingSignalHandling == MissingSignalHandling.DisableMissingSignals);
 
             // When no imported signal is selected but a configured message exists, the message is
             // removed only if unselected signals are to be removed and missing signals are to be
@@ -398,7 +398,7 @@ namespace CALVETIX.Import.Handler {
             // removeUnselectedSignals is set.
             switch (missingSignalHandling)
             {
-                case MissingSignalHandling.KeepMissingSignals:
+                case MissingSignalHandling.KeepSignals:
                     // remove all unselected signals
                     if (removeUnselectedSignals)
                     {
@@ -424,7 +424,7 @@ namespace CALVETIX.Import.Handler {
                     }
                     break;
 
-                case MissingSignalHandling.DeactivateMissingSignals:
+                case MissingSignalHandling.DisableMissingSignals:
                     if (!removeUnselectedSignals)
                     {
                         foreach (KeyValuePair<ICanDBSignal, bool> pair in signalStatesInMessage)
@@ -444,7 +444,7 @@ namespace CALVETIX.Import.Handler {
         {
             switch (missingSignalHandling)
             {
-                case MissingSignalHandling.KeepMissingSignals:
+                case MissingSignalHandling.KeepSignals:
                     // remove all unselected signals
                     if (removeUnselectedSignals)
                     {
@@ -479,7 +479,7 @@ namespace CALVETIX.Import.Handler {
                     }
                     break;
 
-                case MissingSignalHandling.DeactivateMissingSignals:
+                case MissingSignalHandling.DisableMissingSignals:
                     if (!removeUnselectedSignals)
                     {
                         foreach (KeyValuePair<ICanDBSignal, bool> pair in signalStatesInPdus)

@@ -122,7 +122,7 @@ namespace CALVETIX.Import.Handler
 
             // Signals that are not switched are treated as equal once their key and multiplexer
             // type match. Their filters are compared only for switched signals.
-            if (sig1.MultiplexerType != MultiplexerType.SwitchedSignal)
+            if (sig1.MultiplexerType != MultiplexerType.MultiplexedSignal)
             {
                 return true;
             }
@@ -235,7 +235,7 @@ namespace CALVETIX.Import.Handler
                 destSignal.CanID = importedSignal.CanID;
                 destSignal.DisplayIdentifier = string.IsNullOrEmpty(importedSignal.DisplayIdentifier) ? importedSignal.Name : importedSignal.DisplayIdentifier;
                 destSignal.SignalKey = importedSignal.SignalKey;
-                if (importedSignal.MultiplexerType == MultiplexerType.SwitchedSignal)
+                if (importedSignal.MultiplexerType == MultiplexerType.MultiplexedSignal)
                 {
                     // When the hardware cannot hold several multiplexer values, a warning names
                     // the first value. All the values are still transferred.
@@ -368,7 +368,7 @@ namespace CALVETIX.Import.Handler
                 destSignal.CanID = importedSignal.CanID;
                 destSignal.DisplayIdentifier = string.IsNullOrEmpty(importedSignal.DisplayIdentifier) ? importedSignal.Name : importedSignal.DisplayIdentifier;
                 destSignal.SignalKey = importedSignal.SignalKey;
-                if (importedSignal.MultiplexerType == MultiplexerType.SwitchedSignal)
+                if (importedSignal.MultiplexerType == MultiplexerType.MultiplexedSignal)
                 {
                     if (!supportsMultipleMultiplexerValuesPerSignal && importedSignal.MultiplexerValues.Count > 1)
                     {

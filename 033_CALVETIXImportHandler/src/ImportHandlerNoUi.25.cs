@@ -16,13 +16,13 @@ namespace CALVETIX.Import.Handler
         {
             switch (missingSignalHandling)
             {
-                case MissingSignalHandling.None:
+                case MissingSignalHandling.KeepSignals:
                     if (!removeUnselectedSignals)
                         break;
                     // With no handling chosen, removal of unselected signals still removes
                     // inactive signals, so this falls through to the Remove branch.
-                    goto case MissingSignalHandling.Remove;
-                case MissingSignalHandling.Remove:
+                    goto case MissingSignalHandling.RemoveMissingSignals;
+                case MissingSignalHandling.RemoveMissingSignals:
                     foreach (var kvPair in oldCanMessages)
                     {
                         foreach (var message in kvPair.Value)
@@ -45,7 +45,7 @@ namespace CALVETIX.Import.Handler
                         }
                     }
                     break;
-                case MissingSignalHandling.Deselect:
+                case MissingSignalHandling.DisableMissingSignals:
                     // Deselect only applies when unselected signals are not to be removed;
                     // otherwise old messages stay unchanged.
                     if (!removeUnselectedSignals)
@@ -358,7 +358,7 @@ namespace CALVETIX.Import.Handler
             {
                 //Diagnostic message can also contain spn status signals for all other protocol messages.
                 //If there are no other status signals active, check if there are any status signals active in other protocol messages by the same sender.
-                foreach (var messageOfProtocol in importedJ1939Proto.J1939MessageList)
+                foreach (IJ1939Message messageOfProtocol in importedJ1939Proto.J1939MessageList)
                 {
                     if (messageOfProtocol.ParameterGroupNumber != 65226 && messageOfProtocol.Sender.Equals(importedJ1939Message.Sender))
                     {
@@ -376,8 +376,8 @@ namespace CALVETIX.Import.Handler
                 }
             }
 
-            var signalFilters = missingSignalHandling == MissingSignalHandling.Remove;
-            var signalDeselect = missingSignalHandling == MissingSignalHandling.Deselect;
+            var signalFilters = missingSignalHandling == MissingSignalHandling.RemoveMissingSignals;
+            var signalDeselect = missingSignalHandling == MissingSignalHandling.DisableMissingSignals;
 
             // An existing message with nothing active keeps its manually added signals; only old
             // signals with no counterpart in the imported message are removed or deselected,
@@ -538,7 +538,7 @@ namespace CALVETIX.Import.Handler
                     signalsTransfered += CreateStatusSignals(signalOfMessage, oldJ1939Message, oldSignals, removeUnselectedSignals, sync);
                 }
                 //Second the needed status signals by the other protocol messages.
-                foreach (var messageOfProtocol in importedJ1939Proto.J1939MessageList)
+                foreach (IJ1939Message messageOfProtocol in importedJ1939Proto.J1939MessageList)
                 {
                     if (messageOfProtocol.ParameterGroupNumber != 65226 && messageOfProtocol.Sender.Equals(importedJ1939Message.Sender))
                     {
@@ -553,7 +553,7 @@ namespace CALVETIX.Import.Handler
             //Remove "old" signals which weren't found in the new import
             switch (missingSignalHandling)
             {
-                case MissingSignalHandling.None:
+                case MissingSignalHandling.KeepSignals:
                     if (!removeUnselectedSignals)
                         break;
                     // Only old signals that were inactive before the import are removed; active
@@ -565,7 +565,7 @@ namespace CALVETIX.Import.Handler
                     }
                     break;
 
-                case MissingSignalHandling.Remove:
+                case MissingSignalHandling.RemoveMissingSignals:
                     foreach (var signal in copyOldSignalActive)
                     {
                         if (signal.Value == false)//this signal is in our list, because it wasn't found and it's not active
@@ -575,7 +575,7 @@ namespace CALVETIX.Import.Handler
                     }
                     break;
 
-                case MissingSignalHandling.Deselect:
+                case MissingSignalHandling.DisableMissingSignals:
                     if (!removeUnselectedSignals)
                     {
                         foreach (var signal in copyOldSignalActive)

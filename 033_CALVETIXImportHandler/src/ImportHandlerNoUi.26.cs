@@ -4,7 +4,6 @@ using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.Interfaces;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Base.ErrorHandling;
-using CALVETIX.Shared.Interfaces;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 
@@ -233,7 +232,7 @@ namespace CALVETIX.Import.Handler
             ( (IImportedSignal)destSignal ).DisplayIdentifier =
                string.IsNullOrEmpty( importedSignal.DisplayIdentifier ) ? importedSignal.Name : importedSignal.DisplayIdentifier;
             ( (IImportedSignal)destSignal ).SignalKey = importedSignal.SignalKey;
-            if ( importedSignal.MultiplexerType == MultiplexerType.Signal )
+            if ( importedSignal.MultiplexerType == MultiplexerType.MultiplexedSignal )
             {
                // When the target supports only one multiplexer value per signal, the warning
                // reports the first value as the one kept. TransferMultiplexerValues receives the
@@ -398,7 +397,7 @@ namespace CALVETIX.Import.Handler
                   // 127), all starting at bit 0.
                   destSignal.BitCount = 1;
                   destSignal.BitMask = 0x00000001;
-                  destSignal.ByteOrder = ByteOrder.Motorola;
+                  destSignal.ByteOrder = ByteOrder.MOTOROLA;
                   destSignal.Comment = "";
                   // DataType is left unchanged for the 1-bit status signals, while the FMI and
                   // occurrence count signals are forced to Integer.
@@ -409,9 +408,9 @@ namespace CALVETIX.Import.Handler
                case SpnSignalType.SpnStatusFMISignal:
                   destSignal.BitCount = 5;
                   destSignal.BitMask = 0x0000001F;
-                  destSignal.ByteOrder = ByteOrder.Motorola;
+                  destSignal.ByteOrder = ByteOrder.MOTOROLA;
                   destSignal.Comment = "";
-                  destSignal.DataType = DataType.Integer;
+                  destSignal.DataType = DataType.U_INT8;
                   destSignal.IsSigned = false;
                   destSignal.StartBit = 0;
                   destSignal.Unit = "";
@@ -419,9 +418,9 @@ namespace CALVETIX.Import.Handler
                case SpnSignalType.SpnStatusOccuranceCountSignal:
                   destSignal.BitCount = 7;
                   destSignal.BitMask = 0x0000007F;
-                  destSignal.ByteOrder = ByteOrder.Motorola;
+                  destSignal.ByteOrder = ByteOrder.MOTOROLA;
                   destSignal.Comment = "";
-                  destSignal.DataType = DataType.Integer;
+                  destSignal.DataType = DataType.U_INT8;
                   destSignal.IsSigned = false;
                   destSignal.StartBit = 0;
                   destSignal.Unit = "";
@@ -642,7 +641,7 @@ namespace CALVETIX.Import.Handler
          }
 
          // synchronize sample rate
-         ProtocolTypes protoType = SelectedProtocol == ProtocolTypes.JBusAbon ? ProtocolTypes.JBusAbon : ProtocolInterface2ProtocolType( j1939Proto );
+         ProtocolTypes protoType = SelectedProtocol == ProtocolTypes.J1939WithDiagnostic ? ProtocolTypes.J1939WithDiagnostic : ProtocolInterface2ProtocolType( j1939Proto );
          // With no supported rates known, a single range from 0.000001 to 1000000000 is used,
          // which in practice lets any positive rate through.
          supportedProtocolSampleRates = supportedSampleRates.Count > 0 ? supportedSampleRates[protoType] : new List<DoubleValueRange> { new DoubleValueRange( 0.000001, 1000000000 ) };
@@ -670,12 +669,12 @@ namespace CALVETIX.Import.Handler
             // The entries left here are model messages that the import did not match.
             switch ( missingSignalHandling )
             {
-               case MissingSignalHandling.RemoveOldSignalsAndMsg:
+               case MissingSignalHandling.RemoveMissingSignals:
                   {
                      j1939Proto.RemoveJ1939Message( oldMessage.Value );
                      break;
                   }
-               case MissingSignalHandling.RemoveOldSignals:
+               case MissingSignalHandling.KeepSignals:
                   {
                      // Here an old message loses its inactive signals. The message itself is
                      // removed only when no active signal remains, and only when
@@ -702,7 +701,7 @@ namespace CALVETIX.Import.Handler
                      }
                      break;
                   }
-               case MissingSignalHandling.DeactivateOldSignals:
+               case MissingSignalHandling.DisableMissingSignals:
                   {
                      // Deactivating keeps old signals and messages in the configuration, so they
                      // can be reactivated later.

@@ -34,7 +34,7 @@ namespace CALVETIX.Import.Handler
             var j1939ImportedMessageDictionary = new Dictionary<string, IJ1939Message>();
             if (checkForStatusSignals)
             {
-                foreach (var message in importedJ1939Proto.J1939MessageList)
+                foreach (IJ1939Message message in importedJ1939Proto.J1939MessageList)
                 {
                     // Parameter group 65226 carries the status data. Only the first such message
                     // per sender is examined, and the dictionary records which senders own one for
@@ -72,7 +72,7 @@ namespace CALVETIX.Import.Handler
             // occurrence-count signal.
             if (!found)
             {
-                foreach (var importedJ1939Message in importedJ1939Proto.J1939MessageList)
+                foreach (IJ1939Message importedJ1939Message in importedJ1939Proto.J1939MessageList)
                 {
                     if (checkForStatusSignals && importedJ1939Message.ParameterGroupNumber == 65226)
                     {
@@ -596,7 +596,7 @@ namespace CALVETIX.Import.Handler
                 var modelSignalList = importedSignalList.Value;
                 switch (missingSignalHandling)
                 {
-                    case MissingSignalHandling.Ignore:
+                    case MissingSignalHandling.KeepSignals:
                         // remove only non-selected signals
                         if (removeUnselectedSignals)
                         {
@@ -609,7 +609,7 @@ namespace CALVETIX.Import.Handler
                             }
                         } // else do nothing
                         break;
-                    case MissingSignalHandling.SetInactive:
+                    case MissingSignalHandling.DisableMissingSignals:
                         // With removeUnselectedSignals set, SetInactive leaves the signals alone
                         // at this point.
                         if (!removeUnselectedSignals)
@@ -620,7 +620,7 @@ namespace CALVETIX.Import.Handler
                             }
                         } // else do nothing
                         break;
-                    case MissingSignalHandling.RemoveSignal:
+                    case MissingSignalHandling.RemoveMissingSignals:
                         if (removeUnselectedSignals)
                         {
                             foreach (var model in modelSignalList)
@@ -696,7 +696,7 @@ namespace CALVETIX.Import.Handler
             // Handle missing signals
             if (removeUnselectedSignals && kwpSignalList.Count > 0)
             {
-                if (missingSignalHandling != MissingSignalHandling.Ignore)
+                if (missingSignalHandling != MissingSignalHandling.KeepSignals)
                 {
                     foreach (var importedSignals in kwpSignalList)
                     {
@@ -704,10 +704,10 @@ namespace CALVETIX.Import.Handler
                         {
                             switch (missingSignalHandling)
                             {
-                                case MissingSignalHandling.SetInactive:
+                                case MissingSignalHandling.DisableMissingSignals:
                                     modelSignal.Active = false;
                                     break;
-                                case MissingSignalHandling.RemoveSignal:
+                                case MissingSignalHandling.RemoveMissingSignals:
                                     ((IKwpOnCanProtocol)modelSignal.Parent).RemoveSignal(modelSignal);
                                     break;
                             }

@@ -44,7 +44,7 @@ namespace CALVETIX.Import.Handler
             //Get selected signals
             foreach (ISignal signal in importedKwpProto.GetSignalList())
             {
-                if (signal.Selected)
+                if (((IImportDialogSignal)signal).Selected)
                 {
                     selected = true;
                     break;
@@ -224,6 +224,19 @@ namespace CALVETIX.Import.Handler
         }
 
         /// <summary>
+        /// The ECU's LIN protocol, or null.
+        /// </summary>
+        private static ILinProtocol GetExistingLinProtocol(IEcu ecu)
+        {
+            foreach (IProtocol proto in ecu.Protocols)
+            {
+                if (proto is ILinProtocol linProtocol) return linProtocol;
+            }
+
+            return null;
+        }
+
+        /// <summary>
         /// Transfers the lin protocol to model.
         /// </summary>
         /// <param name="importedLinProto">The imported lin proto.</param>
@@ -240,7 +253,7 @@ namespace CALVETIX.Import.Handler
             {
                 foreach (ISignal signal in message.GetSignalList())
                 {
-                    if (signal.Selected)
+                    if (((IImportDialogSignal)signal).Selected)
                     {
                         hasSelectedSignal = true;
                         break;
@@ -429,7 +442,7 @@ namespace CALVETIX.Import.Handler
         private void TransferSomeIpTransportLayerToModel(ISomeIpTransportLayer importedLayer, ISomeIpProtocol someIpProto, bool removeUnselectedSignals, bool sync)
         {
             ISomeIpTransportLayer targetLayer = FindMatchingTransportLayerInModel(someIpProto, importedLayer);
-            bool removeLayerIfEmpty = missingSignalHandling == MissingSignalHandling.RemoveSignal;
+            bool removeLayerIfEmpty = missingSignalHandling == MissingSignalHandling.RemoveMissingSignals;
             if (targetLayer != null)
             {
                 // An imported layer with no children removes the matching model layer only in
@@ -508,7 +521,7 @@ namespace CALVETIX.Import.Handler
             {
                 switch (missingSignalHandling)
                 {
-                    case MissingSignalHandling.RemoveSignal:
+                    case MissingSignalHandling.RemoveMissingSignals:
                         //There is no indicator whether a UDP or TCP message is given. Therefor, we need to iterate the signals
                         foreach (ISomeIpMessage oldMessage in missingMessage.Value)
                         {
@@ -537,7 +550,7 @@ namespace CALVETIX.Import.Handler
 
                         break;
 
-                    case MissingSignalHandling.SetInactive:
+                    case MissingSignalHandling.DisableMissingSignals:
                         // Signals are only deactivated when unselected signals are not being
                         // removed; in remove mode this option leaves missing messages alone.
                         if (!removeUnselectedSignals)
@@ -552,7 +565,7 @@ namespace CALVETIX.Import.Handler
                         }
                         break;
 
-                    case MissingSignalHandling.Keep:
+                    case MissingSignalHandling.KeepSignals:
                         // Keep leaves missing messages untouched unless removal is requested; then
                         // it trims them the same way as RemoveSignal.
                         if (removeUnselectedSignals)
@@ -625,7 +638,7 @@ namespace CALVETIX.Import.Handler
             }
 
             List<ISomeIpTransportLayer> addrMatch;
-            if (importedLayer.AddressType == EthernetAddressType.IPv4)
+            if (importedLayer.AddressType == EthernetAddressType.IP4)
             {
                 // The casts depend on AddressType matching the concrete layer type; a mismatch
                 // throws InvalidCastException.

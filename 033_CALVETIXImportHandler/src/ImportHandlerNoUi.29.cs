@@ -224,7 +224,7 @@ namespace CALVETIX.Import.Handler
             {
                 // Without an explicit mode, leftover old signals are removed only if they were
                 // already inactive and unselected signals are being removed.
-                case MissingSignalHandling.NotSpecified:
+                case MissingSignalHandling.KeepSignals:
                     if (removeUnselectedSignals)
                     {
                         foreach (KeyValuePair<ISomeIpSignal, bool> oldSignal in oldSignalsDic)
@@ -343,12 +343,12 @@ namespace CALVETIX.Import.Handler
             var importedLayerIpv6 = importedLayer as ISomeIpV6TransportLayer;
             // Address details are copied only when both layers are of the family the imported
             // address type names; otherwise only the common port and type settings change.
-            if (layerIpv4 != null && importedLayerIpv4 != null && importedLayer.AddressType == EthernetAddressType.Ip4)
+            if (layerIpv4 != null && importedLayerIpv4 != null && importedLayer.AddressType == EthernetAddressType.IP4)
             {
                 layerIpv4.Ip4Address = importedLayerIpv4.Ip4Address;
                 layerIpv4.Ip4SubNetMask = importedLayerIpv4.Ip4SubNetMask;
             }
-            else if (layerIpv6 != null && importedLayerIpv6 != null && importedLayer.AddressType == EthernetAddressType.Ip6)
+            else if (layerIpv6 != null && importedLayerIpv6 != null && importedLayer.AddressType == EthernetAddressType.IP6)
             {
                 // Copies the 16 bytes into a new array so the model does not share the imported
                 // array; a missing imported address becomes all zeros.

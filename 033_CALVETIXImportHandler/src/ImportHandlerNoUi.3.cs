@@ -30,7 +30,7 @@ namespace CALVETIX.Import.Handler
 			const string commonPrefix = "IPEmotionCSVFilter_";
 			switch (proto)
 			{
-				case ProtocolTypes.Ccp:
+				case ProtocolTypes.CCP:
 					xmlFilePath += commonPrefix + "CCP.xml";
 					break;
 				case ProtocolTypes.FlexRay:
@@ -39,56 +39,56 @@ namespace CALVETIX.Import.Handler
 				case ProtocolTypes.FreeRunning:
 					xmlFilePath += commonPrefix + "FreeRunning.xml";
 					break;
-				case ProtocolTypes.GmLanCan:
+				case ProtocolTypes.GMLan:
 					xmlFilePath += commonPrefix + "GMLan.xml";
 					break;
-				case ProtocolTypes.KwpOnCan:
+				case ProtocolTypes.KWPonCAN:
 					xmlFilePath += commonPrefix + "KWPonCAN.xml";
 					break;
-				case ProtocolTypes.Lin:
+				case ProtocolTypes.LIN:
 					xmlFilePath += commonPrefix + "LIN.xml";
 					break;
-				case ProtocolTypes.UdsOnCan:
+				case ProtocolTypes.UDS:
 					xmlFilePath += commonPrefix + "UDSonCAN.xml";
 					break;
-				case ProtocolTypes.XcpOnCan:
+				case ProtocolTypes.XCPonCAN:
 					xmlFilePath += commonPrefix + "XCPonCAN.xml";
 					break;
-				case ProtocolTypes.XcpOnFlexRay:
+				case ProtocolTypes.XCPonFlexRay:
 					xmlFilePath += commonPrefix + "XCPonFlexRay.xml";
 					break;
-				case ProtocolTypes.XcpOnTcp:
+				case ProtocolTypes.XCPonTCP:
 					xmlFilePath += commonPrefix + "XCPonTCP.xml";
 					break;
-				case ProtocolTypes.XcpOnTcpFx:
+				case ProtocolTypes.XCPonTCPfx:
 					xmlFilePath += commonPrefix + "XCPonTCPfx.xml";
 					break;
-				case ProtocolTypes.XcpOnUdp:
+				case ProtocolTypes.XCPonUDP:
 					xmlFilePath += commonPrefix + "XCPonUDP.xml";
 					break;
-				case ProtocolTypes.XcpOnCanFd:
+				case ProtocolTypes.XCPonCANFD:
 					xmlFilePath += commonPrefix + "XCPonCANfd.xml";
 					break;
-				case ProtocolTypes.DltOnTcp:
+				case ProtocolTypes.DltTcp:
 					xmlFilePath += commonPrefix + "DLTonTCP.xml";
 					break;
-				case ProtocolTypes.DltOnUdp:
+				case ProtocolTypes.DltUdp:
 					xmlFilePath += commonPrefix + "DLTonUDP.xml";
 					break;
-				case ProtocolTypes.Uds138_OnCan:
-				case ProtocolTypes.Obd2_OnCan:
+				case ProtocolTypes.J1939:
+				case ProtocolTypes.J1939WithDiagnostic:
 					xmlFilePath += commonPrefix + "J1939.xml";
 					break;
 				case ProtocolTypes.SomeIp:
 					xmlFilePath += commonPrefix + "SomeIp.xml";
 					break;
-				case ProtocolTypes.SignalPdu:
+				case ProtocolTypes.Pdu:
 					xmlFilePath += commonPrefix + "SignalPdu.xml";
 					break;
-				case ProtocolTypes.UdsOnCanFd:
+				case ProtocolTypes.UDSonCANFD:
 					xmlFilePath += commonPrefix + "UDSonCANfd.xml";
 					break;
-				case ProtocolTypes.UdsOnEthernet:
+				case ProtocolTypes.UDSonEthernet:
 					xmlFilePath += commonPrefix + "UDSonEth.xml";
 					break;
 				default:
@@ -148,7 +148,7 @@ namespace CALVETIX.Import.Handler
 							// matches no known column and its values are ignored.
 							if (columnNames.Contains(columnName))
 							{
-								IpeTrace.Trace(IpeTrace.Severity.Information, IpeTrace.Filter.debug,
+								IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG,
 									"IMPORT",
 									"Csv filter file \"" + xmlFilePath + "\" contains duplicate column definition \"" + columnName + "\".");
 								unknownColumnNames.Add(string.Format(Resources.ERROR_DUPLICATE_CSV_COLUMN_NAME, columnName));
@@ -680,13 +680,13 @@ namespace CALVETIX.Import.Handler
 
 			switch (sig.ArrayLayoutMode)
 			{
-				case IndexMode.RowMajor:
+				case IndexMode.RowDir:
 					if (arrayIndexX > 0)
 						linearIndex += arrayIndexX * sig.ArrayDimensionSizeY;
 
 					linearIndex += arrayIndexY;
 					break;
-				case IndexMode.ColMajor:
+				case IndexMode.ColumnDir:
 					if (arrayIndexY > 0)
 						linearIndex += arrayIndexY * sig.ArrayDimensionSizeX;
 

@@ -27,8 +27,8 @@ namespace CALVETIX.Import.Handler
         {
             // Inactive signals are removed only for these two missing-signal modes; the check that
             // removes an empty layer further down runs in every mode.
-            if ((missingSignalHandling == MissingSignalHandling.NiceAtCreation)
-                || (missingSignalHandling == MissingSignalHandling.NiceAlways))
+            if ((missingSignalHandling == MissingSignalHandling.KeepSignals)
+                || (missingSignalHandling == MissingSignalHandling.RemoveMissingSignals))
             {
                 foreach (ISomeIpMessage msg in someIpLayer.SomeIpMessageList)
                 {
@@ -268,7 +268,7 @@ namespace CALVETIX.Import.Handler
 
             // Address types are already known to be equal here, so both layers can be cast to the
             // same IPv4 or IPv6 type.
-            if (layer1.AddressType == EthernetAddressType.EthernetAddressIPv4)
+            if (layer1.AddressType == EthernetAddressType.IP4)
             {
                 if (((ISomeIpV4TransportLayer)layer1).Ip4Address != ((ISomeIpV4TransportLayer)layer2).Ip4Address)
                     return false;
@@ -523,7 +523,7 @@ namespace CALVETIX.Import.Handler
                     IImportedProtocolUdsCanFd importedTxProtoCanFd = importedUdsProtoCan as IImportedProtocolUdsCanFd;
                     // Bit 30 (0x40000000) is ORed into the transmit CAN ID only when the imported
                     // CAN protocol reports CAN FD; otherwise the imported ID is copied unchanged.
-                    uint transmitCanIdAdditionalFlags = (importedTxProtoCanFd != null && ((IImportedProtocol)importedTxProtoCanFd).ProtocolType == ProtocolTypes.PROTOCOL_TYPE_CAN_FD) ? 0x40000000u : 0u;
+                    uint transmitCanIdAdditionalFlags = (importedTxProtoCanFd != null && ((IImportedProtocol)importedTxProtoCanFd).ProtocolType == ProtocolTypes.XCPonCANFD) ? 0x40000000u : 0u;
                     modUdsCanProtocol.TesterTxCanID = (importedUdsProtoCan.TesterTxCanID | transmitCanIdAdditionalFlags);
                 }
                 udsProto.UseMemoryTypeIdentifier = importedUdsProto.UseMemoryTypeIdentifier;
@@ -543,7 +543,7 @@ namespace CALVETIX.Import.Handler
                     IImportedProtocolUdsCanFd importedRxProtoCanFd = importedUdsProtoCan as IImportedProtocolUdsCanFd;
                     // The same CAN FD flag is applied to the receive CAN ID, so transmit and
                     // receive IDs carry the flag together for one FD protocol.
-                    uint receiveCanIdAdditionalFlags = (importedRxProtoCanFd != null && ((IImportedProtocol)importedRxProtoCanFd).ProtocolType == ProtocolTypes.PROTOCOL_TYPE_CAN_FD) ? 0x40000000u : 0u;
+                    uint receiveCanIdAdditionalFlags = (importedRxProtoCanFd != null && ((IImportedProtocol)importedRxProtoCanFd).ProtocolType == ProtocolTypes.XCPonCANFD) ? 0x40000000u : 0u;
                     udsProto.TesterRxCanID = (importedUdsProtoCan.TesterRxCanID | receiveCanIdAdditionalFlags);
 
                     // FD specific:

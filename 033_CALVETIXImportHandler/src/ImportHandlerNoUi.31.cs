@@ -7,10 +7,8 @@ using CALVETIX.Shared.Base;
 using CALVETIX.Import.Handler.Properties;
 using CALVETIX.Import.Interfaces;
 using CALVETIX.Shared.Base.ErrorHandling;
-using Calvetix.Shared.Base;
 using System.Security.Cryptography;
 using CALVETIX.Shared.Model;
-using CALVETIX.Import.Handler.Statemachines;
 
 namespace CALVETIX.Import.Handler
 {
@@ -177,7 +175,7 @@ namespace CALVETIX.Import.Handler
                 // inactive ones when it is true and removes all of them when it is false.
                 switch (missingSignalHandling)
                 {
-                    case MissingSignalHandling.KEEP:
+                    case MissingSignalHandling.KeepSignals:
                         if (removeUnselectedSignals)
                         {
                             foreach (IUdsSignal missingSignal in signalsToHandle)
@@ -193,7 +191,7 @@ namespace CALVETIX.Import.Handler
                             // nothing to do
                         }
                         break;
-                    case MissingSignalHandling.RESET_ACTIVE:
+                    case MissingSignalHandling.DisableMissingSignals:
                         if (!removeUnselectedSignals)
                         {
                             foreach (IUdsSignal missingSignal in signalsToHandle)
@@ -206,7 +204,7 @@ namespace CALVETIX.Import.Handler
                             // nothing to do
                         }
                         break;
-                    case MissingSignalHandling.RESET_ACTIVE_REMOVE_INACTIVE:
+                    case MissingSignalHandling.RemoveMissingSignals:
                         if (removeUnselectedSignals)
                         {
                             foreach (IUdsSignal missingSignal in signalsToHandle)
@@ -292,7 +290,7 @@ namespace CALVETIX.Import.Handler
             }
 
             // now the protocol signals are imported but the missing signals have to be handeled
-            if (removeUnselectedSignals && (arraySignalsDict.Count > 0) && (missingSignalHandling != MissingSignalHandling.KEEP))
+            if (removeUnselectedSignals && (arraySignalsDict.Count > 0) && (missingSignalHandling != MissingSignalHandling.KeepSignals))
             {
                 foreach (var t in arraySignalsDict)
                 {
@@ -300,10 +298,10 @@ namespace CALVETIX.Import.Handler
                     {
                         switch (missingSignalHandling)
                         {
-                            case MissingSignalHandling.RESET_ACTIVE:
+                            case MissingSignalHandling.DisableMissingSignals:
                                 curSignal.Active = false;
                                 break;
-                            case MissingSignalHandling.RESET_ACTIVE_REMOVE_INACTIVE:
+                            case MissingSignalHandling.RemoveMissingSignals:
                                 ((IUdsProtocolBase)curSignal.Parent).RemoveSignal(curSignal);
                                 break;
                         }
@@ -449,7 +447,7 @@ namespace CALVETIX.Import.Handler
                 destSignal.AddressExt = importedSignal.AddressExt;
                 destSignal.SignalKey = importedSignal.SignalKey;
                 destSignal.ReadService = importedSignal.ReadService;
-                if ((destSignal.DataType == DataType.StringA) || (destSignal.DataType == DataType.StringASCII))
+                if ((destSignal.DataType == DataType.TEXT) || (destSignal.DataType == DataType.TEXT_FIXED))
                 {
                     // When DataType is String, import the string-specific data as well
                     destSignal.StringEncoding = importedSignal.StringEncoding;

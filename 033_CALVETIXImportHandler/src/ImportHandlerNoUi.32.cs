@@ -29,7 +29,7 @@ namespace CALVETIX.Import.Handler
             IList<IDaqList> daqLists = null;
             IXcpDaqList destDaqList = null;
             IXcpCalibrationPage destCalPage = null;
-            if (importedSignal.SignalType == ImportedSignalType.CalibrationData)
+            if (importedSignal.SignalType == ImportedSignalType.Characteristic)
             {
                 destCalPage = FindCalibrationPage(xcpProto, importedSignal);
             }
@@ -74,7 +74,7 @@ namespace CALVETIX.Import.Handler
                         // A list type other than DAQ and DAQ_STIM is first looked up by its key,
                         // but only kept when its interval equals the imported rate. Otherwise the
                         // search falls back to sample rate.
-                        if (importedSignal.DaqList != null && importedSignal.DaqList.DaqType != DaqType.DAQ && importedSignal.DaqList.DaqType != DaqType.DAQ_STIM)
+                        if (importedSignal.DaqList != null && importedSignal.DaqList.DaqType != DaqType.TimeSync && importedSignal.DaqList.DaqType != DaqType.Polling)
                         {
                             daqLists = FindDaqListsByNameAndEventNumberAndListNumber(importedSignal.DaqList);
                             if (daqLists != null)
@@ -102,7 +102,7 @@ namespace CALVETIX.Import.Handler
                         {
                             // Byte arrays are placed in polling lists. All other data types are
                             // matched by sample rate.
-                            daqLists = (importedSignal.DataType != DataType.ARRAY_OF_BYTE)
+                            daqLists = (importedSignal.DataType != DataType.BLOCK)
                                 ? FindDaqListsBySampleRate(importedSignal.SamplingRate, xcpProto.DaqListList)
                                 : FindPollingDaqLists(xcpProto.DaqListList);
                         }
@@ -200,9 +200,9 @@ namespace CALVETIX.Import.Handler
             // A signal that switches between calibration data and measurement cannot be moved
             // between the two kinds of parent. It is removed from its old parent and recreated
             // below as a new signal.
-            if (destSignal != null && ((importedSignal.SignalType == ImportedSignalType.CalibrationData) != (destSignal.SignalType == ImportedSignalType.CalibrationData)))
+            if (destSignal != null && ((importedSignal.SignalType == ImportedSignalType.Characteristic) != (destSignal.SignalType == ImportedSignalType.Characteristic)))
             {
-                if (destSignal.SignalType == ImportedSignalType.CalibrationData)
+                if (destSignal.SignalType == ImportedSignalType.Characteristic)
                 {
                     ((IXcpCalibrationPage)destSignal.Parent).RemoveSignal(destSignal, true);
                 }
@@ -220,19 +220,19 @@ namespace CALVETIX.Import.Handler
                 destSignal = CreateXcpSignal(importedSignal, xcpProto, arrayIndex, out newSignalName);
                 // Signals in event lists of importer lists are created non-cyclic when event
                 // signals are supported.
-                if (destDaqList is IXcpDaqListImporter && destDaqList.DaqType == DaqType.EVENT && supportsEventSignals)
+                if (destDaqList is IXcpDaqListImporter && destDaqList.DaqType == DaqType.AngularSync && supportsEventSignals)
                 {
                     destSignal.Cyclic = false;
                 }
 
-                if (importedSignal.SignalType == ImportedSignalType.Normal)
+                if (importedSignal.SignalType == ImportedSignalType.Measurement)
                 {
                     destDaqList.AddSignal(destSignal, false);
                 }
                 else
                 {
                     DataType dataType = destSignal.DataType;
-                    if (dataType == DataType.CURVE_8 || dataType == DataType.MAP_8)
+                    if (dataType == DataType.CURVE || dataType == DataType.MAP)
                     {
                         destSignal.CharacteristicDescription = importedSignal.CharacteristicDescription;
                     }
@@ -249,7 +249,7 @@ namespace CALVETIX.Import.Handler
                 catch (Exception ex)
                 {
                     string msg = string.Format(Resources.WARNING_UNABLE_TO_SET_SIGNAL_NAME, newSignalName, destSignal.Name, ex.Message);
-                    FireErrorMessage(msg, MessageType.Warn, false);
+                    FireErrorMessage(msg, MessageType.Warning, false);
                 }
 
                 try
@@ -259,13 +259,13 @@ namespace CALVETIX.Import.Handler
                 catch (Exception ex)
                 {
                     string msg = string.Format(Resources.WARNING_UNABLE_TO_SET_SIGNAL_ACTIVE, destSignal.Name, ex.Message);
-                    FireErrorMessage(msg, MessageType.Warn, false);
+                    FireErrorMessage(msg, MessageType.Warning, false);
                 }
 
                 // A new signal always gets the full property transfer below.
                 sync = true;
             }
-            else if (destSignal.SignalType == ImportedSignalType.CalibrationData)
+            else if (destSignal.SignalType == ImportedSignalType.Characteristic)
             {
                 IXcpCalibrationPage sourceCalPage = (IXcpCalibrationPage)destSignal.Parent;
                 if (sourceCalPage.PageNumber != destCalPage.PageNumber)
@@ -332,8 +332,8 @@ namespace CALVETIX.Import.Handler
                         destSignal.Cyclic = fxBlockSignal.Cyclic;
                         // EVENT lists take non-cyclic signals and all other types take cyclic
                         // ones. DAQ_STIM lists leave Cyclic as it is.
-                        bool requestedCyclic = destDaqList.DaqType != DaqType.EVENT;
-                        if (destSignal.Cyclic != requestedCyclic && destDaqList.DaqType != DaqType.DAQ_STIM)
+                        bool requestedCyclic = destDaqList.DaqType != DaqType.AngularSync;
+                        if (destSignal.Cyclic != requestedCyclic && destDaqList.DaqType != DaqType.Polling)
                         {
                             destSignal.Cyclic = requestedCyclic;
                             string signalGroupingInformation = requestedCyclic
@@ -357,8 +357,8 @@ namespace CALVETIX.Import.Handler
                         destSignal = fxBlockSignal;
                         if (!sameDaqList)
                         {
-                            bool requestedCyclic = destDaqList.DaqType != DaqType.EVENT;
-                            if (destSignal.Cyclic != requestedCyclic && destDaqList.DaqType != DaqType.DAQ_STIM)
+                            bool requestedCyclic = destDaqList.DaqType != DaqType.AngularSync;
+                            if (destSignal.Cyclic != requestedCyclic && destDaqList.DaqType != DaqType.Polling)
                             {
                                 destSignal.Cyclic = requestedCyclic;
                                 string signalGroupingInformation = requestedCyclic
@@ -379,8 +379,8 @@ namespace CALVETIX.Import.Handler
                 }
                 else if (!sameDaqList)
                 {
-                    bool requestedCyclic = destDaqList.DaqType != DaqType.EVENT;
-                    if (destSignal.Cyclic != requestedCyclic && destDaqList.DaqType != DaqType.DAQ_STIM)
+                    bool requestedCyclic = destDaqList.DaqType != DaqType.AngularSync;
+                    if (destSignal.Cyclic != requestedCyclic && destDaqList.DaqType != DaqType.Polling)
                     {
                         destSignal.Cyclic = requestedCyclic;
                         string signalGroupingInformation = requestedCyclic
@@ -466,7 +466,7 @@ namespace CALVETIX.Import.Handler
             {
                 string msg = string.Format(Resources.WARNING_UNABLE_TO_SET_SIGNAL_NAME, newSignalName, destSignal.Name, ex.Message);
 
-                FireErrorMessage(msg, MessageType.Warn, false);
+                FireErrorMessage(msg, MessageType.Warning, false);
             }
 
             try
@@ -477,7 +477,7 @@ namespace CALVETIX.Import.Handler
             {
                 string msg = string.Format(Resources.WARNING_UNABLE_TO_SET_SIGNAL_ACTIVE, destSignal.Name, ex.Message);
 
-                FireErrorMessage(msg, MessageType.Warn, false);
+                FireErrorMessage(msg, MessageType.Warning, false);
             }
         }
 

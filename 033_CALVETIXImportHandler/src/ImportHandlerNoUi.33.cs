@@ -14,7 +14,7 @@ namespace CALVETIX.Import.Handler
     {
         private void TransferXcpDaqListToModel(IXcpDaqList importedDaqList, IXcpProtocol xcpProto, bool sync)
         {
-            if (importedDaqList.DaqType == DaqType.Stim) // we do not import event (STIM) lists at all because there is no need for them
+            if (importedDaqList.DaqType == DaqType.NotAssigned) // we do not import event (STIM) lists at all because there is no need for them
                 return;
 
             // Lists that can only run in packed mode are skipped when packed lists are not
@@ -68,7 +68,7 @@ namespace CALVETIX.Import.Handler
 
             // first do pre-synchronization so that this information can be used for updating
             // size properties which depend on it
-            if (!sync && importedDaqList.IsDynamic && importedDaqList.DaqType != DaqType.Event)
+            if (!sync && importedDaqList.IsDynamic && importedDaqList.DaqType != DaqType.AngularSync)
             {
                 if (DaqListFillLevelInfo.XcpDaqPropertyMaxDtoEditable)
                     daqList.MaxOdt = importedDaqList.MaxOdt;
@@ -149,7 +149,7 @@ namespace CALVETIX.Import.Handler
                 daqList.DaqPackedModeTimeStampType = importedDaqList.DaqPackedModeTimeStampType;
                 daqList.DaqPackedModeSampleCount = importedDaqList.DaqPackedModeSampleCount;
 
-                if (daqList.DaqType != DaqType.Event) // using a property which throws an exception in this case
+                if (daqList.DaqType != DaqType.AngularSync) // using a property which throws an exception in this case
                 {
                     daqList.DaqPackedModeSampleCountValues = importedDaqList.DaqPackedModeSampleCountValues;
                 }
@@ -167,7 +167,7 @@ namespace CALVETIX.Import.Handler
                 }
                 
                 // only cyclic lists have user applicable sample rate
-                if (daqList.DaqType == DaqType.Cyclic && !isNewDaqList)
+                if (daqList.DaqType == DaqType.TimeSync && !isNewDaqList)
                 {
                     sampleRateSet = SetBestMatchingSampleRate(xcpProto, daqList, importedDaqList.SampleInterval);
                 }
@@ -216,7 +216,7 @@ namespace CALVETIX.Import.Handler
         /// Copies each buffer value together with its Fixed flag, so the destination keeps the same
         /// editability as the source.
         /// </summary>
-        private static void TransferBufferProperties(IXcpProtocolFlexRayBuffer srcBuffer, IXcpProtocolFlexRayBuffer destBuffer)
+        private void TransferBufferProperties(IXcpProtocolFlexRayBuffer srcBuffer, IXcpProtocolFlexRayBuffer destBuffer)
         {
             destBuffer.BufferId = srcBuffer.BufferId;
             destBuffer.BufferLen = srcBuffer.BufferLen;

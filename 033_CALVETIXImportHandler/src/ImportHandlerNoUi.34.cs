@@ -1,6 +1,4 @@
 using CALVETIX.Acquisition.Model;
-using CALVETIX.Import.Exception;
-using CALVETIX.Shared.Message;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 using System;
@@ -99,29 +97,29 @@ namespace CALVETIX.Import.Handler
                 // A negative signal count for the protocol type is taken as "system variables
                 // exported". This is only checked for a protocol that already existed; a new
                 // protocol always gets false.
-                sysVarsExported = (!newProtocol) ? Importer.ProtocolSignalCount(ProtocolTypes.CANFD) < 0 : false;
+                sysVarsExported = (!newProtocol) ? Importer.ProtocolSignalCount(ProtocolTypes.XCPonCANFD) < 0 : false;
             }
             else if (importedXcpProtoCan != null)
             {
-                sysVarsExported = (!newProtocol) ? Importer.ProtocolSignalCount(ProtocolTypes.CAN) < 0 : false;
+                sysVarsExported = (!newProtocol) ? Importer.ProtocolSignalCount(ProtocolTypes.FreeRunning) < 0 : false;
             }
             else if (importedXcpProtoTcp != null)
             {
-                sysVarsExported = (!newProtocol) ? Importer.ProtocolSignalCount(ProtocolTypes.TCP) < 0 : false;
+                sysVarsExported = (!newProtocol) ? Importer.ProtocolSignalCount(ProtocolTypes.XCPonTCP) < 0 : false;
             }
             else if (importedXcpProtoUdp != null)
             {
-                sysVarsExported = (!newProtocol) ? Importer.ProtocolSignalCount(ProtocolTypes.UDP) < 0 : false;
+                sysVarsExported = (!newProtocol) ? Importer.ProtocolSignalCount(ProtocolTypes.XCPonUDP) < 0 : false;
             }
             else if (importedXcpProtoIxxatFlexRay != null)
             {
                 // Unlike the other branches, this one queries the count whether or not the
                 // protocol is new.
-                sysVarsExported = Importer.ProtocolSignalCount(ProtocolTypes.TCPFX) < 0;
+                sysVarsExported = Importer.ProtocolSignalCount(ProtocolTypes.XCPonTCPfx) < 0;
             }
             else if (importedXcpProtoFlexRay != null)
             {
-                sysVarsExported = (!newProtocol) ? Importer.ProtocolSignalCount(ProtocolTypes.FLEXRAY) < 0 : false;
+                sysVarsExported = (!newProtocol) ? Importer.ProtocolSignalCount(ProtocolTypes.FlexRay) < 0 : false;
             }
 
             SetProtocolProperties(sync, transportLayer, sysVarsExported, destXcpProto, importedXcpProto,
@@ -220,7 +218,7 @@ namespace CALVETIX.Import.Handler
                 // Active.
                 switch (missingSignalHandling)
                 {
-                    case MissingSignalHandling.DELETE_FROMDAQ_AND_FROMSYSVAR:
+                    case MissingSignalHandling.KeepSignals:
                         if (removeUnselectedSignals)
                         {
                             foreach (IXcpSignal xcpSig in xcpSigList)
@@ -240,7 +238,7 @@ namespace CALVETIX.Import.Handler
                             }
                         }
                         break;
-                    case MissingSignalHandling.DEACTIVATE:
+                    case MissingSignalHandling.DisableMissingSignals:
                         if (!removeUnselectedSignals)
                         {
                             foreach (IXcpSignal xcpSig in xcpSigList)
@@ -249,7 +247,7 @@ namespace CALVETIX.Import.Handler
                             }
                         }
                         break;
-                    case MissingSignalHandling.DELETE_FROMSYSVAR:
+                    case MissingSignalHandling.RemoveMissingSignals:
                         if (removeUnselectedSignals)
                         {
                             foreach (IXcpSignal xcpSig in xcpSigList)
@@ -303,7 +301,7 @@ namespace CALVETIX.Import.Handler
                 foreach (IXcpDaqList modelDaq in destXcpProto.DaqListList)
                 {
                     //Model DAQlist doesn't match import DAQlist and is an Eventlist
-                    if ((FindMatchingXcpDaqList(modelDaq, importedXcpProto.DaqListList) == null) && ((modelDaq.DaqType == DaqListType.DAQ_LIST_EVENT)))
+                    if ((FindMatchingXcpDaqList(modelDaq, importedXcpProto.DaqListList) == null) && ((modelDaq.DaqType == DaqType.AngularSync)))
                     {
                         removeList.Add(modelDaq);
                     }
@@ -466,7 +464,7 @@ namespace CALVETIX.Import.Handler
             // Keys still in the lookup here are existing signals that neither the missing-signal
             // step nor the transfer removed. DELETE_FROMDAQ_AND_FROMSYSVAR is excluded because it
             // was already handled above.
-            if ((removeUnselectedSignals) && (diSignalLookup.Count > 0) && (missingSignalHandling != MissingSignalHandling.DELETE_FROMDAQ_AND_FROMSYSVAR))
+            if ((removeUnselectedSignals) && (diSignalLookup.Count > 0) && (missingSignalHandling != MissingSignalHandling.KeepSignals))
             {
                 foreach (var keyvalpair in diSignalLookup)
                 {
@@ -474,10 +472,10 @@ namespace CALVETIX.Import.Handler
                     {
                         switch (missingSignalHandling)
                         {
-                            case MissingSignalHandling.DEACTIVATE:
+                            case MissingSignalHandling.DisableMissingSignals:
                                 xcpSig.Active = false;
                                 break;
-                            case MissingSignalHandling.DELETE_FROMSYSVAR:
+                            case MissingSignalHandling.RemoveMissingSignals:
                                 if (xcpSig.Parent is IXcpCalibrationPage)
                                 {
                                     (xcpSig.Parent as IXcpCalibrationPage).RemoveSignal(xcpSig, false);
@@ -509,9 +507,9 @@ namespace CALVETIX.Import.Handler
             {
                 // Only scalar characteristics (ArrayIndex 0 or 1) are handled; split array
                 // elements never get input quantities assigned here.
-                if (iSig is ImportedXcpSignal xcpSignal && xcpSignal.ArrayIndex <= 1 && xcpSignal.SignalType == ImportedSignalType.CHARACTERISTIC)
+                if (iSig is ImportedXcpSignal xcpSignal && xcpSignal.ArrayIndex <= 1 && xcpSignal.SignalType == ImportedSignalType.Characteristic)
                 {
-                    if (xcpSignal.DataType == ImportedDataTypes.CA_CHARACTERISTIC_CURVE || xcpSignal.DataType == ImportedDataTypes.CA_CHARACTERISTIC_MAP)
+                    if (xcpSignal.DataType == DataType.CURVE || xcpSignal.DataType == DataType.MAP)
                     {
                         if (xcpSignal.CharacteristicDescription != null)
                         {
@@ -530,7 +528,7 @@ namespace CALVETIX.Import.Handler
                             // are left unchanged.
                             if (calibSig != null)
                             {
-                                if (xcpSignal.DataType == ImportedDataTypes.CA_CHARACTERISTIC_CURVE)
+                                if (xcpSignal.DataType == DataType.CURVE)
                                 {
                                     if (xcpSignal.CharacteristicDescription.AxisDescriptionX?.InputQuantity != null)
                                     {

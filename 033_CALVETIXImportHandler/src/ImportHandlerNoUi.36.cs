@@ -15,8 +15,6 @@ using CALVETIX.Shared.Types;
 using CALVETIX.Shared.Base;
 using CALVETIX.Import.AutosarImporter;
 using CALVETIX.Import.ASAP2Importer;
-using CALVETIX.Import.DiagnosticImporter.DiagnosticDataObjects.Interfaces;
-using CALVETIX.Import.ODXImporter.DiagnosticDataObjects.Interfaces;
 
 namespace CALVETIX.Import.Handler
 {
@@ -37,7 +35,7 @@ namespace CALVETIX.Import.Handler
         private List<IImportDialogSignal> CollectSignalsToImport(bool removeUnselectedSignals, IXcpProtocol xcpProto, Dictionary<string, List<IArraySignal>> oldArraySignalList, Dictionary<string, List<IXcpSignal>> missingSignalList)
         {
             var signalsToImport = new List<IImportDialogSignal>();
-            foreach (var signal in signalList.AllSignals)
+            foreach (IImportDialogSignal signal in signalList.AllSignals)
             {
                 if (signal is IXcpSignal)
                 {
@@ -102,31 +100,31 @@ namespace CALVETIX.Import.Handler
                             var protocol = ((CALVETIX.Shared.Model.IParamObject)(IXcpSignal)signalToBeChecked)?.Parent?.Parent as IXcpProtocol;
                             switch (signal.ProtocolType)
                             {
-                                case ProtocolTypes.XCP_CAN_PROTOCOL:
+                                case ProtocolTypes.XCPonCAN:
                                     // CAN FD derives from CAN, so a plain CAN signal matches only
                                     // an old signal whose protocol is not CAN FD.
                                     if (protocol is IXcpProtocolCan)
                                         protoTypesIsEqual = !(protocol is IXcpProtocolCanFd);
                                     break;
-                                case ProtocolTypes.XCP_CANFD_PROTOCOL:
+                                case ProtocolTypes.XCPonCANFD:
                                     if (protocol is IXcpProtocolCanFd)
                                         protoTypesIsEqual = true;
                                     break;
-                                case ProtocolTypes.XCP_FLEXRAY_PROTOCOL:
+                                case ProtocolTypes.XCPonFlexRay:
                                     if (protocol is IXcpProtocolFlexRay)
                                         protoTypesIsEqual = true;
                                     break;
-                                case ProtocolTypes.XCP_UDP_PROTOCOL:
+                                case ProtocolTypes.XCPonUDP:
                                     if (protocol is IXcpProtocolUdp)
                                         protoTypesIsEqual = true;
                                     break;
-                                case ProtocolTypes.XCP_TCP_PROTOCOL:
+                                case ProtocolTypes.XCPonTCP:
                                     // Ixxat FlexRay also implements TCP, so a TCP signal must not
                                     // match an old Ixxat signal.
                                     if (protocol is IXcpProtocolTcp)
                                         protoTypesIsEqual = !(protocol is IXcpProtocolIxxatFlexRay);
                                     break;
-                                case ProtocolTypes.XCP_IXXATFLEXRAY_PROTOCOL:
+                                case ProtocolTypes.XCPonTCPfx:
                                     if (protocol is IXcpProtocolIxxatFlexRay)
                                         protoTypesIsEqual = true;
                                     break;
@@ -168,7 +166,7 @@ namespace CALVETIX.Import.Handler
                         foreach (var sig in multidimensionalSignalList)
                         {
                             if (removeUnselectedSignals)
-                                if (((IImportedSignal)sig).SignalType == ImportedSignalType.XCP_DAQ_SIGNAL)
+                                if (((IImportedSignal)sig).SignalType == ImportedSignalType.Measurement)
                                     ((IXcpCalibrationPage)((CALVETIX.Shared.Model.IParamObject)sig).Parent).RemoveSignal(sig, false);
                                 else
                                     ((IXcpDaqList)((CALVETIX.Shared.Model.IParamObject)sig).Parent).RemoveSignal(sig, false);
@@ -435,7 +433,7 @@ namespace CALVETIX.Import.Handler
             /// <summary>
             /// Is a ip address given in csv file
             /// </summary>
-            public bool HasIpAddress => IpAddress.IsNotNullOrEmpty();
+            public bool HasIpAddress => !string.IsNullOrEmpty(IpAddress);
 
             /// <summary>
             /// Is a port number given in csv file

@@ -8,14 +8,10 @@ using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
-using CALVETIX.Shared.Types.Ini;
-using CALVETIX.Shared.Types.Interfaces;
 using CALVETIX.Import.Handler.Properties;
-using CALVETIX.Import.AcquisitionXml;
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.Win32;
 using CALVETIX.Import.UdsAcquisitionXmlImporter;
-using CALVETIX.Shared.Types.Enums;
 
 namespace CALVETIX.Import.Handler
 {
@@ -164,6 +160,8 @@ namespace CALVETIX.Import.Handler
         public bool FdTransceiverDelayCompensation { get; set; }
     }
 
+    public enum EProtocolToStringType { Short, Full }
+
     public partial class EProtocolToString
     {
         /// <summary>
@@ -194,6 +192,35 @@ namespace CALVETIX.Import.Handler
             : this(proto, signals)
         {
             conflicted = conflict;
+        }
+
+        public EProtocolToString(ProtocolTypes proto)
+            : this(proto, 0)
+        {
+        }
+
+        /// <summary>
+        /// One name table serves the short and the full form.
+        /// </summary>
+        public EProtocolToString(ProtocolTypes proto, EProtocolToStringType type)
+            : this(proto, 0)
+        {
+        }
+
+        /// <summary>
+        /// Name at the position of the highest set bit plus one (None gives the first name).
+        /// J1939WithDiagnostic has no name of its own and shows the J1939 name, so the names after
+        /// it sit one lower.
+        /// </summary>
+        public string ProtocolName
+        {
+            get
+            {
+                int i = 0;
+                for (var v = (uint)protoType; v != 0; v >>= 1) i++;
+                if (i > 13) i--;
+                return ProtocolNames[i];
+            }
         }
 
         public ProtocolTypes ProtocolType
@@ -230,7 +257,7 @@ namespace CALVETIX.Import.Handler
         uint                         dto;
         readonly IParamObjectList    daqLists = new ImportedParamObjectList();
         readonly IParamObjectList    calibrationPages = new ImportedParamObjectList();
-        ByteOrder                    protocolByteOrder = ByteOrder.Intel;
+        ByteOrder                    protocolByteOrder = ByteOrder.INTEL;
         bool                         resumeOn;
         string                       seedAndKeyFilename = string.Empty;
         uint                         stationID;

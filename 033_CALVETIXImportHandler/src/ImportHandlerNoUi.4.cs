@@ -134,8 +134,8 @@ namespace CALVETIX.Import.Handler
 					break;
 				}
 			}
-			var isRemoveUnselected = this.missingSignalHandling == MissingSignalHandling.Remove;
-			var isDisableUnselected = this.missingSignalHandling == MissingSignalHandling.Disable;
+			var isRemoveUnselected = this.missingSignalHandling == MissingSignalHandling.RemoveMissingSignals;
+			var isDisableUnselected = this.missingSignalHandling == MissingSignalHandling.DisableMissingSignals;
 
 			// None of this message's signals is active in the import. Depending on the
 			// missing-signal mode, the existing model message is removed whole or only its
@@ -272,7 +272,7 @@ namespace CALVETIX.Import.Handler
 
 			switch (missingSignalHandling)
 			{
-				case MissingSignalHandling.Keep:
+				case MissingSignalHandling.KeepSignals:
 					if (!removeUnselectedSignals)
 					{
 						break;
@@ -285,7 +285,7 @@ namespace CALVETIX.Import.Handler
 						}
 					}
 					break;
-				case MissingSignalHandling.Remove:
+				case MissingSignalHandling.RemoveMissingSignals:
 					foreach (var sigBoolPair in sigCheckedMap)
 					{
 						if (sigBoolPair.Value == false)
@@ -299,7 +299,7 @@ namespace CALVETIX.Import.Handler
 						}
 					}
 					break;
-				case MissingSignalHandling.Disable:
+				case MissingSignalHandling.DisableMissingSignals:
 					if (!removeUnselectedSignals)
 					{
 						foreach (var sigBoolPair in sigCheckedMap)
@@ -442,11 +442,11 @@ namespace CALVETIX.Import.Handler
 				{
 					// String settings are copied only for ASCII types. ASCII takes termination and
 					// encoding; ASCIIZ additionally takes the length-prefix and min/max length.
-					case DataType.ASCII:
+					case DataType.TEXT:
 						((IVariableSizedSignalDefinition)destSignal).StringTermination = importedSignal.StringTermination;
 						((IVariableSizedSignalDefinition)destSignal).StringEncoding = importedSignal.StringEncoding;
 						break;
-					case DataType.ASCIIZ:
+					case DataType.TEXT_FIXED:
 						((IVariableSizedSignalDefinition)destSignal).PrefixedLengthBits = importedSignal.PrefixedLengthBits;
 						((IVariableSizedSignalDefinition)destSignal).StringTermination = importedSignal.StringTermination;
 						((IVariableSizedSignalDefinition)destSignal).StringEncoding = importedSignal.StringEncoding;
@@ -566,7 +566,7 @@ namespace CALVETIX.Import.Handler
 
 			switch (missingSignalHandling)
 			{
-				case MissingSignalHandling.Keep:
+				case MissingSignalHandling.KeepSignals:
 					if (!removeUnselectedSignals)
 					{
 						break;
@@ -595,7 +595,7 @@ namespace CALVETIX.Import.Handler
 						}
 					}
 					break;
-				case MissingSignalHandling.Remove:
+				case MissingSignalHandling.RemoveMissingSignals:
 					foreach (var messages in dltMessList)
 					{
 						foreach (IDltMessage message in messages.Value)
@@ -618,7 +618,7 @@ namespace CALVETIX.Import.Handler
 						}
 					}
 					break;
-				case MissingSignalHandling.Disable:
+				case MissingSignalHandling.DisableMissingSignals:
 					if (!removeUnselectedSignals)
 					{
 						foreach (var messages in dltMessList)

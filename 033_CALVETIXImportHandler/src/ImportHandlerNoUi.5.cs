@@ -4,8 +4,6 @@ using System.Linq;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.Handler.Properties;
 using CALVETIX.Shared.Base.ErrorHandling;
-using CALVETIX.Shared.Base.Progress;
-using CALVETIX.Shared.Base.SharedLocalization;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 
@@ -43,7 +41,7 @@ namespace CALVETIX.Import.Handler
                 {
                     // True when no imported message has any active signal.
                     var allSignalsUnselected = importedLayer.MessageList.Cast<IPduMessage>().Any(message =>
-                        ((ISignalList)message.GetActiveSignalList()).Count > 0) == false;
+                        ((ISignalArray)message.GetActiveSignalList()).Count > 0) == false;
                     if (allSignalsUnselected)
                         pduProto.RemoveTransportLayer(layer);
                 }
@@ -92,7 +90,7 @@ namespace CALVETIX.Import.Handler
 
             switch (missingSignalHandling)
             {
-                case MissingSignalHandling.ImportMissingSignals:
+                case MissingSignalHandling.KeepSignals:
                     // import all missing signals
                     if (removeUnselectedSignals)
                     {
@@ -136,7 +134,7 @@ namespace CALVETIX.Import.Handler
                         }
                     }
                     break;
-                case MissingSignalHandling.DeselectMissingSignals:
+                case MissingSignalHandling.DisableMissingSignals:
                     // the old messages will stay in the end if there are no new messages that need an update
                     // for these messages we deselect missing signals
                     if (!removeUnselectedSignals)
@@ -196,7 +194,7 @@ namespace CALVETIX.Import.Handler
 
             // Narrows the matches by address. Only IPv4 is tested explicitly; any other address
             // type goes through the IPv6 comparison.
-            if (importedLayer.AddressType == EthernetAddressType.IPv4)
+            if (importedLayer.AddressType == EthernetAddressType.IP4)
             {
                 foundLayers = foundLayers.FindAll(
                     o => ((IPduIp4TransportLayer)o).Ip4Address == ((IPduIp4TransportLayer)importedLayer).Ip4Address);
@@ -267,7 +265,7 @@ namespace CALVETIX.Import.Handler
             var importedMessageWithoutActiveSignal = importedPduMessage.GetSignalList().Any(
                 signal => ((IPduSignal)signal).Active);
             bool removeMessage = missingSignalHandling == MissingSignalHandling.RemoveMissingSignals;
-            bool deactivateSignals = missingSignalHandling == MissingSignalHandling.DeselectMissingSignals;
+            bool deactivateSignals = missingSignalHandling == MissingSignalHandling.DisableMissingSignals;
 
             // The imported message has no active signal but an existing message matched. Nothing
             // is created or synced. The existing message is removed, or its signals missing from
@@ -394,7 +392,7 @@ namespace CALVETIX.Import.Handler
 
             switch (missingSignalHandling)
             {
-                case MissingSignalHandling.ImportMissingSignals:
+                case MissingSignalHandling.KeepSignals:
                     // import all missing signals
                     if (removeUnselectedSignals)
                     {
@@ -416,7 +414,7 @@ namespace CALVETIX.Import.Handler
                             signal.Key.Active = signal.Value;
                     }
                     break;
-                case MissingSignalHandling.DeselectMissingSignals:
+                case MissingSignalHandling.DisableMissingSignals:
                     // the old signals will stay in the end if there are no new signals that need an update; for these signals
                     // we deactivate the missing signals
                     if (!removeUnselectedSignals)
@@ -526,8 +524,8 @@ namespace CALVETIX.Import.Handler
             layer.ContainerPduIds = importedLayer.ContainerPduIds ?? new uint[0];
 
             // check for IPv4 data
-            if (layer.AddressType == EthernetAddressType.IPv4 &&
-                importedLayer.AddressType == EthernetAddressType.IPv4)
+            if (layer.AddressType == EthernetAddressType.IP4 &&
+                importedLayer.AddressType == EthernetAddressType.IP4)
             {
                 IPduIp4TransportLayer pduIp4TransportLayer = layer as IPduIp4TransportLayer;
                 IPduIp4TransportLayer importedPduIp4TransportLayer = importedLayer as IPduIp4TransportLayer;
@@ -537,8 +535,8 @@ namespace CALVETIX.Import.Handler
             else
             {
                 // no other supported in import, so ...
-                if (layer.AddressType == EthernetAddressType.IPv6 &&
-                    importedLayer.AddressType == EthernetAddressType.IPv6)
+                if (layer.AddressType == EthernetAddressType.IP6 &&
+                    importedLayer.AddressType == EthernetAddressType.IP6)
                 {
                     IPduIp6TransportLayer pduIp6TransportLayer = layer as IPduIp6TransportLayer;
                     IPduIp6TransportLayer importedPduIp6TransportLayer = importedLayer as IPduIp6TransportLayer;

@@ -305,8 +305,8 @@ namespace CALVETIX.Import.Handler
         {
             switch (missingSignalHandling)
             {
-                case MissingSignalHandling.RemoveUnselected:
-                case MissingSignalHandling.RemoveAllUnselected:
+                case MissingSignalHandling.KeepSignals:
+                case MissingSignalHandling.RemoveMissingSignals:
                     foreach (IPduMessage message in pduLayer.MessageList)
                     {
                         List<IPduSignal> removeSignals = new List<IPduSignal>();
@@ -510,7 +510,7 @@ namespace CALVETIX.Import.Handler
 
             // The address type decides which layer interface both layers are cast to; any type
             // other than Ip4 is treated as IPv6.
-            if (layer1.AddressType == EthernetAddressType.Ip4)
+            if (layer1.AddressType == EthernetAddressType.IP4)
             {
                 if (((IPduIp4TransportLayer)layer1).Ip4Address != ((IPduIp4TransportLayer)layer2).Ip4Address)
                 {
@@ -748,7 +748,7 @@ namespace CALVETIX.Import.Handler
             }
             // Only the value 1 selects Name; 0, any other number or an unparsable entry gives
             // CDefName.
-            EcuNameFormat = (ecuNameFormat == 1 ? EcuNameFormatType.Name : EcuNameFormatType.CDefName);
+            EcuNameFormat = (ecuNameFormat == 1 ? EcuNameFormatType.EcuOrProjectAndModuleName : EcuNameFormatType.EcuOrModuleName);
 
 
             if (!bool.TryParse(ApplicationSettings.GetEntry(GROUP_NAME_IMPORT_DIALOG_SETTINGS, NODE_NAME_DONT_MAP_CHARACTERISTICS_TO_RAM, "false"), out var dontMapCharToRam))

@@ -22,23 +22,8 @@ namespace CALVETIX.Import.Handler
     /// This class is used to import signals directly without any user intervention from
     /// various protocol definition files like ODX, PDX, A2L, etc.
     /// </summary> 
-    public class ImportHandlerNoUi : IImporterProgress
+    public partial class ImportHandlerNoUi : IImporterProgress
     {
-
-        /// <summary>
-        /// List of the signals read from the import file.
-        /// </summary>
-        protected ImportedSignalList signalList;
-
-        /// <summary>
-        /// Handling of signals that are missing in the target.
-        /// </summary>
-        protected MissingSignalHandling missingSignalHandling;
-
-        /// <summary>
-        /// set true to change the protocolType of an ecu in Target connector.
-        /// </summary>
-        protected bool ChangeProtocolType { get; set; }
 
         /// <summary>
         /// Import all signals and raster information in the file for a specific protocol type. 
@@ -72,7 +57,7 @@ namespace CALVETIX.Import.Handler
 
                 // A FIBEX file with exactly one FlexRay cluster has that cluster chosen
                 // automatically; with several clusters nothing is chosen here.
-                var fibex = Importer as FibexImporter;
+                var fibex = Importer as FibexImporter.FibexImporter;
                 if (fibex != null)
                 {
                     if (fibex.FlexRayClusters.Count == 1)
@@ -83,7 +68,7 @@ namespace CALVETIX.Import.Handler
 
                 // Likewise an AUTOSAR file with exactly one importable element imports that
                 // element without a choice.
-                var autosar = Importer as AutosarImporter;
+                var autosar = Importer as AutosarImporter.AutosarImporter;
                 if (autosar != null)
                 {
                     var elements = autosar.ImportableElements;
@@ -122,7 +107,7 @@ namespace CALVETIX.Import.Handler
                 // A signal is only marked selected when the connector supports its data type and
                 // bit width; rejected signals stay unselected and are not transferred, and the
                 // reject reason is not used.
-                foreach (var signal in signalList.AllSignals)
+                foreach (IImportDialogSignal signal in signalList.AllSignals)
                 {
                     if (currentProtocolType != signal.ProtocolType)
                     {
@@ -152,7 +137,7 @@ namespace CALVETIX.Import.Handler
 
                 // Transfer ODX signals into target destination
                 //-----
-                missingSignalHandling = MissingSignalHandling.CreateMissingSignalInDaqList;
+                missingSignalHandling = MissingSignalHandling.KeepSignals;
                 ChangeProtocolType = false;
 
                 // Only signals with Selected set are handed to the model; missing signals are
@@ -211,10 +196,10 @@ namespace CALVETIX.Import.Handler
 
                 // For FlexRay protocol types the FIBEX cluster selection is reset to empty instead
                 // of being chosen by name.
-                if (protocolToImport == ProtocolTypes.FlexRayConfiguration
-                    || protocolToImport == ProtocolTypes.FlexRayBus)
+                if (protocolToImport == ProtocolTypes.FlexRay
+                    || protocolToImport == ProtocolTypes.FlexRay)
                 {
-                    var fibex = Importer as FibexImporter;
+                    var fibex = Importer as FibexImporter.FibexImporter;
                     if (fibex != null)
                     {
                         fibex.ElementToImport = string.Empty;
@@ -222,17 +207,17 @@ namespace CALVETIX.Import.Handler
                 }
                 else
                 {
-                    var asap2Importer = Importer as ASAP2Importer;
+                    var asap2Importer = Importer as ASAP2Importer.ASAP2Importer;
                     if (asap2Importer != null)
                     {
                         switch (protocolToImport)
                         {
-                            case ProtocolTypes.XcpOnCan:
-                            case ProtocolTypes.XcpOnEthernetFd:
-                            case ProtocolTypes.XcpOnFlexRay:
-                            case ProtocolTypes.XcpOnIp:
-                            case ProtocolTypes.XcpOnIxxatFlexRay:
-                            case ProtocolTypes.XcpOnUdp:
+                            case ProtocolTypes.XCPonCAN:
+                            case ProtocolTypes.XCPonCANFD:
+                            case ProtocolTypes.XCPonFlexRay:
+                            case ProtocolTypes.XCPonTCP:
+                            case ProtocolTypes.XCPonTCPfx:
+                            case ProtocolTypes.XCPonUDP:
                                 // Without a variant name the transport layer is taken from the ECU
                                 // whose A2L file name matches this file; with one, the layer is
                                 // set only if the file offers that name, otherwise no layer is
@@ -274,11 +259,11 @@ namespace CALVETIX.Import.Handler
                 // Remember the protocol type if it is a single protocol type
                 var protocolValue = (long)protocolToImport;
                 // A value is a single protocol type only when it is a non-zero power of two no
-                // larger than FlexRayBus; x & (x - 1) clears the lowest set bit, so e.g. 8 & 7 = 0
+                // larger than DltUdp, the highest type; x & (x - 1) clears the lowest set bit, so e.g. 8 & 7 = 0
                 // passes while a combined value like 12 & 11 = 8 fails and leaves SelectedProtocol
                 // unchanged.
                 if (protocolValue > 0
-                    && protocolValue <= (long)ProtocolTypes.FlexRayBus
+                    && protocolValue <= (long)ProtocolTypes.DltUdp
                     && (protocolValue & (protocolValue - 1)) == 0)
                 {
                     SelectedProtocol = protocolToImport;
@@ -292,7 +277,7 @@ namespace CALVETIX.Import.Handler
                 var connSignalMaxBit = 0;
                 ICollection<DataType> connSupportedBitWidths = null;
 
-                foreach (var signal in signalList.AllSignals)
+                foreach (IImportDialogSignal signal in signalList.AllSignals)
                 {
                     if (currentProtocolType != signal.ProtocolType)
                     {
@@ -341,7 +326,7 @@ namespace CALVETIX.Import.Handler
 
                 // Transfer signals into connector
                 //-----
-                missingSignalHandling = MissingSignalHandling.CreateMissingSignalInDaqList;
+                missingSignalHandling = MissingSignalHandling.KeepSignals;
 
                 ChangeProtocolType = false;
 
@@ -369,7 +354,7 @@ namespace CALVETIX.Import.Handler
             IList<string> signalNames, double sampleRate, IBusConnectorImporter connector, IAcquisitionFactory destFactory,
             bool clear, bool splitArrays, bool compareNamesCaseInsensitive = false)
         {
-            var protocolToImport = ProtocolTypes.Lin;
+            var protocolToImport = ProtocolTypes.LIN;
 
             SetupImporter(fileName, protocolToImport, connector, destFactory);
 
@@ -380,8 +365,8 @@ namespace CALVETIX.Import.Handler
                 // do not use the return value to import protocol types not supported by the file
                 Importer.PrescanFile();
 
-                var autosarImporter = Importer as AutosarImporter;
-                var ldfImporter = Importer as LdfImporter;
+                var autosarImporter = Importer as AutosarImporter.AutosarImporter;
+                var ldfImporter = Importer as LdfImporter.LdfImporter;
                 if (autosarImporter != null)
                 {
                     SelectElementToImport(fileName, clusterName);
@@ -410,7 +395,7 @@ namespace CALVETIX.Import.Handler
                 var connSignalMaxBit = 0;
                 ICollection<DataType> connSupportedBitWidths = null;
 
-                foreach (var signal in signalList.AllSignals)
+                foreach (IImportDialogSignal signal in signalList.AllSignals)
                 {
                     if (currentProtocolType != signal.ProtocolType)
                     {
@@ -454,7 +439,7 @@ namespace CALVETIX.Import.Handler
 
                 // Transfer signals into connector
                 //-----
-                missingSignalHandling = MissingSignalHandling.CreateMissingSignalInDaqList;
+                missingSignalHandling = MissingSignalHandling.KeepSignals;
 
                 ChangeProtocolType = false;
 
@@ -480,7 +465,7 @@ namespace CALVETIX.Import.Handler
         /// <param name="fileName"></param>
         /// <param name="a2lImporter"></param>
         /// <returns></returns>
-        protected bool DetectSelectedTransportLayer(string fileName, ASAP2Importer a2lImporter)
+        protected bool DetectSelectedTransportLayer(string fileName, ASAP2Importer.ASAP2Importer a2lImporter)
         {
             // Returns false when the connector has no ECU list or no ECU references this file by
             // name, leaving the importer's layer selection as it was.
@@ -515,7 +500,7 @@ namespace CALVETIX.Import.Handler
                 // relies on SelectedProtocol having been set earlier.
                 switch (SelectedProtocol)
                 {
-                    case ProtocolTypes.XcpOnCan:
+                    case ProtocolTypes.XCPonCAN:
                         {
                             var episode6 = protocol as IXcpProtocolCan;
                             if (episode6 != null)
@@ -525,7 +510,7 @@ namespace CALVETIX.Import.Handler
                         }
                         break;
 
-                    case ProtocolTypes.XcpOnEthernetFd:
+                    case ProtocolTypes.XCPonCANFD:
                         {
                             var episode5 = protocol as IXcpProtocolCanFd;
                             if (episode5 != null)
@@ -535,7 +520,7 @@ namespace CALVETIX.Import.Handler
                         }
                         break;
 
-                    case ProtocolTypes.XcpOnFlexRay:
+                    case ProtocolTypes.XCPonFlexRay:
                         {
                             var episode7 = protocol as IXcpProtocolFlexRay;
                             if (episode7 != null)
@@ -545,7 +530,7 @@ namespace CALVETIX.Import.Handler
                         }
                         break;
 
-                    case ProtocolTypes.XcpOnIp:
+                    case ProtocolTypes.XCPonTCP:
                         {
                             var episode2 = protocol as IXcpProtocolTcp;
                             if (episode2 != null)
@@ -555,7 +540,7 @@ namespace CALVETIX.Import.Handler
                         }
                         break;
 
-                    case ProtocolTypes.XcpOnIxxatFlexRay:
+                    case ProtocolTypes.XCPonTCPfx:
                         {
                             var episode8 = protocol as IXcpProtocolIxxatFlexRay;
                             if (episode8 != null)
@@ -565,7 +550,7 @@ namespace CALVETIX.Import.Handler
                         }
                         break;
 
-                    case ProtocolTypes.XcpOnUdp:
+                    case ProtocolTypes.XCPonUDP:
                         {
                             var episode = protocol as IXcpProtocolUdp;
                             if (episode != null)
@@ -616,13 +601,13 @@ namespace CALVETIX.Import.Handler
         {
             // Only XCP variants and CCP are accepted because only they carry DAQ lists; other
             // types throw before the importer is set up, so no handler has to be removed.
-            if ((protocolToImport != ProtocolTypes.XcpOnCan)
-                && (protocolToImport != ProtocolTypes.XcpOnEthernetFd)
-                && (protocolToImport != ProtocolTypes.XcpOnFlexRay)
-                && (protocolToImport != ProtocolTypes.XcpOnIp)
-                && (protocolToImport != ProtocolTypes.XcpOnIxxatFlexRay)
-                && (protocolToImport != ProtocolTypes.XcpOnUdp)
-                && (protocolToImport != ProtocolTypes.Ccp))
+            if ((protocolToImport != ProtocolTypes.XCPonCAN)
+                && (protocolToImport != ProtocolTypes.XCPonCANFD)
+                && (protocolToImport != ProtocolTypes.XCPonFlexRay)
+                && (protocolToImport != ProtocolTypes.XCPonTCP)
+                && (protocolToImport != ProtocolTypes.XCPonTCPfx)
+                && (protocolToImport != ProtocolTypes.XCPonUDP)
+                && (protocolToImport != ProtocolTypes.CCP))
             {
                 throw new ParameterValueInvalidException(Resources.ERROR_PROTOCOL_DOES_NOT_USE_DAQ_LISTS);
             }
@@ -642,7 +627,7 @@ namespace CALVETIX.Import.Handler
                 if (!string.IsNullOrEmpty(layerName))
                 {
                     // configure in a2l importer to import from the asked layer
-                    ASAP2Importer asap2 = Importer as ASAP2Importer;
+                    ASAP2Importer.ASAP2Importer asap2 = Importer as ASAP2Importer.ASAP2Importer;
 
                     if (asap2 != null)
                     {
@@ -722,17 +707,17 @@ namespace CALVETIX.Import.Handler
                                         // searching.
                                         switch (transmissionClass.TransmissionCategory)
                                         {
-                                            case TransmissionCategory.TransClassCyclic3:
-                                                daqList = new ImportedGmLanTransmissionClass(transmissionClass.Name, 1, 1, DaqType.Invalid);
+                                            case TransmissionCategory.Slow:
+                                                daqList = new ImportedGmLanTransmissionClass(transmissionClass.Name, 1, 1, DaqType.TimeSync);
                                                 break;
-                                            case TransmissionCategory.TransClassCyclic2:
-                                                daqList = new ImportedGmLanTransmissionClass(transmissionClass.Name, 2, 2, DaqType.Invalid);
+                                            case TransmissionCategory.Medium:
+                                                daqList = new ImportedGmLanTransmissionClass(transmissionClass.Name, 2, 2, DaqType.TimeSync);
                                                 break;
-                                            case TransmissionCategory.TransClassCyclic:
-                                                daqList = new ImportedGmLanTransmissionClass(transmissionClass.Name, 3, 3, DaqType.Invalid);
+                                            case TransmissionCategory.Fast:
+                                                daqList = new ImportedGmLanTransmissionClass(transmissionClass.Name, 3, 3, DaqType.TimeSync);
                                                 break;
-                                            case TransmissionCategory.TransClassSporadic:
-                                                daqList = new ImportedGmLanTransmissionClass(transmissionClass.Name, 0, 0, DaqType.OnlyDaq);
+                                            case TransmissionCategory.Polling:
+                                                daqList = new ImportedGmLanTransmissionClass(transmissionClass.Name, 0, 0, DaqType.Polling);
                                                 break;
                                         }
                                         break;
@@ -761,7 +746,7 @@ namespace CALVETIX.Import.Handler
                 var connSignalMaxBit = 0;
                 ICollection<DataType> connSupportedBitWidths = null;
 
-                foreach (var signal in signalList.AllSignals)
+                foreach (IImportDialogSignal signal in signalList.AllSignals)
                 {
                     if (currentProtocolType != signal.ProtocolType)
                     {
@@ -781,7 +766,7 @@ namespace CALVETIX.Import.Handler
                             // list.
                             if (string.IsNullOrEmpty(daqListName))
                             {
-                                if (signal.SignalType == ImportedSignalType.LocalOptimized)
+                                if (signal.SignalType == ImportedSignalType.Measurement)
                                 {
                                     signal.Selected = true;
                                     signal.SplitArray = splitArrays;
@@ -814,7 +799,7 @@ namespace CALVETIX.Import.Handler
 
                 // Transfer signals into connector
                 //-----
-                missingSignalHandling = MissingSignalHandling.CreateMissingSignalInDaqList;
+                missingSignalHandling = MissingSignalHandling.KeepSignals;
 
                 ChangeProtocolType = false;
 

@@ -92,15 +92,15 @@ namespace CALVETIX.Import.Handler
                     switch (protocolToImport)
                     {
                         //A2L has 2 sections per protocol instance => detect available variants
-                        case ProtocolTypes.Can:
-                        case ProtocolTypes.Flexray:
-                        case ProtocolTypes.Tcp:
-                        case ProtocolTypes.UdpIp:
+                        case ProtocolTypes.XCPonCAN:
+                        case ProtocolTypes.XCPonFlexRay:
+                        case ProtocolTypes.XCPonTCP:
+                        case ProtocolTypes.XCPonTCPfx:
                             SelectA2lTransportLayer(variantName, protocolToImport);
                             break;
                         //A2L has 2 protocols in 1 section to be distinguished => detect available variants
-                        case ProtocolTypes.XcpOnCanFd:
-                        case ProtocolTypes.XcpOnUdp:
+                        case ProtocolTypes.XCPonCANFD:
+                        case ProtocolTypes.XCPonUDP:
                             SelectA2lTransportLayer(variantName, protocolToImport);
                             break;
                         default:
@@ -130,18 +130,18 @@ namespace CALVETIX.Import.Handler
                     protocolToImport = protocolList[0];
                 }
 
-                if (protocolToImport != ProtocolTypes.Unknown)
+                if (protocolToImport != ProtocolTypes.None)
                 {
                     SelectedProtocol = protocolToImport;
                 }
                 ImportAndDetectExistingSignals(protocolToImport);
 
                 bool signalSelected = false;
-                ProtocolTypes importedSignalsProtocol = ProtocolTypes.Unknown;
+                ProtocolTypes importedSignalsProtocol = ProtocolTypes.None;
                 int maxSignalBitCount = 0;
                 ICollection<DataType> supportedDataTypes = null;
                 bool needUpdatedDaqLists = false;
-                foreach (var signal in signalList.AllSignals)
+                foreach (IImportDialogSignal signal in signalList.AllSignals)
                 {
                     // Supported data types and the maximum bit count are looked up again only when
                     // the protocol changes from one signal to the next. This avoids repeated
@@ -268,7 +268,7 @@ namespace CALVETIX.Import.Handler
 
                 // These two fields are reset before the transfer, so state left over from an
                 // earlier interactive import cannot steer this non-interactive run.
-                missingSignalHandling = MissingSignalHandling.Undefined;
+                missingSignalHandling = MissingSignalHandling.KeepSignals;
                 ChangeProtocolType = false;
 
                 TransferSelectedSignalsToModel(false, false, needUpdatedDaqLists, false);                     
@@ -405,21 +405,21 @@ namespace CALVETIX.Import.Handler
                                     // name is never tried.
                                     switch (tc.TransmissionCategory)
                                     {
-                                        case TransmissionCategory.ClockSynchronous:
+                                        case TransmissionCategory.Slow:
                                             newDaqList = new ImportedGmLanTransmissionClass(tc.Name, 1, 1,
-                                                DaqType.Unknown);
+                                                DaqType.TimeSync);
                                             break;
-                                        case TransmissionCategory.PeriodicSynchronous:
+                                        case TransmissionCategory.Medium:
                                             newDaqList = new ImportedGmLanTransmissionClass(tc.Name, 2, 2,
-                                                DaqType.Unknown);
+                                                DaqType.TimeSync);
                                             break;
-                                        case TransmissionCategory.StaticSegment:
+                                        case TransmissionCategory.Fast:
                                             newDaqList = new ImportedGmLanTransmissionClass(tc.Name, 3, 3,
-                                                DaqType.Unknown);
+                                                DaqType.TimeSync);
                                             break;
-                                        case TransmissionCategory.AsynchronousSegment:
+                                        case TransmissionCategory.Polling:
                                             newDaqList = new ImportedGmLanTransmissionClass(tc.Name, 0, 0,
-                                                DaqType.Slave);
+                                                DaqType.Polling);
                                             break;
                                     }
                                     break;
@@ -465,12 +465,12 @@ namespace CALVETIX.Import.Handler
             {
                 switch (protocolToImport)
                 {
-                    case ProtocolTypes.Can:
-                    case ProtocolTypes.Flexray:
-                    case ProtocolTypes.Tcp:
-                    case ProtocolTypes.UdpIp:
-                    case ProtocolTypes.XcpOnCanFd:
-                    case ProtocolTypes.XcpOnUdp:
+                    case ProtocolTypes.XCPonCAN:
+                    case ProtocolTypes.XCPonFlexRay:
+                    case ProtocolTypes.XCPonTCP:
+                    case ProtocolTypes.XCPonTCPfx:
+                    case ProtocolTypes.XCPonCANFD:
+                    case ProtocolTypes.XCPonUDP:
                         a2lImporter.CollectTransportLayerInstanceNames(protocolToImport);
                         a2lImporter.ClearSelectedLayerNames();
 
@@ -507,7 +507,7 @@ namespace CALVETIX.Import.Handler
                 // a value with bits 1 and 3 set yields two entries, the bit-1 flag first. Zero
                 // yields an empty list, because every mask equals Unknown.
                 ProtocolTypes bitMask = (ProtocolTypes)((int)protos & (1 << i));
-                if (bitMask != ProtocolTypes.Unknown)
+                if (bitMask != ProtocolTypes.None)
                 {
                     returnList.Add(bitMask);
                 }
@@ -527,9 +527,9 @@ namespace CALVETIX.Import.Handler
             availableLayerInstanceNames = a2lImporter.GetImportableElements(SelectedProtocol);
             if (availableLayerInstanceNames == null || availableLayerInstanceNames.Count < 1)
             {
-                if (SelectedProtocol == ProtocolTypes.XcpOnCanFd) // restore behaviour of top down import, for backward compatibility reasons
+                if (SelectedProtocol == ProtocolTypes.XCPonCANFD) // restore behaviour of top down import, for backward compatibility reasons
                 {
-                    a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.Can);
+                    a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.XCPonCAN);
                     a2lImporter.UseXcpOnCanTransportLayerInstancesForXcpOnCanFd();
                     a2lImporter.ClearSelectedLayerNames();
                     availableLayerInstanceNames = a2lImporter.GetImportableElements(SelectedProtocol);
@@ -537,9 +537,9 @@ namespace CALVETIX.Import.Handler
             }
             if (availableLayerInstanceNames == null || availableLayerInstanceNames.Count < 1)
             {
-                if (SelectedProtocol == ProtocolTypes.XcpOnUdp) // restore behaviour of top down import, for backward compatibility reasons
+                if (SelectedProtocol == ProtocolTypes.XCPonUDP) // restore behaviour of top down import, for backward compatibility reasons
                 {
-                    a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.Tcp);
+                    a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.XCPonTCP);
                     a2lImporter.UseXcpOnTcpTransportLayerInstancesForXcpOnUdp();
                     a2lImporter.ClearSelectedLayerNames();
                     availableLayerInstanceNames = a2lImporter.GetImportableElements(SelectedProtocol);
@@ -547,9 +547,9 @@ namespace CALVETIX.Import.Handler
             }
             if (availableLayerInstanceNames == null || availableLayerInstanceNames.Count < 1)
             {
-                if (SelectedProtocol == ProtocolTypes.Tcp) // same as above, but revers case
+                if (SelectedProtocol == ProtocolTypes.XCPonTCP) // same as above, but revers case
                 {
-                    a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.XcpOnUdp);
+                    a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.XCPonUDP);
                     a2lImporter.UseXcpOnUdpTransportLayerInstancesForXcpOnTcp();
                     a2lImporter.ClearSelectedLayerNames();
                     availableLayerInstanceNames = a2lImporter.GetImportableElements(SelectedProtocol);
@@ -578,11 +578,11 @@ namespace CALVETIX.Import.Handler
         {
             BusConnector = connector;
             Factory = destFactory;
-            Importer = GetImporter(newFileName, BusConnector, ProtocolTypes.Unknown);
+            Importer = GetImporter(newFileName, BusConnector, ProtocolTypes.None);
 
             supportedProtocols = BusConnector.SupportedProtocols; 
 
-            missingSignalHandling = MissingSignalHandling.Undefined;
+            missingSignalHandling = MissingSignalHandling.KeepSignals;
 
             return SynchronizeSignalsFromFileInternal( oldFileName, newFileName, string.Empty );
         }
@@ -592,10 +592,10 @@ namespace CALVETIX.Import.Handler
         {
             BusConnector = connector;
             Factory = destFactory;
-            Importer = GetImporter(newFileName, BusConnector, ProtocolTypes.Unknown);
+            Importer = GetImporter(newFileName, BusConnector, ProtocolTypes.None);
             
             supportedProtocols = BusConnector.SupportedProtocols;
-            missingSignalHandling = MissingSignalHandling.Undefined;
+            missingSignalHandling = MissingSignalHandling.KeepSignals;
 
             return SynchronizeSignalsFromFileInternal( oldFileName, newFileName, newTransportLayerName);
         }
@@ -699,7 +699,7 @@ namespace CALVETIX.Import.Handler
             }
             BusConnector = connector;
             Factory = destFactory;
-            Importer = GetDiagnosticImporter(newFileName, BusConnector, ProtocolTypes.Unknown);
+            Importer = GetDiagnosticImporter(newFileName, BusConnector, ProtocolTypes.None);
 
             supportedProtocols = BusConnector.SupportedProtocols;
 

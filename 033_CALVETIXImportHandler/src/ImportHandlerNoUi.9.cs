@@ -252,7 +252,7 @@ namespace CALVETIX.Import.Handler
 			// remove unsupported protocols
 			available &= supportedProtocols;
             // remove unsupported ISO and VW TP config logical channel from import
-			available &= ProtocolTypes.UDS | ProtocolTypes.VWTP20 | ProtocolTypes.ISOTP | ProtocolTypes.UDSonCAN;
+			available &= ProtocolTypes.UDS | ProtocolTypes.UDSonEthernet | ProtocolTypes.UDS | ProtocolTypes.UDSonCANFD;
 
 			if (available == ProtocolTypes.None)
             {
@@ -263,18 +263,18 @@ namespace CALVETIX.Import.Handler
 			// decides which one is kept. The first matching ECU whose protocol list holds a CAN FD
 			// UDS protocol keeps only UDSonCAN, and a plain UDS protocol keeps only ISOTP; the CAN
 			// FD test comes first.
-			if ((available & (ProtocolTypes.ISOTP | ProtocolTypes.UDSonCAN)) == (ProtocolTypes.ISOTP | ProtocolTypes.UDSonCAN)) {
+			if ((available & (ProtocolTypes.UDS | ProtocolTypes.UDSonCANFD)) == (ProtocolTypes.UDS | ProtocolTypes.UDSonCANFD)) {
                 bool foundUds = false;
 				foreach (IEcu ecu in BusConnector.EcuList) {
 					if (ecu.EcuKey.Equals(ecuKey)) {
 						foreach (IProtocol protocol in ecu.Protocols) {
 							if (protocol is IUdsProtocolCanFd) {
-								available &= ProtocolTypes.UDSonCAN;
+								available &= ProtocolTypes.UDSonCANFD;
                                 foundUds = true;
 								break;
 							}
 							else if (protocol is IUdsProtocol) {
-								available &= ProtocolTypes.ISOTP;
+								available &= ProtocolTypes.UDS;
                                 foundUds = true;
 								break;
 							}
@@ -335,7 +335,7 @@ namespace CALVETIX.Import.Handler
             if (signalsLeft.Count > 0)
             {
                 string msg = string.Format(Handler.Properties.Resources.ERROR_SIGNALS_NOT_FOUND_DURING_SYNC, signals);
-                FireErrorMessage(msg, MessageType.WARNING);
+                FireErrorMessage(msg, MessageType.Warning);
             }
 
             return signalsLeft;
@@ -375,7 +375,7 @@ namespace CALVETIX.Import.Handler
             if (signalsLeft.Count > 0)
             {
                 string msg = string.Format(Handler.Properties.Resources.ERROR_SIGNALS_NOT_FOUND_DURING_SYNC, signals);
-                FireErrorMessage(msg, MessageType.WARNING);
+                FireErrorMessage(msg, MessageType.Warning);
             }
 
             return signalsLeft;
@@ -454,7 +454,7 @@ namespace CALVETIX.Import.Handler
             fr.SamplesPerMicrotick = controller.SamplesPerMicrotick;
             fr.SingleSlotEnabled = controller.SingleSlotEnabled;
             // The wakeup channel is always set to A, whichever channels the cluster uses.
-            fr.WakeupChannel = FlexRayChannelRef.A;
+            fr.WakeupChannel = FlexRayChannelRef.ChannelA;
             fr.WakeupPattern = controller.WakeUpPattern;
             fr.AcceptedStartupRange = controller.AcceptedStartupRange;
             fr.ListenTimeout = controller.ListenTimeout;
@@ -502,15 +502,15 @@ namespace CALVETIX.Import.Handler
             }
             if (channelA && channelB)
             {
-                fr.ChannelRef = FlexRayChannelRef.AB;
+                fr.ChannelRef = FlexRayChannelRef.ChannelAB;
             }
             else if (channelB)
             {
-                fr.ChannelRef = FlexRayChannelRef.B;
+                fr.ChannelRef = FlexRayChannelRef.ChannelB;
             }
             else
             {
-                fr.ChannelRef = FlexRayChannelRef.A;
+                fr.ChannelRef = FlexRayChannelRef.ChannelA;
             }
             fr.ColdStartAttempts = cluster.ColdStartAttempts;
             fr.ListenNoise = cluster.ListenNoise;
@@ -564,7 +564,7 @@ namespace CALVETIX.Import.Handler
             fr.RateCorrectionOut = controller.RateCorrectionOut;
             fr.SamplesPerMicrotick = controller.SamplesPerMicrotick;
             fr.SingleSlotEnabled = controller.SingleSlotEnabled;
-            fr.WakeupChannel = FlexRayChannelRef.A;
+            fr.WakeupChannel = FlexRayChannelRef.ChannelA;
             fr.WakeupPattern = controller.WakeupPattern;
             fr.AcceptedStartupRange = controller.AcceptedStartupRange;
             fr.ListenTimeout = controller.ListenTimeout;
@@ -592,7 +592,7 @@ namespace CALVETIX.Import.Handler
             LogMessage m = new LogMessage(DateTime.Now, type, msg, Handler.Properties.Resources.MESSAGE_SOURCE_IMPORT);
             // With addToGrid the message goes to both the event view and the error view; otherwise
             // the default arguments are used.
-            MessageEventArgs e = (addToGrid) ? new ExtendedMessageEventArgs(m, MsgSink.EVENT_VIEW | MsgSink.ERROR_VIEW) : new MessageEventArgs(m);
+            MessageEventArgs e = (addToGrid) ? new ExtendedMessageEventArgs(m, MsgSink.MsgSinkOutputWindow | MsgSink.MsgSinkTrace) : new MessageEventArgs(m);
             // If no handler is subscribed, the message is dropped without any notice.
             if (ErrorMessageHandler != null) ErrorMessageHandler(this, e);
         }

@@ -76,28 +76,28 @@ namespace CALVETIX.Import.Handler
 		private const string NODE_NAME_MAX_ARRAY_SIGNAL_SIZE = "maxArraySignalSize";
 
 		private const ProtocolTypes SupportedProtocols =
-			ProtocolTypes.Ccp |
-			ProtocolTypes.Uds |
-			ProtocolTypes.AsapXcpDiagnostics |
-			ProtocolTypes.Xcp |
-			ProtocolTypes.XcpOnCan |
-			ProtocolTypes.XcpOnCanImport |
-			ProtocolTypes.XcpOnIp |
-			ProtocolTypes.Class1Can |
-			ProtocolTypes.Class1CanELevel |
-			ProtocolTypes.Class2Can |
-			ProtocolTypes.Class3Can |
-			ProtocolTypes.Class1Rs232 |
-			ProtocolTypes.Class2Rs232 |
-			ProtocolTypes.Class3Rs232 |
-			ProtocolTypes.Class1Usb |
-			ProtocolTypes.Class2Usb |
-			ProtocolTypes.Class3Usb |
-			ProtocolTypes.PdxXcpOnCan |
-			ProtocolTypes.Class7FlexRay |
-			ProtocolTypes.Class9Rs232 |
-			ProtocolTypes.AsynchronousSerialCommunication |
-      ProtocolTypes.Unknown;
+			ProtocolTypes.CCP |
+			ProtocolTypes.UDS |
+			ProtocolTypes.None |
+			ProtocolTypes.XCPonCAN |
+			ProtocolTypes.XCPonCAN |
+			ProtocolTypes.XCPonCAN |
+			ProtocolTypes.XCPonUDP |
+			ProtocolTypes.None |
+			ProtocolTypes.None |
+			ProtocolTypes.None |
+			ProtocolTypes.None |
+			ProtocolTypes.None |
+			ProtocolTypes.None |
+			ProtocolTypes.None |
+			ProtocolTypes.None |
+			ProtocolTypes.None |
+			ProtocolTypes.None |
+			ProtocolTypes.XCPonCAN |
+			ProtocolTypes.FlexRay |
+			ProtocolTypes.None |
+			ProtocolTypes.None |
+      ProtocolTypes.None;
 
 		/// <summary>
 		/// Holds the imported signals being transferred into the model.
@@ -192,7 +192,7 @@ namespace CALVETIX.Import.Handler
 			ICcpCalibrationPage calPage = null;
 
 			// find the matching calibration page or DAQ list
-			if (importedSignal.SignalType == ImportedSignalType.CALIBRATION)
+			if (importedSignal.SignalType == ImportedSignalType.Characteristic)
 			{
 				calPage = FindCalibrationPage(ccpProto, importedSignal);
 			}
@@ -223,7 +223,7 @@ namespace CALVETIX.Import.Handler
 					{
 						// Byte arrays go to polling lists; all other signals are placed by sample
 						// rate.
-						daqLists = (importedSignal.DataType == ImportedSignalDataType.IMPORT_BYTEARRAY)
+						daqLists = (importedSignal.DataType == DataType.BLOCK)
 										 ? FindPollingDaqLists(ccpProto.DaqLists)
 										 : FindDaqListsBySampleRate(importedSignal.SamplingRate, ccpProto.DaqLists);
 
@@ -242,9 +242,9 @@ namespace CALVETIX.Import.Handler
 			{
 				// A signal that switches between calibration and DAQ cannot be retyped; it is
 				// removed from its old parent and recreated below with the right type.
-				if ((importedSignal.SignalType == ImportedSignalType.CALIBRATION) != (destSignal.SignalType == ImportedSignalType.CALIBRATION))
+				if ((importedSignal.SignalType == ImportedSignalType.Characteristic) != (destSignal.SignalType == ImportedSignalType.Characteristic))
 				{
-					if (destSignal.SignalType == ImportedSignalType.CALIBRATION)
+					if (destSignal.SignalType == ImportedSignalType.Characteristic)
 					{
 						((ICcpCalibrationPage)destSignal.Parent).RemoveSignal(destSignal, true);
 					}
@@ -268,7 +268,7 @@ namespace CALVETIX.Import.Handler
 					// Only a new signal placed in an event DAQ list becomes non-cyclic, and only
 					// if the protocol supports event signals; existing signals are adjusted in the
 					// move branch instead.
-					if (ccpDaqList2.DaqType == DaqType.EVENT && supportsEventSignals)
+					if (ccpDaqList2.DaqType == DaqType.AngularSync && supportsEventSignals)
 					{
 						// change settings for event signal
 						destSignal.Cyclic = false;
@@ -279,10 +279,10 @@ namespace CALVETIX.Import.Handler
 				// rounding BitCount up to bytes: BitCount 12, index 3 gives base + 3*2 = base + 6.
 				// Index 0 and -1 (non-array) both use the base address.
 				destSignal.Address = (uint) (importedSignal.Address + (arrayIndex > 0 ? (uint) (arrayIndex*((importedSignal.BitCount + 7)/8)) : 0));
-				destSignal.AddressExt = (uint) importedSignal.AddressExt;
+				destSignal.AddressExt = importedSignal.AddressExt;
 				destSignal.BitCount = (ushort) importedSignal.BitCount;
-				destSignal.DataType = (ImportedSignalDataType) importedSignal.DataType;
-				if (importedSignal.SignalType == ImportedSignalType.DAQ)
+				destSignal.DataType = (DataType) importedSignal.DataType;
+				if (importedSignal.SignalType == ImportedSignalType.Measurement)
 				{
 					// The signal is attached to its parent before the name is set, so the name is
 					// assigned in the context of the target list or page.
@@ -334,7 +334,7 @@ namespace CALVETIX.Import.Handler
 				// passed.
 				sync = true;
 			}
-			else if (destSignal.SignalType == ImportedSignalType.CALIBRATION)
+			else if (destSignal.SignalType == ImportedSignalType.Characteristic)
 			{
 				ICcpCalibrationPage currentCalPage = (ICcpCalibrationPage) destSignal.Parent;
 				// Pages are compared by page number, so a signal is only moved when the target
@@ -395,11 +395,11 @@ namespace CALVETIX.Import.Handler
 				if (!configMatches)
 				{
 					// determine if it is suitable for a cyclic signal
-					bool shallBeacyclicDaqList = ccpDaqList.DaqType != DaqType.EVENT;
+					bool shallBeacyclicDaqList = ccpDaqList.DaqType != DaqType.AngularSync;
 					// Polling lists never change the cyclic flag; for others, event lists make the
 					// signal non-cyclic and all other types make it cyclic, and an information
 					// message reports the change.
-					if (destSignal.Cyclic != shallBeacyclicDaqList && ccpDaqList.DaqType != DaqType.POLLING)
+					if (destSignal.Cyclic != shallBeacyclicDaqList && ccpDaqList.DaqType != DaqType.Polling)
 					{
 						destSignal.Cyclic = shallBeacyclicDaqList;
 						string text = shallBeacyclicDaqList
@@ -407,7 +407,7 @@ namespace CALVETIX.Import.Handler
 								destSignal.Name, ccpDaqList.Name)
 							: string.Format(Resources.INFORMATION_SIGNAL_MOVED_TO_ANGULAR_SYNCHRON_DAQ_LIST,
 								destSignal.Name, ccpDaqList.Name);
-						FireErrorMessage(text, MessageType.Information, false);
+						FireErrorMessage(text, MessageType.Info, false);
 					}
 
 					// move signal into corrected daqlist
@@ -429,7 +429,7 @@ namespace CALVETIX.Import.Handler
 				// Checked after the address is recalculated so the element offset is included.
 				ValidateAddressAlignment(destSignal.Address, importedSignal);
 
-				destSignal.AddressExt = (uint) importedSignal.AddressExt;
+				destSignal.AddressExt = importedSignal.AddressExt;
 				destSignal.SignalKey = importedSignal.SignalKey;
 
 				destSignal.BitOperationMode = (BitOperationMode) importedSignal.BitOperationMode;
@@ -527,7 +527,7 @@ namespace CALVETIX.Import.Handler
 		private void TransferCcpDaqListToModel(ICcpDaqList importedDaqList, ICcpProtocol ccpProto, bool sync)
 		{
 			// Lists of type NONE are never created or updated.
-			if (importedDaqList.DaqType == DaqType.NONE) return; // skip creation of undefined DAQ lists
+			if (importedDaqList.DaqType == DaqType.NotAssigned) return; // skip creation of undefined DAQ lists
 
 			ICcpDaqList ccpDaqList = null;
 			if (ccpProto.DaqLists != null)
@@ -542,7 +542,7 @@ namespace CALVETIX.Import.Handler
 
 			if (ccpDaqList == null)
 			{
-				if (importedDaqList.DaqType == DaqType.NONE) return; // skip creation of undefined DAQ lists
+				if (importedDaqList.DaqType == DaqType.NotAssigned) return; // skip creation of undefined DAQ lists
 
 				ccpDaqList = Factory.CreateCcpDaqList();
 				
@@ -582,7 +582,7 @@ namespace CALVETIX.Import.Handler
 				}
 				ccpDaqList.DaqType = importedDaqList.DaqType;
 				// Polling lists keep their existing CAN id.
-				if (ccpDaqList.DaqType != DaqType.POLLING) ccpDaqList.CanId = importedDaqList.CanId;
+				if (ccpDaqList.DaqType != DaqType.Polling) ccpDaqList.CanId = importedDaqList.CanId;
 				ccpDaqList.EventNumber = importedDaqList.EventNumber;
 				ccpDaqList.FirstPid = importedDaqList.FirstPid;
 				ccpDaqList.ListLength = importedDaqList.ListLength;
@@ -602,7 +602,7 @@ namespace CALVETIX.Import.Handler
 
 				// Only existing ECU lists are matched again; new lists were already matched at
 				// creation, and other types keep the result true from before.
-				if (ccpDaqList.DaqType == DaqType.ECU && !newListCreated) // only fix, if not done already
+				if (ccpDaqList.DaqType == DaqType.TimeSync && !newListCreated) // only fix, if not done already
 					sampleRateMatched = SetBestMatchingSampleRate(ccpProto, ccpDaqList, importedDaqList.SampleInterval);
 
 				if (!sampleRateMatched)
@@ -613,7 +613,7 @@ namespace CALVETIX.Import.Handler
 					double sampleRate = Math.Round(1000d / importedDaqList.SampleInterval, 4);
 					string text = string.Format(Resources.WARNING_SAMPLE_RATE_NOT_SET_FOR_DAQ_LIST,
 						ccpDaqList.Name, sampleRate);
-					FireErrorMessage(text, MessageType.Information, false);
+					FireErrorMessage(text, MessageType.Info, false);
 				}
 			}
 		}

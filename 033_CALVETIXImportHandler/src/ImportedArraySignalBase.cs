@@ -13,7 +13,7 @@ namespace CALVETIX.Import.Handler
         /// </summary>
         public bool ArraySizeMixed { get; set; }
 
-        public IndexMode ArrayLayoutMode { get; set; } = IndexMode.row_major;
+        public IndexMode ArrayLayoutMode { get; set; } = IndexMode.RowDir;
 
         /// <summary>
         /// The constructor to hand over the signal name
@@ -29,7 +29,7 @@ namespace CALVETIX.Import.Handler
 			// -1 marks the index as not yet set; a reader must assign it before the value means
 			// anything.
 			ArrayIndex = -1; //array dimensions needs explicit setting
-			ArrayLayoutMode = IndexMode.row_major;
+			ArrayLayoutMode = IndexMode.RowDir;
             ArrayDimensionSizeX = 0;
             ArrayDimensionSizeY = 0;
             ArrayDimensionSizeZ = 0;

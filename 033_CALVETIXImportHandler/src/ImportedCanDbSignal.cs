@@ -28,7 +28,7 @@ namespace CALVETIX.Import.Handler
         {
             // Defaults for a signal with no multiplexing and no update bit; UpdateBitPosition -1
             // stands for no update bit.
-            MultiplexerType = MultiplexerType.None;
+            MultiplexerType = MultiplexerType.NormalSignal;
             MultiplexerBitCount = 0;
             CanID = 0;
             Timeout = 0.0;

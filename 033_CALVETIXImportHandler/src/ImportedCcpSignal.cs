@@ -35,7 +35,7 @@ namespace CALVETIX.Import.Handler
 
             AddressExtMixed = false;
             AddressMixed = false;
-            BitOperationMode = BitOperationMode.None;
+            BitOperationMode = BitOperationMode.NoOperation;
             ShiftCount = 0;
             SignExtend = false;
 

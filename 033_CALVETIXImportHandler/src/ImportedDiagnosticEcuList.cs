@@ -388,7 +388,7 @@ namespace CALVETIX.Import.Handler
         /// Unlike most of its neighbours, this throws NotImplementedException rather than a plain
         /// Exception, so a handler catching only one of the two types behaves differently here.
         /// </summary>
-        public ISomeIpTransportLayer CreateSomeIpTransportLayer()
+        public ISomeIpTransportLayer CreateSomeIpTransportLayer(EthernetAddressType ipType)
         {
             throw new NotImplementedException("The method CreateSomeIpTransportLayer is not implemented.");
         }
@@ -407,7 +407,7 @@ namespace CALVETIX.Import.Handler
         {
             throw new Exception("The method CreatePduProtocol is not implemented.");
         }
-        public IPduIpTransportLayer CreatePduIpTransportLayer()
+        public IPduIpTransportLayer CreatePduIpTransportLayer(EthernetAddressType ipType)
         {
             throw new NotImplementedException("The method CreatePduIpTransportLayer is not implemented.");
         }
@@ -426,5 +426,18 @@ namespace CALVETIX.Import.Handler
         {
             throw new Exception("The method CreateDynamicPdu is not implemented.");
         }
+
+        public IUdsProtocolEth CreateUdsProtocolEth(IEcu ecu) { throw new Exception("The method CreateUdsProtocolEth is not implemented."); }
+        public IFlexRaySignalMultiCycle CreateFlexRaySignalMultiCycle() { throw new Exception("The method CreateFlexRaySignalMultiCycle is not implemented."); }
+        public ICanDBSignal CreateCanDBDynamicPDUSignal() { throw new Exception("The method CreateCanDBDynamicPDUSignal is not implemented."); }
+        public IFlexRaySignal CreateFlexRayDynamicPDUSignal() { throw new Exception("The method CreateFlexRayDynamicPDUSignal is not implemented."); }
+        public IDiagnosticJobParameter CreateDiagnosticJobParameterSignal() { throw new Exception("The method CreateDiagnosticJobParameterSignal is not implemented."); }
+        public IDiagnosticPositiveResponse CreateDiagnosticPositiveResponse() { throw new Exception("The method CreateDiagnosticPositiveResponse is not implemented."); }
+        public IDiagnosticNegativeResponse CreateDiagnosticNegativeResponse() { throw new Exception("The method CreateDiagnosticNegativeResponse is not implemented."); }
+        public IDiagnosticResponseParameter CreateDiagnosticResponseParameter() { throw new Exception("The method CreateDiagnosticResponseParameter is not implemented."); }
+        public IDltProtocolTcp CreateDltProtocolTcp(IEcu ecu) { throw new Exception("The method CreateDltProtocolTcp is not implemented."); }
+        public IDltProtocolUdp CreateDltProtocolUdp(IEcu ecu) { throw new Exception("The method CreateDltProtocolUdp is not implemented."); }
+        public IDltMessage CreateDltMessage() { throw new Exception("The method CreateDltMessage is not implemented."); }
+        public IDltSignal CreateDltSignal() { throw new Exception("The method CreateDltSignal is not implemented."); }
     }
 }

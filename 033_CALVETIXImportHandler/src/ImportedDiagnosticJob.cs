@@ -376,7 +376,7 @@ namespace CALVETIX.Import.Handler
             // String and semantic settings are only copied from another imported parameter; other
             // sources get defaults and string lengths equal to the stream length.
             var src2 = src as ImportedDiagnosticJobParameter;
-            Semantic = src2?.Semantic ?? OdxParamSemantic.Unknown;
+            Semantic = src2?.Semantic ?? OdxParamSemantic.ID;
             ReadOnly = src.ReadOnly;
 
             StringEncoding = src2?.StringEncoding ?? StringEncodingType.ByteArray;

@@ -17,7 +17,7 @@ namespace CALVETIX.Import.Handler
         protected ImportedDialogDaqList()
         {
             // Default sample interval is 1000.0 until set from the source or SetSamplePeriod.
-            DaqType = DaqType.None;
+            DaqType = DaqType.NotAssigned;
             SampleInterval = 1000.0;
         }
 

@@ -24,7 +24,7 @@ namespace CALVETIX.Import.Handler
             UpdateBitPosition = -1;
             FrameIdMixed = false;
             UpdateBitPositionMixed = false;
-            MultiplexerType = MultiplexerType.None;
+            MultiplexerType = MultiplexerType.NormalSignal;
             MultiplexerBitCount = 0;
         }
 

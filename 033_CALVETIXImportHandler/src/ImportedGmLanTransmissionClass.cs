@@ -30,13 +30,13 @@ namespace CALVETIX.Import.Handler
                 case TransmissionCategory.Fast:
                     RequestRate = 10;
                     break;
-                case TransmissionCategory.Normal:
+                case TransmissionCategory.Medium:
                     RequestRate = 100;
                     break;
                 case TransmissionCategory.Slow:
                     RequestRate = 1000;
                     break;
-                case TransmissionCategory.General:
+                case TransmissionCategory.Polling:
                     RequestRate = 1000;
                     break;
             }
@@ -55,24 +55,24 @@ namespace CALVETIX.Import.Handler
             TransmissionCategory = daqList.TransmissionCategory;
             switch (TransmissionCategory)
             {
-                case TransmissionCategory.Unknown:
-                    DaqType = DaqType.UnknownOwn;
+                case TransmissionCategory.NotAssigned:
+                    DaqType = DaqType.NotAssigned;
                     EventNumber = 0;
                     break;
                 case TransmissionCategory.Slow:
-                    DaqType = DaqType.Standard;
+                    DaqType = DaqType.TimeSync;
                     EventNumber = 1;
                     break;
-                case TransmissionCategory.Normal:
-                    DaqType = DaqType.Standard;
+                case TransmissionCategory.Medium:
+                    DaqType = DaqType.TimeSync;
                     EventNumber = 2;
                     break;
                 case TransmissionCategory.Fast:
-                    DaqType = DaqType.Standard;
+                    DaqType = DaqType.TimeSync;
                     EventNumber = 3;
                     break;
-                case TransmissionCategory.General:
-                    DaqType = DaqType.UnknownStandard;
+                case TransmissionCategory.Polling:
+                    DaqType = DaqType.Polling;
                     EventNumber = 0;
                     break;
             }

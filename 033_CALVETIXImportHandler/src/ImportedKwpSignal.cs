@@ -17,7 +17,7 @@ namespace CALVETIX.Import.Handler
             AddressExt = 0;
             AddressExtMixed = false;
             AddressMixed = false;
-            BitOperationMode = BitOperationMode.NONE;
+            BitOperationMode = BitOperationMode.NoOperation;
             ShiftCount = 0;
             SignExtend = false;
             SignExtendMixed = false;

@@ -17,7 +17,7 @@ namespace CALVETIX.Import.Handler
       : base()
     {
       // The type is fixed at construction. Code elsewhere tells protocols apart by this value.
-      ProtocolType = ProtocolTypes.PROTOCOL_FLEXRAY;
+      ProtocolType = ProtocolTypes.FlexRay;
     }
 
 

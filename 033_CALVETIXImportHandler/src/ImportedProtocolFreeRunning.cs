@@ -13,7 +13,7 @@ namespace CALVETIX.Import.Handler
         public ImportedProtocolFreeRunning() : base() 
         {
             // Free-running CAN uses the CAN-FD based protocol with a fixed free-running type.
-            ProtocolType = CALVETIX.Shared.Types.ProtocolTypes.PROTOCOL_CAN_FREE_RUNNING;
+            ProtocolType = CALVETIX.Shared.Types.ProtocolTypes.FreeRunning;
         }
 
         #endregion //ctor

@@ -23,7 +23,7 @@ namespace CALVETIX.Import.Handler
     {
       // Both request limits default to 255. The summaries say this value is normally the only
       // allowed one.
-      ProtocolType = ProtocolTypes.PROTOCOL_CAN_GMLAN;
+      ProtocolType = ProtocolTypes.GMLan;
       MaxPidInRequest = 255;
       MaxDpidInRequest = 255;
     }

@@ -6,7 +6,7 @@ namespace CALVETIX.Import.Handler
   /// <summary>
   /// Represents the CAN.J1939 protocol used by import. 
   /// </summary>
-  public class ImportedProtocolJ1939 : ImportedProtocolCanBased, IJ1939Protocol
+  public class ImportedProtocolJ1939 : ImportedProtocolCanBased, IJ1939Protocol, IImportedProtocolJ1939
   {
     #region ctor
 
@@ -16,7 +16,7 @@ namespace CALVETIX.Import.Handler
     public ImportedProtocolJ1939() : base()
     {
        // The type is fixed to J1939 at construction.
-       ProtocolType = CALVETIX.Shared.Types.ProtocolTypes.PROTOCOL_CAN_J1939;
+       ProtocolType = CALVETIX.Shared.Types.ProtocolTypes.J1939;
     }
     #endregion
 

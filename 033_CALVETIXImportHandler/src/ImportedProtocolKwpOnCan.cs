@@ -24,8 +24,8 @@ namespace CALVETIX.Import.Handler
         {
             // The protocol type is fixed here so every instance identifies as KWP on CAN;
             // TraceFormat starts as decoded values until an importer overrides it.
-            ProtocolType = ProtocolTypes.KwpOnCan;
-            TraceFormat = UDSTraceFormat.DecodedValues;
+            ProtocolType = ProtocolTypes.KWPonCAN;
+            TraceFormat = UDSTraceFormat.standard;
         }
 
         #region IDiagnosticUnitContainer-Interface

@@ -17,7 +17,7 @@ namespace CALVETIX.Import.Handler
 
         public ImportedProtocolLin ()
         {
-            ProtocolType = ProtocolTypes.Lin;
+            ProtocolType = ProtocolTypes.LIN;
         }
 
         private readonly List<ICanMessageList> canMessageList = new List<ICanMessageList>();

@@ -16,7 +16,7 @@ namespace CALVETIX.Import.Handler
 
         public ImportedProtocolPdu ()
         {
-            ProtocolType = Shared.Types.ProtocolTypes.PdU;
+            ProtocolType = Shared.Types.ProtocolTypes.Pdu;
             Version = 1;
         }
 

@@ -6,7 +6,7 @@ namespace CALVETIX.Import.Handler
     /// <summary>
     /// Adds the CAN bit timing, tester addressing and trace settings to the shared UDS settings.
     /// </summary>
-    public abstract class ImportedProtocolUds : ImportedProtocolUdsBase, IImportedProtocolUds
+    public abstract class ImportedProtocolUds : ImportedProtocolUdsBase, IImportedProtocolUds, IUdsProtocol
     {
         public uint Baudrate { get; set; }
         public double SamplePoint { get; set; }

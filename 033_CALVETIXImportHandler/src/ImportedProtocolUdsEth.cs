@@ -14,7 +14,7 @@ namespace CALVETIX.Import.Handler {
     /// and retry setting starts at zero.
     /// </summary>
     public ImportedProtocolUdsEth() {
-      ProtocolType = ProtocolTypes.PROTOCOL_UDS_ETH_BASED;
+      ProtocolType = ProtocolTypes.UDSonEthernet;
       Baudrate = 1000000;
       MTU = 1500;
     }

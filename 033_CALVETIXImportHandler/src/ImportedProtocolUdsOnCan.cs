@@ -10,9 +10,9 @@ namespace CALVETIX.Import.Handler
         /// </summary>
         public ImportedProtocolUdsOnCan()
         {
-            ProtocolType = ProtocolTypes.PROTOCOL_TYPE_UDS_ON_CAN;
+            ProtocolType = ProtocolTypes.UDS;
             Baudrate = 500000;
-            TraceFormat = UDSTraceFormat.Hexadecimal;
+            TraceFormat = UDSTraceFormat.ediabas;
         }
     }
 }

@@ -9,13 +9,13 @@ namespace CALVETIX.Import.Handler
     /// CAN FD variant, which inherits the CAN defaults and then replaces the protocol type and baud
     /// rate.
     /// </summary>
-    public class ImportedProtocolUdsOnCanFd : ImportedProtocolUdsOnCan, IImportedProtocolUdsCanFd
+    public class ImportedProtocolUdsOnCanFd : ImportedProtocolUdsOnCan, IImportedProtocolUdsCanFd, IUdsProtocolCanFd
     {
         public ImportedProtocolUdsOnCanFd()
         {
             // Runs after the CAN constructor, so this type and a baud rate of 2000000 overwrite
             // the CAN values, while the hexadecimal trace format is kept.
-            ProtocolType = ProtocolTypes.PROTOCOL_TYPE_UDS_ON_CAN_FD;
+            ProtocolType = ProtocolTypes.UDSonCANFD;
             Baudrate = 2000000;
             UseFd = true;
         }

@@ -79,7 +79,7 @@ namespace CALVETIX.Import.Handler
 
         private byte[] slaveInitData = new byte[0];
 
-        private DaqTimestampUnit timeStampResolution = DaqTimestampUnit.UNIT_1MS;
+        private DaqTimestampUnit timeStampResolution = DaqTimestampUnit.DAQ_TIMESTAMP_UNIT_1MS;
 
         private ushort version = 0x0100;
         
@@ -95,7 +95,7 @@ namespace CALVETIX.Import.Handler
         /// </summary>
         protected ImportedProtocolXcp()
         {
-            this.ProtocolType = ProtocolTypes.UNKNOWN;
+            this.ProtocolType = ProtocolTypes.None;
         }
 
         internal ImportedProtocolXcp(ImportedProtocolXcp srcProto) : this()

@@ -26,7 +26,7 @@ namespace CALVETIX.Import.Handler
         /// </summary>
         public ImportedProtocolXcpOnCan()
         {
-            this.ProtocolType = ProtocolTypes.XCP_ON_CAN;
+            this.ProtocolType = ProtocolTypes.XCPonCAN;
         }
 
         public ImportedProtocolXcpOnCan(ImportedProtocolXcpOnCan srcProto) :
@@ -34,7 +34,7 @@ namespace CALVETIX.Import.Handler
         {
             // The base copy constructor chains to the base default constructor, which sets
             // UNKNOWN. The type must therefore be set again here.
-            this.ProtocolType = ProtocolTypes.XCP_ON_CAN;
+            this.ProtocolType = ProtocolTypes.XCPonCAN;
             // SamplePoint, BtlCycles and Sjw are not among the copied values.
             this.Baudrate = srcProto.Baudrate;
             this.CanIDMaster = srcProto.CanIDMaster;

@@ -12,7 +12,7 @@ namespace CALVETIX.Import.Handler
     {
         public ImportedProtocolXcpOnCanFd()
         {
-            ProtocolType = ProtocolTypes.XCP_ON_CAN_FD;
+            ProtocolType = ProtocolTypes.XCPonCANFD;
         }
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace CALVETIX.Import.Handler
         public ImportedProtocolXcpOnCanFd(ImportedProtocolXcpOnCanFd srcProto)
             : base(srcProto)
         {
-            ProtocolType = ProtocolTypes.XCP_ON_CAN_FD;
+            ProtocolType = ProtocolTypes.XCPonCANFD;
             FdTransferBaudrate = srcProto.FdTransferBaudrate;
             UseFd = srcProto.UseFd;
             FdMaxDlc = srcProto.FdMaxDlc;

@@ -22,13 +22,13 @@ namespace CALVETIX.Import.Handler
 
         public ImportedProtocolXcpOnFlexRay()
         {
-            ProtocolType = ProtocolTypes.XCP_ON_FLEXRAY;
+            ProtocolType = ProtocolTypes.XCPonFlexRay;
         }
 
         public ImportedProtocolXcpOnFlexRay(ImportedProtocolXcpOnFlexRay srcProto)
             : base(srcProto) 
         {
-            ProtocolType = ProtocolTypes.XCP_ON_FLEXRAY;
+            ProtocolType = ProtocolTypes.XCPonFlexRay;
             T1 = srcProto.T1;
             FibexFileName = srcProto.FibexFileName;
             ClusterId = srcProto.ClusterId;

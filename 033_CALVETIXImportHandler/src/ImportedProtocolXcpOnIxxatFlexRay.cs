@@ -27,13 +27,13 @@ namespace CALVETIX.Import.Handler
 
         public ImportedProtocolXcpOnIxxatFlexRay()
         {
-            ProtocolType = ProtocolTypes.XCP_ON_IP_IXXAT;
+            ProtocolType = ProtocolTypes.XCPonTCPfx;
         }
 
         public ImportedProtocolXcpOnIxxatFlexRay(ImportedProtocolXcpOnIxxatFlexRay srcProto)
             : base(srcProto) 
         {
-            ProtocolType = ProtocolTypes.XCP_ON_IP_IXXAT;
+            ProtocolType = ProtocolTypes.XCPonTCPfx;
             DestIpAddress = srcProto.DestIpAddress;
             DestPort = srcProto.DestPort;
             HostName = srcProto.HostName;
@@ -45,7 +45,7 @@ namespace CALVETIX.Import.Handler
             XcpModuleVersion = srcProto.XcpModuleVersion;
             // Unlike the TCP and UDP copies, the address type is forced to V4 and the IPv6
             // addresses are cleared instead of copied from the source.
-            IpAddressType = IPAddressType.V4;
+            IpAddressType = IPAddressType.IPv4;
             DestIPv6Address = string.Empty;
             SrcIPv6Address = string.Empty;
         }

@@ -27,7 +27,7 @@ namespace CALVETIX.Import.Handler
 
         public ImportedProtocolXcpOnTcp()
         {
-            ProtocolType = ProtocolTypes.XCP_ON_TCP;
+            ProtocolType = ProtocolTypes.XCPonTCP;
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace CALVETIX.Import.Handler
         public ImportedProtocolXcpOnTcp(ImportedProtocolXcpOnTcp srcProto)
             : base(srcProto)
         {
-            ProtocolType = ProtocolTypes.XCP_ON_TCP;
+            ProtocolType = ProtocolTypes.XCPonTCP;
             DestIpAddress = srcProto.DestIpAddress;
             DestPort = srcProto.DestPort;
             HostName = srcProto.HostName;

@@ -27,7 +27,7 @@ namespace CALVETIX.Import.Handler
 
         public ImportedProtocolXcpOnUdp()
         {
-            ProtocolType = ProtocolTypes.XCP_ON_UDP;
+            ProtocolType = ProtocolTypes.XCPonUDP;
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace CALVETIX.Import.Handler
         public ImportedProtocolXcpOnUdp(ImportedProtocolXcpOnUdp srcProto)
             : base(srcProto)
         {
-            ProtocolType = ProtocolTypes.XCP_ON_UDP;
+            ProtocolType = ProtocolTypes.XCPonUDP;
             DestIpAddress = srcProto.DestIpAddress;
             DestPort = srcProto.DestPort;
             HostName = srcProto.HostName;

@@ -95,7 +95,7 @@ namespace CALVETIX.Import.Handler
                 {
                     // Without a parent the type is reported as unknown, which matches ProtocolName
                     // returning an empty name.
-                    return ProtocolTypes.EProtocolTypeUnknown;
+                    return ProtocolTypes.None;
                 }
                 return ( (IImportedProtocol) Parent ).ProtocolType;
             }

@@ -20,7 +20,7 @@ namespace CALVETIX.Import.Handler
         /// Every instance starts out referring to this one shared list object, so code that changes
         /// the default list in place would affect all signals that still hold it.
         /// </summary>
-        private static readonly ImportedDialogDaqList Characteristics = new ImportedDialogDaqList(string.Empty, DaqType.DaqPacked);
+        private static readonly ImportedDialogDaqList Characteristics = new ImportedDialogDaqList(string.Empty, DaqType.Polling);
         private ImportedDialogDaqList daqList = Characteristics;
         private bool useDisplayIdentifierAsName;
 
@@ -69,9 +69,9 @@ namespace CALVETIX.Import.Handler
             Active = false;
             BitCount = 16;
             BitMask = ulong.MaxValue;
-            ByteOrder = ByteOrder.BigEndian;
+            ByteOrder = ByteOrder.MOTOROLA;
             Comment = string.Empty;
-            DataType = DataType.Unknown;
+            DataType = DataType.UNDEFINED;
             PhysMax = 1;
             PhysMin = 0;
             SamplingRate = 0;
@@ -79,7 +79,7 @@ namespace CALVETIX.Import.Handler
             Unit = string.Empty;
             DigitsAfterDecimalPoint = -1;
             DisplayIdentifier = string.Empty;
-            DataDirection = DataDirection.Measure;
+            DataDirection = DataDirection.INPUT;
             InitialValue = new byte[] { };
             UseInitialValue = false;
             NameMixed = false;
@@ -250,7 +250,7 @@ namespace CALVETIX.Import.Handler
             {
                 switch (OptScaling.TransformationMode)
                 {
-                    case TransformationMode.Comu_Tab:
+                    case TransformationMode.InterpolationTable:
                         ICompuTabScaling optScalingComuTab = this.OptScaling as ICompuTabScaling;
                         ICompuTabScaling sigComuTab = sig.OptScaling as ICompuTabScaling;
                         // If only one side implements the table interface, the tables are mixed.
@@ -293,8 +293,8 @@ namespace CALVETIX.Import.Handler
                             }
                         }
                         break;
-                    case TransformationMode.V_Tab_Range:
-                    case TransformationMode.V_Range_Tab:
+                    case TransformationMode.VerbalTable:
+                    case TransformationMode.VerbalTableRange:
                         IVTabScaling optScalingVTab = this.OptScaling as IVTabScaling;
                         IVTabScaling sigVTab = sig.OptScaling as IVTabScaling;
                         CompuVTabRangeMixed |= (optScalingVTab != null && sigVTab == null) || (optScalingVTab == null && sigVTab != null);
@@ -358,8 +358,8 @@ namespace CALVETIX.Import.Handler
                 }
                 // Unless both sides are of the Ltrs type, all multiplexer details are reported as
                 // mixed without comparing them.
-                if (MultiplexerType != MultiplexerType.Ltrs
-                    || importedMuxSig.MultiplexerType != MultiplexerType.Ltrs)
+                if (MultiplexerType != MultiplexerType.MultiplexedSignal
+                    || importedMuxSig.MultiplexerType != MultiplexerType.MultiplexedSignal)
                 {
                     MultiplexerStartBitMixed = true;
                     MultiplexerBitCountMixed = true;
@@ -464,19 +464,19 @@ namespace CALVETIX.Import.Handler
                 // count as signed.
                 switch (DataType)
                 {
-                    case DataType.Float32_IEEE:
-                    case DataType.Int16:
-                    case DataType.Int32:
-                    case DataType.Int64:
-                    case DataType.Int8:
-                    case DataType.Real:
-                    case DataType.Signed:
+                    case DataType.FLOAT32:
+                    case DataType.INT16:
+                    case DataType.INT32:
+                    case DataType.INT64:
+                    case DataType.INT8:
+                    case DataType.FLOAT64:
+                    case DataType.FLOAT96:
                         return true;
-                    case DataType.UInt8:
-                    case DataType.UInt16:
-                    case DataType.UInt32:
-                    case DataType.UInt64:
-                    case DataType.Unsigned:
+                    case DataType.U_INT8:
+                    case DataType.U_INT16:
+                    case DataType.U_INT32:
+                    case DataType.U_INT64:
+                    case DataType.BIT:
                         return false;
                     default:
                         return true;
@@ -491,6 +491,9 @@ namespace CALVETIX.Import.Handler
 
         public double PhysMax { get; set; }
         public double PhysMin { get; set; }
+        public void SetPhysicalRange(double min, double max) { PhysMin = min; PhysMax = max; }
+        // An imported signal keeps no display range of its own.
+        public void SetDisplayRange(double min, double max) { }
         public double SamplingRate { get; set; }
 
         public ImportedDialogDaqList DaqList
@@ -500,7 +503,7 @@ namespace CALVETIX.Import.Handler
             {
                 // The setter only acts on XCP-typed signals; for any other signal type an assigned
                 // value is silently dropped and DaqList keeps its previous value.
-                if (SignalType == ImportedSignalType.Xcp)
+                if (SignalType == ImportedSignalType.Measurement)
                 {
                     // A fixed DAQ list ignores every assignment, including ones that would update
                     // SamplingRate or Cyclic below.
@@ -519,7 +522,7 @@ namespace CALVETIX.Import.Handler
                     {
                         switch (xcpList.DaqType)
                         {
-                            case DaqType.Dynamic:
+                            case DaqType.TimeSync:
                                 {
                                     // The stored list is looked up among the protocol's lists by
                                     // ordinal name and event number. With no match, SamplingRate
@@ -539,13 +542,13 @@ namespace CALVETIX.Import.Handler
                                 }
                             // ODT-type parents mark the signal as non-cyclic; packed types and
                             // dynamic lists mark it cyclic.
-                            case DaqType.Odt:
+                            case DaqType.AngularSync:
                                 {
                                     Cyclic = false;
                                     break;
                                 }
-                            case DaqType.DaqPacked:
-                            case DaqType.DaqPackedLa:
+                            case DaqType.Polling:
+                            case DaqType.NotAssigned:
                                 {
                                     Cyclic = true;
                                     break;
@@ -556,7 +559,7 @@ namespace CALVETIX.Import.Handler
                     {
                         switch (ccpList.DaqType)
                         {
-                            case DaqType.Dynamic:
+                            case DaqType.TimeSync:
                                 {
                                     foreach (ICcpDaqList parentList in ((ICcpProtocol)ccpList.Parent).DaqLists)
                                     {
@@ -569,13 +572,13 @@ namespace CALVETIX.Import.Handler
                                     Cyclic = true;
                                     break;
                                 }
-                            case DaqType.Odt:
+                            case DaqType.AngularSync:
                                 {
                                     Cyclic = false;
                                     break;
                                 }
-                            case DaqType.DaqPacked:
-                            case DaqType.DaqPackedLa:
+                            case DaqType.Polling:
+                            case DaqType.NotAssigned:
                                 {
                                     Cyclic = true;
                                     break;
@@ -734,19 +737,19 @@ namespace CALVETIX.Import.Handler
                         selectedList = 0,
                         exceedingEvent = 0,
                         exceedingList = 0;
-                    DaqType selectedDaqType = DaqType.DaqPacked;
+                    DaqType selectedDaqType = DaqType.Polling;
                     DaqConsistency selectedDaqConsistency = DaqConsistency.ODT;
                     // Starting at MaxValue lets the first list that meets the request win the
                     // first comparison.
                     double selectedSampleRate = double.MaxValue;
                     double maxSampleRate = 0;
-                    DaqType maxSampleDaqType = DaqType.DaqPacked;
+                    DaqType maxSampleDaqType = DaqType.Polling;
                     DaqConsistency maxSampleDaqConsistency = DaqConsistency.ODT;
                     if (Parent is IXcpDaqList)
                     {
                         foreach (IXcpDaqList daqList in ((IXcpProtocol)Parent.Parent).DaqListList)
                         {
-                            if (daqList.DaqType == DaqType.Dynamic)
+                            if (daqList.DaqType == DaqType.TimeSync)
                             {
                                 IDaqListImporter daqListImpl = daqList as IDaqListImporter;
                                 double currentSamplingRate = 1000 / daqList.SampleInterval;
@@ -782,7 +785,7 @@ namespace CALVETIX.Import.Handler
                     {
                         foreach (ICcpDaqList daqList in ((ICcpProtocol)Parent.Parent).DaqLists)
                         {
-                            if (daqList.DaqType == DaqType.Dynamic)
+                            if (daqList.DaqType == DaqType.TimeSync)
                             {
                                 IDaqListImporter daqListImpl = daqList as IDaqListImporter;
                                 // CCP lists carry no consistency, so the CCP path leaves the

@@ -124,7 +124,7 @@ namespace CALVETIX.Import.Handler
                         else if (protocol is IFreeRunningProtocol)
                         {
                             IFreeRunningProtocol canProt = (IFreeRunningProtocol)protocol;
-                            foreach (IFreeRunningCanMessage canMsg in canProt.CanMessageList)
+                            foreach (ICanMessage canMsg in canProt.CanMessageList)
                             {
                                 foreach (ImportedCanDbSignal signal in canMsg.GetSignalList())
                                 {
@@ -147,7 +147,7 @@ namespace CALVETIX.Import.Handler
                         {
                             // ILinProtocol is derived from ICanMsgBasedProtocol
                             ILinProtocol lin = (ILinProtocol)protocol;
-                            foreach (ILinMessage linMsg in lin.CanMessageList)
+                            foreach (ICanMessage linMsg in lin.CanMessageList)
                             {
                                 foreach (ImportedCanDbSignal signal in linMsg.GetSignalList())
                                 {

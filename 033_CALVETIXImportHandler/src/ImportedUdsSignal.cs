@@ -15,11 +15,11 @@ namespace CALVETIX.Import.Handler
         /// </summary>
         public ImportedUdsSignal(bool s, string n, string k, string d) : base(s, n, k, d)
         {
-            AddressType = AddressType.Local;
+            AddressType = AddressType.LocalId;
             Address = 0x0000;
             AddressExt = 0x00;
-            AddressType = AddressType.Local;
-            ReadService = ServiceJobType.ReadByIdentifier;
+            AddressType = AddressType.LocalId;
+            ReadService = ServiceJobType.ReadDataByPredefinedLocalIdentifier;
             AddressMixed = false;            AddressExtMixed = false;            AddressTypeMixed = false;            ReadServiceMixed = false;
             StringEncodingMixed = false;            StringLengthInfoMixed = false;            StringTerminationMixed = false;            StringMinLengthMixed = false;            StringMaxLengthMixed = false;
         }
@@ -46,7 +46,7 @@ namespace CALVETIX.Import.Handler
             StringMinLength = sig.StringMinLength;
             StringMaxLength = sig.StringMaxLength;
             // This Local value is overwritten a few lines below by sig's address type.
-            AddressType = AddressType.Local;
+            AddressType = AddressType.LocalId;
             uint addr;
             addr = sig.Address;
             Address = addr;

@@ -19,7 +19,7 @@ namespace CALVETIX.Import.Handler
         /// <summary>
         /// Raw integer to value is the default direction.
         /// </summary>
-        private TransformationMode transformationMode = TransformationMode.IntToValue;
+        private TransformationMode transformationMode = TransformationMode.VerbalTable;
 
         public ImportedVTabScaling()
         {
@@ -36,8 +36,8 @@ namespace CALVETIX.Import.Handler
             // the current mode unchanged.
             set
             {
-                if (value != TransformationMode.ValueToInt
-                    && value != TransformationMode.IntToValue)
+                if (value != TransformationMode.VerbalTableRange
+                    && value != TransformationMode.VerbalTable)
                 {
                     throw new ApplicationException(Resources.ERROR_UNSUPPORTED_VTAB_MODE);
                 }
@@ -79,7 +79,7 @@ namespace CALVETIX.Import.Handler
 
         public string Identifier { get; set; }
 
-        public CompuVTabType TableType => CompuVTabType.ValueVT;
+        public CompuVTabType TableType => CompuVTabType.TAB_VERB;
 
         // IVTabScaling
         public bool IsIntegerRange { get; set; }

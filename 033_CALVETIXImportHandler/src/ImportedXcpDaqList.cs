@@ -109,7 +109,7 @@ namespace CALVETIX.Import.Handler
             }
 
             // Any DaqType other than Cyclic or NotCyclic always falls back to ODT consistency.
-            DaqConsistency = ((daqList.DaqType == DaqType.NotCyclic) || (daqList.DaqType == DaqType.Cyclic))
+            DaqConsistency = ((daqList.DaqType == DaqType.AngularSync) || (daqList.DaqType == DaqType.TimeSync))
                 ? daqList.DaqConsistency
                 : DaqConsistency.ODT;
         }

@@ -66,14 +66,14 @@ namespace CALVETIX.Import.Handler
 
 		/// <summary>
 		/// Initialize a new instance of the <see cref="CALVETIX.Import.Handler.ImportedXcpSignal"/> class with signal
-		/// type <see cref="F:CALVETIX.Acquisition.Model.ImportedSignalType.Normal" />.
+		/// type <see cref="F:CALVETIX.Acquisition.Model.ImportedSignalType.Measurement" />.
 		/// </summary>
 		/// <param name="s">If set to <see langword="true" /> context is set.</param>
 		/// <param name="n">Signal name.</param>
 		/// <param name="k">Signal key.</param>
 		/// <param name="d">Signal display identifier.</param>
 		public ImportedXcpSignal (bool s, string n, string k, string d)
-			: this (ImportedSignalType.Normal, s, n, k, d)
+			: this (ImportedSignalType.Measurement, s, n, k, d)
 		{
 		}
 
@@ -830,7 +830,7 @@ namespace CALVETIX.Import.Handler
 		/// <value>Type of the media.</value>
 		public MediaType MediaType
 		{
-			get { return (this.protocolXcpOnEthernet == null ? MediaType.None : this.protocolXcpOnEthernet.MediaType); }
+			get { return (this.protocolXcpOnEthernet == null ? MediaType.Auto : this.protocolXcpOnEthernet.MediaType); }
 			set { }
 		}
 

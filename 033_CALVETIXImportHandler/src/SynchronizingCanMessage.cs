@@ -5,6 +5,7 @@ namespace CALVETIX.Import.Handler
     using System;
     using System.Collections.Generic;
     using CALVETIX.Acquisition.Model;
+    using CALVETIX.Import.Interfaces;
     using CALVETIX.Import.Handler.Properties;
     using CALVETIX.Shared.Model;
     using CALVETIX.Shared.Types;
@@ -20,7 +21,7 @@ namespace CALVETIX.Import.Handler
         #region Constructors and Destructors
 
         protected internal SynchronizingCanMessage(SynchronizingProtocolLin protocol, ICanMessageImporter message, ICanMessageImporter oldMessage, MissingSignalHandling missingSignalHandling)
-            : base(message, protocol, oldMessage, ImporterObjectType.MESSAGE_CAN)
+            : base(message, protocol, oldMessage as ISynchronizableImporterObject, ImporterObjectType.MESSAGE_CAN)
         {
             // With an old message, only properties that differ and signals that changed or are
             // missing become entries; without one, every new signal is listed as missing.
@@ -45,7 +46,7 @@ namespace CALVETIX.Import.Handler
         /// only.
         /// </summary>
         internal SynchronizingCanMessage(SynchronizingProtocolLin protocol, ICanMessageImporter message, ICanMessageImporter oldMessage)
-            : base(message, protocol, oldMessage, ImporterObjectType.MESSAGE_CAN)
+            : base(message, protocol, oldMessage as ISynchronizableImporterObject, ImporterObjectType.MESSAGE_CAN)
         {
             this.objectTypeName = Resources.PROPERTY_GRID_CAPTION_MESSAGE_CAN;
 
@@ -56,7 +57,7 @@ namespace CALVETIX.Import.Handler
         }
 
         protected internal SynchronizingCanMessage(SynchronizingProtocolFreeRunning protocol, ICanMessageImporter message, ICanMessageImporter oldMessage, MissingSignalHandling missingSignalHandling)
-            : base(message, protocol, oldMessage, ImporterObjectType.MESSAGE_CAN)
+            : base(message, protocol, oldMessage as ISynchronizableImporterObject, ImporterObjectType.MESSAGE_CAN)
         {
             this.objectTypeName = Resources.PROPERTY_GRID_CAPTION_MESSAGE_CAN;
             if (oldMessage != null)
@@ -74,7 +75,7 @@ namespace CALVETIX.Import.Handler
         }
 
         internal SynchronizingCanMessage(SynchronizingProtocolFreeRunning protocol, ICanMessageImporter message, ICanMessageImporter oldMessage)
-            : base(message, protocol, oldMessage, ImporterObjectType.MESSAGE_CAN)
+            : base(message, protocol, oldMessage as ISynchronizableImporterObject, ImporterObjectType.MESSAGE_CAN)
         {
             this.objectTypeName = Resources.PROPERTY_GRID_CAPTION_MESSAGE_CAN;
 

@@ -1,3 +1,4 @@
+using CALVETIX.Import.Handler.Properties;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.Interfaces;
 using System.Collections.Generic;
@@ -43,7 +44,7 @@ namespace CALVETIX.Import.Handler
         {
             // Set after the base constructor runs, so the base constructor cannot see this
             // caption.
-            objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_DAQ_LIST_CCP;
+            objectTypeName = Resources.PROPERTY_GRID_CAPTION_DAQ_LIST_CCP;
 
             // Dereferences oldDaqList without a check, so an old list is required here.
             TestProperties(protocol, daqList, oldDaqList);
@@ -110,13 +111,13 @@ namespace CALVETIX.Import.Handler
         /// </summary>
         private void TestProperties(SynchronizingProtocolCcp protocol, ICcpDaqList daqList, ICcpDaqList oldDaqList)
         {
-            CompareProperty(PROPERTY_NAME, oldDaqList.Name, daqList.Name, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_NAME);
-            CompareProperty(PROPERTY_CAN_ID, oldDaqList.CanId, daqList.CanId, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_CAN_ID, PropertyValueDisplayFormat.Hex32);   
-            CompareProperty(PROPERTY_DAQ_TYPE, oldDaqList.DaqType, daqList.DaqType, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_TYPE);
-            CompareProperty(PROPERTY_EVENT_NUMBER, oldDaqList.EventNumber, daqList.EventNumber, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_NUMBER);
-            CompareProperty(PROPERTY_FIRST_PID, oldDaqList.FirstPid, daqList.FirstPid, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_FIRST_PID);
-            CompareProperty(PROPERTY_LIST_LENGTH, oldDaqList.ListLength, daqList.ListLength, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_LIST_LENGTH);
-            CompareProperty(PROPERTY_LIST_NUMBER, oldDaqList.ListNumber, daqList.ListNumber, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_LIST_NUMBER);
+            CompareProperty(PROPERTY_NAME, oldDaqList.Name, daqList.Name, Resources.PROPERTY_GRID_DAQ_LIST_PROP_NAME);
+            CompareProperty(PROPERTY_CAN_ID, oldDaqList.CanId, daqList.CanId, Resources.PROPERTY_GRID_DAQ_LIST_PROP_CAN_ID, PropertyValueDisplayFormat.Hex32);   
+            CompareProperty(PROPERTY_DAQ_TYPE, oldDaqList.DaqType, daqList.DaqType, Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_TYPE);
+            CompareProperty(PROPERTY_EVENT_NUMBER, oldDaqList.EventNumber, daqList.EventNumber, Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_NUMBER);
+            CompareProperty(PROPERTY_FIRST_PID, oldDaqList.FirstPid, daqList.FirstPid, Resources.PROPERTY_GRID_DAQ_LIST_PROP_FIRST_PID);
+            CompareProperty(PROPERTY_LIST_LENGTH, oldDaqList.ListLength, daqList.ListLength, Resources.PROPERTY_GRID_DAQ_LIST_PROP_LIST_LENGTH);
+            CompareProperty(PROPERTY_LIST_NUMBER, oldDaqList.ListNumber, daqList.ListNumber, Resources.PROPERTY_GRID_DAQ_LIST_PROP_LIST_NUMBER);
 
             // The imported rate is snapped to the nearest rate the protocol supports before
             // comparing. For example, an interval of 3 ms gives 333.3 Hz; if that snaps to 250 Hz,
@@ -125,7 +126,7 @@ namespace CALVETIX.Import.Handler
             // Converts back to an interval, so the old stored interval and the snapped new
             // interval are compared in the same unit.
             double sampleInterval = 1000.0 / sampleRate;
-            CompareProperty(PROPERTY_SAMPLE_RATE, oldDaqList.SampleInterval, sampleInterval, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_SAMPLE_PERIOD, PropertyValueDisplayFormat.SamplePeriod);
+            CompareProperty(PROPERTY_SAMPLE_RATE, oldDaqList.SampleInterval, sampleInterval, Resources.PROPERTY_GRID_DAQ_LIST_PROP_SAMPLE_PERIOD, PropertyValueDisplayFormat.SamplePeriod);
         }
     }
 }

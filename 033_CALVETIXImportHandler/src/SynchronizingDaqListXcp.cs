@@ -1,3 +1,4 @@
+using CALVETIX.Import.Handler.Properties;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.Interfaces;
 using CALVETIX.Shared.Types;
@@ -64,7 +65,7 @@ namespace CALVETIX.Import.Handler
         public SynchronizingDaqListXcp(SynchronizingProtocolXcp protocol, IXcpDaqList daqList, IXcpDaqList oldDaqList)
             : this(protocol, daqList, oldDaqList, ImporterObjectType.DAQLIST_XCP)
         {
-            objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_DAQ_LIST_XCP;
+            objectTypeName = Resources.PROPERTY_GRID_CAPTION_DAQ_LIST_XCP;
         }
 
         /// <summary>
@@ -170,27 +171,27 @@ namespace CALVETIX.Import.Handler
         /// </summary>
         private void TestProperties(SynchronizingProtocolXcp protocol, IXcpDaqList daqList, IXcpDaqList oldDaqList)
         {
-            CompareProperty(PROPERTY_NAME, oldDaqList.Name, daqList.Name, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_NAME);
-            CompareProperty(PROPERTY_DAQ_TYPE, oldDaqList.DaqType, daqList.DaqType, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_TYPE);
-            CompareProperty(PROPERTY_EVENT_NO, oldDaqList.EventNo, daqList.EventNo, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_NUMBER);
-            CompareProperty(PROPERTY_EVENT_PRIORITY, oldDaqList.EventPriority, daqList.EventPriority, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_PRIORITY);
-            CompareProperty(PROPERTY_FIRST_PID, oldDaqList.FirstPid, daqList.FirstPid, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_FIRST_PID);
-            CompareProperty(PROPERTY_IS_PREDEFINED, oldDaqList.IsPredefined, daqList.IsPredefined, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_IS_PREDEFINED, PropertyValueDisplayFormat.Boolean);
-            CompareProperty(PROPERTY_LIST_NO, oldDaqList.ListNo, daqList.ListNo, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_LIST_NUMBER);
-            CompareProperty(PROPERTY_LIST_TYPE, oldDaqList.ListType, daqList.ListType, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_LIST_TYPE);
-            CompareProperty(PROPERTY_MAX_ODT, oldDaqList.MaxOdt, daqList.MaxOdt, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT);
-            CompareProperty(PROPERTY_MAX_ODT_ENTRIES, oldDaqList.MaxOdtEntries, daqList.MaxOdtEntries, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT_ENTRIES);
-            CompareProperty(PROPERTY_PRESCALER, oldDaqList.Prescaler, daqList.Prescaler, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_PRESCALER);
-            CompareProperty(PROPERTY_CONSISTENCY, oldDaqList.DaqConsistency, daqList.DaqConsistency, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_CONSISTENCY);
-            CompareProperty(PROPERTY_DAQ_PACKED_MODE_SUPPORTED, oldDaqList.DaqPackedModeSupported, daqList.DaqPackedModeSupported, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_PACKED_MODE_SUPPORTED);
-            CompareProperty(PROPERTY_DAQ_PACKED_MODE_MANDATORY, oldDaqList.DaqPackedModeMandatory, daqList.DaqPackedModeMandatory, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_PACKED_MODE_MANDATORY);
-            CompareProperty(PROPERTY_DAQ_PACKED_MODE_GROUPED_BY, oldDaqList.DaqPackedModeGroupedBy, daqList.DaqPackedModeGroupedBy, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_PACKED_MODE_GROUPED_BY);
-            CompareProperty(PROPERTY_DAQ_PACKED_MODE_TIME_STAMP_TYPE, oldDaqList.DaqPackedModeTimeStampType, daqList.DaqPackedModeTimeStampType, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_PACKED_MODE_TIME_STAMP_TYPE);
-            CompareProperty(PROPERTY_DAQ_PACKED_MODE_SAMPLE_COUNT, oldDaqList.DaqPackedModeSampleCount, daqList.DaqPackedModeSampleCount, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_PACKED_MODE_SAMPLE_COUNT);
+            CompareProperty(PROPERTY_NAME, oldDaqList.Name, daqList.Name, Resources.PROPERTY_GRID_DAQ_LIST_PROP_NAME);
+            CompareProperty(PROPERTY_DAQ_TYPE, oldDaqList.DaqType, daqList.DaqType, Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_TYPE);
+            CompareProperty(PROPERTY_EVENT_NO, oldDaqList.EventNo, daqList.EventNo, Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_NUMBER);
+            CompareProperty(PROPERTY_EVENT_PRIORITY, oldDaqList.EventPriority, daqList.EventPriority, Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_PRIORITY);
+            CompareProperty(PROPERTY_FIRST_PID, oldDaqList.FirstPid, daqList.FirstPid, Resources.PROPERTY_GRID_DAQ_LIST_PROP_FIRST_PID);
+            CompareProperty(PROPERTY_IS_PREDEFINED, oldDaqList.IsPredefined, daqList.IsPredefined, Resources.PROPERTY_GRID_DAQ_LIST_PROP_IS_PREDEFINED, PropertyValueDisplayFormat.Boolean);
+            CompareProperty(PROPERTY_LIST_NO, oldDaqList.ListNo, daqList.ListNo, Resources.PROPERTY_GRID_DAQ_LIST_PROP_LIST_NUMBER);
+            CompareProperty(PROPERTY_LIST_TYPE, oldDaqList.ListType, daqList.ListType, Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_LIST_TYPE);
+            CompareProperty(PROPERTY_MAX_ODT, oldDaqList.MaxOdt, daqList.MaxOdt, Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT);
+            CompareProperty(PROPERTY_MAX_ODT_ENTRIES, oldDaqList.MaxOdtEntries, daqList.MaxOdtEntries, Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT_ENTRIES);
+            CompareProperty(PROPERTY_PRESCALER, oldDaqList.Prescaler, daqList.Prescaler, Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_PRESCALER);
+            CompareProperty(PROPERTY_CONSISTENCY, oldDaqList.DaqConsistency, daqList.DaqConsistency, Resources.PROPERTY_GRID_DAQ_LIST_PROP_CONSISTENCY);
+            CompareProperty(PROPERTY_DAQ_PACKED_MODE_SUPPORTED, oldDaqList.DaqPackedModeSupported, daqList.DaqPackedModeSupported, Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_PACKED_MODE_SUPPORTED);
+            CompareProperty(PROPERTY_DAQ_PACKED_MODE_MANDATORY, oldDaqList.DaqPackedModeMandatory, daqList.DaqPackedModeMandatory, Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_PACKED_MODE_MANDATORY);
+            CompareProperty(PROPERTY_DAQ_PACKED_MODE_GROUPED_BY, oldDaqList.DaqPackedModeGroupedBy, daqList.DaqPackedModeGroupedBy, Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_PACKED_MODE_GROUPED_BY);
+            CompareProperty(PROPERTY_DAQ_PACKED_MODE_TIME_STAMP_TYPE, oldDaqList.DaqPackedModeTimeStampType, daqList.DaqPackedModeTimeStampType, Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_PACKED_MODE_TIME_STAMP_TYPE);
+            CompareProperty(PROPERTY_DAQ_PACKED_MODE_SAMPLE_COUNT, oldDaqList.DaqPackedModeSampleCount, daqList.DaqPackedModeSampleCount, Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_PACKED_MODE_SAMPLE_COUNT);
 
             // Sample-count values are compared only for lists whose new type is not BACKGROUND.
             // For background lists no entry is made, so nothing is shown for them.
-            if (daqList.DaqType != DaqType.BACKGROUND)
+            if (daqList.DaqType != DaqType.Polling)
             {
                 // The current sample count is removed from the value list on both sides, so a
                 // change that only moves the current count does not show as a list change. For
@@ -215,7 +216,7 @@ namespace CALVETIX.Import.Handler
                 // Compares the filtered arrays. A reset therefore writes back the filtered old
                 // array, without the old current count.
                 CompareProperty(PROPERTY_DAQ_PACKED_MODE_SAMPLE_COUNT_VALUES, oldVals.ToArray(), newVals.ToArray(),
-                Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_PACKED_MODE_SAMPLE_COUNT_VALUES,
+                Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_PACKED_MODE_SAMPLE_COUNT_VALUES,
                 PropertyValueDisplayFormat.UInt16Array);
             }
 
@@ -223,7 +224,7 @@ namespace CALVETIX.Import.Handler
             // supported rates, then turned back into an interval in ms.
             double sampleRate = ImportHandlerNoUi.FindBestMatchingValueInRangeList(1000.0 / daqList.SampleInterval, protocol.SupportedSampleRates);
             double sampleInterval = 1000.0 / sampleRate;
-            CompareProperty(PROPERTY_SAMPLE_RATE, oldDaqList.SampleInterval, sampleInterval, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_SAMPLE_PERIOD, PropertyValueDisplayFormat.SamplePeriod);          
+            CompareProperty(PROPERTY_SAMPLE_RATE, oldDaqList.SampleInterval, sampleInterval, Resources.PROPERTY_GRID_DAQ_LIST_PROP_SAMPLE_PERIOD, PropertyValueDisplayFormat.SamplePeriod);          
         }
     }
 }

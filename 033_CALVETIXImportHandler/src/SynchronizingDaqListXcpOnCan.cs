@@ -1,3 +1,4 @@
+using CALVETIX.Import.Handler.Properties;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.Interfaces;
 using System.Collections.Generic;
@@ -23,7 +24,7 @@ namespace CALVETIX.Import.Handler
             : base(protocol, daqList, oldDaqList, ImporterObjectType.DAQLIST_XCP_CAN)
         {
             // Replaces the XCP caption, which the protected base constructor does not set.
-            objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_DAQ_LIST_XCP_CAN;
+            objectTypeName = Resources.PROPERTY_GRID_CAPTION_DAQ_LIST_XCP_CAN;
 
             // Runs after the base comparisons, so the CAN ID entry follows the XCP entries.
             TestProperties(protocol, daqList, oldDaqList);
@@ -70,7 +71,7 @@ namespace CALVETIX.Import.Handler
         {
             // Both lists must implement IXcpDaqCan, or the casts throw while the object is being
             // built. The ID is shown as 32-bit hex.
-            CompareProperty(PROPERTY_CAN_ID, ((IXcpDaqCan)oldDaqList).CanID, ((IXcpDaqCan)daqList).CanID, Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_CAN_ID, PropertyValueDisplayFormat.Hex32);
+            CompareProperty(PROPERTY_CAN_ID, ((IXcpDaqCan)oldDaqList).CanID, ((IXcpDaqCan)daqList).CanID, Resources.PROPERTY_GRID_DAQ_LIST_PROP_CAN_ID, PropertyValueDisplayFormat.Hex32);
         }
     }
 }

@@ -1,3 +1,4 @@
+using CALVETIX.Import.Handler.Properties;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -66,7 +67,7 @@ namespace CALVETIX.Import.Handler
     protected internal SynchronizingDltMessage(SynchronizingProtocolDltEthernet protocol, IDltMessage message, IDltMessage oldMessage, MissingSignalHandling missingSignalHandling)
       : base(message, protocol, oldMessage as ISynchronizableImporterObject, SynchronizingObject.ImporterObjectType.MESSAGE_DLT)
     {
-      objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE_DLT;
+      objectTypeName = Resources.PROPERTY_GRID_CAPTION_MESSAGE_DLT;
 
       // With a counterpart in the project, the properties are compared and each old signal is
       // matched against the new signals of this message.
@@ -98,7 +99,7 @@ namespace CALVETIX.Import.Handler
     internal SynchronizingDltMessage(SynchronizingProtocolDltEthernet protocol, IDltMessage message, IDltMessage oldMessage)
       : base(message, protocol, oldMessage as ISynchronizableImporterObject, SynchronizingObject.ImporterObjectType.MESSAGE_DLT)
     {
-      objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE_DLT;
+      objectTypeName = Resources.PROPERTY_GRID_CAPTION_MESSAGE_DLT;
 
       // A null oldMessage leaves this object with no compared properties and no children, because
       // this constructor never looks at signals.
@@ -169,19 +170,19 @@ namespace CALVETIX.Import.Handler
     {
 
       // Id
-      CompareProperty(PROPERTY_MESSAGE_ID, oldMessage.MessageId, message.MessageId, Properties.Resources.PROPERTY_GRID_MESSAGE_MESSAGE_ID, PropertyValueDisplayFormat.Hex32);
+      CompareProperty(PROPERTY_MESSAGE_ID, oldMessage.MessageId, message.MessageId, Resources.PROPERTY_GRID_MESSAGE_MESSAGE_ID, PropertyValueDisplayFormat.Hex32);
       // Length
-      CompareProperty(PROPERTY_LENGTH, oldMessage.Length, message.Length, Properties.Resources.PROPERTY_GRID_MESSAGE_LENGTH);
+      CompareProperty(PROPERTY_LENGTH, oldMessage.Length, message.Length, Resources.PROPERTY_GRID_MESSAGE_LENGTH);
       // MessageInfo
-      CompareProperty(PROPERTY_MESSAGE_INFO, oldMessage.MessageInfo, message.MessageInfo, Properties.Resources.PROPERTY_GRID_MESSAGE_INFO);
+      CompareProperty(PROPERTY_MESSAGE_INFO, oldMessage.MessageInfo, message.MessageInfo, Resources.PROPERTY_GRID_MESSAGE_INFO);
       // ApplicationId
-      CompareProperty(PROPERTY_APPLICATION_ID, oldMessage.ApplicationId, message.ApplicationId, Properties.Resources.PROPERTY_GRID_MESSAGE_APPLICATION_ID);
+      CompareProperty(PROPERTY_APPLICATION_ID, oldMessage.ApplicationId, message.ApplicationId, Resources.PROPERTY_GRID_MESSAGE_APPLICATION_ID);
       // ContextId
-      CompareProperty(PROPERTY_CONTEXT_ID, oldMessage.ContextId, message.ContextId, Properties.Resources.PROPERTY_GRID_MESSAGE_CONTEXT_ID);
+      CompareProperty(PROPERTY_CONTEXT_ID, oldMessage.ContextId, message.ContextId, Resources.PROPERTY_GRID_MESSAGE_CONTEXT_ID);
       // SourceFileName
-      CompareProperty(PROPERTY_SOURCE_FILE_NAME, oldMessage.SourceFileName, message.SourceFileName, Properties.Resources.PROPERTY_GRID_MESSAGE_SOURCE_FILE_NAME);
+      CompareProperty(PROPERTY_SOURCE_FILE_NAME, oldMessage.SourceFileName, message.SourceFileName, Resources.PROPERTY_GRID_MESSAGE_SOURCE_FILE_NAME);
       // LineNumber
-      CompareProperty(PROPERTY_LINE_NUMBER, oldMessage.LineNumber, message.LineNumber, Properties.Resources.PROPERTY_GRID_MESSAGE_LINE_NUMBER);
+      CompareProperty(PROPERTY_LINE_NUMBER, oldMessage.LineNumber, message.LineNumber, Resources.PROPERTY_GRID_MESSAGE_LINE_NUMBER);
     }
 
     /// <summary>

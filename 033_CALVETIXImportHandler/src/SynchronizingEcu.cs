@@ -1,3 +1,4 @@
+using CALVETIX.Import.Handler.Properties;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -64,7 +65,7 @@ namespace CALVETIX.Import.Handler
     {
 
       this.Handler = importHandler;
-      objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_ECU;
+      objectTypeName = Resources.PROPERTY_GRID_CAPTION_ECU;
 
       // old is dereferenced here and in the protocol loop with no null check, so this constructor
       // needs an existing ECU.
@@ -294,8 +295,8 @@ namespace CALVETIX.Import.Handler
     {
       // Max starts at 100
       Handler.SetProgressMaximum((Math.Max(max / 100, 1)));
-      Handler.SetProgressStatus(Properties.Resources.PROGRESS_TEXT_COMPARING_SIGNALS);
-      Handler.SetProgressCaption(Properties.Resources.PROGRESS_TEXT_SYNCHRONIZING_SIGNALS);
+      Handler.SetProgressStatus(Resources.PROGRESS_TEXT_COMPARING_SIGNALS);
+      Handler.SetProgressCaption(Resources.PROGRESS_TEXT_SYNCHRONIZING_SIGNALS);
 
       // Resetting step here makes the next PerformStep come after exactly 100 calls of
       // PerformProgressStep.
@@ -327,13 +328,13 @@ namespace CALVETIX.Import.Handler
     private void TestProperties(IEcu ecu, IEcu old)
     {
       // EPK
-      CompareProperty(PROPERTY_EPK, old.Epk, ecu.Epk, Properties.Resources.PROPERTY_GRID_PROJECT_PROP_ECU_EPK);
+      CompareProperty(PROPERTY_EPK, old.Epk, ecu.Epk, Resources.PROPERTY_GRID_PROJECT_PROP_ECU_EPK);
       // EPK Address
-      CompareProperty(PROPERTY_EPK_ADDRESS, old.EpkAddress, ecu.EpkAddress, Properties.Resources.PROPERTY_GRID_PROJECT_PROP_ECU_EPK_ADDRESS);
+      CompareProperty(PROPERTY_EPK_ADDRESS, old.EpkAddress, ecu.EpkAddress, Resources.PROPERTY_GRID_PROJECT_PROP_ECU_EPK_ADDRESS);
       // Sgbd
-      CompareProperty(PROPERTY_SGBD, old.Sgbd, ecu.Sgbd, Properties.Resources.PROPERTY_GRID_PROJECT_PROP_ECU_SGBD);
+      CompareProperty(PROPERTY_SGBD, old.Sgbd, ecu.Sgbd, Resources.PROPERTY_GRID_PROJECT_PROP_ECU_SGBD);
       // Version
-      CompareProperty(PROPERTY_VERSION, old.Version, ecu.Version, Properties.Resources.PROPERTY_GRID_PROJECT_PROP_ECU_VERSION );
+      CompareProperty(PROPERTY_VERSION, old.Version, ecu.Version, Resources.PROPERTY_GRID_PROJECT_PROP_ECU_VERSION );
     }
   }
 }

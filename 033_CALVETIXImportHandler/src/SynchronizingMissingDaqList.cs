@@ -31,7 +31,7 @@ namespace CALVETIX.Import.Handler
             // left untouched.
             OldDaqType = oldDaqList.DaqType;
             if (!readOnly)
-                oldDaqList.DaqType = DaqType.Undefined;
+                oldDaqList.DaqType = DaqType.NotAssigned;
         }
 
         protected DaqType OldDaqType { get; set; }

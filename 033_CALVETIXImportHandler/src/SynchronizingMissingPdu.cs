@@ -92,12 +92,12 @@ namespace CALVETIX.Import.Handler
                 // written back as it stands.
                 switch (this.MissingSignalHandling)
                 {
-                    case MissingSignalHandling.KEEP_MISSING_SIGNAL_ALWAYS:
+                    case MissingSignalHandling.KeepSignals:
                         ((IImportedSignal)prop.ImporterObject).Active = (bool)prop.OldValue;
                         break;
                     // In this mode the old value of the property is not used, and the signal gets
                     // back the saved active state instead.
-                    case MissingSignalHandling.KEEP_CHANGEABLE:
+                    case MissingSignalHandling.DisableMissingSignals:
                         ((IImportedSignal)prop.ImporterObject).Active = this.OldActiveState;
                         break;
                     // In all other modes the signal gets the opposite of the stored old value.

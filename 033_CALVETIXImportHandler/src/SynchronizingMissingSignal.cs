@@ -39,13 +39,13 @@ namespace CALVETIX.Import.Handler
             {
                 // The prior Active state is saved only in this mode because ResetProperty restores
                 // it from OldActiveState rather than from the property's old value.
-                case MissingSignalHandling.MARK_IN_MEASUREMENT:
+                case MissingSignalHandling.DisableMissingSignals:
                     OldActiveState = oldSignal.Active;
                     oldSignal.Active = false;
                     break;
                 // Deactivated up front; a reset turns Active into the inverse of the property's
                 // old value. STRIP_FROM_MEASUREMENT leaves the signal untouched here.
-                case MissingSignalHandling.STRIP_FROM_MEASUREMENT_INVERSE:
+                case MissingSignalHandling.RemoveMissingSignals:
                     oldSignal.Active = false;
                     break;
             }
@@ -70,13 +70,13 @@ namespace CALVETIX.Import.Handler
             {
                 switch (MissingSignalHandling)
                 {
-                    case MissingSignalHandling.STRIP_FROM_MEASUREMENT:
+                    case MissingSignalHandling.KeepSignals:
                         (prop.ImporterObject as IImportedSignal).Active = (bool)prop.OldValue;
                         return;
-                    case MissingSignalHandling.MARK_IN_MEASUREMENT:
+                    case MissingSignalHandling.DisableMissingSignals:
                         (prop.ImporterObject as IImportedSignal).Active = OldActiveState;
                         return;
-                    case MissingSignalHandling.STRIP_FROM_MEASUREMENT_INVERSE:
+                    case MissingSignalHandling.RemoveMissingSignals:
                         (prop.ImporterObject as IImportedSignal).Active = !(bool)prop.OldValue;
                         return;
                 }

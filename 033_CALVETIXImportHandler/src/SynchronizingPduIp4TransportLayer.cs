@@ -74,7 +74,7 @@ namespace CALVETIX.Import.Handler
                         }
 
                         msg = string.Format(Resources.INFORMATION_SIGNALS_NOT_SYNCHRONIZED, name);
-                        ecu.FireErrorMessage(msg, MessageType.Information, true);
+                        ecu.FireErrorMessage(msg, MessageType.Info, true);
                     }
                 }
                 else

@@ -4,6 +4,7 @@ namespace CALVETIX.Import.Handler
 
     #region Using System
 
+    using CALVETIX.Import.Handler.Properties;
     using System.Collections.Generic;
 
     #endregion
@@ -78,7 +79,7 @@ namespace CALVETIX.Import.Handler
         {
             // Set before any child is built, so the caption is already present while the
             // comparison and child synchronizers are created.
-            this.objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_TRANSPORT_LAYER_SIGNAL_PDU;
+            this.objectTypeName = Resources.PROPERTY_GRID_CAPTION_TRANSPORT_LAYER_SIGNAL_PDU;
             if (oldLayer != null)
             {
                 // Property differences are recorded in both modes, before the signals are matched
@@ -106,7 +107,7 @@ namespace CALVETIX.Import.Handler
 
                         string message =
                             string.Format(
-                                Properties.Resources.INFORMATION_SIGNALS_NOT_SYNCHRONIZED,
+                                Resources.INFORMATION_SIGNALS_NOT_SYNCHRONIZED,
                                 notImp);
                         // The warning is raised only when at least one signal could not be
                         // matched; an empty list stays silent.
@@ -330,7 +331,7 @@ namespace CALVETIX.Import.Handler
                 PROPERTY_TRANSPORT_LAYER_TYPE,
                 oldLayer.TransportLayerType,
                 layer.TransportLayerType,
-                Properties.Resources.PROPERTY_GRID_TRANSPORT_LAYER_TYPE);
+                Resources.PROPERTY_GRID_TRANSPORT_LAYER_TYPE);
 
             // The address is shown in the IPv4 number format, even though the values compared are
             // the IPv6 byte arrays.
@@ -338,14 +339,14 @@ namespace CALVETIX.Import.Handler
                PROPERTY_IP4_ADDRESS,
                oldLayer.Ip6Address,
                layer.Ip6Address,
-               Properties.Resources.PROPERTY_GRID_IP4_ADDRESS,
+               Resources.PROPERTY_GRID_IP4_ADDRESS,
                PropertyValueDisplayFormat.Ip4Number);
 
             this.CompareProperty(
                 PROPERTY_PORT_NUMBER,
                 oldLayer.PortNumber,
                 layer.PortNumber,
-                Properties.Resources.PROPERTY_GRID_PORT_NUMBER);
+                Resources.PROPERTY_GRID_PORT_NUMBER);
 
             // This label is a literal string, unlike the resource-based labels of the other
             // properties.

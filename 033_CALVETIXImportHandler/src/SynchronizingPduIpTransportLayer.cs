@@ -61,7 +61,7 @@ namespace CALVETIX.Import.Handler
                         }
 
                         string message = string.Format(Resources.INFORMATION_SIGNALS_NOT_SYNCHRONIZED, strMissingSignals);
-                        ecu.FireErrorMessage(message, MessageType.INFORMATION);
+                        ecu.FireErrorMessage(message, MessageType.Info);
                     }
                 }
                 else

@@ -216,7 +216,7 @@ namespace CALVETIX.Import.Handler
             tempSignalList.AddRange(newSignalList);
 
             // iterate over old signal list
-            foreach (IPduSignal oldSignal in (IPduSignalArray)oldMessage.GetSignalList())
+            foreach (IPduSignal oldSignal in (ISignalArray)oldMessage.GetSignalList())
             {
                 bool signalFound = false;
 

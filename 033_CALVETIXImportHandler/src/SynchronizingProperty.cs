@@ -212,7 +212,7 @@ namespace CALVETIX.Import.Handler
                         {
                             // For missing DAQ lists the handling comes from ReadOnly rather than
                             // from the object: read-only means keep, otherwise remove.
-                            msh = this.ReadOnly ? MissingSignalHandling.Keep : MissingSignalHandling.Remove;
+                            msh = this.ReadOnly ? MissingSignalHandling.KeepSignals : MissingSignalHandling.RemoveMissingSignals;
                         }
                         else
                         {
@@ -220,11 +220,11 @@ namespace CALVETIX.Import.Handler
                         }
                         switch (msh)
                         {
-                            case MissingSignalHandling.Disable:
+                            case MissingSignalHandling.DisableMissingSignals:
                                 return (bool)value ? Resources.PROPERTY_VALUE_STRING_DISABLE : Resources.PROPERTY_VALUE_STRING_DONT_DISABLE;
-                            case MissingSignalHandling.Keep:
+                            case MissingSignalHandling.KeepSignals:
                                 return (bool)value ? Resources.PROPERTY_VALUE_STRING_KEEP : Resources.PROPERTY_VALUE_STRING_REMOVE;
-                            case MissingSignalHandling.Remove:
+                            case MissingSignalHandling.RemoveMissingSignals:
                                 // Under Remove the meaning of true is inverted, so true shows as
                                 // remove and false as keep.
                                 return (bool)value ? Resources.PROPERTY_VALUE_STRING_REMOVE : Resources.PROPERTY_VALUE_STRING_KEEP;
@@ -237,17 +237,17 @@ namespace CALVETIX.Import.Handler
                     double sr = Convert.ToDouble(value);
                     // The value is taken as a period in milliseconds and shown as frequency, e.g.
                     // 10 gives 100; zero yields infinity rather than an exception.
-                    ValueWithUnit vwu = new ValueWithUnit(1000 / sr, PhysicalDimensionTypes.frequency);
+                    ValueWithUnit vwu = new ValueWithUnit(1000 / sr, PhysicalDimensionTypes.Frequency);
                     return vwu.ToString();
                 case PropertyValueDisplayFormat.Frequency:
-                    ValueWithUnit vwu2 = new ValueWithUnit(Convert.ToDouble(value), PhysicalDimensionTypes.frequency);
+                    ValueWithUnit vwu2 = new ValueWithUnit(Convert.ToDouble(value), PhysicalDimensionTypes.Frequency);
                     return vwu2.ToString();
                 case PropertyValueDisplayFormat.TimeMs:
                     // Divides by 1000 before building the time value, so 2500 becomes 2.5.
-                    ValueWithUnit vwu3 = new ValueWithUnit(Convert.ToDouble(value) / 1000.0, PhysicalDimensionTypes.time);
+                    ValueWithUnit vwu3 = new ValueWithUnit(Convert.ToDouble(value) / 1000.0, PhysicalDimensionTypes.Time);
                     return vwu3.ToString();
                 case PropertyValueDisplayFormat.BaudRate:
-                    ValueWithUnit vwu4 = new ValueWithUnit(Convert.ToDouble(value), PhysicalDimensionTypes.baudrate);
+                    ValueWithUnit vwu4 = new ValueWithUnit(Convert.ToDouble(value), PhysicalDimensionTypes.BaudeRate);
                     return vwu4.ToString();
                 case PropertyValueDisplayFormat.Ip4Number:
                     // Highest byte first, e.g. 0xC0A80001 shows as 192.168.0.1.
@@ -268,7 +268,7 @@ namespace CALVETIX.Import.Handler
                                     case ByteOrder.MOTOROLA:
                                     // Both Motorola variants show the same text, so a change
                                     // between them shows as identical values.
-                                    case ByteOrder.MOTOROLA1:
+                                    case ByteOrder.MOTOROLA_FORW:
                                         return "Motorola";
                                     default:
                                         return value.ToString();
@@ -280,25 +280,25 @@ namespace CALVETIX.Import.Handler
                             case "CALVETIX.Shared.Types.DaqTimestampUnit":
                                 switch ((DaqTimestampUnit)value)
                                 {
-                                    case DaqTimestampUnit.TU_1NS:
+                                    case DaqTimestampUnit.DAQ_TIMESTAMP_UNIT_1NS:
                                         return "1ns";
-                                    case DaqTimestampUnit.TU_10NS:
+                                    case DaqTimestampUnit.DAQ_TIMESTAMP_UNIT_10NS:
                                         return "10ns";
-                                    case DaqTimestampUnit.TU_100NS:
+                                    case DaqTimestampUnit.DAQ_TIMESTAMP_UNIT_100NS:
                                         return "100ns";
-                                    case DaqTimestampUnit.TU_1US:
+                                    case DaqTimestampUnit.DAQ_TIMESTAMP_UNIT_1US:
                                         return "1µs";
-                                    case DaqTimestampUnit.TU_10US:
+                                    case DaqTimestampUnit.DAQ_TIMESTAMP_UNIT_10US:
                                         return "10µs";
-                                    case DaqTimestampUnit.TU_100US:
+                                    case DaqTimestampUnit.DAQ_TIMESTAMP_UNIT_100US:
                                         return "100µs";
-                                    case DaqTimestampUnit.TU_1MS:
+                                    case DaqTimestampUnit.DAQ_TIMESTAMP_UNIT_1MS:
                                         return "1ms";
-                                    case DaqTimestampUnit.TU_10MS:
+                                    case DaqTimestampUnit.DAQ_TIMESTAMP_UNIT_10MS:
                                         return "10ms";
-                                    case DaqTimestampUnit.TU_100MS:
+                                    case DaqTimestampUnit.DAQ_TIMESTAMP_UNIT_100MS:
                                         return "100ms";
-                                    case DaqTimestampUnit.TU_1S:
+                                    case DaqTimestampUnit.DAQ_TIMESTAMP_UNIT_1S:
                                         return "1s";
                                     default:
                                         return value.ToString();

@@ -23,7 +23,7 @@ namespace CALVETIX.Import.Handler
             // protocol the field stays null and SupportedSampleRates returns null.
             if (protocol is IImportedProtocolCcp)
         	{
-                this.supportedSampleRates = ecu.Connector.GetSupportedSampleRates(ProtocolTypes.PROTOCOL_CCP);
+                this.supportedSampleRates = ecu.Connector.GetSupportedSampleRates(ProtocolTypes.CCP);
             }
             this.objectTypeName = Resources.PROPERTY_GRID_CAPTION_PROTOCOL_CCP;
             // Property comparison runs before any child is added.

@@ -159,7 +159,7 @@ namespace CALVETIX.Import.Handler
 														MissingSignalHandling missingSignalHandling, bool syncByNameOnly) :
 														base(protocol, ecu, oldProtocol as ISynchronizableImporterObject, SynchronizingObject.ImporterObjectType.PROTOCOL_FLEXRAY)
 		{
-			objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_PROTOCOL_FLEXRAY;
+			objectTypeName = Resources.PROPERTY_GRID_CAPTION_PROTOCOL_FLEXRAY;
 
 			// Property comparison runs before any children are built, so the protocol's own
 			// changes are registered independently of frame and signal matching.
@@ -183,11 +183,11 @@ namespace CALVETIX.Import.Handler
 						}
 						strConflictingSignals += sig.Name;
 					}
-					string strMsg = string.Format(Properties.Resources.INFORMATION_SIGNALS_NOT_SYNCHRONIZED, strConflictingSignals);
+					string strMsg = string.Format(Resources.INFORMATION_SIGNALS_NOT_SYNCHRONIZED, strConflictingSignals);
 
 					// Reported as information only, so the import carries on after the message is
 					// shown.
-					ecu.FireErrorMessage(strMsg, MessageType.INFORMATION, true);
+					ecu.FireErrorMessage(strMsg, MessageType.Info, true);
 				}
 			}
 			else
@@ -259,7 +259,7 @@ namespace CALVETIX.Import.Handler
 				}
 				// Signal children are created with a null parent and added directly to this
 				// protocol's childs, not under the frame child created above.
-				childs.Add(new SynchronizingSignalFlexRay(null, signalMapping[oldSignal], oldSignal));
+				childs.Add(new SynchronizingSignalFlexRay((SynchronizingFlexRayFrame)null, signalMapping[oldSignal], oldSignal));
 			}
 			
 			foreach (IFlexRaySignal sig in missingSignals)
@@ -702,254 +702,254 @@ namespace CALVETIX.Import.Handler
 				CompareProperty(PROPERTY_BAUDRATE,
 					oldProtocol.Baudrate,
 					protocol.Baudrate,
-					Properties.Resources.PROPERTY_GRID_PROTO_PROP_CAN_BAUDRATE, PropertyValueDisplayFormat.BaudRate);
+					Resources.PROPERTY_GRID_PROTO_PROP_CAN_BAUDRATE, PropertyValueDisplayFormat.BaudRate);
 			}
 			
 			CompareProperty(PROPERTY_ACCEPTED_STARTUP_RANGE,
 				oldProtocol.AcceptedStartupRange,
 				protocol.AcceptedStartupRange,
-				Properties.Resources.PROPERTY_GRID_PROTO_PROP_ACCEPTED_STARTUP_RANGE);
+				Resources.PROPERTY_GRID_PROTO_PROP_ACCEPTED_STARTUP_RANGE);
 			CompareProperty(PROPERTY_ACTION_POINT_OFFSET,
 				oldProtocol.ActionPointOffset,
 				protocol.ActionPointOffset,
-				Properties.Resources.PROPERTY_GRID_PROTO_PROP_ACTION_POINT_OFFSET);
+				Resources.PROPERTY_GRID_PROTO_PROP_ACTION_POINT_OFFSET);
 			CompareProperty(PROPERTY_ALLOW_HALT_DUE_TO_CLOCK,
 				oldProtocol.AllowHaltDueToClock,
 				protocol.AllowHaltDueToClock,
-				Properties.Resources.PROPERTY_GRID_PROTO_PROP_ALLOW_HALT_DUE_TO_CLOCK);
+				Resources.PROPERTY_GRID_PROTO_PROP_ALLOW_HALT_DUE_TO_CLOCK);
 			CompareProperty(PROPERTY_ALLOW_PASSIVE_TO_ACTIVE,
 				oldProtocol.AllowPassiveToActive,
 				protocol.AllowPassiveToActive,
-				Properties.Resources.PROPERTY_GRID_PROTO_PROP_ALLOW_PASSIVE_TO_ACTIVE);
+				Resources.PROPERTY_GRID_PROTO_PROP_ALLOW_PASSIVE_TO_ACTIVE);
 			CompareProperty(PROPERTY_CAS_RX_LOW_MAX,
 				oldProtocol.CasRxLowMax,
 				protocol.CasRxLowMax,
-				Properties.Resources.PROPERTY_GRID_PROTO_PROP_CAS_RX_LOW_MAX);
+				Resources.PROPERTY_GRID_PROTO_PROP_CAS_RX_LOW_MAX);
 			// ChannelRef and WakeUpChannel are FlexRayChannelRef values, so ResetProperty must
 			// cast them back to that enum type, not to an integer type.
 			CompareProperty(PROPERTY_CHANNEL_REF,
 				oldProtocol.ChannelRef,
 				protocol.ChannelRef,
-				Properties.Resources.PROPERTY_GRID_PROTO_PROP_CHANNEL_REF);
+				Resources.PROPERTY_GRID_PROTO_PROP_CHANNEL_REF);
 			CompareProperty(PROPERTY_CLUSTER_DRIFT_DAMPING,
 				oldProtocol.ClusterDriftDamping,
 				protocol.ClusterDriftDamping,
-				Properties.Resources.PROPERTY_GRID_PROTO_PROP_CLUSTER_DRIFT_DAMPING);
+				Resources.PROPERTY_GRID_PROTO_PROP_CLUSTER_DRIFT_DAMPING);
 			CompareProperty(PROPERTY_COLD_START_ATTEMPTS,
 				oldProtocol.ColdStartAttempts,
 				protocol.ColdStartAttempts,
-				Properties.Resources.PROPERTY_GRID_PROTO_PROP_COLD_START_ATTEMPTS);
+				Resources.PROPERTY_GRID_PROTO_PROP_COLD_START_ATTEMPTS);
 			CompareProperty(PROPERTY_CYCLE,
 				oldProtocol.Cycle,
 				protocol.Cycle,
-				Properties.Resources.PROPERTY_GRID_PROTO_PROP_CYCLE);
+				Resources.PROPERTY_GRID_PROTO_PROP_CYCLE);
 			CompareProperty(PROPERTY_DECODING_CORRECTION,
 				oldProtocol.DecodingCorrection,
 				protocol.DecodingCorrection,
-				Properties.Resources.PROPERTY_GRID_PROTO_PROP_DECODING_CORRECTION);
+				Resources.PROPERTY_GRID_PROTO_PROP_DECODING_CORRECTION);
 			CompareProperty(PROPERTY_DELAY_COMPENSATION_A,
 				oldProtocol.DelayCompensationA,
 				protocol.DelayCompensationA,
-				Properties.Resources.PROPERTY_GRID_PROTO_DELAY_COMPENSATION_A);
+				Resources.PROPERTY_GRID_PROTO_DELAY_COMPENSATION_A);
 			CompareProperty(PROPERTY_DELAY_COMPENSATION_B,
 				oldProtocol.DelayCompensationB,
 				protocol.DelayCompensationB,
-				Properties.Resources.PROPERTY_GRID_PROTO_DELAY_COMPENSATION_B);
+				Resources.PROPERTY_GRID_PROTO_DELAY_COMPENSATION_B);
 			CompareProperty(PROPERTY_DYNAMIC_SLOT_IDLE_PHASE,
 				oldProtocol.DynamicSlotIdlePhase,
 				protocol.DynamicSlotIdlePhase,
-				Properties.Resources.PROPERTY_GRID_PROTO_DYNAMIC_SLOT_IDLE_PHASE);
+				Resources.PROPERTY_GRID_PROTO_DYNAMIC_SLOT_IDLE_PHASE);
 			CompareProperty(PROPERTY_EXTERN_OFFSET_CORRECTION,
 				oldProtocol.ExternOffsetCorrection,
 				protocol.ExternOffsetCorrection,
-				Properties.Resources.PROPERTY_GRID_PROTO_EXTERN_OFFSET_CORRECTION);
+				Resources.PROPERTY_GRID_PROTO_EXTERN_OFFSET_CORRECTION);
 			CompareProperty(PROPERTY_EXTERN_RATE_CORRECTION,
 				oldProtocol.ExternRateCorrection,
 				protocol.ExternRateCorrection,
-				Properties.Resources.PROPERTY_GRID_PROTO_EXTERN_RATE_CORRECTION);
+				Resources.PROPERTY_GRID_PROTO_EXTERN_RATE_CORRECTION);
 			CompareProperty(PROPERTY_KEY_SLOT_ID,
 				oldProtocol.KeySlotId,
 				protocol.KeySlotId,
-				Properties.Resources.PROPERTY_GRID_PROTO_KEY_SLOT_ID);
+				Resources.PROPERTY_GRID_PROTO_KEY_SLOT_ID);
 			CompareProperty(PROPERTY_KEY_SLOT_USAGE,
 				oldProtocol.KeySlotUsage,
 				protocol.KeySlotUsage,
-				Properties.Resources.PROPERTY_GRID_PROTO_KEY_SLOT_USAGE);
+				Resources.PROPERTY_GRID_PROTO_KEY_SLOT_USAGE);
 			CompareProperty(PROPERTY_KEY_SLOT_USED_FOR_STARTUP,
 				oldProtocol.KeySlotUsedForStartup,
 				protocol.KeySlotUsedForStartup,
-				Properties.Resources.PROPERTY_GRID_PROTO_KEY_SLOT_USED_FOR_STARTUP);
+				Resources.PROPERTY_GRID_PROTO_KEY_SLOT_USED_FOR_STARTUP);
 			CompareProperty(PROPERTY_KEY_SLOT_USED_FOR_SYNC,
 				oldProtocol.KeySlotUsedForSync,
 				protocol.KeySlotUsedForSync,
-				Properties.Resources.PROPERTY_GRID_PROTO_KEY_SLOT_USED_FOR_SYNC);
+				Resources.PROPERTY_GRID_PROTO_KEY_SLOT_USED_FOR_SYNC);
 			CompareProperty(PROPERTY_LATEST_TX,
 				oldProtocol.LatestTx,
 				protocol.LatestTx,
-				Properties.Resources.PROPERTY_GRID_PROTO_LATEST_TX);
+				Resources.PROPERTY_GRID_PROTO_LATEST_TX);
 			CompareProperty(PROPERTY_LISTEN_NOISE,
 				oldProtocol.ListenNoise,
 				protocol.ListenNoise,
-				Properties.Resources.PROPERTY_GRID_PROTO_LISTEN_NOISE);
+				Resources.PROPERTY_GRID_PROTO_LISTEN_NOISE);
 			CompareProperty(PROPERTY_LISTEN_TIMEOUT,
 				oldProtocol.ListenTimeout,
 				protocol.ListenTimeout,
-				Properties.Resources.PROPERTY_GRID_PROTO_LISTEN_TIMEOUT);
+				Resources.PROPERTY_GRID_PROTO_LISTEN_TIMEOUT);
 			CompareProperty(PROPERTY_MACRO_INITIAL_OFFSET_A,
 				oldProtocol.MacroInitialOffsetA,
 				protocol.MacroInitialOffsetA,
-				Properties.Resources.PROPERTY_GRID_PROTO_MACRO_INITIAL_OFFSET_A);
+				Resources.PROPERTY_GRID_PROTO_MACRO_INITIAL_OFFSET_A);
 			CompareProperty(PROPERTY_MACRO_INITIAL_OFFSET_B,
 				oldProtocol.MacroInitialOffsetB,
 				protocol.MacroInitialOffsetB,
-				Properties.Resources.PROPERTY_GRID_PROTO_MACRO_INITIAL_OFFSET_B);
+				Resources.PROPERTY_GRID_PROTO_MACRO_INITIAL_OFFSET_B);
 			CompareProperty(PROPERTY_MACRO_PER_CYCLE,
 				oldProtocol.MacroPerCycle,
 				protocol.MacroPerCycle,
-				Properties.Resources.PROPERTY_GRID_PROTO_MACRO_PER_CYCLE);
+				Resources.PROPERTY_GRID_PROTO_MACRO_PER_CYCLE);
 			CompareProperty(PROPERTY_MACROTICK,
 				oldProtocol.Macrotick,
 				protocol.Macrotick,
-				Properties.Resources.PROPERTY_GRID_PROTO_MACROTICK);
+				Resources.PROPERTY_GRID_PROTO_MACROTICK);
 			CompareProperty(PROPERTY_MAX_DRIFT,
 				oldProtocol.MaxDrift,
 				protocol.MaxDrift,
-				Properties.Resources.PROPERTY_GRID_PROTO_MAX_DRIFT);
+				Resources.PROPERTY_GRID_PROTO_MAX_DRIFT);
 			CompareProperty(PROPERTY_MAX_INITIALIZATION_ERROR,
 				oldProtocol.MaxInitializationError,
 				protocol.MaxInitializationError,
-				Properties.Resources.PROPERTY_GRID_PROTO_MAX_INITIALIZATION_ERROR);
+				Resources.PROPERTY_GRID_PROTO_MAX_INITIALIZATION_ERROR);
 			CompareProperty(PROPERTY_MAX_PAYLOAD_LENGTH_DYNAMIC,
 				oldProtocol.MaxPayloadLengthDynamic,
 				protocol.MaxPayloadLengthDynamic,
-				Properties.Resources.PROPERTY_GRID_PROTO_MAX_DYNAMIC_PAYLOAD_LENGTH);
+				Resources.PROPERTY_GRID_PROTO_MAX_DYNAMIC_PAYLOAD_LENGTH);
 			CompareProperty(PROPERTY_MAX_WITHOUT_CLOCK_CORRECTION_FATAL,
 				oldProtocol.MaxWithoutClockCorrectionFatal,
 				protocol.MaxWithoutClockCorrectionFatal,
-				Properties.Resources.PROPERTY_GRID_PROTO_MAX_WITHOUT_CLOCK_CORRECTION_FATAL);
+				Resources.PROPERTY_GRID_PROTO_MAX_WITHOUT_CLOCK_CORRECTION_FATAL);
 			CompareProperty(PROPERTY_MAX_WITHOUT_CLOCK_CORRECTION_PASSIVE,
 				oldProtocol.MaxWithoutClockCorrectionPassive,
 				protocol.MaxWithoutClockCorrectionPassive,
-				Properties.Resources.PROPERTY_GRID_PROTO_MAX_WITHOUT_CLOCK_CORRECTION_PASSIVE);
+				Resources.PROPERTY_GRID_PROTO_MAX_WITHOUT_CLOCK_CORRECTION_PASSIVE);
 			CompareProperty(PROPERTY_MICRO_INITIAL_OFFSET_A,
 				oldProtocol.MicroInitialOffsetA,
 				protocol.MicroInitialOffsetA,
-				Properties.Resources.PROPERTY_GRID_PROTO_MICRO_INITIAL_OFFSET_A);
+				Resources.PROPERTY_GRID_PROTO_MICRO_INITIAL_OFFSET_A);
 			CompareProperty(PROPERTY_MICRO_INITIAL_OFFSET_B,
 				oldProtocol.MicroInitialOffsetB,
 				protocol.MicroInitialOffsetB,
-				Properties.Resources.PROPERTY_GRID_PROTO_MICRO_INITIAL_OFFSET_B);
+				Resources.PROPERTY_GRID_PROTO_MICRO_INITIAL_OFFSET_B);
 			CompareProperty(PROPERTY_MICRO_PER_CYCLE,
 				oldProtocol.MicroPerCycle,
 				protocol.MicroPerCycle,
-				Properties.Resources.PROPERTY_GRID_PROTO_MICRO_PER_CYCLE);
+				Resources.PROPERTY_GRID_PROTO_MICRO_PER_CYCLE);
 			CompareProperty(PROPERTY_MICRO_PER_MACRO_NOM,
 				oldProtocol.MicroPerMacroNom,
 				protocol.MicroPerMacroNom,
-				Properties.Resources.PROPERTY_GRID_PROTO_MICRO_PER_MACRO_NOM);
+				Resources.PROPERTY_GRID_PROTO_MICRO_PER_MACRO_NOM);
 			// The caption resources do not always mirror the constant names, for example
 			// MICROTICK_DURATION and STATIC_SLOT_DURATION; the constant, not the caption, ties a
 			// comparison to its reset case.
 			CompareProperty(PROPERTY_MICROTICK,
 				oldProtocol.Microtick,
 				protocol.Microtick,
-				Properties.Resources.PROPERTY_GRID_PROTO_MICROTICK_DURATION);
+				Resources.PROPERTY_GRID_PROTO_MICROTICK_DURATION);
 			CompareProperty(PROPERTY_MINISLOT,
 				oldProtocol.Minislot,
 				protocol.Minislot,
-				Properties.Resources.PROPERTY_GRID_PROTO_MINISLOT);
+				Resources.PROPERTY_GRID_PROTO_MINISLOT);
 			CompareProperty(PROPERTY_MINISLOT_ACTION_POINT_OFFSET,
 				oldProtocol.MinislotActionPointOffset,
 				protocol.MinislotActionPointOffset,
-				Properties.Resources.PROPERTY_GRID_PROTO_MINISLOT_ACTION_OFFSET);
+				Resources.PROPERTY_GRID_PROTO_MINISLOT_ACTION_OFFSET);
 			CompareProperty(PROPERTY_NETWORK_MANAGEMENT_VECTOR_LENGTH,
 				oldProtocol.NetworkManagementVectorLength,
 				protocol.NetworkManagementVectorLength,
-				Properties.Resources.PROPERTY_GRID_PROTO_NETWORK_MANAGEMENT_VECTOR_LENGTH);
+				Resources.PROPERTY_GRID_PROTO_NETWORK_MANAGEMENT_VECTOR_LENGTH);
 			CompareProperty(PROPERTY_NIT,
 				oldProtocol.Nit,
 				protocol.Nit,
-				Properties.Resources.PROPERTY_GRID_PROTO_NIT);
+				Resources.PROPERTY_GRID_PROTO_NIT);
 			CompareProperty(PROPERTY_NUMBER_OF_MINISLOTS,
 				oldProtocol.NumberOfMinislots,
 				protocol.NumberOfMinislots,
-				Properties.Resources.PROPERTY_GRID_PROTO_NUMBER_OF_MINISLOTS);
+				Resources.PROPERTY_GRID_PROTO_NUMBER_OF_MINISLOTS);
 			CompareProperty(PROPERTY_NUMBER_OF_STATIC_SLOTS,
 				oldProtocol.NumberOfStaticSlots,
 				protocol.NumberOfStaticSlots,
-				Properties.Resources.PROPERTY_GRID_PROTO_NUMBER_OF_STATIC_SLOTS);
+				Resources.PROPERTY_GRID_PROTO_NUMBER_OF_STATIC_SLOTS);
 			CompareProperty(PROPERTY_OFFSET_CORRECTION_OUT,
 				oldProtocol.OffsetCorrectionOut,
 				protocol.OffsetCorrectionOut,
-				Properties.Resources.PROPERTY_GRID_PROTO_OFFSET_CORRECTION_OUT);
+				Resources.PROPERTY_GRID_PROTO_OFFSET_CORRECTION_OUT);
 			CompareProperty(PROPERTY_OFFSET_CORRECTION_START,
 				oldProtocol.OffsetCorrectionStart,
 				protocol.OffsetCorrectionStart,
-				Properties.Resources.PROPERTY_GRID_PROTO_OFFSET_CORRECTION_START);
+				Resources.PROPERTY_GRID_PROTO_OFFSET_CORRECTION_START);
 			CompareProperty(PROPERTY_PAYLOAD_LENGTH_STATIC,
 				oldProtocol.PayloadLengthStatic,
 				protocol.PayloadLengthStatic,
-				Properties.Resources.PROPERTY_GRID_PROTO_PAYLOAD_LENGTH_STATIC);
+				Resources.PROPERTY_GRID_PROTO_PAYLOAD_LENGTH_STATIC);
 			CompareProperty(PROPERTY_RATE_CORRECTION_OUT,
 				oldProtocol.RateCorrectionOut,
 				protocol.RateCorrectionOut,
-				Properties.Resources.PROPERTY_GRID_PROTO_RATE_CORRECTION_OUT);
+				Resources.PROPERTY_GRID_PROTO_RATE_CORRECTION_OUT);
 			CompareProperty(PROPERTY_SAMPLE_CLOCK_PERIOD,
 				oldProtocol.SampleClockPeriod,
 				protocol.SampleClockPeriod,
-				Properties.Resources.PROPERTY_GRID_PROTO_SAMPLE_CLOCK_PERIOD);
+				Resources.PROPERTY_GRID_PROTO_SAMPLE_CLOCK_PERIOD);
 			CompareProperty(PROPERTY_SAMPLES_PER_MICROTICK,
 				oldProtocol.SamplesPerMicrotick,
 				protocol.SamplesPerMicrotick,
-				Properties.Resources.PROPERTY_GRID_PROTO_SAMPLES_PER_MICROTICK);
+				Resources.PROPERTY_GRID_PROTO_SAMPLES_PER_MICROTICK);
 			CompareProperty(PROPERTY_SINGLE_SLOT_ENABLED,
 				oldProtocol.SingleSlotEnabled,
 				protocol.SingleSlotEnabled,
-				Properties.Resources.PROPERTY_GRID_PROTO_SINGLE_SLOT_ENABLED);
+				Resources.PROPERTY_GRID_PROTO_SINGLE_SLOT_ENABLED);
 			CompareProperty(PROPERTY_STATIC_SLOT,
 				oldProtocol.StaticSlot,
 				protocol.StaticSlot,
-				Properties.Resources.PROPERTY_GRID_PROTO_STATIC_SLOT_DURATION);
+				Resources.PROPERTY_GRID_PROTO_STATIC_SLOT_DURATION);
 			CompareProperty(PROPERTY_SYMBOL_WINDOW,
 				oldProtocol.SymbolWindow,
 				protocol.SymbolWindow,
-				Properties.Resources.PROPERTY_GRID_PROTO_SYMBOL_WINDOW);
+				Resources.PROPERTY_GRID_PROTO_SYMBOL_WINDOW);
 			CompareProperty(PROPERTY_SYNC_NODE_MAX,
 				oldProtocol.SyncNodeMax,
 				protocol.SyncNodeMax,
-				Properties.Resources.PROPERTY_GRID_PROTO_SYNC_NODE_MAX);
+				Resources.PROPERTY_GRID_PROTO_SYNC_NODE_MAX);
 			CompareProperty(PROPERTY_TSS_TRANSMITTER,
 				oldProtocol.TssTransmitter,
 				protocol.TssTransmitter,
-				Properties.Resources.PROPERTY_GRID_PROTO_TSS_TRANSMITTER);
+				Resources.PROPERTY_GRID_PROTO_TSS_TRANSMITTER);
 			CompareProperty(PROPERTY_WAKEUP_CHANNEL,
 				oldProtocol.WakeUpChannel,
 				protocol.WakeUpChannel,
-				Properties.Resources.PROPERTY_GRID_PROTO_WAKEUP_CHANNEL);
+				Resources.PROPERTY_GRID_PROTO_WAKEUP_CHANNEL);
 			CompareProperty(PROPERTY_WAKEUP_PATTERN,
 				oldProtocol.WakeupPattern,
 				protocol.WakeupPattern,
-				Properties.Resources.PROPERTY_GRID_PROTO_WAKEUP_PATTERN);
+				Resources.PROPERTY_GRID_PROTO_WAKEUP_PATTERN);
 			CompareProperty(PROPERTY_WAKEUP_SYMBOL_RX_IDLE,
 				oldProtocol.WakeupSymbolRxIdle,
 				protocol.WakeupSymbolRxIdle,
-				Properties.Resources.PROPERTY_GRID_PROTO_WAKEUP_SYMBOL_RX_IDLE);
+				Resources.PROPERTY_GRID_PROTO_WAKEUP_SYMBOL_RX_IDLE);
 			CompareProperty(PROPERTY_WAKEUP_SYMBOL_RX_LOW,
 				oldProtocol.WakeupSymbolRxLow,
 				protocol.WakeupSymbolRxLow,
-				Properties.Resources.PROPERTY_GRID_PROTO_WAKEUP_SYMBOL_RX_LOW);
+				Resources.PROPERTY_GRID_PROTO_WAKEUP_SYMBOL_RX_LOW);
 			CompareProperty(PROPERTY_WAKEUP_SYMBOL_RX_WINDOW,
 				oldProtocol.WakeupSymbolRxWindow,
 				protocol.WakeupSymbolRxWindow,
-				Properties.Resources.PROPERTY_GRID_PROTO_WAKEUP_SYMBOL_RX_WINDOW);
+				Resources.PROPERTY_GRID_PROTO_WAKEUP_SYMBOL_RX_WINDOW);
 			CompareProperty(PROPERTY_WAKEUP_SYMBOL_TX_IDLE,
 				oldProtocol.WakeupSymbolTxIdle,
 				protocol.WakeupSymbolTxIdle,
-				Properties.Resources.PROPERTY_GRID_PROTO_WAKEUP_SYMBOL_TX_IDLE);
+				Resources.PROPERTY_GRID_PROTO_WAKEUP_SYMBOL_TX_IDLE);
 			CompareProperty(PROPERTY_WAKEUP_SYMBOL_TX_LOW,
 				oldProtocol.WakeupSymbolTxLow,
 				protocol.WakeupSymbolTxLow,
-				Properties.Resources.PROPERTY_GRID_PROTO_WAKEUP_SYMBOL_TX_LOW);
+				Resources.PROPERTY_GRID_PROTO_WAKEUP_SYMBOL_TX_LOW);
 		}
 		
 		#endregion  Private methods

@@ -64,7 +64,7 @@ namespace CALVETIX.Import.Handler
 						deletedSignalsNameList += sig.Name;
 					}
 					string message = string.Format(Resources.INFORMATION_SIGNALS_NOT_SYNCHRONIZED, deletedSignalsNameList);
-					ecu.FireErrorMessage(message, MessageType.INFORMATION, true);
+					ecu.FireErrorMessage(message, MessageType.Info, true);
 				}
 			}
 			else {
@@ -141,7 +141,7 @@ namespace CALVETIX.Import.Handler
 
 				// Every pair produces a signal child, even when no matching message child was
 				// added.
-				childs.Add(new SynchronizingSignalCanDb(null, syncSignals[newSignal], newSignal));
+				childs.Add(new SynchronizingSignalCanDb((SynchronizingCanMessage)null, syncSignals[newSignal], newSignal));
 			}
 
 			foreach (ICanDBSignal oldSignal in missingSignals) {

@@ -25,7 +25,7 @@ namespace CALVETIX.Import.Handler
             // field stays null, so callers of SupportedSampleRates must handle null.
             if (protocol is IImportedProtocolGmLan)
             {
-                supportedSampleRates = ecu.Connector.GetSupportedSampleRates(ProtocolTypes.PROTOCOL_GMLAN);
+                supportedSampleRates = ecu.Connector.GetSupportedSampleRates(ProtocolTypes.GMLan);
             }
 
             objectTypeName = Resources.PROPERTY_GRID_CAPTION_PROTOCOL_GMLAN;

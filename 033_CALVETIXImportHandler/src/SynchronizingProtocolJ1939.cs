@@ -1,4 +1,5 @@
 using CALVETIX.Acquisition.Model;
+using CALVETIX.Import.Interfaces;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
@@ -40,7 +41,7 @@ namespace CALVETIX.Import.Handler
                         fsxSignalNames += namedObject.Name;
                     }
                     string message = string.Format(Resources.INFORMATION_SIGNALS_NOT_SYNCHRONIZED, fsxSignalNames);
-                    ecu.FireErrorMessage(message, MessageType.INFORMATION, true);
+                    ecu.FireErrorMessage(message, MessageType.Info, true);
                 }
             }
             else

@@ -43,7 +43,7 @@ namespace CALVETIX.Import.Handler
                     }
 
                     var message = string.Format(Resources.INFORMATION_SIGNALS_NOT_SYNCHRONIZED, missingSignalsStr);
-                    ecu.FireErrorMessage(message, Shared.Base.ErrorHandling.MessageType.WARNING, true);
+                    ecu.FireErrorMessage(message, Shared.Base.ErrorHandling.MessageType.Warning, true);
                 }
                
                

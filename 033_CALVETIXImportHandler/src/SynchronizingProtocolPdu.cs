@@ -38,7 +38,7 @@ namespace CALVETIX.Import.Handler
                     // assume only those two exist.
                     switch (transportLayer.AddressType)
                     {
-                        case EthernetAddressType.Ipv4:
+                        case EthernetAddressType.IP4:
                         {
                             if (!ImportHandlerNoUi.ComparePduIpTransportLayers(oldTransportLayer, transportLayer))
                             {
@@ -81,7 +81,7 @@ namespace CALVETIX.Import.Handler
                 // flagged.
                 switch (oldTransportLayer.AddressType)
                 {
-                    case EthernetAddressType.Ipv4:
+                    case EthernetAddressType.IP4:
                     {
                         childs.Add(new SynchronizingPduIp4TransportLayer(ecu, this, (IPduIp4TransportLayer)oldTransportLayer, null, missingSignalHandling, syncByNameOnly));
                         break;

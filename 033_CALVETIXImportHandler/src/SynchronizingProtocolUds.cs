@@ -1,5 +1,6 @@
 namespace CALVETIX.Import.Handler
 {
+    using CALVETIX.Import.Handler.Properties;
     using System;
     using System.Collections.Generic;
     using CALVETIX.Acquisition.Model;
@@ -145,29 +146,29 @@ namespace CALVETIX.Import.Handler
             IUdsProtocol unew = prot as IUdsProtocol;
             IUdsProtocol uold = oldProt as IUdsProtocol;
 
-            this.CompareProperty(PROPERTY_ADDRESSING_MODE, uold.AddressingMode, unew.AddressingMode, Properties.Resources.PROPERTY_GRID_PROTO_PROP_ADDRESSING_MODE);
+            this.CompareProperty(PROPERTY_ADDRESSING_MODE, uold.AddressingMode, unew.AddressingMode, Resources.PROPERTY_GRID_PROTO_PROP_ADDRESSING_MODE);
 
             // A new baudrate of 0 skips the comparison entirely, so no baudrate difference is
             // recorded and there is nothing to reset.
             if (unew.Baudrate > 0)
             {
-                this.CompareProperty(PROPERTY_BAUDRATE, uold.Baudrate, unew.Baudrate, Properties.Resources.PROPERTY_GRID_PROTO_PROP_CAN_BAUDRATE, PropertyValueDisplayFormat.BaudRate);
+                this.CompareProperty(PROPERTY_BAUDRATE, uold.Baudrate, unew.Baudrate, Resources.PROPERTY_GRID_PROTO_PROP_CAN_BAUDRATE, PropertyValueDisplayFormat.BaudRate);
             }
 
             // Addresses and CAN identifiers are shown as 32-bit hex; timeouts are shown in
             // milliseconds.
-            this.CompareProperty(PROPERTY_ECU_ADDRESS, uold.EcuAddr, unew.EcuAddr, Properties.Resources.PROPERTY_GRID_PROTO_PROP_ECU_ADDRESS, PropertyValueDisplayFormat.Hex32);
-            this.CompareProperty(PROPERTY_EXT_RESPONSE_TIMEOUT, uold.ExtResponseTimeoutMs, unew.ExtResponseTimeoutMs, Properties.Resources.PROPERTY_GRID_PROTO_PROP_EXTENDED_RESPONSE_TIMEOUT_MS, PropertyValueDisplayFormat.TimeMs);
-            this.CompareProperty(PROPERTY_RESPONSE_TIMEOUT_MS, uold.ResponseTimeoutMs, unew.ResponseTimeoutMs, Properties.Resources.PROPERTY_GRID_PROTO_PROP_RESPONSE_TIMOUT_MS, PropertyValueDisplayFormat.TimeMs);
-            this.CompareProperty(PROPERTY_TESTER_ADDRESS, uold.TesterAddr, unew.TesterAddr, Properties.Resources.PROPERTY_GRID_PROTO_PROP_TESTER_ADDRESS, PropertyValueDisplayFormat.Hex32);
-            this.CompareProperty(PROPERTY_TESTER_RX_CAN_ID, uold.TesterRxCanID, unew.TesterRxCanID, Properties.Resources.PROPERTY_GRID_PROTO_PROP_TESTER_RX_CAN_ID, PropertyValueDisplayFormat.Hex32);
-            this.CompareProperty(PROPERTY_TESTER_TX_CAN_ID, uold.TesterTxCanID, unew.TesterTxCanID, Properties.Resources.PROPERTY_GRID_PROTO_PROP_TESTER_TX_CAN_ID, PropertyValueDisplayFormat.Hex32);
-            this.CompareProperty(PROPERTY_VERSION, uold.Version, unew.Version, Properties.Resources.PROPERTY_GRID_PROTO_PROP_VERSION);
+            this.CompareProperty(PROPERTY_ECU_ADDRESS, uold.EcuAddr, unew.EcuAddr, Resources.PROPERTY_GRID_PROTO_PROP_ECU_ADDRESS, PropertyValueDisplayFormat.Hex32);
+            this.CompareProperty(PROPERTY_EXT_RESPONSE_TIMEOUT, uold.ExtResponseTimeoutMs, unew.ExtResponseTimeoutMs, Resources.PROPERTY_GRID_PROTO_PROP_EXTENDED_RESPONSE_TIMEOUT_MS, PropertyValueDisplayFormat.TimeMs);
+            this.CompareProperty(PROPERTY_RESPONSE_TIMEOUT_MS, uold.ResponseTimeoutMs, unew.ResponseTimeoutMs, Resources.PROPERTY_GRID_PROTO_PROP_RESPONSE_TIMOUT_MS, PropertyValueDisplayFormat.TimeMs);
+            this.CompareProperty(PROPERTY_TESTER_ADDRESS, uold.TesterAddr, unew.TesterAddr, Resources.PROPERTY_GRID_PROTO_PROP_TESTER_ADDRESS, PropertyValueDisplayFormat.Hex32);
+            this.CompareProperty(PROPERTY_TESTER_RX_CAN_ID, uold.TesterRxCanID, unew.TesterRxCanID, Resources.PROPERTY_GRID_PROTO_PROP_TESTER_RX_CAN_ID, PropertyValueDisplayFormat.Hex32);
+            this.CompareProperty(PROPERTY_TESTER_TX_CAN_ID, uold.TesterTxCanID, unew.TesterTxCanID, Resources.PROPERTY_GRID_PROTO_PROP_TESTER_TX_CAN_ID, PropertyValueDisplayFormat.Hex32);
+            this.CompareProperty(PROPERTY_VERSION, uold.Version, unew.Version, Resources.PROPERTY_GRID_PROTO_PROP_VERSION);
 
             // These three properties use the default display format.
-            this.CompareProperty(PROPERTY_MAX_DLC_REQUIRED, uold.MaxDlcRequired, unew.MaxDlcRequired, Properties.Resources.PROPERTY_GRID_PROTO_PROP_MAX_DLC_REQUIRED);
-            this.CompareProperty(PROPERTY_BLOCK_SIZE, uold.BlockSize, unew.BlockSize, Properties.Resources.PROPERTY_GRID_PROTO_PROP_BLOCK_SIZE);
-            this.CompareProperty(PROPERTY_BLOCK_SIZE_OVERRIDE, uold.BlockSizeOverride, unew.BlockSizeOverride, Properties.Resources.PROPERTY_GRID_PROTO_PROP_BLOCK_SIZE_OVERRIDE);
+            this.CompareProperty(PROPERTY_MAX_DLC_REQUIRED, uold.MaxDlcRequired, unew.MaxDlcRequired, Resources.PROPERTY_GRID_PROTO_PROP_MAX_DLC_REQUIRED);
+            this.CompareProperty(PROPERTY_BLOCK_SIZE, uold.BlockSize, unew.BlockSize, Resources.PROPERTY_GRID_PROTO_PROP_BLOCK_SIZE);
+            this.CompareProperty(PROPERTY_BLOCK_SIZE_OVERRIDE, uold.BlockSizeOverride, unew.BlockSizeOverride, Resources.PROPERTY_GRID_PROTO_PROP_BLOCK_SIZE_OVERRIDE);
         }
     }
 }

@@ -1,5 +1,6 @@
 namespace CALVETIX.Import.Handler
 {
+    using CALVETIX.Import.Handler.Properties;
     using System;
     using System.Collections.Generic;
     using CALVETIX.Acquisition.Model;
@@ -26,7 +27,7 @@ namespace CALVETIX.Import.Handler
         {
             // The caption is set before TestProperties runs, so differences recorded there can
             // already show it.
-            this.objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_PROTOCOL_UDS;
+            this.objectTypeName = Resources.PROPERTY_GRID_CAPTION_PROTOCOL_UDS;
             // TestProperties is virtual and runs from the base constructor, so derived overrides
             // execute before their own constructor bodies; they must rely only on their parameters
             // and static data.

@@ -1,5 +1,6 @@
 namespace CALVETIX.Import.Handler
 {
+    using CALVETIX.Import.Handler.Properties;
     using System.Collections.Generic;
     using CALVETIX.Acquisition.Model;
     using CALVETIX.Shared.Types;
@@ -124,7 +125,7 @@ namespace CALVETIX.Import.Handler
             base.TestProperties(unew, uold);
 
             // Compared last, so the FD difference follows the shared UDS differences.
-            this.CompareProperty(PROPERTY_FD_MAX_DLC, uold.FdMaxDlc, unew.FdMaxDlc, Properties.Resources.PROPERTY_GRID_PROTO_PROP_FD_MAX_DLC);
+            this.CompareProperty(PROPERTY_FD_MAX_DLC, uold.FdMaxDlc, unew.FdMaxDlc, Resources.PROPERTY_GRID_PROTO_PROP_FD_MAX_DLC);
         }
     }
 }

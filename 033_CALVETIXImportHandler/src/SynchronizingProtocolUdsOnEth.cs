@@ -1,5 +1,6 @@
 namespace CALVETIX.Import.Handler
 {
+    using CALVETIX.Import.Handler.Properties;
     using System;
     using System.Collections.Generic;
     using CALVETIX.Acquisition.Model;
@@ -92,12 +93,12 @@ namespace CALVETIX.Import.Handler
             IUdsProtocolEth unew = prot as IUdsProtocolEth;
             IUdsProtocolEth uold = oldProt as IUdsProtocolEth;
 
-            this.CompareProperty(PROPERTY_ADDRESSING_MODE, uold.AddressingMode, unew.AddressingMode, Properties.Resources.PROPERTY_GRID_PROTO_PROP_ADDRESSING_MODE);
+            this.CompareProperty(PROPERTY_ADDRESSING_MODE, uold.AddressingMode, unew.AddressingMode, Resources.PROPERTY_GRID_PROTO_PROP_ADDRESSING_MODE);
 
-            this.CompareProperty(PROPERTY_ECU_ADDRESS, uold.EcuAddr, unew.EcuAddr, Properties.Resources.PROPERTY_GRID_PROTO_PROP_ECU_ADDRESS, PropertyValueDisplayFormat.Hex32);
-            this.CompareProperty(PROPERTY_EXT_RESPONSE_TIMEOUT, uold.ExtResponseTimeoutMs, unew.ExtResponseTimeoutMs, Properties.Resources.PROPERTY_GRID_PROTO_PROP_EXTENDED_RESPONSE_TIMEOUT_MS, PropertyValueDisplayFormat.TimeMs);
-            this.CompareProperty(PROPERTY_RESPONSE_TIMEOUT_MS, uold.ResponseTimeoutMs, unew.ResponseTimeoutMs, Properties.Resources.PROPERTY_GRID_PROTO_PROP_RESPONSE_TIMOUT_MS, PropertyValueDisplayFormat.TimeMs);
-            this.CompareProperty(PROPERTY_VERSION, uold.Version, unew.Version, Properties.Resources.PROPERTY_GRID_PROTO_PROP_VERSION);
+            this.CompareProperty(PROPERTY_ECU_ADDRESS, uold.EcuAddr, unew.EcuAddr, Resources.PROPERTY_GRID_PROTO_PROP_ECU_ADDRESS, PropertyValueDisplayFormat.Hex32);
+            this.CompareProperty(PROPERTY_EXT_RESPONSE_TIMEOUT, uold.ExtResponseTimeoutMs, unew.ExtResponseTimeoutMs, Resources.PROPERTY_GRID_PROTO_PROP_EXTENDED_RESPONSE_TIMEOUT_MS, PropertyValueDisplayFormat.TimeMs);
+            this.CompareProperty(PROPERTY_RESPONSE_TIMEOUT_MS, uold.ResponseTimeoutMs, unew.ResponseTimeoutMs, Resources.PROPERTY_GRID_PROTO_PROP_RESPONSE_TIMOUT_MS, PropertyValueDisplayFormat.TimeMs);
+            this.CompareProperty(PROPERTY_VERSION, uold.Version, unew.Version, Resources.PROPERTY_GRID_PROTO_PROP_VERSION);
         }
     }
 }

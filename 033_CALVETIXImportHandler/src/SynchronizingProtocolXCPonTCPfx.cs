@@ -43,7 +43,7 @@ namespace CALVETIX.Import.Handler
             : base(ecu, protocol, oldProtocol, ImporterObjectType.PROTOCOL_XCPonIxxatFlexRay, missingSignalHandling)
         {
             // Set before Init so recorded differences carry this converter's caption.
-            this.objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_PROTOCOL_XCP_IXXAT_FLEXRAY;
+            this.objectTypeName = Resources.PROPERTY_GRID_CAPTION_PROTOCOL_XCP_IXXAT_FLEXRAY;
             this.Init(protocol, oldProtocol);
         }
 
@@ -55,7 +55,7 @@ namespace CALVETIX.Import.Handler
         protected override void InitSampleRates(SynchronizingEcu ecu)
         {
             // Sample rates come from the connector for the XcpOnTCPfx protocol type.
-            this.supportedSampleRates = ecu.Connector.GetSupportedSampleRates(ProtocolTypes.XcpOnTCPfx);
+            this.supportedSampleRates = ecu.Connector.GetSupportedSampleRates(ProtocolTypes.XCPonTCPfx);
         }
 
         #endregion
@@ -152,10 +152,10 @@ namespace CALVETIX.Import.Handler
         /// <summary>Compares all Transport Layer properties.</summary>
         private void TestTransportLayerProperties(IXcpProtocolIxxatFlexRay protocol, IXcpProtocolIxxatFlexRay oldProtocol)
         {
-            this.CompareProperty(PROPERTY_CONVERTER_VERSION, oldProtocol.ConverterVersion, protocol.ConverterVersion, Properties.Resources.PROPERTY_GRID_PROTO_PROP_CONVERTER_VERSION);
-            this.CompareProperty(PROPERTY_FIRMWARE_FILE_PATH, oldProtocol.FirmwareFilePath, protocol.FirmwareFilePath, Properties.Resources.PROPERTY_GRID_PROTO_PROP_FIRMWARE_FILE_PATH);
-            this.CompareProperty(PROPERTY_XCP_MODULE_VERSION, oldProtocol.XcpModuleVersion, protocol.XcpModuleVersion, Properties.Resources.PROPERTY_GRID_PROTO_PROP_XCP_MODULE_VERSION);
-            this.CompareProperty(PROPERTY_TRANSPORT_LAYER_VERSION, oldProtocol.TransportLayerVersion, protocol.TransportLayerVersion, Properties.Resources.PROPERTY_GRID_PROTO_PROP_TRANSPORT_LAYER_VERSION);
+            this.CompareProperty(PROPERTY_CONVERTER_VERSION, oldProtocol.ConverterVersion, protocol.ConverterVersion, Resources.PROPERTY_GRID_PROTO_PROP_CONVERTER_VERSION);
+            this.CompareProperty(PROPERTY_FIRMWARE_FILE_PATH, oldProtocol.FirmwareFilePath, protocol.FirmwareFilePath, Resources.PROPERTY_GRID_PROTO_PROP_FIRMWARE_FILE_PATH);
+            this.CompareProperty(PROPERTY_XCP_MODULE_VERSION, oldProtocol.XcpModuleVersion, protocol.XcpModuleVersion, Resources.PROPERTY_GRID_PROTO_PROP_XCP_MODULE_VERSION);
+            this.CompareProperty(PROPERTY_TRANSPORT_LAYER_VERSION, oldProtocol.TransportLayerVersion, protocol.TransportLayerVersion, Resources.PROPERTY_GRID_PROTO_PROP_TRANSPORT_LAYER_VERSION);
         }
 
         #endregion

@@ -1,5 +1,4 @@
 using CALVETIX.Acquisition.Model;
-using CALVETIX.IOI;
 using CALVETIX.Import.Handler.Properties;
 using CALVETIX.Import.Interfaces;
 using CALVETIX.Shared.Base;

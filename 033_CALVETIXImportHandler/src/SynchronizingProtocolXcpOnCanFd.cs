@@ -65,7 +65,7 @@ namespace CALVETIX.Import.Handler
         {
             // The CAN FD sample rate list is used instead of the plain CAN one set by the base
             // class.
-            this.supportedSampleRates = ecu.Connector.GetSupportedSampleRates(Shared.Types.ProtocolTypes.XCPonCANfd);
+            this.supportedSampleRates = ecu.Connector.GetSupportedSampleRates(Shared.Types.ProtocolTypes.XCPonCANFD);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 namespace CALVETIX.Import.Handler
 {
+    using CALVETIX.Import.Handler.Properties;
     using System.Collections.Generic;
     using CALVETIX.Acquisition.Model;
     using CALVETIX.Import.Interfaces;
@@ -51,7 +52,7 @@ namespace CALVETIX.Import.Handler
             : base(ecu, protocol, oldProtocol, ImporterObjectType.PROTOCOL_XCPonFlexRay, missingSignalHandling)
         {
             // Set before Init so differences recorded during comparison carry the FlexRay caption.
-            this.objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_PROTOCOL_XCP_FLEXRAY;
+            this.objectTypeName = Resources.PROPERTY_GRID_CAPTION_PROTOCOL_XCP_FLEXRAY;
             // Runs the base XCP comparison first, then the FlexRay transport layer comparison.
             this.Init(protocol, oldProtocol);
         }
@@ -65,7 +66,7 @@ namespace CALVETIX.Import.Handler
         {
             // Sample rates are taken from the connector for XCP on FlexRay, not from the protocol
             // object.
-            this.supportedSampleRates = ecu.Connector.GetSupportedSampleRates(ProtocolTypes.XcpOnFlexRay);
+            this.supportedSampleRates = ecu.Connector.GetSupportedSampleRates(ProtocolTypes.XCPonFlexRay);
         }
 
         #endregion
@@ -168,15 +169,15 @@ namespace CALVETIX.Import.Handler
         /// <summary>Compares all Transport Layer properties.</summary>
         private void TestTransportLayerProperties(IXcpProtocolFlexRay protocol, IXcpProtocolFlexRay oldProtocol)
         {
-            this.CompareProperty(PROPERTY_CLUSTER_ID, oldProtocol.ClusterId, protocol.ClusterId, Properties.Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_CLUSTER_ID);
-            this.CompareProperty(PROPERTY_FIBEX_FILE_NAME, oldProtocol.FibexFileName, protocol.FibexFileName, Properties.Resources.PROPERTY_GRID_PROTO_PROP_FIBEX_FILE_NAME);
-            this.CompareProperty(PROPERTY_HEADER_FORMAT, oldProtocol.HeaderFormat, protocol.HeaderFormat, Properties.Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_HEADER_FORMAT);
-            this.CompareProperty(PROPERTY_NAX, oldProtocol.Nax, protocol.Nax, Properties.Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_NAX);
-            this.CompareProperty(PROPERTY_PACKET_ALIGNMENT, oldProtocol.PacketAlignment, protocol.PacketAlignment, Properties.Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_PACKET_ALIGNMENT);
-            this.CompareProperty(PROPERTY_T1, oldProtocol.T1, protocol.T1, Properties.Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_T1);
+            this.CompareProperty(PROPERTY_CLUSTER_ID, oldProtocol.ClusterId, protocol.ClusterId, Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_CLUSTER_ID);
+            this.CompareProperty(PROPERTY_FIBEX_FILE_NAME, oldProtocol.FibexFileName, protocol.FibexFileName, Resources.PROPERTY_GRID_PROTO_PROP_FIBEX_FILE_NAME);
+            this.CompareProperty(PROPERTY_HEADER_FORMAT, oldProtocol.HeaderFormat, protocol.HeaderFormat, Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_HEADER_FORMAT);
+            this.CompareProperty(PROPERTY_NAX, oldProtocol.Nax, protocol.Nax, Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_NAX);
+            this.CompareProperty(PROPERTY_PACKET_ALIGNMENT, oldProtocol.PacketAlignment, protocol.PacketAlignment, Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_PACKET_ALIGNMENT);
+            this.CompareProperty(PROPERTY_T1, oldProtocol.T1, protocol.T1, Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_T1);
             // The transport layer version is compared here but has no case in ResetProperty, so
             // its reset goes to the base class.
-            this.CompareProperty(PROPERTY_TRANSPORT_LAYER_VERSION, oldProtocol.TransportLayerVersion, protocol.TransportLayerVersion, Properties.Resources.PROPERTY_GRID_PROTO_PROP_TRANSPORT_LAYER_VERSION);
+            this.CompareProperty(PROPERTY_TRANSPORT_LAYER_VERSION, oldProtocol.TransportLayerVersion, protocol.TransportLayerVersion, Resources.PROPERTY_GRID_PROTO_PROP_TRANSPORT_LAYER_VERSION);
         }
 
         #endregion

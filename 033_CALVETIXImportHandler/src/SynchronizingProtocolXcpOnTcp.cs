@@ -35,7 +35,7 @@ namespace CALVETIX.Import.Handler
             : base(ecu, protocol, oldProtocol, ImporterObjectType.PROTOCOL_XCPonTCP, missingSignalHandling)
         {
             // Set before Init so recorded differences carry the TCP caption.
-            this.objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_PROTOCOL_XCP_TCP;
+            this.objectTypeName = Resources.PROPERTY_GRID_CAPTION_PROTOCOL_XCP_TCP;
             this.Init(protocol, oldProtocol);
         }
 
@@ -47,7 +47,7 @@ namespace CALVETIX.Import.Handler
         protected override void InitSampleRates(SynchronizingEcu ecu)
         {
             // Sample rates are looked up under the TCP protocol type.
-            this.supportedSampleRates = ecu.Connector.GetSupportedSampleRates(ProtocolTypes.TCP);
+            this.supportedSampleRates = ecu.Connector.GetSupportedSampleRates(ProtocolTypes.XCPonTCP);
         }
 
         #endregion

@@ -35,7 +35,7 @@ namespace CALVETIX.Import.Handler
             : base(ecu, protocol, oldProtocol, ImporterObjectType.PROTOCOL_XCPonUDP, missingSignalHandling)
         {
             // Set before Init so recorded differences carry the UDP caption.
-            this.objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_PROTOCOL_XCP_UDP;
+            this.objectTypeName = Resources.PROPERTY_GRID_CAPTION_PROTOCOL_XCP_UDP;
             this.Init(protocol, oldProtocol);
         }
 
@@ -47,7 +47,7 @@ namespace CALVETIX.Import.Handler
         protected override void InitSampleRates(SynchronizingEcu ecu)
         {
             // Sample rates are looked up under the UDP protocol type.
-            this.supportedSampleRates = ecu.Connector.GetSupportedSampleRates(ProtocolTypes.UDP);
+            this.supportedSampleRates = ecu.Connector.GetSupportedSampleRates(ProtocolTypes.XCPonUDP);
         }
 
         #endregion

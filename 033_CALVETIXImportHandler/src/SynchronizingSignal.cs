@@ -130,8 +130,8 @@ namespace CALVETIX.Import.Handler
             // true back to Generated and false to Read, so any other direction value is restored
             // as Read.
             CompareProperty(PROPERTY_DATA_DIRECTION, 
-                (oldSignal.DataDirection == CALVETIX.Shared.Types.DataDirection.Generated), 
-                (signal.DataDirection == CALVETIX.Shared.Types.DataDirection.Generated), Resources.PROPERTY_GRID_SIGNAL_PROP_DATA_DIRECTION);
+                (oldSignal.DataDirection == CALVETIX.Shared.Types.DataDirection.OUTPUT), 
+                (signal.DataDirection == CALVETIX.Shared.Types.DataDirection.OUTPUT), Resources.PROPERTY_GRID_SIGNAL_PROP_DATA_DIRECTION);
 
             // Display identifiers are only compared when both signals are IImportedSignal;
             // otherwise no display identifier entry is produced.
@@ -223,7 +223,7 @@ namespace CALVETIX.Import.Handler
                     ((IImportedSignal)prop.ImporterObject).DisplayIdentifier = (String)prop.OldValue;
                     break;
                 case PROPERTY_DATA_DIRECTION:
-                    ((IImportedSignal)prop.ImporterObject).DataDirection = ((Boolean)prop.OldValue) ? CALVETIX.Shared.Types.DataDirection.Generated : CALVETIX.Shared.Types.DataDirection.Read;
+                    ((IImportedSignal)prop.ImporterObject).DataDirection = ((Boolean)prop.OldValue) ? CALVETIX.Shared.Types.DataDirection.OUTPUT : CALVETIX.Shared.Types.DataDirection.INPUT;
                     break;
             }
 		}
@@ -284,7 +284,7 @@ namespace CALVETIX.Import.Handler
             {
                 case TransformationMode.FactorOffset:
                     return Resources.SCALING_TYPE_NAME_FACTOR_OFFSET;
-                case TransformationMode.CompuMethodTable:
+                case TransformationMode.InterpolationTable:
                     return Resources.SCALING_TYPE_NAME_COMPUTAB;
                 case TransformationMode.VerbalTable:
                     return Resources.SCALING_TYPE_NAME_VTAB;
@@ -437,7 +437,7 @@ namespace CALVETIX.Import.Handler
                 case TransformationMode.FactorOffset:
                     CompareFactorOffsetScaling(scaling, oldScaling);
                     break;
-                case TransformationMode.CompuMethodTable:
+                case TransformationMode.InterpolationTable:
                     CompareCompuTabScaling(scaling, oldScaling);
                     break;
                 case TransformationMode.VerbalTable:

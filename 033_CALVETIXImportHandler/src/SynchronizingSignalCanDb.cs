@@ -1,5 +1,6 @@
 namespace CALVETIX.Import.Handler
 {
+    using CALVETIX.Import.Handler.Properties;
     using System.Collections.Generic;
     using CALVETIX.Acquisition.Model;
     using CALVETIX.Import.Interfaces;
@@ -19,7 +20,7 @@ namespace CALVETIX.Import.Handler
         protected internal SynchronizingSignalCanDb(SynchronizingCanMessage message, ICanDBSignal signal, ICanDBSignal oldSignal)
             : base(signal, message, oldSignal as ISynchronizableImporterObject, ImporterObjectType.SIGNAL_CANDB)
         {
-            this.objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_SIGNAL_CANDB;
+            this.objectTypeName = Resources.PROPERTY_GRID_CAPTION_SIGNAL_CANDB;
             this.TestProperties(signal, oldSignal);
         }
 
@@ -29,7 +30,7 @@ namespace CALVETIX.Import.Handler
         protected internal SynchronizingSignalCanDb(SynchronizingPdu pdu, ICanDBSignal signal, ICanDBSignal oldSignal)
             : base(signal, pdu, oldSignal as ISynchronizableImporterObject, ImporterObjectType.SIGNAL_CANDB)
         {
-            this.objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_SIGNAL_CANDB;
+            this.objectTypeName = Resources.PROPERTY_GRID_CAPTION_SIGNAL_CANDB;
             this.TestProperties(signal, oldSignal);
         }
         #endregion
@@ -109,11 +110,11 @@ namespace CALVETIX.Import.Handler
                 // oldSignal must not be null here or in the comparisons below.
                 if (signal.Cyclic || oldSignal.Cyclic)
                 {
-                    this.CompareProperty(PROPERTY_SAMPLING_RATE, oldSignal.SamplingRate, signal.SamplingRate, Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_SAMPLING_RATE);
+                    this.CompareProperty(PROPERTY_SAMPLING_RATE, oldSignal.SamplingRate, signal.SamplingRate, Resources.PROPERTY_GRID_SIGNAL_PROP_SAMPLING_RATE);
                 }
             }
-            this.CompareProperty(PROPERTY_CYCLIC, oldSignal.Cyclic, signal.Cyclic, Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_CYCLIC);
-            this.CompareProperty(PROPERTY_UPDATE_BIT_POSITION, oldSignal.UpdateBitPosition, signal.UpdateBitPosition, Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_UPDATE_BIT_POSITION);
+            this.CompareProperty(PROPERTY_CYCLIC, oldSignal.Cyclic, signal.Cyclic, Resources.PROPERTY_GRID_SIGNAL_PROP_CYCLIC);
+            this.CompareProperty(PROPERTY_UPDATE_BIT_POSITION, oldSignal.UpdateBitPosition, signal.UpdateBitPosition, Resources.PROPERTY_GRID_SIGNAL_PROP_UPDATE_BIT_POSITION);
         }
         #endregion
 

@@ -1,5 +1,6 @@
 namespace CALVETIX.Import.Handler
 {
+    using CALVETIX.Import.Handler.Properties;
     using System.Collections.Generic;
     using CALVETIX.Acquisition.Model;
     using CALVETIX.Import.Interfaces;
@@ -38,7 +39,7 @@ namespace CALVETIX.Import.Handler
         public SynchronizingSignalCcp(SynchronizingProtocolCcp protocol, ICcpSignal signal, ICcpSignal oldSignal)
             : base(signal, protocol, oldSignal as ISynchronizableImporterObject, ImporterObjectType.SIGNAL_CCP)
         {
-            this.objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_SIGNAL_CCP;
+            this.objectTypeName = Resources.PROPERTY_GRID_CAPTION_SIGNAL_CCP;
             this.TestProperties(signal, oldSignal);
         }
 
@@ -122,11 +123,11 @@ namespace CALVETIX.Import.Handler
 
             // The rebased old address is stored as OldValue, so resetting writes the array start
             // address, not the element's own address.
-            this.CompareProperty(PROPERTY_ADDRESS, oldAddress, signal.Address, Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_ADDRESS, PropertyValueDisplayFormat.Hex32);
-            this.CompareProperty(PROPERTY_ADDRESS_EXTENSION, oldSignal.AddressExt, signal.AddressExt, Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_ADDRESS_EXTENSION);
-            this.CompareProperty(PROPERTY_BIT_OPERATION_SHIFT_MODE, oldSignal.BitOperationMode, signal.BitOperationMode, Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_BIT_OPERATION_SHIFT_MODE);
-            this.CompareProperty(PROPERTY_BIT_OPERATION_SHIFT_COUNT, oldSignal.ShiftCount, signal.ShiftCount, Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_BIT_OPERATION_SHIFT_COUNT);
-            this.CompareProperty(PROPERTY_BIT_OPERATION_SIGN_EXTEND, oldSignal.SignExtend, signal.SignExtend, Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_BIT_OPERATION_SIGN_EXTEND);
+            this.CompareProperty(PROPERTY_ADDRESS, oldAddress, signal.Address, Resources.PROPERTY_GRID_SIGNAL_PROP_ADDRESS, PropertyValueDisplayFormat.Hex32);
+            this.CompareProperty(PROPERTY_ADDRESS_EXTENSION, oldSignal.AddressExt, signal.AddressExt, Resources.PROPERTY_GRID_SIGNAL_PROP_ADDRESS_EXTENSION);
+            this.CompareProperty(PROPERTY_BIT_OPERATION_SHIFT_MODE, oldSignal.BitOperationMode, signal.BitOperationMode, Resources.PROPERTY_GRID_SIGNAL_PROP_BIT_OPERATION_SHIFT_MODE);
+            this.CompareProperty(PROPERTY_BIT_OPERATION_SHIFT_COUNT, oldSignal.ShiftCount, signal.ShiftCount, Resources.PROPERTY_GRID_SIGNAL_PROP_BIT_OPERATION_SHIFT_COUNT);
+            this.CompareProperty(PROPERTY_BIT_OPERATION_SIGN_EXTEND, oldSignal.SignExtend, signal.SignExtend, Resources.PROPERTY_GRID_SIGNAL_PROP_BIT_OPERATION_SIGN_EXTEND);
         }
         #endregion
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using CALVETIX.Import.Handler.Properties;
 using CALVETIX.Shared.Types;
 using CALVETIX.Acquisition.Model;
+using CALVETIX.Import.Interfaces;
 
 namespace CALVETIX.Import.Handler
 {

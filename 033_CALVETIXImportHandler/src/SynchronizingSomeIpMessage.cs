@@ -4,6 +4,7 @@ namespace CALVETIX.Import.Handler
 
     #region Using System
 
+    using CALVETIX.Import.Handler.Properties;
     using System.Collections.Generic;
 
     #endregion
@@ -70,7 +71,7 @@ namespace CALVETIX.Import.Handler
             MissingSignalHandling missingSignalHandling)
             : base(message, layer, oldMessage as ISynchronizableImporterObject, ImporterObjectType.MESSAGE_SOME_IP)
         {
-            this.objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE_SOME_IP;
+            this.objectTypeName = Resources.PROPERTY_GRID_CAPTION_MESSAGE_SOME_IP;
             // With an earlier message, differences are recorded first, and then the signals are
             // paired.
             if (oldMessage != null)
@@ -104,7 +105,7 @@ namespace CALVETIX.Import.Handler
             ISomeIpMessageImporter oldMessage)
             : base(message, layer, oldMessage as ISynchronizableImporterObject, ImporterObjectType.MESSAGE_SOME_IP)
         {
-            this.objectTypeName = Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE_SOME_IP;
+            this.objectTypeName = Resources.PROPERTY_GRID_CAPTION_MESSAGE_SOME_IP;
             if (oldMessage != null)
             {
                 this.TestProperties(message, oldMessage);
@@ -182,26 +183,26 @@ namespace CALVETIX.Import.Handler
                 PROPERTY_MESSAGE_ID,
                 oldMessage.MessageId,
                 message.MessageId,
-                Properties.Resources.PROPERTY_GRID_MESSAGE_MESSAGE_ID,
+                Resources.PROPERTY_GRID_MESSAGE_MESSAGE_ID,
                 PropertyValueDisplayFormat.Hex32);
 
             this.CompareProperty(
                 PROPERTY_COMMENT,
                 oldMessage.Comment,
                 message.Comment,
-                Properties.Resources.PROPERTY_GRID_MESSAGE_COMMENT);
+                Resources.PROPERTY_GRID_MESSAGE_COMMENT);
 
             this.CompareProperty(
                 PROPERTY_LENGTH,
                 oldMessage.Length,
                 message.Length,
-                Properties.Resources.PROPERTY_GRID_MESSAGE_LENGTH);
+                Resources.PROPERTY_GRID_MESSAGE_LENGTH);
 
             this.CompareProperty(
                 PROPERTY_CYCLIC,
                 oldMessage.Cyclic,
                 message.Cyclic,
-                Properties.Resources.PROPERTY_GRID_MESSAGE_IS_CYCLIC);
+                Resources.PROPERTY_GRID_MESSAGE_IS_CYCLIC);
         }
 
         private void HandleSignals(

@@ -58,25 +58,30 @@ namespace CALVETIX.Shared.Base.ErrorHandling
                     return;
                 }
 
-                if (File.Exists(logFile) && new FileInfo(logFile).Length > maxSize)
-                {
-                    for (int i = maxFiles; i > 0; i--)
-                    {
-                        string older = logFile + "." + i;
-                        string newer = i > 1 ? logFile + "." + (i - 1) : logFile;
-                        if (File.Exists(older))
-                        {
-                            File.Delete(older);
-                        }
-                        if (File.Exists(newer))
-                        {
-                            File.Move(newer, older);
-                        }
-                    }
-                }
-
+                RollOver(logFile, maxSize, maxFiles);
                 File.AppendAllText(logFile, string.Format("{0:yyyy-MM-dd HH:mm:ss}\t{1}\t{2}\t{3}{4}",
                     message.Time, message.Type, message.Source, message.Text, Environment.NewLine));
+            }
+        }
+
+        /// <summary>Keeps a file grown past maxSize as file.1 ... file.maxFiles, the oldest dropped.</summary>
+        internal static void RollOver(string file, long maxSize, int maxFiles)
+        {
+            if (File.Exists(file) && new FileInfo(file).Length > maxSize)
+            {
+                for (int i = maxFiles; i > 0; i--)
+                {
+                    string older = file + "." + i;
+                    string newer = i > 1 ? file + "." + (i - 1) : file;
+                    if (File.Exists(older))
+                    {
+                        File.Delete(older);
+                    }
+                    if (File.Exists(newer))
+                    {
+                        File.Move(newer, older);
+                    }
+                }
             }
         }
     }

@@ -294,7 +294,7 @@ namespace CALVETIX.Import.Handler.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Signal [{0}] is not syncronized because of incompatible datatype [{1}]..
+        ///   Looks up a localized string similar to Signal [{0}] is not syncronized because of an incompatible datatype..
         /// </summary>
         internal static string ERROR_SIGNAL_NOT_SYNCRONIZABLE_DUE_TO_SPECIFIC_DATATYPE {
             get {
@@ -420,7 +420,7 @@ namespace CALVETIX.Import.Handler.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Moving signal [{0}] from Message [{1}] to PDU [{2}] with start bit [{3}], byte order [{4}] and position in PDU [{5}]..
+        ///   Looks up a localized string similar to Moving signal [{0}] from Message [{1}] to PDU [{2}]..
         /// </summary>
         internal static string INFORMATION_SIGNAL_MOVED_FROM_MESSAGE_TO_PDU {
             get {
@@ -429,7 +429,7 @@ namespace CALVETIX.Import.Handler.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Moving signal [{0}] from PDU [{1}] with start bit [{2}], byte order [{3}] and position in PDU [{4}] to Message [{5}]..
+        ///   Looks up a localized string similar to Moving signal [{0}] from PDU [{1}] to Message [{2}]..
         /// </summary>
         internal static string INFORMATION_SIGNAL_MOVED_FROM_PDU_TO_MESSAGE {
             get {
@@ -438,7 +438,7 @@ namespace CALVETIX.Import.Handler.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Moving signal [{0}] from PDU [{1}] with start bit [{2}], byte order [{3}] and position in PDU [{4}] to PDU [{5}] with start bit [{6}] and position in PDU [{7}]..
+        ///   Looks up a localized string similar to Moving signal [{0}] from PDU [{1}] to PDU [{2}]..
         /// </summary>
         internal static string INFORMATION_SIGNAL_MOVED_FROM_PDU_TO_PDU {
             get {
@@ -501,7 +501,7 @@ namespace CALVETIX.Import.Handler.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Protocol [{0}] ({1}%)....
+        ///   Looks up a localized string similar to Protocol [{0}]....
         /// </summary>
         internal static string MESSAGE_PROGRESS_PROTOCOL {
             get {
@@ -510,7 +510,7 @@ namespace CALVETIX.Import.Handler.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Protocol [{0}] on ECU/Variant [{1}] contained {2} signals..
+        ///   Looks up a localized string similar to Protocol [{0}] contained {1} signals..
         /// </summary>
         internal static string MESSAGE_PROTOCOL_SIGNAL_COUNT {
             get {
@@ -3804,7 +3804,7 @@ namespace CALVETIX.Import.Handler.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Signal [{0}] has unusual address [{1}] and is therefore corrected to [{2}]..
+        ///   Looks up a localized string similar to Signal [{0}] has an unusual address and is therefore corrected..
         /// </summary>
         internal static string WARNING_UNUSUAL_ADDRESS_FOR_16_BIT_SIGNAL {
             get {
@@ -3813,7 +3813,7 @@ namespace CALVETIX.Import.Handler.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Signal [{0}] has unusual address [{1}] and is therefore corrected to [{2}]..
+        ///   Looks up a localized string similar to Signal [{0}] has an unusual address and is therefore corrected..
         /// </summary>
         internal static string WARNING_UNUSUAL_ADDRESS_FOR_32_BIT_SIGNAL {
             get {
@@ -3822,7 +3822,7 @@ namespace CALVETIX.Import.Handler.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Signal [{0}] has unusual address [{1}] and is therefore corrected to [{2}]..
+        ///   Looks up a localized string similar to Signal [{0}] has an unusual address and is therefore corrected..
         /// </summary>
         internal static string WARNING_UNUSUAL_ADDRESS_FOR_64_BIT_SIGNAL {
             get {

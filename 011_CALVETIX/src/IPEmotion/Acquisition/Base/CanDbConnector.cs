@@ -16,13 +16,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
             get
             {
-                return ProtocolTypes.CAN | ProtocolTypes.CANFD;
+                return ProtocolTypes.FreeRunning;
             }
         }
 
         public override CharacteristicSupport SupportsCharacteristics(ProtocolTypes proto)
         {
-            return CharacteristicSupport.Castable;
+            return CharacteristicSupport.AsMeasurement;
         }
 
         /// <summary>
@@ -35,34 +35,20 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         
         /// <summary>
         /// Only exact single flag values match; combined flags fall to default and return false.
-        /// J1939 and LOGSEQ variants report no event triggered signals.
+        /// J1939 reports no event triggered signals.
         /// </summary>
         public override bool SupportsEventTriggeredSignals(ProtocolTypes protoType) {
             switch (protoType) {
-                case ProtocolTypes.CAN:
+                case ProtocolTypes.FreeRunning:
                     return true;
                 case ProtocolTypes.J1939:
                     return false;
-                case ProtocolTypes.UDS_OVER_CAN:
+                case ProtocolTypes.UDS:
                     return true;
-                case ProtocolTypes.LOGSEQ_OVER_CAN:
-                    return false;
                 case ProtocolTypes.LIN:
                     return true;
-                case ProtocolTypes.UDS_OVER_LIN:
+                case ProtocolTypes.UDSonCANFD:
                     return true;
-                case ProtocolTypes.CCP_OVER_LIN:
-                    return true;
-                case ProtocolTypes.LOGSEQ_OVER_LIN:
-                    return false;
-                case ProtocolTypes.CANFD:
-                    return true;
-                case ProtocolTypes.J1939FD:
-                    return false;
-                case ProtocolTypes.UDS_OVER_CANFD:
-                    return true;
-                case ProtocolTypes.LOGSEQ_OVER_CANFD:
-                    return false;
                 default:
                     return false;
             }

@@ -22,6 +22,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         /// </summary>
         public string A2LFile { get; set; }
 
+        public string EcuKey { get; set; }
+
         /// <summary>
         /// Read-write property.
         /// Import-Quelle.

@@ -572,11 +572,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             {
                 // Keys of the SortedDictionary are unique and kept in ascending order; adding a
                 // key that is already present throws ArgumentException.
-                get { return TransformationMode.CompuTab; }
+                get { return TransformationMode.InterpolationTable; }
                 set 
                 {
                     // Only CompuTab is accepted; setting CompuTab again does nothing.
-                    if (value != TransformationMode.CompuTab)
+                    if (value != TransformationMode.InterpolationTable)
                         throw new ApplicationException("Unsupported transformation mode for CompuTab");
                 }
             }
@@ -608,7 +608,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             /// <summary>
             /// Starts as SimpleVTab so a new table is valid before the mode is set.
             /// </summary>
-            private TransformationMode _transformationMode = TransformationMode.SimpleVTab;
+            private TransformationMode _transformationMode = TransformationMode.VerbalTable;
             /// <summary>
             /// Readonly so the instance is never swapped; Clear empties it in place and entries
             /// stay in the order they were created.
@@ -665,8 +665,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                 set
                 {
                     // Only the two VTab modes are accepted; on any other value the old mode stays.
-                    if (value != TransformationMode.SimpleVTab &&
-                        value != TransformationMode.VTabRange)
+                    if (value != TransformationMode.VerbalTable &&
+                        value != TransformationMode.VerbalTableRange)
                         throw new ApplicationException("Unsupported transformation mode for VTab");
                     _transformationMode = value;
                 }
@@ -792,6 +792,37 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                 return retVal;
             }
         }
+        public ICanDBSignal CreateCanDBDynamicPDUSignal() => throw new NotAvailableException(this, "CreateCanDBDynamicPDUSignal");
+        /// <summary>
+        /// Null: no diagnostic signals; the import handler asks this to learn whether it imports them.
+        /// </summary>
+        public IDiagnosticJobParameter CreateDiagnosticJobParameterSignal() => null;
+        public IDiagnosticNegativeResponse CreateDiagnosticNegativeResponse() => throw new NotAvailableException(this, "CreateDiagnosticNegativeResponse");
+        public IDiagnosticPositiveResponse CreateDiagnosticPositiveResponse() => throw new NotAvailableException(this, "CreateDiagnosticPositiveResponse");
+        public IDiagnosticResponseParameter CreateDiagnosticResponseParameter() => throw new NotAvailableException(this, "CreateDiagnosticResponseParameter");
+        public IDiagnosticTroubleCode CreateDiagnosticTroubleCode() => throw new NotAvailableException(this, "CreateDiagnosticTroubleCode");
+        public IDltMessage CreateDltMessage() => throw new NotAvailableException(this, "CreateDltMessage");
+        public IDltProtocolTcp CreateDltProtocolTcp(IEcu ecu) => throw new NotAvailableException(this, "CreateDltProtocolTcp");
+        public IDltProtocolUdp CreateDltProtocolUdp(IEcu ecu) => throw new NotAvailableException(this, "CreateDltProtocolUdp");
+        public IDltSignal CreateDltSignal() => throw new NotAvailableException(this, "CreateDltSignal");
+        public IDtcDop CreateDtcDop() => throw new NotAvailableException(this, "CreateDtcDop");
+        public IFlexRaySignal CreateFlexRayDynamicPDUSignal() => throw new NotAvailableException(this, "CreateFlexRayDynamicPDUSignal");
+        public IFlexRaySignalMultiCycle CreateFlexRaySignalMultiCycle() => throw new NotAvailableException(this, "CreateFlexRaySignalMultiCycle");
+        public IGmLanProtocol CreateGmLanProtocol(IEcu ecu) => throw new NotAvailableException(this, "CreateGmLanProtocol");
+        public IGmLanExSignal CreateGmLanSignal() => throw new NotAvailableException(this, "CreateGmLanSignal");
+        public ITransmissionClass CreateGmLanTransmissionClass(TransmissionCategory category) => throw new NotAvailableException(this, "CreateGmLanTransmissionClass");
+        public IPdu CreatePdu() => throw new NotAvailableException(this, "CreatePdu");
+        public IPduIpTransportLayer CreatePduIpTransportLayer(EthernetAddressType ipType) => throw new NotAvailableException(this, "CreatePduIpTransportLayer");
+        public IPduMessage CreatePduMessage() => throw new NotAvailableException(this, "CreatePduMessage");
+        public IPduProtocol CreatePduProtocol(IEcu ecu) => throw new NotAvailableException(this, "CreatePduProtocol");
+        public IPduSignal CreatePduSignal() => throw new NotAvailableException(this, "CreatePduSignal");
+        public ISomeIpMessage CreateSomeIpMessage() => throw new NotAvailableException(this, "CreateSomeIpMessage");
+        public ISomeIpProtocol CreateSomeIpProtocol(IEcu ecu) => throw new NotAvailableException(this, "CreateSomeIpProtocol");
+        public ISomeIpSignal CreateSomeIpSignal() => throw new NotAvailableException(this, "CreateSomeIpSignal");
+        public ISomeIpTransportLayer CreateSomeIpTransportLayer(EthernetAddressType ipType) => throw new NotAvailableException(this, "CreateSomeIpTransportLayer");
+        public IUdsProtocolCanFd CreateUdsProtocolCanFd(IEcu ecu) => throw new NotAvailableException(this, "CreateUdsProtocolCanFd");
+        public IUdsProtocolEth CreateUdsProtocolEth(IEcu ecu) => throw new NotAvailableException(this, "CreateUdsProtocolEth");
+        public IXcpProtocolCanFd CreateXcpProtocolCanFd(IEcu ecu) => throw new NotAvailableException(this, "CreateXcpProtocolCanFd");
         #endregion
     }
 }

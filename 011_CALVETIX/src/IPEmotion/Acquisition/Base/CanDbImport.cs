@@ -4,7 +4,6 @@ using CALVETIX.Shared;
 using CALVETIX.Shared.Types;
 using CALVETIX.Import.Handler;
 using CALVETIX.Acquisition.Model;
-using CALVETIX.Import.CanDbImporter;
 using CALVETIX.Shared.Model;
 
 namespace CALVETIX.IPEmotion.Acquisition.Base
@@ -29,7 +28,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             connector = new CanDbConnector();
             ((CanDbConnector)connector).CanFdSupported = canFdSupported;
 
-            ProtocolTypes protocolTypes = ProtocolTypes.CAN_DB;
+            ProtocolTypes protocolTypes = ProtocolTypes.FreeRunning;
             return base.ImportFile(fileName, protocolTypes);
 
         }

@@ -30,6 +30,30 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             RemoveChild(signal);
         }
 
+        public void AddPdu(IPdu pdu) => AddChild(pdu);
+        public void RemovePdu(IPdu pdu) => RemoveChild(pdu);
+
+        public void MoveSignalToMessage(ICanDBSignal canDbSignal, ICanMessage destinationMessage) {
+            TakeSignal(canDbSignal);
+            destinationMessage.AddSignal(canDbSignal);
+        }
+
+        public void MoveSignalToPdu(ICanDBSignal canDbSignal, IPdu destinationPdu) {
+            TakeSignal(canDbSignal);
+            destinationPdu.AddSignal(canDbSignal);
+        }
+
+        /// <summary>
+        /// Removes the signal from the PDU holding it, or else from this message.
+        /// </summary>
+        private void TakeSignal(ICanDBSignal canDbSignal) {
+            if (canDbSignal.Parent is IPdu pdu) {
+                pdu.RemoveSignal(canDbSignal);
+            } else {
+                RemoveSignal(canDbSignal);
+            }
+        }
+
         public string Comment {
             get; set;
         }

@@ -27,5 +27,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         public uint Baudrate { get; set; }
         public double Datarate { get; set; }
         public bool UseFd { get; set; }
+        public byte BtlCycles { get; set; }
+        public double SamplePoint { get; set; }
+        public byte Sjw { get; set; }
+        public double SamplePointFast { get; set; }
+        public byte FdBtlCycles { get; set; }
+        public byte FdReceiverSamplePoint { get; set; }
+        public byte FdSenderSamplePoint { get; set; }
+        public byte FdSjw { get; set; }
+        public byte FdSyncEdge { get; set; }
+        public bool FdTransceiverDelayCompensation { get; set; }
     }
 }

@@ -40,6 +40,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         public double Timeout { get; set; }
 
         public MultiplexerType MultiplexerType { get; set; }
+        public int UpdateBitPosition { get; set; }
 
         private List<CanDbDataFilter> dataFilterList;
 
@@ -117,7 +118,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         /// </summary>
         public void GetMessageValue(double physicalValue, ref byte[] messageData)
         {
-            double signalRawValue = (physicalValue - OptScaling.Offset) / OptScaling.Factor;
+            double signalRawValue = (physicalValue - ((IFactorOffsetScaling)OptScaling).Offset) / ((IFactorOffsetScaling)OptScaling).Factor;
             GetRawMessageValue(ref messageData, signalRawValue);
         }
 
@@ -130,7 +131,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             byte[] sigRawArray = null;
             if (DataType.IsFloat())
             {
-                if (DataType == DataType.REAL32)
+                if (DataType == DataType.FLOAT32)
                 {
                     sigRawArray = BitConverter.GetBytes(Convert.ToSingle(signalRawValue));
                     // Widens the 32-bit float bit pattern to 64 bits so the bytes form a full

@@ -24,7 +24,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         {
             // The mode is fixed: every read returns CompuLinear, so a caller must not expect
             // another mode back.
-            get { return TransformationMode.CompuLinear; }
+            get { return TransformationMode.FactorOffset; }
             // Writes are ignored without an error, unlike CompuTab and VTab, which throw on a mode
             // they do not support.
             set { }

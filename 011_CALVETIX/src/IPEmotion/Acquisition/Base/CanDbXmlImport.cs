@@ -32,7 +32,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                 IAcquisitionFactory aqFactory = connector.Factory;
                 importer.Init(fileName, connector, aqFactory);
                 importer.PrescanFile();
-                importer.Import(ProtocolTypes.CAN);
+                importer.Import(ProtocolTypes.FreeRunning);
 
                 // Only the first imported ECU is kept; an empty list throws and the import returns
                 // false.

@@ -156,7 +156,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
                     // An empty format string is used for floats, unknown types and zero physical
                     // ranges, where the ratio gives no useful digit count.
-                    if (this.canDbSignal.DataType.IsFloat() || this.canDbSignal.DataType == DataType.Unknown || this.canDbSignal.PhysMin == this.canDbSignal.PhysMax)
+                    if (this.canDbSignal.DataType.IsFloat() || this.canDbSignal.DataType == DataType.UNDEFINED || this.canDbSignal.PhysMin == this.canDbSignal.PhysMax)
                     {
                         // too small step size  e.g. -2,76602e-017 till 1,25e-001
                         // don't show too many floating point numbers

@@ -55,7 +55,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             // A single captured frame counts as one message; the identifier aggregate starts its
             // own count at zero.
             MessageCount = 1;
-            this.DataType = global::CALVETIX.Shared.Types.DataType.Can;
+            this.DataType = global::CALVETIX.Shared.Types.DataType.CAN_TRAFFIC;
         }
 
         #endregion
@@ -206,11 +206,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             {
                 switch (this.DataType)
                 {
-                    case DataType.Can:
+                    case DataType.CAN_TRAFFIC:
                     case DataType.CanExt:
                         return Resources.TypeCanTraffic;
 
-                    case DataType.CanFd:
+                    case DataType.CAN_FD_TRAFFIC:
                     case DataType.CanFdExt:
                         return Resources.TypeCanFdTraffic;
 
@@ -414,10 +414,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             get
             {
                 // fix size now possible because it's stored in Can::StartProtocol
-                MemoryStream str = new MemoryStream((this.DataType == DataType.Can || this.DataType == DataType.CanExt) ? 16 : 72);
+                MemoryStream str = new MemoryStream((this.DataType == DataType.CAN_TRAFFIC || this.DataType == DataType.CanExt) ? 16 : 72);
                 str.WriteByte(this.FrameType);
                 str.WriteByte(this.Dlc);
-                str.Write(this.DataBytes, 0, (this.DataType == DataType.Can || this.DataType == DataType.CanExt) ? 8 : 64);
+                str.Write(this.DataBytes, 0, (this.DataType == DataType.CAN_TRAFFIC || this.DataType == DataType.CanExt) ? 8 : 64);
                 str.Write(BitConverter.GetBytes(this.Flags), 0, 2);
                 str.Write(BitConverter.GetBytes(this.Identifier), 0, 4);
                 // GetBuffer returns the stream's internal array, which can be longer than the

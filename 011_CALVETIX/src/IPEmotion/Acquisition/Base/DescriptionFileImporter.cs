@@ -4,7 +4,6 @@ using CALVETIX.Shared;
 using CALVETIX.Shared.Types;
 using CALVETIX.Import.Handler;
 using CALVETIX.Acquisition.Model;
-using CALVETIX.Import.CanDbImporter;
 using System.Globalization;
 using CALVETIX.Shared.Base.ErrorHandling;
 
@@ -60,7 +59,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             {
                 // Marks failure; the method's result is the inverse of this flag.
                 result = true;
-                IpeTrace.Trace(IpeTrace.Severity.Basic, IpeTrace.Filter.Exception, "IO", "{0}: ImportDbc: {1}", fileName, e.Message);
+                IpeTrace.Trace(IpeTrace.Severity.Normal, IpeTrace.Filter.Error, "IO", "{0}: ImportDbc: {1}", fileName, e.Message);
             }
             finally
             {
@@ -94,7 +93,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
             if (e.Message.Type == Shared.Base.ErrorHandling.MessageType.Error || logFileWriter == null)
             {
-                LogMessageHandler.AddMessage(MsgSink.Console, e.Message);
+                LogMessageHandler.AddMessage(MsgSink.MsgSinkOutputWindow, e.Message);
             }
             else if (e.Message.Type == MessageType.Warning)
             {
@@ -138,9 +137,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             {
                 string logPath = ApplicationSettings.GetApplicationDataDirectory("Trace") + importLogFileName;
                 string text = string.Format(Properties.Resources.WARNING_IMPORT_WARNINGS_IN_LOG, logPath);
-                ConfigurationStatusInfo statusInfo = new ConfigurationStatusInfo(StatusType.Warning, Properties.Resources.CANDB_IMPORT, text);
+                ConfigurationStatusInfo statusInfo = new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Properties.Resources.CANDB_IMPORT, text);
 
-                LogMessageHandler.AddMessage(statusInfo);
+                ObjectStatusHandler.AddConfigurationStatusInfo(statusInfo);
             }
             importWarningsPending = false;
         }

@@ -44,13 +44,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 					{
 					// Worked number: a 12 bit coded type with no other information becomes UINT16.
 					if (this.BitLength <= 8)
-						return DataType.UINT8;
+						return DataType.U_INT8;
 					if (this.BitLength <= 16)
-						return DataType.UINT16;
+						return DataType.U_INT16;
 					if (this.BitLength <= 32)
-						return DataType.UINT32;
+						return DataType.U_INT32;
 					if (this.BitLength <= 64)
-						return DataType.UINT64;
+						return DataType.U_INT64;
 					}	
                 return DataType.UNDEFINED;
                 }
@@ -209,25 +209,25 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                 switch( typeNode.InnerText )
                     {
                     case "A_UINT8":
-                        return DataType.UINT8;
+                        return DataType.U_INT8;
 
                     case "A_INT8":
                         return DataType.INT8;
 
                     case "A_UINT16":
-                        return DataType.UINT16;
+                        return DataType.U_INT16;
 
                     case "A_INT16":
                         return DataType.INT16;
 
                     case "A_UINT32":
-                        return DataType.UINT32;
+                        return DataType.U_INT32;
 
                     case "A_INT32":
                         return DataType.INT32;
 
                     case "A_UINT64":
-                        return DataType.UINT64;
+                        return DataType.U_INT64;
 
                     case "A_INT64":
                         return DataType.INT64;
@@ -267,13 +267,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                         // BIT is sized like an unsigned integer: a 1 bit flag becomes UINT8.
                         case "BIT":
                     if (this.BitLength <= 8)
-                        return DataType.UINT8;
+                        return DataType.U_INT8;
                     if (this.BitLength <= 16)
-                        return DataType.UINT16;
+                        return DataType.U_INT16;
                     if (this.BitLength <= 32)
-                        return DataType.UINT32;
+                        return DataType.U_INT32;
                     if (this.BitLength <= 64)
-                        return DataType.UINT64;
+                        return DataType.U_INT64;
                     return DataType.UNDEFINED;
 
                     case "IEEE-FLOATING-TYPE":
@@ -357,14 +357,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 					if( lowerLimit >= 0 )
 						{
 						if (bitLength <= 8)
-							return DataType.UINT8;
+							return DataType.U_INT8;
 						if (bitLength <= 16)
-							return DataType.UINT16;
+							return DataType.U_INT16;
 						if (bitLength <= 32)
-							return DataType.UINT32;
+							return DataType.U_INT32;
 						// Unlike the coded type sizing, lengths above 64 bits still give a 64 bit
 						// type here rather than UNDEFINED.
-						return DataType.UINT64;
+						return DataType.U_INT64;
 						}
 					
 					if (bitLength <= 8)

@@ -147,7 +147,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             {
                 // Any failure while loading, parsing or resolving references is only traced, so
                 // the caller gets no exception and sees whatever was read up to that point.
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.General, "IO", "FibexImport: ReadFromFile: {0}", e.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "IO", "FibexImport: ReadFromFile: {0}", e.ToString());
             }
         }
 

@@ -274,7 +274,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         {
             get
             {
-                return FlexRayChannelRef.A;
+                return FlexRayChannelRef.ChannelA;
             }
         }
 

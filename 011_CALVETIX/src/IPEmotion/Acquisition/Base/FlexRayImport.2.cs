@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using CALVETIX.Acquisition.Model;
+using CALVETIX.Import.Handler;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 
@@ -54,13 +55,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         {
             get
             {
-                return ProtocolTypes.VFLEXRAY;
+                return ProtocolTypes.FlexRay;
             }
         }
 
         public override CharacteristicSupport SupportsCharacteristics(ProtocolTypes proto)
         {
-            return CharacteristicSupport.Convertible;
+            return CharacteristicSupport.AsMeasurement;
         }
 
         public override bool SupportsCanFD(ProtocolTypes proto)
@@ -72,22 +73,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         {
             switch (protoType)
             {
-                case ProtocolTypes.ASC:
-                case ProtocolTypes.CALIBRATION:
-                case ProtocolTypes.TEACH:
-                case ProtocolTypes.AUXCALIBRATION:
-                case ProtocolTypes.TIMEMASTER:
-                case ProtocolTypes.TIMEMASTERINTERFACE:
-                case ProtocolTypes.VFLEXRAY:
-                case ProtocolTypes.VSIGNAL:
-                case ProtocolTypes.VDERIVED:
-                case ProtocolTypes.VMATH:
-                case ProtocolTypes.VGPS:
-                case ProtocolTypes.VGPSCOURSE:
+                case ProtocolTypes.FlexRay:
                     return true;
-                case ProtocolTypes.BOEING429:      //vBoeing429
-                case ProtocolTypes.VARINCAN:       //vARINCan
-                    return false;
             }
 
             return false;
@@ -249,6 +236,16 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         public byte BaseCycle { get; set; }
         public byte CycleRepetition { get; set; }
         public double RefreshTime { get; set; }
+        public bool IsMultiCycleFrame { get; set; }
+        public void AddPdu(IPdu pdu) => AddChild(pdu);
+        public void RemovePdu(IPdu pdu) => RemoveChild(pdu);
+
+        public void MoveSignalToFrame(IFlexRaySignal flexRaySignal, IFlexRayFrame destinationFrame)
+        {
+            RemoveSignal(flexRaySignal);
+            destinationFrame.AddSignal(flexRaySignal);
+        }
+
         public FlexRayChannelRef ChannelRef { get; set; }
         #region IFlexRayConnectorParameter Members
         public void AddSignal(IFlexRaySignal signal)
@@ -352,6 +349,25 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         }
 
         public int UpdateBitPosition { get; set; }
+        public MultiplexerType MultiplexerType { get; set; }
+        public IList<IFlexRaySignalMultiCycle> MultiCycleList { get; } = new List<IFlexRaySignalMultiCycle>();
+        public void AddCycle(IFlexRaySignalMultiCycle cycle) => MultiCycleList.Add(cycle);
+        public void RemoveCycle(IFlexRaySignalMultiCycle cycle) => MultiCycleList.Remove(cycle);
+        public void AddDataFilter(IDataFilter dataFilter) => AddChild(dataFilter);
+        public void RemoveDataFilter(IDataFilter dataFilter) => RemoveChild(dataFilter);
+
+        public IGenericParamObjectCollection<IDataFilter> DataFilters
+        {
+            get
+            {
+                var filters = new GenericImportedParamObjectCollection<IDataFilter>();
+                foreach (IDataFilter dataFilter in GetChildListWithType(typeof(IDataFilter), true))
+                {
+                    filters.Add(dataFilter);
+                }
+                return filters;
+            }
+        }
         /// <summary>
         /// Test the update bit or invalidation bit bacl of the channel of the given databuffer.
         /// </summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using CALVETIX.Import.Handler;
 using CALVETIX.Shared.Types;
 using CALVETIX.Shared.Model;
-using CALVETIX.Import.CanDbImporter.flexray;
 
 namespace CALVETIX.IPEmotion.Acquisition.Base
 {
@@ -33,7 +32,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             // earlier is not reset, so FramesMap can still return frames from the file that was
             // imported before.
             connector = new FlexRayConnector();
-            ProtocolTypes protocolTypes = ProtocolTypes.PROTOCOL_FLEXRAY;
+            ProtocolTypes protocolTypes = ProtocolTypes.FlexRay;
            return ImportFile(fileName, protocolTypes);
         }
 

@@ -46,7 +46,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         public FlexrayTrafficData()
         {
             MessageCount = 1;
-            this.DataType = global::CALVETIX.Shared.Types.DataType.FlexRay;
+            this.DataType = global::CALVETIX.Shared.Types.DataType.FLEXRAY_TRAFFIC;
         }
         #endregion
 

@@ -101,17 +101,17 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         /// </summary>
         public ICollection<DataType> GetSupportedDataTypes(ProtocolTypes proto) { // IBusConnector
             var list = new List<DataType>();
-            list.Add(DataType.SBYTE);
-            list.Add(DataType.SWORD);
-            list.Add(DataType.SLONG);
-            list.Add(DataType.SLLONG);
-            list.Add(DataType.UBYTE);
-            list.Add(DataType.UWORD);
-            list.Add(DataType.ULONG);
-            list.Add(DataType.ULLONG);
-            list.Add(DataType.BINARY);
-            list.Add(DataType.FLOAT);
-            list.Add(DataType.DOUBLE);
+            list.Add(DataType.INT8);
+            list.Add(DataType.INT16);
+            list.Add(DataType.INT32);
+            list.Add(DataType.INT64);
+            list.Add(DataType.U_INT8);
+            list.Add(DataType.U_INT16);
+            list.Add(DataType.U_INT32);
+            list.Add(DataType.U_INT64);
+            list.Add(DataType.BIT);
+            list.Add(DataType.FLOAT32);
+            list.Add(DataType.FLOAT64);
             return list;
         }
         public int GetMaxEcuCountByProtocol(ProtocolTypes proto) { // IBusConnector
@@ -190,6 +190,25 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         #endregion
         #region implement IBusConnectorImporter
         public abstract void InitAfterImport();
+
+        /// <summary>
+        /// An imported database offers none of these features and keeps the default naming.
+        /// </summary>
+        public bool SupportsPackedDaqLists(ProtocolTypes proto) => false;
+        public bool SupportsDynamicPdus(ProtocolTypes proto) => false;
+        public bool UseShortNameAsDisplayIdentifier => false;
+        public bool SupportsCombinedMultiCycleSignals => false;
+        public bool AutosarUseSystemSignalName => false;
+        public bool PdxExpandStructureMemberNames => false;
+        public bool SupportsMultipleMultiplexerValuesPerSignal(ProtocolTypes proto) => false;
+        public bool UseShortLabelInsteadOfVerbalTableText => false;
+        public bool SupportsScanJ1939 => false;
+        public bool ScanJ1939(uint baudRate, out List<uint> pgnList, out string resultMessage) => throw new IPEmotion.Base.NotAvailableException(this, "ScanJ1939");
+        public bool SupportsSendingMessages(ProtocolTypes proto) => false;
+        public bool SupportsEthernetIpV6(ProtocolTypes proto) => false;
+        public bool SupportsPdusWithoutSender(ProtocolTypes proto) => false;
+        public bool SupportsContainerPdusWithHeader(ProtocolTypes proto) => false;
+        public bool ProtocolSupportsDiagnostic(ProtocolTypes proto) => false;
         #endregion
     }
 }

@@ -2,7 +2,6 @@ using CALVETIX.Shared;
 using CALVETIX.Shared.Types;
 using CALVETIX.Import.Handler;
 using CALVETIX.Acquisition.Model;
-using CALVETIX.Import.CanDbImporter;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.IPEmotion.Base;
@@ -344,6 +343,32 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             throw new NotAvailableException(this, "CreateGmLanTransmissionClass");
         }
 
+        public ICanDBSignal CreateCanDBDynamicPDUSignal() => throw new NotAvailableException(this, "CreateCanDBDynamicPDUSignal");
+        /// <summary>
+        /// Null: no diagnostic signals; the import handler asks this to learn whether it imports them.
+        /// </summary>
+        public IDiagnosticJobParameter CreateDiagnosticJobParameterSignal() => null;
+        public IDiagnosticNegativeResponse CreateDiagnosticNegativeResponse() => throw new NotAvailableException(this, "CreateDiagnosticNegativeResponse");
+        public IDiagnosticPositiveResponse CreateDiagnosticPositiveResponse() => throw new NotAvailableException(this, "CreateDiagnosticPositiveResponse");
+        public IDiagnosticResponseParameter CreateDiagnosticResponseParameter() => throw new NotAvailableException(this, "CreateDiagnosticResponseParameter");
+        public IDltMessage CreateDltMessage() => throw new NotAvailableException(this, "CreateDltMessage");
+        public IDltProtocolTcp CreateDltProtocolTcp(IEcu ecu) => throw new NotAvailableException(this, "CreateDltProtocolTcp");
+        public IDltProtocolUdp CreateDltProtocolUdp(IEcu ecu) => throw new NotAvailableException(this, "CreateDltProtocolUdp");
+        public IDltSignal CreateDltSignal() => throw new NotAvailableException(this, "CreateDltSignal");
+        public IFlexRaySignal CreateFlexRayDynamicPDUSignal() => throw new NotAvailableException(this, "CreateFlexRayDynamicPDUSignal");
+        public IFlexRaySignalMultiCycle CreateFlexRaySignalMultiCycle() => throw new NotAvailableException(this, "CreateFlexRaySignalMultiCycle");
+        public IPdu CreatePdu() => throw new NotAvailableException(this, "CreatePdu");
+        public IPduIpTransportLayer CreatePduIpTransportLayer(EthernetAddressType ipType) => throw new NotAvailableException(this, "CreatePduIpTransportLayer");
+        public IPduMessage CreatePduMessage() => throw new NotAvailableException(this, "CreatePduMessage");
+        public IPduProtocol CreatePduProtocol(IEcu ecu) => throw new NotAvailableException(this, "CreatePduProtocol");
+        public IPduSignal CreatePduSignal() => throw new NotAvailableException(this, "CreatePduSignal");
+        public ISomeIpMessage CreateSomeIpMessage() => throw new NotAvailableException(this, "CreateSomeIpMessage");
+        public ISomeIpProtocol CreateSomeIpProtocol(IEcu ecu) => throw new NotAvailableException(this, "CreateSomeIpProtocol");
+        public ISomeIpSignal CreateSomeIpSignal() => throw new NotAvailableException(this, "CreateSomeIpSignal");
+        public ISomeIpTransportLayer CreateSomeIpTransportLayer(EthernetAddressType ipType) => throw new NotAvailableException(this, "CreateSomeIpTransportLayer");
+        public IUdsProtocolCanFd CreateUdsProtocolCanFd(IEcu ecu) => throw new NotAvailableException(this, "CreateUdsProtocolCanFd");
+        public IUdsProtocolEth CreateUdsProtocolEth(IEcu ecu) => throw new NotAvailableException(this, "CreateUdsProtocolEth");
+        public IXcpProtocolCanFd CreateXcpProtocolCanFd(IEcu ecu) => throw new NotAvailableException(this, "CreateXcpProtocolCanFd");
         #endregion
     }
 }

@@ -52,12 +52,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         {
             get
             {
-                return TransformationMode.LinearCompuTab;
+                return TransformationMode.InterpolationTable;
             }
             // Only LinearCompuTab is accepted. Any other mode throws, so the mode never changes.
             set
             {
-                if (value != TransformationMode.LinearCompuTab)
+                if (value != TransformationMode.InterpolationTable)
                     throw new ApplicationException("Unsupported transformation mode for CompuTab");
             }
         }
@@ -79,7 +79,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         /// <summary>
         /// Starts in the factor/offset variant. Only VTab or VTabWithFactorOffset can be set.
         /// </summary>
-        private TransformationMode transformationMode = TransformationMode.VTabWithFactorOffset;
+        private TransformationMode transformationMode = TransformationMode.VerbalTableRange;
         private readonly List<ImporterVTabEntry> entries = new List<ImporterVTabEntry>();
 
         public ImporterVTabScaling()
@@ -113,7 +113,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             }
             set
             {
-                if (value != TransformationMode.VTab && value != TransformationMode.VTabWithFactorOffset)
+                if (value != TransformationMode.VerbalTable && value != TransformationMode.VerbalTableRange)
                     throw new ApplicationException("Unsupported transformation mode for VTab");
                 transformationMode = value;
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Collections.Generic;
 using System.Numerics;
 using System.Text;
 
@@ -17,6 +18,17 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         public object Tag {
             get; set;
         }
+        public string CompuMethod { get; set; }
+        public byte[] InitialValue { get; set; }
+        public bool UseInitialValue { get; set; }
+        public string SendConditions { get; set; }
+        public string MultiplexerSignalKey { get; set; }
+        public int MultiplexerBitCount { get; set; }
+        public ByteOrder MultiplexerByteOrder { get; set; }
+        public int MultiplexerStartBit { get; set; }
+        public IList<uint> MultiplexerValues { get; } = new List<uint>();
+        public void AddMultiplexerValue(uint value) => MultiplexerValues.Add(value);
+        public void RemoveMultiplexerValue(uint value) => MultiplexerValues.Remove(value);
         /// <summary>
         /// NaN marks an unset value; reads then return 10 (and -10 for DisplayMin).
         /// </summary>
@@ -98,7 +110,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             }
             int bitCount = BitCount;
             int lsbPosition;
-            if (ByteOrder == ByteOrder.MOTOROLA_FORWARD)
+            if (ByteOrder == ByteOrder.MOTOROLA_FORW)
             {
                 int startBit = StartBit;
                 // Example: StartBit 13 gives 3 bits in the first byte (bits 13 to 15).
@@ -115,7 +127,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                 isMotorola = true;
                 byteCount = (8 * maxByteCount - shift - 1) / 8 + 1;
             }
-            else if (ByteOrder == ByteOrder.MOTOROLA_BACKWARD)
+            else if (ByteOrder == ByteOrder.MOTOROLA_BACK)
             {
                 // Backward Motorola measures from the end of the message using length in bytes.
                 int bitsBefore = length * 8 - StartBit - bitCount;
@@ -138,10 +150,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
             switch (DataType)
             {
-                case DataType.SBYTE:
-                case DataType.SWORD:
-                case DataType.SLONG:
-                case DataType.SLLONG:
+                case DataType.INT8:
+                case DataType.INT16:
+                case DataType.INT32:
+                case DataType.INT64:
                     // Example: BitCount 12 gives And 0x800 and Or all bits from 0x800 upwards,
                     // used to sign extend.
                     signFilterAnd = 1UL << (BitCount - 1);
@@ -236,26 +248,26 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             var factorOffset = (IFactorOffsetScaling)OptScaling;
             switch (DataType)
             {
-                case DataType.BINARY:
-                case DataType.UBYTE:
+                case DataType.BIT:
+                case DataType.U_INT8:
                     return data[0] * factorOffset.Factor + factorOffset.Offset;
-                case DataType.SBYTE:
+                case DataType.INT8:
                     return (sbyte)data[0] * factorOffset.Factor + factorOffset.Offset;
-                case DataType.SWORD:
+                case DataType.INT16:
                     return BitConverter.ToInt16(data, 0) * factorOffset.Factor + factorOffset.Offset;
-                case DataType.UWORD:
+                case DataType.U_INT16:
                     return BitConverter.ToUInt16(data, 0) * factorOffset.Factor + factorOffset.Offset;
-                case DataType.SLONG:
+                case DataType.INT32:
                     return BitConverter.ToInt32(data, 0) * factorOffset.Factor + factorOffset.Offset;
-                case DataType.ULONG:
+                case DataType.U_INT32:
                     return BitConverter.ToUInt32(data, 0) * factorOffset.Factor + factorOffset.Offset;
-                case DataType.SLLONG:
+                case DataType.INT64:
                     return BitConverter.ToInt64(data, 0) * factorOffset.Factor + factorOffset.Offset;
-                case DataType.ULLONG:
+                case DataType.U_INT64:
                     return BitConverter.ToUInt64(data, 0) * factorOffset.Factor + factorOffset.Offset;
-                case DataType.FLOAT:
+                case DataType.FLOAT32:
                     return BitConverter.ToSingle(data, 0) * factorOffset.Factor + factorOffset.Offset;
-                case DataType.DOUBLE:
+                case DataType.FLOAT64:
                     return BitConverter.ToDouble(data, 0) * factorOffset.Factor + factorOffset.Offset;
                 default:
                     ulong rawValue = BitConverter.ToUInt64(data, 0);

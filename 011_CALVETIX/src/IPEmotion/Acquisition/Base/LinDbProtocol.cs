@@ -31,5 +31,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         public uint Baudrate { get; set; }
         public byte[] MessageLengths { get; set; }
         public double Version { get; set; }
+        public byte BtlCycles { get; set; }
+        public double SamplePoint { get; set; }
+        public byte Sjw { get; set; }
+        public string ScheduleTableName { get; set; }
     }
 }

@@ -152,8 +152,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             {
                 // Standard identifiers are checked only against identifier filters, and extended
                 // ones only against extended filters.
-                if (((trafficData.Identifier & CAN_FRAME_EXTENDED_MASK) == 0 && filter.FilterType == CanIdFilterType.CanIdFilterTypeIdentifier) ||
-                    ((trafficData.Identifier & CAN_FRAME_EXTENDED_MASK) != 0 && filter.FilterType == CanIdFilterType.CanIdFilterTypeExtendedIdentifier))
+                if (((trafficData.Identifier & CAN_FRAME_EXTENDED_MASK) == 0 && filter.FilterType == CanIdFilterType.Standard) ||
+                    ((trafficData.Identifier & CAN_FRAME_EXTENDED_MASK) != 0 && filter.FilterType == CanIdFilterType.Extended))
                 {
                     // The mask is applied to the raw identifier, including the extended-flag bit.
                     if ((trafficData.Identifier & filter.Mask) == filter.Value)
@@ -247,8 +247,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                     CanTrafficData trafficData = new CanTrafficData();
                     
                     //ensure datatype for normal messages
-                    if (channelDataType == DataType.CanX || (((frameType & 0x40) == 0) && (channelDataType == DataType.CanFDX)))
-                        trafficData.DataType = DataType.CanX;
+                    if (channelDataType == DataType.CanExt || (((frameType & 0x40) == 0) && (channelDataType == DataType.CanFdExt)))
+                        trafficData.DataType = DataType.CanExt;
                     else
                         trafficData.DataType = channelDataType;
                     //remove fd flag for better handling
@@ -263,11 +263,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                     // follow shift.
                     switch (channelDataType)
                     {
-                        case DataType.CanFDX:
+                        case DataType.CanFdExt:
                         case DataType.CanFDXMessages:
                             dataBytesCount = 64;
                             break;
-                        case DataType.CanX:
+                        case DataType.CanExt:
                         case DataType.CanXMessages:
                             dataBytesCount = 8;
                             break;

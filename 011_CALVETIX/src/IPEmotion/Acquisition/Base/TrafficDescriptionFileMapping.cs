@@ -281,7 +281,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
           case TrafficType.FlexRay:
             return ProtocolTypes.FlexRay;
           default:
-            return ProtocolTypes.Undefined;
+            return ProtocolTypes.None;
         }
       }
     }

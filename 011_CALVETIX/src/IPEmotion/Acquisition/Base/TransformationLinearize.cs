@@ -86,7 +86,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override TransformationMode TransformationMode
         {
-            get { return TransformationMode.TransformationModeLinearize; }
+            get { return TransformationMode.InterpolationTable; }
             // The mode is fixed for this type, so assignments are ignored.
             set { }
         }

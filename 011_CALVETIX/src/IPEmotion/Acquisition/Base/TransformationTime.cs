@@ -98,7 +98,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override TransformationMode TransformationMode
         {
-            get { return TransformationMode.TransformationModeTime; }
+            get { return TransformationMode.TimeAbsolute; }
             set { }
         }
 

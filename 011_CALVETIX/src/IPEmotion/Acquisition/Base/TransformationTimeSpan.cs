@@ -102,7 +102,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override TransformationMode TransformationMode
         {
-            get { return TransformationMode.TransformationModeTimeSpan; }
+            get { return TransformationMode.TimeSpan; }
             set { }
         }
 

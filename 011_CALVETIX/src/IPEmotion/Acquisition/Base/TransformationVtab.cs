@@ -39,7 +39,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         /// This is the mode that is stored, but the getter can still report the sensor mode,
         /// depending on the ranges.
         /// </summary>
-        protected TransformationMode transformationMode = TransformationMode.TransformationModeVTAB;
+        protected TransformationMode transformationMode = TransformationMode.VerbalTableRange;
 
         #endregion
 
@@ -340,15 +340,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                 }
 
                 // All ranges are points so it can only be a single-point VTAB transformation
-                return TransformationMode.TransformationModeSensor;
+                return TransformationMode.VerbalTable;
             }
 
             // Only the sensor and VTAB modes are accepted; any other value is ignored without an
             // error.
             set
             {
-                if (value == TransformationMode.TransformationModeSensor ||
-                    value == TransformationMode.TransformationModeVTAB)
+                if (value == TransformationMode.VerbalTable ||
+                    value == TransformationMode.VerbalTableRange)
                 {
                     transformationMode = value;
                 }

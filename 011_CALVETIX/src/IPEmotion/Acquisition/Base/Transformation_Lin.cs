@@ -156,7 +156,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
     /// </value>
     public override TransformationMode TransformationMode
     {
-      get { return TransformationMode.Standard; }
+      get { return TransformationMode.FactorOffset; }
       // The setter does nothing; the mode is always Standard.
       set { }
     }

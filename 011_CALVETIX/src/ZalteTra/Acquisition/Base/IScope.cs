@@ -1,4 +1,4 @@
-namespace CALVETIX.ZalteTra.Acquisition.Base
+namespace CALVETIX.IPEmotion.Acquisition.Base
 {
     using System;
 

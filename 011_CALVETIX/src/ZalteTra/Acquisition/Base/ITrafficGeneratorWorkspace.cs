@@ -1,4 +1,4 @@
-namespace CALVETIX.ZalteTra.Acquisition.Base
+namespace CALVETIX.IPEmotion.Acquisition.Base
 {
     /// <summary>
     /// This interface allows to add a traffic generator to the workspace.

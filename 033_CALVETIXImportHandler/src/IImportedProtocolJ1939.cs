@@ -1,0 +1,9 @@
+namespace CALVETIX.Import.Handler
+{
+    /// <summary>
+    /// J1939 on CAN.
+    /// </summary>
+    public interface IImportedProtocolJ1939 : IImportedProtocolCanBased
+    {
+    }
+}

@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CALVETIX.Acquisition.Model;
+using CALVETIX.Import.Handler;
+using CALVETIX.Import.Interfaces;
+using CALVETIX.Shared.Base.ErrorHandling;
+using CALVETIX.Shared.Types;
+using CALVETIX.Tests.AcquisitionModel;
+using CALVETIX.Tests.Shared;
+using Xunit;
+
+namespace CALVETIX.Tests.ImportHandler
+{
+    public class ImportHandlerTests
+    {
+        /// <summary>A CAN description file importer: ECU "Body" with the given "Message.Signal"s.</summary>
+        private sealed class TestImporter : IImporterInterface
+        {
+            private IAcquisitionFactory factory;
+            public string[] Signals = { "Engine.Rpm", "Engine.Temp" };
+
+            public void Init(string fileName, IBusConnectorImporter connector, IAcquisitionFactory inFactory) { SourceFileName = fileName; factory = inFactory; }
+            public void PrescanFile() { }
+            public void Import(ProtocolTypes selectedProto)
+            {
+                IEcu ecu = factory.CreateEcu(selectedProto);
+                ecu.Name = "Body";
+                ecu.A2LFile = SourceFileName;
+                IFreeRunningProtocol can = factory.CreateFreeRunningProtocol(ecu);
+                can.AddCanMsgList(factory.CreateCanMessageList());
+                ecu.AddProtocol(can);
+                foreach (string[] names in Signals.Select(s => s.Split('.')))
+                {
+                    ICanMessage message = can.CanMessageList.Cast<ICanMessage>().FirstOrDefault(m => m.Name == names[0]);
+                    if (message == null)
+                    {
+                        message = factory.CreateCanMessage();
+                        message.Name = names[0];
+                        message.Length = 8;
+                        can.CanMessageList.AddCanMsg(message);
+                    }
+                    ICanDBSignal signal = factory.CreateCanDBSignal();
+                    ((IImportedSignal)signal).SignalKey = names[1];
+                    signal.Name = names[1];
+                    signal.BitCount = 16;
+                    message.AddSignal(signal);
+                }
+            }
+            public Dictionary<string, IVTabImporter> VerbalTables { get; } = new Dictionary<string, IVTabImporter>();
+            public bool SetOnlyVTabIdentifier { get; }
+            public ProtocolTypes AvailableProtocols => ProtocolTypes.FreeRunning;
+            public int ProtocolSignalCount(ProtocolTypes proto) => 2;
+            public IList<IEcu> ImportedEcuList { get; } = new List<IEcu>();
+            public string ProjectVersion { get; }
+            public string ProjectNumber { get; }
+            public string ProjectComment { get; }
+            public List<uint> CanIdsToCheck(ProtocolTypes proto) => new List<uint>();
+            public event EventHandler<MessageEventArgs> ErrorMessageHandler { add { } remove { } }
+            public bool UseNotAssignedDaqList { get; set; }
+            public string SourceFileName { get; private set; }
+            public event EventHandler<EventArgs> ProgressHandler { add { } remove { } }
+        }
+
+        /// <summary>The handler as the import dialog uses it: importer in, chosen signals out to the connector.</summary>
+        private sealed class Handler : ImportHandlerNoUi
+        {
+            public IEcu Import(IImporterInterface importer, IBusConnectorImporter connector, params string[] selected)
+            {
+                signalList = new ImportedSignalList(connector, false);
+                BusConnector = connector;
+                Factory = new ImportedSignalList(connector, false);
+                Importer = importer;
+                importer.Init("Body.dbc", connector, signalList);
+                importer.PrescanFile();
+                importer.Import(ProtocolTypes.FreeRunning);
+                foreach (IImportDialogSignal signal in signalList.AllSignals)
+                    signal.Selected = selected.Contains(signal.Name);
+                TransferSelectedSignalsToModel(false, false, false, false);
+                return signalList.EcuList[0];
+            }
+        }
+
+        private sealed class EcuList : ImportedParamObjectList, IEcuList
+        {
+            public void AddEcu(IEcu ecuToAdd) => Add(ecuToAdd);
+            public void RemoveEcu(IEcu ecuToRemove) => Remove(ecuToRemove);
+            public ISignalArray GetSignalList() => null;
+            public ISignalArray GetActiveSignalList() => null;
+        }
+
+        private static DummyBusConnectorImporter Connector()
+        {
+            TestWorkspace.Open();
+            var connector = new DummyBusConnectorImporter(Fake.Of<IBusConnectorImporter>("SupportedProtocols", ProtocolTypes.FreeRunning));
+            connector.AddEcuList(new EcuList());
+            return connector;
+        }
+
+        private static IEnumerable<ISignal> Signals(IEcu ecu) =>
+            ((IFreeRunningProtocol)ecu.Protocols[0]).CanMessageList.Cast<ICanMessage>().SelectMany(m => m.GetSignalList());
+
+        [Fact]
+        public void ImportTransfersTheSelectedSignalsOfTheImporterToANewEcuOnTheConnector()
+        {
+            var connector = Connector();
+            new Handler().Import(new TestImporter(), connector, "Rpm");
+
+            IEcu ecu = connector.EcuList.Cast<IEcu>().Single();
+            Assert.Equal("Body", ecu.Name);
+            Assert.Equal("Body", ((IProtocol)ecu.Protocols[0]).Name);
+            Assert.Equal(new[] { "Rpm" }, Signals(ecu).Select(s => s.Name));
+        }
+
+        [Fact]
+        public void ImportOfTheSameFileAgainAddsToTheEcuAndNothingSelectedCreatesNoEcu()
+        {
+            var connector = Connector();
+            new Handler().Import(new TestImporter(), connector, "Rpm");
+            new Handler().Import(new TestImporter(), connector, "Temp");
+            var empty = Connector();
+            new Handler().Import(new TestImporter(), empty);
+
+            Assert.Equal(new[] { "Rpm", "Temp" }, Signals(connector.EcuList.Cast<IEcu>().Single()).Select(s => s.Name));
+            Assert.Empty(empty.EcuList.Cast<IEcu>());
+        }
+
+        [Fact]
+        public void SynchronizingAReimportListsAndDeactivatesTheSignalsOfAMessageThatIsGone()
+        {
+            var connector = Connector();
+            new Handler().Import(new TestImporter { Signals = new[] { "Engine.Rpm", "Brake.Pressure" } }, connector, "Rpm", "Pressure");
+            IEcu configured = connector.EcuList.Cast<IEcu>().Single();
+            var handler = new Handler();
+            IEcu reimported = handler.Import(new TestImporter { Signals = new[] { "Engine.Rpm" } }, Connector(), "Rpm");
+
+            var sync = new SynchronizingEcu(handler, reimported, configured, MissingSignalHandling.DisableMissingSignals, false, false);
+
+            SynchronizingObject missing = Flatten(sync).OfType<SynchronizingMissingSignal>().Single();
+            Assert.Equal("Brake", missing.ParentObject.Name);
+            Assert.Equal("Pressure", missing.Name);
+            Assert.False(Signals(configured).Single(s => s.Name == "Pressure").Active);
+        }
+
+        private static IEnumerable<SynchronizingObject> Flatten(SynchronizingObject o) => new[] { o }.Concat(o.Childs.SelectMany(Flatten));
+
+        [Fact]
+        public void MergingSignalsMarksOnlyTheDifferingPropertiesAsMixed()
+        {
+            var a = new ImportedCanDbSignal(false, "Rpm", "Rpm", "Rpm") { BitCount = 16, StartBit = 0 };
+            var b = new ImportedCanDbSignal(false, "Rpm", "Rpm", "Rpm") { BitCount = 12, StartBit = 0 };
+
+            var merged = new ImportedMergedCanDbSignal(a);
+            merged.CompareSignalProperties(b);
+
+            Assert.True(merged.BitCountMixed);
+            Assert.False(merged.StartBitMixed);
+            Assert.False(merged.NameMixed);
+        }
+
+        [Theory]
+        [InlineData(ProtocolTypes.None, "Message Protocol")]
+        [InlineData(ProtocolTypes.CCP, "CCP")]
+        [InlineData(ProtocolTypes.J1939, "J1939")]
+        [InlineData(ProtocolTypes.J1939WithDiagnostic, "J1939")]
+        [InlineData(ProtocolTypes.XCPonCANFD, "XCP on CAN FD")]
+        [InlineData(ProtocolTypes.DltUdp, "DLT over UDP")]
+        public void ProtocolNamesFollowTheProtocolBits(ProtocolTypes proto, string name)
+        {
+            Assert.Equal(name, new EProtocolToString(proto).ToString());
+        }
+
+        [Fact]
+        public void UnsupportedDataTypesAreConvertedOrRejected()
+        {
+            var connectorTypes = new List<DataType> { DataType.INT8, DataType.U_INT16 };
+            var bit = new ImportedCanDbSignal(false, "Flag", "Flag", "Flag") { DataType = DataType.BIT, BitCount = 1 };
+            var wide = new ImportedCanDbSignal(false, "Wide", "Wide", "Wide") { DataType = DataType.U_INT16, BitCount = 24 };
+            int maxBits = ImportHandlerNoUi.GetMaxSignalBitCount(connectorTypes);
+
+            Assert.Equal(16, maxBits);
+            Assert.True(ImportHandlerNoUi.IsSignalDataTypeSupported(bit, maxBits, connectorTypes, out _));
+            Assert.Equal(DataType.INT8, bit.DataType);
+            Assert.False(ImportHandlerNoUi.IsSignalDataTypeSupported(wide, maxBits, connectorTypes, out ImportHandlerNoUi.SignalRejectReason reason));
+            Assert.Equal(ImportHandlerNoUi.SignalRejectReason.BitCountExceedsPlugInLimit, reason);
+        }
+
+        [Fact]
+        public void ACsvFilterNamesTheSignalsWithTheirMessageIdsAndReportsUnknownColumns()
+        {
+            var csv = new System.IO.StreamReader(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes("IPEmotionCSVFilter\nSignalName;MessageId;Colour\nRpm;0x100;red\n")));
+            var unknown = new List<string>();
+
+            var signal = ImportHandlerNoUi.ReadCsvFile(csv, null, ProtocolTypes.FreeRunning, unknown, true).Single();
+
+            Assert.Equal("Rpm", signal.SignalName);
+            Assert.Equal(0x100, signal.MessageId);
+            Assert.Equal(new[] { "Colour" }, unknown);
+        }
+
+        [Fact]
+        public void AFileTypeWithoutImporterIsRefused()
+        {
+            TestWorkspace.Open();
+            var factory = Fake.Of<IAcquisitionFactory>();
+
+            Assert.Throws<NotSupportedException>(() => new ImportHandlerNoUi().ImportCompleteProtocolsFromFile("Body.xyz", ProtocolTypes.FreeRunning, Connector(), factory, false));
+        }
+    }
+}
