@@ -75,7 +75,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// Variable, Fft, FunctionGenerator and PidController.
     /// </summary>
     ChannelContainer = 0x001F8053,
-    All = 0xFFFFFFFF
+    All = 0xFFFFFFFF,
+    None = 0x00000000
   }
 
   /// <summary>
@@ -196,12 +197,6 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     LargerOrEqual,
     Larger,
   };
-
-  public enum ComparisonOperatorRange
-  {
-    Inside,
-    Outside,
-  }
 
   /// <summary>
   /// Actions caused by a configuration change.

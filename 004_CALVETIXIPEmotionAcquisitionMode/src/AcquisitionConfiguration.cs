@@ -105,7 +105,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     // type prefix for shared global types
                     factory.AddPrefix(assemblyPrefix.Namespace, assemblyPrefix.Assembly);
 
-                    assemblyPrefix = typeof(StatusTypes);
+                    assemblyPrefix = typeof(ConfigurationStatusInfo);
                     // type prefix for shared global types
                     factory.AddPrefix(assemblyPrefix.Namespace, assemblyPrefix.Assembly);
 
@@ -260,42 +260,42 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // the control children are examined only when everything before them is in place.
             if (childList.IndexOf(hardwareConfigurationNew) != 0)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.ACQUISITION, "AcquisitonConfiguration resort: HardwareConfiguration");
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "AcquisitonConfiguration resort: HardwareConfiguration");
                 resort = true;
             }
             else if (childList.IndexOf(systemConfiguration) != 1)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.ACQUISITION, "AcquisitonConfiguration resort: systemConfiguration");
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "AcquisitonConfiguration resort: systemConfiguration");
                 resort = true;
             }
             else if (childList.IndexOf(calculationConfiguration) != 2)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.ACQUISITION, "AcquisitonConfiguration resort: CalculationConfiguration");
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "AcquisitonConfiguration resort: CalculationConfiguration");
                 resort = true;
             }
             else if (childList.IndexOf(variableConfiguration) != 3)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.ACQUISITION, "AcquisitonConfiguration resort: VariableConfiguration");
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "AcquisitonConfiguration resort: VariableConfiguration");
                 resort = true;
             }
             else if (childList.IndexOf(storageConfiguration) != 4)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.ACQUISITION, "AcquisitonConfiguration resort: StorageConfiguration");
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "AcquisitonConfiguration resort: StorageConfiguration");
                 resort = true;
             }
             else if (childList.IndexOf(monitoringConfiguration) != 5)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.ACQUISITION, "AcquisitonConfiguration resort: MonitoringConfiguration");
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "AcquisitonConfiguration resort: MonitoringConfiguration");
                 resort = true;
             }
             else if (childList.IndexOf(analysisConfiguration) != 6)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.ACQUISITION, "AcquisitonConfiguration resort: AnalysisConfiguration");
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "AcquisitonConfiguration resort: AnalysisConfiguration");
                 resort = true;
             }
             else if (measurePointConfiguration != null && childList.IndexOf(measurePointConfiguration) != 8)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.ACQUISITION, "AcquisitonConfiguration resort: MeasurePointConfiguration");
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "AcquisitonConfiguration resort: MeasurePointConfiguration");
                 resort = true;
             }
             else if (controlConfiguration != null)
@@ -592,7 +592,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 catch (Exception e)
                 {
                     channel.AddStatusInformation(Properties.Resources.DEACTIVATION_FAILED);
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.ACQUISITION, "Chanel deactivation-{0}: {1}", channel.Name, e.ToString());
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "Chanel deactivation-{0}: {1}", channel.Name, e.ToString());
                 }
             }
             this.channelDeactivationMap = null;
@@ -732,8 +732,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
 
             // determine the behaviour of the configuration 
-            modified |= ((action & ConfigurationActions.Modified) != ConfigurationActions.None);
-            RtInitNeeded |= ((action & ConfigurationActions.RtInit) != ConfigurationActions.None);
+            modified |= ((action & ConfigurationActions.Modified) != ConfigurationActions.Nothing);
+            RtInitNeeded |= ((action & ConfigurationActions.RtInit) != ConfigurationActions.Nothing);
         }
 
         /// <summary>
@@ -766,7 +766,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (configurationChangedEventsSuspendedCounter < 1)
             {
                 configurationChangedEventsSuspendedCounter = 0;
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.ACQUISITION, "ConfigurationChangedEventsSuspendedCounter < 0");
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "ConfigurationChangedEventsSuspendedCounter < 0");
                 return;
             }
 
@@ -1704,7 +1704,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             string hier = string.Empty;
             ScriptLanguage lang = ScriptRecorder.Language;
-            if (lang == ScriptLanguage.VbScript)
+            if (lang == ScriptLanguage.VBScript)
             {
                 hier = "AcquisitionWorkspace.AcquisitionConfiguration";
             }

@@ -6,7 +6,6 @@ using CALVETIX.Acquisition.Model;
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
 using CALVETIX.IPEmotion.Model;
-using CALVETIX.IPEmotion.ProjectModel;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Base.UndoRedo;
@@ -106,7 +105,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <summary>
         /// Active
         /// </summary>
-        [MalPropertyPublicBoolean(MalPropertyTarget.MAL_TARGET_ALL)]
+        [MalPropertyPublicBoolean(MalPropertyTarget.All)]
         public virtual bool Active
         {
             get{return (bool)GetValue(AcquisitionNode.PARAMETER_ACTIVE, defaultState);}
@@ -304,13 +303,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
                 switch(this.ConfigurationStatusType)
                 {
-                    case StatusType.NONE:
+                    case StatusType.STATUS_OK:
                         return Resources.Active161;
-                    case StatusType.INFO:
+                    case StatusType.STATUS_INFORMATION:
                         return Resources.MessageInfo161;
-                    case StatusType.WARN:
+                    case StatusType.STATUS_WARNING:
                         return Resources.MessageWarning161;
-                    case StatusType.ERR:
+                    case StatusType.STATUS_ERROR:
                         return Resources.MessageError161;
                 }
                 // Status values outside the four listed cases fall back to the active symbol.
@@ -326,16 +325,16 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // Without a status, nothing needs checking; otherwise any inactive ancestor, or
                 // this node being inactive, hides the status.
-                if(this.ConfigurationStatusType == StatusType.NONE)
+                if(this.ConfigurationStatusType == StatusType.STATUS_OK)
                 {
-                    return StatusType.NONE;
+                    return StatusType.STATUS_OK;
                 }
                 AcquisitionNode node = this;
                 while(node != null)
                 {
                     if(node.Active == false)
                     {
-                        return StatusType.NONE;
+                        return StatusType.STATUS_OK;
                     }
                     node = node.Parent as AcquisitionNode;
                 }
@@ -349,7 +348,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return this.ConfigurationStatusType != StatusType.ERR;
+                return this.ConfigurationStatusType != StatusType.STATUS_ERROR;
             }
         }
         /// <summary>
@@ -358,7 +357,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public virtual bool ValidWithoutWarning
         {
             // Relies on StatusType being ordered so that values below WARN are NONE and INFO.
-            get{return this.ConfigurationStatusType < StatusType.WARN;}
+            get{return this.ConfigurationStatusType < StatusType.STATUS_WARNING;}
         }
         /// <summary>
         /// GetStatusMessages
@@ -370,7 +369,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // asked for.
             if(this.Active == false)
             {
-                statusLevel = StatusType.INFO;
+                statusLevel = StatusType.STATUS_INFORMATION;
             }
             base.GetStatusMessages(statusLevel);
         }
@@ -414,7 +413,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             // The result is false if any matched descendant's target, or this target, ends up with
             // an error status.
-            syncronized &= (targetNode.ConfigurationStatusType != StatusType.ERR);
+            syncronized &= (targetNode.ConfigurationStatusType != StatusType.STATUS_ERROR);
             return syncronized;
         }
         /// <summary>
@@ -456,13 +455,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // instead of throwing.
                 if (!ushort.TryParse((string)this.GetAttribute(ATTRIBUTE_STATUS), out ushort numStatus))
                 {
-                    status = StatusType.ERR;
+                    status = StatusType.STATUS_ERROR;
                 }
                 else
                 {
                     status = (StatusType)numStatus;
                 }
-                if(status != StatusType.NONE)
+                if(status != StatusType.STATUS_OK)
                 {
                     string statusText = string.Empty;
                     if(this.HasAttribute(AcquisitionNode.ATTRIBUTE_STATUS_TEXT))
@@ -509,14 +508,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 StatusType status;
                 if (!ushort.TryParse((string)this.GetAttribute(ATTRIBUTE_STATUS), out ushort numStatus))
                 {
-                    status = StatusType.ERR;
+                    status = StatusType.STATUS_ERROR;
                 }
                 else
                 {
                     status = (StatusType)numStatus;
                 }
                 this.RemoveAttribute(ATTRIBUTE_STATUS);
-                if(status != StatusType.NONE)
+                if(status != StatusType.STATUS_OK)
                 {
                     string statusText = string.Empty;
                     if(this.HasAttribute(AcquisitionNode.ATTRIBUTE_STATUS_TEXT))
@@ -547,14 +546,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 StatusType status;
                 if (!ushort.TryParse((string)this.GetAttribute(ATTRIBUTE_STATUS), out ushort numStatus))
                 {
-                    status = StatusType.ERR;
+                    status = StatusType.STATUS_ERROR;
                 }
                 else
                 {
                     status = (StatusType)numStatus;
                 }
                 this.RemoveAttribute(ATTRIBUTE_STATUS);
-                if(status != StatusType.NONE)
+                if(status != StatusType.STATUS_OK)
                 {
                     string statusText = string.Empty;
                     if(this.HasAttribute(AcquisitionNode.ATTRIBUTE_STATUS_TEXT))

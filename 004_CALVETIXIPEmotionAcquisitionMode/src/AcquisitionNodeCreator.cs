@@ -39,7 +39,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             // The search here is not recursive: EcuConfiguration must be a direct child of the
             // root template. Every factory in this class depends on this same lookup.
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
             
@@ -61,11 +61,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public IEcu CreateEcu()
         {
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
-            MalTemplate ecuTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ECU, true);
+            MalTemplate ecuTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalEcu, true);
             if (null == ecuTemplate)
                 return null;
             
@@ -82,7 +82,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public IEcu CreateEcu(ProtocolTypes protocolType)
         {
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
@@ -118,15 +118,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			// like a missing ECU.
 			if (null == e || null == e.MalTemplate)
 			{
-                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
                 if (null == ecuConfigTemplate)
                     return null;
 
-				freerunProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolFreerunning, true);
+				freerunProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolFreerunning, true);
 			}
 			else
 			{
-				freerunProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.ProtocolFreerunning, false);
+				freerunProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.MalProtocolFreerunning, false);
 			}
             if (null == freerunProtocolTemplate)
                 return null;
@@ -150,11 +150,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 		public ICanMessageList CreateCanMessageList()
 		{
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
 			if (null == ecuConfigTemplate)
 				return null;
 
-            MalTemplate messageListTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MessageListCanDB, true);
+            MalTemplate messageListTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalMessageListCanDb, true);
             if (null == messageListTemplate)
                 return null;
 
@@ -170,17 +170,17 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public ICanMessage CreateCanMessage()
         {
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
             // The MessageCanDB16000 template is preferred. The generic CanMessage template is the
             // fallback. Both must produce a node castable to MessageCanDb, or the cast below
             // throws.
-            MalTemplate canMsgTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MessageCanDB16000, true);
+            MalTemplate canMsgTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalMessageCanDb, true);
             if (null == canMsgTemplate)
             {
-                canMsgTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.CanMessage, true);
+                canMsgTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalMessageCanDb, true);
                 if (null == canMsgTemplate)
                     return null;
             }
@@ -196,11 +196,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public ICanDBSignal CreateCanDBSignal()
         {
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
-            MalTemplate canSigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.SignalCANDB, true);
+            MalTemplate canSigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalSignalCanDb, true);
             if (null == canSigTemplate)
                 return null;
 
@@ -232,15 +232,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             MalTemplate linProtocolTemplate;
 			if (null == e || null == e.MalTemplate)
 			{
-                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
                 if (null == ecuConfigTemplate)
                     return null;
 
-				linProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolLin, true);
+				linProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolLin, true);
 			}
 			else
 			{
-				linProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.ProtocolLin, false);
+				linProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.MalProtocolLin, false);
 			}
             if (null == linProtocolTemplate)
                 return null;
@@ -263,15 +263,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			MalTemplate ccpProtocolTemplate;
 			if (null == e || null == e.MalTemplate)
 			{
-			    MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+			    MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
                 if (null == ecuConfigTemplate)
                     return null;
 
-                ccpProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolCCP, true);
+                ccpProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolCcp, true);
 			}
 			else
 			{
-                ccpProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.ProtocolCCP, false);
+                ccpProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.MalProtocolCcp, false);
 			}
             if (null == ccpProtocolTemplate)
                 return null;
@@ -295,7 +295,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 		public ICcpSignal CreateCcpSignal(ImportedSignalType signalType)
 		{
-			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
@@ -303,14 +303,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			// A message-based CCP signal comes from the calibration template. All other types,
 			// including unknown values, come from the CCP DAQ list template. The signal template
 			// is then searched beneath the chosen parent.
-			if (signalType == ImportedSignalType.SignalMessageBasedCCP)
-                parentTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.CalibrationCCP, true);
+			if (signalType == ImportedSignalType.Measurement)
+                parentTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalCalibrationCcp, true);
 			else
-				parentTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.DaqListCCP, true);
+				parentTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalDaqListCcp, true);
             if (null == parentTemplate)
                 return null;
 
-            MalTemplate ccpSigTemplate = parentTemplate.FindChildFromClass(MalClassType.SignalCCP, true);
+            MalTemplate ccpSigTemplate = parentTemplate.FindChildFromClass(MalClassType.MalSignalCcp, true);
             if (null == ccpSigTemplate)
                 return null;
 
@@ -326,11 +326,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 		public ICcpDaqList CreateCcpDaqList()
 		{
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
 			if (null == ecuConfigTemplate)
 				return null;
 
-            MalTemplate daqListTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.DaqListCCP, true);
+            MalTemplate daqListTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalDaqListCcp, true);
             if (null == daqListTemplate)
                 return null;
 
@@ -352,15 +352,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             MalTemplate kocProtocolTemplate;
 			if (null == e || null == e.MalTemplate)
 			{
-			    MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+			    MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
                 if (null == ecuConfigTemplate)
                     return null;
 
-				kocProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolKwpOnCan, true);
+				kocProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolKwpOnCan, true);
 			}
 			else
 			{
-				kocProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.ProtocolKwpOnCan, false);
+				kocProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.MalProtocolKwpOnCan, false);
 			}
             if (null == kocProtocolTemplate)
                 return null;
@@ -383,15 +383,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             MalTemplate udsProtocolTemplate;
 			if (null == e || null == e.MalTemplate)
 			{
-			    MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+			    MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
                 if (null == ecuConfigTemplate)
                     return null;
 
-				udsProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolUds, true);
+				udsProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolUds, true);
 			}
 			else
 			{
-				udsProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.ProtocolUds, false);
+				udsProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.MalProtocolUds, false);
 			}
             if (null == udsProtocolTemplate)
                 return null;
@@ -407,11 +407,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 		public IUdsSignal CreateUdsSignal()
 		{
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
-            MalTemplate udsSigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.SignalUds, true);
+            MalTemplate udsSigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalSignalUds, true);
             if (null == udsSigTemplate)
                 return null;
 
@@ -429,11 +429,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		#region C167Om
 		public IKwpOnCanSignal CreateKocSignal()
 		{
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
-            MalTemplate kocSigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.SignalKOC, true);
+            MalTemplate kocSigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalSignalKwpOnCan, true);
             if (null == kocSigTemplate)
                 return null;
 
@@ -451,11 +451,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		#region XCP
 		public IXcpDaqCan CreateXcpDaqCan()
 		{
-			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
-            MalTemplate daqListTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.DaqListXcpCan, true);
+            MalTemplate daqListTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalDaqListXcpCan, true);
             if (null == daqListTemplate)
                 return null;
 
@@ -477,10 +477,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			if (daqTransLayer is DaqListXcpCan)
 				return daqTransLayer as DaqListXcpCan;
 
-			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate) return null;
 
-            MalTemplate daqListTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.DaqListXcpDynamic, true);
+            MalTemplate daqListTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalDaqListXcp, true);
             if (null == daqListTemplate) return null;
 
             DaqListXcp daqList = (DaqListXcp)MalNode.CreateFromMalTemplate(daqListTemplate, 1, documentIdServer);
@@ -493,11 +493,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public IXcpPredefinedDaqList CreateXcpPredefinedDaqList(IXcpDaqTransLayer daqTransLayer)
         {
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
-            MalTemplate daqListTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.DaqListXcpPredefined, true);
+            MalTemplate daqListTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalDaqListXcpPredefined, true);
             if (null == daqListTemplate)
                 return null;
 
@@ -512,11 +512,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 		public IOdt CreateOdt()
 		{
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
-            MalTemplate parentTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.XCP_ODT, true);
+            MalTemplate parentTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalOdt, true);
             if (null == parentTemplate)
                 return null;
 
@@ -531,11 +531,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public IOdtEntry CreateOdtEntry()
 		{
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
 			if (null == ecuConfigTemplate)
 				return null;
 
-			MalTemplate parentTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.XCP_ODT_ENTRY, true);
+			MalTemplate parentTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalOdtEntry, true);
 			if (null == parentTemplate)
 				return null;
 
@@ -550,11 +550,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public ICcpCalibrationPage CreateCcpCalibrationPage()
         {
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
-            MalTemplate ccpCalibrationTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.CalibrationCCP, true);
+            MalTemplate ccpCalibrationTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalCalibrationCcp, true);
             if (null == ccpCalibrationTemplate)
                 return null;
 
@@ -569,11 +569,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public IXcpCalibrationPage CreateXcpCalibrationPage()
 		{
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
-            MalTemplate xcpCalibrationTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.CalibrationXCP, true);
+            MalTemplate xcpCalibrationTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalCalibrationXcp, true);
             if (null == xcpCalibrationTemplate)
                 return null;
 
@@ -618,15 +618,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			MalTemplate xcpProtocolTemplate;
 			if (null == e || null == e.MalTemplate)
 			{
-                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
                 if (null == ecuConfigTemplate)
                     return null;
 
-				xcpProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpCan, true);
+				xcpProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpCan, true);
 			}
 			else
 			{
-				xcpProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.ProtocolXcpCan, false);
+				xcpProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.MalProtocolXcpCan, false);
 			}
             if (null == xcpProtocolTemplate)
                 return null;
@@ -646,15 +646,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			MalTemplate xcpProtocolTemplate;
 			if (null == e || null == e.MalTemplate)
 			{
-                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
                 if (null == ecuConfigTemplate)
                     return null;
 
-                xcpProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpTcpFx, true);
+                xcpProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpTcpFx, true);
 			}
 			else
 			{
-                xcpProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.ProtocolXcpTcpFx, false);
+                xcpProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.MalProtocolXcpTcpFx, false);
 			}
             if (null == xcpProtocolTemplate)
                 return null;
@@ -674,15 +674,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			MalTemplate xcpProtocolTemplate;
 			if (null == e || null == e.MalTemplate)
 			{
-                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
                 if (null == ecuConfigTemplate)
                     return null;
 
-				xcpProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpTcp, true);
+				xcpProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpTcp, true);
 			}
 			else
 			{
-				xcpProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.ProtocolXcpTcp, false);
+				xcpProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.MalProtocolXcpTcp, false);
 			}
             if (null == xcpProtocolTemplate)
                 return null;
@@ -702,15 +702,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             MalTemplate xcpProtocolTemplate;
 			if (null == e || null == e.MalTemplate)
 			{
-                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
 			    if (null == ecuConfigTemplate)
                     return null;
 
-                xcpProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpUdp, true);
+                xcpProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpUdp, true);
 			}
 			else
 			{
-				xcpProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.ProtocolXcpUdp, false);
+				xcpProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.MalProtocolXcpUdp, false);
 			}
             if (null == xcpProtocolTemplate)
                 return null;
@@ -730,15 +730,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             MalTemplate xcpProtocolTemplate;
 			if (null == e || null == e.MalTemplate)
 			{
-                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
                 if (null == ecuConfigTemplate)
                     return null;
 
-                xcpProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpFlexRay, true);
+                xcpProtocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpFlexRay, true);
 			}
 			else
 			{
-				xcpProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.ProtocolXcpFlexRay, false);
+				xcpProtocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.MalProtocolXcpFlexRay, false);
 			}
             if (null == xcpProtocolTemplate)
                 return null;
@@ -757,10 +757,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 		public IXcpSignal CreateXcpSignal()
         {
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate) return null;
 
-            MalTemplate xcpSigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.SignalXCP, true);
+            MalTemplate xcpSigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalSignalXcp, true);
             if (null == xcpSigTemplate) return null;
 
             SignalXcp xcpSig = (SignalXcp)MalNode.CreateFromMalTemplate(xcpSigTemplate, 1, documentIdServer);
@@ -779,18 +779,18 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public IXcpSignal CreateXcpSignal(ImportedSignalType signalType)
         {
             // For this type the shared factory is reused, so both paths give the same result.
-            if (signalType == ImportedSignalType.SignalXCP)
+            if (signalType == ImportedSignalType.Measurement)
                 return CreateXcpSignal();
 
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate) return null;
 
             // Although the variable is named for a DAQ list, it holds the calibration page
             // template. The signal is looked up beneath it.
-            MalTemplate daqListTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.CalibrationXCP, true);
+            MalTemplate daqListTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalCalibrationXcp, true);
             if (null == daqListTemplate) return null;
 
-            MalTemplate xcpSigTemplate = daqListTemplate.FindChildFromClass(MalClassType.SignalXCP, true);
+            MalTemplate xcpSigTemplate = daqListTemplate.FindChildFromClass(MalClassType.MalSignalXcp, true);
             if (null == xcpSigTemplate) return null;
 
             SignalXcp xcpSig = (SignalXcp)MalNode.CreateFromMalTemplate(xcpSigTemplate, 1, documentIdServer);
@@ -804,15 +804,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public IXcpSignal CreateXcpFxSignal()
         {
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate) return null;
 
             // The TCP FX signal template is preferred, with a plain XCP signal as the fallback.
             // Both are cast to SignalXcp.
-            MalTemplate xcpSigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.SignalXCPTCPFX, true);
+            MalTemplate xcpSigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalSignalXcpFx, true);
             if (null == xcpSigTemplate)
             {
-                xcpSigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.SignalXCP, true);
+                xcpSigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalSignalXcp, true);
                 if (null == xcpSigTemplate) return null;
             }
 
@@ -829,11 +829,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		#region DCM
         public IDiagnostic CreateDiagnostic()
 		{
-			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
 			if (null == ecuConfigTemplate)
 				return null;
 
-			MalTemplate diagTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.Diagnostic, true);
+			MalTemplate diagTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalDiagnosticUnit, true);
 			if (null == diagTemplate)
 				return null;
 
@@ -849,11 +849,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public IDiagnosticJobSequence CreateDiagnosticJobSequence()
 		{
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
 			if (null == ecuConfigTemplate)
 				return null;
 
-            MalTemplate diagTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.DiagnosticJobSequence, true);
+            MalTemplate diagTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalDiagnosticJobSequence, true);
             if (null == diagTemplate)
                 return null;
 
@@ -868,11 +868,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 		public IDiagnosticJob CreateDiagnosticJob()
 		{
-			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
 			if (null == ecuConfigTemplate)
 				return null;
 
-			MalTemplate diagTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.DiagnosticJob, true);
+			MalTemplate diagTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalDiagnosticJob, true);
 			if (null == diagTemplate)
 				return null;
 
@@ -887,11 +887,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public IDiagnosticJobParameter CreateDiagnosticJobParameter()
 		{
-			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
 			if (null == ecuConfigTemplate)
 				return null;
 
-			MalTemplate diagTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.DiagnosticJobParameter, true);
+			MalTemplate diagTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalDiagnosticJobParameter, true);
 			if (null == diagTemplate)
 				return null;
 
@@ -953,11 +953,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		/// </summary>
 		public IFlexRayProtocol CreateFlexRayProtocol()
 		{
-			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
 			if (null == ecuConfigTemplate)
 				return null;
 
-			MalTemplate protFrTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolFLEXRAY, true);
+			MalTemplate protFrTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolFlexRay, true);
 			if (null == protFrTemplate)
 				return null;
 
@@ -972,11 +972,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 		public IFlexRayFrame CreateFlexRayFrame()
 		{
-			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
 			if (null == ecuConfigTemplate)
 				return null;
 
-			MalTemplate frNodeTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.FrameFlexRay, true);
+			MalTemplate frNodeTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalFrameFlexRay, true);
 			if (null == frNodeTemplate)
 				return null;
 
@@ -991,11 +991,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 		public IFlexRaySignal CreateFlexRaySignal()
 		{
-			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
 			if (null == ecuConfigTemplate)
 				return null;
 
-			MalTemplate frSignalTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.SignalFLEXRAY, true);
+			MalTemplate frSignalTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalSignalFlexRay, true);
 			if (null == frSignalTemplate)
 				return null;
 
@@ -1015,15 +1015,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             MalTemplate protFrTemplate;
 			if (null == e || null == e.MalTemplate)
 			{
-                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
                 if (null == ecuConfigTemplate)
                     return null;
 
-				protFrTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolFLEXRAY, true);
+				protFrTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolFlexRay, true);
 			}
 			else
 			{
-				protFrTemplate = e.MalTemplate.FindChildFromClass(MalClassType.ProtocolFLEXRAY, false);
+				protFrTemplate = e.MalTemplate.FindChildFromClass(MalClassType.MalProtocolFlexRay, false);
 			}
             if (null == protFrTemplate)
                 return null;
@@ -1055,15 +1055,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             MalTemplate protJ1939Template;
 			if (null == e || null == e.MalTemplate)
 			{
-                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
 			    if (null == ecuConfigTemplate)
                     return null;
 
-				protJ1939Template = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolJ1939, true);
+				protJ1939Template = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolJ1939, true);
 			}
 			else
 			{
-				protJ1939Template = e.MalTemplate.FindChildFromClass(MalClassType.ProtocolJ1939, false);
+				protJ1939Template = e.MalTemplate.FindChildFromClass(MalClassType.MalProtocolJ1939, false);
 			}
             if (null == protJ1939Template)
                 return null;
@@ -1079,11 +1079,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public IJ1939Message CreateJ1939Message()
 		{
-			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
 			if (null == ecuConfigTemplate)
 				return null;
 
-			MalTemplate msgTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MessageJ1939, true);
+			MalTemplate msgTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalMessageJ1939, true);
 			if (null == msgTemplate)
 				return null;
 
@@ -1098,11 +1098,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public IJ1939DiagnosticMessage CreateJ1939DiagnosticMessage()
 		{
-			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+			MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
 			if (null == ecuConfigTemplate)
 				return null;
 
-			MalTemplate msgTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MessageJ1939Diagnostic, true);
+			MalTemplate msgTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalMessageJ1939Diagnostic, true);
 			if (null == msgTemplate)
 				return null;
 
@@ -1117,11 +1117,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public IJ1939Signal CreateJ1939Signal()
 		{
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
-            MalTemplate sigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.SignalJ1939, true);
+            MalTemplate sigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalSignalJ1939, true);
             if (null == sigTemplate)
                 return null;
 
@@ -1137,13 +1137,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public IJ1939SpnStatusSignal CreateJ1939SpnStatusSignal()
 		{
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
             // Each SPN status signal kind has its own template class and concrete type. The cast
             // must match the class searched for, or it throws.
-            MalTemplate sigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.SignalJ1939_599, true);
+            MalTemplate sigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalSignalJ1939DiagnosticStatus, true);
             if (null == sigTemplate)
                 return null;
 
@@ -1159,11 +1159,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public IJ1939SpnStatusFMISignal CreateJ1939SpnStatusFMISignal()
 		{
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
-            MalTemplate sigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.SignalJ1939_1003, true);
+            MalTemplate sigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalSignalJ1939DiagnosticFmi, true);
             if (null == sigTemplate)
                 return null;
 
@@ -1179,11 +1179,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public IJ1939SpnStatusOccuranceCountSignal CreateJ1939SpnStatusOccuranceCountSignal()
 		{
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
-            MalTemplate sigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.SignalJ1939_1412, true);
+            MalTemplate sigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalSignalJ1939DiagnosticOc, true);
             if (null == sigTemplate)
                 return null;
 
@@ -1243,15 +1243,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             MalTemplate protocolTemplate;
             if (null == e || null == e.MalTemplate)
             {
-                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+                MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
                 if (null == ecuConfigTemplate)
                     return null;
 
-                protocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolGMLAN, true);
+                protocolTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolGmLan, true);
             }
             else
             {
-                protocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.ProtocolGMLAN, false);
+                protocolTemplate = e.MalTemplate.FindChildFromClass(MalClassType.MalProtocolGmLan, false);
             }
             if (null == protocolTemplate)
                 return null;
@@ -1267,11 +1267,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public IGmLanExSignal CreateGmLanSignal()
         {
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
-            MalTemplate sigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.SignalGMLAN, true);
+            MalTemplate sigTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalSignalGmLan, true);
             if (null == sigTemplate)
                 return null;
 
@@ -1291,11 +1291,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public ITransmissionClass CreateGmLanTransmissionClass(TransmissionCategory category)
         {
-            MalTemplate ecuConfigTemplate = this.rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = this.rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return null;
 
-            MalTemplate transClassTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.TransClassGMLAN, true);
+            MalTemplate transClassTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalTransmissionClassGmLan, true);
             if (null == transClassTemplate)
                 return null;
 
@@ -1320,7 +1320,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public int GetMaxPollingChannelCount(ProtocolTypes protoType)
         {
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             // A missing configuration means no known limit, so int.MaxValue is returned instead of
             // 0.
             if (null == ecuConfigTemplate)
@@ -1332,12 +1332,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     return GetCcpPollingDaqListMaxChannelCount(ecuConfigTemplate);
                 // XCP on CAN reads its limit from the DaqListXcpCan template. The other XCP
                 // transports share the dynamic DAQ list template, so they report the same limit.
-                case ProtocolTypes.XCP_CAN:
+                case ProtocolTypes.XCPonCAN:
                     return GetXcpCanPollingDaqListMaxChannelCount(ecuConfigTemplate);
-                case ProtocolTypes.XCP_FLEXRAY:
-                case ProtocolTypes.XCP_TCP_FX:
-                case ProtocolTypes.XCP_UDP:
-                case ProtocolTypes.XCP_TCP_IP:
+                case ProtocolTypes.XCPonFlexRay:
+                case ProtocolTypes.XCPonTCPfx:
+                case ProtocolTypes.XCPonUDP:
+                case ProtocolTypes.XCPonTCP:
                     return GetXcpPollingDaqListMaxChannelCount(ecuConfigTemplate);
                 default:
                     break;
@@ -1347,28 +1347,28 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         private static int GetCcpPollingDaqListMaxChannelCount(MalTemplate ecuTemplate)
         {
-            MalTemplate pollingDaqListTemplate = ecuTemplate.FindChildFromClass(MalClassType.DaqListCCP, true);
+            MalTemplate pollingDaqListTemplate = ecuTemplate.FindChildFromClass(MalClassType.MalDaqListCcp, true);
             if (null == pollingDaqListTemplate) return int.MaxValue;
             
             // The limit comes from the MalTemplateChild entry, not from the child template,
             // because MaxCount is held on that entry. The search is not recursive, so only a
             // direct signal child of the DAQ list counts.
-            MalTemplateChild sigTemplate = pollingDaqListTemplate.FindTemplateChildFromClass(MalClassType.SignalCCP, false);
+            MalTemplateChild sigTemplate = pollingDaqListTemplate.FindTemplateChildFromClass(MalClassType.MalSignalCcp, false);
             if (null == sigTemplate) return int.MaxValue;
             return sigTemplate.MaxCount;
         }
 
         private static int GetXcpPollingDaqListMaxChannelCount(MalTemplate ecuTemplate)
         {
-            MalTemplate pollingDaqListTemplate = ecuTemplate.FindChildFromClass(MalClassType.DaqListXcpDynamic, true);
+            MalTemplate pollingDaqListTemplate = ecuTemplate.FindChildFromClass(MalClassType.MalDaqListXcp, true);
             if (null == pollingDaqListTemplate) return int.MaxValue;
 
             // A plain XCP signal child is preferred. The TCP FX signal child is used only when no
             // plain one exists directly under the list.
-            MalTemplateChild signalTemplate = pollingDaqListTemplate.FindTemplateChildFromClass(MalClassType.SignalXCP, false);
+            MalTemplateChild signalTemplate = pollingDaqListTemplate.FindTemplateChildFromClass(MalClassType.MalSignalXcp, false);
             if (null == signalTemplate)
             {
-                signalTemplate = pollingDaqListTemplate.FindTemplateChildFromClass(MalClassType.SignalXCPTCPFX, false);
+                signalTemplate = pollingDaqListTemplate.FindTemplateChildFromClass(MalClassType.MalSignalXcpFx, false);
             }
             if (null == signalTemplate)
                 return int.MaxValue;
@@ -1378,15 +1378,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 		private static int GetXcpCanPollingDaqListMaxChannelCount(MalTemplate ecuTemplate)
         {
-            MalTemplate daqListTemplate = ecuTemplate.FindChildFromClass(MalClassType.DaqListXcpCan, true);
+            MalTemplate daqListTemplate = ecuTemplate.FindChildFromClass(MalClassType.MalDaqListXcpCan, true);
             if (null == daqListTemplate) return int.MaxValue;
 
             // This uses the same fallback order as the dynamic list: the plain XCP signal first,
             // then the TCP FX signal.
-            MalTemplateChild sigTemp = daqListTemplate.FindTemplateChildFromClass(MalClassType.SignalXCP, false);
+            MalTemplateChild sigTemp = daqListTemplate.FindTemplateChildFromClass(MalClassType.MalSignalXcp, false);
             if (null == sigTemp)
             {
-                sigTemp = daqListTemplate.FindTemplateChildFromClass(MalClassType.SignalXCPTCPFX, false);
+                sigTemp = daqListTemplate.FindTemplateChildFromClass(MalClassType.MalSignalXcpFx, false);
             }
             if (null == sigTemp)
                 return int.MaxValue;
@@ -1396,7 +1396,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public bool CanCombineSignals(ProtocolTypes protoType)
         {
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             // A missing configuration reports the capability as absent.
             if (null == ecuConfigTemplate)
                 return false;
@@ -1407,22 +1407,22 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             switch (protoType)
             {
                 case ProtocolTypes.CCP:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolCCP, true);
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolCcp, true);
                     break;
-                case ProtocolTypes.XCP_CAN:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpCan, true);
+                case ProtocolTypes.XCPonCAN:
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpCan, true);
                     break;
-                case ProtocolTypes.XCP_FLEXRAY:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpFlexRay, true);
+                case ProtocolTypes.XCPonFlexRay:
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpFlexRay, true);
                     break;
-                case ProtocolTypes.XCP_TCP_FX:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpTcpFx, true);
+                case ProtocolTypes.XCPonTCPfx:
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpTcpFx, true);
                     break;
-                case ProtocolTypes.XCP_TCP_IP:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpTcp, true);
+                case ProtocolTypes.XCPonTCP:
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpTcp, true);
                     break;
-                case ProtocolTypes.XCP_UDP:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpUdp, true);
+                case ProtocolTypes.XCPonUDP:
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpUdp, true);
                     break;
             }
             
@@ -1438,7 +1438,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public bool ConsiderBitMask(ProtocolTypes protoType)
         {
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return false;
 
@@ -1449,22 +1449,22 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             switch (protoType)
             {
                 case ProtocolTypes.CCP:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolCCP, true);
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolCcp, true);
                     break;
-                case ProtocolTypes.XCP_CAN:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpCan, true);
+                case ProtocolTypes.XCPonCAN:
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpCan, true);
                     break;
-                case ProtocolTypes.XCP_FLEXRAY:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpFlexRay, true);
+                case ProtocolTypes.XCPonFlexRay:
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpFlexRay, true);
                     break;
-                case ProtocolTypes.XCP_TCP_FX:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpTcpFx, true);
+                case ProtocolTypes.XCPonTCPfx:
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpTcpFx, true);
                     break;
-                case ProtocolTypes.XCP_TCP_IP:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpTcp, true);
+                case ProtocolTypes.XCPonTCP:
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpTcp, true);
                     break;
-                case ProtocolTypes.XCP_UDP:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpUdp, true);
+                case ProtocolTypes.XCPonUDP:
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpUdp, true);
                     break;
             }
 
@@ -1479,7 +1479,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public bool CanSplitSignals(ProtocolTypes protoType)
         {
-            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.EcuConfiguration, false);
+            MalTemplate ecuConfigTemplate = rootTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             if (null == ecuConfigTemplate)
                 return false;
             MalTemplate protTemplate = null;
@@ -1488,22 +1488,22 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             switch (protoType)
             {
                 case ProtocolTypes.CCP:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolCCP, true);
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolCcp, true);
                     break;
-                case ProtocolTypes.XCP_CAN:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpCan, true);
+                case ProtocolTypes.XCPonCAN:
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpCan, true);
                     break;
-                case ProtocolTypes.XCP_FLEXRAY:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpFlexRay, true);
+                case ProtocolTypes.XCPonFlexRay:
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpFlexRay, true);
                     break;
-                case ProtocolTypes.XCP_TCP_FX:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpTcpFx, true);
+                case ProtocolTypes.XCPonTCPfx:
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpTcpFx, true);
                     break;
-                case ProtocolTypes.XCP_TCP_IP:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpTcp, true);
+                case ProtocolTypes.XCPonTCP:
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpTcp, true);
                     break;
-                case ProtocolTypes.XCP_UDP:
-                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.ProtocolXcpUdp, true);
+                case ProtocolTypes.XCPonUDP:
+                    protTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalProtocolXcpUdp, true);
                     break;
             }
             if (null == protTemplate)
@@ -1541,5 +1541,33 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             return MalNode.CreateFromMalTemplate(malTemplate, 1, documentIdServer);
         }
+
+        #region Node types this model has no classes for: like a missing template, these give null
+
+        public ICanDBSignal CreateCanDBDynamicPDUSignal() { return null; }
+        public IDiagnosticJobParameter CreateDiagnosticJobParameterSignal() { return null; }
+        public IDiagnosticNegativeResponse CreateDiagnosticNegativeResponse() { return null; }
+        public IDiagnosticPositiveResponse CreateDiagnosticPositiveResponse() { return null; }
+        public IDiagnosticResponseParameter CreateDiagnosticResponseParameter() { return null; }
+        public IDltMessage CreateDltMessage() { return null; }
+        public IDltProtocolTcp CreateDltProtocolTcp(IEcu ecu) { return null; }
+        public IDltProtocolUdp CreateDltProtocolUdp(IEcu ecu) { return null; }
+        public IDltSignal CreateDltSignal() { return null; }
+        public IFlexRaySignal CreateFlexRayDynamicPDUSignal() { return null; }
+        public IFlexRaySignalMultiCycle CreateFlexRaySignalMultiCycle() { return null; }
+        public IPdu CreatePdu() { return null; }
+        public IPduIpTransportLayer CreatePduIpTransportLayer(EthernetAddressType ipType) { return null; }
+        public IPduMessage CreatePduMessage() { return null; }
+        public IPduProtocol CreatePduProtocol(IEcu ecu) { return null; }
+        public IPduSignal CreatePduSignal() { return null; }
+        public ISomeIpMessage CreateSomeIpMessage() { return null; }
+        public ISomeIpProtocol CreateSomeIpProtocol(IEcu ecu) { return null; }
+        public ISomeIpSignal CreateSomeIpSignal() { return null; }
+        public ISomeIpTransportLayer CreateSomeIpTransportLayer(EthernetAddressType ipType) { return null; }
+        public IUdsProtocolCanFd CreateUdsProtocolCanFd(IEcu ecu) { return null; }
+        public IUdsProtocolEth CreateUdsProtocolEth(IEcu ecu) { return null; }
+        public IXcpProtocolCanFd CreateXcpProtocolCanFd(IEcu ecu) { return null; }
+
+        #endregion
     }
 }

@@ -48,9 +48,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 signalVector = dataObject as NumericVector;
             }
-            if (dataObject is Signal)
+            if (dataObject is DataPool.Signal)
             {
-                signalVector = (dataObject as Signal).Y;
+                signalVector = (dataObject as DataPool.Signal).Y;
             }
             // For a time-shared object, only its first vector is written; a non-numeric first
             // vector leaves signalVector null.
@@ -61,7 +61,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             // Uint64 vectors come from IPEmotion files whose raw elements already match the
             // internal stream layout, so they are copied as they are without scaling.
-            if (signalVector != null && signalVector.DataFormatType == DataType.Uint64)
+            if (signalVector != null && signalVector.DataFormatType == DataType.U_INT64)
             {
                 // Special case: imported IPEmotion file (equal to its internal iff-file).
                 FileStream binaryFile = new FileStream(binaryFileName, FileMode.CreateNew);
@@ -100,7 +100,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 switch (outputChannel.DataType)
                 {
-                    case DataType.Int8:
+                    case DataType.INT8:
                         for (int i = 0; i < values.Count; i++)
                         {
                             double input = values[i];
@@ -125,7 +125,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             binaryFileWriter.Write(output);
                         }
                         break;
-                    case DataType.Binary:
+                    case DataType.BIT:
                         for (int i = 0; i < values.Count; i++)
                         {
                             double input = values[i];
@@ -142,7 +142,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             binaryFileWriter.Write(output);
                         }
                         break;
-                    case DataType.Int16:
+                    case DataType.INT16:
                         for (int i = 0; i < values.Count; i++)
                         {
                             double input = values[i];
@@ -162,7 +162,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             binaryFileWriter.Write(output);
                         }
                         break;
-                    case DataType.Int32:
+                    case DataType.INT32:
                         for (int i = 0; i < values.Count; i++)
                         {
                             double input = values[i];
@@ -179,7 +179,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             binaryFileWriter.Write(output);
                         }
                         break;
-                    case DataType.Int64:
+                    case DataType.INT64:
                         for (int i = 0; i < values.Count; i++)
                         {
                             double input = values[i];
@@ -196,7 +196,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             binaryFileWriter.Write(output);
                         }
                         break;
-                    case DataType.Uint8:
+                    case DataType.U_INT8:
                         for (int i = 0; i < values.Count; i++)
                         {
                             double input = values[i];
@@ -213,7 +213,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             binaryFileWriter.Write(output);
                         }
                         break;
-                    case DataType.Uint16:
+                    case DataType.U_INT16:
                         for (int i = 0; i < values.Count; i++)
                         {
                             double input = values[i];
@@ -230,7 +230,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             binaryFileWriter.Write(output);
                         }
                         break;
-                    case DataType.Uint32:
+                    case DataType.U_INT32:
                         for (int i = 0; i < values.Count; i++)
                         {
                             double input = values[i];
@@ -247,7 +247,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             binaryFileWriter.Write(output);
                         }
                         break;
-                    case DataType.Uint64:
+                    case DataType.U_INT64:
                         for (int i = 0; i < values.Count; i++)
                         {
                             double input = values[i];
@@ -264,7 +264,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             binaryFileWriter.Write(output);
                         }
                         break;
-                    case DataType.Float32:
+                    case DataType.FLOAT32:
                         for (int i = 0; i < values.Count; i++)
                         {
                             double input = values[i];
@@ -282,7 +282,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         }
                         break;
                     // Double stands for double precision as requested from User (U30011 Server: FMU: DataType Double)
-                    case DataType.Float64:
+                    case DataType.FLOAT64:
                         for (int i = 0; i < values.Count; i++)
                         {
                             // Float64 needs no conversion, clamping or NaN substitution; NaN is

@@ -104,7 +104,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       {
         // Enums are stored as int and cast back on read, so this compares and reads through the
         // enum's underlying numeric value.
-        return (LpduChannelType)this.GetValue(BufferXcpFlexRay.PARAMETER_LPDU_CHANNEL, LpduChannelType.LPDU_CHANNEL_A);
+        return (LpduChannelType)this.GetValue(BufferXcpFlexRay.PARAMETER_LPDU_CHANNEL, LpduChannelType.A);
       }
       set
       {
@@ -243,7 +243,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       get
       {
         // All five packet assignments default to ASSIGNMENT_FIXED_AND_TO_PERIPHERAL.
-        return (PacketAssignmentType)this.GetValue(BufferXcpFlexRay.PARAMETER_PACKET_COMMAND, PacketAssignmentType.ASSIGNMENT_FIXED_AND_TO_PERIPHERAL);
+        return (PacketAssignmentType)this.GetValue(BufferXcpFlexRay.PARAMETER_PACKET_COMMAND, PacketAssignmentType.FIXED);
       }
       set
       {
@@ -259,7 +259,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       get
       {
-        return (PacketAssignmentType)this.GetValue(BufferXcpFlexRay.PARAMETER_PACKET_COMMAND_RESPONSE, PacketAssignmentType.ASSIGNMENT_FIXED_AND_TO_PERIPHERAL);
+        return (PacketAssignmentType)this.GetValue(BufferXcpFlexRay.PARAMETER_PACKET_COMMAND_RESPONSE, PacketAssignmentType.FIXED);
       }
       set
       {
@@ -275,7 +275,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       get
       {
-        return (PacketAssignmentType)this.GetValue(BufferXcpFlexRay.PARAMETER_PACKET_DAQ, PacketAssignmentType.ASSIGNMENT_FIXED_AND_TO_PERIPHERAL);
+        return (PacketAssignmentType)this.GetValue(BufferXcpFlexRay.PARAMETER_PACKET_DAQ, PacketAssignmentType.FIXED);
       }
       set
       {
@@ -291,7 +291,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       get
       {
-        return (PacketAssignmentType)this.GetValue(BufferXcpFlexRay.PARAMETER_PACKET_EVENT, PacketAssignmentType.ASSIGNMENT_FIXED_AND_TO_PERIPHERAL);
+        return (PacketAssignmentType)this.GetValue(BufferXcpFlexRay.PARAMETER_PACKET_EVENT, PacketAssignmentType.FIXED);
       }
       set
       {
@@ -307,7 +307,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       get
       {
-        return (PacketAssignmentType)this.GetValue(BufferXcpFlexRay.PARAMETER_PACKET_STIM, PacketAssignmentType.ASSIGNMENT_FIXED_AND_TO_PERIPHERAL);
+        return (PacketAssignmentType)this.GetValue(BufferXcpFlexRay.PARAMETER_PACKET_STIM, PacketAssignmentType.FIXED);
       }
       set
       {

@@ -1,17 +1,14 @@
 using System.Collections.Generic;
 
-using CALVETIX.Acquisition.Import.Interfaces;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
-using CALVETIX.IPEmotion.License.ItemCodes;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.SensorDatabase;
 using CALVETIX.Shared.Types;
 
-using CalveTix10.Base;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
 {

@@ -3,13 +3,11 @@ using System;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
-using CALVETIX.IPEmotion.License.ItemCodes;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 
-using CalveTix10.Base;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
 {
@@ -80,7 +78,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                 IpeTrace.Trace(
                     IpeTrace.Severity.Warning,
-                    IpeTrace.Filter.Config,
+                    IpeTrace.Filter.CONFIGURATION,
                     "CONFIGURATION",
                     "Paste-BaseAddress {0}: {1}",
                     this.Name,
@@ -100,7 +98,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                 IpeTrace.Trace(
                     IpeTrace.Severity.Warning,
-                    IpeTrace.Filter.Config,
+                    IpeTrace.Filter.CONFIGURATION,
                     "CONFIGURATION",
                     "Paste-PageAddressExtension {0}: {1}",
                     this.Name,
@@ -122,7 +120,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                 IpeTrace.Trace(
                     IpeTrace.Severity.Warning,
-                    IpeTrace.Filter.Config,
+                    IpeTrace.Filter.CONFIGURATION,
                     "CONFIGURATION",
                     "Paste-PageNumber {0}: {1}",
                     this.Name,
@@ -142,7 +140,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                 IpeTrace.Trace(
                     IpeTrace.Severity.Warning,
-                    IpeTrace.Filter.Config,
+                    IpeTrace.Filter.CONFIGURATION,
                     "CONFIGURATION",
                     "Paste-PageLength {0}: {1}",
                     this.Name,
@@ -232,8 +230,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                 // Address and extension are bound to the Ui properties and shown as hexadecimal
                 // text boxes. Page number and length use the default control.
-                groupGeneral.AddNode(new IpeMotionNodePropertySetable("BaseAddress", "AddressUi", Resources.PROPERTY_ADDRESS, Resources.PROPERTY_DESCRIPTION_ADDRESS, ControlType.TEXTBOX_HEX));
-                groupGeneral.AddNode(new IpeMotionNodePropertySetable("AddressExtension", "AddressExtensionUi", Resources.PROPERTY_ADDRESS_EXTENSION, Resources.PROPERTY_DESCRIPTION_ADDRESS_EXTENSION, ControlType.TEXTBOX_HEX));
+                groupGeneral.AddNode(new IpeMotionNodePropertySetable("BaseAddress", "AddressUi", Resources.PROPERTY_ADDRESS, Resources.PROPERTY_DESCRIPTION_ADDRESS, ControlType.IntegerEdit));
+                groupGeneral.AddNode(new IpeMotionNodePropertySetable("AddressExtension", "AddressExtensionUi", Resources.PROPERTY_ADDRESS_EXTENSION, Resources.PROPERTY_DESCRIPTION_ADDRESS_EXTENSION, ControlType.IntegerEdit));
                 groupGeneral.AddNode(new IpeMotionNodePropertySetable("PageNumber", "PageNumber", Resources.PROPERTY_PAGE_NUMBER, Resources.PROPERTY_DESCRIPTION_PAGE_NUMBER));
                 groupGeneral.AddNode(new IpeMotionNodePropertySetable("PageLength", "PageLength", Resources.PROPERTY_PAGE_LENGTH, Resources.PROPERTY_DESCRIPTION_PAGE_LENGTH));
 

@@ -3,13 +3,11 @@ using System;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
-using CALVETIX.IPEmotion.License.ItemCodes;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 
-using CalveTix10.Base;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
 {
@@ -123,7 +121,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get
             {
                 // Stored as int and cast back to the enum. An absent key reads as Unknown.
-                return (MemorySegmentAttribute)GetValue(PARAMETER_MEMORY_SEGMENT_ATTRIBUTE, MemorySegmentAttribute.Unknown);
+                return (MemorySegmentAttribute)GetValue(PARAMETER_MEMORY_SEGMENT_ATTRIBUTE, MemorySegmentAttribute.INTERN);
             }
 
             set
@@ -148,7 +146,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get
             {
                 // An absent key reads as Data.
-                return (MemorySegmentPrgType)GetValue(PARAMETER_MEMORY_SEGMENT_PRG_TYPE, MemorySegmentPrgType.Data);
+                return (MemorySegmentPrgType)GetValue(PARAMETER_MEMORY_SEGMENT_PRG_TYPE, MemorySegmentPrgType.DATA);
             }
 
             set
@@ -173,7 +171,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get
             {
                 // An absent key reads as FreeAccess.
-                return (MemorySegmentReadAccessType)GetValue(PARAMETER_READ_ACCESS, MemorySegmentReadAccessType.FreeAccess);
+                return (MemorySegmentReadAccessType)GetValue(PARAMETER_READ_ACCESS, MemorySegmentReadAccessType.READ_ACCESS_DONT_CARE);
             }
 
             set
@@ -197,7 +195,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get
             {
                 // An absent key reads as FreeAccess.
-                return (MemorySegmentWriteAccessType)GetValue(PARAMETER_WRITE_ACCESS, MemorySegmentWriteAccessType.FreeAccess);
+                return (MemorySegmentWriteAccessType)GetValue(PARAMETER_WRITE_ACCESS, MemorySegmentWriteAccessType.WRITE_ACCESS_DONT_CARE);
             }
 
             set
@@ -291,8 +289,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 propertySetCalibrationXcp = new IpeMotionNodePropertySet("CalibrationXcp");
                 IpeMotionNodePropertyGroup groupGeneral = new IpeMotionNodePropertyGroup(Resources.GROUP_GENERAL, Resources.GROUP_GENERAL);
 
-                groupGeneral.AddNode(new IpeMotionNodePropertySetable("BaseAddress", "AddressUi", Resources.PROPERTY_ADDRESS, Resources.PROPERTY_DESCRIPTION_ADDRESS, ControlType.TEXTBOX_HEX));
-                groupGeneral.AddNode(new IpeMotionNodePropertySetable("AddressExtension", "AddressExtensionUi", Resources.PROPERTY_ADDRESS_EXTENSION, Resources.PROPERTY_DESCRIPTION_ADDRESS_EXTENSION, ControlType.TEXTBOX_HEX));
+                groupGeneral.AddNode(new IpeMotionNodePropertySetable("BaseAddress", "AddressUi", Resources.PROPERTY_ADDRESS, Resources.PROPERTY_DESCRIPTION_ADDRESS, ControlType.IntegerEdit));
+                groupGeneral.AddNode(new IpeMotionNodePropertySetable("AddressExtension", "AddressExtensionUi", Resources.PROPERTY_ADDRESS_EXTENSION, Resources.PROPERTY_DESCRIPTION_ADDRESS_EXTENSION, ControlType.IntegerEdit));
                 // Segment number sits between the address fields and the page fields, so the
                 // screen shows the rows in the order they are added.
                 groupGeneral.AddNode(new IpeMotionNodePropertySetable("SegmentNumber", "SegmentNumber", Resources.PROPERTY_SEGMENT_NUMBER, Resources.PROPERTY_DESCRIPTION_SEGMENT_NUMBER));

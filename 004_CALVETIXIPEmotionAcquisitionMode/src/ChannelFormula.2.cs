@@ -2,23 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 
-using CALVETIX.Shared.Sys;
-using CALVETIX.Shared.Settings;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Base.ErrorHandling;
-using CALVETIX.Shared.Definitions;
-using CALVETIX.Shared.Win32;
-using CALVETIX.Shared.DataIOModel;
 using CALVETIX.Shared.Model;
-using CALVETIX.Shared.Sensors;
 using CALVETIX.Shared;
 
 using CALVETIX.IPEmotion.Base;
-using CALVETIX.IPEmotion.Base.Features;
 using CALVETIX.IPEmotion.Model;
-using CALVETIX.IPEmotion.Acquisition.System;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
-using CALVETIX.IPEmotion.Acquisition.DAQIO;
 using CALVETIX.IPEmotion.DataIO;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model

@@ -120,7 +120,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
                 catch (Exception exception)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.AcquisitionDevelopment, "CONFIGURATION", "Paste-Formula: Operation->Acquisition {0}: {1}", new object[] { base.Name, exception.ToString() });
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "CONFIGURATION", "Paste-Formula: Operation->Acquisition {0}: {1}", new object[] { base.Name, exception.ToString() });
                     return;
                 }
             }
@@ -150,7 +150,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception exception2)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.AcquisitionDevelopment, "CONFIGURATION", "Paste-Formula {0}: {1}", new object[] { base.Name, exception2.ToString() });
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "CONFIGURATION", "Paste-Formula {0}: {1}", new object[] { base.Name, exception2.ToString() });
             }
         }
 
@@ -279,7 +279,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         // firing it again on every reparse.
                         if (string.Compare(this.errorDescriptionLast, erroneousParameter) != 0)
                         {
-                            this.SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.Error, base.Name, erroneousParameter, this));
+                            this.SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, base.Name, erroneousParameter, this));
                             this.errorDescriptionLast = erroneousParameter;
                         }
                     }
@@ -364,7 +364,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     }
                     if (string.Compare(this.errorDescriptionLast, erroneousParameter) != 0)
                     {
-                        this.SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.Error, base.Name, erroneousParameter, this));
+                        this.SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, base.Name, erroneousParameter, this));
                         this.errorDescriptionLast = erroneousParameter;
                     }
                 }
@@ -418,7 +418,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override DataType DataType
         {
             get => 
-                CALVETIX.Shared.Types.DataType.REAL8;
+                CALVETIX.Shared.Types.DataType.FLOAT64;
             set
             {
             }
@@ -514,7 +514,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
 
         public override GroupType GetGroup() => 
-            GroupType.CALCULATION;
+            GroupType.Formula;
 
         /// <summary>
         /// An empty result, from having no parent, a language other than VBScript, or an empty
@@ -599,5 +599,16 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         CALVETIX.Shared.Base.ErrorHandling.ConfigurationStatus ITrigger.ConfigurationStatus =>
             base.ConfigurationStatus;
+
+        /// <summary>
+        /// Value of the formula when its result is a constant number; NaN while it has no such value.
+        /// </summary>
+        public double GetActualValueAsDouble()
+        {
+            double value;
+            if (ResultIsConstant && double.TryParse(Formula, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
+                return value;
+            return double.NaN;
+        }
     }
 }

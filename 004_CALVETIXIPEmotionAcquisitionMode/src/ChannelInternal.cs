@@ -1,8 +1,6 @@
 using CALVETIX.IPEmotion.Acquisition.MalApi;
-using CALVETIX.IPEmotion.Base.Features;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared;
-using CALVETIX.Shared.Definitions;
 using CALVETIX.Shared.Model;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model

@@ -25,7 +25,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // A failure is only traced, never rethrown, so callers cannot tell that the marker
                 // was not set.
                 IpeTrace.Trace(IpeTrace.Severity.Error,
-                               IpeTrace.Filter.Info,
+                               IpeTrace.Filter.Base,
                                "SYSTEM", "Marker {0}: {1} not set", Name, ex.ToString());
             }
         }

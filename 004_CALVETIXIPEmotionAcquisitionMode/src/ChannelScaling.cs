@@ -73,7 +73,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 			catch (Exception ex)
 			{
-				IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.External, "CONFIGURATION", "Paste-Scaling {0}: {1}", Name, ex.ToString());
+				IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-Scaling {0}: {1}", Name, ex.ToString());
 			}
 		}
 
@@ -115,7 +115,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		}
 		public override DataType DataType
 		{
-			get { return DataType.SCALING_CHANNEL; }
+			get { return DataType.FLOAT64; }
 			set { }	// Nothing, because it could never be changed!
 		}
 
@@ -261,7 +261,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			// Rebuilt on every call, including each source change.
 			MalTemplate = new MalTemplate();
 			MalSensorMode newMode = new MalSensorMode();
-			newMode.Mode = SensorMode.SENSORMODE_PIEZO;
+			newMode.Mode = SensorMode.Icp;
 			newMode.MinValueMin = -1e6;
 			newMode.MaxValueMin = -10;
 			newMode.MinValueMax = 10;
@@ -281,7 +281,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			// The status depends only on the stored ID, not on whether the channel was found.
 			if (SourceChannelId == 0)
 			{
-				SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.WARNING, Name,
+				SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name,
 				                                                       Properties.Resources.NO_SOURCE_CHANNEL, this));
 			}
 			else

@@ -55,7 +55,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public ChannelScalingSettings(ChannelSettingsDms stgSettings)
         {
-            Mode = ScalingMode.StgDefault;
+            Mode = ScalingMode.StrainGage;
 
             StgBridgeTypeValue = stgSettings.BridgeType;
             StgBridgeFactor = stgSettings.BridgeFactor;
@@ -78,7 +78,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public ScalingMode Mode
         {
-            get { return (ScalingMode)GetValue(PARAMETER_MODE, ScalingMode.None); }
+            get { return (ScalingMode)GetValue(PARAMETER_MODE, ScalingMode.UNDEFINED); }
             set { SetOrAddValue(PARAMETER_MODE, value); }
         }
 
@@ -342,7 +342,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public void ApplyTedsProperties(ISpecificSensorSpec tedsSensor, bool channelMeasuringRangeIsSymetric)
         {
-            this.Mode = ScalingMode.TEDS;
+            this.Mode = ScalingMode.TedsSensor;
             this.TedsSensorManufacturer = tedsSensor.Manufacturer;
             this.TedsId = tedsSensor.TedsId;
             // Setting TEDS bridge data overwrites the shared Stg and SensorDatabase bridge keys.
@@ -516,7 +516,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public SensorType TedsSensorTypeId
         {
-            get { return (SensorType)GetValue(PARAMETER_SENSOR_TYPE_ID, SensorType.StrainGageFullBridge); }
+            get { return (SensorType)GetValue(PARAMETER_SENSOR_TYPE_ID, SensorType.StrainGaugeBridge); }
             set { SetOrAddValue(PARAMETER_SENSOR_TYPE_ID, value); }
         }
 
@@ -554,7 +554,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return (BridgeType)GetValue(PARAMETER_BRIDGE_TYPE, BridgeType.None);
+                return (BridgeType)GetValue(PARAMETER_BRIDGE_TYPE, BridgeType.Unknown);
             }
             set { SetOrAddValue(PARAMETER_BRIDGE_TYPE, (int)value); }
         }

@@ -40,7 +40,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return DataType.DOUBLE;
+                return DataType.FLOAT64;
             }
 
             set
@@ -74,7 +74,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 //We need the index of the double channel. The status and text channels
                 //are hidden from the user/script. Therefore, we need to calculate the
                 //index from the number of the double channels.
-                IParamObjectList Channels = parent.GetChildListWithType(typeof(ChannelVariable));
+                IParamObjectList Channels = parent.GetChildListWithType(typeof(ChannelVariable), false);
                 // Counts only the non-text, non-status variables that come before this one. For
                 // example, with siblings [Double, Text, UInt, Status, this], index is 2. If this
                 // channel is not in the list, index ends up equal to the count of matching

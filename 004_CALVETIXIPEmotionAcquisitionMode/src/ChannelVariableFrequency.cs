@@ -27,7 +27,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
 
         public override bool IsVisible() {
-            return base.IsVisible() && Base.Settings.VariableConfiguration;
+            return base.IsVisible() && IPEmotion.Base.Settings.VariableConfiguration;
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // The index is looked up in the status-only list even though the indexed path
                 // below names the double-channel collection.
-                IParamObjectList Channels = parent.GetChildListWithType(typeof(ChannelVariableStatus));
+                IParamObjectList Channels = parent.GetChildListWithType(typeof(ChannelVariableStatus), false);
                 int index = Channels.GetChildIndex(this);
                 ScriptLanguage language = ScriptRecorder.Language;
                 switch (language)

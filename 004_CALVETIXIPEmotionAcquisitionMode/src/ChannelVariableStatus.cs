@@ -41,7 +41,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return DataType.BOOLEAN;
+                return DataType.BIT;
             }
 
             set
@@ -53,7 +53,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // Both conditions must hold. Outside a ControlNode, only the base visibility rule
             // applies.
             return base.IsVisible() && 
-                  (!(Parent is ControlNode) || Base.Settings.VariableConfiguration);
+                  (!(Parent is ControlNode) || IPEmotion.Base.Settings.VariableConfiguration);
         }
 
         static private Dictionary<string, string> commands;
@@ -79,7 +79,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // The index counts only status siblings, so status channels are numbered
                 // separately from the numeric list.
-                IParamObjectList Channels = parent.GetChildListWithType(typeof(ChannelVariableStatus));
+                IParamObjectList Channels = parent.GetChildListWithType(typeof(ChannelVariableStatus), false);
                 int index = Channels.GetChildIndex(this);
                 ScriptLanguage language = ScriptRecorder.Language;
                 switch (language)

@@ -26,7 +26,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
 
         public override bool IsVisible() {
-            return base.IsVisible() && Base.Settings.VariableConfiguration;
+            return base.IsVisible() && IPEmotion.Base.Settings.VariableConfiguration;
         }
 
         /// <summary>

@@ -40,7 +40,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return DataType.STRING;
+                return DataType.TEXT;
             }
 
             set
@@ -94,7 +94,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (parent != null)
             {
                 // Indexed only among text siblings, independently of the numeric and status lists.
-                IParamObjectList Channels = parent.GetChildListWithType(typeof(ChannelVariableText));
+                IParamObjectList Channels = parent.GetChildListWithType(typeof(ChannelVariableText), false);
                 int index = Channels.GetChildIndex(this);
                 ScriptLanguage language = ScriptRecorder.Language;
                 switch (language)

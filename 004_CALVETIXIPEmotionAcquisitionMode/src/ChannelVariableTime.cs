@@ -27,7 +27,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
 
         public override bool IsVisible() {
-            return base.IsVisible() && Base.Settings.VariableConfiguration;
+            return base.IsVisible() && IPEmotion.Base.Settings.VariableConfiguration;
         }
 
         /// <summary>

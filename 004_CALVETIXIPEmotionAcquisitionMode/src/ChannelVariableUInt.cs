@@ -31,7 +31,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return DataType.UINT32;
+                return DataType.U_INT32;
             }
 
             set
@@ -66,7 +66,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 //We need the index of the double channel. The status and text channels
                 //are hidden from the user/script. Therefore, we need to calculate the
                 //index from the number of the double channels.
-                IParamObjectList Channels = parent.GetChildListWithType(typeof(ChannelVariable));
+                IParamObjectList Channels = parent.GetChildListWithType(typeof(ChannelVariable), false);
                 // Same ordering rule as the double channel. UInt and double variables are counted
                 // together, so both types number into one VariableDoubleChannels list.
                 int index = 0;

@@ -111,7 +111,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				        // A channel above Warning carried an error into this node's aggregate
 				        // status; with it gone, the status change is announced so the tree can
 				        // clear the marker.
-				        if (deleteChannel.ConfigurationStatusType > StatusType.Warning)
+				        if (deleteChannel.ConfigurationStatusType > StatusType.STATUS_WARNING)
                     	    FireNodeChange(ConfigurationActions.StatusChanged);
                     	return;
                     }
@@ -163,7 +163,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					// because value + span is above the still-unchanged LimitLower, unless the
 					// span is zero.
 					LimitUpper = value + Math.Abs(LimitUpper - LimitLower);
-					SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.CLASSIFICATION_AUTOMATIC_UPDATE_UPPER_LIMIT));
+					SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.CLASSIFICATION_AUTOMATIC_UPDATE_UPPER_LIMIT));
 				}
             	
                 SetOrAddRecordableValue(PARAMETER_LIMIT_LOWER, value);
@@ -187,7 +187,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				if (value <= LimitLower)
 				{	// Lower-Limit folgt Upper-Limit, so da・der Abstand gleich bleibt.
 					LimitLower = value - Math.Abs(LimitUpper - LimitLower);
-					SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.CLASSIFICATION_AUTOMATIC_UPDATE_LOWER_LIMIT));
+					SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.CLASSIFICATION_AUTOMATIC_UPDATE_LOWER_LIMIT));
 				}
        
                 SetOrAddRecordableValue(PARAMETER_LIMIT_UPPER, value);
@@ -508,7 +508,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 		public override GroupType GetGroup()
 		{
-			return GroupType.CLASSIFICATION;
+			return GroupType.Classification;
 		}
 
         /// <summary>
@@ -553,7 +553,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			
 			int count = ClassificationChannelArray.GetChildCount();
             if (count == 0)
-                SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.Error, Name, Resources.CLASSIFICATION_CONTAINS_NO_CHANNEL, this));
+                SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.CLASSIFICATION_CONTAINS_NO_CHANNEL, this));
         }
 
         #endregion // Statusnachrichten
@@ -569,7 +569,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			if (Configuration.IsAcquisitionRunning())
 				return false;
 
-			return ( (group == GroupType.CLASSIFICATION) || (group == GroupType.CHANNEL_BASE) );
+			return ( (group == GroupType.Classification) || (group == GroupType.Channel) );
         }
         
         public override bool CanDelete()
@@ -594,7 +594,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             
             switch (sourceNode.GetGroup())
             {
-				case GroupType.CHANNEL_BASE:
+				case GroupType.Channel:
                     // Parameter 黚ernehmen, sofern ein Klassierungskanal dahinter liegt.
 					ClassificationChannel sourceChannel = sourceNode as ClassificationChannel;
 					if (sourceChannel != null)
@@ -603,7 +603,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					}
 					break;
             
-                case GroupType.CLASSIFICATION:
+                case GroupType.Classification:
                     // The base copies this node's own parameters first. The channel list is then
                     // replaced entirely, not merged, so this classification ends with exactly the
                     // source's channel count.
@@ -701,13 +701,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (!File.Exists(path))    
                 return null;
 
-            XmlModelReader dr = new XmlModelReader(path, XmlModelReader.IGNORE_LIMITS + XmlModelReader.IGNORE_CALIBRATIONS + XmlModelReader.IGNORE_VIRTUAL_CHANNELS);
+            XmlModelReader dr = new XmlModelReader(path, 393728);
             ClassificationChannel channel = (ClassificationChannel)dr.Read(AcquisitionConfiguration.Factory);      
                                     
             // Matrix classifications force float data on the new channel before it is inserted and
             // named.
             if (IsMatrix())
-            	channel.DataType = DataType.IPE_FLOAT;
+            	channel.DataType = DataType.FLOAT64;
             	
 			// Recording stays off for the whole insertion, so template setup, naming and selection
 			// produce no script lines. The finally block restores the caller's state.
@@ -864,7 +864,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					return false;
 
                	// Status nicht betrachten ?
-               	if (StatusConsiderActive == StatusType.None)
+               	if (StatusConsiderActive == StatusType.STATUS_OK)
                		return true;
 
                	// The base result is read before the channel loop but returned only after it, so
@@ -872,7 +872,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                	bool base_ok = base.ValidWithoutWarning;
             
                 foreach (AcquisitionNode node in ClassificationChannelArray.ChannelList)
-                {	if (node.ConfigurationStatusType >= StatusType.Error)
+                {	if (node.ConfigurationStatusType >= StatusType.STATUS_ERROR)
                 		return false;
                 }
                 return base_ok;
@@ -961,7 +961,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					return ret;
 				ScriptLanguage lang = ScriptRecorder.Language;
 				switch (lang)
-				{	case ScriptLanguage.VBSCRIPT:
+				{	case ScriptLanguage.VBScript:
 						ret = ((IMacroRecording)parent).HierarchieToScriptCode();
 						if (ret.Length > 0)
 							ret = ret + ".TimeAtLevelClassifications.Item(" + clsPos + ")";

@@ -7,7 +7,6 @@ using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
-using CALVETIX.Shared.XmlSchema;
 using CALVETIX.IPEmotion.Model;
 using System.IO;
 using CALVETIX.Shared.Base;
@@ -802,7 +801,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				return;
 			}
 
-			DataType = Classification.IsMatrix() ? DataType.Float64Matrix : DataType.Float64;
+			DataType = Classification.IsMatrix() ? DataType.CLASSIFICATION_2D : DataType.FLOAT64;
 		}
 
 		/// <summary>
@@ -1320,7 +1319,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			if (SourceChannelName == string.Empty)
 			{
 				cs = new ConfigurationStatusInfo(
-					StatusType.Warning,
+					StatusType.STATUS_WARNING,
 					Name,
 					String.Format(Resources.SOURCE_CHANNEL_NOT_ASSIGNED, 1),
 					this);
@@ -1329,7 +1328,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					(!sourceChannel.Active))
 			{
 				cs = new ConfigurationStatusInfo(
-					StatusType.Warning,
+					StatusType.STATUS_WARNING,
 					Name,
 					String.Format(Resources.SOURCE_CHANNEL_NOT_ACTIVE, 1),
 					this);
@@ -1338,7 +1337,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					(!sourceChannel.ValidWithoutWarning))
 			{
 				cs = new ConfigurationStatusInfo(
-					StatusType.Warning,
+					StatusType.STATUS_WARNING,
 					Name,
 					String.Format(Resources.SOURCE_CHANNEL_INVALID, 1),
 					this);
@@ -1352,7 +1351,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					if (SourceChannelCompoundName == string.Empty)
 					{
 						cs = new ConfigurationStatusInfo(
-							StatusType.Warning,
+							StatusType.STATUS_WARNING,
 							Name,
 							String.Format(Resources.SOURCE_CHANNEL_NOT_ASSIGNED, 2),
 							this);
@@ -1361,7 +1360,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 							(!sourceChannelCompound.Active))
 					{
 						cs = new ConfigurationStatusInfo(
-							StatusType.Warning,
+							StatusType.STATUS_WARNING,
 							Name,
 							String.Format(Resources.SOURCE_CHANNEL_NOT_ACTIVE, 2),
 							this);
@@ -1370,7 +1369,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 							(!sourceChannelCompound.ValidWithoutWarning))
 					{
 						cs = new ConfigurationStatusInfo(
-							StatusType.Warning,
+							StatusType.STATUS_WARNING,
 							Name,
 							String.Format(Resources.SOURCE_CHANNEL_INVALID, 2),
 							this);
@@ -1505,7 +1504,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		/// </value>
 		public override DataType DataType
 		{
-			get { return (DataType)GetValue(PARAMETER_DATA_TYPE, (Int32)DataType.Unspecified); }
+			get { return (DataType)GetValue(PARAMETER_DATA_TYPE, (Int32)DataType.UNDEFINED); }
 			set
 			{
 				// no change?

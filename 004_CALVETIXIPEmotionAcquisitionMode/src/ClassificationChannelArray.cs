@@ -1,8 +1,8 @@
 using System;
 using CALVETIX.Shared.Types;
-using routines = CALVETIX.IPEmotion.Acquisition.Calculation.Routines;
 using System.Collections.Generic;
 using CALVETIX.IPEmotion.Model;
+using CALVETIX.Shared;
 using CALVETIX.Shared.Model;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
@@ -54,6 +54,16 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 
 			return strCodePrefix;
+		}
+
+		public override Dictionary<string, string> KnownProperties
+		{
+			get { return null; }
+		}
+
+		protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
+		{
+			return string.Empty;
 		}
 		#endregion
 	}

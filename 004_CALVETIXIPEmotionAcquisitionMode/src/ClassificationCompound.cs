@@ -4,7 +4,6 @@ using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Types;
-using dt = CALVETIX.IPEmotion.Acquisition.ChannelDataType;
 using CALVETIX.Shared;
 using System.Globalization;
 using mdl = CALVETIX.Shared.Model;
@@ -49,7 +48,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 						// back.
 						LimitUpperCompound = value + Math.Abs(LimitUpperCompound - LimitLowerCompound);
 						// inform about the compound value has been set automatically
-						SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.Warning, Name, Properties.Resources.CLASSIFICATION_AUTOMATIC_UPDATE_UPPER_LIMIT));
+						SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Properties.Resources.CLASSIFICATION_AUTOMATIC_UPDATE_UPPER_LIMIT));
 					}
 					
 					// The value is stored only after any automatic change to the other limit, so
@@ -79,7 +78,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 						// 2..5 and a new upper value of 1 give a lower limit of -2.
 						LimitLowerCompound = value - Math.Abs(LimitUpperCompound - LimitLowerCompound);
 						// inform about the compound value has been set automatically
-						SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.Warning, Name, Properties.Resources.CLASSIFICATION_AUTOMATIC_UPDATE_LOWER_LIMIT));
+						SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Properties.Resources.CLASSIFICATION_AUTOMATIC_UPDATE_LOWER_LIMIT));
 					}
 					
 					SetOrAddRecordableValue(PARAMETER_LIMIT_UPPER_COMPOUND, value);

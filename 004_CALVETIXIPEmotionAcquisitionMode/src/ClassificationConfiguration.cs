@@ -103,19 +103,19 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			String name = String.Empty;
 			switch (classificationType)
 			{
-				case ClassingType.RandomSample:
+				case ClassingType.RandomSampleCount:
 					classificationListPath += "ClassificationRandomSample.xml";
 					name = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.CLASSIFICATION_RANDOM_SAMPLE_COUNT;
 					break;
-				case ClassingType.TransitionMatrix:
+				case ClassingType.VonNachCount:
 					classificationListPath += "ClassificationTransitionMatrix.xml";
 					name = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.CLASSIFICATION_TRANSITION_MATRIX;
 					break;
-				case ClassingType.EdgeCounting:
+				case ClassingType.VonBisCount:
 					classificationListPath += "ClassificationEdgeCounting.xml";
 					name = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.CLASSIFICATION_EDGE_COUNTING;
 					break;
-				case ClassingType.LevelCrossing:
+				case ClassingType.LevelCrossingCount:
 					classificationListPath += "ClassificationLevelCrossing.xml";
 					name = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.CLASSIFICATION_LEVEL_CROSSING;
 					break;
@@ -127,7 +127,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					classificationListPath += "ClassificationTimeAtLevel.xml";
 					name = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.CLASSIFICATION_TIME_AT_LEVEL;
 					break;
-				case ClassingType.RandomSampleCompound:
+				case ClassingType.RandomSampleCountCompound:
 					classificationListPath += "ClassificationCompoundRandomSample.xml";
 					name = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.CLASSIFICATION_SAMPLE_COUNT_COMPOUND;
 					break;
@@ -209,11 +209,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			// inherit.
 			if (classification is ClassificationRandomSample)
 			{
-				return ClassingType.RandomSample;
+				return ClassingType.RandomSampleCount;
 			}
 			if (classification is ClassificationCompoundRandomSample)
 			{
-				return ClassingType.RandomSampleCompound;
+				return ClassingType.RandomSampleCountCompound;
 			}
 			if (classification is ClassificationTimeAtLevel)
 			{
@@ -225,11 +225,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 			if (classification is ClassificationEdgeCounting)
 			{
-				return ClassingType.EdgeCounting;
+				return ClassingType.VonBisCount;
 			}
 			if (classification is ClassificationLevelCrossing)
 			{
-				return ClassingType.LevelCrossing;
+				return ClassingType.LevelCrossingCount;
 			}
 			if (classification is ClassificationRainflow)
 			{
@@ -237,17 +237,17 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 
 			// Anything unmatched, including the base types, falls back to TransitionMatrix.
-			return ClassingType.TransitionMatrix;
+			return ClassingType.VonNachCount;
 		}
 
 		public ClassificationRandomSample AddClassificationSampleCount()
 		{
-			return (ClassificationRandomSample)InsertNewClassification(ClassingType.RandomSample, ClassificationArray.Count);
+			return (ClassificationRandomSample)InsertNewClassification(ClassingType.RandomSampleCount, ClassificationArray.Count);
 		}
 
         public ClassificationCompound AddClassificationCompoundSampleCount()
         {
-            return (ClassificationCompound)InsertNewClassification(ClassingType.RandomSampleCompound, ClassificationArray.Count);
+            return (ClassificationCompound)InsertNewClassification(ClassingType.RandomSampleCountCompound, ClassificationArray.Count);
         }
 
 		public Classification AddClassificationTimeAtLevel()
@@ -267,17 +267,17 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         
         public Classification AddClassificationLevelCrossing()
 		{
-            return InsertNewClassification(ClassingType.LevelCrossing, ClassificationArray.Count);
+            return InsertNewClassification(ClassingType.LevelCrossingCount, ClassificationArray.Count);
 		}
 		
 		public Classification AddClassificationTransistionMatrix()
 		{
-            return InsertNewClassification(ClassingType.TransitionMatrix, ClassificationArray.Count);
+            return InsertNewClassification(ClassingType.VonNachCount, ClassificationArray.Count);
 		}
 
         public Classification AddClassificationEdgeCounting()
         {
-            return InsertNewClassification(ClassingType.EdgeCounting, ClassificationArray.Count);
+            return InsertNewClassification(ClassingType.VonBisCount, ClassificationArray.Count);
         }
 
 		public void DeleteClassification(Classification deleteClassification)
@@ -309,7 +309,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					FireNodeChange(ConfigurationActions.Deleted);
                     // A status update is sent only when the removed node carried a warning or an
                     // error.
-                    if (deleteClassification.ConfigurationStatusType != StatusType.Ok)
+                    if (deleteClassification.ConfigurationStatusType != StatusType.STATUS_OK)
                         FireNodeChange(ConfigurationActions.StatusChanged);
                     Selected = true;
 					break;
@@ -335,13 +335,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			{
 				return false;
 			}
-			return group == GroupType.ClassificationConfiguration;
+			return group == GroupType.Classification;
 		}
 
 		public override void EditPaste(IpeMotionNode sourceNode, Int32 insertIndex)
 		{
 			GroupType group = sourceNode.GetGroup();
-			if (group != GroupType.ClassificationConfiguration)
+			if (group != GroupType.Classification)
 			{
 				return;
 			}
@@ -408,16 +408,16 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					ClassingType classingType = GetClassingType(parameter[0]);
 					switch (classingType)
 					{
-						case ClassingType.RandomSample:
+						case ClassingType.RandomSampleCount:
 							methodName = "AddSampleCountClassification";
 							break;
-						case ClassingType.TransitionMatrix:
+						case ClassingType.VonNachCount:
 							methodName = "AddTransitionMatrixClassification";
 							break;
-						case ClassingType.EdgeCounting:
+						case ClassingType.VonBisCount:
 							methodName = "AddEdgeCountingClassification";
 							break;
-						case ClassingType.LevelCrossing:
+						case ClassingType.LevelCrossingCount:
 							methodName = "AddLevelCrossingClassification";
 							break;
 						case ClassingType.Rainflow:
@@ -426,7 +426,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 						case ClassingType.TimeAtLevel:
 							methodName = "AddTimeAtLevelClassification";
 							break;
-						case ClassingType.RandomSampleCompound:
+						case ClassingType.RandomSampleCountCompound:
 							methodName = "AddCompoundSampleCountClassification";
 							break;
 						case ClassingType.TimeAtLevelCompound:

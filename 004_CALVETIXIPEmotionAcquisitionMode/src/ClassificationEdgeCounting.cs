@@ -1,7 +1,6 @@
 using System;
 using CALVETIX.Shared.Types;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
-using routines = CALVETIX.IPEmotion.Acquisition.Calculation.Routines;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared;

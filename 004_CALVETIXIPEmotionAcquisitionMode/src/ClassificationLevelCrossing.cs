@@ -2,6 +2,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 {
     using System.Collections.Generic;
     using CALVETIX.IPEmotion.Acquisition.Model.Properties;
+    using CALVETIX.IPEmotion.Model;
     using CALVETIX.Shared;
     using CALVETIX.Shared.Model;
     using CALVETIX.Shared.Types;
@@ -68,7 +69,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         override public ClassificationType ClassificationType
         {
-            get { return ClassificationType.CLASSIFICATION_TYPE_LEVEL_CROSSING; }
+            get { return ClassificationType.LevelCrossing; }
         }
 
         /// <summary>
@@ -133,7 +134,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // classification types under the same parent do not shift it.
                 int index = childs.GetChildIndex(this);
                 ScriptLanguage language = ScriptRecorder.Language;
-                if (language == ScriptLanguage.VB_SCRIPT)
+                if (language == ScriptLanguage.VBScript)
                 {
                     output = parent.HierarchieToScriptCode();
                     if (output.Length > 0)

@@ -2,6 +2,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 {
     using System.Collections.Generic;
     using CALVETIX.IPEmotion.Acquisition.Model.Properties;
+    using CALVETIX.IPEmotion.Model;
     using CALVETIX.Shared;
     using CALVETIX.Shared.Model;
     using CALVETIX.Shared.Types;
@@ -64,7 +65,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         override public ClassificationType ClassificationType
         {
-            get { return ClassificationType.CLASSIFICATION_TYPE_RAINFLOW; }
+            get { return ClassificationType.Rainflow; }
         }
 
         /// <summary>
@@ -153,7 +154,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 IParamObjectList childs = parent.GetChildListWithType(typeof(ClassificationRainflow), false);
                 int index = childs.GetChildIndex(this);
                 ScriptLanguage language = ScriptRecorder.Language;
-                if (language == ScriptLanguage.VB_SCRIPT)
+                if (language == ScriptLanguage.VBScript)
                 {
                     output = parent.HierarchieToScriptCode();
                     if (output.Length > 0)

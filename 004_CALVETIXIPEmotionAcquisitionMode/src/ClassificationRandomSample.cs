@@ -56,7 +56,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         override public ClassificationType ClassificationType
         {
-            get { return ClassificationType.CLASSIFICATION_TYPE_RANDOM_SAMPLE_COUNT; }
+            get { return ClassificationType.RandomSample; }
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 IParamObjectList childs = parent.GetChildListWithType(typeof(ClassificationRandomSample), false);
                 int index = childs.GetChildIndex(this);
                 ScriptLanguage language = ScriptRecorder.Language;
-                if (language == ScriptLanguage.VB_SCRIPT)
+                if (language == ScriptLanguage.VBScript)
                 {
                     output = parent.HierarchieToScriptCode();
                     if (output.Length > 0)

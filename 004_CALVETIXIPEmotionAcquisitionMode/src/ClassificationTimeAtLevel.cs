@@ -55,7 +55,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         override public ClassificationType ClassificationType
         {
-            get { return ClassificationType.CLASSIFICATION_TYPE_TIME_AT_LEVEL; }
+            get { return ClassificationType.TimeAtLevel; }
         }
 
         /// <summary>

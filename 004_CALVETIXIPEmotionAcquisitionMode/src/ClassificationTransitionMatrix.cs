@@ -2,6 +2,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 {
     using System.Collections.Generic;
     using CALVETIX.IPEmotion.Acquisition.Model.Properties;
+    using CALVETIX.IPEmotion.Model;
     using CALVETIX.Shared;
     using CALVETIX.Shared.Model;
     using CALVETIX.Shared.Types;
@@ -60,7 +61,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         override public ClassificationType ClassificationType
         {
-            get { return ClassificationType.CLASSIFICATION_TYPE_TRANSITION_MATRIX; }
+            get { return ClassificationType.TransitionMatrix; }
         }
 
         /// <summary>
@@ -128,7 +129,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 IParamObjectList childs = parent.GetChildListWithType(typeof(ClassificationTransitionMatrix), false);
                 int index = childs.GetChildIndex(this);
                 ScriptLanguage language = ScriptRecorder.Language;
-                if (language == ScriptLanguage.VB_SCRIPT)
+                if (language == ScriptLanguage.VBScript)
                 {
                     output = parent.HierarchieToScriptCode();
                     if (output.Length > 0)

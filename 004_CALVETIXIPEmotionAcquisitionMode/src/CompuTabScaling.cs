@@ -35,12 +35,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return (TransformationMode.TRANSFORMATION_MODE_COMP_TAB);
+                return (TransformationMode.InterpolationTable);
             }
 
             set
             {
-                if (value != TransformationMode.TRANSFORMATION_MODE_COMP_TAB)
+                if (value != TransformationMode.InterpolationTable)
                 {
                     // Any other mode throws, so code that copies scaling settings must not give
                     // this object a non-table mode.

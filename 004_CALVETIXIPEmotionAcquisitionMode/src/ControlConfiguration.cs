@@ -70,7 +70,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // A missing control license only adds a warning; the node still loads.
             if (!IPEmotionLicense.Control)
             {
-                SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.WARNING_MISSING_CONTROL_LICENSE, this));
+                SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.WARNING_MISSING_CONTROL_LICENSE, this));
             }
         }
 
@@ -96,7 +96,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     functionGeneratorConfiguration = new FunctionGeneratorConfiguration(this.documentIdServer);
                     functionGeneratorConfiguration.Parent = this;
                     this.childList.Insert(0, functionGeneratorConfiguration);
-                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Shared, FilterConstants.CONFIGURATION, "Patching:ControlConfiguration: FgenConfiguration missing");
+                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Patching:ControlConfiguration: FgenConfiguration missing");
                 }
                 else
                 {
@@ -106,7 +106,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     {
                         this.childList.RemoveAt(index);
                         this.childList.Insert(0, functionGeneratorConfiguration);
-                        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Shared, FilterConstants.CONFIGURATION, "Patching:ControlConfiguration: FgenConfiguration resorted");
+                        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Patching:ControlConfiguration: FgenConfiguration resorted");
                     }
                 }
 
@@ -118,7 +118,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     pidControllerConfiguration.Parent = this;
                     // Index 1 is valid because index 0 was filled just above.
                     this.childList.Insert(1, pidControllerConfiguration);
-                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Shared, FilterConstants.CONFIGURATION, "Patching:ControlConfiguration: PidConfiguration missing");
+                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Patching:ControlConfiguration: PidConfiguration missing");
                 }
                 else
                 {
@@ -127,7 +127,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     {
                         this.childList.RemoveAt(index);
                         this.childList.Insert(1, pidControllerConfiguration);
-                        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Shared, FilterConstants.CONFIGURATION, "Patching:ControlConfiguration: PidConfiguration resorted");
+                        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Patching:ControlConfiguration: PidConfiguration resorted");
                     }
                 }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using CALVETIX.IPEmotion.License;
-using CALVETIX.IPEmotion.DataPool.Interfaces;
 using CALVETIX.IPEmotion.DataPool;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.IPEmotion.Model;
@@ -561,7 +560,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// Sammelt Statusmeldungen der Regelung.
         /// </summary>
         /// <param name="invalidObject">Fehlerhaftes Objekt.</param>
-        public virtual void SetStatusMessages(object invalidObject)
+        public virtual void SetStatusMessages(object invalidObject = null)
         {
             // Old entries are cleared first so each call rebuilds the full list instead of adding
             // to it.
@@ -572,14 +571,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // means no link and gives just one warning.
             if (OutputChannelName == string.Empty)
             {
-                csList.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Properties.Resources.NO_OUTPUT_CHANNEL, this));
+                csList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Properties.Resources.NO_OUTPUT_CHANNEL, this));
             }
             else if (outputChannel != null)
             {
                 if (!outputChannel.Active)
-                    csList.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Properties.Resources.OUTPUT_CHANNEL_INACTIVE, this));
+                    csList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Properties.Resources.OUTPUT_CHANNEL_INACTIVE, this));
                 if (!outputChannel.ValidWithoutWarning) 
-                    csList.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Properties.Resources.OUTPUT_CHANNEL_INVALID, this));
+                    csList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Properties.Resources.OUTPUT_CHANNEL_INVALID, this));
             }
 
             // Derived controllers add their own messages through this hook after the
@@ -629,7 +628,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                 // When no status is considered active, the node counts as valid without warning,
                 // unless an active trigger has a warning.
-                if (StatusConsiderActive == StatusType.None) return true;
+                if (StatusConsiderActive == StatusType.STATUS_OK) return true;
                 return base.ValidWithoutWarning;
             }
         }

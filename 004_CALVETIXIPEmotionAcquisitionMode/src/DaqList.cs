@@ -17,7 +17,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// <summary>
     /// Class to model a daq list
     /// </summary>
-    public class DaqList : MalNode, IMalDaqList
+    public class DaqList : MalNode, IMalDaqList, IDaqList
     {
         #region attribute names of dictionary
 
@@ -62,7 +62,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public override GroupType GetGroup()
         {
-            return GroupType.None;
+            return GroupType.Undefined;
         }
 
         /// <summary>
@@ -86,7 +86,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             // A daq type that is set lifts the template's limit on children to 0xFFFF; only while
             // the type is DAQ_NOT_SET does the template's own MaxCount apply.
-            return DaqType != DaqType.DAQ_NOT_SET ? 0xFFFF : templateChild.MaxCount;
+            return DaqType != DaqType.NotAssigned ? 0xFFFF : templateChild.MaxCount;
         }
 
         public override void HandleChildDeletion()
@@ -124,7 +124,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // Static lists take imported signals as non-cyclic. Only the first entry's template is
             // checked, so the list is assumed to hold one kind of signal. The foreach cast to
             // Signal will throw if an entry is not a Signal.
-            if (DaqType == DaqType.DAQ_STATIC)
+            if (DaqType == DaqType.TimeSync)
             {
                 Channel ch = importedSignalList[0] as Channel;
                 if ((ch != null) && (ch.MalTemplate != null) && ch.MalTemplate.CanBeCyclicOrEventControlled())
@@ -172,8 +172,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             RemoveStatusInternal(fillLevelWarning);
             if (IsValid == false)
             {
-                int availableBits = DaqListFillLevelInfo.AvailableBytes(this);
-                int usedBits = DaqListFillLevelInfo.UsedBytes(this);
+                int availableBits, usedBits;
+                DaqListFillLevelInfo.FillLevel(this, out availableBits, out usedBits);
                 // A negative difference means the bytes needed exceed the bytes available. For
                 // example, 8 available and 10 used gives an overflow of 2, which is reported in
                 // the message.
@@ -183,7 +183,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
                 else
                 {
-                    int[] freeCounts = DaqListFillLevelInfo.GetFreeSignalCounts(this);
+                    int[] freeCounts = DaqListFillLevelInfo.FillLevelInfo(this).FreeSignals;
                     // Negative free counts mean signals that must go. The largest deficit is
                     // reported; for example, counts {2, -3, -1} give 3.
                     int maxDtoDiff = 0;
@@ -217,7 +217,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public DaqType DaqType
         {
-            get { return (DaqType)GetValue(PARAMETER_DAQ_TYPE, DaqType.DAQ_NOT_SET); }
+            get { return (DaqType)GetValue(PARAMETER_DAQ_TYPE, DaqType.NotAssigned); }
             set
             {
                 // The value is written, and the change fired, only when it differs, so setting the
@@ -475,7 +475,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 case "SampleRate":
                 case "SampleRateString":
                     // The sample rate fields are read only for DAQ_OTHER lists.
-                    return (DaqType == DaqType.DAQ_OTHER);
+                    return (DaqType == DaqType.AngularSync);
                 default:
                     return base.IsReadOnlyMember(fieldName);
             }
@@ -488,7 +488,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return DaqListFillLevelInfo.FillLevel(this);
+                return DaqListFillLevelInfo.FillLevelInfo(this).FillLevel;
             }
         }
 
@@ -502,7 +502,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     return Resources.DAQ_LIST_FILL_LEVEL_NOT_INCALCULABLE;
                 }
-                return DaqListFillLevelInfo.Free64BitSignalCount(this);
+                return DaqListFillLevelInfo.FillLevelInfo(this).Free64BitSignalCount;
             }
         }
 
@@ -514,7 +514,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     return Resources.DAQ_LIST_FILL_LEVEL_NOT_INCALCULABLE;
                 }
-                return DaqListFillLevelInfo.Free32BitSignalCount(this);
+                return DaqListFillLevelInfo.FillLevelInfo(this).Free32BitSignalCount;
             }
         }
 
@@ -526,7 +526,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     return Resources.DAQ_LIST_FILL_LEVEL_NOT_INCALCULABLE;
                 }
-                return DaqListFillLevelInfo.Free16BitSignalCount(this);
+                return DaqListFillLevelInfo.FillLevelInfo(this).Free16BitSignalCount;
             }
         }
 
@@ -538,9 +538,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     return Resources.DAQ_LIST_FILL_LEVEL_NOT_INCALCULABLE;
                 }
-                return DaqListFillLevelInfo.Free8BitSignalCount(this);
+                return DaqListFillLevelInfo.FillLevelInfo(this).Free8BitSignalCount;
             }
         }
         #endregion
+
+        public string ListKey
+        {
+            get { return (string)GetValue("listKey", string.Empty); }
+            set { SetOrAddValue("listKey", value); }
+        }
     }
 }

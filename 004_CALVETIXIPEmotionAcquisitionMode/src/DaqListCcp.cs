@@ -67,7 +67,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 return true;
             }
             // Signals can be pasted in addition to whatever the base allows.
-            return (group == GroupType.Signals);
+            return (group == GroupType.Channel);
         }
 
         /// <summary>
@@ -308,7 +308,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     // Signal combining is allowed only when the CCP protocol template has the
                     // MALTOP_COMB_4B option. Without a protocol or template, the answer is false.
-                    return (((int)protocol.MalTemplate.Options & (int)MalTemplateOptionsEnum.MALTOP_COMB_4B) != 0);
+                    return (((int)protocol.MalTemplate.Options & (int)TemplateOptions.OdtOptimization) != 0);
                 }
                 return false;
             }
@@ -322,7 +322,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // Bit masks count only if the protocol template enables them and the settings do
                 // not say to ignore them.
                 return (protocol != null && protocol.MalTemplate != null &&
-                    ((int)protocol.MalTemplate.Options & (int)MalTemplateOptionsEnum.MALTOP_ELSE_GBSA) != 0 &&
+                    ((int)protocol.MalTemplate.Options & (int)TemplateOptions.BitMaskOptimization) != 0 &&
                     !Settings.IgnoreBitMask);
             }
         }
@@ -333,7 +333,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 MalNode protocol = (MalNode)GetAncestorWithType(typeof(ProtocolCcp));
                 return (protocol != null && protocol.MalTemplate != null &&
-                    ((int)protocol.MalTemplate.Options & (int)MalTemplateOptionsEnum.MALTOP_CHAR_SPLIT) != 0);
+                    ((int)protocol.MalTemplate.Options & (int)TemplateOptions.OdtSignalSplitting) != 0);
             }
         }
 
@@ -345,7 +345,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             // The limit comes from the template entry for CCP daq lists. If that entry is missing,
             // defaultStatusId is returned.
-            MalTemplateChild templateChild = malTemplate.FindTemplateChildFromClass(MalClassType.MAL_DAQ_LIST_CCP, false);
+            MalTemplateChild templateChild = malTemplate.FindTemplateChildFromClass(MalClassType.MalDaqListCcp, false);
             if (templateChild == null)
             {
                 return defaultStatusId;
@@ -448,7 +448,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // DaqList
             propertyGroupDaqList.AddNode(new IpeMotionNodeProperty("ListNumber", Properties.Resources.PROPERTY_LIST_NUMBER, Properties.Resources.PROPERTY_DESCRIPTION_LIST_NUMBER));
             propertyGroupDaqList.AddNode(new IpeMotionNodeProperty("DaqType", Properties.Resources.PROPERTY_DAQ_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_DAQ_TYPE));
-            propertyGroupDaqList.AddNode(new IpeMotionNodeProperty("FillLevel", "FillLevel", Properties.Resources.PROPERTY_FILL_LEVEL, Properties.Resources.PROPERTY_DESCRIPTION_FILL_LEVEL, ControlType.PercentageWheel));
+            propertyGroupDaqList.AddNode(new IpeMotionNodeProperty("FillLevel", "FillLevel", Properties.Resources.PROPERTY_FILL_LEVEL, Properties.Resources.PROPERTY_DESCRIPTION_FILL_LEVEL, ControlType.FillLevelEdit));
             propertyGroupDaqList.AddNode(new IpeMotionNodeProperty("Free32BitSignalCount", Properties.Resources.PROPERTY_SPACE_LEFT_FOR_32_BIT_SIGNALS, Properties.Resources.PROPERTY_DESCRIPTION_SPACE_LEFT_SIGNALS));
             propertyGroupDaqList.AddNode(new IpeMotionNodeProperty("Free16BitSignalCount", Properties.Resources.PROPERTY_SPACE_LEFT_FOR_16_BIT_SIGNALS, Properties.Resources.PROPERTY_DESCRIPTION_SPACE_LEFT_SIGNALS));
             propertyGroupDaqList.AddNode(new IpeMotionNodeProperty("Free8BitSignalCount", Properties.Resources.PROPERTY_SPACE_LEFT_FOR_8_BIT_SIGNALS, Properties.Resources.PROPERTY_DESCRIPTION_SPACE_LEFT_SIGNALS));
@@ -459,7 +459,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             propertyGroupDaqList.AddNode(new IpeMotionNodePropertySetable("Length", "ListLength", Properties.Resources.PROPERTY_ODT, Properties.Resources.PROPERTY_DESCRIPTION_ODT));
             // The UI edits CanIdUi, so the range checks and conflict check run before CanId is
             // stored.
-            propertyGroupDaqList.AddNode(new IpeMotionNodePropertySetable("CanId", "CanIdUi", Properties.Resources.PROPERTY_CAN_ID, Properties.Resources.PROPERTY_DESCRIPTION_CAN_ID, ControlType.HexadecimalOnly));
+            propertyGroupDaqList.AddNode(new IpeMotionNodePropertySetable("CanId", "CanIdUi", Properties.Resources.PROPERTY_CAN_ID, Properties.Resources.PROPERTY_DESCRIPTION_CAN_ID, ControlType.IntegerEdit));
             propertyGroupDaqList.AddNode(new IpeMotionNodePropertySetable("FirstPid", Properties.Resources.PROPERTY_FIRST_PID, Properties.Resources.PROPERTY_DESCRIPTION_FIRST_PID));
             propertyGroupDaqList.AddNode(new IpeMotionNodePropertySetable("SampleRate", "SampleRate", Properties.Resources.SAMPLE_RATE, Properties.Resources.PROPERTY_DESCRIPTION_SAMPLE_RATE, true));
             propertySetDaqListCcp.AddGroup(propertyGroupDaqList);

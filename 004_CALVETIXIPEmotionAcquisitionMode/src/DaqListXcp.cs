@@ -15,7 +15,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// Encapsulates a DaqList for the XCP protocol.
     /// </summary>
     [Serializable]
-    public class DaqListXcp : DaqList, IDaqListImporter, IXcpDaqList, IXcpDaqListImporter, IMalDaqListXcp
+    public class DaqListXcp : DaqList, IDaqListImporter, IXcpDaqList, IXcpDaqListImporter, IMalDaqListXcp, IXcpDaqTransLayer
     {
         #region Parameter names
         private const string PARAMETER_EVENT_NUMBER = "eventNumber";
@@ -66,7 +66,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <returns>Boolean value indicating success or failure.</returns>
         public override bool CanPaste(GroupType group)
         {
-            return base.CanPaste(group) || group == GroupType.Signal;
+            return base.CanPaste(group) || group == GroupType.Channel;
         }
 
         /// <summary>
@@ -155,7 +155,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
                 catch (Exception e)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Critical, "CONFIGURATION", "Paste-DaqListXcp {0}: {1}", Name, e.ToString());
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Error, "CONFIGURATION", "Paste-DaqListXcp {0}: {1}", Name, e.ToString());
                 }
                 base.EditPaste(sourceNode, insertIndex);
                 UpdateFillLevelStatus();
@@ -462,7 +462,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             // Defaults to Odt consistency. The value is stored as int and cast back to the enum on
             // read.
-            get { return (DaqConsistency)GetValue(PARAMETER_DAQ_CONSISTENCY, DaqConsistency.Odt); }
+            get { return (DaqConsistency)GetValue(PARAMETER_DAQ_CONSISTENCY, DaqConsistency.ODT); }
             set
             {
                 if (value == DaqConsistency)
@@ -524,7 +524,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // This option and the two following ones all need an XCP protocol ancestor with a
                 // template, and are false otherwise.
                 var protocol = GetAncestorWithType(typeof(ProtocolXcp)) as MalNode;
-                return protocol != null && protocol.MalTemplate != null && (protocol.MalTemplate.Options & MalTemplate.MalProtocolOptions.CombineSignals) != 0;
+                return protocol != null && protocol.MalTemplate != null && (protocol.MalTemplate.Options & TemplateOptions.OdtOptimization) != 0;
             }
         }
 
@@ -537,7 +537,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 var protocol = GetAncestorWithType(typeof(ProtocolXcp)) as MalNode;
                 // This is also turned off whenever the global setting says to ignore bitmasks.
-                return protocol != null && protocol.MalTemplate != null && (protocol.MalTemplate.Options & MalTemplate.MalProtocolOptions.ConsiderBitMask) != 0 && !Settings.IgnoreBitMask;
+                return protocol != null && protocol.MalTemplate != null && (protocol.MalTemplate.Options & TemplateOptions.BitMaskOptimization) != 0 && !Settings.IgnoreBitMask;
             }
         }
 
@@ -550,7 +550,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get
             {
                 var protocol = GetAncestorWithType(typeof(ProtocolXcp)) as MalNode;
-                return protocol != null && protocol.MalTemplate != null && (protocol.MalTemplate.Options & MalTemplate.MalProtocolOptions.SplitSignals) != 0;
+                return protocol != null && protocol.MalTemplate != null && (protocol.MalTemplate.Options & TemplateOptions.OdtSignalSplitting) != 0;
             }
         }
 
@@ -629,7 +629,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 return defaultStatusId;
             }
-            var xcpChild = malTemplate.FindTemplateChildFromClass(MalClassType.Xcp_MeasuredSignal, false);
+            var xcpChild = malTemplate.FindTemplateChildFromClass(MalClassType.MalSignalXcp, false);
             if ( xcpChild == null )
             {
                 xcpChild = malTemplate.FindTemplateChildFromClass(MalClassType.Mcd7_MeasuredSignal, false);
@@ -728,15 +728,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 group.AddNode(new IpeMotionNodePropertySetable("DaqConsistency", "DaqConsistency", Properties.Resources.PROPERTY_DAQ_LIST_CONSISTENCY, Properties.Resources.PROPERTY_DESCRIPTION_DAQ_LIST_CONSISTENCY));
                 group.AddNode(new IpeMotionNodeProperty("ListNumber", "ListNo", Properties.Resources.PROPERTY_LIST_NUMBER, Properties.Resources.PROPERTY_DESCRIPTION_LIST_NUMBER));
                 group.AddNode(new IpeMotionNodeProperty("DaqType", Properties.Resources.PROPERTY_DAQ_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_DAQ_TYPE));
-                group.AddNode(new IpeMotionNodeProperty("IsPredefined", "IsPredefined", Properties.Resources.PROPERTY_PREDEFINED, Properties.Resources.PROPERTY_DESCRIPTION_PREDEFINED, ControlType.Checkbox));
-                group.AddNode(new IpeMotionNodeProperty("IsDynamic", "IsDynamic", Properties.Resources.PROPERTY_IS_DYNAMIC, Properties.Resources.PROPERTY_DESCRIPTION_IS_DYNAMIC, ControlType.Checkbox));
-                group.AddNode(new IpeMotionNodeProperty("FillLevel", "FillLevel", Properties.Resources.PROPERTY_FILL_LEVEL, Properties.Resources.PROPERTY_DESCRIPTION_FILL_LEVEL, ControlType.Info));
+                group.AddNode(new IpeMotionNodeProperty("IsPredefined", "IsPredefined", Properties.Resources.PROPERTY_PREDEFINED, Properties.Resources.PROPERTY_DESCRIPTION_PREDEFINED, ControlType.CheckBox));
+                group.AddNode(new IpeMotionNodeProperty("IsDynamic", "IsDynamic", Properties.Resources.PROPERTY_IS_DYNAMIC, Properties.Resources.PROPERTY_DESCRIPTION_IS_DYNAMIC, ControlType.CheckBox));
+                group.AddNode(new IpeMotionNodeProperty("FillLevel", "FillLevel", Properties.Resources.PROPERTY_FILL_LEVEL, Properties.Resources.PROPERTY_DESCRIPTION_FILL_LEVEL, ControlType.Label));
                 group.AddNode(new IpeMotionNodeProperty("Free64BitSignalCount", Properties.Resources.PROPERTY_SPACE_LEFT_FOR_64_BIT_SIGNALS, Properties.Resources.PROPERTY_DESCRIPTION_SPACE_LEFT_SIGNALS));
                 group.AddNode(new IpeMotionNodeProperty("Free32BitSignalCount", Properties.Resources.PROPERTY_SPACE_LEFT_FOR_32_BIT_SIGNALS, Properties.Resources.PROPERTY_DESCRIPTION_SPACE_LEFT_SIGNALS));
                 group.AddNode(new IpeMotionNodeProperty("Free16BitSignalCount", Properties.Resources.PROPERTY_SPACE_LEFT_FOR_16_BIT_SIGNALS, Properties.Resources.PROPERTY_DESCRIPTION_SPACE_LEFT_SIGNALS));
                 group.AddNode(new IpeMotionNodeProperty("Free8BitSignalCount", Properties.Resources.PROPERTY_SPACE_LEFT_FOR_8_BIT_SIGNALS, Properties.Resources.PROPERTY_DESCRIPTION_SPACE_LEFT_SIGNALS));
                 group.AddNode(new IpeMotionNodeProperty("EventNumber", "EventNo", Properties.Resources.PROPERTY_EVENT_NUMBER, Properties.Resources.PROPERTY_DESCRIPTION_EVENT_NUMBER));
-                group.AddNode(new IpeMotionNodePropertySetable("IsFixedEventNumber", "IsFixedEventNumber", Properties.Resources.PROPERTY_IS_EVENT_NUMBER_FIXED, Properties.Resources.PROPERTY_DESCRIPTION_IS_EVENT_NUMBER_FIXED, ControlType.Checkbox));
+                group.AddNode(new IpeMotionNodePropertySetable("IsFixedEventNumber", "IsFixedEventNumber", Properties.Resources.PROPERTY_IS_EVENT_NUMBER_FIXED, Properties.Resources.PROPERTY_DESCRIPTION_IS_EVENT_NUMBER_FIXED, ControlType.CheckBox));
                 group.AddNode(new IpeMotionNodePropertySetable("EventPriority", Properties.Resources.PROPERTY_EVENT_PRIORITY, Properties.Resources.PROPERTY_DESCRIPTION_EVENT_PRIORITY));
                 group.AddNode(new IpeMotionNodePropertySetable("FirstPid", Properties.Resources.PROPERTY_FIRST_PID, Properties.Resources.PROPERTY_DESCRIPTION_FIRST_PID));
                 group.AddNode(new IpeMotionNodePropertySetable("ListType", Properties.Resources.PROPERTY_LIST_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_LIST_TYPE));
@@ -792,6 +792,42 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
 
         #endregion
+
+        public bool DaqPackedModeSupported
+        {
+            get { return (bool)GetValue("daqPackedModeSupported", false); }
+            set { SetOrAddValue("daqPackedModeSupported", value); }
+        }
+
+        public bool DaqPackedModeMandatory
+        {
+            get { return (bool)GetValue("daqPackedModeMandatory", false); }
+            set { SetOrAddValue("daqPackedModeMandatory", value); }
+        }
+
+        public DaqPackedModeGroupedBy DaqPackedModeGroupedBy
+        {
+            get { return (DaqPackedModeGroupedBy)GetValue("daqPackedModeGroupedBy", DaqPackedModeGroupedBy.ELEMENT_GROUPED); }
+            set { SetOrAddValue("daqPackedModeGroupedBy", value); }
+        }
+
+        public DaqPackedModeTimeStampType DaqPackedModeTimeStampType
+        {
+            get { return (DaqPackedModeTimeStampType)GetValue("daqPackedModeTimeStampType", DaqPackedModeTimeStampType.STS_LAST); }
+            set { SetOrAddValue("daqPackedModeTimeStampType", value); }
+        }
+
+        public ushort DaqPackedModeSampleCount
+        {
+            get { return (ushort)GetValue("daqPackedModeSampleCount", (ushort)0); }
+            set { SetOrAddValue("daqPackedModeSampleCount", value); }
+        }
+
+        public ushort[] DaqPackedModeSampleCountValues
+        {
+            get { return (ushort[])GetValue("daqPackedModeSampleCountValues", new ushort[0]); }
+            set { SetOrAddValue("daqPackedModeSampleCountValues", value); }
+        }
     }
 
     public class CpuLoadConsumption : ICpuLoadConsumption

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Types;
-using CALVETIX.IPEmotion.Acquisition.Base.Model;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.IPEmotion.DataPool;
 using CALVETIX.IPEmotion.Base;
@@ -89,7 +89,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public override GroupType GetGroup()
         {
-            return GroupType.DiagnosticJob;
+            return GroupType.MalNode;
         }
 
         /// <summary>
@@ -119,7 +119,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // A failure is traced and not rethrown. Fields assigned before the failing one
                 // stay pasted, so the job can end up partly copied.
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Acquisition, "CONFIGURATION", "Paste-Job {0}: {1}", Name, e.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "CONFIGURATION", "Paste-Job {0}: {1}", Name, e.ToString());
             }
         }
         #endregion
@@ -257,7 +257,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get
             {
                 // An unset mode reads as IS_STATIC.
-                return (JobMode)GetValue(PARAMETER_JOB_MODE, JobMode.IS_STATIC);
+                return (JobMode)GetValue(PARAMETER_JOB_MODE, JobMode.PeriodicallyMea);
             }
 
             set
@@ -414,5 +414,43 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
 
         #endregion
+
+        public string JobKey
+        {
+            get { return (string)GetValue("jobKey", string.Empty); }
+            set { SetOrAddValue("jobKey", value); }
+        }
+
+        public IList<IDiagnosticPositiveResponse> PositiveResponseList
+        {
+            get { return ChildList.OfType<IDiagnosticPositiveResponse>().ToList(); }
+            set { foreach (IDiagnosticPositiveResponse response in value) AddPositiveResponse(response); }
+        }
+
+        public IList<IDiagnosticNegativeResponse> NegativeResponseList
+        {
+            get { return ChildList.OfType<IDiagnosticNegativeResponse>().ToList(); }
+            set { foreach (IDiagnosticNegativeResponse response in value) AddNegativeResponse(response); }
+        }
+
+        public void AddPositiveResponse(IDiagnosticPositiveResponse responseMessage)
+        {
+            AddChild(responseMessage);
+        }
+
+        public void RemovePositiveResponse(IDiagnosticPositiveResponse responseMessage)
+        {
+            RemoveChild(responseMessage);
+        }
+
+        public void AddNegativeResponse(IDiagnosticNegativeResponse responseMessage)
+        {
+            AddChild(responseMessage);
+        }
+
+        public void RemoveNegativeResponse(IDiagnosticNegativeResponse responseMessage)
+        {
+            RemoveChild(responseMessage);
+        }
     }
 }

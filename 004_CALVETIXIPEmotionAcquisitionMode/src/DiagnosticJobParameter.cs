@@ -73,7 +73,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public override GroupType GetGroup()
         {
-            return GroupType.DiagnosticPool;
+            return GroupType.MalNode;
         }
 
 
@@ -109,7 +109,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Configuration, "CONFIGURATION", "Paste-JobParameter {0}: {1}", new object[] { Name, ex.ToString() });
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "Paste-JobParameter {0}: {1}", new object[] { Name, ex.ToString() });
             }
         }
 
@@ -123,7 +123,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // An absent entry reads as Integer; the getters of DataType, MinValue and MaxValue
                 // likewise return their defaults when nothing was stored.
-                return (DataCategory)GetValue(PARAMETER_DATA_CATEGORY, DataCategory.Integer);
+                return (DataCategory)GetValue(PARAMETER_DATA_CATEGORY, DataCategory.INTEGER);
             }
             set
             {
@@ -140,7 +140,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return (DataType)GetValue(PARAMETER_DATA_TYPE, DataType.Int16);
+                return (DataType)GetValue(PARAMETER_DATA_TYPE, DataType.INT16);
             }
             set
             {
@@ -328,45 +328,45 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 byte newLenght = oldLenght;
                 switch (value)
                 {
-                    case DataCategory.Integer:
+                    case DataCategory.INTEGER:
                         if (!DataType.IsInteger())
                         {
-                            DataType = DataType.UInt8;
+                            DataType = DataType.U_INT8;
                             // Two bytes are written although the length becomes 1 for UInt8; the
                             // length setting, not the array size, is what is recorded here.
                             Value = BitConverter.GetBytes((Int16)0);
                             newLenght = 1;
                         }
                         break;
-                    case DataCategory.Float:
+                    case DataCategory.FLOAT:
                         if (!DataType.IsFloat())
                         {
-                            DataType = DataType.Float64;
+                            DataType = DataType.FLOAT64;
                             Value = BitConverter.GetBytes((Double)0);
                             newLenght = 8;
                         }
                         break;
-                    case DataCategory.String:
-                        if (DataType != DataType.UInt8 && DataType != DataType.UInt16)
+                    case DataCategory.STRING:
+                        if (DataType != DataType.U_INT8 && DataType != DataType.U_INT16)
                         {
-                            DataType = DataType.UInt8;
+                            DataType = DataType.U_INT8;
                             // For String, ByteStream and ExtendedMinMax the current value is kept
                             // and only its length is taken; a value above 255 bytes wraps in the
                             // byte cast, and a null Value throws here.
                             newLenght = (byte)Value.Length;
                         }
                         break;
-                    case DataCategory.ByteStream:
-                        if (DataType != DataType.Binary && DataType != DataType.ByteArray)
+                    case DataCategory.BLOCK:
+                        if (DataType != DataType.BLOCK && DataType != DataType.BLOCK)
                         {
-                            DataType = DataType.ByteArray;
+                            DataType = DataType.BLOCK;
                             newLenght = (byte)Value.Length;
                         }
                         break;
-                    case DataCategory.ExtendedMinMax:
+                    case DataCategory.BINARY:
                         if (!DataType.IsInteger())
                         {
-                            DataType = DataType.UInt8;
+                            DataType = DataType.U_INT8;
                             newLenght = (byte)Value.Length;
                         }
                         break;
@@ -454,11 +454,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             switch (dataCategory)
             {
-                case DataCategory.Integer:
+                case DataCategory.INTEGER:
                     return ByteArrayIntegerToString(byteArray, dataType);
-                case DataCategory.Float:
+                case DataCategory.FLOAT:
                     return ByteArrayFloatToString(byteArray, dataType);
-                case DataCategory.String:
+                case DataCategory.STRING:
                     return ByteArrayStringToString(byteArray, dataType);
                 default:
                     return MalDataType.ByteArrayToString(byteArray);
@@ -474,29 +474,29 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             string retval = string.Empty;
             switch (dataType)
             {
-                case DataType.Int8:
+                case DataType.INT8:
                     // Reinterprets the raw byte as signed, e.g. 0xFF shows as -1.
                     retval = ((sbyte)byteArray[0]).ToString();
                     break;
-                case DataType.UInt8:
+                case DataType.U_INT8:
                     retval = byteArray[0].ToString();
                     break;
-                case DataType.Int16:
+                case DataType.INT16:
                     retval = BitConverter.ToInt16(byteArray, 0).ToString();
                     break;
-                case DataType.UInt16:
+                case DataType.U_INT16:
                     retval = BitConverter.ToUInt16(byteArray, 0).ToString();
                     break;
-                case DataType.Int32:
+                case DataType.INT32:
                     retval = BitConverter.ToInt32(byteArray, 0).ToString();
                     break;
-                case DataType.UInt32:
+                case DataType.U_INT32:
                     retval = BitConverter.ToUInt32(byteArray, 0).ToString();
                     break;
-                case DataType.Int64:
+                case DataType.INT64:
                     retval = BitConverter.ToInt64(byteArray, 0).ToString();
                     break;
-                case DataType.UInt64:
+                case DataType.U_INT64:
                     retval = BitConverter.ToUInt64(byteArray, 0).ToString();
                     break;
             }
@@ -508,12 +508,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             string retval = string.Empty;
             switch (dataType)
             {
-                case DataType.Float32:
+                case DataType.FLOAT32:
                     // ToString uses the current culture, so the decimal separator depends on it;
                     // parsing back uses the same culture.
                     retval = BitConverter.ToSingle(byteArray, 0).ToString();
                     break;
-                case DataType.Float64:
+                case DataType.FLOAT64:
                     retval = BitConverter.ToDouble(byteArray, 0).ToString();
                     break;
             }
@@ -525,13 +525,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             string retval = string.Empty;
             switch (dataType)
             {
-                case DataType.UInt8:
+                case DataType.U_INT8:
                     // Each byte becomes one character, including the terminating zero written by
                     // ByteArrayStringFromString.
                     foreach(byte ch in byteArray)
                         retval += (char)ch;
                     break;
-                case DataType.UInt16:
+                case DataType.U_INT16:
                     // Two bytes per character; an odd-length array throws on the last step.
                     for(int pos = 0; pos < byteArray.Length; pos += 2)
                     {
@@ -539,7 +539,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         retval += ch;
                     }
                     break;
-                case DataType.Int8:
+                case DataType.INT8:
                 default:
                     retval = MalDataType.ByteArrayToString(byteArray);
                     break;
@@ -555,11 +555,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             switch (dataCategory)
             {
-                case DataCategory.Integer:
+                case DataCategory.INTEGER:
                     return ByteArrayIntegerFromString(stringValue, dataType);
-                case DataCategory.Float:
+                case DataCategory.FLOAT:
                     return ByteArrayFloatFromString(stringValue, dataType);
-                case DataCategory.String:
+                case DataCategory.STRING:
                     return ByteArrayStringFromString(stringValue, dataType);
                 default:
                     return MalDataType.ByteArrayFromString(stringValue);
@@ -572,36 +572,36 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             byte[] retval = new byte[]{};
             switch (dataType)
             {
-                case DataType.Int8:
+                case DataType.INT8:
                     sbyte vi8 = sbyte.Parse(stringValue);
                     retval = new byte[1];
                     retval[0] = (byte)vi8;
                     break;
-                case DataType.UInt8:
+                case DataType.U_INT8:
                     retval = new byte[1];
                     retval[0] = byte.Parse(stringValue);
                     break;
-                case DataType.Int16:
+                case DataType.INT16:
                     short vi16 = short.Parse(stringValue);
                     retval = BitConverter.GetBytes(vi16);
                     break;
-                case DataType.UInt16:
+                case DataType.U_INT16:
                     ushort vu16 = ushort.Parse(stringValue);
                     retval = BitConverter.GetBytes(vu16);
                     break;
-                case DataType.Int32:
+                case DataType.INT32:
                     int vi32 = int.Parse(stringValue);
                     retval = BitConverter.GetBytes(vi32);
                     break;
-                case DataType.UInt32:
+                case DataType.U_INT32:
                     uint vu32 = uint.Parse(stringValue);
                     retval = BitConverter.GetBytes(vu32);
                     break;
-                case DataType.Int64:
+                case DataType.INT64:
                     long vi64 = long.Parse(stringValue);
                     retval = BitConverter.GetBytes(vi64);
                     break;
-                case DataType.UInt64:
+                case DataType.U_INT64:
                     ulong vu64 = ulong.Parse(stringValue);
                     retval = BitConverter.GetBytes(vu64);
                     break;
@@ -614,11 +614,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             byte[] retval = new byte[] { };
             switch (dataType)
             {
-                case DataType.Float32:
+                case DataType.FLOAT32:
                     float vf32 = float.Parse(stringValue);
                     retval = BitConverter.GetBytes(vf32);
                     break;
-                case DataType.Float64:
+                case DataType.FLOAT64:
                     double vf64 = double.Parse(stringValue);
                     retval = BitConverter.GetBytes(vf64);
                     break;
@@ -632,7 +632,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             int pos = 0;
             switch (dataType)
             {
-                case DataType.UInt8:
+                case DataType.U_INT8:
                     // One byte per character plus a terminating zero, e.g. "AB" gives 41 42 00;
                     // characters above 255 are truncated by the cast.
                     retval = new byte[stringValue.Length+1];
@@ -640,7 +640,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         retval[pos++] = (byte)x;
                     retval[pos] = 0;
                     break;
-                case DataType.UInt16:
+                case DataType.U_INT16:
                     // Two bytes per character plus a two-byte terminating zero, e.g. "AB" gives 6
                     // bytes.
                     retval = new byte[stringValue.Length *2 +2];
@@ -657,5 +657,29 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             return retval;
         }
         #endregion
+
+        public string JobParameterKey
+        {
+            get { return (string)GetValue("jobParameterKey", string.Empty); }
+            set { SetOrAddValue("jobParameterKey", value); }
+        }
+
+        public bool ReadOnly
+        {
+            get { return (bool)GetValue("readOnly", false); }
+            set { SetOrAddValue("readOnly", value); }
+        }
+
+        public uint LengthInByteStreamLong
+        {
+            get { return LengthInByteStream; }
+            set { LengthInByteStream = checked((byte)value); }
+        }
+
+        public uint OffsetInByteStreamLong
+        {
+            get { return OffsetInByteStream; }
+            set { OffsetInByteStream = checked((byte)value); }
+        }
     }
 }

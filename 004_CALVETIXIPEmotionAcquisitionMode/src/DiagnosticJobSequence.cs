@@ -6,7 +6,6 @@ using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Acquisition.Model;
-using Acquisition.MemoryMap;
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
@@ -34,7 +33,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public override GroupType GetGroup()
         {
-            return CALVETIX.IPEmotion.Model.GroupType.ACQUISITION;
+            return CALVETIX.IPEmotion.Model.GroupType.MalNode;
         }
 
         /// <summary>
@@ -65,7 +64,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception ex)
             {
-                Shared.Base.ErrorHandling.IpeTrace.Trace(IpeTrace.Severity.WARNING, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "Paste-JobSequence {0}: {1}", Name, ex.ToString());
+                Shared.Base.ErrorHandling.IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "Paste-JobSequence {0}: {1}", Name, ex.ToString());
             }
 
         }
@@ -214,6 +213,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             string retVal = base.CommandToVBScriptCode(command, parameter, hier);
             return retVal;
+        }
+
+        public string JobSequenceKey
+        {
+            get { return (string)GetValue("jobSequenceKey", string.Empty); }
+            set { SetOrAddValue("jobSequenceKey", value); }
         }
     }
 }

@@ -1,3 +1,5 @@
+using CALVETIX.Acquisition.Model;
+
 namespace CALVETIX.IPEmotion.Acquisition.Model
 {
     /// <summary>

@@ -52,7 +52,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception ex)
             {
-                Shared.Base.ErrorHandling.IpeTrace.Trace(IpeTrace.Severity.WARNING, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "Paste-Unit {0}: {1}", Name, ex.ToString());
+                Shared.Base.ErrorHandling.IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "Paste-Unit {0}: {1}", Name, ex.ToString());
             }
 
         }

@@ -41,7 +41,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     public override GroupType GetGroup()
     {
-      return GroupType.Project;
+      return GroupType.MalNode;
     }
 
     public override AcquisitionNodeType AcquisitionNodeType
@@ -67,7 +67,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     public override bool CanPaste(GroupType group)
     {
-      return (group == GroupType.MalConnectorBus && GetPropertySet().AllowPaste);
+      return (group == GroupType.MalNode && GetPropertySet().AllowPaste);
     }
 
     public override void EditPaste(IpeMotionNode sourceNode, int insertIndex)
@@ -93,7 +93,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       catch (Exception err)
       {
-        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DataStore, "CONFIGURATION", "Paste-Job {0}: {1}", Name, err.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-Job {0}: {1}", Name, err.ToString());
       }
     }
 
@@ -467,7 +467,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         var ecuGeneral = new IpeMotionNodePropertyGroup(Properties.Resources.GROUP_ECU, Properties.Resources.GROUP_ECU);
         ecuGeneral.AddNode(new IpeMotionNodePropertySetable("Epk", Properties.Resources.PROPERTY_EPK, Properties.Resources.PROPERTY_DESCRIPTION_EPK));
         // The address is edited through EpkAddressUi and shown as hexadecimal.
-        ecuGeneral.AddNode(new IpeMotionNodePropertySetable("EpkAddress", "EpkAddressUi", Properties.Resources.PROPERTY_EPK_ADDRESS, Properties.Resources.PROPERTY_DESCRIPTION_EPK_ADDRESS, ControlType.HEX));
+        ecuGeneral.AddNode(new IpeMotionNodePropertySetable("EpkAddress", "EpkAddressUi", Properties.Resources.PROPERTY_EPK_ADDRESS, Properties.Resources.PROPERTY_DESCRIPTION_EPK_ADDRESS, ControlType.IntegerEdit));
         // The type is edited through EcuTypeUi, which applies the range check.
         ecuGeneral.AddNode(new IpeMotionNodePropertySetable("EcuType", "EcuTypeUi", Properties.Resources.PROPERTY_ECU_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_ECU_TYPE, true));
 

@@ -9,7 +9,7 @@ using Settings = CALVETIX.IPEmotion.Base.Settings;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
 {
-  public class EcuConfiguration : MalNode, IEcuList
+  public class EcuConfiguration : MalNode, IEcuList, IMalEcuConfiguration
   {
     static Dictionary<string, string> commands;
     static bool commandListInited = false;

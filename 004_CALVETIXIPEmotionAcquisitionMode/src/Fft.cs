@@ -97,13 +97,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // Inactive nodes, and nodes whose configuration status is Warning or worse, take no
             // part in acquisition. Without a source channel the node is at least Warning, so it is
             // skipped here.
-            if (!Active || ConfigurationStatusType >= StatusType.Warning) return;
+            if (!Active || ConfigurationStatusType >= StatusType.STATUS_WARNING) return;
             base.InitAcquisition(onlineDataMmf, ref onlineDataMmfSize);
         }
 
         public void PrepareAcquisition()
         {
-            if (!Active || ConfigurationStatusType >= StatusType.Warning) return;
+            if (!Active || ConfigurationStatusType >= StatusType.STATUS_WARNING) return;
             // The first handle is named using the process id and the node id, so another component
             // can open it by name and signal this node's data. The second handle is unnamed and
             // only ends the thread.
@@ -150,7 +150,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // Sets the stop handle and then polls every 100 ms. From 500 ms onward the thread
                 // is aborted on each poll that still finds it alive, so a blocked DataPresent
                 // handler cannot stall shutdown.
-                if (!dataReceiveThreadHandles[1].Set()) IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.AcquisitionFlow, "ACQUISITION", "FFT handle not set");
+                if (!dataReceiveThreadHandles[1].Set()) IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "ACQUISITION", "FFT handle not set");
                 int delay = 0;
                 // If the thread aborts before it clears its slots, the handles stay open and
                 // stored, so a later call will still find the second slot set.
@@ -161,7 +161,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     if (delay >= 500)
                     {
                         dataReceiveThread.Abort();
-                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.AcquisitionFlow, "ACQUISITION", "FFT thread aborted");
+                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "ACQUISITION", "FFT thread aborted");
                     }
                 }
                 dataReceiveThread = null;
@@ -289,7 +289,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     {
                         // Enum.Parse also accepts numeric strings, so a value such as "3" selects
                         // the window with that number.
-                        IpeTrace.Trace(IpeTrace.Severity.Debug, IpeTrace.Filter.AcquisitionFlow, "CONFIGURATION", "WindowString: {0}", ex.Message);
+                        IpeTrace.Trace(IpeTrace.Severity.Debug, IpeTrace.Filter.Communication, "CONFIGURATION", "WindowString: {0}", ex.Message);
                     }
                 }
             }
@@ -542,7 +542,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// Liefert die Nodegruppe der Node.
         /// </summary>
         /// <returns>Nodegruppe der node.</returns>
-        public override GroupType GetGroup() { return GroupType.FftGroup; }
+        public override GroupType GetGroup() { return GroupType.Fft; }
 
         /// <summary>
         /// Initialises the channel of the fft.
@@ -601,7 +601,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             SetConfigurationStatusInfo(null);
             if (ChannelName == string.Empty)
             {
-                SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.FFT_NO_SOURCECHANNEL, this));
+                SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.FFT_NO_SOURCECHANNEL, this));
                 return;
             }
 
@@ -609,20 +609,20 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 if (!Channel.Active || (Channel.Parent is AcquisitionNode && !((AcquisitionNode)Channel.Parent).Active))
                 {
-                    AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.Warning, Name, string.Format(Resources.SOURCE_CHANNEL_INACTIVE, Channel.Name), this));
+                    AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, string.Format(Resources.SOURCE_CHANNEL_INACTIVE, Channel.Name), this));
                 }
 
                 // Returning here skips the long-refresh check. That check is reachable only
                 // through the else branch, when no channel resolves.
                 if (!Channel.ValidWithoutWarning || (Channel.Parent is AcquisitionNode && !((AcquisitionNode)Channel.Parent).ValidWithoutWarning))
                 {
-                    AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.Warning, Name, string.Format(Resources.SOURCE_CHANNEL_INVALID, Channel.Name), this));
+                    AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, string.Format(Resources.SOURCE_CHANNEL_INVALID, Channel.Name), this));
                     return;
                 }
             }
             else if (new ValueWithUnit(RefreshTimeString, PhysicalDimensionTypes.Time).Value > 10)
             {
-                SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.Information, Name, Resources.FFT_LONG_REFRESH_TIME, this));
+                SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_INFORMATION, Name, Resources.FFT_LONG_REFRESH_TIME, this));
             }
         }
 
@@ -630,7 +630,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                if (StatusConsiderActive == StatusType.Valid)
+                if (StatusConsiderActive == StatusType.STATUS_OK)
                 {
                     return true;
                 }
@@ -742,7 +742,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override bool CanPaste(GroupType group)
         {
             if (Configuration.IsAcquisitionRunning()) return false;
-            return group == GroupType.FftGroup;
+            return group == GroupType.Fft;
         }
 
         /// <summary>

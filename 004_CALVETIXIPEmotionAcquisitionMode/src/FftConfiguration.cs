@@ -6,10 +6,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     using CALVETIX.IPEmotion.Acquisition.MalApi;
     using CALVETIX.IPEmotion.Acquisition.MalApiEx;
     using CALVETIX.IPEmotion.Project.Model;
-    using CALVETIX.IPEmotion.Import.Interfaces;
     using CALVETIX.Shared;
     using CALVETIX.Shared.Base.ErrorHandling;
-    using CALVETIX.Shared.Base.Serialization;
     using CALVETIX.Shared.Base.UndoRedo;
     using CALVETIX.Shared.Model;
     using CALVETIX.Shared.SensorDatabase;
@@ -152,7 +150,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     FireNodeChange(ConfigurationActions.Deleted);
                     // A removed Fft that was not Ok may change the aggregated status, so listeners
                     // are told about the status as well.
-                    if (deleteFft.ConfigurationStatusType != StatusType.Ok)
+                    if (deleteFft.ConfigurationStatusType != StatusType.STATUS_OK)
                     {
                         FireNodeChange(ConfigurationActions.StatusChanged);
                     }

@@ -5,8 +5,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     using CALVETIX.IPEmotion.Model;
     using CALVETIX.Shared;
     using CALVETIX.Shared.Base.ErrorHandling;
-    using CALVETIX.Shared.Base.Serialization;
     using CALVETIX.Shared.Base.UndoRedo;
+    using CALVETIX.Shared.Types;
 	using CALVETIX.Shared.Model;
 
     /// <summary>
@@ -48,7 +48,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public override bool CanPaste(GroupType group)
         {
-            return (group == GroupType.Formulas);
+            return (group == GroupType.Formula);
         }
 
 
@@ -61,7 +61,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             GroupType sourceType = sourceNode.GetGroup();
 
-            if (sourceType != GroupType.Formulas)
+            if (sourceType != GroupType.Formula)
             {
                 return;
             }
@@ -193,7 +193,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                         // Only a status worse than Info triggers a status refresh. Both flags are
                         // combined into a single notification.
-                        if (deleteFormula.ConfigurationStatusType > StatusType.Info)
+                        if (deleteFormula.ConfigurationStatusType > StatusType.STATUS_INFORMATION)
                         {
                             FireNodeChange(ConfigurationActions.StatusChanged | ConfigurationActions.Deleted);
                         }

@@ -6,7 +6,6 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     using CALVETIX.IPEmotion.Acquisition.MalApi;
     using CALVETIX.IPEmotion.Model;
     using CALVETIX.Shared.Base.ErrorHandling;
-    using CALVETIX.Shared.Base.Serialization;
     using CALVETIX.Shared.Types;
 
     /// <summary>
@@ -52,17 +51,17 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
 
         /// <summary>
-        /// Returns GroupType.None, so other nodes that accept only specific groups will reject a
+        /// Returns GroupType.Undefined, so other nodes that accept only specific groups will reject a
         /// frame as a paste source.
         /// </summary>
         public override GroupType GetGroup()
         {
-            return GroupType.None;
+            return GroupType.Undefined;
         }
 
         public override bool CanPaste(GroupType group)
         {
-            return ((group == GroupType.Bus || group == GroupType.Frames) && GetPropertySet().AllowPaste);
+            return ((group == GroupType.MalNode || group == GroupType.MalNode) && GetPropertySet().AllowPaste);
         }
 
         public override void EditPaste(IpeMotionNode sourceNode, int insertIndex)
@@ -93,7 +92,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception e)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Configuration,
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.CONFIGURATION,
                                "CONFIGURATION", "Paste-FrameFlexRay {0}: {1}", Name, e.ToString());
             }
         }
@@ -181,7 +180,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public FlexRayChannelRef ChannelRef
         {
-            get { return (FlexRayChannelRef)GetValue(PARAMETER_CHANNEL_REF, FlexRayChannelRef.eFlexRayChannelA); }
+            get { return (FlexRayChannelRef)GetValue(PARAMETER_CHANNEL_REF, FlexRayChannelRef.ChannelA); }
             set
             {
                 if (value != ChannelRef)
@@ -196,7 +195,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public FlexRayFrameType FrameType
         {
-            get { return (FlexRayFrameType)GetValue(PARAMETER_FRAME_TYPE, FlexRayFrameType.eStatic); }
+            get { return (FlexRayFrameType)GetValue(PARAMETER_FRAME_TYPE, FlexRayFrameType.APPLICATION); }
             set
             {
                 if (value != FrameType)
@@ -311,7 +310,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                                             Properties.Resources.PROPERTY_LENGTH, Properties.Resources.PROPERTY_DESCRIPTION_LENGTH));
 
                 group.AddNode(new IpeMotionNodePropertySetable("FrameID", "FrameID",
-                                            Properties.Resources.PROPERTY_FRAME_ID, Properties.Resources.PROPERTY_DESCRIPTION_FRAME_ID, ControlType.TextboxScalable));
+                                            Properties.Resources.PROPERTY_FRAME_ID, Properties.Resources.PROPERTY_DESCRIPTION_FRAME_ID, ControlType.Label));
 
                 group.AddNode(new IpeMotionNodePropertySetable("BaseCycle", "BaseCycle",
                                             Properties.Resources.PROPERTY_BASE_CYCLE, Properties.Resources.PROPERTY_DESCRIPTION_BASE_CYCLE));
@@ -341,5 +340,26 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             return propertySetFrameFlexRay;
         }
         #endregion
+        public bool IsMultiCycleFrame
+        {
+            get { return (bool)GetValue("isMultiCycleFrame", false); }
+            set { SetOrAddValue("isMultiCycleFrame", value); }
+        }
+
+        public void AddPdu(IPdu pdu)
+        {
+            AddChild(pdu);
+        }
+
+        public void RemovePdu(IPdu pdu)
+        {
+            RemoveChild(pdu);
+        }
+
+        public void MoveSignalToFrame(IFlexRaySignal flexRaySignal, IFlexRayFrame destinationFrame)
+        {
+            RemoveSignal(flexRaySignal);
+            destinationFrame.AddSignal(flexRaySignal);
+        }
     }
 }

@@ -56,7 +56,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       // Paste offers and accepts nodes by this group, so a configuration node only takes pasted
       // function generators.
-      return GroupType.FUNCTIONGENERATOR;
+      return GroupType.FunctionGenerator;
     }
 
     /// <summary>

@@ -55,7 +55,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       if (Configuration.IsAcquisitionRunning())
         return false;
 
-      return ((group == GroupType.FUNCTIONGENERATOR));
+      return ((group == GroupType.FunctionGenerator));
     }
 
     /// <summary>
@@ -67,7 +67,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       GroupType lGroup = sourceNode.GetGroup();
 
-      if (lGroup != GroupType.FUNCTIONGENERATOR)
+      if (lGroup != GroupType.FunctionGenerator)
         return;
 
       var lMathFunc = sourceNode as FunctionGenerator;
@@ -182,7 +182,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       if (!File.Exists(lTemplatePath))
         return null;
 
-      var lReader = new XmlModelReader(lTemplatePath, ReadWriteFlags.POOL_FLAGS);
+      var lReader = new XmlModelReader(lTemplatePath, 393728);
 
       var lFunctionGenerator = (FunctionGenerator)lReader.Read(AcquisitionConfiguration.Factory);
 
@@ -292,7 +292,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           
           // Removing a generator that had errors or warnings changes this node's overall status,
           // so the status is announced as well.
-          if (deleteFunctionGenerator.ConfigurationStatusType > ConfigurationStatusType.Ok)
+          if (deleteFunctionGenerator.ConfigurationStatusType > StatusType.STATUS_OK)
             FireNodeChange(ConfigurationActions.StatusChanged);
 
           return;
@@ -322,7 +322,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       base.NotifyUndoRedo(command);
 
       // Delete commands are not passed on to the source node, which is no longer in the tree.
-      if (command.GetActionType() == CommandActionType.DELETE)
+      if (command.GetActionType() == CommandActionType.Delete)
         return;
 
       ControlNode lBaseEntity = command.GetSourceObject() as ControlNode;
@@ -365,7 +365,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         // Only VisualBasic produces a path. Other languages and a missing parent yield an empty
         // hierarchy.
-        if (lLanguage == ScriptLanguage.VisualBasic)
+        if (lLanguage == ScriptLanguage.VBScript)
         {
           lHierarchie = ((IMacroRecording)lParent).HierarchieToScriptCode();
 

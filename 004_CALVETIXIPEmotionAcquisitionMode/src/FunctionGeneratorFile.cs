@@ -194,7 +194,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		{
             // The file is rebuilt only when the configuration has no status worse than debug info
             // and the source or channel changed since the last successful write.
-            if ((ConfigurationStatusType <= StatusType.ConfiguredTimingReached_DebugInfo) && firstInitOrNewFile)
+            if ((ConfigurationStatusType <= StatusType.STATUS_INFORMATION) && firstInitOrNewFile)
             {
                 DataPool.DataPool dp = null;
                 try
@@ -372,13 +372,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		    if (String.IsNullOrEmpty(ExistingSignalFile))
 		    {
                 result.Add(SignalFilePath != string.Empty ?
-					new ConfigurationStatusInfo(StatusType.Error, Name, Resources.FGEN_FILE_NOT_FOUND, this)
-                    : new ConfigurationStatusInfo(StatusType.Error, Name, Resources.FGEN_NO_FILE_SELECTED, this));
+					new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.FGEN_FILE_NOT_FOUND, this)
+                    : new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.FGEN_NO_FILE_SELECTED, this));
 		    }
             // DataObject not found
             else if (invalidObject is DataPool.DataPool && (invalidObject as DataPool.DataPool).GetNumericDataObject(SignalIndex) == null)
             {
-                result.Add(new ConfigurationStatusInfo(StatusType.Error, Name, Resources.FGEN_FILE_EMPTY, this));
+                result.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.FGEN_FILE_EMPTY, this));
             }
 
             return result;

@@ -1,6 +1,5 @@
 using System;
 
-using CALVETIX.IPEmotion.Acquisition.MalApiEx.Acq;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.IPEmotion.Project.Model;
 using CALVETIX.Import.Interfaces;

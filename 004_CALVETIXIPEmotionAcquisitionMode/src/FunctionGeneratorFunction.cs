@@ -38,7 +38,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // 50 Hz is flagged as an error.
             if (SignalFrequency > WorkingFrequency / 2.0)
             {
-                result.Add(new ConfigurationStatusInfo(StatusType.Error, Name, Resources.FGEN_SIGNAL_FREQUENCY_TOO_BIG, this));
+                result.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.FGEN_SIGNAL_FREQUENCY_TOO_BIG, this));
             }
 
             return result;

@@ -27,7 +27,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             // The tree position applies only when variable configuration is enabled; -1 keeps the
             // node out of the setup tree.
-            return Configuration.VariableConfiguration ? 28 : -1;
+            return IPEmotion.Base.Settings.VariableConfiguration ? 28 : -1;
         }
 
         #endregion Public Methods

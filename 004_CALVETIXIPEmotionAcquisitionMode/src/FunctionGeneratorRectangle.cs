@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
 using CALVETIX.IPEmotion.Model;
-using CALVETIX.IPEmotion.Projects;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Base.ErrorHandling;
@@ -35,7 +34,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override int ShownInSetupTree()
         {
             // Returns -1 to hide the node when variable configuration is off.
-            return Configuration.VariableConfiguration ? 29 : -1;
+            return IPEmotion.Base.Settings.VariableConfiguration ? 29 : -1;
         }
 
         #endregion Public Methods

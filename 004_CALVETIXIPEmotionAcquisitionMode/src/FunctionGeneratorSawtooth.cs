@@ -26,7 +26,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             // Only visible in the setup tree when variable configuration is enabled; otherwise -1
             // hides it.
-            return Configuration.VariableConfiguration ? 27 : -1;
+            return IPEmotion.Base.Settings.VariableConfiguration ? 27 : -1;
         }
 
         #endregion Public Methods

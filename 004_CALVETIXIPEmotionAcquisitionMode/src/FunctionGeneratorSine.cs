@@ -25,7 +25,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override int ShownInSetupTree()
         {
             // Returns -1 to hide the node when variable configuration is off.
-            return Configuration.VariableConfiguration ? 26 : -1;
+            return IPEmotion.Base.Settings.VariableConfiguration ? 26 : -1;
         }
 
         #endregion Public Methods

@@ -9,7 +9,6 @@ using CALVETIX.IPEmotion.Acquisition.MalPool;
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
 using CALVETIX.IPEmotion.Base;
 using CALVETIX.IPEmotion.Model;
-using CALVETIX.IPEmotion.Projects;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
@@ -237,7 +236,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     NodeDifference diff = new NodeDifference();
                     diff.ObjectId = this.Name;
                     diff.Name = malConfiguration.Name;
-                    diff.Difference = DifferenceType.eDeleted;
+                    diff.Difference = DifferenceType.Removed;
                     diff.ComparisonValue = "\"" + malConfiguration.Name + "\" " + Resources.DELETED;
                     differenceList.Add(diff);
                 }
@@ -248,7 +247,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 NodeDifference diff = new NodeDifference();
                 diff.ObjectId = this.Name;
                 diff.Name = malConfiguration.Name;
-                diff.Difference = DifferenceType.eAdded;
+                diff.Difference = DifferenceType.Added;
                 diff.ComparisonValue = "\"" + malConfiguration.Name + "\" " + Resources.ADDED;
                 differenceList.Add(diff);
             }

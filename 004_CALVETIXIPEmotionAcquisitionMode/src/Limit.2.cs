@@ -10,6 +10,7 @@ using CALVETIX.IPEmotion.Acquisition.Model.Properties;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.UndoRedo;
+using CALVETIX.Shared.Types;
 using CALVETIX.Shared.Model;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
@@ -68,7 +69,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
       public override bool CanPaste(GroupType group)
       {
-        if (GroupType.RANGE == group)
+        if (GroupType.Range == group)
           return true;
         return false;
       }
@@ -77,7 +78,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       {
 
         GroupType groupType = sourceNode.GetGroup();
-        if (groupType != GroupType.RANGE)
+        if (groupType != GroupType.Range)
         {
           return;
         }
@@ -138,8 +139,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         if (!File.Exists(templateName))
           return null;
 
-        XmlModelReader modelReader = new XmlModelReader(templateName, (int)ModelReader.Option.KEEP_IDS
-                 | (int)ModelReader.Option.KEEP_NAME | (int)ModelReader.Option.RESOURCE_STRINGS_SET);
+        XmlModelReader modelReader = new XmlModelReader(templateName, 393728);
         Range lc = (Range)modelReader.Read(AcquisitionConfiguration.Factory);
 
         // Script recording is switched off while the new range is built, so the property changes
@@ -217,7 +217,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             base.RemoveChildAt(i);
             FireNodeChange(ConfigurationActions.Deleted, deleteRange);
             // notify status change if the object influences the setup status
-            if (deleteRange.ConfigurationStatusType > ConfigurationStatusType.OK)
+            if (deleteRange.ConfigurationStatusType > StatusType.STATUS_OK)
               FireNodeChange(ConfigurationActions.StatusChanged);
 
             // Only the first matching entry is removed; if the range is not a child, nothing
@@ -246,7 +246,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         base.NotifyUndoRedo(command);
 
         // Do the normal notification
-        if (command.GetActionType() == CommandActionType.MANUAL)
+        if (command.GetActionType() == CommandActionType.Configure)
         {
           FireNodeChange(ConfigurationActions.OnlineView);
           return;
@@ -296,7 +296,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
           switch (ScriptRecorder.Language)
           {
-            case ScriptLanguage.VBScriptRecording:
+            case ScriptLanguage.VBScript:
               retVal = parent.HierarchieToScriptCode();
               // The suffix is only added when the parent produced a path, so an empty path stays
               // empty instead of becoming a bare suffix.
@@ -385,7 +385,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     public override bool CanPaste(GroupType group)
     {
-      if (GroupType.LIMIT == group)
+      if (GroupType.Limit == group)
         return true;
       return false;
     }
@@ -394,7 +394,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
 
       GroupType groupType = sourceNode.GetGroup();
-      if (groupType != GroupType.LIMIT)
+      if (groupType != GroupType.Limit)
       {
         return;
       }
@@ -452,8 +452,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       if (!File.Exists(templateName))
         return null;
 
-      XmlModelReader modelReader = new XmlModelReader(templateName, (int)ModelReader.Option.KEEP_IDS
-               | (int)ModelReader.Option.KEEP_NAME | (int)ModelReader.Option.RESOURCE_STRINGS_SET);
+      XmlModelReader modelReader = new XmlModelReader(templateName, 393728);
       Limit lc = (Limit)modelReader.Read(AcquisitionConfiguration.Factory);
 
       // Recording is suspended while the limit is set up, so only the AddNewLimit command below is
@@ -520,7 +519,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           base.RemoveChildAt(i);
           FireNodeChange(ConfigurationActions.Deleted, deleteLimit);
           // notify status change if the object influences the setup status
-          if (deleteLimit.ConfigurationStatusType > ConfigurationStatusType.OK)
+          if (deleteLimit.ConfigurationStatusType > StatusType.STATUS_OK)
             FireNodeChange(ConfigurationActions.StatusChanged);
 
           return;
@@ -548,7 +547,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       base.NotifyUndoRedo(command);
 
       // Do the normal notification
-      if (command.GetActionType() == CommandActionType.MANUAL)
+      if (command.GetActionType() == CommandActionType.Configure)
       {
         FireNodeChange(ConfigurationActions.OnlineView);
         return;
@@ -596,7 +595,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       {
         switch (ScriptRecorder.Language)
         {
-          case ScriptLanguage.VBScriptRecording:
+          case ScriptLanguage.VBScript:
             retVal = parent.HierarchieToScriptCode();
             if (retVal.Length > 0)
             { 

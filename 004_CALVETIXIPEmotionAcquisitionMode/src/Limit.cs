@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
-using CALVETIX.IPEmotion.MalPool;
 using CALVETIX.IPEmotion.ImportPluginInterface;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.IPEmotion.Project.Model;
@@ -54,7 +53,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // This checks the UserInterface flag, which the MessageOutputPlaces setter records as
             // "outputToScript". It is also the flag SetStatus uses to validate the program or
             // script.
-            get { return (MessageOutputPlaces & MessageOutputPlaces.UserInterface) != MessageOutputPlaces.None; }
+            get { return (MessageOutputPlaces & MessageOutputPlaces.UserInterface) != MessageOutputPlaces.Nowhere; }
         }
 
         /// <summary>
@@ -62,7 +61,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public override bool OutputPlacePopupWindow
         {
-            get { return (MessageOutputPlaces & MessageOutputPlaces.PopupWindow) != MessageOutputPlaces.None; }
+            get { return (MessageOutputPlaces & MessageOutputPlaces.PopupWindow) != MessageOutputPlaces.Nowhere; }
         }
 
         /// <summary>
@@ -222,7 +221,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public MessageOutputPlaces MessageOutputPlaces
         {
             // Flags enum stored as an int. It defaults to None, meaning no output places.
-            get { return (MessageOutputPlaces)GetValue(PARAMETER_MESSAGE_OUTPUT_PLACES, (int)MessageOutputPlaces.None); }
+            get { return (MessageOutputPlaces)GetValue(PARAMETER_MESSAGE_OUTPUT_PLACES, (int)MessageOutputPlaces.Nowhere); }
             set
             {
                 if (value == MessageOutputPlaces)
@@ -236,18 +235,18 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // Only flags that actually toggled are recorded. For example, going from
                 // MessageWindow to MessageWindow|PopupWindow records only outputToPopup = true.
                 if ((value & MessageOutputPlaces.MessageWindow) != (OldValue & MessageOutputPlaces.MessageWindow))
-                    RecordSetValue(PARAMETER_MESSAGE_OUTPUT_TO_WINDOW, (value & MessageOutputPlaces.MessageWindow) != MessageOutputPlaces.None);
+                    RecordSetValue(PARAMETER_MESSAGE_OUTPUT_TO_WINDOW, (value & MessageOutputPlaces.MessageWindow) != MessageOutputPlaces.Nowhere);
 
                 if ((value & MessageOutputPlaces.OutputChannel) != (OldValue & MessageOutputPlaces.OutputChannel))
-                    RecordSetValue(PARAMETER_MESSAGE_OUTPUT_TO_CHANNEL, (value & MessageOutputPlaces.OutputChannel) != MessageOutputPlaces.None);
+                    RecordSetValue(PARAMETER_MESSAGE_OUTPUT_TO_CHANNEL, (value & MessageOutputPlaces.OutputChannel) != MessageOutputPlaces.Nowhere);
 
                 if ((value & MessageOutputPlaces.PopupWindow) != (OldValue & MessageOutputPlaces.PopupWindow))
-                    RecordSetValue(PARAMETER_MESSAGE_OUTPUT_TO_POPUPWINDOW, (value & MessageOutputPlaces.PopupWindow) != MessageOutputPlaces.None);
+                    RecordSetValue(PARAMETER_MESSAGE_OUTPUT_TO_POPUPWINDOW, (value & MessageOutputPlaces.PopupWindow) != MessageOutputPlaces.Nowhere);
 
                 // The UserInterface flag maps to the "outputToScript" property, which is shown as
                 // ExecuteProgramOrScript.
                 if ((value & MessageOutputPlaces.UserInterface) != (OldValue & MessageOutputPlaces.UserInterface))
-                    RecordSetValue(PARAMETER_MESSAGE_OUTPUT_TO_SCRIPT, (value & MessageOutputPlaces.UserInterface) != MessageOutputPlaces.None);
+                    RecordSetValue(PARAMETER_MESSAGE_OUTPUT_TO_SCRIPT, (value & MessageOutputPlaces.UserInterface) != MessageOutputPlaces.Nowhere);
 
                 SetStatus();
                 FireNodeChange(ConfigurationActions.ConfiguredRtInit);
@@ -415,31 +414,31 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // source channel
             if (SourceChannel == null)
             {
-                configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                     Name, Resources.NO_SOURCE_CHANNEL, this));
             }
             else
             {
                 if (!SourceChannel.Active)
                 {
-                    configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                    configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                     Name, String.Format(Resources.SOURCE_CHANNEL_INACTIVE, SourceChannel.Name), this));
                 }
                 if (!SourceChannel.ValidWithoutWarning)
                 {
-                    configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                    configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                     Name, String.Format(Resources.SOURCE_CHANNEL_INVALID, SourceChannel.Name), this));
                 }
             }
             // comparison value
             if (string.IsNullOrEmpty(ComparisonFormula.Formula))
             {
-                configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                     Name, Resources.LIMIT_NO_COMPARISON_VALUE, this));
             }
             else if (!ComparisonFormula.ValidWithoutWarning)
             {
-                configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                     Name, Resources.LIMIT_INVALID_COMPARISON_VALUE, this));
             }
 
@@ -448,29 +447,29 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 if (OutputChannel == null)
                 {
-                    configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                    configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                         Name, Resources.NO_OUTPUT_CHANNEL, this));
                 }
                 else if (OutputValue == null)
                 {
-                    configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                    configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                         Name, Resources.OUTPUT_VALUE_NOT_DEFINED, this));
                 }
                 else if (OutputResetValue == null && OutputReset == true)
                 {
-                    configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                    configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                         Name, Resources.RESET_VALUE_NOT_DEFINED, this));
                 }
                 else
                 {
                     if (!OutputChannel.Active)
                     {
-                        configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                        configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                         Name, Resources.OUTPUT_CHANNEL_INACTIVE, this));
                     }
                     if (!OutputChannel.ValidWithoutWarning)
                     {
-                        configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                        configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                         Name, Resources.OUTPUT_CHANNEL_INVALID, this));
                     }
                     // The value is tested against the physical range of the output channel. Both
@@ -478,7 +477,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     if (OutputChannel.PhysicalMin > OutputValueDouble ||
                         OutputChannel.PhysicalMax < OutputValueDouble)
                     {
-                        configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                        configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                         Name, Resources.OUTPUT_VALUE_OUT_OF_RANGE, this));
                     }
                     if (OutputReset == true)
@@ -486,7 +485,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         if (OutputChannel.PhysicalMin > OutputResetValueDouble ||
                         OutputChannel.PhysicalMax < OutputResetValueDouble)
                         {
-                            configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                            configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                             Name, Resources.RESET_VALUE_OUT_OF_RANGE, this));
                         }
                     }
@@ -498,22 +497,22 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 switch (ProgramType)
                 {
-                    case ProgramType.Program:
+                    case ProgramType.ExecutableFile:
                         // An empty program path produces no warning, even though the file does not
                         // exist.
                         if (!File.Exists(fileName) && Program != String.Empty)
                         {
-                            configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                            configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                                 Name, Resources.LIMIT_INVALID_PROGRAM, this));
                         }
                         break;
                     case ProgramType.Script:
-                    case ProgramType.ScriptPslx:
+                    case ProgramType.ScriptFile:
                         // A missing script is flagged only when a script is named and the script
                         // configuration is otherwise valid.
                         if (Script != String.Empty && !ScriptExist() && ScriptConfigurationIsValid)
                         {
-                            configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                            configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                                 Name, Resources.LIMIT_INVALID_SCRIPT, this));
                         }
                         break;
@@ -524,7 +523,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // the other warnings, this one is created without the node reference.
             if (ImagePath != String.Empty && !File.Exists(ExistingImageFile) && Name != null)
             {
-                configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                         Name, Resources.SCREEN_INVALID_IMAGE_PATH));
             }
             else
@@ -532,7 +531,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 if (ImagePath != String.Empty && File.Exists(ExistingImageFile) && 
                     Image == null && Name != null)
                 {
-                    configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                    configurationStatusInfoList.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                             Name, Resources.INVALID_IMAGE, this));
                 }
             }
@@ -624,7 +623,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // Only PSL produces a path. Other languages return an empty string.
                 switch (ScriptRecorder.Language)
                 {
-                    case ScriptLanguage.PSL:
+                    case ScriptLanguage.VBScript:
                         {
                             retval = ((IMacroRecording)this.Parent).HierarchieToScriptCode();
                             // An empty parent path means the parent cannot be addressed, so

@@ -3,12 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
-using CALVETIX.IPEmotion.Base.Features;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared;
-using CALVETIX.Shared.Definitions;
 using CALVETIX.Shared.Model;
-using CALVETIX.Shared.Sys;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
 {
@@ -73,7 +70,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <returns>GroupType</returns>
         public override GroupType GetGroup()
         {
-            return GroupType.NODE_TYPE_ACTIVE | GroupType.NODE_TYPE_ONLYVIEW | GroupType.NODE_TYPE_READONLY;
+            return GroupType.ChannelLink | GroupType.ChannelLink | GroupType.ChannelLink;
         }
 
         #endregion

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
-using CALVETIX.IPEmotion.Base.Features;
+using CALVETIX.IPEmotion.Acquisition.MalApiEx;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared;
-using CALVETIX.Shared.Definitions;
 using CALVETIX.Shared.Model;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
@@ -34,7 +33,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <returns>GroupType</returns>
         public override GroupType GetGroup()
         {
-            return GroupType.NODE_TYPE_VIRTUAL;
+            return GroupType.ChannelLinkContainer;
         }
 
         public override AcquisitionNodeType AcquisitionNodeType
@@ -129,7 +128,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // raise event for checking permission
             try
             {
-                ChannelLinkSelectionEventArgs e = new ChannelLinkSelectionEventArgs(channel);
+                ChannelAliasSelectionEventArgs e = new ChannelAliasSelectionEventArgs(channel);
                 ChannelLinkSelection(this, e);
                 // With several subscribers, the delegate runs all of them on the same args, so the
                 // last one to set Allowed decides.
@@ -143,7 +142,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             return false;
         }
 
-        public event ChannelLinkSelectionEventHandler ChannelLinkSelection;
+        public event ChannelAliasSelectionEventHandler ChannelLinkSelection;
 
         public override void Optimize()
         {

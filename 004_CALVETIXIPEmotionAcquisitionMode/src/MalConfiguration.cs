@@ -6,7 +6,6 @@ using CALVETIX.Import.Interfaces;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Acquisition.MalApiEx;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
-using CALVETIX.IPEmotion.Acquisition.Model.Parameter;
 using CALVETIX.IPEmotion.Base;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.IPEmotion.Project.Model;
@@ -16,7 +15,6 @@ using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
-using CALVETIX.Shared.Model.S3DObjectDataModel;
 using ConfigurationChangeArguments = CALVETIX.IPEmotion.Acquisition.MalApiEx.MalConfigurationChangeEventArgs;
 
 using Ionic.Zip;
@@ -665,5 +663,38 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     #endregion MalSystem
     #endregion Configuration
     #endregion IMalConfigurationEx
+
+    public bool IsLE
+    {
+      get { return BitConverter.IsLittleEndian; }
+    }
+
+    /// <summary>
+    /// The configuration extensions of the sub plug-in systems.
+    /// </summary>
+    public List<IMalConfigurationExtension> SubPlugInList
+    {
+      get
+      {
+        List<IMalConfigurationExtension> list = new List<IMalConfigurationExtension>();
+        foreach (object child in childList)
+        {
+          MalSubPlugInSystem system = child as MalSubPlugInSystem;
+          if (system != null && system.Extension is IMalConfigurationExtension)
+            list.Add((IMalConfigurationExtension)system.Extension);
+        }
+        return list;
+      }
+    }
+
+    public string CurrentWorkspaceFileName
+    {
+      get { return ApplicationSettings.WorkspaceFile; }
+    }
+
+    public MalAcquisitionMode CurrentMalAcquisitionMode
+    {
+      get { return Configuration == null ? MalAcquisitionMode.ACQUISITION_MODE_UNDEFINED : (MalAcquisitionMode)Configuration.AcquisitionMode; }
+    }
   }
 }

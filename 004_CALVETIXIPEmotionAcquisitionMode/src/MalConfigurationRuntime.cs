@@ -72,7 +72,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         if (CALVETIX.IPEmotion.Base.Settings.AllowFilesOfNewerVersions == true)
         {
-          LogMessageHandler.AddMessage (Shared.LogViewCategoryList.Build, DateTime.Now, MessageType.Error,
+          LogMessageHandler.AddMessage (MsgSink.MsgSinkOutputWindow, DateTime.Now, MessageType.Error,
             String.Format("{0}\r\n{1}", ex.GetMinimumRequiredVersionInfoLocal(), Properties.Resources.NEWER_VERSION),
             ApplicationSettings.ApplicationName, new Guid("10BA5C9A-9124-447D-B182-AEA04A7E82B6"));
         }
@@ -88,7 +88,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       //     ^-> check
       if (malVersion.VersionMajor < malVersionMAL.VersionMajor)
       {  // forward compatible
-        LogMessageHandler.AddMessage(Shared.LogViewCategoryList.Build, DateTime.Now, MessageType.Error,
+        LogMessageHandler.AddMessage(MsgSink.MsgSinkOutputWindow, DateTime.Now, MessageType.Error,
           String.Format(Properties.Resources.PLUGIN_OLDER_VERSION, malVersion.DisplayName), this.Name, new Guid("748FFC22-8DFB-43C3-A8DC-1F94B9CBDEED"));
         return;
       }
@@ -103,7 +103,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         if (CALVETIX.IPEmotion.Base.Settings.AllowFilesOfNewerVersions == true)
         {
-          LogMessageHandler.AddMessage(Shared.LogViewCategoryList.Build, DateTime.Now, MessageType.Error,
+          LogMessageHandler.AddMessage(MsgSink.MsgSinkOutputWindow, DateTime.Now, MessageType.Error,
             String.Format("{0}\r\n{1}", ex.GetMinimumRequiredVersionInfoLocal(), Properties.Resources.NEWER_VERSION),
             ApplicationSettings.ApplicationName, new Guid("10BA5C9A-9124-447D-B182-AEA04A7E82B6"));
         }
@@ -118,7 +118,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       //    ^-> check
       if (malVersion.VersionMinor < malVersionMAL.VersionMinor)
       {  // forward compatible
-        LogMessageHandler.AddMessage(Shared.LogViewCategoryList.Build, DateTime.Now, MessageType.Error,
+        LogMessageHandler.AddMessage(MsgSink.MsgSinkOutputWindow, DateTime.Now, MessageType.Error,
           String.Format(Properties.Resources.PLUGIN_OLDER_VERSION, malVersion.DisplayName), this.Name, new Guid("748FFC22-8DFB-43C3-A8DC-1F94B9CBDEED"));
         return;
       }
@@ -133,7 +133,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         if (CALVETIX.IPEmotion.Base.Settings.AllowFilesOfNewerVersions == true)
         {
-          LogMessageHandler.AddMessage(Shared.LogViewCategoryList.Build, DateTime.Now, MessageType.Error,
+          LogMessageHandler.AddMessage(MsgSink.MsgSinkOutputWindow, DateTime.Now, MessageType.Error,
             String.Format("{0}\r\n{1}", ex.GetMinimumRequiredVersionInfoLocal(), Properties.Resources.NEWER_VERSION),
             ApplicationSettings.ApplicationName, new Guid("10BA5C9A-9124-447D-B182-AEA04A7E82B6"));
         }
@@ -147,7 +147,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       if (malVersion.VersionPrivate < malVersionMAL.VersionPrivate
           && malVersionMAL.VersionPrivate < 99)
       {  // forward compatible
-        LogMessageHandler.AddMessage(Shared.LogViewCategoryList.Build, DateTime.Now, MessageType.Error,
+        LogMessageHandler.AddMessage(MsgSink.MsgSinkOutputWindow, DateTime.Now, MessageType.Error,
           String.Format(Properties.Resources.PLUGIN_OLDER_VERSION, malVersion.DisplayName), this.Name, new Guid("748FFC22-8DFB-43C3-A8DC-1F94B9CBDEED"));
       }
       #endregion MOD_2018-10-04_458681_Acquisition_version_check

@@ -1,13 +1,11 @@
 using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Acquisition.MalApiEx;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
-using CALVETIX.IPEmotion.Acquisition.Model.Parameter;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Types;
-using CALVETIX.Shared.Model.S3DObjectDataModel;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
 {
@@ -44,7 +42,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
 
       // Project groups can be pasted here in addition to what the base allows.
-      return group == GroupType.Project ? true : false;
+      return group == GroupType.MalNode ? true : false;
     }
 
 

@@ -1,6 +1,7 @@
 namespace CALVETIX.IPEmotion.Acquisition.Model
 {
     using System.Collections.Generic;
+    using CALVETIX.IPEmotion.Model;
     using CALVETIX.Shared.Model;
     using CALVETIX.Shared.Types;
 

@@ -19,7 +19,6 @@ using CALVETIX.IPEmotion.Acquisition.Model.Properties;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
 
-using CALVETIX.IPEmotion.Acquisition.Base.Exceptions;
 #endregion
 
 
@@ -122,7 +121,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 return false;
             }
             // if there is a dignostic template, it must be suitable for diagnostics
-            MalTemplate diag = malTemplate.FindChildFromClass(MalClassType.UDS_DIAG, true);
+            MalTemplate diag = malTemplate.FindChildFromClass(MalClassType.MalProtocolUds, true);
             return diag != null;
         }
         protected bool IsSuitableForImport()
@@ -132,7 +131,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 return false;
             }
-            MalTemplate ecu = malTemplate.FindChildFromClass(MalClassType.MAL_BUSSYSTEM, false);
+            MalTemplate ecu = malTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             return ecu != null;
         }
 
@@ -142,7 +141,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 return false;
             }
-            MalTemplateChild ecu = malTemplate.FindTemplateChildFromClass(MalClassType.MAL_BUSSYSTEM, false);
+            MalTemplateChild ecu = malTemplate.FindTemplateChildFromClass(MalClassType.MalEcuConfiguration, false);
             // With no bus-system template there is nothing to import, so nothing needs clearing.
             if (ecu == null)
             {
@@ -376,7 +375,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // Any other failure is only traced and not rethrown, so callers cannot tell it
                 // from success.
-                IpeTrace.Trace(IpeTrace.Severity.TRACE_INFORMATIVE, IpeTrace.Filter.TRACE_CONFIG, "CONFIGURATION", "AdaptBaudRate {0}: {1}", Name, e.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "AdaptBaudRate {0}: {1}", Name, e.ToString());
             }
         }
 
@@ -388,33 +387,33 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public virtual IList<DoubleValueRange> GetSupportedSampleRates(ProtocolTypes proto)
         {
-            MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MAL_BUSSYSTEM, false);
+            MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             MalTemplate protocolTemplate = null;
 
             switch (proto)
             {
-                case ProtocolTypes.PROTOCOL_KWP2000OVERCAN:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.KWP2K_CAN, true);
+                case ProtocolTypes.KWPonCAN:
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalProtocolKwpOnCan, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_UDS:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.UDS_CAN, true);
+                case ProtocolTypes.UDS:
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalProtocolUds, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_CCP_CAN:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.CCP_CAN, true);
+                case ProtocolTypes.CCP:
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalProtocolCcp, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_XCP_ON_CAN:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.XCP_CAN, true);
+                case ProtocolTypes.XCPonCAN:
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalProtocolXcpCan, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_STANDARDCAN:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.STANDARD_CAN, true);
+                case ProtocolTypes.FreeRunning:
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalProtocolFreerunning, true);
                     break;
 
                 case ProtocolTypes.PROTOCOL_EMOTION_UDS:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MAL_DEVICE_EXT, true);
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalDevice, true);
                     break;
 
                 case ProtocolTypes.PROTOCOL_EMOTION_DAQ:
@@ -426,29 +425,29 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     break;
 
                 case ProtocolTypes.PROTOCOL_FIBEX_USING_EXT_DAQ:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.FLX_XCP, true);
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalProtocolXcpFlexRay, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_FLEXRAYXCP:
+                case ProtocolTypes.XCPonFlexRay:
                     // FlexRay XCP uses the signal template when present and otherwise the
                     // measurement-list template.
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.FLX_XCP_SIGNAL, true);
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalSignalXcp, true);
                     if (protocolTemplate == null)
                     {
-                        protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MAL_MEASUREMENT_LIST, true);
+                        protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalModule, true);
                     }
                     break;
 
-                case ProtocolTypes.PROTOCOL_FIBEX:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.FIBEX_DAQ, true);
+                case ProtocolTypes.FlexRay:
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalProtocolFlexRay, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_EMOTION_J1939:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.SAE_J1939, true);
+                case ProtocolTypes.J1939:
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalProtocolJ1939, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_CUSTOM_J1939:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.SAE_J1939, true);
+                case ProtocolTypes.J1939WithDiagnostic:
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalProtocolJ1939, true);
                     // Custom J1939 needs a subsystem template below the J1939 template. Without
                     // one it falls back to the unrestricted default range.
                     if (protocolTemplate != null && protocolTemplate.FindChildFromClass(MalClassType.MAL_SUBSYSTEM, true) == null)
@@ -509,46 +508,46 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 return dataTypes;
             }
 
-            MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MAL_BUSSYSTEM, false);
+            MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             MalTemplate protocolTemplate = null;
 
             switch (proto)
             {
-                case ProtocolTypes.PROTOCOL_KWP2000OVERCAN:
-                case ProtocolTypes.PROTOCOL_UDS:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.DIAG_SIGNAL, true);
+                case ProtocolTypes.KWPonCAN:
+                case ProtocolTypes.UDS:
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalSignalKwpOnCan, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_CCP_CAN:
-                case ProtocolTypes.PROTOCOL_XCP_ON_CAN:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.CAL_SIGNAL, true);
+                case ProtocolTypes.CCP:
+                case ProtocolTypes.XCPonCAN:
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalSignalCcp, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_STANDARDCAN:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.STD_CAN_SIGNAL, true);
+                case ProtocolTypes.FreeRunning:
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalSignalCanDb, true);
                     break;
 
                 case ProtocolTypes.PROTOCOL_EMOTION_UDS:
                 case ProtocolTypes.PROTOCOL_FIBEX_USING_EXT_DAQ:
                 case ProtocolTypes.PROTOCOL_EMOTION_DAQ:
                 case ProtocolTypes.PROTOCOL_FLEXRAYCCP:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MAL_MEASUREMENT_LIST, true);
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalModule, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_FLEXRAYXCP:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.FLX_XCP_SIGNAL, true);
+                case ProtocolTypes.XCPonFlexRay:
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalSignalXcp, true);
                     if (protocolTemplate == null)
                     {
-                        protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MAL_MEASUREMENT_LIST, true);
+                        protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalModule, true);
                     }
                     break;
 
-                case ProtocolTypes.PROTOCOL_FIBEX:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.FIBEX_SIGNAL, true);
+                case ProtocolTypes.FlexRay:
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalSignalFlexRay, true);
                     break;
-                case ProtocolTypes.PROTOCOL_EMOTION_J1939:
-                case ProtocolTypes.PROTOCOL_CUSTOM_J1939:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.J1939_SIGNAL, true);
+                case ProtocolTypes.J1939:
+                case ProtocolTypes.J1939WithDiagnostic:
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalSignalJ1939, true);
                     break;
                 case ProtocolTypes.PROTOCOL_OSEKNM:
                     protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.OSEKNM_SIGNAL, true);
@@ -570,20 +569,20 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
         public int GetMaxEcuCountByProtocol(ProtocolTypes protocolType)
         {
-            MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MAL_BUSSYSTEM, false);
+            MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             MalTemplateChild protocolTemplate = null;
 
             switch (protocolType)
             {
-                case ProtocolTypes.PROTOCOL_KWP2000OVERCAN:
-                case ProtocolTypes.PROTOCOL_UDS:
+                case ProtocolTypes.KWPonCAN:
+                case ProtocolTypes.UDS:
                     // -1 means no limit from the bus level. Callers must treat negative values as
                     // unlimited rather than as a count.
                     return -1; // as many as you want. The number of subsystems will be limited by the Template for the SubSystem.
 
-                case ProtocolTypes.PROTOCOL_EMOTION_J1939:
-                case ProtocolTypes.PROTOCOL_CUSTOM_J1939:
-                    protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.SAE_J1939, true);
+                case ProtocolTypes.J1939:
+                case ProtocolTypes.J1939WithDiagnostic:
+                    protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.MalProtocolJ1939, true);
                     if (protocolTemplate != null)
                     {
                         // J1939 uses only the protocol's own MaxCount, not the bus-level subsystem
@@ -592,20 +591,20 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     }
                     return -1;
 
-                case ProtocolTypes.PROTOCOL_CCP_CAN:
-                    protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.CCP_CAN, true);
+                case ProtocolTypes.CCP:
+                    protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.MalProtocolCcp, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_XCP_ON_CAN:
-                    protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.XCP_CAN, true);
+                case ProtocolTypes.XCPonCAN:
+                    protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.MalProtocolXcpCan, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_STANDARDCAN:
-                    protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.STANDARD_CAN, true);
+                case ProtocolTypes.FreeRunning:
+                    protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.MalProtocolFreerunning, true);
                     break;
 
                 case ProtocolTypes.PROTOCOL_EMOTION_UDS:
-                    protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.MAL_DEVICE_EXT, true);
+                    protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.MalDevice, true);
                     break;
 
                 case ProtocolTypes.PROTOCOL_EMOTION_DAQ:
@@ -616,16 +615,16 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.FLX_CCP, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_FLEXRAYXCP:
-                    protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.FLX_XCP, true);
+                case ProtocolTypes.XCPonFlexRay:
+                    protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.MalProtocolXcpFlexRay, true);
                     break;
 
                 case ProtocolTypes.PROTOCOL_FIBEX_USING_EXT_DAQ:
                     protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.FIBEX_EXT_DAQ, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_FIBEX:
-                    protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.FIBEX_DAQ, true);
+                case ProtocolTypes.FlexRay:
+                    protocolTemplate = ibcTemplate.FindTemplateChildFromClass(MalClassType.MalProtocolFlexRay, true);
                     break;
 
                 case ProtocolTypes.PROTOCOL_OSEKNM:
@@ -669,7 +668,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // Assumes the template has a bus-system child; the same lookup is used by the
                 // capability queries below.
-                MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MAL_BUSSYSTEM, false);
+                MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
                 return ibcTemplate.MaxSubSystemCount;
             }
         }
@@ -679,30 +678,30 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get
             {
                 // The result is a bit set; each template class found adds its protocol flag.
-                ProtocolTypes supProt = ProtocolTypes.PROTOCOL_NONE;
+                ProtocolTypes supProt = ProtocolTypes.None;
 
-                MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MAL_BUSSYSTEM, false);
-                if (ibcTemplate.FindChildFromClass(MalClassType.KWP2K_CAN, true) != null)
+                MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
+                if (ibcTemplate.FindChildFromClass(MalClassType.MalProtocolKwpOnCan, true) != null)
                 {
-                    supProt |= ProtocolTypes.PROTOCOL_KWP2000OVERCAN;
+                    supProt |= ProtocolTypes.KWPonCAN;
                 }
 
-                if (ibcTemplate.FindChildFromClass(MalClassType.STANDARD_CAN, true) != null)
+                if (ibcTemplate.FindChildFromClass(MalClassType.MalProtocolFreerunning, true) != null)
                 {
-                    supProt |= ProtocolTypes.PROTOCOL_STANDARDCAN;
+                    supProt |= ProtocolTypes.FreeRunning;
                 }
 
-                if (ibcTemplate.FindChildFromClass(MalClassType.CCP_CAN, true) != null)
+                if (ibcTemplate.FindChildFromClass(MalClassType.MalProtocolCcp, true) != null)
                 {
-                    supProt |= ProtocolTypes.PROTOCOL_CCP_CAN;
+                    supProt |= ProtocolTypes.CCP;
                 }
 
-                if (ibcTemplate.FindChildFromClass(MalClassType.XCP_CAN, true) != null)
+                if (ibcTemplate.FindChildFromClass(MalClassType.MalProtocolXcpCan, true) != null)
                 {
-                    supProt |= ProtocolTypes.PROTOCOL_XCP_ON_CAN;
+                    supProt |= ProtocolTypes.XCPonCAN;
                 }
 
-                if (ibcTemplate.FindChildFromClass(MalClassType.MAL_DEVICE_EXT, true) != null)
+                if (ibcTemplate.FindChildFromClass(MalClassType.MalDevice, true) != null)
                 {
                     supProt |= ProtocolTypes.PROTOCOL_EMOTION_UDS;
                 }
@@ -710,12 +709,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // J1939 is offered only when the template has it and the J1939 handling setting is
                 // positive. The custom variant also needs a subsystem template below the bus
                 // template.
-                if (ibcTemplate.FindChildFromClass(MalClassType.SAE_J1939, true) != null && IPEmotion.Base.Settings.J1939Handling > 0)
+                if (ibcTemplate.FindChildFromClass(MalClassType.MalProtocolJ1939, true) != null && IPEmotion.Base.Settings.J1939Handling > 0)
                 {
-                    supProt |= ProtocolTypes.PROTOCOL_EMOTION_J1939;
+                    supProt |= ProtocolTypes.J1939;
                     if (ibcTemplate.FindChildFromClass(MalClassType.MAL_SUBSYSTEM, true) != null)
                     {
-                        supProt |= ProtocolTypes.PROTOCOL_CUSTOM_J1939;
+                        supProt |= ProtocolTypes.J1939WithDiagnostic;
                     }
                 }
 
@@ -724,9 +723,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     supProt |= ProtocolTypes.PROTOCOL_OSEKNM;
                 }
 
-                if (ibcTemplate.FindChildFromClass(MalClassType.UDS_CAN, true) != null)
+                if (ibcTemplate.FindChildFromClass(MalClassType.MalProtocolUds, true) != null)
                 {
-                    supProt |= ProtocolTypes.PROTOCOL_UDS;
+                    supProt |= ProtocolTypes.UDS;
                 }
 
                 if (ibcTemplate.FindChildFromClass(MalClassType.MAL_SETUP_LIST, true) != null)
@@ -739,15 +738,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     supProt |= ProtocolTypes.PROTOCOL_FLEXRAYCCP;
                 }
 
-                if (ibcTemplate.FindChildFromClass(MalClassType.FLX_XCP, true) != null)
+                if (ibcTemplate.FindChildFromClass(MalClassType.MalProtocolXcpFlexRay, true) != null)
                 {
-                    supProt |= ProtocolTypes.PROTOCOL_FLEXRAYXCP;
+                    supProt |= ProtocolTypes.XCPonFlexRay;
                 }
 
                 // A FIBEX DAQ template enables both FIBEX protocol flags at once.
-                if (ibcTemplate.FindChildFromClass(MalClassType.FIBEX_DAQ, true) != null)
+                if (ibcTemplate.FindChildFromClass(MalClassType.MalProtocolFlexRay, true) != null)
                 {
-                    supProt |= ProtocolTypes.PROTOCOL_FIBEX;
+                    supProt |= ProtocolTypes.FlexRay;
                     supProt |= ProtocolTypes.PROTOCOL_FIBEX_USING_EXT_DAQ;
                 }
 
@@ -763,23 +762,23 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
         public int NumberOfPollingDaqLists(ProtocolTypes proto)
         {
-            MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MAL_BUSSYSTEM, false);
+            MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             MalTemplate protocolTemplate = null;
 
             switch (proto)
             {
-                case ProtocolTypes.PROTOCOL_STANDARDCAN:
+                case ProtocolTypes.FreeRunning:
                     // Definitions up to 8 always give standard CAN one polling list, ignoring both
                     // template flags and the setting.
                     if (MalTemplate.MalDescription.MalDefinition <= 8)
                     {
                         return 1;
                     }
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.STANDARD_CAN, true);
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalProtocolFreerunning, true);
                     break;
 
                 case ProtocolTypes.PROTOCOL_EMOTION_UDS:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MAL_DEVICE_EXT, true);
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalDevice, true);
                     break;
 
                 case ProtocolTypes.PROTOCOL_EMOTION_DAQ:
@@ -790,8 +789,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.FLX_CCP, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_FLEXRAYXCP:
-                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.FLX_XCP, true);
+                case ProtocolTypes.XCPonFlexRay:
+                    protocolTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalProtocolXcpFlexRay, true);
                     break;
 
                 case ProtocolTypes.PROTOCOL_FIBEX_USING_EXT_DAQ:
@@ -805,7 +804,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
 
             // Neither poll-list flag set means polling lists are not allowed, so the count is 0.
-            if ((protocolTemplate.Options & (MalTemplateOptionFlags.allow_poll_lists | MalTemplateOptionFlags.allow_poll_list_iteration_mode)) == 0)
+            if ((protocolTemplate.Options & (TemplateOptions.DaqListPolling | TemplateOptions.DaqListPollingMultiple)) == 0)
             {
                 return 0;
             }
@@ -815,7 +814,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // Without iteration mode at most 1 list is allowed, and with it at most 4. Both are
             // further capped by the global setting, so a setting of 2 gives 1 or 2, and a setting
             // of 0 gives 0.
-            if ((protocolTemplate.Options & MalTemplateOptionFlags.allow_poll_list_iteration_mode) == 0)
+            if ((protocolTemplate.Options & TemplateOptions.DaqListPollingMultiple) == 0)
             {
                 daqs = Math.Min(IPEmotion.Base.Settings.MaxPollingListCount, 1);
             }
@@ -892,36 +891,36 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public bool SupportsOutputSignals(ProtocolTypes protocolType, ImportedSignalType signalType)
         {
-            MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MAL_BUSSYSTEM, false);
+            MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             MalTemplate messageTemplate;
             MalTemplate signalTemplate = null;
 
             switch (protocolType)
             {
-                case ProtocolTypes.PROTOCOL_KWP2000OVERCAN:
-                    signalTemplate = ibcTemplate.FindChildFromClass(MalClassType.DIAG_SIGNAL, true);
+                case ProtocolTypes.KWPonCAN:
+                    signalTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalSignalKwpOnCan, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_STANDARDCAN:
+                case ProtocolTypes.FreeRunning:
                     // Math signals are looked up under the setup template and other signals under
                     // the monitoring template. The signal template must sit below the chosen
                     // message template.
-                    if (signalType == ImportedSignalType.SIGNALTYPE_MATH)
+                    if (signalType == ImportedSignalType.Characteristic)
                     {
                         messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.MAL_SETUP, true);
                     }
                     else
                     {
-                        messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.STD_CAN_MONITORING, true);
+                        messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalMessageCanDb, true);
                     }
                     if (messageTemplate != null)
                     {
-                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.STD_CAN_SIGNAL, true);
+                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MalSignalCanDb, true);
                     }
                     break;
 
                 case ProtocolTypes.PROTOCOL_EMOTION_UDS:
-                    if (signalType == ImportedSignalType.SIGNALTYPE_MATH)
+                    if (signalType == ImportedSignalType.Characteristic)
                     {
                         messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.SIG_CHARACTERISTIC, true);
                     }
@@ -931,12 +930,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     }
                     if (messageTemplate != null)
                     {
-                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MAL_MEASUREMENT_LIST, true);
+                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MalModule, true);
                     }
                     break;
 
                 case ProtocolTypes.PROTOCOL_EMOTION_DAQ:
-                    if (signalType == ImportedSignalType.SIGNALTYPE_MATH)
+                    if (signalType == ImportedSignalType.Characteristic)
                     {
                         messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.SIG_CHARACTERISTIC, true);
                     }
@@ -946,12 +945,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     }
                     if (messageTemplate != null)
                     {
-                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MAL_MEASUREMENT_LIST, true);
+                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MalModule, true);
                     }
                     break;
 
                 case ProtocolTypes.PROTOCOL_FLEXRAYCCP:
-                    if (signalType == ImportedSignalType.SIGNALTYPE_MATH)
+                    if (signalType == ImportedSignalType.Characteristic)
                     {
                         messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.SIG_CHARACTERISTIC, true);
                     }
@@ -961,12 +960,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     }
                     if (messageTemplate != null)
                     {
-                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MAL_MEASUREMENT_LIST, true);
+                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MalModule, true);
                     }
                     break;
 
-                case ProtocolTypes.PROTOCOL_FLEXRAYXCP:
-                    if (signalType == ImportedSignalType.SIGNALTYPE_MATH)
+                case ProtocolTypes.XCPonFlexRay:
+                    if (signalType == ImportedSignalType.Characteristic)
                     {
                         messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.SIG_CHARACTERISTIC, true);
                     }
@@ -976,12 +975,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     }
                     if (messageTemplate != null)
                     {
-                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MAL_MEASUREMENT_LIST, true);
+                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MalModule, true);
                     }
                     break;
 
                 case ProtocolTypes.PROTOCOL_FIBEX_USING_EXT_DAQ:
-                    if (signalType == ImportedSignalType.SIGNALTYPE_MATH)
+                    if (signalType == ImportedSignalType.Characteristic)
                     {
                         messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.SIG_CHARACTERISTIC, true);
                     }
@@ -991,7 +990,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     }
                     if (messageTemplate != null)
                     {
-                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MAL_MEASUREMENT_LIST, true);
+                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MalModule, true);
                     }
                     break;
             }
@@ -1012,39 +1011,39 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             int usage = IPEmotion.Base.Settings.CharacteristicsUsage;
             if (usage == 2)
             {
-                return CharacteristicSupport.Supported;
+                return CharacteristicSupport.AsCharacteristic;
             }
             if (usage == 1)
             {
-                return CharacteristicSupport.NotPossible;
+                return CharacteristicSupport.Ignore;
             }
 
-            MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MAL_BUSSYSTEM, false);
+            MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             MalTemplate signalTemplate = null;
 
             switch (protocolType)
             {
-                case ProtocolTypes.PROTOCOL_STANDARDCAN:
+                case ProtocolTypes.FreeRunning:
                     signalTemplate = ibcTemplate.FindChildFromClass(MalClassType.MAL_SETUP, true);
                     break;
 
-                case ProtocolTypes.PROTOCOL_CCP_CAN:
+                case ProtocolTypes.CCP:
                 case ProtocolTypes.PROTOCOL_EMOTION_UDS:
                 case ProtocolTypes.PROTOCOL_FIBEX_USING_EXT_DAQ:
                 case ProtocolTypes.PROTOCOL_EMOTION_DAQ:
                 case ProtocolTypes.PROTOCOL_FLEXRAYCCP:
-                case ProtocolTypes.PROTOCOL_FLEXRAYXCP:
+                case ProtocolTypes.XCPonFlexRay:
                     signalTemplate = ibcTemplate.FindChildFromClass(MalClassType.SIG_CHARACTERISTIC, true);
                     break;
             }
 
             if (signalTemplate == null)
             {
-                return CharacteristicSupport.NotPossible;
+                return CharacteristicSupport.Ignore;
             }
             // Template-based support is reported as Possible, never as Supported. Only the setting
             // can yield Supported.
-            return CharacteristicSupport.Possible;
+            return CharacteristicSupport.AsMeasurement;
         }
 
         public bool SupportsCanFD(ProtocolTypes proto)
@@ -1055,42 +1054,42 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public bool SupportsEventTriggeredSignals(ProtocolTypes protocolType)
         {
-            MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MAL_BUSSYSTEM, false);
+            MalTemplate ibcTemplate = MalTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
             MalTemplate messageTemplate;
             MalTemplate signalTemplate = null;
 
             switch (protocolType)
             {
-                case ProtocolTypes.PROTOCOL_KWP2000OVERCAN:
-                    messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.KWP2K_CAN, true);
+                case ProtocolTypes.KWPonCAN:
+                    messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalProtocolKwpOnCan, true);
                     if (messageTemplate != null)
                     {
-                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.DIAG_SIGNAL, true);
+                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MalSignalKwpOnCan, true);
                     }
                     break;
 
-                case ProtocolTypes.PROTOCOL_UDS:
-                    messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.UDS_CAN, true);
+                case ProtocolTypes.UDS:
+                    messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalProtocolUds, true);
                     if (messageTemplate != null)
                     {
-                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.DIAG_SIGNAL, true);
+                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MalSignalKwpOnCan, true);
                     }
                     break;
 
-                case ProtocolTypes.PROTOCOL_EMOTION_J1939:
-                case ProtocolTypes.PROTOCOL_CUSTOM_J1939:
-                    messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.SAE_J1939, true);
+                case ProtocolTypes.J1939:
+                case ProtocolTypes.J1939WithDiagnostic:
+                    messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalProtocolJ1939, true);
                     if (messageTemplate != null)
                     {
-                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.J1939_SIGNAL, true);
+                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MalSignalJ1939, true);
                     }
                     break;
 
-                case ProtocolTypes.PROTOCOL_STANDARDCAN:
-                    messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.STD_CAN_MONITORING, true);
+                case ProtocolTypes.FreeRunning:
+                    messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalMessageCanDb, true);
                     if (messageTemplate != null)
                     {
-                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.STD_CAN_SIGNAL, true);
+                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MalSignalCanDb, true);
                     }
                     break;
 
@@ -1098,26 +1097,26 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.DEVICE_EXT_MONITOR, true);
                     if (messageTemplate != null)
                     {
-                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MAL_MEASUREMENT_LIST, true);
+                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MalModule, true);
                     }
                     break;
 
                 case ProtocolTypes.PROTOCOL_EMOTION_DAQ:
                 case ProtocolTypes.PROTOCOL_FLEXRAYCCP:
-                case ProtocolTypes.PROTOCOL_FLEXRAYXCP:
+                case ProtocolTypes.XCPonFlexRay:
                 case ProtocolTypes.PROTOCOL_FIBEX_USING_EXT_DAQ:
                     messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.DAQ_MONITOR, true);
                     if (messageTemplate != null)
                     {
-                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MAL_MEASUREMENT_LIST, true);
+                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MalModule, true);
                     }
                     break;
 
-                case ProtocolTypes.PROTOCOL_FIBEX:
-                    messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.FIBEX_DAQ, true);
+                case ProtocolTypes.FlexRay:
+                    messageTemplate = ibcTemplate.FindChildFromClass(MalClassType.MalProtocolFlexRay, true);
                     if (messageTemplate != null)
                     {
-                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.FIBEX_SIGNAL, true);
+                        signalTemplate = messageTemplate.FindChildFromClass(MalClassType.MalSignalFlexRay, true);
                     }
                     break;
             }
@@ -1326,7 +1325,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public virtual void FinishImport()
         {
-            IpeTrace.Trace(IpeTrace.Severity.TRACE_INFORMATIVE, IpeTrace.Filter.TRACE_CONFIG, "CONFIGURATION", "FinishingImport: {0}", Name);
+            IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "FinishingImport: {0}", Name);
             IParamObjectList signalList = this.GetChildListWithType(typeof(SignalEcu), true);
             foreach (Signal signal in signalList)
             {
@@ -1359,7 +1358,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             FireImportFinishingEvent(new ImportFinishingEventArgs());
 
-            IpeTrace.Trace(IpeTrace.Severity.TRACE_INFORMATIVE, IpeTrace.Filter.TRACE_CONFIG, "CONFIGURATION", "FinishedImport: {0}", Name);
+            IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "FinishedImport: {0}", Name);
         }
         #endregion
 
@@ -1432,6 +1431,52 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             return retVal;
         }
+
+		#endregion
+
+		#region IBusConnectorImporter: import options and features this model has no nodes for
+
+		public bool AutosarUseSystemSignalName
+		{
+		    get { return (bool)GetValue("autosarUseSystemSignalName", false); }
+		}
+
+		public bool PdxExpandStructureMemberNames
+		{
+		    get { return (bool)GetValue("pdxExpandStructureMemberNames", false); }
+		}
+
+		public bool UseShortLabelInsteadOfVerbalTableText
+		{
+		    get { return (bool)GetValue("useShortLabelInsteadOfVerbalTableText", false); }
+		}
+
+		public bool UseShortNameAsDisplayIdentifier
+		{
+		    get { return (bool)GetValue("useShortNameAsDisplayIdentifier", false); }
+		}
+
+		public bool ProtocolSupportsDiagnostic(ProtocolTypes proto)
+		{
+		    return IsSuitableForDiagnostic() && (proto == ProtocolTypes.UDS || proto == ProtocolTypes.KWPonCAN);
+		}
+
+		public bool SupportsCombinedMultiCycleSignals { get { return false; } }
+		public bool SupportsScanJ1939 { get { return false; } }
+		public bool SupportsContainerPdusWithHeader(ProtocolTypes proto) { return false; }
+		public bool SupportsDynamicPdus(ProtocolTypes proto) { return false; }
+		public bool SupportsEthernetIpV6(ProtocolTypes proto) { return false; }
+		public bool SupportsMultipleMultiplexerValuesPerSignal(ProtocolTypes proto) { return false; }
+		public bool SupportsPackedDaqLists(ProtocolTypes proto) { return false; }
+		public bool SupportsPdusWithoutSender(ProtocolTypes proto) { return false; }
+		public bool SupportsSendingMessages(ProtocolTypes proto) { return false; }
+
+		public bool ScanJ1939(uint baudRate, out List<uint> pgnList, out string resultMessage)
+		{
+		    pgnList = new List<uint>();
+		    resultMessage = Resources.VALUE_NOT_AVAILABLE;
+		    return false;
+		}
 
 		#endregion
 	}

@@ -61,8 +61,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
               case Shared.Types.ByteOrder.MOTOROLA:
                 byteOrder = CALVETIX.Export.CanDB.ByteOrder.MOTOROLA;
                 break;
-              case Shared.Types.ByteOrder.INTEL_SAWTOOTH:
-              case Shared.Types.ByteOrder.INTEL_LINEAR:
+              case Shared.Types.ByteOrder.INTEL:
                 byteOrder = CALVETIX.Export.CanDB.ByteOrder.INTEL;
                 break;
               default:
@@ -85,7 +84,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // to 0.
                 num2 = malChannel.SensorMin - (double) sbyte.MinValue * num1;
                 break;
-              case Shared.Types.DataType.UINT8:
+              case Shared.Types.DataType.U_INT8:
                 type = CALVETIX.Export.CanDB.DataType.UINT8;
                 signed = false;
                 num1 = (malChannel.SensorMax - malChannel.SensorMin) / (double) byte.MaxValue;
@@ -100,7 +99,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // factor is 20/65535 and raw -32768 maps back to -10.
                 num2 = malChannel.SensorMin - (double) short.MinValue * num1;
                 break;
-              case Shared.Types.DataType.UINT16:
+              case Shared.Types.DataType.U_INT16:
                 type = CALVETIX.Export.CanDB.DataType.UINT16;
                 signed = false;
                 num1 = (malChannel.SensorMax - malChannel.SensorMin) / (double) ushort.MaxValue;
@@ -113,7 +112,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 num1 = (malChannel.SensorMax - malChannel.SensorMin) / (double) uint.MaxValue;
                 num2 = malChannel.SensorMin - (double) int.MinValue * num1;
                 break;
-              case Shared.Types.DataType.UINT32:
+              case Shared.Types.DataType.U_INT32:
                 type = CALVETIX.Export.CanDB.DataType.UINT32;
                 signed = false;
                 num1 = (malChannel.SensorMax - malChannel.SensorMin) / (double) uint.MaxValue;
@@ -124,14 +123,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // below stays an identity for them.
                 type = CALVETIX.Export.CanDB.DataType.INT64;
                 break;
-              case Shared.Types.DataType.UINT64:
+              case Shared.Types.DataType.U_INT64:
                 type = CALVETIX.Export.CanDB.DataType.UINT64;
                 signed = false;
                 break;
-              case Shared.Types.DataType.FLOAT32_IEEE:
+              case Shared.Types.DataType.FLOAT32:
                 type = CALVETIX.Export.CanDB.DataType.IEEEFLOAT32;
                 break;
-              case Shared.Types.DataType.FLOAT64_IEEE:
+              case Shared.Types.DataType.FLOAT64:
                 type = CALVETIX.Export.CanDB.DataType.IEEEFLOAT64;
                 break;
               default:
@@ -139,14 +138,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // without an export extension.
                 continue;
             }
-            Range valueRange = new Range(malChannel.DisplayMin, malChannel.DisplayMax);
+            CALVETIX.Export.CanDB.Range valueRange = new CALVETIX.Export.CanDB.Range(malChannel.DisplayMin, malChannel.DisplayMax);
             DataFormat format = new DataFormat(Convert.ToUInt32(canDbExportExtension.StartBit), type, Convert.ToUInt32(canDbExportExtension.BitCount), signed);
             FactorOffsetScaling physicalScaling = new FactorOffsetScaling(malChannel.ScalingFactor, malChannel.ScalingOffset);
             VTabScaling adcScaling = (VTabScaling) null;
             switch (malChannel.TransformationMode)
             {
-              case Shared.Types.TransformationMode.VERBAL:
-              case Shared.Types.TransformationMode.VERBAL_AND_SCALING:
+              case Shared.Types.TransformationMode.VerbalTable:
+              case Shared.Types.TransformationMode.VerbalTableRange:
                 // The verbal table scaling maps raw values onto the sensor range using the factor
                 // and offset computed above; it is only built for verbal modes, otherwise null is
                 // passed on.
@@ -167,14 +166,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             string multiplexerType = (string) null;
             switch (canDbExportExtension.MultiplexerType)
             {
-              case MultiplexerType.MASTER:
+              case MultiplexerType.Multiplexer:
                 multiplexerType = "M";
                 break;
-              case MultiplexerType.SLAVE:
+              case MultiplexerType.MultiplexedSignal:
                 multiplexerType = "m";
                 break;
             }
-            CanDBSignal canSignal = new CanDBSignal(malChannel.Name, malChannel.Comment, malChannel.PhysicalUnit, canDbExportExtension.CanId, byteOrder, valueRange, format, physicalScaling, malChannel.SampleRate, (Scaling) adcScaling, multiplexerType, canDbExportExtension.MultiplexValue);
+            CanDBSignal canSignal = new CanDBSignal(malChannel.Name, malChannel.Comment, malChannel.PhysicalUnit, canDbExportExtension.CanId, byteOrder, valueRange, format, physicalScaling, malChannel.SampleRate, (CALVETIX.Export.CanDB.Scaling) adcScaling, multiplexerType, canDbExportExtension.MultiplexValue);
             canSignal.AddAttribute(new CanDbAttribute("OriginalName", malChannel.Name));
             // A negative digit count means automatic, so the automatically derived count is
             // written instead.
@@ -182,7 +181,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
               canSignal.AddAttribute(new CanDbAttribute("DigitsAfterDecimalPoint", malChannel.DigitsAfterDecimalPointAutomatically.ToString()));
             else
               canSignal.AddAttribute(new CanDbAttribute("DigitsAfterDecimalPoint", malChannel.DigitsAfterDecimalPoint.ToString()));
-            canSignal.AddAttribute(new CanDbAttribute("NoValueValue", DataTypeExtension.GetNoValueValueFromString(DataTypeExtension.GetNoValueString(malChannel.DataType, malChannel.NoValueValue), malChannel.DataType)));
+            canSignal.AddAttribute(new CanDbAttribute("NoValueValue", DataTypeExtension.GetNoValueValueAsString(DataTypeExtension.GetNoValueString(malChannel.DataType, malChannel.NoValueValue), malChannel.DataType)));
             // Signals sharing a CAN ID are grouped into one message; the message name, DLC and
             // sample rate come from the first channel seen with that ID.
             CanMessage canMessage1;
@@ -281,7 +280,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         // Only baud rate and acknowledge failures are shown to the user; extended IDs and
         // acceptance failures are only traced.
         this.AddStatusInformation(string.Format(CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.VALUE_NOT_AVAILABALE, (object) CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.BAUDRATE));
-        IpeTrace.Trace(IpeTrace.Severity.warning, IpeTrace.Filter.error, "CONFIGURATION", "Paste-Baudrate {0}: {1}", (object) this.Name, (object) ex.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Error, "CONFIGURATION", "Paste-Baudrate {0}: {1}", (object) this.Name, (object) ex.ToString());
       }
       try
       {
@@ -289,7 +288,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.warning, IpeTrace.Filter.error, "CONFIGURATION", "PasteUseExtendedIds {0}: {1}", (object) this.Name, (object) ex.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Error, "CONFIGURATION", "PasteUseExtendedIds {0}: {1}", (object) this.Name, (object) ex.ToString());
       }
       try
       {
@@ -298,7 +297,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       catch (Exception ex)
       {
         this.AddStatusInformation(string.Format(CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.VALUE_NOT_AVAILABALE, (object) CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.ACKNOWLEDGE));
-        IpeTrace.Trace(IpeTrace.Severity.warning, IpeTrace.Filter.error, "CONFIGURATION", "Paste-UseAcknowledge {0}: {1}", (object) this.Name, (object) ex.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Error, "CONFIGURATION", "Paste-UseAcknowledge {0}: {1}", (object) this.Name, (object) ex.ToString());
       }
       try
       {
@@ -308,7 +307,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.warning, IpeTrace.Filter.error, "CONFIGURATION", "Paste-Acceptance {0}: {1}", (object) this.Name, (object) ex.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Error, "CONFIGURATION", "Paste-Acceptance {0}: {1}", (object) this.Name, (object) ex.ToString());
       }
     }
 
@@ -327,9 +326,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         NodeDifference nodeDifference = new NodeDifference();
         nodeDifference.ObjectId = this.Name;
         nodeDifference.DifferenceName = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.BAUDRATE;
-        nodeDifference.Difference = DifferenceType.diffOther;
-        nodeDifference.OriginalValue = UnitConverter.PhysicalValueToDisplayString(this.BaudRate, PhysicalDimensionTypes.FREQUENCY);
-        nodeDifference.ComparisonValue = UnitConverter.PhysicalValueToDisplayString(malConnectorCan.BaudRate, PhysicalDimensionTypes.FREQUENCY);
+        nodeDifference.Difference = DifferenceType.ParameterChange;
+        nodeDifference.OriginalValue = UnitConverter.PhysicalValueToDisplayString(this.BaudRate, PhysicalDimensionTypes.Frequency);
+        nodeDifference.ComparisonValue = UnitConverter.PhysicalValueToDisplayString(malConnectorCan.BaudRate, PhysicalDimensionTypes.Frequency);
         differenceList.Add(nodeDifference);
       }
       if (this.UseAcknowledge != malConnectorCan.UseAcknowledge)
@@ -337,7 +336,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         NodeDifference nodeDifference = new NodeDifference();
         nodeDifference.ObjectId = this.Name;
         nodeDifference.DifferenceName = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.ACKNOWLEDGE;
-        nodeDifference.Difference = DifferenceType.diffOther;
+        nodeDifference.Difference = DifferenceType.ParameterChange;
         nodeDifference.OriginalValue = ConvertTool.ConvertBooleanToString(this.UseAcknowledge);
         nodeDifference.ComparisonValue = ConvertTool.ConvertBooleanToString(malConnectorCan.UseAcknowledge);
         differenceList.Add(nodeDifference);
@@ -366,7 +365,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       bool flag = this.IsSuitableForImport();
       // DBC import needs either plain CAN or J1939 support.
-      if (flag && (this.SupportedProtocols & (ProtocolTypes.CAN | ProtocolTypes.CAN_J1939)) == ProtocolTypes.NONE)
+      if (flag && (this.SupportedProtocols & (ProtocolTypes.FreeRunning | ProtocolTypes.J1939)) == ProtocolTypes.None)
         flag = false;
       return flag;
     }
@@ -376,10 +375,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       bool flag = this.IsSuitableForImport();
       if (flag)
       {
-        if ((this.SupportedProtocols & ProtocolTypes.CAN) == ProtocolTypes.NONE)
+        if ((this.SupportedProtocols & ProtocolTypes.FreeRunning) == ProtocolTypes.None)
           flag = false;
         else
-          flag = this.SupportsOutputSignals(ProtocolTypes.CAN, ImportedSignalType.SIG);
+          flag = this.SupportsOutputSignals(ProtocolTypes.FreeRunning, ImportedSignalType.Measurement);
       }
       return flag;
     }
@@ -387,7 +386,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     public override bool IsSuitableForImportFibex()
     {
       bool flag = this.IsSuitableForImport();
-      if (flag && (this.SupportedProtocols & ProtocolTypes.CAN) == ProtocolTypes.NONE)
+      if (flag && (this.SupportedProtocols & ProtocolTypes.FreeRunning) == ProtocolTypes.None)
         flag = false;
       return flag;
     }
@@ -395,7 +394,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     public override bool IsSuitableForImportAutosar()
     {
       bool flag = this.IsSuitableForImport();
-      if (flag && (this.SupportedProtocols & ProtocolTypes.CAN) == ProtocolTypes.NONE)
+      if (flag && (this.SupportedProtocols & ProtocolTypes.FreeRunning) == ProtocolTypes.None)
         flag = false;
       return flag;
     }
@@ -403,7 +402,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     public override bool IsSuitableForImportUdsAcquisition()
     {
       bool flag = this.IsSuitableForImport();
-      if (flag && (this.SupportedProtocols & ProtocolTypes.UDS) == ProtocolTypes.NONE)
+      if (flag && (this.SupportedProtocols & ProtocolTypes.UDS) == ProtocolTypes.None)
         flag = false;
       return flag;
     }
@@ -411,7 +410,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     public override bool IsSuitableForImportGmLan()
     {
       bool flag = this.IsSuitableForImport();
-      if (flag && (this.SupportedProtocols & ProtocolTypes.GMLAN) == ProtocolTypes.NONE)
+      if (flag && (this.SupportedProtocols & ProtocolTypes.GMLan) == ProtocolTypes.None)
         flag = false;
       return flag;
     }
@@ -420,7 +419,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       bool flag = this.IsSuitableForImport();
       // A2L import is allowed if any of CAN FD, CCP or XCP on CAN is supported.
-      if (flag && (this.SupportedProtocols & (ProtocolTypes.CAN_FD | ProtocolTypes.CCP | ProtocolTypes.XCP_ON_CAN)) == ProtocolTypes.NONE)
+      if (flag && (this.SupportedProtocols & (ProtocolTypes.CAN_FD | ProtocolTypes.CCP | ProtocolTypes.XCPonCAN)) == ProtocolTypes.None)
         flag = false;
       return flag;
     }
@@ -433,14 +432,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       try
       {
         ProtocolCombinationChangingEventArgs e = new ProtocolCombinationChangingEventArgs(combination);
-        // Handlers decide by setting Allowed on the shared argument; with several handlers the
+        // Handlers decide by setting Cancel on the shared argument; with several handlers the
         // last assignment wins.
         this.ProtocolCombinationChanging((object) this, e);
-        return e.Allowed;
+        return !e.Cancel;
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.notice, IpeTrace.Filter.error, "MAL", "IsProtocolCombintationAllowed {0}: {1}", (object) this.Name, (object) ex.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Error, "MAL", "IsProtocolCombintationAllowed {0}: {1}", (object) this.Name, (object) ex.ToString());
         // A throwing handler is treated as refusal.
         return false;
       }
@@ -450,35 +449,35 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       get
       {
-        ProtocolTypes protocolTypes = CALVETIX.Shared.Types.ProtocolTypes.NONE;
+        ProtocolTypes protocolTypes = CALVETIX.Shared.Types.ProtocolTypes.None;
         // Protocols are derived from what the template offers below its startable CAN node, not
         // from the configured children; a template without that node makes the next lookup fail.
         MalTemplate rootNode = this.MalTemplate.FindChildFromClass(MalClassType.STARTABLE_CAN, false);
-        if (rootNode.FindChildFromClass(MalClassType.CAN_MESSAGE, true) != null)
-          protocolTypes |= CALVETIX.Shared.Types.ProtocolTypes.CAN;
+        if (rootNode.FindChildFromClass(MalClassType.MalMessageCanDb, true) != null)
+          protocolTypes |= CALVETIX.Shared.Types.ProtocolTypes.FreeRunning;
         if (rootNode.FindChildFromClass(MalClassType.STARTABLE_CAN_FD, true) != null)
           protocolTypes |= CALVETIX.Shared.Types.ProtocolTypes.CAN_FD;
-        if (rootNode.FindChildFromClass(MalClassType.CCP, true) != null)
+        if (rootNode.FindChildFromClass(MalClassType.MalProtocolCcp, true) != null)
           protocolTypes |= CALVETIX.Shared.Types.ProtocolTypes.CCP;
-        if (rootNode.FindChildFromClass(MalClassType.KWP2000T_ON_CAN, true) != null)
+        if (rootNode.FindChildFromClass(MalClassType.MalProtocolKwpOnCan, true) != null)
           protocolTypes |= CALVETIX.Shared.Types.ProtocolTypes.UDS;
-        if (rootNode.FindChildFromClass(MalClassType.XCP, true) != null)
-          protocolTypes |= CALVETIX.Shared.Types.ProtocolTypes.XCP_ON_CAN;
+        if (rootNode.FindChildFromClass(MalClassType.MalProtocolXcp, true) != null)
+          protocolTypes |= CALVETIX.Shared.Types.ProtocolTypes.XCPonCAN;
         // J1939 is only offered when the J1939 setting is enabled, and the receive transport flag
         // only together with J1939.
-        if (rootNode.FindChildFromClass(MalClassType.J1939, true) != null && Settings.J1939Handling > 0)
+        if (rootNode.FindChildFromClass(MalClassType.MalProtocolJ1939, true) != null && Settings.J1939Handling > 0)
         {
-          protocolTypes |= CALVETIX.Shared.Types.ProtocolTypes.CAN_J1939;
-          if (rootNode.FindChildFromClass(MalClassType.J1939_UNIT, true) != null)
-            protocolTypes |= CALVETIX.Shared.Types.ProtocolTypes.CAN_J1939_REC_TP;
+          protocolTypes |= CALVETIX.Shared.Types.ProtocolTypes.J1939;
+          if (rootNode.FindChildFromClass(MalClassType.MalProtocolJ1939, true) != null)
+            protocolTypes |= CALVETIX.Shared.Types.ProtocolTypes.J1939WithDiagnostic;
         }
-        if (rootNode.FindChildFromClass(MalClassType.GM_LAN_UNIT, true) != null)
-          protocolTypes |= CALVETIX.Shared.Types.ProtocolTypes.GMLAN;
+        if (rootNode.FindChildFromClass(MalClassType.MalProtocolGmLan, true) != null)
+          protocolTypes |= CALVETIX.Shared.Types.ProtocolTypes.GMLan;
         return protocolTypes;
       }
     }
 
-    [MalPropertyPublicValueWithUnit(MalPropertyTarget.All, PhysicalDimensionTypes.FREQUENCY)]
+    [MalPropertyPublicValueWithUnit(MalPropertyTarget.All, PhysicalDimensionTypes.Frequency)]
     public double BaudRate
     {
       get

@@ -130,7 +130,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				NodeDifference nd = new NodeDifference();
 				nd.ObjectId = this.Name;
 				nd.DifferenceName = Properties.Resources.BAUDRATE;
-				nd.Difference = DifferenceType.ValueChanged;
+				nd.Difference = DifferenceType.ParameterChange;
 				nd.OriginalValue = this.UseFd.ToString();
 				nd.ComparisonValue = compareConnector.UseFd.ToString();
 				differenceList.Add(nd);
@@ -143,9 +143,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				NodeDifference nd = new NodeDifference();
 				nd.ObjectId = this.Name;
 				nd.DifferenceName = Properties.Resources.BAUDRATE;
-				nd.Difference = DifferenceType.ValueChanged;
-				nd.OriginalValue = UnitConverter.PhysicalValueToDisplayString(this.DataRate, PhysicalDimensionTypes.Datarate);
-				nd.ComparisonValue = UnitConverter.PhysicalValueToDisplayString(compareConnector.DataRate, PhysicalDimensionTypes.Datarate);
+				nd.Difference = DifferenceType.ParameterChange;
+				nd.OriginalValue = UnitConverter.PhysicalValueToDisplayString(this.DataRate, PhysicalDimensionTypes.BaudeRate);
+				nd.ComparisonValue = UnitConverter.PhysicalValueToDisplayString(compareConnector.DataRate, PhysicalDimensionTypes.BaudeRate);
 				differenceList.Add(nd);
 			}
 		}
@@ -156,7 +156,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		/// <summary>
 		/// CAN FD enabled.
 		/// </summary>
-		[MalPropertyPublicBoolean]
+		[MalPropertyPublicBoolean(MalPropertyTarget.All)]
 		public bool UseFd
 		{
 			get { return (bool)GetValue(PARAMETER_USE_FD, false); }
@@ -189,7 +189,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		/// <summary>
 		/// Data rate for CAN FD [bit/s]
 		/// </summary>
-		[MalPropertyPublicValueWithUnit(PhysicalDimensionTypes.Datarate)]
+		[MalPropertyPublicValueWithUnit(MalPropertyTarget.All, PhysicalDimensionTypes.BaudeRate)]
 		public double DataRate
 		{
 			// When no data rate is stored, it follows the nominal BaudRate, e.g. 500000 bit/s at a

@@ -80,7 +80,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				NodeDifference nd = new NodeDifference();
 				nd.ObjectId = this.Name;
 				nd.DifferenceName = Properties.Resources.MEDIA_TYPE;
-				nd.Difference = DifferenceType.ValueChanged;
+				nd.Difference = DifferenceType.ParameterChange;
 				nd.OriginalValue = this.MediaTypeString;
 				nd.ComparisonValue = compareConnector.MediaTypeString;
 				differenceList.Add(nd);
@@ -122,7 +122,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 				// At least one of XCP, CCP or NetXray must be supported; any other protocol on its
 				// own does not qualify.
-				if ((supportedProtocols & (ProtocolTypes.XCP | ProtocolTypes.CCP | ProtocolTypes.NETXRAY)) == 0)
+				if ((supportedProtocols & ((ProtocolTypes.XCPonUDP | ProtocolTypes.XCPonTCP) | ProtocolTypes.CCP | ProtocolTypes.NETXRAY)) == 0)
 				{
 					result = false;
 				}
@@ -138,22 +138,22 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		{
 			get
 			{
-				ProtocolTypes result = ProtocolTypes.Undefined;
+				ProtocolTypes result = ProtocolTypes.None;
 				// Support comes from the Ethernet connection in the template, not from the
 				// protocols configured on this node; a missing template entry would throw here.
-				var connectionTemplate = this.MalTemplate.FindChildFromClass((MalClassType)MalClassType.CONNECTION_ETHERNET);
+				var connectionTemplate = this.MalTemplate.FindChildFromClass((MalClassType)MalClassType.CONNECTION_ETHERNET, false);
 
-				if (connectionTemplate.FindChildFromClass((MalClassType)MalProtocolXCP.CLASS_ID, true) != null)
+				if (connectionTemplate.FindChildFromClass((MalClassType)MalClassType.MalProtocolXcp, true) != null)
 				{
-					result |= ProtocolTypes.XCP;
+					result |= (ProtocolTypes.XCPonUDP | ProtocolTypes.XCPonTCP);
 				}
 
-				if (connectionTemplate.FindChildFromClass((MalClassType)MalProtocolNetxray.CLASS_ID, true) != null)
+				if (connectionTemplate.FindChildFromClass((MalClassType)MalClassType.MalProtocolNetxray, true) != null)
 				{
 					result |= ProtocolTypes.NETXRAY;
 				}
 
-				if (connectionTemplate.FindChildFromClass((MalClassType)MalProtocolCcp.CLASS_ID, true) != null)
+				if (connectionTemplate.FindChildFromClass((MalClassType)MalClassType.MalProtocolCcp, true) != null)
 				{
 					result |= ProtocolTypes.CCP;
 				}
@@ -204,7 +204,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			get
 			{
 				// Without a stored value the media type is AUTO.
-				return (MediaType)GetValue(PARAMETER_MEDIA_TYPE, MediaType.AUTO);
+				return (MediaType)GetValue(PARAMETER_MEDIA_TYPE, MediaType.Auto);
 			}
 			set
 			{
@@ -245,19 +245,19 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			{
 				switch (this.MediaType)
 				{
-					case MediaType.AUTO:
+					case MediaType.Auto:
 						return Properties.Resources.AUTO;
 
-					case MediaType.FULL_100_MBIT:
+					case MediaType.Full_100:
 						return Properties.Resources.FULL_100_MBIT;
 
-					case MediaType.HALF_100_MBIT:
+					case MediaType.Half_100:
 						return Properties.Resources.HALF_100_MBIT;
 
-					case MediaType.FULL_10_MBIT:
+					case MediaType.Full_10:
 						return Properties.Resources.FULL_10_MBIT;
 
-					case MediaType.HALF_10_MBIT:
+					case MediaType.Half_10:
 						return Properties.Resources.HALF_10_MBIT;
 
 					// Media types without a display text are shown as empty.

@@ -117,7 +117,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // The node name is traced so that a failed paste can be tied to the connector that
                 // received it.
-                IpeTrace.Trace( IpeTrace.Severity.Error, IpeTrace.Filter.Business, "CONFIGURATION", "Paste-ConnectorFlexRay {0}: {1}", Name, ex.ToString() );
+                IpeTrace.Trace( IpeTrace.Severity.Error, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-ConnectorFlexRay {0}: {1}", Name, ex.ToString() );
             }
         }
 
@@ -217,7 +217,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // A2L import here is tied to the Can flag, which SupportedProtocols sets when the
                 // template contains a MalFlexRayRxBusMessageTemplate.
-                var cur = CALVETIX.Shared.Types.ProtocolTypes.Can;
+                var cur = CALVETIX.Shared.Types.ProtocolTypes.FreeRunning;
                 returnValue = ( SupportedProtocols & cur ) == cur;
             }
             return returnValue;
@@ -233,17 +233,17 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                ProtocolTypes returnValue = ProtocolTypes.UnknownOrNotDefined;
+                ProtocolTypes returnValue = ProtocolTypes.None;
                 // The connector template is looked up among direct children only (false), and its
                 // result is used without a null check. Both lookups below search recursively
                 // (true).
-                var template = MalTemplate.FindChildFromClass( MalClassType.MalConnectorFlexRayTemplate, false ) as MalTemplate;
-                var cur = template.FindChildFromClass( MalClassType.MalFlexRayRxBusMessageTemplate, true );
+                var template = MalTemplate.FindChildFromClass( MalClassType.MalEcuConfiguration, false ) as MalTemplate;
+                var cur = template.FindChildFromClass( MalClassType.MalMessageCanDb, true );
                 // The flags are independent. A template with both child templates reports Can |
                 // FlexRay, one with neither reports UnknownOrNotDefined.
                 if ( cur != null )
-                    returnValue |= ProtocolTypes.Can;
-                cur = template.FindChildFromClass( MalClassType.FlexRayFrameTemplate, true );
+                    returnValue |= ProtocolTypes.FreeRunning;
+                cur = template.FindChildFromClass( MalClassType.MalFrameFlexRay, true );
                 if ( cur != null )
                     returnValue |= ProtocolTypes.FlexRay;
                 return returnValue;
@@ -340,7 +340,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // A failure here is a warning only. Callers such as DoImportFibex continue with
                 // frame import.
-                IpeTrace.Trace( IpeTrace.Severity.Warning, IpeTrace.Filter.Business, "CONFIGURATION", "DoImportFlexRayParameter: {0}", ex.ToString() );
+                IpeTrace.Trace( IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "DoImportFlexRayParameter: {0}", ex.ToString() );
             }
         }
 
@@ -515,7 +515,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // BothChannels, B alone gives ChannelB, and A alone, none, or only other names
                 // give ChannelA. This replaces the ChannelA that DoImportFlexRayParameter wrote.
                 if ( channelA && channelB != false )
-                    this.ChannelRef = FlexRayChannelRef.BothChannels;
+                    this.ChannelRef = FlexRayChannelRef.ChannelAB;
                 else if ( channelB )
                     this.ChannelRef = FlexRayChannelRef.ChannelB;
                 else
@@ -565,9 +565,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             // A signal with an unknown data type cannot be decoded, so it is
                             // logged as an error and left out. The frame still gets the other
                             // signals.
-                            if ( originalSignal.Coding.DataType == DataType.Unknown )
+                            if ( originalSignal.Coding.DataType == DataType.UNDEFINED )
                             {
-                                IpeTrace.Trace( IpeTrace.Severity.Error, IpeTrace.Filter.Business, "CONFIGURATION", "OrderedSignal not imported : {0}", originalSignal.ShortName );
+                                IpeTrace.Trace( IpeTrace.Severity.Error, IpeTrace.Filter.Base, "CONFIGURATION", "OrderedSignal not imported : {0}", originalSignal.ShortName );
                                 continue; // unbekannte Daten sind sinnlos ...
                             }
 
@@ -594,9 +594,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             // High-low byte order in the file maps to BigEndian, anything else to
                             // LittleEndian.
                             if ( orderedSignal.IsHighLowByteOrder )
-                                newSignal.ByteOrder = ByteOrder.BigEndian;
+                                newSignal.ByteOrder = ByteOrder.MOTOROLA;
                             else
-                                newSignal.ByteOrder = ByteOrder.LittleEndian;
+                                newSignal.ByteOrder = ByteOrder.INTEL;
 
                             // The update bit position is written only when the signal template
                             // declares that parameter. Other templates get the signal without it.
@@ -620,16 +620,16 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             {
                                 // A rate the signal cannot match is logged as a warning and does
                                 // not stop the import of further signals.
-                                IpeTrace.Trace( IpeTrace.Severity.Warning, IpeTrace.Filter.Business, "CONFIGURATION", "FlexRaySignal1-SampleRate {0}: {1}", newSignal.Name, ex.ToString() );
+                                IpeTrace.Trace( IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "FlexRaySignal1-SampleRate {0}: {1}", newSignal.Name, ex.ToString() );
                             }
                         }
                     }
                 }
                 else
                 {
-                    if ( originalSignal.Coding.DataType == DataType.Unknown )
+                    if ( originalSignal.Coding.DataType == DataType.UNDEFINED )
                     {
-                        IpeTrace.Trace( IpeTrace.Severity.Error, IpeTrace.Filter.Business, "CONFIGURATION", "Signal not imported : {0}", originalSignal.ShortName );
+                        IpeTrace.Trace( IpeTrace.Severity.Error, IpeTrace.Filter.Base, "CONFIGURATION", "Signal not imported : {0}", originalSignal.ShortName );
                         continue; // unbekannte Daten sind sinnlos ...
                     }
 
@@ -649,9 +649,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     newSignal.StartBit = si.BitPosition + bitOffset;
                     newSignal.BitCount = originalSignal.Coding.BitLength;
                     if ( si.IsHighLowByteOrder )
-                        newSignal.ByteOrder = ByteOrder.BigEndian;
+                        newSignal.ByteOrder = ByteOrder.MOTOROLA;
                     else
-                        newSignal.ByteOrder = ByteOrder.LittleEndian;
+                        newSignal.ByteOrder = ByteOrder.INTEL;
 
                     var par = newSignal.MalTemplate.FindParameter( "updateBitPosition" );
                     if ( null != par )
@@ -666,7 +666,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     }
                     catch ( Exception ex )
                     {
-                        IpeTrace.Trace( IpeTrace.Severity.Warning, IpeTrace.Filter.Business, "CONFIGURATION", "FlexRaySignal-SampleRate {0}: {1}", newSignal.Name, ex.ToString() );
+                        IpeTrace.Trace( IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "FlexRaySignal-SampleRate {0}: {1}", newSignal.Name, ex.ToString() );
                     }
                 }
             }
@@ -1931,7 +1931,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <summary>
         /// Both the wake-up channel and the connector channel default to both channels.
         /// </summary>
-        internal const FlexRayChannelRef defaultWakeupChannel = FlexRayChannelRef.BothChannels;
+        internal const FlexRayChannelRef defaultWakeupChannel = FlexRayChannelRef.ChannelAB;
         internal const byte defaultWakeupPattern = ( byte ) 32;
         internal const ushort defaultAcceptedStartupRange = ( ushort ) 212;
         internal const uint defaultListenTimeout = ( uint ) 401202;
@@ -1942,7 +1942,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <summary>
         /// An import replaces this default with the channels found in the file.
         /// </summary>
-        internal const FlexRayChannelRef defaultChannelRef = FlexRayChannelRef.BothChannels;
+        internal const FlexRayChannelRef defaultChannelRef = FlexRayChannelRef.ChannelAB;
 
         #endregion
 

@@ -87,7 +87,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // could not read value because of pool error
                 AddStatusInformation(String.Format(Resources.VALUE_NOT_AVAILABALE, Resources.BAUDRATE));
-                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Shared, "CONFIGURATION", "Paste-Baudrate {0}: {1}", Name, exception.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-Baudrate {0}: {1}", Name, exception.ToString());
             }
 
             // A failed LIN version copy is only traced, with no status information, unlike the
@@ -98,7 +98,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception exception)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Shared, "CONFIGURATION", "Paste-LinVersion {0}: {1}", Name, exception.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-LinVersion {0}: {1}", Name, exception.ToString());
             }
         }
 
@@ -130,9 +130,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 NodeDifference newDifference = new NodeDifference();
                 newDifference.ObjectId = Name;
                 newDifference.DifferenceName = Resources.BAUDRATE;
-                newDifference.Difference = DifferenceType.ModifiedAttribute;
-                newDifference.OriginalValue = UnitConverter.PhysicalValueToDisplayString(BaudRate, PhysicalDimensionTypes.MILLISECOND);
-                newDifference.ComparisonValue = UnitConverter.PhysicalValueToDisplayString(busConnector.BaudRate, PhysicalDimensionTypes.MILLISECOND);
+                newDifference.Difference = DifferenceType.ParameterChange;
+                newDifference.OriginalValue = UnitConverter.PhysicalValueToDisplayString(BaudRate, PhysicalDimensionTypes.Time);
+                newDifference.ComparisonValue = UnitConverter.PhysicalValueToDisplayString(busConnector.BaudRate, PhysicalDimensionTypes.Time);
                 differenceList.Add(newDifference);
             }
 
@@ -143,7 +143,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 NodeDifference newDifference = new NodeDifference();
                 newDifference.ObjectId = Name;
                 newDifference.DifferenceName = Resources.LIN_VERSION;
-                newDifference.Difference = DifferenceType.ModifiedAttribute;
+                newDifference.Difference = DifferenceType.ParameterChange;
                 newDifference.OriginalValue = this.LinVersionString;
                 newDifference.ComparisonValue = busConnector.LinVersionString;
                 differenceList.Add(newDifference);
@@ -182,7 +182,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             bool result = this.IsSuitableForImport();
             // Suitable only when the base check passes and the CAN DB protocol flag is set.
-            if (result && ((this.SupportedProtocols & ProtocolTypes.PROTOCOL_SUPPORTS_CAN_DB) == 0))
+            if (result && ((this.SupportedProtocols & ProtocolTypes.LIN) == 0))
             {
                 result = false;
             }
@@ -201,10 +201,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 ProtocolTypes supportedProtocols = new ProtocolTypes();
                 // The flag is set only when the LIN template has a LINTX descendant anywhere below
                 // it, because the search is recursive.
-                MalTemplate connectorTemplate = this.MalTemplate.FindChildFromClass(MalClassType.LIN, false);
-                if (connectorTemplate.FindChildFromClass(MalClassType.LINTX, true) != null)
+                MalTemplate connectorTemplate = this.MalTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
+                if (connectorTemplate.FindChildFromClass(MalClassType.MalProtocolLin, true) != null)
                 {
-                    supportedProtocols |= ProtocolTypes.PROTOCOL_SUPPORTS_CAN_DB;
+                    supportedProtocols |= ProtocolTypes.LIN;
                 }
 
                 return supportedProtocols;
@@ -215,7 +215,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         #region Connector valuse
 
         /// <inheritdoc/>
-        [MalPropertyPublicValueWithUnit((MalPropertyTarget)(-1), PhysicalDimensionTypes.MILLISECOND)]
+        [MalPropertyPublicValueWithUnit(MalPropertyTarget.All, PhysicalDimensionTypes.Time)]
         public double BaudRate
         {
             get
@@ -296,7 +296,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <summary>
         /// Returns or sets the connector version format (1.2)
         /// </summary>
-        [MalPropertyPublicVersion((MalPropertyTarget)(-1))]
+        [MalPropertyPublicVersion(MalPropertyTarget.All)]
         public double LinVersion
         {
             get 

@@ -41,30 +41,26 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         #endregion
         #region events
 		
-		public delegate void	OperationPreImport();
-		public delegate void	OperationPostImport();
-		public delegate void	OperationPreExport();
-		public delegate void	OperationPostExport();
 		
 		public event OperationPreImport 	OnPreImport
 		{
-			add { ac += value; }
-			remove { ac -= value; }
+			add { operationPreImport += value; }
+			remove { operationPreImport -= value; }
 		}
 		public event OperationPostImport	OnPostImport
 		{
-			add { ad += value; }
-			remove { ad -= value; }
+			add { operationPostImport += value; }
+			remove { operationPostImport -= value; }
 		}
 		public event OperationPreExport 	OnPreExport
 		{
-			add { ae += value; }
-			remove { ae -= value; }
+			add { operationPreExport += value; }
+			remove { operationPreExport -= value; }
 		}
 		public event OperationPostExport	OnPostExport
 		{
-			add { af += value; }
-			remove { af -= value; }
+			add { operationPostExport += value; }
+			remove { operationPostExport -= value; }
 		}
 		#endregion
 		#region other interface implementations
@@ -140,7 +136,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 		}
 		
-		[ MalPropertyPublicBoolean(MalPropertyTarget.UserInterface) ]
+		[ MalPropertyPublicBoolean(MalPropertyTarget.Internal) ]
 		#endregion
         public bool Visible
 		{
@@ -371,7 +367,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			
 			// errorDescription is always overwritten when a parameter is found; if there is no
 			// template or parameter, it is left unchanged and null is returned.
-			return parameter.GetCheckedValue(value, out errorDescription);
+			return parameter.GetCheckedValue(value, ref errorDescription);
 		}
 		
 		public List<string> GetParameterList()
@@ -464,10 +460,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			// Any status other than error or warning is shown as information.
 			switch (statusType)
 			{
-				case StatusType.error:
+				case StatusType.STATUS_ERROR:
 					msgType = MessageType.Error;
 					break;
-				case StatusType.warning:
+				case StatusType.STATUS_WARNING:
 					msgType = MessageType.Warning;
 					break;
 				default:
@@ -475,7 +471,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					break;
 			}
 			
-			LogMessageHandler.AddMessage(MsgSink.DLG, DateTime.Now, msgType, messageText, Name);
+			LogMessageHandler.AddMessage(MsgSink.MsgSinkOutputWindow, DateTime.Now, msgType, messageText, Name);
 		}
 		
 		public void AddPopupMessage(StatusType statusType, string messageText, Guid uniqueId)
@@ -484,10 +480,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			
 			switch (statusType)
 			{
-				case StatusType.error:
+				case StatusType.STATUS_ERROR:
 					msgType = MessageType.Error;
 					break;
-				case StatusType.warning:
+				case StatusType.STATUS_WARNING:
 					msgType = MessageType.Warning;
 					break;
 				default:
@@ -497,7 +493,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			
 			// This overload posts to the hidden dialog sink together with a unique id. The
 			// overload without an id posts to the visible dialog sink.
-			LogMessageHandler.AddMessage(MsgSink.DLG_HIDDEN, DateTime.Now, msgType, messageText, Name, uniqueId);
+			LogMessageHandler.AddMessage(MsgSink.MsgSinkTrace, DateTime.Now, msgType, messageText, Name, uniqueId);
 		}
 		
 		// Advanced component handling
@@ -549,17 +545,17 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		
 		public void AddLoggingInformation(DateTime time, string messageText)
 		{
-			LogMessageHandler.AddMessage(MsgSink.LOG, time, MessageType.Info, messageText, Name);
+			LogMessageHandler.AddMessage(MsgSink.MsgSinkTrace, time, MessageType.Info, messageText, Name);
 		}
 		
 		public void AddLoggingWarning(DateTime time, string messageText)
 		{
-			LogMessageHandler.AddMessage(MsgSink.LOG, time, MessageType.Warning, messageText, Name);
+			LogMessageHandler.AddMessage(MsgSink.MsgSinkTrace, time, MessageType.Warning, messageText, Name);
 		}
 		
 		public void AddLoggingError(DateTime time, string messageText)
 		{
-			LogMessageHandler.AddMessage(MsgSink.LOG, time, MessageType.Error, messageText, Name);
+			LogMessageHandler.AddMessage(MsgSink.MsgSinkTrace, time, MessageType.Error, messageText, Name);
 		}
 		
 		// night hack
@@ -572,11 +568,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				uint resultCode = RtExecuteCommand((uint)ID, commandId, dataSize, data);
 				
 				if (resultCode != 0)
-					IpeTrace.Trace(IpeTrace.Severity.error, IpeTrace.Filter.mal_pool, "MAL-POOL", "{0}-Command: {1} Result: {2}", Name, commandId, resultCode);
+					IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "MAL-POOL", "{0}-Command: {1} Result: {2}", Name, commandId, resultCode);
 			} 
 			catch (Exception ex) 
 			{
-				IpeTrace.Trace(IpeTrace.Severity.error, IpeTrace.Filter.mal_pool, "MAL-POOL", "{0}-Command: {1} Exception: {2}", Name, commandId, ex.ToString());
+				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "MAL-POOL", "{0}-Command: {1} Exception: {2}", Name, commandId, ex.ToString());
 			}
 		}
 
@@ -616,7 +612,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					}
 					else
 					{
-						IpeTrace.Trace(IpeTrace.Severity.error, IpeTrace.Filter.mal_pool, "MAL-POOL", "{0}-Command: {1} Result: {2}", Name, commandId, resultCode);
+						IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "MAL-POOL", "{0}-Command: {1} Result: {2}", Name, commandId, resultCode);
 					}
 				}
 
@@ -626,7 +622,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			} 
 			catch (Exception ex) 
 			{
-				IpeTrace.Trace(IpeTrace.Severity.error, IpeTrace.Filter.mal_pool, "MAL-POOL", "{0}-Command: {1} Exception: {2}", Name, commandId, ex.ToString());
+				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "MAL-POOL", "{0}-Command: {1} Exception: {2}", Name, commandId, ex.ToString());
 			}
 		}
 
@@ -644,7 +640,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		#region override of AcquisitionNode and ParamObject members
 		public override GroupType GetGroup()
 		{
-			return GroupType.HARDWARE;
+			return GroupType.MalNode;
 		}
 		
 		public override string Source
@@ -690,7 +686,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 			switch (group)
 			{
-				case GroupType.MAIN:
+				case GroupType.MalNode:
 					return true;
 
 				case GroupType.SENSORS:
@@ -701,8 +697,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					classType = MalClassType.MeasurementArea;
 					break;
 
-				case GroupType.CHANNELS:
-					classType = MalClassType.Channel;
+				case GroupType.Channel:
+					classType = MalClassType.MalSignal;
 					break;
 
 				default:

@@ -8,7 +8,6 @@ using CALVETIX.IPEmotion.Acquisition.MalPool;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Base.ErrorHandling;
-using CALVETIX.Shared.Types.MessageObject;
 using CALVETIX.Shared.Types;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.IPEmotion.Base;
@@ -99,7 +98,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         catch (Exception ex)
         {
           // A failure here is traced only, so one bad node does not abort a multi-node paste.
-          IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Standard, IpeTrace.cCONFIGURATION, "Paste-Behind {0}: {1}", Name, ex.ToString());
+          IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-Behind {0}: {1}", Name, ex.ToString());
         }
       }
       else // paste node under -> insertIndex = -2
@@ -132,7 +131,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
         catch (Exception ex)
         {
-          IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Standard, IpeTrace.cCONFIGURATION, "Paste-Name {0}: {1}", Name, ex.ToString());
+          IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-Name {0}: {1}", Name, ex.ToString());
         }
         // Each setting is copied in its own try block, so one value that cannot be set does not
         // stop the rest of the paste.
@@ -143,7 +142,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         catch (Exception ex)
         {
           AddStatusInformation(string.Format(Resources.VALUE_NOT_AVAILABALE, Resources.ACTIVE));
-          IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Standard, IpeTrace.cCONFIGURATION, "Paste-Active {0}: {1}", Name, ex.ToString());
+          IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-Active {0}: {1}", Name, ex.ToString());
         }
         try
         {
@@ -152,7 +151,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         catch (Exception ex)
         {
           AddStatusInformation(string.Format(Resources.VALUE_NOT_AVAILABALE, Resources.COMMENT));
-          IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Standard, IpeTrace.cCONFIGURATION, "Paste-Comment {0}: {1}", Name, ex.ToString());
+          IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-Comment {0}: {1}", Name, ex.ToString());
         }
         try
         {
@@ -168,7 +167,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         catch (Exception ex)
         {
           AddStatusInformation(string.Format(Resources.VALUE_NOT_AVAILABALE, Resources.SAMPLING_RATE));
-          IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Standard, IpeTrace.cCONFIGURATION, "Paste-Comment {0}: {1}", Name, ex.ToString());
+          IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-Comment {0}: {1}", Name, ex.ToString());
         }
         try
         { // UserDefinedKeyValues
@@ -189,7 +188,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
         catch (Exception ex)
         {
-          IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Standard, IpeTrace.cCONFIGURATION, "Paste-UserDefinedKeyValues {0}: {1}", Name, ex.ToString());
+          IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-UserDefinedKeyValues {0}: {1}", Name, ex.ToString());
         }
 
         // Only parameters known to this node's parameter list are copied. Extra parameters on the
@@ -254,7 +253,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 sdfl.EditPaste(sourceChild, -2);
               }
               else
-                IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Standard, IpeTrace.cCONFIGURATION, "Paste-No MalNode {0}: {1}", sourceChild.Name, sourceChild.GetType().ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-No MalNode {0}: {1}", sourceChild.Name, sourceChild.GetType().ToString());
               continue;
             }
             MalNode child = GetPasteMalNode(sourceMalNode);
@@ -405,7 +404,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         MalParameter parameter = malTemplate.FindParameter(parameterName);
         if ((parameter != null) && (!string.IsNullOrEmpty(parameter.Caption)))
           AddStatusInformation(string.Format(Resources.VALUE_NOT_AVAILABALE, parameter.Caption));
-        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Standard, IpeTrace.cCONFIGURATION, "Paste-Parameter {0}-{1}: {2}", Name, parameterName, ex.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-Parameter {0}-{1}: {2}", Name, parameterName, ex.ToString());
       }
     }
 
@@ -471,14 +470,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Standard, IpeTrace.cCONFIGURATION, "FinishPaste-Parameter {0}: {1}", Name, ex.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "FinishPaste-Parameter {0}: {1}", Name, ex.ToString());
       }
     }
 
     public override void EditDelete()
     {
       // Deletion only raises a status change when the node is not already up to date.
-      if (ConfigurationStatusType != ConfigurationStatusTypes.UpToDate)
+      if (ConfigurationStatusType != StatusType.STATUS_OK)
         FireNodeChange(ConfigurationActions.StatusChanged);
     }
 
@@ -494,7 +493,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           NodeDifference nodeDifference = new NodeDifference();
           nodeDifference.ObjectId = Name;
           nodeDifference.DifferenceName = Resources.ACTIVE;
-          nodeDifference.Difference = DifferenceType.chObject;
+          nodeDifference.Difference = DifferenceType.ParameterChange;
           nodeDifference.OriginalValue = ConvertTool.ConvertBooleanToString(Active);
           nodeDifference.ComparisonValue = ConvertTool.ConvertBooleanToString(compareMalNode.Active);
           differenceList.Add(nodeDifference);
@@ -504,7 +503,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           NodeDifference nodeDifference = new NodeDifference();
           nodeDifference.ObjectId = Name;
           nodeDifference.DifferenceName = Resources.NAME;
-          nodeDifference.Difference = DifferenceType.chObject;
+          nodeDifference.Difference = DifferenceType.ParameterChange;
           nodeDifference.OriginalValue = Name;
           nodeDifference.ComparisonValue = compareMalNode.Name;
           differenceList.Add(nodeDifference);
@@ -514,7 +513,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           NodeDifference nodeDifference = new NodeDifference();
           nodeDifference.ObjectId = Name;
           nodeDifference.DifferenceName = Resources.COMMENT;
-          nodeDifference.Difference = DifferenceType.chObject;
+          nodeDifference.Difference = DifferenceType.ParameterChange;
           nodeDifference.OriginalValue = Comment;
           nodeDifference.ComparisonValue = compareMalNode.Comment;
           differenceList.Add(nodeDifference);
@@ -524,9 +523,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           NodeDifference nodeDifference = new NodeDifference();
           nodeDifference.ObjectId = Name;
           nodeDifference.DifferenceName = Resources.SAMPLE_RATE;
-          nodeDifference.Difference = DifferenceType.chObject;
-          nodeDifference.OriginalValue = UnitConverter.PhysicalValueToDisplayString(SampleRateValue, PhysicalDimensionTypes.time);
-          nodeDifference.ComparisonValue = UnitConverter.PhysicalValueToDisplayString(compareMalNode.SampleRateValue, PhysicalDimensionTypes.time);
+          nodeDifference.Difference = DifferenceType.ParameterChange;
+          nodeDifference.OriginalValue = UnitConverter.PhysicalValueToDisplayString(SampleRateValue, PhysicalDimensionTypes.Time);
+          nodeDifference.ComparisonValue = UnitConverter.PhysicalValueToDisplayString(compareMalNode.SampleRateValue, PhysicalDimensionTypes.Time);
           differenceList.Add(nodeDifference);
         }
 
@@ -548,7 +547,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 NodeDifference nodeDifference = new NodeDifference();
                 nodeDifference.ObjectId = Name;
                 nodeDifference.DifferenceName = parameter.Caption;
-                nodeDifference.Difference = DifferenceType.chObject;
+                nodeDifference.Difference = DifferenceType.ParameterChange;
                 nodeDifference.OriginalValue = malMember.GetDisplayValue(originalValue);
                 nodeDifference.ComparisonValue = malMember.GetDisplayValue(compareValue);
                 differenceList.Add(nodeDifference);
@@ -569,7 +568,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           NodeDifference nodeDifference = new NodeDifference();
           nodeDifference.ObjectId = Name;
           nodeDifference.Name = myChild.Name;
-          nodeDifference.Difference = DifferenceType.chDeleted;
+          nodeDifference.Difference = DifferenceType.Removed;
           nodeDifference.ComparisonValue = '"' + myChild.Name + "\" " + Resources.DELETED;
           differenceList.Add(nodeDifference);
         }
@@ -584,7 +583,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         NodeDifference nodeDifference = new NodeDifference();
         nodeDifference.ObjectId = Name;
         nodeDifference.Name = child.Name;
-        nodeDifference.Difference = DifferenceType.chAdded;
+        nodeDifference.Difference = DifferenceType.Added;
         nodeDifference.ComparisonValue = '"' + child.Name + "\" " + Resources.ADDED;
         differenceList.Add(nodeDifference);
       }
@@ -665,7 +664,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// <summary>
     /// All properties on this level must return a string value
     /// </summary>
-    [MalPropertyPublicString(MalPropertyTarget.Method)]
+    [MalPropertyPublicString(MalPropertyTarget.Internal)]
     public override string Reference
     {
       get
@@ -706,7 +705,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.Chaos, IpeTrace.Filter.Standard, IpeTrace.cMAL, "{0}: PasteNotification {1}: {2}", Name, methodName, ex.Message);
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL", "{0}: PasteNotification {1}: {2}", Name, methodName, ex.Message);
       }
       return null;
     }
@@ -742,7 +741,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
         catch (Exception ex)
         {
-          IpeTrace.Trace(IpeTrace.Severity.Chaos, IpeTrace.Filter.Standard, IpeTrace.cMAL, "{0}: Selected {1}: {2}", Name, methodName, ex.Message);
+          IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL", "{0}: Selected {1}: {2}", Name, methodName, ex.Message);
         }
       }
     }

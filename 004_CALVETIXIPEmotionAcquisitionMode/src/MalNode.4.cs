@@ -67,7 +67,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// Gets or sets the sample rate.
         /// </summary>
         /// <value>The sample rate.</value>
-        [MalPropertyPublicValueWithUnitAttribute(MalPropertyTarget.MALPROPERTY_TARGET_CONFIG, PhysicalDimensionTypes.FREQUENCY)]
+        [MalPropertyPublicValueWithUnit(MalPropertyTarget.External, PhysicalDimensionTypes.Frequency)]
         public double SampleRate
         {
             get
@@ -324,7 +324,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     break;
             }
 
-            SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_TYPE_ERROR, Name,
+            SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name,
                 errorText, this));
         }
 
@@ -384,7 +384,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             // Special-priority and hidden template children are never offered for visible
             // creation, whatever capacity remains.
-            if (templateChild.Template.Priority == ConfigurationPriority.PRIORITY_SPECIAL)
+            if (templateChild.Template.Priority == ConfigurationPriority.Low)
             {
                 return 0;
             }
@@ -788,7 +788,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			String errorMessage = String.Empty;
 			try
 			{
-				IpeTrace.Trace(IpeTrace.Severity.Information, IpeTrace.Filter.DEBUG, "MAL",
+				IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL",
 					"BeginValidateImport-{0}: {1}", Name, importFormat.TypeName);
 				// The format names a public method on the extension type, which is called by
 				// reflection with no arguments. Failures are traced and leave errorMessage empty,
@@ -797,12 +797,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					BindingFlags.InvokeMethod, null, this.malNodeExtension, null);
 				if (String.IsNullOrEmpty(errorMessage))
 				{
-					IpeTrace.Trace(IpeTrace.Severity.Information, IpeTrace.Filter.DEBUG, "MAL",
+					IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL",
 						"EndValidateImport");
 				}
 				else
 				{
-					IpeTrace.Trace(IpeTrace.Severity.Information, IpeTrace.Filter.DEBUG, "MAL",
+					IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL",
 						"EndValidateImport: {0}", errorMessage);
 				}
 			}
@@ -838,19 +838,19 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // The ref argument is replaced with a fresh selection before the call. The
                 // extension fills this instance, which is passed as the second argument.
                 malSelection = new MalSelection();
-                IpeTrace.Trace(IpeTrace.Severity.Information, IpeTrace.Filter.DEBUG, "MAL",
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL",
                     "BeginSelectImport-{0}: {1} -> {2}", Name, importFormat.TypeName, fileName);
                 errorMessage = (String)malNodeExtension.GetType().InvokeMember(importFormat.ImportSelection,
                     BindingFlags.InvokeMethod, null,
                     malNodeExtension, new Object[] { fileName, malSelection });
                 if (String.IsNullOrEmpty(errorMessage))
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Information, IpeTrace.Filter.DEBUG, "MAL",
+                    IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL",
                         "EndSelectImport");
                 }
                 else
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Information, IpeTrace.Filter.DEBUG, "MAL",
+                    IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL",
                         "EndSelectImport: {0}", errorMessage);
                 }
             }
@@ -877,11 +877,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             bool errorHappend;
             String message;
             //check structural parameter permission
-            if (ac != null)
+            if (operationPreImport != null)
             {
                 // The permission check can veto the import. Its message goes to the node status,
                 // and an empty string is returned, so the caller sees no import error text.
-                ac(out errorHappend, out message);
+                operationPreImport(out errorHappend, out message);
                 if (errorHappend)
                 {
                     AddConfigurationStatusInfo(new ConfigurationStatusInfo("COM",
@@ -896,7 +896,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 #region do import
 				try
 				{
-					IpeTrace.Trace(IpeTrace.Severity.Information, IpeTrace.Filter.DEBUG, "MAL",
+					IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL",
 						"BeginImport-{0}: {1}", Name, importFormat.TypeName);
 					// Configuration change notifications are suspended while the extension
 					// imports. The outer finally resumes them even if the import throws. Unlike
@@ -908,7 +908,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 						BindingFlags.InvokeMethod, null, malNodeExtension, new Object[] { fileName });
 					if (String.IsNullOrEmpty(errorMessage))
 					{
-						IpeTrace.Trace(IpeTrace.Severity.Information, IpeTrace.Filter.DEBUG, "MAL",
+						IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL",
 							"EndImport");
 						// Only a successful import is recorded for script replay.
 						Object[] parameters = { importFormat.TypeName, fileName };
@@ -916,14 +916,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					}
 					else
 					{
-						IpeTrace.Trace(IpeTrace.Severity.Information, IpeTrace.Filter.DEBUG, "MAL", "EndImport: {0}",
+						IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL", "EndImport: {0}",
 							errorMessage);
 					}
 					// The callback runs after every import attempt that returns, whether it
 					// succeeded or failed.
-					if (ad != null)
+					if (operationPostImport != null)
 					{
-						ad();
+						operationPostImport();
 					}
 				}
 				catch (Exception e)
@@ -964,7 +964,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			String errorMessage = String.Empty;
 			try
 			{
-				IpeTrace.Trace(IpeTrace.Severity.Information, IpeTrace.Filter.DEBUG, "MAL",
+				IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL",
 					"BeginValidateExport-{0}: {1}", Name, exportFormat.TypeName);
 				errorMessage = (String)this.malNodeExtension.GetType().InvokeMember(exportFormat.ExportValidation,
 					BindingFlags.InvokeMethod, null, this.malNodeExtension, null);
@@ -980,12 +980,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 							BindingFlags.InvokeMethod, null,
 							this.malNodeExtension, new Object[] { initialFileName });
 					}
-					IpeTrace.Trace(IpeTrace.Severity.Information, IpeTrace.Filter.DEBUG, "MAL",
+					IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL",
 						"EndValidateExport");
 				}
 				else
 				{
-					IpeTrace.Trace(IpeTrace.Severity.Information, IpeTrace.Filter.DEBUG, "MAL",
+					IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL",
 						"EndValidateExport: {0}", errorMessage);
 				}
 			}

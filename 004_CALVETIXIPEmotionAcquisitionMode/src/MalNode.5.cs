@@ -9,10 +9,8 @@ using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Base.IO;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
-using CALVETIX.IPEmotion.Base.SharedDefines;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.IPEmotion.DataPool;
-using CALVETIX.IPEmotion.Acquisition.DataPool;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
 using CALVETIX.IPEmotion.Acquisition.MalTestApi;
@@ -50,7 +48,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
          {
             //create new Mal Selection
             malSelection = new MalSelection();
-            IpeTrace.Trace(IpeTrace.Severity.INFORMATION, IpeTrace.Filter.DIAGNOSTIC, "MAL", "BeginSelectExport-{0}: {1} -> {2}", Name, exportFormat.TypeName, fileName);
+            IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL", "BeginSelectExport-{0}: {1} -> {2}", Name, exportFormat.TypeName, fileName);
             // The method name comes from the export format and is resolved by reflection at run
             // time, so a renamed or missing method on the extension only surfaces as a caught
             // exception and a trace entry.
@@ -58,16 +56,16 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                   System.Reflection.BindingFlags.InvokeMethod, null, malNodeExtension, new Object[] { fileName, malSelection });
             if (string.IsNullOrEmpty(errorInformation))
             {
-               IpeTrace.Trace(IpeTrace.Severity.INFORMATION, IpeTrace.Filter.DIAGNOSTIC, "MAL", "EndSelectExport");
+               IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL", "EndSelectExport");
             }
             else
             {
-               IpeTrace.Trace(IpeTrace.Severity.INFORMATION, IpeTrace.Filter.DIAGNOSTIC, "MAL", "EndSelectExport: {0}", errorInformation);
+               IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL", "EndSelectExport: {0}", errorInformation);
             }
          }
          catch (System.Exception ex)
          {
-            IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.DIAGNOSTIC, "MAL", "{0}: SelectExport {1}: {2}", Name, exportFormat.Name, ex.Message);
+            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "MAL", "{0}: SelectExport {1}: {2}", Name, exportFormat.Name, ex.Message);
          }
          // Null when there is no extension or no selection method, empty on success, otherwise the
          // hook's error text; an exception leaves it empty and is only traced.
@@ -87,14 +85,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
          if (malNodeExtension == null)
             return null;
 
-         if (ae != null)
+         if (operationPreExport != null)
          {
             bool error;
             string errorInformation;
             // Pre-export check hook; on error the message goes to the node's configuration status
             // and an empty string is returned, so callers see no error text although nothing was
             // exported.
-            ae(out error, out errorInformation);
+            operationPreExport(out error, out errorInformation);
             if (error)
             {
                AddConfigurationStatusInfo(new ConfigurationStatusInfo("COM", errorInformation, this));
@@ -111,12 +109,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             //  In case of exporting calling commands should not be recorded
             ScriptRecorder.RecorderActive = false;
 
-            IpeTrace.Trace(IpeTrace.Severity.INFORMATION, IpeTrace.Filter.DIAGNOSTIC, "MAL", "BeginExport-{0}: {1}", Name, exportFormat.TypeName);
+            IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL", "BeginExport-{0}: {1}", Name, exportFormat.TypeName);
             string errorInformation = (string)malNodeExtension.GetType().InvokeMember(exportFormat.ExportExecution,
                   System.Reflection.BindingFlags.InvokeMethod, null, malNodeExtension, new Object[] { fileName });
             if (string.IsNullOrEmpty(errorInformation))
             {
-               IpeTrace.Trace(IpeTrace.Severity.INFORMATION, IpeTrace.Filter.DIAGNOSTIC, "MAL", "EndExport");
+               IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL", "EndExport");
 
                //  Restore recording state
                ScriptRecorder.RecorderActive = recorderActive;
@@ -127,21 +125,21 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             else
             {
-               IpeTrace.Trace(IpeTrace.Severity.INFORMATION, IpeTrace.Filter.DIAGNOSTIC, "MAL", "EndExport: {0}", errorInformation);
+               IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL", "EndExport: {0}", errorInformation);
             }
 
             // Post-export hook runs whether the export hook reported an error or not, but is
             // skipped if the hook throws.
-            if (af != null)
+            if (operationPostExport != null)
             {
-               af();
+               operationPostExport();
             }
 
             return errorInformation;
          }
          catch (System.Exception ex)
          {
-            IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.DIAGNOSTIC, "MAL", "{0}: DoExport {1} -> {2}: {3}", Name, exportFormat.Name, fileName, ex.Message);
+            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "MAL", "{0}: DoExport {1} -> {2}: {3}", Name, exportFormat.Name, fileName, ex.Message);
             // Null here means the hook threw; an empty string means success and non-empty text is
             // the hook's error.
             return null;
@@ -180,12 +178,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                   System.Reflection.BindingFlags.InvokeMethod, null, malNodeExtension, new Object[] { data });
             if (!string.IsNullOrEmpty(errorInformation))
             {
-               IpeTrace.Trace(IpeTrace.Severity.INFORMATION, IpeTrace.Filter.DIAGNOSTIC, "MAL", "ValidateCommand: {0}", errorInformation);
+               IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.DEBUG, "MAL", "ValidateCommand: {0}", errorInformation);
             }
          }
          catch (System.Exception ex)
          {
-            IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.DIAGNOSTIC, "MAL", "{0}: ValidateCommand {1}: {2}", Name, command.Name, ex.Message);
+            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "MAL", "{0}: ValidateCommand {1}: {2}", Name, command.Name, ex.Message);
          }
          return errorInformation;
       }
@@ -212,7 +210,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
          }
          catch (System.Exception ex)
          {
-            IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.DIAGNOSTIC, "MAL", "{0}: NotifyCommand {1}: {2}", Name, command.Name, ex.Message);
+            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "MAL", "{0}: NotifyCommand {1}: {2}", Name, command.Name, ex.Message);
          }
       }
 
@@ -240,7 +238,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
          }
          catch(Exception ex)
          {
-            IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.DIAGNOSTIC, "MAL", "{0}: InitAfterCreationSystem: {1}", Name, ex.Message);
+            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "MAL", "{0}: InitAfterCreationSystem: {1}", Name, ex.Message);
          }
       }
 
@@ -269,7 +267,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
          }
          catch (System.Exception ex)
          {
-            IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.DIAGNOSTIC, "MAL", "{0}: InitAfterCreation: {1}", Name, ex.Message);
+            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "MAL", "{0}: InitAfterCreation: {1}", Name, ex.Message);
          }
       }
       /// <summary>
@@ -308,7 +306,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
          }
          catch (System.Exception ex)
          {
-            IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.DIAGNOSTIC, "MAL", "{0}: InitAfterLoad: {1}", Name, ex.Message);
+            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "MAL", "{0}: InitAfterLoad: {1}", Name, ex.Message);
          }
       }
 
@@ -378,7 +376,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       {
          // Id -1 marks an exclamation that cannot be removed by RemoveStatus, whose id is
          // unsigned.
-         AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.EXCLAMATION
+         AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_WARNING
                , this.Name, statusInformation, -1, this));
       }
       /// <summary>
@@ -396,7 +394,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
          // rather than replacing the old entry.
          if(configurationStatus.ContainsStatus(statusId))
             return;
-         AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.WARNING, this.Name
+         AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, this.Name
                , statusInformation, statusId, this));
       }
 
@@ -412,7 +410,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
          if(configurationStatus.ContainsStatus(statusId))
             return;
          
-         AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.ERROR, this.Name
+         AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, this.Name
                , statusInformation, statusId, this));
       }
       /// <summary>
@@ -434,7 +432,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       {        
          // Unlike AddStatusWarning this does not check for an existing id, so repeated calls can
          // add duplicate entries.
-         AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.WARNING, this.Name
+         AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, this.Name
                , statusInformation, statusId, this));
       }
 
@@ -446,7 +444,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       /// <param name="statusInformation">Status information to add.</param>
       public void AddStatusErrorInternal(int statusId, string statusInformation)
       {        
-         AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.ERROR, this.Name
+         AddConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, this.Name
                , statusInformation, statusId, this));
       }
 
@@ -474,10 +472,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
          // without a template the attribute is left as it was.
          if (malTemplate != null)
          {
-            base.SetAttribute( CALVETIX.IPEmotion.Model.Constants.XmlAttrVersionModel, malTemplate.MalDescription.VersionModel);
+            base.SetAttribute( CALVETIX.IPEmotion.Model.Const.XmlAttrVersionModel, malTemplate.MalDescription.VersionModel);
          }
 
-         XmlModelWriter writer = new XmlModelWriter(fileName, DocumentType.IPE_IPETBENCH_DEVICE_CONFIGURATION, CALVETIX.IPEmotion.Model.Constants.DocFormatVersionidInit);
+         XmlModelWriter writer = new XmlModelWriter(fileName, DocumentType.MalNode, CALVETIX.IPEmotion.Model.Const.DocFormatVersionidInit);
          writer.Write(this);
          writer.Close();
       }
@@ -591,7 +589,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
       public void ExportChild(string targetFileName)
       {
-         XmlModelWriter writer = new XmlModelWriter(targetFileName, DocumentType.IPE_IPETBENCH_DEVICE_CONFIGURATION, CALVETIX.IPEmotion.Model.Constants.DocFormatVersionidInit);
+         XmlModelWriter writer = new XmlModelWriter(targetFileName, DocumentType.MalNode, CALVETIX.IPEmotion.Model.Const.DocFormatVersionidInit);
          writer.Write(this);
          writer.Close();
       }
@@ -601,8 +599,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       /// <param name="message">Message to write.</param>
       public void TraceInformation(string message)
       {
-         IpeTrace.Trace(IpeTrace.Severity.INFORMATION,
-            IpeTrace.Filter.DIAGNOSTIC, "MAL", message);
+         IpeTrace.Trace(IpeTrace.Severity.Info,
+            IpeTrace.Filter.DEBUG, "MAL", message);
       }
       /// <summary>
       /// Call to announce the name of the current operation.

@@ -11,10 +11,7 @@ using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.IPEmotion.Acquisition.Base;
-using CALVETIX.IPEmotion.Acquisition.Model.Connector.Eth;
-using CALVETIX.IPEmotion.Acquisition.Model.Connector.Eth.Protocol.Xcp;
 using CALVETIX.IPEmotion.Model;
-using CALVETIX.IPEmotion.Acquisition.Model.Connector.Lin;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
 {
@@ -39,228 +36,225 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             switch (classType)
             {
                 // specific nodes/classes
-                case MalClassType.MAL_CONFIGURATION_CLASS_ID:
+                case MalClassType.MalConfiguration:
                 // All configuration variants map to the same MalConfiguration class.
-                case MalClassType.MAL_CONFIGURATION_ACQUISITION_CLASS_ID:
-                case MalClassType.MAL_CONFIGURATION_LOGGER_CLASS_ID:
-                case MalClassType.MAL_CONFIGURATION_EXTENDED_CLASS_ID:
                     return new MalConfiguration(idServer);
 
-                case MalClassType.MAL_SYSTEM_CLASS_ID:
+                case MalClassType.MalSystem:
                     return new MalSystem(idServer);
 
-                case MalClassType.MAL_SYSTEM_CLASS_CLASS_ID_ACQUISITION:
+                case MalClassType.MalSystemAcquisition:
                     return new MalSystemAcquisition(idServer);
 
-                case MalClassType.MAL_SYSTEM_CLASS_CLASS_ID_LOGGER:
+                case MalClassType.MalSystemLogger:
                     return new MalSystemLogger(idServer);
 
-                case MalClassType.MAL_SLOT_SYSTEM_CLASS_ID:
+                case MalClassType.MalSlot:
                     return new MalSlot(idServer);
 
-                case MalClassType.MAL_DEVICE_SYSTEM_CLASS_ID:
+                case MalClassType.MalDevice:
                     return new MalDevice(idServer);
 
-                case MalClassType.MAL_CONNECTOR_SYSTEM_CLASS_ID:
+                case MalClassType.MalConnector:
                     return new MalConnector(idServer);
 
-                case MalClassType.MAL_CONNECTOR_CAN_SYSTEM_CLASS_ID:
+                case MalClassType.MalConnectorCan:
                     return new MalConnectorCan(idServer);
 
-                case MalClassType.MAL_CONNECTOR_CAN_FD_SYSTEM_CLASS_ID:
+                case MalClassType.MalConnectorCanFd:
                     return new MalConnectorCanFd(idServer);
 
-                case MalClassType.MAL_CONNECTOR_LIN_SYSTEM_CLASS_ID:
+                case MalClassType.MalConnectorLin:
                     return new MalConnectorLin(idServer);
 
-                case MalClassType.MAL_CONNECTOR_K_LINE_SYSTEM_CLASS_ID:
+                case MalClassType.MalConnectorKLine:
                     return new MalConnectorKLine(idServer);
 
-                case MalClassType.MAL_CONNECTOR_ETH_SYSTEM_CLASS_ID:
+                case MalClassType.MalConnectorEth:
                     return new MalConnectorEth(idServer);
 
-                case MalClassType.MAL_CONNECTOR_FLEX_RAY_SYSTEM_CLASS_ID:
+                case MalClassType.MalConnectorFlexRay:
                     return new MalConnectorFlexRay(idServer);
 
-                case MalClassType.MAL_SERVICE_SYSTEM_CLASS_ID:
+                case MalClassType.MalService:
                     return new MalService(idServer);
 
-                case MalClassType.MAL_SERVICE_XCP_ON_ETHERNET_SYSTEM_CLASS_ID:
+                case MalClassType.MalServiceXcpOnEthernet:
                     return new MalServiceXcpOnEthernet(idServer);
 
-                case MalClassType.MAL_SERVICE_XCP_ON_ETHERNET_DISPLAY_SYSTEM_CLASS_ID:
+                case MalClassType.MalServiceXcpOnEthernetDisplay:
                     return new MalServiceXcpOnEthernetDisplay(idServer);
 
-                case MalClassType.MAL_MODULE_SYSTEM_CLASS_ID:
+                case MalClassType.MalModule:
                     return new MalModule(idServer);
 
-                case MalClassType.MAL_FEATURE_SYSTEM_CLASS_ID:
+                case MalClassType.MalFeature:
                     return new MalFeature(idServer);
 
-                case MalClassType.MAL_DAQLIST_SYSTEM_CLASS_ID:
+                case MalClassType.MalDaqList:
                     return new DaqList(idServer);
 
-                case MalClassType.MAL_DAQLIST_CCP_SYSTEM_CLASS_ID:
+                case MalClassType.MalDaqListCcp:
                     return new DaqListCcp(idServer);
 
-                case MalClassType.MAL_DAQLIST_XCP_SYSTEM_CLASS_ID:
+                case MalClassType.MalDaqListXcp:
                     return new DaqListXcp(idServer);
 
-                case MalClassType.MAL_DAQLIST_XCP_ON_CAN_SYSTEM_CLASS_ID:
+                case MalClassType.MalDaqListXcpCan:
                     return new DaqListXcpCan(idServer);
 
-                case MalClassType.MAL_DAQLIST_XCP_PREDEFINED_SYSTEM_CLASS_ID:
+                case MalClassType.MalDaqListXcpPredefined:
                     return new DaqListXcpPredefined(idServer);
 
-                case MalClassType.MAL_ODT_SYSTEM_CLASS_ID:
+                case MalClassType.MalOdt:
                     return new Odt(idServer);
 
-                case MalClassType.MAL_ODT_ENTRY_SYSTEM_CLASS_ID:
+                case MalClassType.MalOdtEntry:
                     return new OdtEntry(idServer);
 
-                case MalClassType.MAL_CALIBRATION_MESSAGE_CCP_CLASS_ID:
+                case MalClassType.MalCalibrationCcp:
                     return new CalibrationCcp(idServer);
 
-                case MalClassType.MAL_CALIBRATION_MESSAGE_XCP_CLASS_ID:
+                case MalClassType.MalCalibrationXcp:
                     return new CalibrationXcp(idServer);
 
-                case MalClassType.MAL_OPERATION_MODE_XCP_ON_CAN_CLASS_ID:
+                case MalClassType.MalTransmissionClassGmLan:
                     // This type is the only one constructed without the ID server.
                     return new TransmissionClassGmLan();
 
-                case MalClassType.MAL_PACKET_SYSTEM_CLASS_ID:
+                case MalClassType.MalPacket:
                     return new MalPacket(idServer);
 
-                case MalClassType.MAL_SIGNAL_SYSTEM_CLASS_ID:
+                case MalClassType.MalSignal:
                     return new Signal(idServer);
 
-                case MalClassType.MAL_SIGNAL_CANDB_SYSTEM_CLASS_ID:
+                case MalClassType.MalSignalCanDb:
                     return new SignalCanDb(idServer);
 
-                case MalClassType.MAL_SIGNAL_KWP_ON_CAN_SYSTEM_CLASS_ID:
+                case MalClassType.MalSignalKwpOnCan:
                     return new SignalKwpOnCan(idServer);
 
-                case MalClassType.MAL_SIGNAL_CCP_SYSTEM_CLASS_ID:
+                case MalClassType.MalSignalCcp:
                     return new SignalCcp(idServer);
 
-                case MalClassType.MAL_SIGNAL_XCP_SYSTEM_CLASS_ID:
+                case MalClassType.MalSignalXcp:
                     return new SignalXcp(idServer);
 
-                case MalClassType.MAL_SIGNAL_XCP_FX_SYSTEM_CLASS_ID:
+                case MalClassType.MalSignalXcpFx:
                     return new SignalXcpFx(idServer);
 
-                case MalClassType.MAL_SIGNAL_UDS_SYSTEM_CLASS_ID:
+                case MalClassType.MalSignalUds:
                     return new SignalUds(idServer);
 
-                case MalClassType.MAL_SIGNAL_FLEXRAY_SYSTEM_CLASS_ID:
+                case MalClassType.MalSignalFlexRay:
                     return new SignalFlexRay(idServer);
 
-                case MalClassType.MAL_SIGNAL_J1939_SYSTEM_CLASS_ID:
+                case MalClassType.MalSignalJ1939:
                     return new SignalJ1939(idServer);
 
-                case MalClassType.MAL_SIGNAL_J1939_DIAGNOSTIC_STATUS_SYSTEM_CLASS_ID:
+                case MalClassType.MalSignalJ1939DiagnosticStatus:
                     return new SignalJ1939DiagnosticStatus(idServer);
 
-                case MalClassType.MAL_SIGNAL_J1939_DIAGNOSTIC_FMI_SYSTEM_CLASS_ID:
+                case MalClassType.MalSignalJ1939DiagnosticFmi:
                     return new SignalJ1939DiagnosticFmi(idServer);
 
-                case MalClassType.MAL_SIGNAL_J1939_DIAGNOSTIC_OC_SYSTEM_CLASS_ID:
+                case MalClassType.MalSignalJ1939DiagnosticOc:
                     return new SignalJ1939DiagnosticOc(idServer);
 
-                case MalClassType.MAL_SIGNAL_GM_LAN_CLASS_ID:
+                case MalClassType.MalSignalGmLan:
                     return new SignalGmLan(idServer);
 
-                case MalClassType.MAL_CHANNEL_LIST_SYSTEM_CLASS_ID:
+                case MalClassType.MalChannelLinkContainer:
                     return new MalChannelLinkContainer(idServer);
 
-                case MalClassType.MAL_CHANNEL_LINK_SYSTEM_CLASS_ID:
+                case MalClassType.MalChannelLink:
                     return new MalChannelLink(idServer);
 
-                case MalClassType.MAL_ECU_CONFIGURATION_CLASS_ID:
+                case MalClassType.MalEcuConfiguration:
                     return new EcuConfiguration(idServer);
 
-                case MalClassType.MAL_ECU_SYSTEM_CLASS_ID:
+                case MalClassType.MalEcu:
                     return new Ecu(idServer);
 
-                case MalClassType.MAL_PROTOCOL_CLASS_ID:
+                case MalClassType.MalProtocol:
                     return new Protocol(idServer);
 
-                case MalClassType.MAL_PROTOCOL_FREERUNNING_SYSTEM_CLASS_ID:
+                case MalClassType.MalProtocolFreerunning:
                     return new ProtocolFreerunning(idServer);
 
-                case MalClassType.MAL_PROTOCOL_KWP_ON_CAN_SYSTEM_CLASS_ID:
+                case MalClassType.MalProtocolKwpOnCan:
                     return new ProtocolKwpOnCan(idServer);
 
-                case MalClassType.MAL_PROTOCOL_CCP_SYSTEM_CLASS_ID:
+                case MalClassType.MalProtocolCcp:
                     return new ProtocolCcp(idServer);
 
-                case MalClassType.MAL_PROTOCOL_LIN_SYSTEM_CLASS_ID:
+                case MalClassType.MalProtocolLin:
                     return new ProtocolLin(idServer);
 
-                case MalClassType.MAL_PROTOCOL_J1939_SYSTEM_CLASS_ID:
+                case MalClassType.MalProtocolJ1939:
                     return new ProtocolJ1939(idServer);
 
-                case MalClassType.MAL_PROTOCOL_GM_LAN_CLASS_ID:
+                case MalClassType.MalProtocolGmLan:
                     return new ProtocolGmLan(idServer);
 
-                case MalClassType.MAL_MESSAGE_LIST_CAN_DB_SYSTEM_CLASS_ID:
+                case MalClassType.MalMessageListCanDb:
                     return new MessageListCanDb(idServer);
 
-                case MalClassType.MAL_MESSAGE_CAN_DB_SYSTEM_CLASS_ID:
+                case MalClassType.MalMessageCanDb:
                     return new MessageCanDb(idServer);
 
-                case MalClassType.MAL_MESSAGE_CAN_DB_MASKED_SYSTEM_CLASS_ID:
+                case MalClassType.MalMessageCanDbMasked:
                     return new MessageCanDbMasked(idServer);
 
-                case MalClassType.MAL_MESSAGE_FLEX_RAY_SYSTEM_CLASS_ID:
+                case MalClassType.MalFrameFlexRay:
                     return new FrameFlexRay(idServer);
 
-                case MalClassType.MAL_MESSAGE_J1939_SYSTEM_CLASS_ID:
+                case MalClassType.MalMessageJ1939:
                     return new MessageJ1939(idServer);
 
-                case MalClassType.MAL_MESSAGE_J1939_DIAGNOSTIC_SYSTEM_CLASS_ID:
+                case MalClassType.MalMessageJ1939Diagnostic:
                     return new MessageJ1939Diagnostic(idServer);
 
-                case MalClassType.MAL_PROTOCOL_XCP_SYSTEM_CLASS_ID:
+                case MalClassType.MalProtocolXcp:
                     return new ProtocolXcp(idServer);
 
-                case MalClassType.MAL_PROTOCOL_XCP_ON_CAN_SYSTEM_CLASS_ID:
+                case MalClassType.MalProtocolXcpCan:
                     return new ProtocolXcpCan(idServer);
 
-                case MalClassType.MAL_PROTOCOL_XCP_ON_UDP_SYSTEM_CLASS_ID:
+                case MalClassType.MalProtocolXcpUdp:
                     return new ProtocolXcpUdp(idServer);
 
-                case MalClassType.MAL_PROTOCOL_XCP_ON_TCP_SYSTEM_CLASS_ID:
+                case MalClassType.MalProtocolXcpTcp:
                     return new ProtocolXcpTcp(idServer);
 
-                case MalClassType.MAL_PROTOCOL_XCP_ON_TCP_FX_SYSTEM_CLASS_ID:
+                case MalClassType.MalProtocolXcpTcpFx:
                     return new ProtocolXcpTcpFx(idServer);
 
-                case MalClassType.MAL_PROTOCOL_XCP_ON_FLEX_RAY_SYSTEM_CLASS_ID:
+                case MalClassType.MalProtocolXcpFlexRay:
                     return new ProtocolXcpFlexRay(idServer);
 
-                case MalClassType.MAL_PROTOCOL_UDS_SYSTEM_CLASS_ID:
+                case MalClassType.MalProtocolUds:
                     return new ProtocolUds(idServer);
 
-                case MalClassType.MAL_PROTOCOL_FLEXRAY_SYSTEM_CLASS_ID:
+                case MalClassType.MalProtocolFlexRay:
                     return new ProtocolFlexRay(idServer);
 
-                case MalClassType.MAL_DIAGNOSTICS_UNIT_SYSTEM_CLASS_ID:
+                case MalClassType.MalDiagnosticUnit:
                     return new DiagnosticUnit(idServer);
 
-                case MalClassType.MAL_DIAGNOSTICS_SEQUENCE_SYSTEM_CLASS_ID:
+                case MalClassType.MalDiagnosticJobSequence:
                     return new DiagnosticJobSequence(idServer);
 
-                case MalClassType.MAL_DIAGNOSTICS_JOB_SYSTEM_CLASS_ID:
+                case MalClassType.MalDiagnosticJob:
                     return new DiagnosticJob(idServer);
 
-                case MalClassType.MAL_DIAGNOSTICS_JOB_PARAMETER_SYSTEM_CLASS_ID:
+                case MalClassType.MalDiagnosticJobParameter:
                     return new DiagnosticJobParameter(idServer);
 
-                case MalClassType.MAL_PROJECT_SETTINGS_CLASS_ID:
+                case MalClassType.MalProjectSettings:
                     return new MalProjectSettings(idServer);
 
-                case MalClassType.MAL_PROJECT_PARAMETER_CLASS_ID:
+                case MalClassType.MalProjectParameter:
                     return new MalProjectParameter(idServer);
 
                 // Unknown or unsupported class types fall through to return null rather than
@@ -306,7 +300,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                         // PropertyTarget is a flag set; a property is listed only when it shares
                         // at least one flag with the requested target.
-                        if ((ipemalAtt.PropertyTarget & target) == MalPropertyTarget.None)
+                        if ((ipemalAtt.PropertyTarget & target) == MalPropertyTarget.Nothing)
                         {
                             continue;
                         }
@@ -586,12 +580,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // only if the field still holds the snapshot; otherwise retry against the value
                 // that won. Delegates are immutable, so a concurrent add or remove is never lost
                 // this way.
-                MalNodeDeletionEventHandler priorHandler = ag;
+                MalNodeDeletionEventHandler priorHandler = malNodeDeletionEventHandler;
                 MalNodeDeletionEventHandler newHandler =
                     (MalNodeDeletionEventHandler)Delegate.Combine(priorHandler, value);
                 MalNodeDeletionEventHandler origHandler =
                     System.Threading.Interlocked.CompareExchange(
-                        ref ag, newHandler, priorHandler);
+                        ref malNodeDeletionEventHandler, newHandler, priorHandler);
 
                 // Reference comparison on purpose: a different delegate instance means another
                 // thread changed the field in between, even if it holds equal targets.
@@ -602,7 +596,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         (MalNodeDeletionEventHandler)Delegate.Combine(origHandler, value);
                     origHandler =
                         System.Threading.Interlocked.CompareExchange(
-                            ref ag, newHandler, priorHandler);
+                            ref malNodeDeletionEventHandler, newHandler, priorHandler);
                 }
             }
 
@@ -610,12 +604,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // Same compare-and-swap loop as the add accessor, using Delegate.Remove; removing
                 // a handler that is not subscribed leaves the list unchanged.
-                MalNodeDeletionEventHandler priorHandler = ag;
+                MalNodeDeletionEventHandler priorHandler = malNodeDeletionEventHandler;
                 MalNodeDeletionEventHandler newHandler =
                     (MalNodeDeletionEventHandler)Delegate.Remove(priorHandler, value);
                 MalNodeDeletionEventHandler origHandler =
                     System.Threading.Interlocked.CompareExchange(
-                        ref ag, newHandler, priorHandler);
+                        ref malNodeDeletionEventHandler, newHandler, priorHandler);
 
                 while ((object)origHandler != (object)priorHandler)
                 {
@@ -624,7 +618,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         (MalNodeDeletionEventHandler)Delegate.Remove(origHandler, value);
                     origHandler =
                         System.Threading.Interlocked.CompareExchange(
-                            ref ag, newHandler, priorHandler);
+                            ref malNodeDeletionEventHandler, newHandler, priorHandler);
                 }
             }
         }
@@ -691,7 +685,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             // With no listener subscribed there is no node-specific veto, so the structural checks
             // above decide alone.
-            if (null == ag)
+            if (null == malNodeDeletionEventHandler)
             {
                 return true;
             }
@@ -699,18 +693,18 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // the special test of the node
             try
             {
-                // Each listener can clear Allowed; since the multicast delegate shares one args
+                // Each listener can set CancelDeletion; since the multicast delegate shares one args
                 // object, the final value reflects all listeners that ran.
                 MalNodeDeletionEventArgs args = new MalNodeDeletionEventArgs();
-                ag(this, args);
-                return args.Allowed;
+                malNodeDeletionEventHandler(this, args);
+                return !args.CancelDeletion;
             }
             catch (Exception ex)
             {
                 // A throwing listener counts as a veto, so an error during the check never lets a
                 // node be deleted.
                 IpeTrace.Trace(IpeTrace.Severity.Error,
-                    IpeTrace.Filter.General,
+                    IpeTrace.Filter.Base,
                     "MAL",
                     "CanDelete {0}: {1}",
                     Name, ex.ToString());
@@ -899,7 +893,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     // If the validation method cannot be called or throws, the error is traced and
                     // the change is treated as suitable.
                     IpeTrace.Trace(IpeTrace.Severity.Error,
-                        IpeTrace.Filter.General,
+                        IpeTrace.Filter.Base,
                         "MAL",
                         "{0}: ChangeComponentValidationn {1}: {2}",
                         Name,

@@ -46,7 +46,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             // Settings are copied from the old child, and FinishPaste must follow EditPaste before
             // the node is selected or notified.
-            newChildNode.EditPaste(oldChildNode);
+            newChildNode.EditPaste(oldChildNode, -1);
             newChildNode.FinishPaste();
             newChildNode.Selected = true;
 
@@ -69,7 +69,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception e)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Internal,
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base,
                     "MAL", "{0}: DoChangeComponent {1}: {2}",
                     new object[] { Name, notification, e.Message });
             }
@@ -126,7 +126,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
 
             // assign the channels to the new system
-            newChild.EditPaste(node);
+            newChild.EditPaste(node, -1);
 
             // create a link from the new system channel to our channel
             newChild.SetLinkedNode(channel);
@@ -241,7 +241,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             try
             {
                 XmlModelReader xr = new XmlModelReader(fileName,
-                    Authorization.Variant | Authorization.Field | Authorization.ID);
+                    393728);
                 MalNode defaultNode = (MalNode)xr.Read(AcquisitionConfiguration.Factory);
 
                 // call MalTemplate.PostImport, MalTemplate.RtImport
@@ -251,7 +251,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             catch (Exception e)
             {
                 IpeTrace.Trace(IpeTrace.Severity.Error,
-                    IpeTrace.Filter.Internal, "CONFIGURATION",
+                    IpeTrace.Filter.Base, "CONFIGURATION",
                     "CreateFromDefault {0}: {1}", new object[] { Name, e.ToString() });
             }
             // Any read or import failure is traced, and null is returned just as for a missing
@@ -269,7 +269,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             try
             {
                 XmlModelReader xr = new XmlModelReader(fileName,
-                    Authorization.Variant | Authorization.Field | Authorization.ID);
+                    393728);
                 MalNode defaultNode = (MalNode)xr.Read(AcquisitionConfiguration.Factory);
                 List<string> keyList = GetParameterList();
                 // Only parameters this node declares are taken from the default file. The rest of
@@ -287,7 +287,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             catch (Exception e)
             {
                 IpeTrace.Trace(IpeTrace.Severity.Error,
-                    IpeTrace.Filter.Internal, "CONFIGURATION",
+                    IpeTrace.Filter.Base, "CONFIGURATION",
                     "ConfigureFromDefault {0}: {1}", new object[] { Name, e.ToString() });
             }
         }
@@ -320,7 +320,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // to hold pool formulas.
             foreach (MalTemplateChild templateChild in templateChildList)
             {
-                if ((templateChild.Template.Options & MalTemplateOptions.CanExportFormula) != 0)
+                if ((templateChild.Template.Options & TemplateOptions.FormulaOwner) != 0)
                 {
                     return templateChild;
                 }
@@ -351,7 +351,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public bool CanAddToChannelPool()
         {
             return malTemplate != null &&
-                (malTemplate.Options & MalTemplateOptions.CanExportFormula) != 0;
+                (malTemplate.Options & TemplateOptions.FormulaOwner) != 0;
         }
 
         public void CreateFormulaFromPool(ChannelFormula formula, bool replaceFormula)
@@ -414,7 +414,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             catch (Exception e)
             {
                 IpeTrace.Trace(IpeTrace.Severity.Error,
-                    IpeTrace.Filter.Internal, "CONFIGURATION",
+                    IpeTrace.Filter.Base, "CONFIGURATION",
                     "SetFormulaFromPool {0}: {1}", new object[] { ownerNode.Name, e.ToString() });
             }
 
@@ -432,7 +432,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     catch (Exception e)
                     {
                         IpeTrace.Trace(IpeTrace.Severity.Error,
-                        IpeTrace.Filter.Internal, "CONFIGURATION",
+                        IpeTrace.Filter.Base, "CONFIGURATION",
                         "SetFormulaNameFromPool {0}: {1}", new object[] { ownerNode.Name, e.ToString() });
                     }
                     channel.Comment = formula.Comment;
@@ -447,7 +447,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             catch (Exception e)
             {
                 IpeTrace.Trace(IpeTrace.Severity.Error,
-                    IpeTrace.Filter.Internal, "CONFIGURATION",
+                    IpeTrace.Filter.Base, "CONFIGURATION",
                     "SetFormulaFromPool {0}: {1}", new object[] { ownerNode.Name, e.ToString() });
             }
         }
@@ -467,7 +467,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             catch (Exception e)
             {
                 IpeTrace.Trace(IpeTrace.Severity.Error,
-                    IpeTrace.Filter.Internal, "CONFIGURATION",
+                    IpeTrace.Filter.Base, "CONFIGURATION",
                     "AddFormulaToPool {0}: {1}", new object[] { Name, e.ToString() });
             }
             return string.Empty;
@@ -476,7 +476,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         #region Sample rate
 
-        [MalPropertyPublicCaption(MalPropertyTarget.TranslatableText, "SampleRate")]
+        [MalPropertyPublicCaption(MalPropertyTarget.Internal, "SampleRate")]
         public string SampleRateCaption
         {
             get
@@ -984,7 +984,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     // the script file
                     file = malTemplate.MalDescription.FindFile(function.Notification);
                     ((IProgramExecutor)Configuration.ApplicationData).RunProgram(file, string.Empty,
-                        ProgramType.MalFunction, ProgramMode.Normal);
+                        ProgramType.Script, ProgramMode.Synchron);
                 }
                 else
                 {

@@ -196,7 +196,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 		}
 
-		public IMalTestNode AddSubSystem(string subSystemType)
+		public IMalTestNode AddSubSystem(string subSystemType, IMalTestChannel linkedChannel = null)
 		{
 			if (malTemplate == null)
 			{
@@ -222,14 +222,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 			if (newTemplChild == null)
 			{
-				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.PostFileLoad, "MAL", "MalNode {0}: CreateSubSystem {1} invalid", Name, subSystemType);
+				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL", "MalNode {0}: CreateSubSystem {1} invalid", Name, subSystemType);
 				return null;
 			}
 
 			int addable = CanAddSubSystem(newTemplChild);
 			if (addable < 1)
 			{
-				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.PostFileLoad, "MAL", "MalNode {0}: CreateSubSystem {1} not addable", Name, subSystemType);
+				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL", "MalNode {0}: CreateSubSystem {1} not addable", Name, subSystemType);
 				return null;
 			}
 
@@ -353,7 +353,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			MalTemplate newMalTemplate = pnode.MalTemplate.FindChild(newTypeName);
 			if (newMalTemplate == null)
 			{
-				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.PostFileLoad, "MAL", "MalNode {0}: ChangeType {1} invalid", Name, newTypeName);
+				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL", "MalNode {0}: ChangeType {1} invalid", Name, newTypeName);
 				return null;
 			}
 
@@ -526,7 +526,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			return parameter.GetFormattedValue(GetParameter(parameterName));
 		}
 
-		[MalPropertyPublicString(-1)]
+		[MalPropertyPublicString(MalPropertyTarget.All)]
 		public override string Name
 		{
 			get
@@ -593,7 +593,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 		}
 
-		[MalPropertyPublicBoolean(-1)]
+		[MalPropertyPublicBoolean(MalPropertyTarget.All)]
 		[MalUiConditionPropertyBoolean]
 		public override bool Active
 		{
@@ -806,11 +806,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			uint executionResult;
 			try
 			{
-				IpeTrace.Trace(IpeTrace.Severity.Debug, IpeTrace.Filter.Command, "MAL-POOL", "{0}-Command: {1}", Name, commandName);
+				IpeTrace.Trace(IpeTrace.Severity.Debug, IpeTrace.Filter.Base, "MAL-POOL", "{0}-Command: {1}", Name, commandName);
 
 				if (malTemplate == null)
 				{
-					IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Command, "MAL-POOL", "{0}-Command {1} not available", Name, commandName);
+					IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL-POOL", "{0}-Command {1} not available", Name, commandName);
 
 					executionResult = 0x80004005;
 				}
@@ -821,7 +821,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					{
 						if (Configuration == null)
 						{
-							IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Command, "MAL-POOL", "{0}-Command {1} no configuration", Name, commandName);
+							IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL-POOL", "{0}-Command {1} no configuration", Name, commandName);
 							throw new InvalidOperationException();
 						}
 
@@ -829,20 +829,20 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 						if (running && (!(command.Acquisition)))
 						{
-							IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Command, "MAL-POOL", "{0}-Command {1} not allowed in mode acquisition", Name, commandName);
+							IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL-POOL", "{0}-Command {1} not allowed in mode acquisition", Name, commandName);
 							throw new InvalidOperationException();
 						}
 
 						if ((!running) && (!(command.Configuration)))
 						{
-							IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Command, "MAL-POOL", "{0}-Command {1} not allowed in mode configuration", Name, commandName);
+							IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL-POOL", "{0}-Command {1} not allowed in mode configuration", Name, commandName);
 							throw new InvalidOperationException();
 						}
 
 						string message = ValidateCommand(command, data);
 						if (!String.IsNullOrEmpty(message))
 						{
-							IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Command, "MAL-POOL", "{0}-Command {1} not valid:{2}", Name, commandName, message);
+							IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL-POOL", "{0}-Command {1} not valid:{2}", Name, commandName, message);
 							throw new InvalidOperationException();
 						}
 
@@ -853,7 +853,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 						}
 						else
 						{
-							IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Command, "MAL-POOL", "{0}-Command {1} error: {2}", Name, commandName, executionResult);
+							IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL-POOL", "{0}-Command {1} error: {2}", Name, commandName, executionResult);
 						}
 
 						object[] parameters ={ commandName, dataSize, data };
@@ -861,7 +861,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					}
 					else
 					{
-						IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Command, "MAL-POOL", "{0}-Command {1} not found", Name, commandName);
+						IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL-POOL", "{0}-Command {1} not found", Name, commandName);
 
 						executionResult = 0x80004005;
 					}
@@ -871,7 +871,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			{
 				executionResult = (uint)0x80004005;
 
-				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Command, "MAL-POOL", "{0}-Command {1} exception: {2}", Name, commandName, ex.ToString());
+				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL-POOL", "{0}-Command {1} exception: {2}", Name, commandName, ex.ToString());
 			}
 
 			if (executionResult != 0)
@@ -1083,5 +1083,21 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		}
 
 		#endregion convenience methods
+
+		public IMalTestNode GetFirstChildTestNodeOfType(string typeName, bool withDescandant)
+		{
+			return GetChildTestNodeListOfType(typeName, withDescandant).FirstOrDefault();
+		}
+
+		/// <summary>
+		/// Exports through the template's external format of the given type; null when the node has none.
+		/// </summary>
+		public string DoExportToCanDb(string fileName, string typeName, double baudRate)
+		{
+			MalExternalFormat format;
+			if (malTemplate == null || malTemplate.ExternalFormatMap == null || !malTemplate.ExternalFormatMap.TryGetValue(typeName, out format))
+				return null;
+			return DoExport(format, fileName);
+		}
 	}
 }

@@ -150,9 +150,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // The byte order comes from IsMotorola alone, separately from the Motorola/Intel
                 // choice made through DataType below.
                 if (channel.Signal.IsMotorola)
-                    byteOrder = CALVETIX.Export.CanDB.ByteOrder.Motorola;
+                    byteOrder = CALVETIX.Export.CanDB.ByteOrder.MOTOROLA;
                 else
-                    byteOrder = CALVETIX.Export.CanDB.ByteOrder.Intel;
+                    byteOrder = CALVETIX.Export.CanDB.ByteOrder.INTEL;
 
                 // The range carries physical (scaled) limits, not raw bit values.
                 CALVETIX.Export.CanDB.Range dataRange = new CALVETIX.Export.CanDB.Range();
@@ -162,43 +162,29 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // Starts signed. Only the unsigned cases below clear it, so isSigned and dataType
                 // are set together per case.
                 bool isSigned = true;
-                CALVETIX.Export.CanDB.DataType dataType = CALVETIX.Export.CanDB.DataType.MOTUINT;
+                CALVETIX.Export.CanDB.DataType dataType = CALVETIX.Export.CanDB.DataType.UINT32;
 
                 switch (channel.Signal.DataType)
                 {
-                    case CALVETIX.Shared.Types.DataType.DT_SIGNED:
-                        dataType = CALVETIX.Export.CanDB.DataType.INT;
+                    case CALVETIX.Shared.Types.DataType.INT32:
+                        dataType = CALVETIX.Export.CanDB.DataType.INT32;
                         break;
-                    case CALVETIX.Shared.Types.DataType.DT_UNSIGNED:
+                    case CALVETIX.Shared.Types.DataType.U_INT32:
                         isSigned = false;
-                        dataType = CALVETIX.Export.CanDB.DataType.UINT;
+                        dataType = CALVETIX.Export.CanDB.DataType.UINT32;
                         break;
-                    case CALVETIX.Shared.Types.DataType.DT_MOTOROLA:
-                        dataType = CALVETIX.Export.CanDB.DataType.MOTINT;
-                        break;
-                    case CALVETIX.Shared.Types.DataType.DT_MOTOROLA_UNS:
-                        isSigned = false;
-                        dataType = CALVETIX.Export.CanDB.DataType.MOTUINT;
-                        break;
-                    case CALVETIX.Shared.Types.DataType.DT_INTEL64:
+                    case CALVETIX.Shared.Types.DataType.INT64:
                         dataType = CALVETIX.Export.CanDB.DataType.INT64;
                         break;
-                    case CALVETIX.Shared.Types.DataType.DT_INTEL64_UNS:
+                    case CALVETIX.Shared.Types.DataType.U_INT64:
                         isSigned = false;
                         dataType = CALVETIX.Export.CanDB.DataType.UINT64;
                         break;
-                    case CALVETIX.Shared.Types.DataType.DT_MOTOROLA64:
-                        dataType = CALVETIX.Export.CanDB.DataType.MOTINT64;
+                    case CALVETIX.Shared.Types.DataType.FLOAT32:
+                        dataType = CALVETIX.Export.CanDB.DataType.IEEEFLOAT32;
                         break;
-                    case CALVETIX.Shared.Types.DataType.DT_MOTOROLA64_UNS:
-                        isSigned = false;
-                        dataType = CALVETIX.Export.CanDB.DataType.MOTUINT64;
-                        break;
-                    case CALVETIX.Shared.Types.DataType.DT_FLOAT32:
-                        dataType = CALVETIX.Export.CanDB.DataType.FLOAT;
-                        break;
-                    case CALVETIX.Shared.Types.DataType.DT_FLOAT64:
-                        dataType = CALVETIX.Export.CanDB.DataType.DOUBLE;
+                    case CALVETIX.Shared.Types.DataType.FLOAT64:
+                        dataType = CALVETIX.Export.CanDB.DataType.IEEEFLOAT64;
                         break;
                 }
 
@@ -507,6 +493,25 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 Signal.Unit = value;
             }
         }
+
+        #endregion
+
+        #region forwarded to Signal
+
+        public string SendConditions { get { return Signal.SendConditions; } set { Signal.SendConditions = value; } }
+        public int UpdateBitPosition { get { return Signal.UpdateBitPosition; } set { Signal.UpdateBitPosition = value; } }
+        public string DisplayIdentifier { get { return Signal.DisplayIdentifier; } set { Signal.DisplayIdentifier = value; } }
+        public bool Cyclic { get { return Signal.Cyclic; } set { Signal.Cyclic = value; } }
+        public byte[] InitialValue { get { return Signal.InitialValue; } set { Signal.InitialValue = value; } }
+        public bool UseInitialValue { get { return Signal.UseInitialValue; } set { Signal.UseInitialValue = value; } }
+        public string CompuMethod { get { return Signal.CompuMethod; } set { Signal.CompuMethod = value; } }
+        public string MultiplexerSignalKey { get { return Signal.MultiplexerSignalKey; } set { Signal.MultiplexerSignalKey = value; } }
+        public int MultiplexerStartBit { get { return Signal.MultiplexerStartBit; } set { Signal.MultiplexerStartBit = value; } }
+        public int MultiplexerBitCount { get { return Signal.MultiplexerBitCount; } set { Signal.MultiplexerBitCount = value; } }
+        public CALVETIX.Shared.Types.ByteOrder MultiplexerByteOrder { get { return Signal.MultiplexerByteOrder; } set { Signal.MultiplexerByteOrder = value; } }
+        public IList<uint> MultiplexerValues { get { return Signal.MultiplexerValues; } }
+        public void AddMultiplexerValue(uint value) { Signal.AddMultiplexerValue(value); }
+        public void RemoveMultiplexerValue(uint value) { Signal.RemoveMultiplexerValue(value); }
 
         #endregion
     }

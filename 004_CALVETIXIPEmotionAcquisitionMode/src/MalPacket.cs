@@ -87,7 +87,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 ScriptLanguage lang = ScriptRecorder.Language;
                 switch (lang)
                 {
-                    case ScriptLanguage.Vb:
+                    case ScriptLanguage.VBScript:
                         hier = ((IMacroRecording)parent).HierarchieToScriptCode();
                         if (hier.Length > 0)
                             hier += ".Channels.Item(" + index + ")";
@@ -126,6 +126,18 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     return base.CommandToVBScriptCode(command, parameter, hier);
             }
             return scriptCode;
+        }
+
+        /// <summary>
+        /// Takes the sensor range and unit as the physical ones; with checkIfUnitExists only while the
+        /// packet has no physical unit of its own.
+        /// </summary>
+        public void SetPhysicalRangeFromSensorRange(bool checkIfUnitExists)
+        {
+            if (checkIfUnitExists && HasValue(PARAMETER_PHYSICAL_UNIT))
+                return;
+            SetPhysicalRange(SensorMin, SensorMax);
+            PhysicalUnit = SensorUnit;
         }
     }
 }

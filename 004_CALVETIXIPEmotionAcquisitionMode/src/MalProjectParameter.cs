@@ -56,7 +56,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public override GroupType GetGroup()
         {
-            return GroupType.PROJECT_PARAMETER;
+            return GroupType.ProjectParameter;
         }
 
         public override string Name
@@ -73,7 +73,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     return;
 
                 // For other types the key stays fixed and only the displayed name changes.
-                if (ParameterType == ProjectParameterType.USER_INPUT)
+                if (ParameterType == ProjectParameterType.User)
                 {
                     MalProjectSettings projectSettingsNode = parent as MalProjectSettings;
 
@@ -99,7 +99,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public override bool CanPaste(GroupType group)
         {
-            return  group == GroupType.PROJECT_PARAMETER;
+            return  group == GroupType.ProjectParameter;
         }
 
         /// <summary>
@@ -114,7 +114,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             try
             {
-                if (ParameterType == ProjectParameterType.USER_INPUT)
+                if (ParameterType == ProjectParameterType.User)
                 {
                     // A name collision is reported as status information and the paste goes on
                     // with the remaining settings under the old name.
@@ -127,7 +127,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     {
                         AddStatusInformation(string.Format(Resources.VALUE_NOT_AVAILABALE, Resources.NAME));
                         
-                        IpeTrace.Trace(IpeTrace.Severity.MajorError, IpeTrace.Filter.Error, IpeTrace.Area.CONFIGURATION, "Paste-ParameterName {0}: {1}", Name, ex.ToString());
+                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Error, "CONFIGURATION", "Paste-ParameterName {0}: {1}", Name, ex.ToString());
                     }
 
                     // Written straight to storage, so no validation, script recording or node
@@ -159,7 +159,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch(Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.MajorError, IpeTrace.Filter.Error, IpeTrace.Area.CONFIGURATION, "Paste-ProjectParameter {0}: {1}", Name, ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Error, "CONFIGURATION", "Paste-ProjectParameter {0}: {1}", Name, ex.ToString());
             }
         }
 
@@ -171,7 +171,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override bool CanDelete()
         {
             // Only user input parameters can be deleted, or any parameter in error state.
-            return (ConfigurationStatusType == StatusType.ERROR) || (ParameterType == ProjectParameterType.USER_INPUT);
+            return (ConfigurationStatusType == StatusType.STATUS_ERROR) || (ParameterType == ProjectParameterType.User);
         }
 
         /// <summary>
@@ -226,7 +226,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         /// <summary>The instance name as string known to the API.</summary>
         /// <remarks>Overridden to return the parameter key.</remarks>
-        [MalPropertyPublicString(MalPropertyTarget.IMalProjectParameter)]
+        [MalPropertyPublicString(MalPropertyTarget.External)]
         public override string Reference
         {
             get
@@ -236,7 +236,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
 
         /// <summary>The unique key of the project parameter.</summary>
-        [MalPropertyPublicString]
+        [MalPropertyPublicString(MalPropertyTarget.All)]
         public string ParameterKey
         {
             get
@@ -255,7 +255,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
 
         /// <summary>The value of the project parameter.</summary>
-        [MalPropertyPublicString]
+        [MalPropertyPublicString(MalPropertyTarget.All)]
         public string ParameterValue
         {
             get
@@ -331,7 +331,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get
             {
                 // An absent type reads as user input.
-                return (ProjectParameterType)GetValue(PARAMETER_TYPE, ProjectParameterType.USER_INPUT);
+                return (ProjectParameterType)GetValue(PARAMETER_TYPE, ProjectParameterType.User);
             }
             set
             {
@@ -350,9 +350,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             // The two dyno types are hidden unless they carry an error or warning, so problems on
             // them stay visible.
-            return  (ParameterType != ProjectParameterType.DYNO_POS && ParameterType != ProjectParameterType.DYNO_RPM_UNIT)
+            return  (ParameterType != ProjectParameterType.NoEdit && ParameterType != ProjectParameterType.NoEdit)
                     || 
-                    (ConfigurationStatusType == StatusType.ERROR || ConfigurationStatusType == StatusType.WARNING);
+                    (ConfigurationStatusType == StatusType.STATUS_ERROR || ConfigurationStatusType == StatusType.STATUS_WARNING);
         }
 
         /// <summary>The project parameter type is empty or something else.</summary>
@@ -360,7 +360,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return ParameterType == ProjectParameterType.EMPTY;
+                return ParameterType == ProjectParameterType.Optional;
             }
         }
 
@@ -368,7 +368,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                if (ParameterType == ProjectParameterType.KSD_INPUT || ParameterType == ProjectParameterType.DYNAMIC)
+                if (ParameterType == ProjectParameterType.NotEmpty || ParameterType == ProjectParameterType.Auto)
                     return true;
    
                 return false;
@@ -379,7 +379,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                if (ParameterType == ProjectParameterType.DYNAMIC)
+                if (ParameterType == ProjectParameterType.Auto)
                     return true;
    
                 return false;
@@ -642,7 +642,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             SetOrAddValue(PARAMETER_KEY, templateParameter.ParameterKey);
 
-            ProjectParameterType parameterType = templateParameter.ParameterType;
+            ProjectParameterType parameterType = (ProjectParameterType)templateParameter.ParameterType;
             SetOrAddValue(PARAMETER_TYPE, (int)parameterType);
 
             ParameterName = templateParameter.ParameterName;
@@ -785,7 +785,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                 switch (ScriptRecorder.Language)
                 {
-                    case ScriptLanguage.LUA:
+                    case ScriptLanguage.VBScript:
                         scriptCode = ((IMacroRecording)parent).HierarchieToScriptCode();
                         // When the parent yields no code, none is produced here either; languages
                         // other than Lua give an empty string.

@@ -6,7 +6,6 @@ using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
 using CALVETIX.IPEmotion.Base;
 using CALVETIX.IPEmotion.Model;
-using CALVETIX.IPEmotion.Base.Undo;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
@@ -135,7 +134,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		/// <returns> Gruppe der einzufuegenden Knoten. </returns>
 		public override GroupType GetGroup()
 		{
-			return GroupType.Param_Active_Config;
+			return GroupType.ProjectSettings;
 		}
 
 		/// <summary>
@@ -145,7 +144,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		/// <returns> <c>true</c>, falls man die Gruppe beruecksichtigen sollte. </returns>
 		public override bool CanPaste(GroupType group)
 		{
-			return group == GroupType.Param_Active_Config;
+			return group == GroupType.ProjectSettings;
 		}
 
 		/// <summary>
@@ -182,7 +181,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			{
 				// A failed path check is only traced, so a paste never aborts on file system
 				// errors.
-				IpeTrace.Trace(IpeTrace.Severity.Report, IpeTrace.Filter.Utils, "CONFIGURATION", "Paste-ProjectSettings {0}: {1}", Name, ex.ToString());
+				IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-ProjectSettings {0}: {1}", Name, ex.ToString());
 			}
 		}
 
@@ -404,7 +403,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				// On a read error both lists are cleared, so no half-loaded template stays in use.
 				templateProjectParameters.Clear();
 				templateTableList.Clear();
-				IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Utils, "IO", "LoadTemplates:" + ex.Message);
+				IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "IO", "LoadTemplates:" + ex.Message);
 			}
 		}
 
@@ -428,7 +427,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					}
 					else
 					{
-						IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Utils, "CONFIGURATION", "SyncProjectParameter-DuplicateKey {0}: {1}", Name, projectParameter.ParameterKey);
+						IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "SyncProjectParameter-DuplicateKey {0}: {1}", Name, projectParameter.ParameterKey);
 					}
 				}
 
@@ -476,7 +475,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     // Data-bound parameters get their values from this class's properties and not
                     // from the template, so they are never flagged as missing.
-                    if (malProjectParameter.ParameterType != ProjectParameterType.DataBound)
+                    if (malProjectParameter.ParameterType != ProjectParameterType.Auto)
                     {
                         // The same status code 65537 is removed again on the next sync when the
                         // key reappears.
@@ -487,7 +486,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			catch (Exception ex)
 			{
 				// Any failure is only traced, so a partly done sync can remain.
-				IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Utils, "CONFIGURATION", "SyncProjectParameter {0}: {1}", Name, ex.ToString());
+				IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "SyncProjectParameter {0}: {1}", Name, ex.ToString());
 			}
         }
 
@@ -746,7 +745,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 ScriptLanguage language = ScriptRecorder.Language;
                 // Only VB recording gets a path, made of the parent's path plus ".Parameters".
                 // Other languages and a missing parent give an empty string.
-                if (language == ScriptLanguage.VB)
+                if (language == ScriptLanguage.VBScript)
 				{
 					parentCode = parentObject.HierarchieToScriptCode();
 					if (parentCode.Length > 0)
@@ -811,5 +810,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 		#endregion
 
+
+		public event ProjectTemplateChangedEventHandler ProjectTemplateChanged;
 	}
 }

@@ -1,13 +1,11 @@
 using System.Collections.Generic;
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
 using CALVETIX.IPEmotion.Model;
-using CALVETIX.IPEmotion.Model.Interfaces;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 using CALVETIX.Import.Interfaces;
-using CALVETIX.IPEmotion.Acquisition.Model.Interfaces;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
 {

@@ -8,7 +8,6 @@ using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
 using CALVETIX.IPEmotion.Base;
 using CALVETIX.IPEmotion.Model;
-using CALVETIX.Shared.Base.Acquisition;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
@@ -30,7 +29,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         #endregion
         #region getter & setter
 
-        [MalPropertyPublicUInt32(MalPropertyTarget.IoChannel)]
+        [MalPropertyPublicUInt32(MalPropertyTarget.External)]
         public UInt32 IpAddress
         {
             get
@@ -79,7 +78,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
         }
 
-        [MalPropertyPublicUInt16(MalPropertyTarget.IoChannel)]
+        [MalPropertyPublicUInt16(MalPropertyTarget.External)]
         public UInt16 IpPort
         {
             get
@@ -126,7 +125,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return (IdentificationFieldType)GetValue(PARAMETER_IDENTIFICATION_FIELD_TYPE,IdentificationFieldType.NONE);
+                return (IdentificationFieldType)GetValue(PARAMETER_IDENTIFICATION_FIELD_TYPE,IdentificationFieldType.Absolute);
             }
             set
             {
@@ -140,7 +139,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return (TimestampSupported)GetValue(PARAMETER_TIMESTAMP_SUPPORTED, TimestampSupported.OFF);
+                return (TimestampSupported)GetValue(PARAMETER_TIMESTAMP_SUPPORTED, TimestampSupported.NoTimeStamp);
             }
             set
             {
@@ -218,7 +217,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.FILTER_CONFIGURATION, "CONFIGURATION", "Paste-SeriveXcp {0}: {1}", Name, ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "Paste-SeriveXcp {0}: {1}", Name, ex.ToString());
             }
         }
 
@@ -332,7 +331,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.FILTER_CONFIGURATION, "CONFIGURATION", "DoAutoAdministration {0}: {1}", this.Name, ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "DoAutoAdministration {0}: {1}", this.Name, ex.ToString());
             }
             finally
             {
@@ -407,8 +406,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             // A verbal table is written only for the list transformation modes.
                             switch (ch.TransformationMode)
                             {
-                                case TransformationMode.LIST:
-                                case TransformationMode.LIST_CONVERTED:
+                                case TransformationMode.VerbalTable:
+                                case TransformationMode.VerbalTableRange:
                                     exportChannel.SetOrAddValue("verbalTable", ch.VerbalTable);
                                     break;
                             }
@@ -420,13 +419,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
 
                 // 3 << 16 gives 196608 as the format value passed to the writer.
-                XmlModelWriter modelWriter = new XmlModelWriter(fileName, DocumentType.MODEL_EXPORT_XCP, 3 << 16);
+                XmlModelWriter modelWriter = new XmlModelWriter(fileName, DocumentType.XmlRepresentation, 3 << 16);
                 modelWriter.Write(exportService);
                 modelWriter.Close();
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.FILTER_CONFIGURATION, "CONFIGURATION", "ExportService {0}: {1}", this.Name, ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "ExportService {0}: {1}", this.Name, ex.ToString());
                 throw (ex);
             }
         }
@@ -574,7 +573,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 foreach (MalTemplateChild daqListChild in serviceXcp.MalTemplate.TemplateChildList)
                 {
-                    if (daqListChild.Template.ClassType == MalClassType.DaqListNode)
+                    if (daqListChild.Template.ClassType == MalClassType.MalDaqList)
                     {
                         // Only templates the service can still add become options.
                         if (serviceXcp.CanAddSubSystem(daqListChild) > 0)
@@ -774,7 +773,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     }
                     catch (Exception ex)
                     {
-                        IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.FILTER_CONFIGURATION, "CONFIGURATION", "DeleteAutoDaqList {0}: {1}", oldAvailableDaqList.DaqListNode.Name, ex.ToString());
+                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "DeleteAutoDaqList {0}: {1}", oldAvailableDaqList.DaqListNode.Name, ex.ToString());
                     }
                 }
             }

@@ -10,8 +10,6 @@ using CALVETIX.Shared.Model;
 using CALVETIX.IPEmotion.Base;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Model;
-using CALVETIX.IPEmotion.Base.Undo;
-using CALVETIX.Shared.Data;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
 using CALVETIX.IPEmotion.DataPool;
 
@@ -217,11 +215,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             if (null != parentNode)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Report, IpeTrace.Filter.Utils, "MAL", "{0} ({1})", TypeId, parentNode.TypeId);
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "MAL", "{0} ({1})", TypeId, parentNode.TypeId);
             }
             else
             {
-                IpeTrace.Trace(IpeTrace.Severity.Report, IpeTrace.Filter.Utils, "MAL", "{0}", TypeId);
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "MAL", "{0}", TypeId);
             }
 
             foreach (MalSubPlugInNode spn in m_subPlugInList)
@@ -230,7 +228,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             foreach (MalNode node in m_malNodeList)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Report, IpeTrace.Filter.Utils, "MAL", "Child: {0}", node.Name);
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "MAL", "Child: {0}", node.Name);
             }
         }
     }

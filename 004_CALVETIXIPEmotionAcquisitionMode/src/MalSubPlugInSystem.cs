@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CALVETIX.IPEmotion.Acquisition.Model.ParameterProperties;
 using CALVETIX.Shared.Model;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model

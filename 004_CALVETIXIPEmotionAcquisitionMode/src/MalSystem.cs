@@ -119,10 +119,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// <summary>
     /// Gets the group.
     /// </summary>
-    /// <returns>Always <code>GroupType.GROUP_PARAMETRIZATION</code>.</returns>
+    /// <returns>Always <code>GroupType.System</code>.</returns>
     public override GroupType GetGroup()
     {
-      return GroupType.GROUP_PARAMETRIZATION;
+      return GroupType.System;
     }
 
     /// <summary>
@@ -138,7 +138,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       else
       {
-        return group == GroupType.GROUP_PLUGINS;
+        return group == GroupType.System;
       }
     }
 
@@ -376,7 +376,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       {
         // Errors are only traced so a failed administration never interrupts the event that caused
         // it.
-        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Parameter, "MAL_POOL", "{0}: DoAutoAdministration: {1}", Name, ex.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL_POOL", "{0}: DoAutoAdministration: {1}", Name, ex.ToString());
       }
       finally
       {
@@ -573,7 +573,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       // the preparation is done (fix columns/ insert preparated mirror channels); save temporary configuration
       // zip with xml export (do not use binary formatter because of storage parameters)
-      XmlModelWriter xmWriter = new XmlModelWriter(ipeConfigFileName, DocumentType.HardWareConfiguration, XmlDocumentFileType.ImportExport, XmlDocumentVersion.IpeMotion700, Encoding.UTF8);
+      XmlModelWriter xmWriter = new XmlModelWriter(ipeConfigFileName, DocumentType.AcquisitionConfiguration, 393728);
       xmWriter.Write(cfg);
       xmWriter.Close();
       // remove temporary fixed columns in bin file recorder
@@ -651,7 +651,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         ScriptLanguage lang = ScriptRecorder.Language;
         switch (lang)
         {
-          case ScriptLanguage.VbScript:
+          case ScriptLanguage.VBScript:
             baseName = parent.HierarchieToScriptCode();
             // With an empty parent path no reference is built and an empty string is returned.
             if (baseName.Length > 0)
@@ -688,5 +688,32 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       return vbCode;
     }
     #endregion
+
+    public int ResetHardwareMode
+    {
+      get { return (int)GetValue("resetHardwareMode", 0); }
+    }
+
+    /// <summary>
+    /// Exports the runtime system at the hardware's current online rate.
+    /// </summary>
+    public void ExportSystemRt(string targetFileName, bool preserveWhitespace)
+    {
+      ExportSystemRt(targetFileName, Configuration.HardwareConfiguration.OnlineRate);
+    }
+
+    /// <summary>
+    /// Takes the system out of a runtime file made by ExportSystemRt.
+    /// </summary>
+    public void ImportSystemRt(string sourceFileName)
+    {
+      string ipeMalFileName = Path.GetTempPath() + "IPEmotion.isf";
+      using (Ionic.Zip.ZipFile importFile = Ionic.Zip.ZipFile.Read(sourceFileName))
+      {
+        importFile["IPEmotion.isf"].Extract(Path.GetTempPath(), Ionic.Zip.ExtractExistingFileAction.OverwriteSilently);
+      }
+      ReadFromFile(ipeMalFileName);
+      File.Delete(ipeMalFileName);
+    }
   }
 }

@@ -57,13 +57,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         // The plan is read with the Mpc.xsd schema from the template path, so an invalid file
         // fails to load.
         string schemaSource = ApplicationSettings.TemplatePath + "Mpc.xsd";
-        XmlModelReader xmReader = new XmlModelReader(fileName, 65536, schemaSource);
+        XmlModelReader xmReader = new XmlModelReader(fileName, 65536);
         MeasurePointPlan mpp = (MeasurePointPlan)xmReader.Read(AcquisitionConfiguration.Factory);
         return mpp;
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Parameter, "CONFIGURATION", "LoadMeasurePointPlan: {0}", ex.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "CONFIGURATION", "LoadMeasurePointPlan: {0}", ex.ToString());
         // Any read or schema error gives null and is only traced.
         return null;
       }

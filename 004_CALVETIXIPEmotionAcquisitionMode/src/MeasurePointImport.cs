@@ -204,7 +204,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
                 else
                 {
-                  IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Parameter, "CONFIGURATION", "Not useable: {0}", target.Caption);
+                  IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Not useable: {0}", target.Caption);
                 }
               }
             }
@@ -212,7 +212,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           catch (Exception ex)
           {
             // A failure for one signal is traced and the other signals keep going.
-            IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Parameter, "CONFIGURATION", "Assignment: {0}", ex.ToString());
+            IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Assignment: {0}", ex.ToString());
           }
         }
       }

@@ -62,7 +62,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             double bestSensorMax = 0.0;
 
             // walk all active adapters
-            foreach (var connection in sourceSetup.ConnectionList)
+            foreach (MalConnection connection in sourceSetup.ConnectionList)
             {
                 // Inactive connections contribute no targets.
                 if (connection.Active)
@@ -82,7 +82,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             foreach (var template in recorderTemplates)
                             {
                                 // check usability
-                                if (template.FindBestSensorRange((SensorMode)signal.SensorMode, signal.SensorMin, signal.SensorMax, signal.SensorUnit, ref bestSensorMode, ref bestSensorMin, ref bestSensorMax))
+                                if (template.FindBestSensorRange((SensorMode)signal.SensorMode, signal.SensorMin, signal.SensorMax, signal.SensorUnit, out bestSensorMode, out bestSensorMin, out bestSensorMax))
                                 {
                                     // create the MalTemplate list
                                     var templateListList = new List<MalTemplateList>();

@@ -340,7 +340,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // Zero or negative means no rate was defined in the plan.
                 return SampleRate <= 0.0 
                     ? Resources.NOT_DEFINED 
-                    : UnitConverter.PhysicalValueToDisplayString(SampleRate, PhysicalDimensionTypes.ParameterFrequency);
+                    : UnitConverter.PhysicalValueToDisplayString(SampleRate, PhysicalDimensionTypes.Frequency);
             }
         }
         #endregion Properties

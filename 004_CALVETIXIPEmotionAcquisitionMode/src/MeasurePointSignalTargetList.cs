@@ -22,7 +22,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             foreach (MalTemplate template in newTarget.TemplateList)
             {
                 // Any null or SYSTEM template in the chain discards the whole target.
-                if (template == null || template.Priority == ConfigurationPriority.SYSTEM)
+                if (template == null || template.Priority == ConfigurationPriority.High)
                 {
                     return;
                 }

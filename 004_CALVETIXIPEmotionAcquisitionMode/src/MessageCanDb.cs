@@ -61,14 +61,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     public override GroupType GetGroup()
     {
-      return GroupType.NONE;
+      return GroupType.Undefined;
     }
 
     public override bool CanPaste(GroupType group)
     {
       // Pasting is allowed only into the ENDE or MEASUREMENT groups, and only while the shared
       // property set allows it.
-      return (group == GroupType.ENDE || group == GroupType.MEASUREMENT) && GetPropertySet().AllowPaste;
+      return (group == GroupType.MalNode || group == GroupType.MalNode) && GetPropertySet().AllowPaste;
     }
 
     public override void EditPaste(IpeMotionNode sourceNode, int insertIndex)
@@ -94,7 +94,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       catch (Exception e)
       {
-        IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.MODEL, "CONFIGURATION", "Paste-MessageCanDb {0}: {1}", this.Name, e.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-MessageCanDb {0}: {1}", this.Name, e.ToString());
         return;
       }
     }
@@ -366,11 +366,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         IpeMotionNodePropertySet newSet = new IpeMotionNodePropertySet("MessageCanDb");
 
         IpeMotionNodePropertyGroup messageGroup = new IpeMotionNodePropertyGroup(Properties.Resources.GROUP_MESSAGE, Properties.Resources.GROUP_MESSAGE);
-        messageGroup.AddNode(new IpeMotionNodePropertySetable("CanIdentifier", "CanIdentifier", Properties.Resources.PROPERTY_CAN_ID, Properties.Resources.PROPERTY_DESCRIPTION_CAN_ID, ControlType.TEXT_READ_ONLY));
+        messageGroup.AddNode(new IpeMotionNodePropertySetable("CanIdentifier", "CanIdentifier", Properties.Resources.PROPERTY_CAN_ID, Properties.Resources.PROPERTY_DESCRIPTION_CAN_ID, ControlType.Label));
         messageGroup.AddNode(new IpeMotionNodePropertySetable("Dlc", Properties.Resources.PROPERTY_DLC, Properties.Resources.PROPERTY_DESCRIPTION_DLC));
-        messageGroup.AddNode(new IpeMotionNodeProperty("IsFd", "IsFd", Properties.Resources.PROPERTY_CAN_FD, Properties.Resources.PROPERTY_DESCRIPTION_CAN_FD, ControlType.CHECKBOX));
+        messageGroup.AddNode(new IpeMotionNodeProperty("IsFd", "IsFd", Properties.Resources.PROPERTY_CAN_FD, Properties.Resources.PROPERTY_DESCRIPTION_CAN_FD, ControlType.CheckBox));
         messageGroup.AddNode(new IpeMotionNodePropertySetable("Sender", "Sender", Properties.Resources.PROPERTY_SENDER, Properties.Resources.PROPERTY_DESCRIPTION_SENDER));
-        messageGroup.AddNode(new IpeMotionNodePropertySetable("Cyclic", "Cyclic", Properties.Resources.PROPERTY_CYCLIC, Properties.Resources.PROPERTY_DESCRIPTION_MESSAGE_CYCLIC, ControlType.CHECKBOX));
+        messageGroup.AddNode(new IpeMotionNodePropertySetable("Cyclic", "Cyclic", Properties.Resources.PROPERTY_CYCLIC, Properties.Resources.PROPERTY_DESCRIPTION_MESSAGE_CYCLIC, ControlType.CheckBox));
         messageGroup.AddNode(new IpeMotionNodePropertySetable("CycleTime", "CycleTimeUi", Properties.Resources.PROPERTY_CYCLE_TIME, Properties.Resources.PROPERTY_DESCRIPTION_CYCLE_TIME));
 
         newSet.AddGroup(messageGroup);
@@ -434,10 +434,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     public string CycleTimeUi
     {
       // CycleTime is divided by 1000 for display, e.g. 100 is shown as 0.1 s.
-      get { return UnitConverter.PhysicalValueToDisplayString(this.CycleTime / 1000.0, PhysicalDimensionTypes.TIMESPAN); }
+      get { return UnitConverter.PhysicalValueToDisplayString(this.CycleTime / 1000.0, PhysicalDimensionTypes.Time); }
       set
       {
-        double cycleTimeMs = UnitConverter.ScanUnitString(value, PhysicalDimensionTypes.TIMESPAN);
+        double cycleTimeMs = UnitConverter.ScanUnitString(value, PhysicalDimensionTypes.Time);
         // NaN means the text could not be parsed as a timespan.
         if (double.IsNaN(cycleTimeMs))
         {
@@ -447,6 +447,27 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         // This multiplies by 1000, the inverse of the getter.
         this.CycleTime = cycleTimeMs * 1000.0;
       }
+    }
+    public void AddPdu(IPdu pdu)
+    {
+      AddChild(pdu);
+    }
+
+    public void RemovePdu(IPdu pdu)
+    {
+      RemoveChild(pdu);
+    }
+
+    public void MoveSignalToMessage(ICanDBSignal canDbSignal, ICanMessage destinationMessage)
+    {
+      RemoveSignal(canDbSignal);
+      destinationMessage.AddSignal(canDbSignal);
+    }
+
+    public void MoveSignalToPdu(ICanDBSignal canDbSignal, IPdu destinationPdu)
+    {
+      RemoveSignal(canDbSignal);
+      destinationPdu.AddSignal(canDbSignal);
     }
   }
 }

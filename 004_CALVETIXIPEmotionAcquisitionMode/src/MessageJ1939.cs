@@ -5,6 +5,7 @@ using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Acquisition.Model;
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
 using CALVETIX.IPEmotion.Model;
+using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
@@ -75,7 +76,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public override GroupType GetGroup()
         {
-            return GroupType.GroupNone;
+            return GroupType.Undefined;
         }
 
         #region Drag & Drop / Copy & Paste
@@ -90,7 +91,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <returns></returns>
         public override bool CanPaste(GroupType group)
         {
-            return (group == GroupType.GroupJ1939Message || group == GroupType.GroupJ1939DiagnosticMessage) && GetPropertySet().AllowPaste;
+            return (group == GroupType.MalNode || group == GroupType.MalNode) && GetPropertySet().AllowPaste;
         }
 
         /// <summary>
@@ -122,7 +123,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Failure, "CONFIGURATION", "Paste-MessageJ1939 {0}: {1}", Name, ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Error, "CONFIGURATION", "Paste-MessageJ1939 {0}: {1}", Name, ex.ToString());
             }
         }
 
@@ -571,12 +572,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 propertySetMessageJ1939 = new IpeMotionNodePropertySet("MessageJ1939");
                 IpeMotionNodePropertyGroup propGrpMessageJ1939 = new IpeMotionNodePropertyGroup(Resources.GROUP_MESSAGE, Resources.GROUP_MESSAGE);
-                propGrpMessageJ1939.AddNode(new IpeMotionNodePropertySetable("CanIdentifier", "CanIdentifier", Resources.PROPERTY_CAN_ID, Resources.PROPERTY_DESCRIPTION_CAN_ID, ControlType.TextBox));
+                propGrpMessageJ1939.AddNode(new IpeMotionNodePropertySetable("CanIdentifier", "CanIdentifier", Resources.PROPERTY_CAN_ID, Resources.PROPERTY_DESCRIPTION_CAN_ID, ControlType.Label));
                 propGrpMessageJ1939.AddNode(new IpeMotionNodePropertySetable("Priority", "Priority", Resources.PROPERTY_PRIORITY, Resources.PROPERTY_DESCRIPTION_PRIORITY));
-                propGrpMessageJ1939.AddNode(new IpeMotionNodePropertySetable("SourceAddress", "SourceAddress", Resources.PROPERTY_SOURCE_ADDRESS, Resources.PROPERTY_DESCRIPTION_SOURCE_ADDRESS, ControlType.UpDownNumeric));
-                propGrpMessageJ1939.AddNode(new IpeMotionNodePropertySetable("ParameterGroupNumber", "ParameterGroupNumber", Resources.PROPERTY_PGN, Resources.PROPERTY_DESCRIPTION_PGN, ControlType.UpDownNumeric));
-                propGrpMessageJ1939.AddNode(new IpeMotionNodePropertySetable("PduFormat", "PduFormat", Resources.PROPERTY_PDU_FORMAT, Resources.PROPERTY_DESCRIPTION_PDU_FORMAT, ControlType.UpDownNumeric));
-                propGrpMessageJ1939.AddNode(new IpeMotionNodePropertySetable("DestinationAddressGroupExtension", "DestinationAddressGroupExtension", Resources.PROPERTY_DESTINATION_ADDRESS_GROUP_EXTENSION, Resources.PROPERTY_DESCRIPTION_DESTINATION_ADDRESS_GROUP_EXTENSION, ControlType.UpDownNumeric));
+                propGrpMessageJ1939.AddNode(new IpeMotionNodePropertySetable("SourceAddress", "SourceAddress", Resources.PROPERTY_SOURCE_ADDRESS, Resources.PROPERTY_DESCRIPTION_SOURCE_ADDRESS, ControlType.IntegerEdit));
+                propGrpMessageJ1939.AddNode(new IpeMotionNodePropertySetable("ParameterGroupNumber", "ParameterGroupNumber", Resources.PROPERTY_PGN, Resources.PROPERTY_DESCRIPTION_PGN, ControlType.IntegerEdit));
+                propGrpMessageJ1939.AddNode(new IpeMotionNodePropertySetable("PduFormat", "PduFormat", Resources.PROPERTY_PDU_FORMAT, Resources.PROPERTY_DESCRIPTION_PDU_FORMAT, ControlType.IntegerEdit));
+                propGrpMessageJ1939.AddNode(new IpeMotionNodePropertySetable("DestinationAddressGroupExtension", "DestinationAddressGroupExtension", Resources.PROPERTY_DESTINATION_ADDRESS_GROUP_EXTENSION, Resources.PROPERTY_DESCRIPTION_DESTINATION_ADDRESS_GROUP_EXTENSION, ControlType.IntegerEdit));
                 propGrpMessageJ1939.AddNode(new IpeMotionNodeProperty("HasDestinationAddress", "HasDestinationAddress", Resources.PROPERTY_DESTINATION_ADDRESS, Resources.PROPERTY_DESCRIPTION_DESTINATION_ADDRESS, ControlType.CheckBox));
                 propGrpMessageJ1939.AddNode(new IpeMotionNodeProperty("HasGroupExtension", "HasGroupExtension", Resources.PROPERTY_GROUP_EXTENSION, Resources.PROPERTY_DESCRIPTION_GROUP_EXTENSION, ControlType.CheckBox));
                 propGrpMessageJ1939.AddNode(new IpeMotionNodePropertySetable("DataPage", "DataPage", Resources.PROPERTY_DATA_PAGE, Resources.PROPERTY_DESCRIPTION_DATA_PAGE, ControlType.CheckBox));
@@ -639,5 +640,16 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
 
         #endregion Properties
+        public bool OnRequestOnly
+        {
+            get { return (bool)GetValue("onRequestOnly", false); }
+            set { SetOrAddValue("onRequestOnly", value); }
+        }
+
+        public void MoveSignalToMessage(IJ1939Signal j1939Signal, IJ1939Message destinationMessage)
+        {
+            RemoveSignal(j1939Signal);
+            destinationMessage.AddSignal(j1939Signal);
+        }
     }
 }

@@ -93,7 +93,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       if (this.GetChildWithType(typeof(LimitConfiguration)) == null)
       {
         this.AddLimitConfiguration();
-        IpeTrace.Trace(IpeTrace.Severity.WARNING, IpeTrace.Filter.MODEL, "CONFIGURATION", "Patching:MonitoringConfiguration: LimitConfiguration missing");
+        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Patching:MonitoringConfiguration: LimitConfiguration missing");
       }
 
       if (this.GetChildWithType(typeof(RangeConfiguration)) == null)
@@ -150,12 +150,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       switch (sourceNode.GetGroup())
       {
         // Pasted limits and ranges become new entries at insertIndex. Other groups are ignored.
-        case GroupType.LIMIT:
+        case GroupType.Limit:
           Limit insertedLimit = this.LimitConfiguration.InsertNewLimit(insertIndex);
           insertedLimit.EditPaste(sourceNode, -1);
           break;
 
-        case GroupType.RANGE:
+        case GroupType.Range:
           Range insertedRange = this.RangeConfiguration.InsertNewRange(insertIndex);
           insertedRange.EditPaste(sourceNode, -1);
           break;

@@ -26,7 +26,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         override public GroupType GetGroup()
         {
-            return GroupType.Acquisition;
+            return GroupType.MalNode;
         }
 
         override public AcquisitionNodeType AcquisitionNodeType
@@ -64,7 +64,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Coarse, "CONFIGURATION", "Paste-Odt {0}: {1}", this.Name, ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-Odt {0}: {1}", this.Name, ex.ToString());
             }
         }
 

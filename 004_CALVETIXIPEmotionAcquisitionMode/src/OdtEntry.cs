@@ -35,7 +35,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         override public GroupType GetGroup()
         {
-            return GroupType.Acquisition;
+            return GroupType.MalNode;
         }
 
         override public AcquisitionNodeType AcquisitionNodeType
@@ -78,7 +78,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Coarse, "CONFIGURATION", "Paste-OdtEntry {0}: {1}", this.Name, ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-OdtEntry {0}: {1}", this.Name, ex.ToString());
             }
         }
 

@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Model;
+using CALVETIX.Shared.Types;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.IPEmotion.Project.Model;
 using CALVETIX.IPEmotion.Base;
@@ -56,7 +57,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             List<PidController> result = new List<PidController>();
 
-            IParamObjectList childList = GetChildListWithType(typeof(PidController));
+            IParamObjectList childList = GetChildListWithType(typeof(PidController), false);
 
             foreach (PidController pid in childList)
             {
@@ -92,13 +93,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 return false;
             }
 
-            return (group == GroupType.PIDController);
+            return (group == GroupType.PidController);
         }
 
         public override void EditPaste(IpeMotionNode sourceNode, int insertIndex)
         {
             GroupType group = sourceNode.GetGroup();
-            if (group != GroupType.PIDController)
+            if (group != GroupType.PidController)
                 return;
 
             // The paste creates a fresh controller from the template with a unique name, then
@@ -174,7 +175,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 return null;
             }
 
-            XmlModelReader modelReader = new XmlModelReader(fileName);
+            XmlModelReader modelReader = new XmlModelReader(fileName, 393728);
             PidController pidController = (PidController)modelReader.Read(AcquisitionConfiguration.Factory);
 
             // The recorder is switched off while the new controller is set up, so the property
@@ -289,7 +290,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                     // A status change is sent only when the removed controller carried a status
                     // worse than OK, so that the status display no longer counts it.
-                    if (deletePidController.ConfigurationStatusType > ConfigurationStatusType.OK)
+                    if (deletePidController.ConfigurationStatusType > StatusType.STATUS_OK)
                     {
                         FireNodeChange(ConfigurationActions.StatusChanged);
                     }
@@ -331,7 +332,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             base.NotifyUndoRedo(command);
 
             // Kommandos löschen
-            if (command.GetActionType() == CommandActionType.Remove)
+            if (command.GetActionType() == CommandActionType.Delete)
             {
                 return;
             }

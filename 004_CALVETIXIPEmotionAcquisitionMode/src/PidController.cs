@@ -510,7 +510,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // come first in the list.
             if (OutputChannelName == string.Empty)
             {
-                configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.PID_CONTROLLER_NO_CONTROL_CHANNEL, this));
+                configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.PID_CONTROLLER_NO_CONTROL_CHANNEL, this));
             }
             else if (outputChannel != null)
             {
@@ -518,11 +518,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // reported.
                 if (!outputChannel.Active)
                 {
-                    configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.PID_CONTROLLER_CONTROL_CHANNEL_NOT_ACTIVE, this));
+                    configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.PID_CONTROLLER_CONTROL_CHANNEL_NOT_ACTIVE, this));
                 }
                 else if (!outputChannel.ValidWithoutWarning)
                 {
-                    configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.PID_CONTROLLER_CONTROL_CHANNEL_INVALID, this));
+                    configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.PID_CONTROLLER_CONTROL_CHANNEL_INVALID, this));
                 }
             }
             // The input and reference checks from the override are appended after the output
@@ -538,7 +538,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // whenever the cache is null.
             if (InputChannelName == string.Empty)
             {
-                configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.NO_INPUT_CHANNEL, this));
+                configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.NO_INPUT_CHANNEL, this));
             }
             else if (inputChannel != null)
             {
@@ -546,16 +546,16 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // both warnings can appear together.
                 if (!inputChannel.Active)
                 {
-                    configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.INPUT_CHANNEL_INACTIVE, this));
+                    configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.INPUT_CHANNEL_INACTIVE, this));
                 }
                 if (!inputChannel.ValidWithoutWarning)
                 {
-                    configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.INPUT_CHANNEL_INVALID, this));
+                    configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.INPUT_CHANNEL_INVALID, this));
                 }
             }
             if (ReferenceChannelName == string.Empty)
             {
-                configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.NO_REFERENCE_CHANNEL, this));
+                configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.NO_REFERENCE_CHANNEL, this));
             }
             else if (referenceChannel != null)
             {
@@ -563,11 +563,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // together.
                 if (!referenceChannel.Active)
                 {
-                    configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.REFERENCE_CHANNEL_INACTIVE, this));
+                    configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.REFERENCE_CHANNEL_INACTIVE, this));
                 }
                 if (!referenceChannel.ValidWithoutWarning)
                 {
-                    configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.REFERENCE_CHANNEL_INVALID, this));
+                    configurationStatusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.REFERENCE_CHANNEL_INVALID, this));
                 }
             }
             return configurationStatusInfos;
@@ -886,7 +886,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                 switch (CALVETIX.Shared.ScriptRecorder.Language)
                 {
-                    case ScriptLanguage.ECMAScript:
+                    case ScriptLanguage.VBScript:
                         {
                             hier = ((IMacroRecording)parentPm).HierarchieToScriptCode();
                             // The item index is appended only when the parent yields a path of its

@@ -6,7 +6,6 @@ using CALVETIX.IPEmotion.Model;
 using CALVETIX.IPEmotion.Base;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
-using CALVETIX.Shared.Data;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 
@@ -14,8 +13,6 @@ using CALVETIX.IPEmotion.DataIO;
 using CALVETIX.Shared.Base;
 using System.IO;
 using CALVETIX.IPEmotion.DataPool;
-using CALVETIX.IPEmotion.DataPool.DL;
-using CALVETIX.Shared.ExceptionHandling;
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
@@ -37,7 +34,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		{
 			get
 			{
-				IpeMotionNode parent = Parent;
+				IpeMotionNode parent = (IpeMotionNode)Parent;
 				// The cast assumes the parent is a ProfileGeneratorBase. Any other parent throws
 				// InvalidCastException.
 				return (ProfileGeneratorBase)parent;
@@ -99,8 +96,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		{
 			// The file is written only when the profile has no error status and a rewrite is
 			// pending, so an unchanged profile is not written again.
-			if ((Profile.ConfigurationStatusType == StatusType.None ||
-				 Profile.ConfigurationStatusType == StatusType.Warning) &&
+			if ((Profile.ConfigurationStatusType == StatusType.STATUS_OK ||
+				 Profile.ConfigurationStatusType == StatusType.STATUS_WARNING) &&
 				firstInitOrNewFile
 				)
 			{
@@ -126,7 +123,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				}
 				catch (Exception ex)
 				{
-					IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Utils, "IO", "ProfileFileGenerator->InitAcquisition: {0}", ex.ToString());
+					IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "IO", "ProfileFileGenerator->InitAcquisition: {0}", ex.ToString());
 
 					try
 					{
@@ -191,7 +188,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			string parentCode = String.Empty;
 
             ScriptLanguage language = ScriptRecorder.Language;
-            if (language == ScriptLanguage.VB)
+            if (language == ScriptLanguage.VBScript)
 			{
 				// The path is taken from a ProfileGeneratorFile parent and only for VB. Otherwise
 				// it is an empty string.

@@ -7,6 +7,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     using CALVETIX.Shared;
     using CALVETIX.Shared.Base.ErrorHandling;
+    using CALVETIX.Shared.Types;
 
     class ProfileFunctionGeneratorFile : FunctionGeneratorFileBase
     {
@@ -40,7 +41,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public override void PrepareAcquisitionFile()
         {
-            if (this.Profile.ConfigurationStatusType <= ConfigurationStatus.Valid &&
+            if (this.Profile.ConfigurationStatusType <= StatusType.STATUS_INFORMATION &&
                 this.firstInitOrNewFile)
             {
                 try
@@ -105,7 +106,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
                 catch (Exception ex)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.IOError, "IO", "ProfileFileGenerator->InitAcquisition: {0}", ex.ToString());
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Error, "IO", "ProfileFileGenerator->InitAcquisition: {0}", ex.ToString());
 
                     try
                     {

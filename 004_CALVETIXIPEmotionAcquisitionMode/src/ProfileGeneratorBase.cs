@@ -8,11 +8,9 @@ using System.Linq;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base;
-using CALVETIX.Shared.Base.Assert;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
-using CALVETIX.Shared.Types.Generic;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
 {
@@ -376,7 +374,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 		public override GroupType GetGroup()
 		{
-			return GroupType.PROFILE_GENERATOR_GROUP;
+			return GroupType.ProfileGenerator;
 		}
 
 		public override void EditDelete()
@@ -394,7 +392,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			if (Configuration.IsAcquisitionRunning()) return false;
 
 			// allow pasting of sequence control steps:
-			if (group == GroupType.PROFILE_GENERATOR_GROUP || group == GroupType.SEQUENCE_CONTROL_GROUP)
+			if (group == GroupType.ProfileGenerator || group == GroupType.SequenceControl)
 				return true;
 
 			return false;
@@ -404,7 +402,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		{
 			var parameterChanged = false;
 
-			if (sourceNode.GetGroup() == GroupType.PROFILE_GENERATOR_GROUP)
+			if (sourceNode.GetGroup() == GroupType.ProfileGenerator)
 			{
 				base.EditPaste(sourceNode, insertIndex);
 
@@ -446,7 +444,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					}
 				}
 			}
-			else if (sourceNode.GetGroup() == GroupType.SEQUENCE_CONTROL_GROUP)
+			else if (sourceNode.GetGroup() == GroupType.SequenceControl)
 			{
                 var sourceStep = sourceNode as SequenceControlStep;
                 if (sourceStep == null)
@@ -1093,7 +1091,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			{
 				// When the configuration is invalid, callers get a new empty list, not the cached
 				// vectors.
-				if (ConfigurationStatusType >= ConfigurationStatusType.INVALID)
+				if (ConfigurationStatusType >= StatusType.STATUS_ERROR)
 					return new List<double>();
 
 				return _timeValues;
@@ -1107,7 +1105,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		{
 			get
 			{
-				if (ConfigurationStatusType >= ConfigurationStatusType.INVALID)
+				if (ConfigurationStatusType >= StatusType.STATUS_ERROR)
 					return new List<double>();
 
 				return _referenceValues;
@@ -1121,7 +1119,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		{
 			get
 			{
-				if (ConfigurationStatusType >= ConfigurationStatusType.INVALID)
+				if (ConfigurationStatusType >= StatusType.STATUS_ERROR)
 					return new List<double>();
 
 				return _lowerToleranceValues;
@@ -1135,7 +1133,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		{
 			get
 			{
-				if (ConfigurationStatusType >= ConfigurationStatusType.INVALID)
+				if (ConfigurationStatusType >= StatusType.STATUS_ERROR)
 					return new List<double>();
 
 				return _upperToleranceValues;
@@ -1382,7 +1380,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					case ProfileToleranceMode.Percentual:
 						// Input is parsed as a percentage, checked against 0 to 100, and stored
 						// divided by 100.
-						var newPercentValue = new ValueWithUnit(value, PhysicalDimensionTypes.PHYS_DIM_PERCENT).Value;
+						var newPercentValue = new ValueWithUnit(value, PhysicalDimensionTypes.Percent).Value;
 						if (newPercentValue < percentToleranceMin.Value || newPercentValue > percentToleranceMax.Value)
 						{
 							throw new ParameterValueInvalidException(
@@ -1395,8 +1393,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 		}
 
-		private readonly ValueWithUnit percentToleranceMin = new ValueWithUnit(0.0, PhysicalDimensionTypes.PHYS_DIM_PERCENT);
-		private readonly ValueWithUnit percentToleranceMax = new ValueWithUnit(100.0, PhysicalDimensionTypes.PHYS_DIM_PERCENT);
+		private readonly ValueWithUnit percentToleranceMin = new ValueWithUnit(0.0, PhysicalDimensionTypes.Percent);
+		private readonly ValueWithUnit percentToleranceMax = new ValueWithUnit(100.0, PhysicalDimensionTypes.Percent);
 		/* ScriptRecordable, cannot yet cope with this type of channel variable */
 		public String ToleranceUpperString
 		{
@@ -1433,7 +1431,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 						ToleranceUpperFixed = newFixedValue;
 						break;
 					case ProfileToleranceMode.Percentual:
-						var newPercentValue = new ValueWithUnit(value, PhysicalDimensionTypes.PHYS_DIM_PERCENT).Value;
+						var newPercentValue = new ValueWithUnit(value, PhysicalDimensionTypes.Percent).Value;
 						if (newPercentValue < percentToleranceMin.Value || newPercentValue > percentToleranceMax.Value)
 						{
 							throw new ParameterValueInvalidException(

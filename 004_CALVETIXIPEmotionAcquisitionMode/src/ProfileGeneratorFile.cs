@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Collections.Generic;
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
-using CALVETIX.IPEmotion.DataIO.StorageData;
 using CALVETIX.IPEmotion.DataPool;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared;
@@ -42,7 +41,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             // A reference value step is never pasted, since this generator keeps one and places it
             // itself; other steps and other groups go to the base paste.
-            if (sourceNode.GetGroup() == GroupType.AcquisitionSequenceControl)
+            if (sourceNode.GetGroup() == GroupType.SequenceControlStep)
             {
                 SequenceControlStep step = sourceNode as SequenceControlStep;
                 if (step == null)
@@ -98,7 +97,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (String.IsNullOrEmpty(SourceChannelName))
             {
                 // type source signal is not assigned
-                list.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                list.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                                                                     Name,
                                                                     Resources.PROFILE_SOURCE_CHANNEL_NOT_ASSIGNED,
                                                                     this));
@@ -106,7 +105,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             else if (SourceChannel != null && !SourceChannel.Active)
             {
                 // source signal is not active
-                list.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                list.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                                                                     Name,
                                                                     string.Format(Resources.SOURCE_CHANNEL_NOT_ACTIVE, SourceChannel.Name),
                                                                     this));
@@ -121,14 +120,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // file is missing or file name is empty
                 if (SignalFilePath != string.Empty)
                 {
-                    list.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                    list.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                                                         Name,
                                                         Resources.FGEN_FILE_NOT_FOUND,
                                                         this));
                 }
                 else
                 {
-                    list.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                    list.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                                                         Name,
                                                         Resources.FGEN_NO_FILE_SELECTED,
                                                         this));
@@ -138,7 +137,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                      (invalidObject as DataPool.DataPool).GetNumericDataObject(SignalIndex) == null)
             {
                 // numeric object null, file is not loadable
-                list.Add(new ConfigurationStatusInfo(StatusType.Warning,
+                list.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING,
                                                      Name,
                                                      Resources.FGEN_FILE_EMPTY,
                                                      this));
@@ -226,7 +225,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             // With a warning or error there may be no usable file, so the value lists are left
             // untouched.
-            if (ConfigurationStatusType >= StatusType.Warning)
+            if (ConfigurationStatusType >= StatusType.STATUS_WARNING)
             {
                 return;
             }

@@ -2,26 +2,19 @@ using System;
 using System.Diagnostics;
 using System.Collections.Generic;
 
-using CALVETIX.Acquisition.Base;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Acquisition.Model;
 using CALVETIX.IPEmotion.Base;
-using CALVETIX.IPEmotion.Configuration;
-using CALVETIX.IPEmotion.Configuration.Model;
 using CALVETIX.IPEmotion.License;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.IPEmotion.Project.Model;
-using CALVETIX.IPEmotion.ProcessModel;
 using CALVETIX.IPEmotion.Acquisition;
-using CALVETIX.IPEmotion.Acquisition.ConflictDetection;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
-using CALVETIX.Shared.Base.HandleLicense;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.SensorDatabase;
 using CALVETIX.Shared.Types;
-using CanDB = CALVETIX.Shared.Types.CanDB;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
 {
@@ -38,7 +31,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     public override GroupType GetGroup()
     {
-      return GroupType.DATA_ACQUISITION;
+      return GroupType.MalNode;
     }
 
     public override AcquisitionNodeType AcquisitionNodeType
@@ -56,7 +49,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     public override bool CanPaste(GroupType group)
     {
-      if (group != GroupType.MEAS_SETUP)
+      if (group != GroupType.MalNode)
         return false;
 
       // For a plain Protocol the node type is always NODE_TYPE_MAL_PROTOCOL, so the property-set
@@ -80,7 +73,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       catch (Exception e)
       {
-        IpeTrace.Trace(IpeTrace.Severity.TRACE_INFO, IpeTrace.Filter.TRACE_FILTER_GUI, "CONFIGURATION", "Paste-Protocol {0}: {1}", Name, e.ToString()); // no localizing
+        IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.OutputWindow, "CONFIGURATION", "Paste-Protocol {0}: {1}", Name, e.ToString()); // no localizing
       }
     }
 
@@ -184,5 +177,23 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     }
     #endregion
+
+    public byte BtlCycles
+    {
+      get { return (byte)GetValue("btlCycles", (byte)0); }
+      set { SetOrAddRecordableValue("btlCycles", value); }
+    }
+
+    public double SamplePoint
+    {
+      get { return (double)GetValue("samplePoint", 0.0); }
+      set { SetOrAddRecordableValue("samplePoint", value); }
+    }
+
+    public byte Sjw
+    {
+      get { return (byte)GetValue("sjw", (byte)0); }
+      set { SetOrAddRecordableValue("sjw", value); }
+    }
   }
 }

@@ -103,7 +103,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception e)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Use, "CONFIGURATION",
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "CONFIGURATION",
                                               "Paste-ProtocolCcp {0}: {1}", Name, e.ToString());
             }
 
@@ -124,7 +124,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 NodeDifference difference = new NodeDifference();
                 difference.ObjectId = Name;
                 difference.DifferenceName = Properties.Resources.RESUME_ON;
-                difference.Difference = DifferenceType.Modified;
+                difference.Difference = DifferenceType.ParameterChange;
                 difference.OriginalValue = ConvertTool.ConvertBooleanToString(ResumeOn);
                 difference.ComparisonValue = ConvertTool.ConvertBooleanToString(protocol.ResumeOn);
                 differenceList.Add(difference);
@@ -135,7 +135,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 NodeDifference difference = new NodeDifference();
                 difference.ObjectId = Name;
                 difference.DifferenceName = Properties.Resources.USE_EPK;
-                difference.Difference = DifferenceType.Modified;
+                difference.Difference = DifferenceType.ParameterChange;
                 difference.OriginalValue = ConvertTool.ConvertBooleanToString(UseEpk);
                 difference.ComparisonValue = ConvertTool.ConvertBooleanToString(protocol.UseEpk);
                 differenceList.Add(difference);
@@ -146,7 +146,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 NodeDifference difference = new NodeDifference();
                 difference.ObjectId = Name;
                 difference.DifferenceName = Properties.Resources.USE_SEED_AND_KEY;
-                difference.Difference = DifferenceType.Modified;
+                difference.Difference = DifferenceType.ParameterChange;
                 difference.OriginalValue = ConvertTool.ConvertBooleanToString(UseSeedAndKey);
                 difference.ComparisonValue = ConvertTool.ConvertBooleanToString(protocol.UseSeedAndKey);
                 differenceList.Add(difference);
@@ -269,7 +269,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				}
 				catch (Exception e)
 				{
-					IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Use, "CONFIGURATION",
+					IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "CONFIGURATION",
 												  "SetFromDefault::ResumeOn {0}: {1}", Name, e.ToString());
 				}
 			}
@@ -455,7 +455,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 		}
 
-        [MalPropertyPublicBoolean(MalPropertyTarget.Logger)]
+        [MalPropertyPublicBoolean(MalPropertyTarget.External)]
 		public bool UseEpk
 		{
 			get { return (bool)GetValue(PARAMETER_USE_EPK, false); }
@@ -471,7 +471,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 		}
 
-        [MalPropertyPublicBoolean(MalPropertyTarget.Logger)]
+        [MalPropertyPublicBoolean(MalPropertyTarget.External)]
 		public bool UseOptionalCmds
 		{
 			get { return (bool)GetValue(PARAMETER_USE_OPTIONAL_CMDS, false); }
@@ -486,7 +486,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 		}
 
-        [MalPropertyPublicBoolean(MalPropertyTarget.Logger)]
+        [MalPropertyPublicBoolean(MalPropertyTarget.External)]
 		public bool UseSeedAndKey
 		{
 			get { return (bool)GetValue(PARAMETER_USE_SEED_AND_KEY, false); }
@@ -668,7 +668,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 switch (ScriptRecorder.Language)
                 {
-                    case (ScriptLanguage.PYTHON3):
+                    case (ScriptLanguage.Python):
                     {
                         // Only Python 3 recording produces a path. Other languages, or a parent
                         // with an empty path, give an empty string.
@@ -712,15 +712,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             group.AddNode(new IpeMotionNodeProperty("ProtocolTypeName", Properties.Resources.PROPERTY_PROTOCOL_TYPE, Properties.Resources.PROPERTY_PROTOCOL_TYPE));
             group.AddNode(new IpeMotionNodePropertySetable("Version", "VersionUi", Properties.Resources.PROPERTY_VERSION, Properties.Resources.PROPERTY_DECRIPTION_PROTOCOL_VERSION));
             group.AddNode(new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi", Properties.Resources.PROPERTY_BYTE_ORDER, Properties.Resources.PROPERTY_DESCRIPTION_BYTE_ORDER));
-            group.AddNode(new IpeMotionNodePropertySetable("BytesOnly", "BytesOnly", Properties.Resources.PROPERTY_BYTES_ONLY, Properties.Resources.PROPERTY_DESCRIPTION_BYTES_ONLY, ControlType.SimpleCheckBox));
-            group.AddNode(new IpeMotionNodePropertySetable("StationID", "StationID", Properties.Resources.PROPERTY_STATION_ID, Properties.Resources.PROPERTY_DESCRIPTION_STATION_ID, ControlType.HexNumber));
+            group.AddNode(new IpeMotionNodePropertySetable("BytesOnly", "BytesOnly", Properties.Resources.PROPERTY_BYTES_ONLY, Properties.Resources.PROPERTY_DESCRIPTION_BYTES_ONLY, ControlType.CheckBox));
+            group.AddNode(new IpeMotionNodePropertySetable("StationID", "StationID", Properties.Resources.PROPERTY_STATION_ID, Properties.Resources.PROPERTY_DESCRIPTION_STATION_ID, ControlType.IntegerEdit));
             group.AddNode(new IpeMotionNodePropertySetable("SeedAndKey", "SeedAndKey", Properties.Resources.PROPERTY_SEED_AND_KEY, Properties.Resources.PROPERTY_DESCRIPTION_SEED_AND_KEY));
 
             propertySetProtocolCcp.AddGroup(group);
 
             group = new IpeMotionNodePropertyGroup(Properties.Resources.GROUP_ECU, Properties.Resources.GROUP_ECU);
-            group.AddNode(new IpeMotionNodePropertySetable(PARAMETER_CRO, "CroUi", Properties.Resources.PROPERTY_CRO, Properties.Resources.PROPERTY_DESCRIPTION_CRO, ControlType.CanInfoNumber));
-            group.AddNode(new IpeMotionNodePropertySetable(PARAMETER_DTO, "DtoUi", Properties.Resources.PROPERTY_DTO, Properties.Resources.PROPERTY_DESCRIPTION_DTO, ControlType.CanInfoNumber));
+            group.AddNode(new IpeMotionNodePropertySetable(PARAMETER_CRO, "CroUi", Properties.Resources.PROPERTY_CRO, Properties.Resources.PROPERTY_DESCRIPTION_CRO, ControlType.CanIdEdit));
+            group.AddNode(new IpeMotionNodePropertySetable(PARAMETER_DTO, "DtoUi", Properties.Resources.PROPERTY_DTO, Properties.Resources.PROPERTY_DESCRIPTION_DTO, ControlType.CanIdEdit));
             group.AddNode(new IpeMotionNodePropertySetable("OptionalCommandList", "OptionalCmdListUi", Properties.Resources.PROPERTY_OPTIONAL_COMMAND_LIST, Properties.Resources.PROPERTY_DESCRIPTION_OPTIONAL_COMMAND_LIST));
 
             propertySetProtocolCcp.AddGroup(group);
@@ -870,7 +870,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 		}
 
-        [MalPropertyPublicString(MalPropertyTarget.Logger)]
+        [MalPropertyPublicString(MalPropertyTarget.External)]
 		public string SeedAndKey
 		{
 			get { return Path.ChangeExtension(SeedAndKeyFilename, SeedAndKeyExtension); }
@@ -899,5 +899,17 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
 		}
         #endregion
+
+		public byte AddrExtensionType
+		{
+			get { return (byte)GetValue("addrExtensionType", (byte)0); }
+			set { SetOrAddRecordableValue("addrExtensionType", value); }
+		}
+
+		public double MaxBusLoad
+		{
+			get { return (double)GetValue("maxBusLoad", 100.0); }
+			set { SetOrAddRecordableValue("maxBusLoad", value); }
+		}
     }
 }

@@ -326,7 +326,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // Defaults to channel AB when nothing is stored. The stored object is cast back to
                 // FlexRayChannelRef, so it has to have been stored as that enum.
-                return (FlexRayChannelRef)GetValue("channelRef", FlexRayChannelRef.AB);
+                return (FlexRayChannelRef)GetValue("channelRef", FlexRayChannelRef.ChannelAB);
             }
             set
             {
@@ -1779,7 +1779,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // The key is "wakeupChannel" with a lowercase u while the property is
                 // WakeUpChannel. Keep the key as it is so stored values are still found. The
                 // default is AB.
-                return (FlexRayChannelRef)GetValue("wakeupChannel", FlexRayChannelRef.AB);
+                return (FlexRayChannelRef)GetValue("wakeupChannel", FlexRayChannelRef.ChannelAB);
             }
 
             set

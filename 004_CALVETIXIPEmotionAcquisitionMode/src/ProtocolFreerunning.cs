@@ -78,7 +78,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // A failure while copying the flag is only traced, so the rest of the paste is
                 // kept.
-                IpeTrace.Trace(IpeTrace.Severity.debug, IpeTrace.Filter.kEtpMain, "CONFIGURATION", "Paste-ProtocolFree {0}: {1}", this.Name, ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Debug, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-ProtocolFree {0}: {1}", this.Name, ex.ToString());
             }
         }
 
@@ -318,7 +318,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 ScriptLanguage lang = ScriptRecorder.Language;
                 switch (lang)
                 {
-                    case ScriptLanguage.Vbs:
+                    case ScriptLanguage.VBScript:
                         IEcu parentEcu;
                         IEcuList parentEcuList;
                         IBusConnector parentConnector;
@@ -457,7 +457,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // The trailing true differs from the other entries and belongs to the SourceDate
                 // entry only.
                 groupGeneral.AddNode(new IpeMotionNodeProperty("SourceDate", "SourceDate", Properties.Resources.PROPERTY_DATE, Properties.Resources.PROPERTY_DESCRIPTION_DATE, true));
-                groupGeneral.AddNode(new IpeMotionNodeProperty("IsJ1939", "IsJ1939", Properties.Resources.PROPERTY_J1939, Properties.Resources.PROPERTY_DESCRIPTION_J1939, ControlType.checkBox));
+                groupGeneral.AddNode(new IpeMotionNodeProperty("IsJ1939", "IsJ1939", Properties.Resources.PROPERTY_J1939, Properties.Resources.PROPERTY_DESCRIPTION_J1939, ControlType.CheckBox));
 
                 propertySetProtocolFreerunning.AddGroup(groupGeneral);
 
@@ -465,6 +465,48 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             }
             return propertySetProtocolFreerunning;
+        }
+
+        public double SamplePointFast
+        {
+            get { return (double)GetValue("samplePointFast", 0.0); }
+            set { SetOrAddRecordableValue("samplePointFast", value); }
+        }
+
+        public byte FdBtlCycles
+        {
+            get { return (byte)GetValue("fdBtlCycles", (byte)0); }
+            set { SetOrAddRecordableValue("fdBtlCycles", value); }
+        }
+
+        public byte FdSjw
+        {
+            get { return (byte)GetValue("fdSjw", (byte)0); }
+            set { SetOrAddRecordableValue("fdSjw", value); }
+        }
+
+        public byte FdSyncEdge
+        {
+            get { return (byte)GetValue("fdSyncEdge", (byte)0); }
+            set { SetOrAddRecordableValue("fdSyncEdge", value); }
+        }
+
+        public byte FdSenderSamplePoint
+        {
+            get { return (byte)GetValue("fdSenderSamplePoint", (byte)0); }
+            set { SetOrAddRecordableValue("fdSenderSamplePoint", value); }
+        }
+
+        public byte FdReceiverSamplePoint
+        {
+            get { return (byte)GetValue("fdReceiverSamplePoint", (byte)0); }
+            set { SetOrAddRecordableValue("fdReceiverSamplePoint", value); }
+        }
+
+        public bool FdTransceiverDelayCompensation
+        {
+            get { return (bool)GetValue("fdTransceiverDelayCompensation", false); }
+            set { SetOrAddRecordableValue("fdTransceiverDelayCompensation", value); }
         }
     }
 }

@@ -140,7 +140,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.ACQUISITION, "CONFIGURATION", "Paste-ProtocolGmLan {0}: {1}", Name, ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "CONFIGURATION", "Paste-ProtocolGmLan {0}: {1}", Name, ex.ToString());
             }
         }
 
@@ -251,7 +251,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 var language = ScriptRecorder.Language;
                 // Only VB script recording produces a hierarchy path; every other language returns
                 // an empty string.
-                if (language == ScriptLanguage.VB)
+                if (language == ScriptLanguage.VBScript)
                 {
                     result = ((IMacroRecording)node).HierarchieToScriptCode();
                     // An empty parent path yields an empty result, so no child accessor is
@@ -546,17 +546,19 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public IDPIDList DPIDList
         {
+            get { return null; }
             set
             {
-                IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.ACQUISITION, "TEST", value.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "TEST", value.ToString());
             }
         }
 
         public IPIDList PIDList
         {
+            get { return null; }
             set
             {
-                IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.ACQUISITION, "TEST", value.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "TEST", value.ToString());
             }
         }
 
@@ -576,7 +578,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             set
             {
-                IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.ACQUISITION, "TEST", value.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "TEST", value.ToString());
             }
         }
 
@@ -616,11 +618,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             propertySetProtocolGmLan.AddGroup(group);
 
             group = new IpeMotionNodePropertyGroup(Resources.GROUP_CAN, Resources.GROUP_CAN);
-            group.AddNode(new IpeMotionNodePropertySetable("PhysicalRequestCanId", "PhysicalRequestCanId", Resources.PROPERTY_PHYSICAL_REQUEST_CAN_ID, Resources.PROPERTY_PHYSICAL_REQUEST_CAN_ID, ControlType.UserText));
+            group.AddNode(new IpeMotionNodePropertySetable("PhysicalRequestCanId", "PhysicalRequestCanId", Resources.PROPERTY_PHYSICAL_REQUEST_CAN_ID, Resources.PROPERTY_PHYSICAL_REQUEST_CAN_ID, ControlType.Label));
 
 
-            group.AddNode(new IpeMotionNodePropertySetable("UsdtResponseCanId", "UsdtResponseCanId", Resources.PROPERTY_USDT, Resources.PROPERTY_USDT, ControlType.UserText));
-            group.AddNode(new IpeMotionNodePropertySetable("UudtResponseCanId", "UudtResponseCanId", Resources.PROPERTY_UUDT, Resources.PROPERTY_UUDT, ControlType.UserText));
+            group.AddNode(new IpeMotionNodePropertySetable("UsdtResponseCanId", "UsdtResponseCanId", Resources.PROPERTY_USDT, Resources.PROPERTY_USDT, ControlType.Label));
+            group.AddNode(new IpeMotionNodePropertySetable("UudtResponseCanId", "UudtResponseCanId", Resources.PROPERTY_UUDT, Resources.PROPERTY_UUDT, ControlType.Label));
             propertySetProtocolGmLan.AddGroup(group);
 
             group = new IpeMotionNodePropertyGroup(Resources.GROUP_TIMING, Resources.GROUP_TIMING);
@@ -633,15 +635,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             propertySetProtocolGmLan.AddGroup(group);
 
             group = new IpeMotionNodePropertyGroup(Resources.RANGE, Resources.RANGE);
-            group.AddNode(new IpeMotionNodePropertySetable("FreePidRangeMin", "FreePidRangeMin", Resources.PROPERTY_FREE_PID_RANGE_MIN, Resources.PROPERTY_FREE_PID_RANGE_MIN, ControlType.UserHexText));
-            group.AddNode(new IpeMotionNodePropertySetable("FreePidRangeMax", "FreePidRangeMax", Resources.PROPERTY_FREE_PID_RANGE_MAX, Resources.PROPERTY_FREE_PID_RANGE_MAX, ControlType.UserHexText));
-            group.AddNode(new IpeMotionNodePropertySetable("FreeDpidRangeMin", "FreeDpidRangeMin", Resources.PROPERTY_FREE_DPID_RANGE_MIN, Resources.PROPERTY_FREE_DPID_RANGE_MIN, ControlType.UserHexText));
-            group.AddNode(new IpeMotionNodePropertySetable("FreeDpidRangeMax", "FreeDpidRangeMax", Resources.PROPERTY_FREE_DPID_RANGE_MAX, Resources.PROPERTY_FREE_DPID_RANGE_MAX, ControlType.UserHexText));
+            group.AddNode(new IpeMotionNodePropertySetable("FreePidRangeMin", "FreePidRangeMin", Resources.PROPERTY_FREE_PID_RANGE_MIN, Resources.PROPERTY_FREE_PID_RANGE_MIN, ControlType.IntegerEdit));
+            group.AddNode(new IpeMotionNodePropertySetable("FreePidRangeMax", "FreePidRangeMax", Resources.PROPERTY_FREE_PID_RANGE_MAX, Resources.PROPERTY_FREE_PID_RANGE_MAX, ControlType.IntegerEdit));
+            group.AddNode(new IpeMotionNodePropertySetable("FreeDpidRangeMin", "FreeDpidRangeMin", Resources.PROPERTY_FREE_DPID_RANGE_MIN, Resources.PROPERTY_FREE_DPID_RANGE_MIN, ControlType.IntegerEdit));
+            group.AddNode(new IpeMotionNodePropertySetable("FreeDpidRangeMax", "FreeDpidRangeMax", Resources.PROPERTY_FREE_DPID_RANGE_MAX, Resources.PROPERTY_FREE_DPID_RANGE_MAX, ControlType.IntegerEdit));
             // The request-count limits are shown as hex text even though they are counts; the
             // defaults are 15 PIDs and 5 DPIDs.
-            group.AddNode(new IpeMotionNodePropertySetable("MaxPidInRequest", "MaxPidInRequest", Resources.PROPERTY_MAX_PID_IN_REQUEST, Resources.PROPERTY_MAX_PID_IN_REQUEST, ControlType.UserHexText));
-            group.AddNode(new IpeMotionNodePropertySetable("MaxDpidInRequest", "MaxDpidInRequest", Resources.PROPERTY_MAX_DPID_IN_REQUEST, Resources.PROPERTY_MAX_DPID_IN_REQUEST, ControlType.UserHexText));
-            group.AddNode(new IpeMotionNodePropertySetable("MemoryAddressSizeInBytes", "MemoryAddressSizeInBytes", Resources.PROPERTY_ADDRESS_SIZE, Resources.PROPERTY_ADDRESS_SIZE, ControlType.UserInt));
+            group.AddNode(new IpeMotionNodePropertySetable("MaxPidInRequest", "MaxPidInRequest", Resources.PROPERTY_MAX_PID_IN_REQUEST, Resources.PROPERTY_MAX_PID_IN_REQUEST, ControlType.IntegerEdit));
+            group.AddNode(new IpeMotionNodePropertySetable("MaxDpidInRequest", "MaxDpidInRequest", Resources.PROPERTY_MAX_DPID_IN_REQUEST, Resources.PROPERTY_MAX_DPID_IN_REQUEST, ControlType.IntegerEdit));
+            group.AddNode(new IpeMotionNodePropertySetable("MemoryAddressSizeInBytes", "MemoryAddressSizeInBytes", Resources.PROPERTY_ADDRESS_SIZE, Resources.PROPERTY_ADDRESS_SIZE, ControlType.IntegerEdit));
             propertySetProtocolGmLan.AddGroup(group);
 
             // Init runs after all groups are added; groups added to the cached set after this

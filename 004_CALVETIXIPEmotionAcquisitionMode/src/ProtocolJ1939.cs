@@ -6,12 +6,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     using System.Xml.Schema;
 
     using CALVETIX.Acquisition.Model;
-    using CALVETIX.Shared.Str;
     using CALVETIX.Shared;
     using CALVETIX.Shared.Model;
     using CALVETIX.IPEmotion.Model;
     using CALVETIX.IPEmotion.Acquisition.MalApi;
-    using CALVETIX.IPEmotion.Acquisition.Model.Converter;
     using CALVETIX.Import.Interfaces;
     using CALVETIX.Shared.Types;
     

@@ -95,7 +95,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception e)
             {
-                IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "Paste-ProtocolKwpOnCan {0}: {1}", this.Name, e.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "Paste-ProtocolKwpOnCan {0}: {1}", this.Name, e.ToString());
             }
         }
         #endregion
@@ -121,7 +121,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     NodeDifference diff = new NodeDifference();
                     diff.ObjectId = this.Name;
                     diff.DifferenceName = global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.USE_START_DIAGNOSTIC_SESSION;
-                    diff.Difference = DifferenceType.DIFFERENCE_HIGH_SEVIERITY;
+                    diff.Difference = DifferenceType.ParameterChange;
                     diff.OriginalValue = ConvertTool.ConvertBooleanToString((Boolean)UseStartDiagnosticSession);
                     diff.ComparisonValue = ConvertTool.ConvertBooleanToString((Boolean)protocol.UseStartDiagnosticSession);
                     differenceList.Add(diff);
@@ -134,7 +134,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     NodeDifference diff = new NodeDifference();
                     diff.ObjectId = this.Name;
                     diff.DifferenceName = global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.DIAGNOSTIC_MODE;
-                    diff.Difference = DifferenceType.DIFFERENCE_HIGH_SEVIERITY;
+                    diff.Difference = DifferenceType.ParameterChange;
                     diff.OriginalValue = this.DiagnosticMode.ToString();
                     diff.ComparisonValue = protocol.DiagnosticMode.ToString();
                     differenceList.Add(diff);
@@ -147,7 +147,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     NodeDifference diff = new NodeDifference();
                     diff.ObjectId = this.Name;
                     diff.DifferenceName = global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.USE_TESTER_PRESENT;
-                    diff.Difference = DifferenceType.DIFFERENCE_HIGH_SEVIERITY;
+                    diff.Difference = DifferenceType.ParameterChange;
                     diff.OriginalValue = ConvertTool.ConvertBooleanToString((Boolean)UseTesterPresent);
                     diff.ComparisonValue = ConvertTool.ConvertBooleanToString((Boolean)protocol.UseTesterPresent);
                     differenceList.Add(diff);
@@ -160,7 +160,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     NodeDifference diff = new NodeDifference();
                     diff.ObjectId = this.Name;
                     diff.DifferenceName = global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.USE_EPK;
-                    diff.Difference = DifferenceType.DIFFERENCE_HIGH_SEVIERITY;
+                    diff.Difference = DifferenceType.ParameterChange;
                     diff.OriginalValue = ConvertTool.ConvertBooleanToString((Boolean)UseEpk);
                     diff.ComparisonValue = ConvertTool.ConvertBooleanToString((Boolean)protocol.UseEpk);
                     differenceList.Add(diff);
@@ -173,7 +173,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     NodeDifference diff = new NodeDifference();
                     diff.ObjectId = this.Name;
                     diff.DifferenceName = global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.USE_MEMORY_TYPE_IDENTIFIER;
-                    diff.Difference = DifferenceType.DIFFERENCE_HIGH_SEVIERITY;
+                    diff.Difference = DifferenceType.ParameterChange;
                     diff.OriginalValue = ConvertTool.ConvertBooleanToString((Boolean)UseMemoryTypeIdentifier);
                     diff.ComparisonValue = ConvertTool.ConvertBooleanToString((Boolean)protocol.UseMemoryTypeIdentifier);
                     differenceList.Add(diff);
@@ -275,7 +275,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // Conflict checks see only the tester Rx CAN ID, paired with the ECU address; the Tx
             // ID is not registered here.
             canIdsForCheck.Add(new ProtocolRessource
-                ((uint)TesterRxCanID, ProtocolTypes.CAN, (uint)EcuAddr));
+                ((uint)TesterRxCanID, ProtocolTypes.FreeRunning, (uint)EcuAddr));
         }
         //------------ Member -------------
         public uint AddressingMode
@@ -409,7 +409,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public UDSTraceFormat TraceFormat
         {
-            get { return UDSTraceFormat.STANDARD; }
+            get { return UDSTraceFormat.standard; }
             set { throw new Exception("The method or operation is not implemented."); }
         }
 
@@ -421,7 +421,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get { return 0; }
         }
 
-        [MalPropertyPublicBoolean(MalPropertyTarget.all)]
+        [MalPropertyPublicBoolean(MalPropertyTarget.All)]
         public bool UseEpk
         {
             get { return (bool)GetValue(PARAMETER_USE_EPK, false); }
@@ -438,7 +438,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
         }
 
-        [MalPropertyPublicBoolean(MalPropertyTarget.all)]
+        [MalPropertyPublicBoolean(MalPropertyTarget.All)]
         public bool UseMemoryTypeIdentifier
         {
             get { return (bool)GetValue(PARAMETER_USE_MEMORY_TYPE_IDENTIFIER, false); }
@@ -453,7 +453,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
         }
 
-        [MalPropertyPublicBoolean(MalPropertyTarget.none)]
+        [MalPropertyPublicBoolean(MalPropertyTarget.Nothing)]
         public bool UseStartDiagnosticSession
         {
             get { return (bool)GetValue(PARAMETER_START_DIAGNOSTIC_SESSION, false); }
@@ -468,7 +468,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
         }
 
-        [MalPropertyPublicUInt8(MalPropertyTarget.none)]
+        [MalPropertyPublicUInt8(MalPropertyTarget.Nothing)]
         public byte DiagnosticMode
         {
             // Falls back to defaultDiagnosticMode when the key is absent, so an unset node
@@ -485,7 +485,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
         }
    
-        [MalPropertyPublicBoolean(MalPropertyTarget.none)]
+        [MalPropertyPublicBoolean(MalPropertyTarget.Nothing)]
         public bool UseTesterPresent
         {
             get { return (bool)GetValue(PARAMETER_USE_TESTER_PRESENT, false); }
@@ -537,7 +537,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // instead.
                 foreach (SignalKwpOnCan signal in childList)
                 {
-                    retSignalList.Add((IMalSignal)signal);
+                    retSignalList.Add(signal);
                 }
                 return retSignalList;
             }
@@ -670,7 +670,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // Only VB produces a path; any other script language yields an empty string.
                 switch (ScriptRecorder.Language)
                 {
-                    case ScriptLanguage.VB:
+                    case ScriptLanguage.VBScript:
                         retVal = ((IMacroRecording)parentNode).HierarchieToScriptCode();
                         // An empty parent path stays empty rather than becoming a bare
                         // ".ProtocolKWPonCAN".
@@ -717,22 +717,22 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     "TesterAddrUi",
                     global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.PROPERTY_TESTER_ADDRESS,
                     global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.PROPERTY_DESCRIPTION_TESTER_ADDRESS,
-                    ControlType.TextBoxHexaDecimal));
+                    ControlType.IntegerEdit));
                 group.AddNode(new IpeMotionNodePropertySetable("TesterTxCanID",
                     "TesterTxCanIDUi",
                     global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.PROPERTY_TX_CAN_ID,
                     global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.PROPERTY_DESCRIPTION_TX_CAN_ID,
-                    ControlType.TextBoxCanId));
+                    ControlType.CanIdEdit));
                 group.AddNode(new IpeMotionNodePropertySetable("TesterRxCanID",
                     "TesterRxCanIDUi",
                     global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.PROPERTY_RX_CAN_ID,
                     global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.PROPERTY_DESCRIPTION_RX_CAN_ID,
-                    ControlType.TextBoxCanId));
+                    ControlType.CanIdEdit));
                 group.AddNode(new IpeMotionNodePropertySetable("EcuAddr",
                     "EcuAddrUi",
                     global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.PROPERTY_ECU_ADDRESS,
                     global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.PROPERTY_DESCRIPTION_ECU_ADDRESS,
-                    ControlType.TextBoxHexaDecimal));
+                    ControlType.IntegerEdit));
                 group.AddNode(new IpeMotionNodePropertySetable("AddressingMode",
                     global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.PROPERTY_ADDRESSING_MODE,
                     global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.PROPERTY_DESCRIPTION_ADDRESSING_MODE));

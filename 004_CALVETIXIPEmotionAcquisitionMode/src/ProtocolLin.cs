@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using CALVETIX.IPEmotion.Base.FileFormats;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Types;
@@ -10,7 +9,6 @@ using CALVETIX.Shared;
 using CALVETIX.Shared.Model;
 using CALVETIX.IPEmotion.Project.Model;
 using CALVETIX.IPEmotion.Acquisition.MalApiEx;
-using CALVETIX.IPEmotion.Base.License;
 using CALVETIX.IPEmotion.Base;
 using CALVETIX.Import.Interfaces;
 
@@ -76,7 +74,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 			catch (System.Exception e)
 			{
-				IpeTrace.Trace ( IpeTrace.Severity.Info , IpeTrace.Filter.Confirm ,
+				IpeTrace.Trace ( IpeTrace.Severity.Info , IpeTrace.Filter.UserMessage ,
 					"CONFIGURATION" , "Paste-ProtocolLin {0}: {1}" , Name , e.ToString () );
 			}
 
@@ -443,5 +441,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         static IpeMotionNodePropertySet propertySetProtocolLin;
 		#endregion	
+
+		public string ScheduleTableName
+		{
+		    get { return (string)GetValue("scheduleTableName", string.Empty); }
+		    set { SetOrAddValue("scheduleTableName", value); }
+		}
 	}
 }

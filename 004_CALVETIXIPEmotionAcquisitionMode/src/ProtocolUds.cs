@@ -138,7 +138,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       catch (Exception e)
       {
-        IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "Paste-ProtocolUds {0}: {1}", this.Name, e.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "Paste-ProtocolUds {0}: {1}", this.Name, e.ToString());
       }
     }
 
@@ -171,7 +171,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         NodeDifference difference = new NodeDifference();
         difference.ObjectId = this.Name;
         difference.DifferenceName = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.USE_START_DIAGNOSTIC_SESSION;
-        difference.Difference = DifferenceType.VALUE_DIFFERENT;
+        difference.Difference = DifferenceType.ParameterChange;
         difference.OriginalValue = ConvertTool.ConvertBooleanToString(this.UseStartDiagnosticSession);
         difference.ComparisonValue = ConvertTool.ConvertBooleanToString(node.UseStartDiagnosticSession);
         differenceList.Add(difference);
@@ -182,7 +182,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         NodeDifference difference = new NodeDifference();
         difference.ObjectId = this.Name;
         difference.DifferenceName = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.DIAGNOSTIC_MODE;
-        difference.Difference = DifferenceType.VALUE_DIFFERENT;
+        difference.Difference = DifferenceType.ParameterChange;
         difference.OriginalValue = this.DiagnosticMode.ToString();
         difference.ComparisonValue = node.DiagnosticMode.ToString();
         differenceList.Add(difference);
@@ -193,7 +193,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         NodeDifference difference = new NodeDifference();
         difference.ObjectId = this.Name;
         difference.DifferenceName = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.USE_TESTER_PRESENT;
-        difference.Difference = DifferenceType.VALUE_DIFFERENT;
+        difference.Difference = DifferenceType.ParameterChange;
         difference.OriginalValue = ConvertTool.ConvertBooleanToString(this.UseTesterPresent);
         difference.ComparisonValue = ConvertTool.ConvertBooleanToString(node.UseTesterPresent);
         differenceList.Add(difference);
@@ -204,7 +204,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         NodeDifference difference = new NodeDifference();
         difference.ObjectId = this.Name;
         difference.DifferenceName = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.USE_EPK;
-        difference.Difference = DifferenceType.VALUE_DIFFERENT;
+        difference.Difference = DifferenceType.ParameterChange;
         difference.OriginalValue = ConvertTool.ConvertBooleanToString(this.UseEpk);
         difference.ComparisonValue = ConvertTool.ConvertBooleanToString(node.UseEpk);
         differenceList.Add(difference);
@@ -215,7 +215,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         NodeDifference difference = new NodeDifference();
         difference.ObjectId = this.Name;
         difference.DifferenceName = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.USE_MEMORY_TYPE_IDENTIFIER;
-        difference.Difference = DifferenceType.VALUE_DIFFERENT;
+        difference.Difference = DifferenceType.ParameterChange;
         difference.OriginalValue = ConvertTool.ConvertBooleanToString(this.UseMemoryTypeIdentifier);
         difference.ComparisonValue = ConvertTool.ConvertBooleanToString(node.UseMemoryTypeIdentifier);
         differenceList.Add(difference);
@@ -318,7 +318,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// Gets or sets the diagnostic mode.
     /// </summary>
     /// <value>The diagnostic mode.</value>
-    [MalPropertyPublicUInt8(MalPropertyTarget.MalPropertyTargetPublic | MalPropertyTarget.MalPropertyTargetIeprm)]
+    [MalPropertyPublicUInt8(MalPropertyTarget.External | MalPropertyTarget.Internal)]
     public byte DiagnosticMode
     {
       get
@@ -535,7 +535,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       get
       {
-        return UDSTraceFormat.formatNone;
+        return UDSTraceFormat.standard;
       }
       set
       {
@@ -562,7 +562,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// Gets or sets a value indicating whether [use epk].
     /// </summary>
     /// <value><c>true</c> if [use epk]; otherwise, <c>false</c>.</value>
-    [MalPropertyPublicBoolean(MalPropertyTarget.MalPropertyTargetPublic | MalPropertyTarget.MalPropertyTargetIeprm)]
+    [MalPropertyPublicBoolean(MalPropertyTarget.External | MalPropertyTarget.Internal)]
     public bool UseEpk
     {
       get
@@ -587,7 +587,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// <value>
     /// 	<c>true</c> if [use memory type identifier]; otherwise, <c>false</c>.
     /// </value>
-    [MalPropertyPublicBoolean(MalPropertyTarget.MalPropertyTargetPublic | MalPropertyTarget.MalPropertyTargetIeprm)]
+    [MalPropertyPublicBoolean(MalPropertyTarget.External | MalPropertyTarget.Internal)]
     public bool UseMemoryTypeIdentifier
     {
       get
@@ -612,7 +612,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// <value>
     /// 	<c>true</c> if [use start diagnostic session]; otherwise, <c>false</c>.
     /// </value>
-    [MalPropertyPublicBoolean(MalPropertyTarget.MalPropertyTargetPublic | MalPropertyTarget.MalPropertyTargetLogger | MalPropertyTarget.MalPropertyTargetIeprm)]
+    [MalPropertyPublicBoolean(MalPropertyTarget.External | MalPropertyTarget.External | MalPropertyTarget.Internal)]
     public bool UseStartDiagnosticSession
     {
       get
@@ -635,7 +635,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// Gets or sets a value indicating whether [use tester present].
     /// </summary>
     /// <value><c>true</c> if [use tester present]; otherwise, <c>false</c>.</value>
-    [MalPropertyPublicBoolean(MalPropertyTarget.MalPropertyTargetPublic | MalPropertyTarget.MalPropertyTargetIeprm)]
+    [MalPropertyPublicBoolean(MalPropertyTarget.External | MalPropertyTarget.Internal)]
     public bool UseTesterPresent
     {
       get
@@ -1053,10 +1053,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         // These entries bind to the *Ui wrappers, so edits made in the editor pass through their
         // range checks.
-        ecuGroup.AddNode(new IpeMotionNodePropertySetable("TesterAddr", "TesterAddrUi", Properties.Resources.PROPERTY_TESTER_ADDRESS, Properties.Resources.PROPERTY_DESCRIPTION_TESTER_ADDRESS, ControlType.HexEditor_Byte));
-        ecuGroup.AddNode(new IpeMotionNodePropertySetable("TesterTxCanID", "TesterTxCanIDUi", Properties.Resources.PROPERTY_TX_CAN_ID, Properties.Resources.PROPERTY_DESCRIPTION_TX_CAN_ID, ControlType.HexEditor_Int32));
-        ecuGroup.AddNode(new IpeMotionNodePropertySetable("TesterRxCanID", "TesterRxCanIDUi", Properties.Resources.PROPERTY_RX_CAN_ID, Properties.Resources.PROPERTY_DESCRIPTION_RX_CAN_ID, ControlType.HexEditor_Int32));
-        ecuGroup.AddNode(new IpeMotionNodePropertySetable("EcuAddr", "EcuAddrUi", Properties.Resources.PROPERTY_ECU_ADDRESS, Properties.Resources.PROPERTY_DESCRIPTION_ECU_ADDRESS, ControlType.HexEditor_Byte));
+        ecuGroup.AddNode(new IpeMotionNodePropertySetable("TesterAddr", "TesterAddrUi", Properties.Resources.PROPERTY_TESTER_ADDRESS, Properties.Resources.PROPERTY_DESCRIPTION_TESTER_ADDRESS, ControlType.IntegerEdit));
+        ecuGroup.AddNode(new IpeMotionNodePropertySetable("TesterTxCanID", "TesterTxCanIDUi", Properties.Resources.PROPERTY_TX_CAN_ID, Properties.Resources.PROPERTY_DESCRIPTION_TX_CAN_ID, ControlType.IntegerEdit));
+        ecuGroup.AddNode(new IpeMotionNodePropertySetable("TesterRxCanID", "TesterRxCanIDUi", Properties.Resources.PROPERTY_RX_CAN_ID, Properties.Resources.PROPERTY_DESCRIPTION_RX_CAN_ID, ControlType.IntegerEdit));
+        ecuGroup.AddNode(new IpeMotionNodePropertySetable("EcuAddr", "EcuAddrUi", Properties.Resources.PROPERTY_ECU_ADDRESS, Properties.Resources.PROPERTY_DESCRIPTION_ECU_ADDRESS, ControlType.IntegerEdit));
         ecuGroup.AddNode(new IpeMotionNodePropertySetable("AddressingMode", Properties.Resources.PROPERTY_ADDRESSING_MODE, Properties.Resources.PROPERTY_DESCRIPTION_ADDRESSING_MODE));
         ecuGroup.AddNode(new IpeMotionNodePropertySetable("RequestDelay", Properties.Resources.PROPERTY_REQUEST_DELAY, Properties.Resources.PROPERTY_DESCRIPTION_REQUEST_DELAY));
 
@@ -1158,5 +1158,23 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     }
 
     #endregion IpeMotionNode
+
+    public byte BlockSize
+    {
+      get { return (byte)GetValue("blockSize", (byte)0); }
+      set { SetOrAddRecordableValue("blockSize", value); }
+    }
+
+    public ushort BlockSizeOverride
+    {
+      get { return (ushort)GetValue("blockSizeOverride", (ushort)0); }
+      set { SetOrAddRecordableValue("blockSizeOverride", value); }
+    }
+
+    public bool MaxDlcRequired
+    {
+      get { return (bool)GetValue("maxDlcRequired", false); }
+      set { SetOrAddRecordableValue("maxDlcRequired", value); }
+    }
   }
 }

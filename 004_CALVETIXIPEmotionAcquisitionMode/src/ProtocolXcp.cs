@@ -316,7 +316,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             catch (System.Exception e)
             {
                 // exception handling avoids overwriting the clipboard failure by presentation layer
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Developer, "CONFIGURATION",
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "CONFIGURATION",
                     "Paste-ProtocolXcp {0}: {1}", this.Name, e.ToString());
             }
             // copy children and perform all notifications
@@ -354,7 +354,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 myDifferenceResumeOn.DifferenceName = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.RESUME_ON;
                 // Every flag mismatch is recorded with the PropertiesEqual difference type as it
                 // stands, for all three flags.
-                myDifferenceResumeOn.Difference = DifferenceType.PropertiesEqual;
+                myDifferenceResumeOn.Difference = DifferenceType.ParameterChange;
                 myDifferenceResumeOn.OriginalValue = ConvertTool.ConvertBooleanToString(this.ResumeOn);
                 myDifferenceResumeOn.ComparisonValue = ConvertTool.ConvertBooleanToString(current.ResumeOn);
                 differenceList.Add(myDifferenceResumeOn);
@@ -367,7 +367,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 NodeDifference myDifferenceUseEpk = new NodeDifference();
                 myDifferenceUseEpk.ObjectId = this.Name;
                 myDifferenceUseEpk.DifferenceName = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.USE_EPK;
-                myDifferenceUseEpk.Difference = DifferenceType.PropertiesEqual;
+                myDifferenceUseEpk.Difference = DifferenceType.ParameterChange;
                 myDifferenceUseEpk.OriginalValue = ConvertTool.ConvertBooleanToString(this.UseEpk);
                 myDifferenceUseEpk.ComparisonValue = ConvertTool.ConvertBooleanToString(current.UseEpk);
                 differenceList.Add(myDifferenceUseEpk);
@@ -380,7 +380,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 NodeDifference myDifferenceUseSeedAndKey = new NodeDifference();
                 myDifferenceUseSeedAndKey.ObjectId = this.Name;
                 myDifferenceUseSeedAndKey.DifferenceName = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.USE_SEED_AND_KEY;
-                myDifferenceUseSeedAndKey.Difference = DifferenceType.PropertiesEqual;
+                myDifferenceUseSeedAndKey.Difference = DifferenceType.ParameterChange;
                 myDifferenceUseSeedAndKey.OriginalValue = ConvertTool.ConvertBooleanToString(this.UseSeedAndKey);
                 myDifferenceUseSeedAndKey.ComparisonValue = ConvertTool.ConvertBooleanToString(current.UseSeedAndKey);
                 differenceList.Add(myDifferenceUseSeedAndKey);
@@ -443,7 +443,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
                 catch (System.Exception e)
                 {  // No exception handling intended at all -> forward
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Developer, "CONFIGURATION",
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "CONFIGURATION",
                         "InitNonImportMembers::ResumeOn {0}: {1}", this.Name, e.ToString());
                 }
             }
@@ -554,7 +554,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
                 catch (System.Exception e)
                 {  // No handling intended at all -> forward
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Developer, "CONFIGURATION",
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "CONFIGURATION",
                         "SetFromDefault::ResumeOn {0}: {1}", this.Name, e.ToString());
                 }
             }
@@ -700,7 +700,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // Stored as an int, then read back as the enum. An unset value reads as big
                 // endian.
-                return (ByteOrder)this.GetValue(PARAMETER_BYTE_ORDER, ByteOrder.IDAQ_BIG_ENDIAN);
+                return (ByteOrder)this.GetValue(PARAMETER_BYTE_ORDER, ByteOrder.MOTOROLA);
             }
             set
             {
@@ -1014,7 +1014,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <summary>
         /// Use EPK version? for Mal only
         /// </summary>
-        [MalPropertyPublicBoolean(MalPropertyTarget.MalAll)]
+        [MalPropertyPublicBoolean(MalPropertyTarget.All)]
         public bool UseEpk
         {
             get 
@@ -1035,7 +1035,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <summary>
         /// Gets or sets resume status
         /// </summary>
-        [MalPropertyPublicBoolean(MalPropertyTarget.MalIpEmotion)]
+        [MalPropertyPublicBoolean(MalPropertyTarget.Internal)]
         public bool ResumeOn
         {
             get
@@ -1414,7 +1414,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <summary>
         /// Get or set UseSeedAndKey flag
         /// </summary>
-        [MalPropertyPublicBoolean(MalPropertyTarget.MalAll)]
+        [MalPropertyPublicBoolean(MalPropertyTarget.All)]
         public bool UseSeedAndKey
         {
             get 
@@ -1810,7 +1810,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <summary>
         /// Get or set seed and key file name and extension
         /// </summary>
-        [MalPropertyPublicString(MalPropertyTarget.MalAll)]
+        [MalPropertyPublicString(MalPropertyTarget.All)]
         public string SeedAndKey
         {
             get
@@ -1898,5 +1898,17 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 this.OptionalCmdList = MalDataType.ByteArrayFromString(value);
             }
         }
+
+public bool StoreDaqSupported
+{
+    get { return (bool)GetValue("storeDaqSupported", false); }
+    set { SetOrAddRecordableValue("storeDaqSupported", value); }
+}
+
+public byte[] OptionalLevel1CmdList
+{
+    get { return (byte[])GetValue("optionalLevel1CmdList", new byte[0]); }
+    set { SetOrAddRecordableValue("optionalLevel1CmdList", value); }
+}
     }
 }

@@ -88,7 +88,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception exc)
             {
-                IpeTrace.Error("CONFIGURATION", "Paste-ProtocolXcpCan {0}: {1}", Name, exc.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Error, "CONFIGURATION", "Paste-ProtocolXcpCan {0}: {1}", Name, exc.ToString());
             }
         }
 
@@ -100,8 +100,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             // Master and slave are always reported, even when they are equal or still at their
             // default of 0. Any duplicate is left for the conflict check to detect.
-            canIdsForCheck.Add(new ProtocolRessource(CanIDMaster, ProtocolTypes.XcpCan));
-            canIdsForCheck.Add(new ProtocolRessource(CanIDSlave, ProtocolTypes.XcpCan));
+            canIdsForCheck.Add(new ProtocolRessource(CanIDMaster, ProtocolTypes.XCPonCAN));
+            canIdsForCheck.Add(new ProtocolRessource(CanIDSlave, ProtocolTypes.XCPonCAN));
             // Collects DaqListXcpCan children of this node, using the recursive flag passed as
             // true, so each of their identifiers takes part in the bus conflict check as well.
             IParamObjectList daqList = base.GetChildListWithType(typeof(DaqListXcpCan), true);
@@ -109,8 +109,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // A DAQ list of type 0xFE adds no entry here, so only non-stimulus lists take part
                 // in the identifier conflict check.
-                if (childDaqList.DaqType != 0xFE) //Stimulus DaqLists have no CanId
-                    canIdsForCheck.Add(new ProtocolRessource(childDaqList.CanID, ProtocolTypes.XcpCan));
+                if ((int)childDaqList.DaqType != 0xFE) //Stimulus DaqLists have no CanId
+                    canIdsForCheck.Add(new ProtocolRessource(childDaqList.CanID, ProtocolTypes.XCPonCAN));
             }
         }
         #endregion
@@ -289,10 +289,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 ecu.AddNode(new IpeMotionNodeProperty("DaqConfigType", "DaqConfigType", Resources.PROPERTY_DAQ_CONFIG_TYPE, Resources.PROPERTY_DESCRIPTION_DAQ_CONFIG_TYPE));
                 ecu.AddNode(new IpeMotionNodePropertySetable("GranularityOdtEntrySizeDaq", "GranularityOdtEntrySizeDaq", Resources.PROEPRTY_GRANULARITY_SIZE, Resources.PROPERTY_DESCRIPTION_GRANULARITY_ODT_SIZE_DAQ));
                 ecu.AddNode(new IpeMotionNodePropertySetable("IdentificationFieldType", "IdentificationFieldType", Resources.PROPERTY_IDENTIFICATION_FIELD_TYPE, Resources.PROPERTY_DESCRIPTION_IDENTIFICATION_FIELD_TYPE));
-                ecu.AddNode(new IpeMotionNodePropertySetable("InitSlave", "InitSlave", Resources.PROPERTY_INIT_SLAVE, Resources.PROPERTY_DESCRIPTION_INIT_SLAVE, ControlType.CHECK_TEXT_BOX, true));
+                ecu.AddNode(new IpeMotionNodePropertySetable("InitSlave", "InitSlave", Resources.PROPERTY_INIT_SLAVE, Resources.PROPERTY_DESCRIPTION_INIT_SLAVE, ControlType.CheckBox, true));
                 ecu.AddNode(new IpeMotionNodePropertySetable("SlaveInitData", "SlaveInitDataUi", Resources.PROPERTY_SLAVE_INIT_DATA, Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA, true));
-                ecu.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddress", "SlaveInitDataAddress", Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS, Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS, ControlType.HEXTEXTBOX, true));
-                ecu.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddressExtension", "SlaveInitDataAdrExtension", Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS_EXTENSION, Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS_EXTENSION, ControlType.HEXTEXTBOX, true));
+                ecu.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddress", "SlaveInitDataAddress", Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS, Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS, ControlType.IntegerEdit, true));
+                ecu.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddressExtension", "SlaveInitDataAdrExtension", Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS_EXTENSION, Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS_EXTENSION, ControlType.IntegerEdit, true));
                 ecu.AddNode(new IpeMotionNodePropertySetable("MaxCto", "MaxCto", Resources.PROPERTY_MAX_CTO, Resources.PROPERTY_DESCRIPTION_MAX_CTO));
                 ecu.AddNode(new IpeMotionNodePropertySetable("MaxDaq", "MaxDaq", Resources.PROPERTY_MAX_DAQ, Resources.PROPERTY_DESCRIPTION_MAX_DAQ));
                 ecu.AddNode(new IpeMotionNodePropertySetable("MaxDto", "MaxDto", Resources.PROPERTY_MAX_DTO, Resources.PROPERTY_DESCRIPTION_MAX_DTO));
@@ -302,24 +302,24 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 ecu.AddNode(new IpeMotionNodePropertySetable("OptimizationType", "OptimizationType", Resources.PROPERTY_OPTIMIZATION_TYPE, Resources.PROPERTY_DESCRIPTION_OPTIMIZATION_TYPE));
                 ecu.AddNode(new IpeMotionNodePropertySetable("OptionalCommandList", "OptionalCmdListUi", Resources.PROPERTY_OPTIONAL_COMMAND_LIST, Resources.PROPERTY_DESCRIPTION_OPTIONAL_COMMAND_LIST));
                 ecu.AddNode(new IpeMotionNodePropertySetable("OverloadIndicationType", Resources.PROPERTY_OVERLOAD_INDICATION_TYPE, Resources.PROPERTY_DESCRIPTION_OVERLOAD_INDICATION_TYPE));
-                ecu.AddNode(new IpeMotionNodePropertySetable("PidOffSupported", "PidOffSupported", Resources.PROPERTY_PID_OFF_SUPPORTED, Resources.PROPERTY_DESCRIPTION_PID_OFF_SUPPORTED, ControlType.CHECK_TEXT_BOX));
-                ecu.AddNode(new IpeMotionNodePropertySetable("PrescalerSupported", "PrescalerSupported", Resources.PROPERTY_PRESCALER_SUPPORTED, Resources.PROPERTY_DESCRIPTION_PRESCALER_SUPPORTED, ControlType.CHECK_TEXT_BOX));
-                ecu.AddNode(new IpeMotionNodePropertySetable("ResumeOnSupported", "ResumeOnSupported", Resources.PROPERTY_RESUME_ON_SUPPORTED, Resources.PROPERTY_DESCRIPTION_RESUME_ON_SUPPORTED, ControlType.CHECK_TEXT_BOX));
+                ecu.AddNode(new IpeMotionNodePropertySetable("PidOffSupported", "PidOffSupported", Resources.PROPERTY_PID_OFF_SUPPORTED, Resources.PROPERTY_DESCRIPTION_PID_OFF_SUPPORTED, ControlType.CheckBox));
+                ecu.AddNode(new IpeMotionNodePropertySetable("PrescalerSupported", "PrescalerSupported", Resources.PROPERTY_PRESCALER_SUPPORTED, Resources.PROPERTY_DESCRIPTION_PRESCALER_SUPPORTED, ControlType.CheckBox));
+                ecu.AddNode(new IpeMotionNodePropertySetable("ResumeOnSupported", "ResumeOnSupported", Resources.PROPERTY_RESUME_ON_SUPPORTED, Resources.PROPERTY_DESCRIPTION_RESUME_ON_SUPPORTED, ControlType.CheckBox));
                 ecu.AddNode(new IpeMotionNodePropertySetable("CommandTimeout", "CmdTimeout", Resources.PROPERTY_COMMAND_TIMEOUT, Resources.PROPERTY_DESCRIPTION_COMMAND_TIMEOUT));
                 ecu.AddNode(new IpeMotionNodePropertySetable("WaitTimeAfterError", "WaitTimeAfterError", Resources.PROPERTY_WAIT_TIME_AFTER_ERROR, Resources.PROPERTY_DESCRIPTION_WAIT_TIME_AFTER_ERROR));
                 ecu.AddNode(new IpeMotionNodePropertySetable("TimeStampSize", "TimeStampSize", Resources.PROPERTY_TIME_STAMP_SIZE, Resources.PROPERTY_DESCRIPTION_TIME_STAMP_SIZE));
                 ecu.AddNode(new IpeMotionNodePropertySetable("TimeStampResolution", "TimeStampResolution", Resources.PROPERTY_TIME_STAMP_RESOLUTION, Resources.PROPERTY_DESCRIPTION_TIME_STAMP_RESOLUTION));
                 ecu.AddNode(new IpeMotionNodePropertySetable("TimeStampTicks", "TimeStampTicks", Resources.PROPERTY_TIME_STAMP_TICKS, Resources.PROPERTY_DESCRIPTION_TIME_STAMP_TICKS));
-                ecu.AddNode(new IpeMotionNodePropertySetable("TimeStampFixed", "TimeStampFixed", Resources.PROPERTY_TIME_STAMP_FIXED, Resources.PROPERTY_DESCRIPTION_TIME_STAMP_FIXED, ControlType.CHECK_TEXT_BOX));
+                ecu.AddNode(new IpeMotionNodePropertySetable("TimeStampFixed", "TimeStampFixed", Resources.PROPERTY_TIME_STAMP_FIXED, Resources.PROPERTY_DESCRIPTION_TIME_STAMP_FIXED, ControlType.CheckBox));
 
                 propertySetProtocolXcpCan.AddGroup(ecu);
 
                 IpeMotionNodePropertyGroup can = new IpeMotionNodePropertyGroup(Resources.GROUP_CAN, Resources.GROUP_CAN);
                 // These entries point the editor at the Ui properties, so edits made there go
                 // through the range check and the conflict check.
-                can.AddNode(new IpeMotionNodePropertySetable("CanIDMaster", "CanIDMasterUi", Resources.PROPERTY_CAN_ID_MASTER, Resources.PROPERTY_DESCRIPTION_CAN_ID_MASTER, ControlType.CAN_ID));
-                can.AddNode(new IpeMotionNodePropertySetable("CanIDSlave", "CanIDSlaveUi", Resources.PROPERTY_CAN_ID_SLAVE, Resources.PROPERTY_DESCRIPTION_CAN_ID_SLAVE, ControlType.CAN_ID));
-                can.AddNode(new IpeMotionNodePropertySetable("MaxDlcRequired", "MaxDlcRequired", Resources.PROPERTY_MAX_DLC_REQUIRED, Resources.PROPERTY_DESCRIPTION_MAX_DLC_REQUIRED, ControlType.CHECK_TEXT_BOX));
+                can.AddNode(new IpeMotionNodePropertySetable("CanIDMaster", "CanIDMasterUi", Resources.PROPERTY_CAN_ID_MASTER, Resources.PROPERTY_DESCRIPTION_CAN_ID_MASTER, ControlType.CanIdEdit));
+                can.AddNode(new IpeMotionNodePropertySetable("CanIDSlave", "CanIDSlaveUi", Resources.PROPERTY_CAN_ID_SLAVE, Resources.PROPERTY_DESCRIPTION_CAN_ID_SLAVE, ControlType.CanIdEdit));
+                can.AddNode(new IpeMotionNodePropertySetable("MaxDlcRequired", "MaxDlcRequired", Resources.PROPERTY_MAX_DLC_REQUIRED, Resources.PROPERTY_DESCRIPTION_MAX_DLC_REQUIRED, ControlType.CheckBox));
                 propertySetProtocolXcpCan.AddGroup(can);
 
                 propertySetProtocolXcpCan.Init();
@@ -382,6 +382,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     connector.CheckForConflicts();
             }
 
+        }
+
+        public double MaxBusLoad
+        {
+            get { return (double)GetValue("maxBusLoad", 100.0); }
+            set { SetOrAddRecordableValue("maxBusLoad", value); }
         }
     }
 }

@@ -140,7 +140,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // A failing setter ends the copy at that point. Settings assigned before it keep
                 // their new values and the rest keep their old ones. The error is only traced and
                 // is not passed on to the caller.
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Development, "CONFIGURATION", "Paste-ProtocolXcpEth {0}: {1}", Name, exception.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "CONFIGURATION", "Paste-ProtocolXcpEth {0}: {1}", Name, exception.ToString());
                 return;
             }
         }
@@ -267,7 +267,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get
             {
                 // UDP is reported while no media type is stored.
-                return (MediaType)GetValue(PARAMETER_MEDIA_TYPE, CALVETIX.Shared.Types.MediaType.UDP);
+                return (MediaType)GetValue(PARAMETER_MEDIA_TYPE, CALVETIX.Shared.Types.MediaType.Auto);
             }
             set
             {
@@ -400,10 +400,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("IdentificationFieldType", "IdentificationFieldType", Properties.Resources.PROPERTY_IDENTIFICATION_FIELD_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_IDENTIFICATION_FIELD_TYPE));
                 // The trailing true and the ControlType arguments are passed to overloads whose
                 // meaning is defined by IpeMotionNodePropertySetable.
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("InitSlave", "InitSlave", Properties.Resources.PROPERTY_INIT_SLAVE, Properties.Resources.PROPERTY_DESCRIPTION_INIT_SLAVE, ControlType.CHECKBOX, true));
+                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("InitSlave", "InitSlave", Properties.Resources.PROPERTY_INIT_SLAVE, Properties.Resources.PROPERTY_DESCRIPTION_INIT_SLAVE, ControlType.CheckBox, true));
                 gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("SlaveInitData", "SlaveInitDataUi", Properties.Resources.PROPERTY_SLAVE_INIT_DATA, Properties.Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA, true));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddress", "SlaveInitDataAddress", Properties.Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS, Properties.Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS, ControlType.NUMERIC, true));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddressExtension", "SlaveInitDataAdrExtension", Properties.Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS_EXTENSION, Properties.Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS_EXTENSION, ControlType.NUMERIC, true));
+                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddress", "SlaveInitDataAddress", Properties.Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS, Properties.Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS, ControlType.IntegerEdit, true));
+                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddressExtension", "SlaveInitDataAdrExtension", Properties.Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS_EXTENSION, Properties.Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS_EXTENSION, ControlType.IntegerEdit, true));
                 gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MaxCto", "MaxCto", Properties.Resources.PROPERTY_MAX_CTO, Properties.Resources.PROPERTY_DESCRIPTION_MAX_CTO));
                 gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MaxDaq", "MaxDaq", Properties.Resources.PROPERTY_MAX_DAQ, Properties.Resources.PROPERTY_DESCRIPTION_MAX_DAQ));
                 gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MaxDto", "MaxDto", Properties.Resources.PROPERTY_MAX_DTO, Properties.Resources.PROPERTY_DESCRIPTION_MAX_DTO));
@@ -413,15 +413,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("OptimizationType", "OptimizationType", Properties.Resources.PROPERTY_OPTIMIZATION_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_OPTIMIZATION_TYPE));
                 gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("OptionalCommandList", "OptionalCmdListUi", Properties.Resources.PROPERTY_OPTIONAL_COMMAND_LIST, Properties.Resources.PROPERTY_DESCRIPTION_OPTIONAL_COMMAND_LIST));
                 gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("OverloadIndicationType", Properties.Resources.PROPERTY_OVERLOAD_INDICATION_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_OVERLOAD_INDICATION_TYPE));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("PidOffSupported", "PidOffSupported", Properties.Resources.PROPERTY_PID_OFF_SUPPORTED, Properties.Resources.PROPERTY_DESCRIPTION_PID_OFF_SUPPORTED, ControlType.CHECKBOX));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("PrescalerSupported", "PrescalerSupported", Properties.Resources.PROPERTY_PRESCALER_SUPPORTED, Properties.Resources.PROPERTY_DESCRIPTION_PRESCALER_SUPPORTED, ControlType.CHECKBOX));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("ResumeOnSupported", "ResumeOnSupported", Properties.Resources.PROPERTY_RESUME_ON_SUPPORTED, Properties.Resources.PROPERTY_DESCRIPTION_RESUME_ON_SUPPORTED, ControlType.CHECKBOX));
+                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("PidOffSupported", "PidOffSupported", Properties.Resources.PROPERTY_PID_OFF_SUPPORTED, Properties.Resources.PROPERTY_DESCRIPTION_PID_OFF_SUPPORTED, ControlType.CheckBox));
+                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("PrescalerSupported", "PrescalerSupported", Properties.Resources.PROPERTY_PRESCALER_SUPPORTED, Properties.Resources.PROPERTY_DESCRIPTION_PRESCALER_SUPPORTED, ControlType.CheckBox));
+                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("ResumeOnSupported", "ResumeOnSupported", Properties.Resources.PROPERTY_RESUME_ON_SUPPORTED, Properties.Resources.PROPERTY_DESCRIPTION_RESUME_ON_SUPPORTED, ControlType.CheckBox));
                 gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("CommandTimeout", "CmdTimeout", Properties.Resources.PROPERTY_COMMAND_TIMEOUT, Properties.Resources.PROPERTY_DESCRIPTION_COMMAND_TIMEOUT));
                 gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("WaitTimeAfterError", "WaitTimeAfterError", Properties.Resources.PROPERTY_WAIT_TIME_AFTER_ERROR, Properties.Resources.PROPERTY_DESCRIPTION_WAIT_TIME_AFTER_ERROR));
                 gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("TimeStampSize", "TimeStampSize", Properties.Resources.PROPERTY_TIME_STAMP_SIZE, Properties.Resources.PROPERTY_DESCRIPTION_TIME_STAMP_SIZE));
                 gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("TimeStampResolution", "TimeStampResolution", Properties.Resources.PROPERTY_TIME_STAMP_RESOLUTION, Properties.Resources.PROPERTY_DESCRIPTION_TIME_STAMP_RESOLUTION));
                 gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("TimeStampTicks", "TimeStampTicks", Properties.Resources.PROPERTY_TIME_STAMP_TICKS, Properties.Resources.PROPERTY_DESCRIPTION_TIME_STAMP_TICKS));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("TimeStampFixed", "TimeStampFixed", Properties.Resources.PROPERTY_TIME_STAMP_FIXED, Properties.Resources.PROPERTY_DESCRIPTION_TIME_STAMP_FIXED, ControlType.CHECKBOX));
+                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("TimeStampFixed", "TimeStampFixed", Properties.Resources.PROPERTY_TIME_STAMP_FIXED, Properties.Resources.PROPERTY_DESCRIPTION_TIME_STAMP_FIXED, ControlType.CheckBox));
                 propertySetProtocolXcpEthernet.AddGroup(gunrpXcpGeneral);
 
                 // Setup Ethernet configuration property set...
@@ -446,5 +446,23 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
         #endregion
         #endregion
+
+        public IPAddressType IpAddressType
+        {
+            get { return (IPAddressType)GetValue("ipAddressType", IPAddressType.IPv4); }
+            set { SetOrAddValue("ipAddressType", value); }
+        }
+
+        public string DestIPv6Address
+        {
+            get { return (string)GetValue("destIPv6Address", string.Empty); }
+            set { SetOrAddValue("destIPv6Address", value); }
+        }
+
+        public string SrcIPv6Address
+        {
+            get { return (string)GetValue("srcIPv6Address", string.Empty); }
+            set { SetOrAddValue("srcIPv6Address", value); }
+        }
     }
 }

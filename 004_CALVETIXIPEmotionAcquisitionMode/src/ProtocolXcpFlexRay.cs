@@ -16,7 +16,6 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     using Shared.Model;
     using Shared.Types;
-    using Shared.Base.Helper;
     using Shared.Base.ErrorHandling;  
  
     //*********************************************************************
@@ -111,7 +110,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (System.Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.warning, IpeTrace.Filter.Config, "CONFIGURATION", "Paste-ProtocolXcpFlexRay {0}: {1}", this.Name, ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "Paste-ProtocolXcpFlexRay {0}: {1}", this.Name, ex.ToString());
             }
 
             // The base paste runs after the FlexRay fields for a matching source, and it is the
@@ -723,7 +722,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     "SlaveInitDataAddress",
                     Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS,
                     Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS,
-                    ControlType.TextBox,
+                    ControlType.Label,
                     true));
 
                 group.AddNode(new IpeMotionNodePropertySetable(
@@ -731,7 +730,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     "SlaveInitDataAdrExtension",
                     Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS_EXTENSION,
                     Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS_EXTENSION,
-                    ControlType.TextBox,
+                    ControlType.Label,
                     true));
 
                 group.AddNode(new IpeMotionNodePropertySetable(

@@ -4,14 +4,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     using System;
     using System.Collections.Generic;
     using CALVETIX.Acquisition.Model;
-    using CALVETIX.Acquisition.Model.ErrorHandling;
     using CALVETIX.Import.Interfaces;
     using CALVETIX.IPEmotion.Acquisition.MalApi;
     using CALVETIX.IPEmotion.Acquisition.MalApiEx;
-    using CALVETIX.IPEmotion.Acquisition.MalApiEx.ErrorHandling;
     using CALVETIX.IPEmotion.Base;
     using CALVETIX.IPEmotion.Model;
-    using CALVETIX.IPEmotion.ProjectData;
     using CALVETIX.Shared.Model;
 
     #endregion

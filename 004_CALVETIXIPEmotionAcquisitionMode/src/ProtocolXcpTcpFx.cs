@@ -4,14 +4,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     using System;
     using System.Collections.Generic;
     using CALVETIX.Acquisition.Model;
-    using CALVETIX.Acquisition.Model.ErrorHandling;
     using CALVETIX.IPEmotion.Acquisition.MalApi;
     using CALVETIX.IPEmotion.Acquisition.MalApiEx;
-    using CALVETIX.IPEmotion.Acquisition.MalApiEx.ErrorHandling;
     using CALVETIX.IPEmotion.Acquisition.Model.Properties;
     using CALVETIX.IPEmotion.Base;
     using CALVETIX.IPEmotion.Model;
-    using CALVETIX.IPEmotion.ProjectData;
     using CALVETIX.Shared.Model;
     #endregion
     /// <summary>
@@ -303,8 +300,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // whose meaning belongs to that constructor.
                 group.AddNode(new IpeMotionNodePropertySetable("InitSlave", "InitSlave", Resources.PROPERTY_INIT_SLAVE, Resources.PROPERTY_DESCRIPTION_INIT_SLAVE, ControlType.CheckBox, true));
                 group.AddNode(new IpeMotionNodePropertySetable("SlaveInitData", "SlaveInitDataUi", Resources.PROPERTY_SLAVE_INIT_DATA, Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA, true));
-                group.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddress", "SlaveInitDataAddress", Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS, Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS, ControlType.HexTextBox, true));
-                group.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddressExtension", "SlaveInitDataAdrExtension", Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS_EXTENSION, Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS_EXTENSION, ControlType.HexTextBox, true));
+                group.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddress", "SlaveInitDataAddress", Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS, Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS, ControlType.IntegerEdit, true));
+                group.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddressExtension", "SlaveInitDataAdrExtension", Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS_EXTENSION, Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS_EXTENSION, ControlType.IntegerEdit, true));
                 group.AddNode(new IpeMotionNodePropertySetable("MaxCto", "MaxCto", Resources.PROPERTY_MAX_CTO, Resources.PROPERTY_DESCRIPTION_MAX_CTO));
                 group.AddNode(new IpeMotionNodePropertySetable("MaxDaq", "MaxDaq", Resources.PROPERTY_MAX_DAQ, Resources.PROPERTY_DESCRIPTION_MAX_DAQ));
                 group.AddNode(new IpeMotionNodePropertySetable("MaxDto", "MaxDto", Resources.PROPERTY_MAX_DTO, Resources.PROPERTY_DESCRIPTION_MAX_DTO));

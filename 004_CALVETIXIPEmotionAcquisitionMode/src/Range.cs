@@ -1,4 +1,5 @@
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
+using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
@@ -264,7 +265,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return (MessageOutputPlaces)GetValue(PARAMETER_MESSAGE_OUTPUT_PLACES_UPPER, (int)MessageOutputPlaces.None);
+                return (MessageOutputPlaces)GetValue(PARAMETER_MESSAGE_OUTPUT_PLACES_UPPER, (int)MessageOutputPlaces.Nowhere);
             }
             set
             {
@@ -322,7 +323,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return (MessageOutputPlaces)GetValue(PARAMETER_MESSAGE_OUTPUT_PLACES_LOWER, (int)MessageOutputPlaces.None);
+                return (MessageOutputPlaces)GetValue(PARAMETER_MESSAGE_OUTPUT_PLACES_LOWER, (int)MessageOutputPlaces.Nowhere);
             }
             set
             {
@@ -379,7 +380,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             Configuration.UnselectInAcquisitionTree();
 
             //unselect all ranges of the current node
-            foreach (var range in Configuration.MonitoringConfiguration.RangeConfiguration.RangeArray)
+            foreach (Range range in Configuration.MonitoringConfiguration.RangeConfiguration.RangeArray)
             {
                 range.Selected = false;
             }
@@ -460,11 +461,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// Gets an identifier for the type of "IpeMotionNode".
         /// </summary>
         /// <returns>
-        /// <see cref="GroupType.RangesType"/>
+        /// <see cref="GroupType.Range"/>
         /// </returns>
         public override CALVETIX.IPEmotion.Model.GroupType GetGroup()
         {
-            return CALVETIX.IPEmotion.Model.GroupType.RangesType;
+            return CALVETIX.IPEmotion.Model.GroupType.Range;
         }
 
         /// <summary>
@@ -475,7 +476,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override void EditDelete()
         {
             // A range that is not under a RangeConfiguration is not deleted.
-            IAcquisitionNode acquisitionNode = Parent as RangeConfiguration;
+            AcquisitionNode acquisitionNode = Parent as RangeConfiguration;
             if (acquisitionNode == null)
             {
                 return;
@@ -635,7 +636,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             if (SourceChannel == null)
             {
-                list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Resources.NO_SOURCE_CHANNEL, this));
+                list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.NO_SOURCE_CHANNEL, this));
             }
             else
             {
@@ -643,7 +644,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     list.Add(
                         new ConfigurationStatusInfo(
-                            StatusType.ErrorWrong,
+                            StatusType.STATUS_ERROR,
                             Name,
                             String.Format(Resources.SOURCE_CHANNEL_INACTIVE, SourceChannel.Name),
                             this)
@@ -653,7 +654,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     list.Add(
                         new ConfigurationStatusInfo(
-                            StatusType.ErrorWrong,
+                            StatusType.STATUS_ERROR,
                             Name,
                             String.Format(Resources.SOURCE_CHANNEL_INVALID, SourceChannel.Name),
                             this)
@@ -665,19 +666,19 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // is reported for each limit.
             if (string.IsNullOrEmpty(ComparisonFormulaTop.Formula))
             {
-                list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Resources.LIMIT_NO_COMPARISON_VALUE_TOP, this));
+                list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.LIMIT_NO_COMPARISON_VALUE_TOP, this));
             }
             else if (!ComparisonFormulaTop.ValidWithoutWarning)
             {
-                list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Resources.LIMIT_INVALID_COMPARISON_VALUE_TOP, this));
+                list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.LIMIT_INVALID_COMPARISON_VALUE_TOP, this));
             }
             if (string.IsNullOrEmpty(ComparisonFormulaBottom.Formula))
             {
-                list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Resources.LIMIT_NO_COMPARISON_VALUE_BOTTOM, this));
+                list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.LIMIT_NO_COMPARISON_VALUE_BOTTOM, this));
             }
             else if (!ComparisonFormulaBottom.ValidWithoutWarning)
             {
-                list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Resources.LIMIT_INVALID_COMPARISON_VALUE_BOTTOM, this));
+                list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.LIMIT_INVALID_COMPARISON_VALUE_BOTTOM, this));
             }
 
             else if ((MessageOutputPlacesTopValue & MessageOutputPlaces.OutputChannel) == MessageOutputPlaces.OutputChannel ||
@@ -685,35 +686,35 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 if (OutputChannel == null)
                 {
-                    list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Resources.NO_OUTPUT_CHANNEL, this));
+                    list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.NO_OUTPUT_CHANNEL, this));
                 }
                 else if (OutputValue == null)
                 {
-                    list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Resources.OUTPUT_VALUE_NOT_DEFINED, this));
+                    list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.OUTPUT_VALUE_NOT_DEFINED, this));
                 }
                 else if (OutputResetValue == null && OutputReset)
                 {
-                    list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Resources.RESET_VALUE_NOT_DEFINED, this));
+                    list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.RESET_VALUE_NOT_DEFINED, this));
                 }
                 else
                 {
                     if (!OutputChannel.Active)
                     {
-                        list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Resources.OUTPUT_CHANNEL_INACTIVE, this));
+                        list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.OUTPUT_CHANNEL_INACTIVE, this));
                     }
                     if (!OutputChannel.ValidWithoutWarning)
                     {
-                        list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Resources.OUTPUT_CHANNEL_INVALID, this));
+                        list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.OUTPUT_CHANNEL_INVALID, this));
                     }
                     if (OutputChannel.PhysicalMin > OutputValueDouble ||
                          OutputChannel.PhysicalMax < OutputValueDouble)
                     {
-                        list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Resources.OUTPUT_VALUE_OUT_OF_RANGE, this));
+                        list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.OUTPUT_VALUE_OUT_OF_RANGE, this));
                     }
                     if (OutputReset && (OutputChannel.PhysicalMin > OutputResetValueDouble ||
                                         OutputChannel.PhysicalMax < OutputResetValueDouble))
                     {
-                        list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Resources.RESET_VALUE_OUT_OF_RANGE, this));
+                        list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.RESET_VALUE_OUT_OF_RANGE, this));
                     }
                 }
             }
@@ -722,20 +723,20 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 switch (ProgramType)
                 {
-                    case ProgramType.Application:
+                    case ProgramType.ExecutableFile:
                         // An empty program string is not reported as missing.
                         if ((!File.Exists(absPath) && Program != string.Empty))
                         {
-                            list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Resources.LIMIT_INVALID_PROGRAM, this));
+                            list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.LIMIT_INVALID_PROGRAM, this));
                         }
                         break;
                     case ProgramType.Script:
-                    case ProgramType.Library:
+                    case ProgramType.ScriptFile:
                         // A missing script is reported only when a script name is set and the
                         // script configuration is otherwise valid.
                         if (Script != string.Empty && !ScriptExist() && ScriptConfigurationIsValid)
                         {
-                            list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Properties.Resources.LIMIT_INVALID_SCRIPT, this));
+                            list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Properties.Resources.LIMIT_INVALID_SCRIPT, this));
                         }
                         break;
                 }
@@ -745,11 +746,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // separately, and only when an image path is set.
             if (ImagePath != string.Empty && !File.Exists(ExistingImageFile) && Name != null)
             {
-                list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Resources.SCREEN_INVALID_IMAGE_PATH));
+                list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.SCREEN_INVALID_IMAGE_PATH));
             }
             else if (ImagePath != string.Empty && File.Exists(ExistingImageFile) && Image == null && Name != null)
             {
-                list.Add(new ConfigurationStatusInfo(StatusType.ErrorWrong, Name, Resources.INVALID_IMAGE, this));
+                list.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.INVALID_IMAGE, this));
             }
 
             // All entries collected above are passed on together, including when the list is
@@ -863,7 +864,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // Only IML produces a path. For any other language the result is empty.
                 switch (ScriptRecorder.Language)
                 {
-                    case ScriptLanguage.IML:
+                    case ScriptLanguage.VBScript:
                         result = ((IMacroRecording)configBase).HierarchieToScriptCode();
                         // The index is appended only when the parent produced a path, for example
                         // giving "<parent>.LimitRanges.Item(2)".

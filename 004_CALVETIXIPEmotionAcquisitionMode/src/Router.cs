@@ -171,7 +171,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			if (this.Configuration.IsAcquisitionRunning() == true)
 				return false;
 
-			if (group == GroupType.GROUP_ROUTER || group == GroupType.GROUP_ROUTERELEMENT)
+			if (group == GroupType.Router || group == GroupType.RouterElement)
 				return true;
 
 			return false;
@@ -183,7 +183,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             switch (source)
             {
-                case GroupType.GROUP_ROUTER:
+                case GroupType.Router:
                     {
                         // Pasting a whole router first copies the router's own settings through
                         // the base class.
@@ -212,7 +212,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         break;
                     }
 
-                case GroupType.GROUP_ROUTERELEMENT:
+                case GroupType.RouterElement:
                     {
                         RouterElement routerElement = sourceNode as RouterElement;
 
@@ -251,7 +251,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <returns></returns>
         public override GroupType GetGroup()
         {
-            return GroupType.GROUP_ROUTER;
+            return GroupType.Router;
         }
 
 
@@ -452,7 +452,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 int index = parent.GetChildIndex(this);
                 ScriptLanguage language = ScriptRecorder.Language;
 
-                if (language == ScriptLanguage.VBScript_ScriptLanguage)
+                if (language == ScriptLanguage.VBScript)
                 {
                     hier = (parent as IMacroRecording).HierarchieToScriptCode();
 

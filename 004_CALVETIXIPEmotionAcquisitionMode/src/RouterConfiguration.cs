@@ -111,7 +111,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (this.Configuration.IsAcquisitionRunning() == true)
                 return false;
 
-            if (group == GroupType.GROUP_ROUTER)
+            if (group == GroupType.Router)
                 return true;
 
             return false;
@@ -121,7 +121,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             GroupType objectType = sourceNode.GetGroup();
 
-            if (objectType != GroupType.GROUP_ROUTER)
+            if (objectType != GroupType.Router)
             {
                 return;
             }
@@ -357,7 +357,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             // For paste actions only this node handles the notification; it is not forwarded to
             // the source object.
-            if (command.GetActionType() == CommandActionType.AT_PASTE)
+            if (command.GetActionType() == CommandActionType.Create)
                 return;
 
             ControlNode obj = command.GetSourceObject() as ControlNode;
@@ -393,7 +393,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 ScriptLanguage language = ScriptRecorder.Language;
 
-                if (language == ScriptLanguage.VBScript_ScriptLanguage)
+                if (language == ScriptLanguage.VBScript)
                 {
                     hier = (parent as IMacroRecording).HierarchieToScriptCode();
 

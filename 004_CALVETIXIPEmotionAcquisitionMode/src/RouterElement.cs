@@ -210,7 +210,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public override GroupType GetGroup()
         {
-            return GroupType.ROUTER_ELEMENT;
+            return GroupType.RouterElement;
         }
 
         public override bool CanDelete()
@@ -223,7 +223,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 return false;
             }
-            return group == GroupType.ROUTER_ELEMENT;
+            return group == GroupType.RouterElement;
         }
 
         public override IpeMotionNode GetParentForPaste
@@ -390,7 +390,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (SourceChannelName == string.Empty)
             {
                 configurationStatusInfoList.Add(new ConfigurationStatusInfo(
-                    StatusType.STATUS_INVALID, Name,
+                    StatusType.STATUS_ERROR, Name,
                     Resources.SOURCE_CHANNEL_NOT_ASSIGNED.Replace(" {0}", string.Empty), this));
             }
             else
@@ -400,13 +400,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     if (!sourceChannel.Active)
                     {
                         configurationStatusInfoList.Add(new ConfigurationStatusInfo(
-                            StatusType.STATUS_INVALID, Name,
+                            StatusType.STATUS_ERROR, Name,
                             Resources.SOURCE_CHANNEL_NOT_ACTIVE.Replace(" {0}", string.Empty), this));
                     }
                     if (!sourceChannel.ValidWithoutWarning)
                     {
                         configurationStatusInfoList.Add(new ConfigurationStatusInfo(
-                            StatusType.STATUS_INVALID, Name,
+                            StatusType.STATUS_ERROR, Name,
                             Resources.SOURCE_CHANNEL_INVALID.Replace(" {0}", string.Empty), this));
                     }
                 }
@@ -414,7 +414,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (TargetChannelName == string.Empty)
             {
                 configurationStatusInfoList.Add(new ConfigurationStatusInfo(
-                    StatusType.STATUS_INVALID, Name,
+                    StatusType.STATUS_ERROR, Name,
                     Resources.TARGET_CHANNEL_NOT_ASSIGNED, this));
             }
             else
@@ -424,13 +424,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     if (targetChannel != null && !targetChannel.Active)
                     {
                         configurationStatusInfoList.Add(new ConfigurationStatusInfo(
-                            StatusType.STATUS_INVALID, Name,
+                            StatusType.STATUS_ERROR, Name,
                             Resources.TARGET_CHANNEL_NOT_ACTIVE, this));
                     }
                     if (targetChannel != null && !targetChannel.ValidWithoutWarning)
                     {
                         configurationStatusInfoList.Add(new ConfigurationStatusInfo(
-                            StatusType.STATUS_INVALID, Name,
+                            StatusType.STATUS_ERROR, Name,
                             Resources.TARGET_CHANNEL_INVALID, this));
                     }
                 }
@@ -768,7 +768,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // The index is the position within the RouterElementArray parent.
                 int idx = parent.GetChildIndex(this); //hier ist parameter.parent = RouterElementArray
                 ScriptLanguage language = ScriptRecorder.Language;
-                if (language == ScriptLanguage.Vbscript)
+                if (language == ScriptLanguage.VBScript)
                 {
                     parentHierarchie = parent.HierarchieToScriptCode();
                     if (parentHierarchie.Length > 0)

@@ -44,7 +44,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (parent != null)
             {
                 Shared.ScriptLanguage language = Shared.ScriptRecorder.Language;
-                if (language == Shared.ScriptLanguage.Vbscript)
+                if (language == Shared.ScriptLanguage.VBScript)
                 {
                     parentHierarchie = parent.HierarchieToScriptCode();
                 }

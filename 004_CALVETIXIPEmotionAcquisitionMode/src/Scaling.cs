@@ -24,10 +24,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public TransformationMode TransformationMode
         {
             // Always reports factor/offset; setting any other mode throws.
-            get { return TransformationMode.FACTOR_OFFSET; }
+            get { return TransformationMode.FactorOffset; }
             set
             {
-                if (value != TransformationMode.FACTOR_OFFSET)
+                if (value != TransformationMode.FactorOffset)
                     throw new ApplicationException(@"Unsupported transformation mode for FactorOffsetScaling");
             }
         }       

@@ -149,7 +149,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 scriptThreadHandles[handleNo].Reset();
                 if (null != Configuration && null != Configuration.ApplicationData)
                 {
-                    ((IProgramExecutor)Configuration.ApplicationData).RunProgram(scriptHandleList[handleNo - 1].ScriptName, string.Empty, ProgramType.Run, ProgramMode.Synchron);
+                    ((IProgramExecutor)Configuration.ApplicationData).RunProgram(scriptHandleList[handleNo - 1].ScriptName, string.Empty, ProgramType.Script, ProgramMode.Synchron);
                     scriptHandleList[handleNo - 1].DoneHandle.Set();
                 } 
                 else 
@@ -173,7 +173,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // release thread
                 if (!scriptThreadHandles[0].Set()) // Didn't work!
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.EntryExit, "ACQUISITION", "Script handle not set");
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "ACQUISITION", "Script handle not set");
 
                 // The thread is polled every 100 ms. After 500 ms, Abort is called on every
                 // further poll until the thread ends. A script blocked inside RunProgram can
@@ -187,7 +187,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     if (timeElapsed >= 500)
                     {
                         scriptThread.Abort();
-                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.EntryExit, "ACQUISITION", "Script thread aborted");
+                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "ACQUISITION", "Script thread aborted");
                     }
                 }
                 // The handle array is cleared by the thread itself in case 0, not here. If the
@@ -290,7 +290,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             CALVETIX.IPEmotion.Model.GroupType group = controlBlock.GetGroup();
             // Anything that is not a control block is silently rejected with null, and no step is
             // created or recorded.
-            if (group != CALVETIX.IPEmotion.Model.GroupType.ControlBlock) return null;
+            if (group != CALVETIX.IPEmotion.Model.GroupType.SequenceControlBlock) return null;
 
             // InsertSequenceControlStep restores the recorder flag itself. This outer restore also
             // covers EditPaste and the LinkedBlock assignment if either one throws.
@@ -300,7 +300,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // InsertSequenceControlStep records no command for BlockLink. The single macro
                 // command for this operation is recorded below, with the block as its argument.
                 sequenceControlStepBlockLink = (SequenceControlStepBlockLink)InsertSequenceControlStep(this.SequenceControlStepArray.GetChildCount(), StepType.BlockLink);
-                sequenceControlStepBlockLink.EditPaste(controlBlock);
+                sequenceControlStepBlockLink.EditPaste(controlBlock, -1);
                 sequenceControlStepBlockLink.LinkedBlock = controlBlock;
             }
             finally
@@ -342,7 +342,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     this.FireNodeChange(ConfigurationActions.Deleted);
                     // The step's status is read after removal. A status change is fired only if
                     // the removed step had contributed a warning or error.
-                    if(deleteSequenceControlStep.ConfigurationStatusType >= StatusType.Warning)
+                    if(deleteSequenceControlStep.ConfigurationStatusType >= StatusType.STATUS_WARNING)
                         this.FireNodeChange(ConfigurationActions.StatusChanged);
                     return;
                 }
@@ -515,7 +515,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             {
                                 int insertIndexSub = this.SequenceControlStepArray.GetChildCount();
                                 SequenceControlStep sequenceControlStep = InsertSequenceControlStep(insertIndexSub, sequenceControlStepSub.StepType);
-                                sequenceControlStep.EditPaste(sequenceControlStepSub);
+                                sequenceControlStep.EditPaste(sequenceControlStepSub, -1);
                             }
                         }
                         break;
@@ -529,13 +529,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         if (sequenceControlStepSource.StepType == StepType.ReferenceValue) return;
 
                         SequenceControlStep sequenceControlStepTarget = InsertSequenceControlStep(insertIndex, sequenceControlStepSource.StepType);
-                        sequenceControlStepTarget.EditPaste(sourceNode);
+                        sequenceControlStepTarget.EditPaste(sourceNode, -1);
                     }
                     break;
                 case GroupType.SequenceControlStepReferenceValue:
                     base.EditPaste(sourceNode, insertIndex);
                     break;
-                case GroupType.SequenceControlVariable:
+                case GroupType.Channel:
                     base.EditPaste(sourceNode, insertIndex);
                     break;
             }
@@ -577,7 +577,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // class reports the node as valid.
                 foreach(AcquisitionNode acquisitionNode in SequenceControlStepArray.StepList)
                 {
-                    if(acquisitionNode.StatusConsiderActive >= StatusType.Warning)
+                    if(acquisitionNode.StatusConsiderActive >= StatusType.STATUS_WARNING)
                     {
                         return false;
                     }
@@ -697,7 +697,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     foreach (SequenceControlStep sequenceControlStep in sequenceControlStepList)
                     {
-                        sequenceControlStep.AddToCompleteStepList(sequenceControlStepLinkList, ref stepNumber, iteration+1, ref startTime, ref sequenceControlLoopTime, string.Empty);
+                        sequenceControlStep.AddToCompleteStepList(sequenceControlStepLinkList, ref stepNumber, iteration+1, ref startTime, ref sequenceControlLoopTime, string.Empty, 0);
                     }
                     // The step numbering restarts at each iteration, but startTime and the loop
                     // time carry over, so the times keep growing across iterations.
@@ -859,18 +859,18 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// Sets the status of the acquisition node to the corresponding values.
         /// </summary>
         /// <param name="invalidObject">Object, which status is invalid</param>
-        public override void SetStatusMessages(object invalidObject)
+        public override void SetStatusMessages(object invalidObject = null)
         {
             ConfigurationStatusInfo statusInfo = null;
             // At least one step has to be defined
             if (this.SequenceControlStepArray.GetChildCount() == 0)
             {
-                statusInfo = new ConfigurationStatusInfo(StatusType.Warning, this.Name, 
+                statusInfo = new ConfigurationStatusInfo(StatusType.STATUS_WARNING, this.Name, 
                     Properties.Resources.SEQUENCE_CONTROL_STEP_NOT_DEFINED, this);
             } 
             else if (null != this.LinkedCancelBlock && !LinkedCancelBlock.Active)
             {
-                statusInfo = new ConfigurationStatusInfo(StatusType.Warning, this.Name, 
+                statusInfo = new ConfigurationStatusInfo(StatusType.STATUS_WARNING, this.Name, 
                     Properties.Resources.SEQUENCE_CONTROL_STEP_BLOCK_REFERENCE_NOT_ACTIVE, this);
             }
             // Passing null clears any earlier status when neither warning applies.
@@ -918,7 +918,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (null != parent)
             {
                 int index = parent.GetChildIndex(this);
-                if(ScriptLanguage.VisualBasic == ScriptRecorder.Language)
+                if(ScriptLanguage.VBScript == ScriptRecorder.Language)
                 {
                     hierarchie = ((IMacroRecording)parent).HierarchieToScriptCode();
                     if (hierarchie.Length > 0)

@@ -174,7 +174,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           this.FireNodeChange(ConfigurationActions.Deleted);
           // An errored block may have raised this node's status, so the status is fired again to
           // recompute it.
-          if (deleteSequenceControlBlock.ConfigurationStatusType >= CALVETIX.Shared.Types.StatusType.ERRORED)
+          if (deleteSequenceControlBlock.ConfigurationStatusType >= CALVETIX.Shared.Types.StatusType.STATUS_ERROR)
           {
             this.FireNodeChange(ConfigurationActions.StatusChanged);
           }
@@ -252,7 +252,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       {
         return false;
       }
-      return group == IPEmotion.Model.GroupType.SequenceControlBlockGroup;
+      return group == IPEmotion.Model.GroupType.SequenceControlBlock;
     }
 
     /// <summary>
@@ -264,7 +264,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       IPEmotion.Model.GroupType groupType = sourceNode.GetGroup();
 
-      if (groupType != IPEmotion.Model.GroupType.SequenceControlBlockGroup)
+      if (groupType != IPEmotion.Model.GroupType.SequenceControlBlock)
         return;
 
       // Never null, since blocks are created without a template file.

@@ -204,7 +204,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           this.FireNodeChange(ConfigurationActions.Deleted);
           // A removed child that was errored may have been the reason this node showed an error,
           // so the status is fired again to recompute it.
-          if (deleteSequenceControl.ConfigurationStatusType >= CALVETIX.Shared.Types.StatusType.ERRORED)
+          if (deleteSequenceControl.ConfigurationStatusType >= CALVETIX.Shared.Types.StatusType.STATUS_ERROR)
           {
             this.FireNodeChange(ConfigurationActions.StatusChanged);
           }
@@ -318,7 +318,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       {
         return false;
       }
-      return group == IPEmotion.Model.GroupType.SequenceControlGroup;
+      return group == IPEmotion.Model.GroupType.SequenceControl;
     }
 
     /// <summary>
@@ -330,7 +330,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       IPEmotion.Model.GroupType groupType = sourceNode.GetGroup();
 
-      if (groupType != IPEmotion.Model.GroupType.SequenceControlGroup)
+      if (groupType != IPEmotion.Model.GroupType.SequenceControl)
         return;
 
       // Makes a fresh control with a unique name at the drop position, then copies the source into

@@ -323,7 +323,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public override GroupType GetGroup()
         {
-            return GroupType.AcquisitionSequenceControl;
+            return GroupType.SequenceControlStep;
         }
 
         /// <summary>

@@ -84,7 +84,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           {
             // block name is there, but id would already exist with new block name
             IpeTrace.Trace(
-              IpeTrace.Severity.WARNING,
+              IpeTrace.Severity.Warning,
               IpeTrace.Filter.CONFIGURATION,
               "CONFIGURATION",
               "BlockLink {0}: {1} -> {2}",
@@ -356,9 +356,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
       // Null status info clears the error when the block resolves and is active.
       if (this.LinkedBlock == null)
-        statusInfo = new ConfigurationStatusInfo(StatusType.ERRORED, Name, Resources.SEQUENCE_CONTROL_STEP_BLOCK_REFERENCE_NOT_AVAILABLE, this);
+        statusInfo = new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.SEQUENCE_CONTROL_STEP_BLOCK_REFERENCE_NOT_AVAILABLE, this);
       else if (!this.LinkedBlock.Active)
-        statusInfo = new ConfigurationStatusInfo(StatusType.ERRORED, Name, Resources.SEQUENCE_CONTROL_STEP_BLOCK_REFERENCE_NOT_ACTIVE, this);
+        statusInfo = new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, Resources.SEQUENCE_CONTROL_STEP_BLOCK_REFERENCE_NOT_ACTIVE, this);
 
       SetConfigurationStatusInfo(statusInfo);
     }

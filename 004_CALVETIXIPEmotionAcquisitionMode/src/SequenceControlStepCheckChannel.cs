@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using CALVETIX.IPEmotion.Model;
-using CALVETIX.IPEmotion.Modules.Base;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Types;
@@ -205,28 +204,28 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // once.
             if (SourceChannel == null)
             {
-                statusList.Add(new ConfigurationStatusInfo(StatusType.Error, Name, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.NO_SOURCE_CHANNEL, this));                
+                statusList.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.NO_SOURCE_CHANNEL, this));                
             }
             else
             {
                 if (!SourceChannel.Active)
                 {
-                    statusList.Add(new ConfigurationStatusInfo(StatusType.Error, Name, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.SOURCE_CHANNEL_INACTIVE, this));
+                    statusList.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.SOURCE_CHANNEL_INACTIVE, this));
                 }                
                 if (!SourceChannel.ValidWithoutWarning)
                 {
-                    statusList.Add(new ConfigurationStatusInfo(StatusType.Error, Name, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.SOURCE_CHANNEL_INVALID, this));
+                    statusList.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.SOURCE_CHANNEL_INVALID, this));
                 }
             }
             // An empty formula and an invalid formula are separate errors; validity is only
             // checked when text is present.
             if (String.IsNullOrEmpty(ComparisonFormula.Formula))
             {
-                statusList.Add(new ConfigurationStatusInfo(StatusType.Error, Name, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.LIMIT_NO_COMPARISON_VALUE, this));
+                statusList.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.LIMIT_NO_COMPARISON_VALUE, this));
             }
             else if (!ComparisonFormula.ValidWithoutWarning)
             {
-                statusList.Add(new ConfigurationStatusInfo(StatusType.Error, Name, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.LIMIT_INVALID_COMPARISON_VALUE, this));
+                statusList.Add(new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.LIMIT_INVALID_COMPARISON_VALUE, this));
             }
 
             AddRangeConfigurationStatusInfo(statusList);
@@ -460,7 +459,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 return String.Empty;
 
             ScriptLanguage scriptLanguage = CALVETIX.Shared.ScriptRecorder.Language;
-            if (scriptLanguage == ScriptLanguage.Script_Lang_VBScript)
+            if (scriptLanguage == ScriptLanguage.VBScript)
             {
                 // Steps whose parent sits under a profile generator are exposed through a
                 // different script interface.

@@ -6,7 +6,6 @@ using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Types;
 using CALVETIX.Shared.Model;
-using CALVETIX.IPEmotion.Model.Base;
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
 using CALVETIX.IPEmotion.Acquisition.Model;
 
@@ -128,7 +127,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             ConfigurationStatusInfo csi = null;
             if (ReferenceValue == null)
             {
-                csi = new ConfigurationStatusInfo(Shared.Types.StatusType.Mistake, Name, Resources.REFERENCE_VALUE_NOT_DEFINED, this);
+                csi = new ConfigurationStatusInfo(Shared.Types.StatusType.STATUS_ERROR, Name, Resources.REFERENCE_VALUE_NOT_DEFINED, this);
             }
             else
             {
@@ -146,7 +145,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         {
                             if (time.Equals(refTime))
                             {
-                                csi = new ConfigurationStatusInfo(Shared.Types.StatusType.Mistake, Name,
+                                csi = new ConfigurationStatusInfo(Shared.Types.StatusType.STATUS_ERROR, Name,
                                     Resources.REFERENCE_VALUE_STEP_TIME_NOT_EQUAL_TO_PREVIOUS_STEP_TIME, this);
                                 break;
                             }

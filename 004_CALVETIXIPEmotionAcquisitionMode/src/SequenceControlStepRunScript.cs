@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using CALVETIX.IPEmotion.Model;
-using CALVETIX.IPEmotion.Modules.Base;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Types;
@@ -53,14 +52,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // name that is not found; null clears the error.
             if (ScriptName == String.Empty)
             {
-                statusInfo = new ConfigurationStatusInfo(StatusType.Error, Name, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.SCRIPT_NOT_ASSIGNED, this);
+                statusInfo = new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.SCRIPT_NOT_ASSIGNED, this);
             }
             if (ScriptName != String.Empty)
             {
                 // While the script configuration is not valid, a missing script is not reported.
                 if (ScriptConfigurationIsValid && !Configuration.ApplicationData.ScriptExists(ScriptName))
                 {
-                    statusInfo = new ConfigurationStatusInfo(StatusType.Error, Name, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.LIMIT_INVALID_SCRIPT, this);
+                    statusInfo = new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.LIMIT_INVALID_SCRIPT, this);
                 }                
             }
 
@@ -106,12 +105,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         void OnScriptConfigChanged(ScriptActionType type, ScriptChangedEventData data)
         {
-            if (type == ScriptActionType.Delete)
+            if (type == ScriptActionType.Deleted)
             {
                 // A deleted script is only reflected in the status; the name is kept.
                 SetStatus();
             }
-            if (type == ScriptActionType.Rename)
+            if (type == ScriptActionType.NameChanged)
             {
                 if (data.oldName == ScriptName)
                 {
@@ -191,7 +190,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 return String.Empty;
 
             ScriptLanguage scriptLanguage = CALVETIX.Shared.ScriptRecorder.Language;
-            if (scriptLanguage == ScriptLanguage.Script_Lang_VBScript)
+            if (scriptLanguage == ScriptLanguage.VBScript)
             {
                 return sourceLine + ".GetInterface(\"ISequenceControlStepRunScript\")";
             }

@@ -3,10 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using CALVETIX.IPEmotion.Model;
-using CALVETIX.IPEmotion.Model.Interfaces;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
+using CALVETIX.Shared.Types;
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
@@ -439,22 +439,22 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // channel hides all value and formula warnings.
             if(OutputChannel == null)
             {
-                statusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.NO_OUTPUT_CHANNEL, this));
+                statusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.NO_OUTPUT_CHANNEL, this));
             }
             else if(!OutputChannel.Active)
             {
-                statusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.OUTPUT_CHANNEL_INACTIVE, this));
+                statusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.OUTPUT_CHANNEL_INACTIVE, this));
             }
             else if(ChannelOutputMode == StepSetChannelOutputMode.Value)
             {
                 if(!OutputChannel.ValidWithoutWarning)
                 {
-                    statusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.OUTPUT_CHANNEL_INVALID, this));
+                    statusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.OUTPUT_CHANNEL_INVALID, this));
                 }
 
                 if(OutputValue == null)
                 {
-                    statusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.OUTPUT_VALUE_NOT_DEFINED, this));
+                    statusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.OUTPUT_VALUE_NOT_DEFINED, this));
                 }
                 else
                 {
@@ -464,7 +464,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     // current culture of double.TryParse.
                     if(OutputChannel.IsNumber() && !double.TryParse(OutputValueString, out value))
                     {
-                        statusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, string.Format(Resources.INVALID_NUMERIC_VALUE, OutputValueString)));
+                        statusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, string.Format(Resources.INVALID_NUMERIC_VALUE, OutputValueString)));
                     }
                 }
             }
@@ -472,15 +472,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 if(!OutputChannel.IsNumber())
                 {
-                    statusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.CHANNEL_NOT_TYPE_NUMBER, this));
+                    statusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.CHANNEL_NOT_TYPE_NUMBER, this));
                 }
                 else if(string.IsNullOrEmpty(OutputChannelFormula.Formula))
                 {
-                    statusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.LIMIT_NO_COMPARISON_VALUE, this));
+                    statusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.LIMIT_NO_COMPARISON_VALUE, this));
                 }
                 else if(!OutputChannelFormula.ValidWithoutWarning)
                 {
-                    statusInfos.Add(new ConfigurationStatusInfo(StatusType.Warning, Name, Resources.LIMIT_INVALID_COMPARISON_VALUE, this));
+                    statusInfos.Add(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Resources.LIMIT_INVALID_COMPARISON_VALUE, this));
                 }
             }
 
@@ -505,7 +505,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch(ParameterValueInvalidException e)
             {
-                return new ConfigurationStatusInfo(StatusType.Warning, Name, e.Message, this);
+                return new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, e.Message, this);
             }
             // look for exceptions like FormatException, OverflowException, that has not been thrown by above method
             catch(Exception)

@@ -90,7 +90,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
 
             string message = string.Empty;
-            if (parameter.GetCheckedValue((int)newBridgeType, out message) != null)
+            if (parameter.GetCheckedValue((int)newBridgeType, ref message) != null)
             {
                 return true;
             }
@@ -321,13 +321,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return UnitConverter.PhysicalValueToDisplayString(this.Tolerance, PhysicalDimensionTypes.RelativeUnit);
+                return UnitConverter.PhysicalValueToDisplayString(this.Tolerance, PhysicalDimensionTypes.Undefined);
             }
 
             set
             {
                 // Parsed as a relative unit, so a percent string is turned into the stored ratio.
-                this.Tolerance = UnitConverter.ScanUnitString(value, PhysicalDimensionTypes.RelativeUnit);
+                this.Tolerance = UnitConverter.ScanUnitString(value, PhysicalDimensionTypes.Undefined);
             }
         }
         #endregion

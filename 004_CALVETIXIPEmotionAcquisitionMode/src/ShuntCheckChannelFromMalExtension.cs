@@ -31,7 +31,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             this.shuntCheckExtension = extension;
             // No check has run yet, so the result starts as Undone.
-            this.shuntCheckResult = EResult.Undone;
+            this.shuntCheckResult = EResult.NotDefined;
         }
 
         public IMalChannelShuntCheckExtension Extension { get { return this.shuntCheckExtension; } }
@@ -48,7 +48,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override void Finish()
         {
             //reset shunt check result
-            shuntCheckResult = EResult.Undone;           
+            shuntCheckResult = EResult.NotDefined;           
 
             // No measurement from the extension means the check did not run; the result becomes
             // Error and the stored measurement is cleared, so the result strings show "---".
@@ -77,7 +77,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     // already set.
                     if (isFaulty[i] && this.shuntCheckResult != EResult.Error)
                     {
-                        shuntCheckResult = EResult.FailedTolerance;
+                        shuntCheckResult = EResult.Error;
                     }
 
                     // A tolerance problem in any quadrant sets Error, which later quadrants cannot

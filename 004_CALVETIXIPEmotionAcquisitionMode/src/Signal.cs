@@ -11,7 +11,6 @@ using CALVETIX.Shared.Model;
 using CALVETIX.Shared.SensorDatabase;
 using CALVETIX.IPEmotion.Base;
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
-using CALVETIX.Shared.SensorDatabase.TypeDefinitions;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
 {
@@ -69,7 +68,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.STARTUP_SHUTDOWN,
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base,
                     "CONFIGURATION", "Paste-Signal {0}: {1}", Name, ex.ToString());
             }
         }
@@ -226,19 +225,19 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 switch (DataType)
                 {
-                    case DataType.MAL_INT8:
-                    case DataType.MAL_INT16:
-                    case DataType.MAL_INT32:
-                    case DataType.MAL_INT64:
-                    case DataType.MAL_REAL32:
-                    case DataType.MAL_REAL64:
-                    case DataType.MAL_BLOB:
+                    case DataType.INT8:
+                    case DataType.INT16:
+                    case DataType.INT32:
+                    case DataType.INT64:
+                    case DataType.FLOAT32:
+                    case DataType.FLOAT64:
+                    case DataType.BLOCK:
                         return true;
-                    case DataType.MAL_UINT8:
-                    case DataType.MAL_UINT16:
-                    case DataType.MAL_UINT32:
-                    case DataType.MAL_UINT64:
-                    case DataType.MAL_BOOLEAN:
+                    case DataType.U_INT8:
+                    case DataType.U_INT16:
+                    case DataType.U_INT32:
+                    case DataType.U_INT64:
+                    case DataType.BIT:
                         return false;
                     default:
                         return true;
@@ -251,29 +250,29 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // unchanged.
                 switch (DataType)
                 {
-                    case DataType.MAL_UINT8:
-                        if (value) DataType = DataType.MAL_INT8;
+                    case DataType.U_INT8:
+                        if (value) DataType = DataType.INT8;
                         break;
-                    case DataType.MAL_UINT16:
-                        if (value) DataType = DataType.MAL_INT16;
+                    case DataType.U_INT16:
+                        if (value) DataType = DataType.INT16;
                         break;
-                    case DataType.MAL_UINT32:
-                        if (value) DataType = DataType.MAL_INT32;
+                    case DataType.U_INT32:
+                        if (value) DataType = DataType.INT32;
                         break;
-                    case DataType.MAL_UINT64:
-                        if (value) DataType = DataType.MAL_INT64;
+                    case DataType.U_INT64:
+                        if (value) DataType = DataType.INT64;
                         break;
-                    case DataType.MAL_INT8:
-                        if (!value) DataType = DataType.MAL_UINT8;
+                    case DataType.INT8:
+                        if (!value) DataType = DataType.U_INT8;
                         break;
-                    case DataType.MAL_INT16:
-                        if (!value) DataType = DataType.MAL_UINT16;
+                    case DataType.INT16:
+                        if (!value) DataType = DataType.U_INT16;
                         break;
-                    case DataType.MAL_INT32:
-                        if (!value) DataType = DataType.MAL_UINT32;
+                    case DataType.INT32:
+                        if (!value) DataType = DataType.U_INT32;
                         break;
-                    case DataType.MAL_INT64:
-                        if (!value) DataType = DataType.MAL_UINT64;
+                    case DataType.INT64:
+                        if (!value) DataType = DataType.U_INT64;
                         break;
                     default:
                         break;
@@ -316,20 +315,20 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // object when it already has the right kind.
             switch (TransformationMode)
             {
-                case TransformationMode.FACTOR_OFFSET:
-                    if (scalingForImport == null || scalingForImport.TransformationMode != TransformationMode.FACTOR_OFFSET)
+                case TransformationMode.FactorOffset:
+                    if (scalingForImport == null || scalingForImport.TransformationMode != TransformationMode.FactorOffset)
                     {
                         scalingForImport = new Scaling();
-                        scalingForImport.TransformationMode = TransformationMode.FACTOR_OFFSET;
+                        scalingForImport.TransformationMode = TransformationMode.FactorOffset;
                     }
                     break;
 
-                case TransformationMode.COMPU_TAB:
+                case TransformationMode.InterpolationTable:
                     var ict = scalingForImport as ICompuTabScaling;
                     if (ict == null)
                     {
                         scalingForImport = ict = new CompuTabScaling();
-                        scalingForImport.TransformationMode = TransformationMode.COMPU_TAB;
+                        scalingForImport.TransformationMode = TransformationMode.InterpolationTable;
                     }
                     ict.Clear();
                     for (int i = 0; i < InterpolationTableSize; i++)
@@ -344,8 +343,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     ict.DefaultText = string.Empty;
                     break;
 
-                case TransformationMode.TEXTTABLE:
-                case TransformationMode.GENERIC_VERBAL_TABLE:
+                case TransformationMode.VerbalTable:
+                case TransformationMode.VerbalTableRange:
                     var ivt = scalingForImport as IVTabScaling;
                     if (ivt == null)
                     {
@@ -432,17 +431,17 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             switch (scalingForImport.TransformationMode)
             {
-                case TransformationMode.FACTOR_OFFSET:
-                    TransformationMode = TransformationMode.FACTOR_OFFSET;
+                case TransformationMode.FactorOffset:
+                    TransformationMode = TransformationMode.FactorOffset;
                     break;
 
-                case TransformationMode.COMPU_TAB:
+                case TransformationMode.InterpolationTable:
                     var ict = scalingForImport as ICompuTabScaling;
                     // A table with fewer than two points is not taken over and the transformation
                     // mode stays unchanged.
                     if (ict != null && ict.Count > 1)
                     {
-                        TransformationMode = TransformationMode.COMPU_TAB;
+                        TransformationMode = TransformationMode.InterpolationTable;
                         InterpolationTableSize = ict.Count;
                         int i = 0;
                         foreach (KeyValuePair<double, double> pair in ict)
@@ -455,8 +454,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     }
                     break;
 
-                case TransformationMode.TEXTTABLE:
-                case TransformationMode.GENERIC_VERBAL_TABLE:
+                case TransformationMode.VerbalTable:
+                case TransformationMode.VerbalTableRange:
                     {
                         var ivt = scalingForImport as IVTabScaling;
                         // Empty verbal tables are not taken over, nor any table when the settings
@@ -519,7 +518,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // Only VBScript produces a path; other languages yield an empty string.
                 switch (language)
                 {
-                    case ScriptLanguage.VbScript:
+                    case ScriptLanguage.VBScript:
                         returnString = ((IMacroRecording) mc).HierarchieToScriptCode();
                         if (returnString.Length > 0)
                             returnString = returnString + ".Channels.Item(" + index + ")";
@@ -569,5 +568,69 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // Only the no-value mode is taken over from the default signal.
             NoValueMode = defaultSignal.NoValueMode;
         }
+
+        #region IImportedSignal / IImportedMultiplexedSignal Members
+
+        public string DisplayIdentifier
+        {
+            get { return (string)GetValue("displayIdentifier", Name); }
+            set { SetOrAddValue("displayIdentifier", value); }
+        }
+
+        public string CompuMethod
+        {
+            get { return (string)GetValue("compuMethod", string.Empty); }
+            set { SetOrAddValue("compuMethod", value); }
+        }
+
+        public MultiplexerType MultiplexerType
+        {
+            get { return (MultiplexerType)GetValue("multiplexerType", (int)MultiplexerType.NormalSignal); }
+            set { SetOrAddValue("multiplexerType", (int)value); }
+        }
+
+        public string MultiplexerSignalKey
+        {
+            get { return (string)GetValue("multiplexerSignalKey", string.Empty); }
+            set { SetOrAddValue("multiplexerSignalKey", value); }
+        }
+
+        public int MultiplexerStartBit
+        {
+            get { return (int)GetValue("multiplexerStartBit", 0); }
+            set { SetOrAddValue("multiplexerStartBit", value); }
+        }
+
+        public int MultiplexerBitCount
+        {
+            get { return (int)GetValue("multiplexerBitCount", 0); }
+            set { SetOrAddValue("multiplexerBitCount", value); }
+        }
+
+        public ByteOrder MultiplexerByteOrder
+        {
+            get { return (ByteOrder)GetValue("multiplexerByteOrder", (int)ByteOrder.INTEL); }
+            set { SetOrAddValue("multiplexerByteOrder", (int)value); }
+        }
+
+        /// <summary>
+        /// A copy of the stored values; change them through Add/RemoveMultiplexerValue.
+        /// </summary>
+        public IList<uint> MultiplexerValues
+        {
+            get { return new List<uint>((uint[])GetValue("multiplexerValues", new uint[0])); }
+        }
+
+        public void AddMultiplexerValue(uint value)
+        {
+            SetOrAddValue("multiplexerValues", MultiplexerValues.Concat(new[] { value }).ToArray());
+        }
+
+        public void RemoveMultiplexerValue(uint value)
+        {
+            SetOrAddValue("multiplexerValues", MultiplexerValues.Where(v => v != value).ToArray());
+        }
+
+        #endregion
     }
 }

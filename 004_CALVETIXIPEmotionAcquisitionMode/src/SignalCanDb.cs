@@ -95,7 +95,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 			catch (Exception e)
 			{
-				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Standard, "CONFIGURATION", "Paste-SignalCanDb {0}: {1}", this.Name, e.ToString());
+				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-SignalCanDb {0}: {1}", this.Name, e.ToString());
 			}
 
 		}
@@ -200,7 +200,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		{
 			get
 			{
-				IpeTrace.Trace(IpeTrace.Severity.Warn, IpeTrace.Filter.Standard, "NOT IMPLEMENTED", "GetTimeout not implemented  (Logger-spezifisch)");
+				IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "NOT IMPLEMENTED", "GetTimeout not implemented  (Logger-spezifisch)");
 				return 0.0;
 			}
 
@@ -218,18 +218,18 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				if (HasValue(PARAMETER_MULTIPLEXER_TYPE))
 				{
 					// The value is stored as an int. See the setter.
-					return (MultiplexerType)GetValue(PARAMETER_MULTIPLEXER_TYPE, MultiplexerType.Undefined);
+					return (MultiplexerType)GetValue(PARAMETER_MULTIPLEXER_TYPE, MultiplexerType.NormalSignal);
 				}
 
 				// no value found - at least look, if there is a data filter list - if yes, the type should be set
 				// to DataFilter
 				if (DataFilterList != null)
 				{
-					return MultiplexerType.DataFilter;
+					return MultiplexerType.MultiplexedSignal;
 				}
 
-				// else return MultiplexerType.Undefined
-				return MultiplexerType.Undefined;
+				// else return MultiplexerType.NormalSignal
+				return MultiplexerType.NormalSignal;
 			}
 
 			set
@@ -320,7 +320,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				// A script path is only produced for VBScript. For any other language, or with no
 				// parent, the result is empty. Example: parent path "X" and index 3 give
 				// "X.SignalList.Item(3)".
-				if (ScriptRecorder.Language == ScriptLanguage.VbScript)
+				if (ScriptRecorder.Language == ScriptLanguage.VBScript)
 				{
 					// The parent is assumed to implement IMacroRecording and ITraversable. The
 					// casts throw otherwise.
@@ -411,11 +411,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				IpeMotionNodePropertyGroup groupSignal = new IpeMotionNodePropertyGroup(Resources.GROUP_SIGNAL, Resources.GROUP_SIGNAL);
 
 				groupSignal.AddNode(new IpeMotionNodeProperty("SignalKey", Resources.PROPERTY_SIGNAL_KEY, Resources.PROPERTY_DESCRIPTION_SIGNAL_KEY));
-				groupSignal.AddNode(new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi", Resources.PROPERTY_BYTE_ORDER, Resources.PROPERTY_DESCRIPTION_BYTE_ORDER, IPEmotion.Model.ControlType.ComboBox));
+				groupSignal.AddNode(new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi", Resources.PROPERTY_BYTE_ORDER, Resources.PROPERTY_DESCRIPTION_BYTE_ORDER, IPEmotion.Model.ControlType.DropDown));
 				groupSignal.AddNode((IpeMotionNodePropertySetable)new IpeMotionNodePropertySetable("BitCount", "BitCountUi", Resources.PROPERTY_BIT_COUNT, Resources.PROPERTY_DECSRIPTION_BIT_COUNT));
 				groupSignal.AddNode((IpeMotionNodePropertySetable)new IpeMotionNodePropertySetable("StartBit", "StartBitUi", Resources.PROPERTY_STARTBIT, Resources.PROPERTY_DESCRIPTION_START_BIT));
 				groupSignal.AddNode((IpeMotionNodePropertySetable)new IpeMotionNodePropertySetable("BitMask", "BitMaskUi", Resources.PROPERTY_BIT_MASK, Resources.PROPERTY_DESCRIPTION_BIT_MASK));
-				groupSignal.AddNode(new IpeMotionNodeProperty("CanIdentifier", "CanID", Resources.PROPERTY_CAN_ID, Resources.PROPERTY_DESCRIPTION_CAN_ID, IPEmotion.Model.ControlType.SymbolNameInComboBoxDropDown));
+				groupSignal.AddNode(new IpeMotionNodeProperty("CanIdentifier", "CanID", Resources.PROPERTY_CAN_ID, Resources.PROPERTY_DESCRIPTION_CAN_ID, IPEmotion.Model.ControlType.DropDown));
 				propertySetSignal.AddGroup(groupSignal);
 
 				IpeMotionNodePropertyGroup groupScaling = new IpeMotionNodePropertyGroup(Resources.GROUP_SCALING, Resources.GROUP_SCALING);
@@ -589,5 +589,17 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		}
 
 		#endregion
+
+		public string SendConditions
+		{
+			get { return (string)GetValue("sendConditions", string.Empty); }
+			set { SetOrAddValue("sendConditions", value); }
+		}
+
+		public int UpdateBitPosition
+		{
+			get { return (int)GetValue("updateBitPosition", -1); }
+			set { SetOrAddValue("updateBitPosition", value); }
+		}
 	}
 }

@@ -120,7 +120,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // A failing setter is only traced, so the paste still completes with whatever
                 // values had been copied before the failure.
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Error_Handling, IpeTrace.TaskCategories.configuration, "Paste-SignalCcp {0}: {1}", Name, ex);
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Error, "CONFIGURATION", "Paste-SignalCcp {0}: {1}", Name, ex);
             }
         }
 
@@ -265,7 +265,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                 switch (ScriptRecorder.Language)
                 {
-                    case ScriptLanguage.VisualBasicScript:
+                    case ScriptLanguage.VBScript:
                         {
                             vbKeyStr = ((IMacroRecording)sParent).HierarchieToScriptCode(); // was steht in unserem Parent
                             // An empty parent path leaves this signal without a path, so the
@@ -318,7 +318,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             groupSignalDefinition.AddNode(new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi",
                 Properties.Resources.PROPERTY_BYTE_ORDER, Properties.Resources.PROPERTY_DESCRIPTION_BYTE_ORDER,
-                ControlType.ComboBox));
+                ControlType.DropDown));
 
             groupSignalDefinition.AddNode(new IpeMotionNodePropertySetable("BitCount", "BitCountUi",
                 Properties.Resources.PROPERTY_BIT_COUNT, Properties.Resources.PROPERTY_DECSRIPTION_BIT_COUNT));
@@ -334,11 +334,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 Properties.Resources.PROPERTY_DESCRIPTION_ARRAY_INDEX));
 
             groupSignalDefinition.AddNode(new IpeMotionNodePropertySetable("Address", "AddressUi",
-                Properties.Resources.PROPERTY_ADDRESS, Properties.Resources.PROPERTY_DESCRIPTION_ADDRESS, ControlType.UnsignedBox));
+                Properties.Resources.PROPERTY_ADDRESS, Properties.Resources.PROPERTY_DESCRIPTION_ADDRESS, ControlType.IntegerEdit));
 
             groupSignalDefinition.AddNode(new IpeMotionNodePropertySetable("AddressExt", "AddressExtensionUi",
                 Properties.Resources.PROPERTY_ADDRESS_EXTENSION,
-                Properties.Resources.PROPERTY_DESCRIPTION_ADDRESS_EXTENSION, ControlType.UnsignedBox));
+                Properties.Resources.PROPERTY_DESCRIPTION_ADDRESS_EXTENSION, ControlType.IntegerEdit));
 
             propertySetSignalCcp.AddGroup(groupSignalDefinition);
 

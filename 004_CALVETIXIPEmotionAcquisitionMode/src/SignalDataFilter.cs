@@ -54,7 +54,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             catch (Exception ex)
             {
                 // A failing setter is only traced, so the paste is not aborted.
-                CALVETIX.Shared.Base.ErrorHandling.IpeTrace.Trace(CALVETIX.Shared.Base.ErrorHandling.IpeTrace.Severity.Error, CALVETIX.Shared.Base.ErrorHandling.IpeTrace.Filter.Error_Handling, CALVETIX.Shared.Base.ErrorHandling.IpeTrace.TaskCategories.configuration, "Paste-SignalDataFiter {0}: {1}", Name, ex);
+                CALVETIX.Shared.Base.ErrorHandling.IpeTrace.Trace(CALVETIX.Shared.Base.ErrorHandling.IpeTrace.Severity.Error, CALVETIX.Shared.Base.ErrorHandling.IpeTrace.Filter.Error, "CONFIGURATION", "Paste-SignalDataFiter {0}: {1}", Name, ex);
             }
         }
 

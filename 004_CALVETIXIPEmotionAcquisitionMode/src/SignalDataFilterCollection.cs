@@ -1,4 +1,3 @@
-using CALVETIX.Acquisition.Base;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;

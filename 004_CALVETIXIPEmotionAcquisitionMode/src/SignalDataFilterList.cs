@@ -1,5 +1,4 @@
 using System.Collections;
-using CALVETIX.Acquisition.Base;
 using ImportLib = CALVETIX.Import.Interfaces;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model

@@ -5,9 +5,9 @@ using CALVETIX.IPEmotion.Model;
 using CALVETIX.IPEmotion.Base;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Types;
+using CALVETIX.Acquisition.Model;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared;
-using CALVETIX.Shared.SensorDatabase.TypeDefinitions;
 using CALVETIX.Import.Interfaces;
 
 namespace CALVETIX.IPEmotion.Acquisition.Model
@@ -61,7 +61,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override bool CanPaste(GroupType group)
         {
             // Only pastes onto signal channels, and only when the property set allows pasting.
-            if (group == GroupType.CHANNEL_SIGNAL && GetPropertySet().AllowPaste)
+            if (group == GroupType.Channel && GetPropertySet().AllowPaste)
                 return true;
             return false;
         }
@@ -86,7 +86,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.STARTUP_SHUTDOWN,
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base,
                     "CONFIGURATION", "Paste-SignalEcu {0}: {1}", Name, ex.ToString());
             }
         }
@@ -154,9 +154,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // A signal under a Calibration is reported as a parameter, any other as a channel.
                 if (parent is Calibration)
                 {
-                    return ImportedSignalType.PARAM;
+                    return ImportedSignalType.Characteristic;
                 }
-                return ImportedSignalType.CHANNEL;
+                return ImportedSignalType.Measurement;
             }
         }
 
@@ -315,6 +315,48 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     break;
             }
             return false;
+        }
+
+        public BitOperationMode BitOperationMode
+        {
+            get { return (BitOperationMode)GetValue("bitOperationMode", (int)BitOperationMode.NoOperation); }
+            set { SetOrAddRecordableValue("bitOperationMode", (int)value); }
+        }
+
+        public uint ShiftCount
+        {
+            get { return (uint)GetValue("shiftCount", 0u); }
+            set { SetOrAddRecordableValue("shiftCount", value); }
+        }
+
+        public bool SignExtend
+        {
+            get { return (bool)GetValue("signExtend", false); }
+            set { SetOrAddRecordableValue("signExtend", value); }
+        }
+
+        public int ArrayDimensionSizeX
+        {
+            get { return (int)GetValue("arrayDimensionSizeX", 1); }
+            set { SetOrAddValue("arrayDimensionSizeX", value); }
+        }
+
+        public int ArrayDimensionSizeY
+        {
+            get { return (int)GetValue("arrayDimensionSizeY", 1); }
+            set { SetOrAddValue("arrayDimensionSizeY", value); }
+        }
+
+        public int ArrayDimensionSizeZ
+        {
+            get { return (int)GetValue("arrayDimensionSizeZ", 1); }
+            set { SetOrAddValue("arrayDimensionSizeZ", value); }
+        }
+
+        public IndexMode ArrayLayoutMode
+        {
+            get { return (IndexMode)GetValue("arrayLayoutMode", (int)IndexMode.RowDir); }
+            set { SetOrAddValue("arrayLayoutMode", (int)value); }
         }
     }
 }

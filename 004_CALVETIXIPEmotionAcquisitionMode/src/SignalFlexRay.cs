@@ -1,6 +1,8 @@
 using System.Drawing;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Base;
@@ -103,7 +105,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             groupSignalDefinition.AddNode(new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi",
                 Properties.Resources.PROPERTY_BYTE_ORDER, Properties.Resources.PROPERTY_DESCRIPTION_BYTE_ORDER,
-                ControlType.ComboBox));
+                ControlType.DropDown));
 
             groupSignalDefinition.AddNode(new IpeMotionNodePropertySetable("BitCount", "BitCountUi",
                 Properties.Resources.PROPERTY_BIT_COUNT, Properties.Resources.PROPERTY_DECSRIPTION_BIT_COUNT));
@@ -270,6 +272,72 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
                 return string.Empty;
             }
+        }
+
+        public string SendConditions
+        {
+            get { return (string)GetValue("sendConditions", string.Empty); }
+            set { SetOrAddValue("sendConditions", value); }
+        }
+
+        /// <summary>
+        /// The first SignalDataFilterList child; null while no filter was added.
+        /// </summary>
+        public SignalDataFilterList DataFilterList
+        {
+            get { return ChildList.OfType<SignalDataFilterList>().FirstOrDefault(); }
+        }
+
+        public void AddDataFilter(IDataFilter dataFilter)
+        {
+            if (DataFilterList == null)
+                AddChild(new SignalDataFilterList(documentIdServer));
+            DataFilterList.AddDataFilter((SignalDataFilter)dataFilter);
+            FireNodeChange(ConfigurationActions.ConfiguredRtInit);
+        }
+
+        public void RemoveDataFilter(IDataFilter dataFilter)
+        {
+            if (DataFilterList == null)
+                return;
+            ((SignalDataFilter)dataFilter).FireNodeChange(ConfigurationActions.Deleted);
+            DataFilterList.RemoveChild(dataFilter);
+        }
+
+        public IGenericParamObjectCollection<IDataFilter> DataFilters
+        {
+            get
+            {
+                SignalDataFilterCollection collection = new SignalDataFilterCollection();
+                foreach (SignalDataFilter filter in FilterList)
+                    collection.Add(filter);
+                return collection;
+            }
+        }
+
+        public List<IMalSignalDataFilter> FilterList
+        {
+            get
+            {
+                if (DataFilterList == null)
+                    return new List<IMalSignalDataFilter>();
+                return DataFilterList.GetChildListWithType(typeof(SignalDataFilter), true).OfType<IMalSignalDataFilter>().ToList();
+            }
+        }
+
+        public IList<IFlexRaySignalMultiCycle> MultiCycleList
+        {
+            get { return ChildList.OfType<IFlexRaySignalMultiCycle>().ToList(); }
+        }
+
+        public void AddCycle(IFlexRaySignalMultiCycle cycle)
+        {
+            AddChild(cycle);
+        }
+
+        public void RemoveCycle(IFlexRaySignalMultiCycle cycle)
+        {
+            RemoveChild(cycle);
         }
     }
 }

@@ -342,7 +342,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 nodeGroup.AddNode(new IpeMotionNodeProperty("SignalKey", Resources.PROPERTY_SIGNAL_KEY, Resources.PROPERTY_DESCRIPTION_SIGNAL_KEY));
                 nodeGroup.AddNode(
                     new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi", Resources.PROPERTY_BYTE_ORDER,
-                                                     Resources.PROPERTY_DESCRIPTION_BYTE_ORDER, ControlType.ComboBoxStrings));
+                                                     Resources.PROPERTY_DESCRIPTION_BYTE_ORDER, ControlType.DropDown));
                 nodeGroup.AddNode(
                     new IpeMotionNodePropertySetable("BitCount", "BitCountUi", Resources.PROPERTY_BIT_COUNT,
                                                      Resources.PROPERTY_DECSRIPTION_BIT_COUNT));
@@ -357,26 +357,26 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 nodeGroup.AddNode(new IpeMotionNodeProperty("ArrayIndex", Resources.PROPERTY_ARRAY_INDEX, Resources.PROPERTY_DESCRIPTION_ARRAY_INDEX));
 				nodeGroup.AddNode(
 					new IpeMotionNodePropertySetable("Address", "AddressUi", Resources.PROPERTY_ADDRESS,
-						Resources.PROPERTY_DESCRIPTION_ADDRESS, ControlType.NumeralHex));
+						Resources.PROPERTY_DESCRIPTION_ADDRESS, ControlType.IntegerEdit));
 				nodeGroup.AddNode(
 					new IpeMotionNodePropertySetable("AddressExt", "AddressExtensionUi", Resources.PROPERTY_ADDRESS_EXTENSION,
-						Resources.PROPERTY_DESCRIPTION_ADDRESS_EXTENSION, ControlType.NumeralHex));
+						Resources.PROPERTY_DESCRIPTION_ADDRESS_EXTENSION, ControlType.IntegerEdit));
 
                 propertySetSignalGmLan.AddGroup(nodeGroup);
 
                 nodeGroup = new IpeMotionNodePropertyGroup(Resources.PROPERTY_JOB_MODE, Resources.PROPERTY_JOB_MODE);
                 nodeGroup.AddNode(
                     new IpeMotionNodePropertySetable("JobMode", "JobMode", Resources.PROPERTY_JOB,
-                                                     Resources.PROPERTY_DESCRIPTION_JOB_MODE, ControlType.ComboBoxStrings));
+                                                     Resources.PROPERTY_DESCRIPTION_JOB_MODE, ControlType.DropDown));
                 nodeGroup.AddNode(
                     new IpeMotionNodePropertySetable("DPID", "DPID", Resources.PROPERTY_DPID,
-                                                     Resources.PROPERTY_DPID, ControlType.NumeralHex));
+                                                     Resources.PROPERTY_DPID, ControlType.IntegerEdit));
                 nodeGroup.AddNode(
                     new IpeMotionNodePropertySetable("DPIDStartByte", "DPIDStartByte", Resources.PROPERTY_DPID_START_BYTE,
-                                                     Resources.PROPERTY_DPID_START_BYTE, ControlType.NumeralHex));
+                                                     Resources.PROPERTY_DPID_START_BYTE, ControlType.IntegerEdit));
                 nodeGroup.AddNode(
                     new IpeMotionNodePropertySetable("PID", "PID", Resources.PROPERTY_PID,
-                                                     Resources.PROPERTY_PID, ControlType.NumeralHex));
+                                                     Resources.PROPERTY_PID, ControlType.IntegerEdit));
 
                 propertySetSignalGmLan.AddGroup(nodeGroup);
 

@@ -115,7 +115,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 			catch (Exception ex)
 			{
-				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Configuration, "CONFIGURATION", "Paste-SignalJ1939 {0}: {1}", Name, ex.ToString());
+				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "Paste-SignalJ1939 {0}: {1}", Name, ex.ToString());
 			}
 
 		}
@@ -238,7 +238,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				// Each read writes a warning trace, then always returns 0.0.
 				IpeTrace.Trace(
 						IpeTrace.Severity.Warning,
-						IpeTrace.Filter.Configuration,
+						IpeTrace.Filter.CONFIGURATION,
 						"NOT IMPLEMENTED",
 						"GetTimeout not implemented  (Logger-spezifisch)");
 
@@ -395,13 +395,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 			IpeMotionNodePropertyGroup group = new IpeMotionNodePropertyGroup(Resources.GROUP_SIGNAL, Resources.GROUP_SIGNAL);
 			group.AddNode(new IpeMotionNodeProperty("SignalKey", Resources.PROPERTY_SIGNAL_KEY, Resources.PROPERTY_DESCRIPTION_SIGNAL_KEY));
-			group.AddNode(new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi", Resources.PROPERTY_BYTE_ORDER, Resources.PROPERTY_DESCRIPTION_BYTE_ORDER, ControlType.ComboBox));
+			group.AddNode(new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi", Resources.PROPERTY_BYTE_ORDER, Resources.PROPERTY_DESCRIPTION_BYTE_ORDER, ControlType.DropDown));
 			group.AddNode(new IpeMotionNodePropertySetable("BitCount", "BitCountUi", Resources.PROPERTY_BIT_COUNT, Resources.PROPERTY_DECSRIPTION_BIT_COUNT));
 			group.AddNode(new IpeMotionNodePropertySetable("StartBit", "StartBitUi", Resources.PROPERTY_STARTBIT, Resources.PROPERTY_DESCRIPTION_START_BIT));
 
 			group.AddNode(new IpeMotionNodePropertySetable("BitMask", "BitMaskUi", Resources.PROPERTY_BIT_MASK, Resources.PROPERTY_DESCRIPTION_BIT_MASK));
 			
-			group.AddNode(new IpeMotionNodeProperty("CanIdentifier", "CanIdentifier", Resources.PROPERTY_CAN_ID, Resources.PROPERTY_DESCRIPTION_CAN_ID, ControlType.ReadOnlyTextBox));
+			group.AddNode(new IpeMotionNodeProperty("CanIdentifier", "CanIdentifier", Resources.PROPERTY_CAN_ID, Resources.PROPERTY_DESCRIPTION_CAN_ID, ControlType.Label));
 
 			propertySetSignal.AddGroup(group);
 

@@ -35,5 +35,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			;
 		}
 
+
+		public byte FMI
+		{
+			get { return (byte)GetValue("fmi", (byte)0); }
+			set { SetOrAddValue("fmi", value); }
+		}
 	} // class SignalJ1939DiagnosticFmi
 }

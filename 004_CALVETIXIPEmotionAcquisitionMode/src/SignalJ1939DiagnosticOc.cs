@@ -35,5 +35,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			;
 		}
 
+
+		public byte OccuranceCount
+		{
+			get { return (byte)GetValue("occuranceCount", (byte)0); }
+			set { SetOrAddValue("occuranceCount", value); }
+		}
 	} // class SignalJ1939DiagnosticOc
 }

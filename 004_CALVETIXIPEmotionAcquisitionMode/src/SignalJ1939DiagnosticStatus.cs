@@ -35,5 +35,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			;
 		}
 
+
+		public bool Status
+		{
+			get { return (bool)GetValue("status", false); }
+			set { SetOrAddValue("status", value); }
+		}
 	} // class SignalJ1939DiagnosticStatus
 }

@@ -19,7 +19,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
   /// Represents all information for a signal value transmitted with a Keyword Protocol command on CAN.
   /// </summary>
   [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling")]
-  public class SignalKwpOnCan : SignalEcu, CALVETIX.Acquisition.Model.IKwpOnCanSignal
+  public class SignalKwpOnCan : SignalEcu, CALVETIX.Acquisition.Model.IKwpOnCanSignal, IMalSignalKwpOnCan
   {
     /// <summary>
     /// Built once on first GetPropertySet call and then shared by every SignalKwpOnCan instance.
@@ -102,7 +102,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.ObservePositionInformation, IpeTrace.Filter.Complex, "CONFIGURATION",
+        IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "CONFIGURATION",
                        "Paste-SignalKwpOnCan {0}: {1}", Name, ex.ToString());
       }
     }
@@ -255,9 +255,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       {
         switch (ScriptRecorder.Language)
         {
-          case ScriptLanguage.Registry:
+          case ScriptLanguage.UNKNOWN:
             break;
-          case ScriptLanguage.VbScript:
+          case ScriptLanguage.VBScript:
             hier = ((IMacroRecording) parent).HierarchieToScriptCode();
             if (hier.Length > 0)
             {
@@ -311,13 +311,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         // range and format checks.
         var groupSignal = new IpeMotionNodePropertyGroup(Resources.GROUP_SIGNAL, Resources.GROUP_SIGNAL);
         groupSignal.AddNode(new IpeMotionNodeProperty("SignalKey", Resources.PROPERTY_SIGNAL_KEY, Resources.PROPERTY_DESCRIPTION_SIGNAL_KEY));
-        groupSignal.AddNode(new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi", Resources.PROPERTY_BYTE_ORDER, Resources.PROPERTY_DESCRIPTION_BYTE_ORDER, ControlType.RadioButtonList));
+        groupSignal.AddNode(new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi", Resources.PROPERTY_BYTE_ORDER, Resources.PROPERTY_DESCRIPTION_BYTE_ORDER, ControlType.DropDown));
         groupSignal.AddNode(new IpeMotionNodePropertySetable("BitCount", "BitCountUi", Resources.PROPERTY_BIT_COUNT, Resources.PROPERTY_DECSRIPTION_BIT_COUNT));
         groupSignal.AddNode(new IpeMotionNodePropertySetable("StartBit", "StartBitUi", Resources.PROPERTY_STARTBIT, Resources.PROPERTY_DESCRIPTION_START_BIT));
         groupSignal.AddNode(new IpeMotionNodePropertySetable("BitMask", "BitMaskUi", Resources.PROPERTY_BIT_MASK, Resources.PROPERTY_DESCRIPTION_BIT_MASK));
         groupSignal.AddNode(new IpeMotionNodeProperty("ArrayIndex", Resources.PROPERTY_ARRAY_INDEX, Resources.PROPERTY_DESCRIPTION_ARRAY_INDEX));
-        groupSignal.AddNode(new IpeMotionNodePropertySetable("Address", "AddressUi", Resources.PROPERTY_ADDRESS, Resources.PROPERTY_DESCRIPTION_ADDRESS, ControlType.HexTextBox));
-        groupSignal.AddNode(new IpeMotionNodePropertySetable("AddressExt", "AddressExtensionUi", Resources.PROPERTY_ADDRESS_EXTENSION, Resources.PROPERTY_DESCRIPTION_ADDRESS_EXTENSION, ControlType.HexTextBox));
+        groupSignal.AddNode(new IpeMotionNodePropertySetable("Address", "AddressUi", Resources.PROPERTY_ADDRESS, Resources.PROPERTY_DESCRIPTION_ADDRESS, ControlType.IntegerEdit));
+        groupSignal.AddNode(new IpeMotionNodePropertySetable("AddressExt", "AddressExtensionUi", Resources.PROPERTY_ADDRESS_EXTENSION, Resources.PROPERTY_DESCRIPTION_ADDRESS_EXTENSION, ControlType.IntegerEdit));
         propertySetSignalKwpOnCan.AddGroup(groupSignal);
         var groupScaling = new IpeMotionNodePropertyGroup(Resources.GROUP_SCALING, Resources.GROUP_SCALING);
         groupScaling.AddNode(new IpeMotionNodePropertySetable("PhysicalMinString", "PhysicalMinString",

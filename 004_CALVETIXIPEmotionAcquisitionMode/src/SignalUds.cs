@@ -111,7 +111,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.ObservePositionInformation, IpeTrace.Filter.Complex, "CONFIGURATION",
+        IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "CONFIGURATION",
                        "Paste-SignalUds {0}: {1}", Name, ex.ToString());
       }
     }
@@ -355,9 +355,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       {
         switch (ScriptRecorder.Language)
         {
-          case ScriptLanguage.Registry:
+          case ScriptLanguage.UNKNOWN:
             break;
-          case ScriptLanguage.VbScript:
+          case ScriptLanguage.VBScript:
             hier = ((IMacroRecording) parent).HierarchieToScriptCode();
             if (hier.Length > 0)
             {
@@ -411,13 +411,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         // range and format checks.
         var groupSignal = new IpeMotionNodePropertyGroup(Resources.GROUP_SIGNAL, Resources.GROUP_SIGNAL);
         groupSignal.AddNode(new IpeMotionNodeProperty("SignalKey", Resources.PROPERTY_SIGNAL_KEY, Resources.PROPERTY_DESCRIPTION_SIGNAL_KEY));
-        groupSignal.AddNode(new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi", Resources.PROPERTY_BYTE_ORDER, Resources.PROPERTY_DESCRIPTION_BYTE_ORDER, ControlType.RadioButtonList));
+        groupSignal.AddNode(new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi", Resources.PROPERTY_BYTE_ORDER, Resources.PROPERTY_DESCRIPTION_BYTE_ORDER, ControlType.DropDown));
         groupSignal.AddNode(new IpeMotionNodePropertySetable("BitCount", "BitCountUi", Resources.PROPERTY_BIT_COUNT, Resources.PROPERTY_DECSRIPTION_BIT_COUNT));
         groupSignal.AddNode(new IpeMotionNodePropertySetable("StartBit", "StartBitUi", Resources.PROPERTY_STARTBIT, Resources.PROPERTY_DESCRIPTION_START_BIT));
         groupSignal.AddNode(new IpeMotionNodePropertySetable("BitMask", "BitMaskUi", Resources.PROPERTY_BIT_MASK, Resources.PROPERTY_DESCRIPTION_BIT_MASK));
         groupSignal.AddNode(new IpeMotionNodeProperty("ArrayIndex", Resources.PROPERTY_ARRAY_INDEX, Resources.PROPERTY_DESCRIPTION_ARRAY_INDEX));
-        groupSignal.AddNode(new IpeMotionNodePropertySetable("Address", "AddressUi", Resources.PROPERTY_ADDRESS, Resources.PROPERTY_DESCRIPTION_ADDRESS, ControlType.HexTextBox));
-        groupSignal.AddNode(new IpeMotionNodePropertySetable("AddressExt", "AddressExtensionUi", Resources.PROPERTY_ADDRESS_EXTENSION, Resources.PROPERTY_DESCRIPTION_ADDRESS_EXTENSION, ControlType.HexTextBox));
+        groupSignal.AddNode(new IpeMotionNodePropertySetable("Address", "AddressUi", Resources.PROPERTY_ADDRESS, Resources.PROPERTY_DESCRIPTION_ADDRESS, ControlType.IntegerEdit));
+        groupSignal.AddNode(new IpeMotionNodePropertySetable("AddressExt", "AddressExtensionUi", Resources.PROPERTY_ADDRESS_EXTENSION, Resources.PROPERTY_DESCRIPTION_ADDRESS_EXTENSION, ControlType.IntegerEdit));
         propertySetSignalUds.AddGroup(groupSignal);
         var groupScaling = new IpeMotionNodePropertyGroup(Resources.GROUP_SCALING, Resources.GROUP_SCALING);
         groupScaling.AddNode(new IpeMotionNodePropertySetable("PhysicalMinString", "PhysicalMinString",
@@ -535,5 +535,35 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     #endregion
 
+
+    public CALVETIX.Acquisition.Model.StringEncodingType StringEncoding
+    {
+      get { return (CALVETIX.Acquisition.Model.StringEncodingType)GetValue("stringEncoding", default(CALVETIX.Acquisition.Model.StringEncodingType)); }
+      set { SetOrAddValue("stringEncoding", value); }
+    }
+
+    public CALVETIX.Acquisition.Model.StringLengthInfoType StringLengthInfo
+    {
+      get { return (CALVETIX.Acquisition.Model.StringLengthInfoType)GetValue("stringLengthInfo", default(CALVETIX.Acquisition.Model.StringLengthInfoType)); }
+      set { SetOrAddValue("stringLengthInfo", value); }
+    }
+
+    public CALVETIX.Acquisition.Model.StringTerminationType StringTermination
+    {
+      get { return (CALVETIX.Acquisition.Model.StringTerminationType)GetValue("stringTermination", default(CALVETIX.Acquisition.Model.StringTerminationType)); }
+      set { SetOrAddValue("stringTermination", value); }
+    }
+
+    public uint StringMinLength
+    {
+      get { return (uint)GetValue("stringMinLength", 0u); }
+      set { SetOrAddValue("stringMinLength", value); }
+    }
+
+    public uint StringMaxLength
+    {
+      get { return (uint)GetValue("stringMaxLength", 0u); }
+      set { SetOrAddValue("stringMaxLength", value); }
+    }
   }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
+using System.Linq;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Acquisition.Model.Properties;
@@ -122,7 +123,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             catch (Exception ee)
             {
                 IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Warning,
-                    Shared.Base.ErrorHandling.IpeTrace.Filter.Misc, "CONFIGURATION",
+                    Shared.Base.ErrorHandling.IpeTrace.Filter.Base, "CONFIGURATION",
                     "Paste-SignalCcp {0}: {1}", Name, ee.ToString());
             }
         }
@@ -280,7 +281,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 Resources.PROPERTY_DESCRIPTION_SIGNAL_KEY));
             mainGroup.AddNode(new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi",
                 Resources.PROPERTY_BYTE_ORDER,
-                Resources.PROPERTY_DESCRIPTION_BYTE_ORDER, ControlType.Combobox));
+                Resources.PROPERTY_DESCRIPTION_BYTE_ORDER, ControlType.DropDown));
             mainGroup.AddNode(new IpeMotionNodePropertySetable("BitCount", "BitCountUi", Resources.PROPERTY_BIT_COUNT,
                 Resources.PROPERTY_DECSRIPTION_BIT_COUNT));
             mainGroup.AddNode(new IpeMotionNodePropertySetable("StartBit", "StartBitUi", Resources.PROPERTY_STARTBIT,
@@ -291,10 +292,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 new IpeMotionNodeProperty("ArrayIndex", Resources.PROPERTY_ARRAY_INDEX,
                     Resources.PROPERTY_DESCRIPTION_ARRAY_INDEX));
             mainGroup.AddNode(new IpeMotionNodePropertySetable("Address", "AddressUi", Resources.PROPERTY_ADDRESS,
-                Resources.PROPERTY_DESCRIPTION_ADDRESS, ControlType.HexadecimalNumeric));
+                Resources.PROPERTY_DESCRIPTION_ADDRESS, ControlType.IntegerEdit));
             mainGroup.AddNode(new IpeMotionNodePropertySetable("AddressExt", "AddressExtensionUi",
                 Resources.PROPERTY_ADDRESS_EXTENSION, Resources.PROPERTY_DESCRIPTION_ADDRESS_EXTENSION,
-                ControlType.HexadecimalNumeric));
+                ControlType.IntegerEdit));
 
             propertySetSignalXcp.AddGroup(mainGroup);
 
@@ -400,6 +401,30 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 if (xcp == null) return string.Empty;
                 return xcp.VersionUi;
             }
+        }
+
+        public bool EventNumberFixed
+        {
+            get { return (bool)GetValue("eventNumberFixed", false); }
+            set { SetOrAddRecordableValue("eventNumberFixed", value); }
+        }
+
+        public uint PreferedEventNumber
+        {
+            get { return (uint)GetValue("preferedEventNumber", 0u); }
+            set { SetOrAddRecordableValue("preferedEventNumber", value); }
+        }
+
+        public IList<uint> AssignableEventNumbers
+        {
+            get { return new List<uint>((uint[])GetValue("assignableEventNumbers", new uint[0])); }
+            set { SetOrAddValue("assignableEventNumbers", value.ToArray()); }
+        }
+
+        public ICharacteristicDescription CharacteristicDescription
+        {
+            get { return (ICharacteristicDescription)GetValue("characteristicDescription", (object)null); }
+            set { SetOrAddValue("characteristicDescription", value); }
         }
     }
 }

@@ -62,7 +62,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
 
 
-        [MalPropertyPublicString(MalPropertyTarget.Signal)]
+        [MalPropertyPublicString(MalPropertyTarget.External)]
         public override string Reference
         {
             get

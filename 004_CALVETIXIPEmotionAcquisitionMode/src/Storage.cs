@@ -266,12 +266,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				{
 					return String.Empty;
 				}
-				return UnitConverter.PhysicalValueToDisplayString(StorageRate, PhysicalDimensionTypes.FREQUENCY);
+				return UnitConverter.PhysicalValueToDisplayString(StorageRate, PhysicalDimensionTypes.Frequency);
 			}
 
 			set
 			{
-				Double temp = UnitConverter.ScanUnitString(value, PhysicalDimensionTypes.FREQUENCY);
+				Double temp = UnitConverter.ScanUnitString(value, PhysicalDimensionTypes.Frequency);
                 // NaN never compares equal to itself, so this test is always false and a NaN
                 // result falls through to the StorageRate range check.
                 if (temp == Double.NaN)

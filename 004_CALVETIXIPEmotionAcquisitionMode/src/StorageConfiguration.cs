@@ -45,13 +45,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		
 		public override Boolean CanPaste(GroupType group)
 		{
-			return group == GroupType.TYPE_STORAGE;
+			return group == GroupType.StorageGroup;
 		}
 		
 		public override void EditPaste(IpeMotionNode sourceNode, Int32 insertIndex)
 		{
 			GroupType group = sourceNode.GetGroup();
-			if (group != GroupType.TYPE_STORAGE)
+			if (group != GroupType.StorageGroup)
 			{
 				return;
 			}				
@@ -165,8 +165,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					// gets its generated name and the error is traced.
 					storageGroupTmp.SetOrAddValue("name", name);
 					IpeTrace.Trace(
-						IpeTrace.Severity.ERROR,	
-						IpeTrace.Filter.ERR_FILTER,
+						IpeTrace.Severity.Error,	
+						IpeTrace.Filter.Error,
 						"ACQUISITION",
 						"StorageGroupName {0}: {1}",
 						name,

@@ -12,7 +12,6 @@ using CALVETIX.Shared;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Types;
 using CALVETIX.Shared.Model;
-using CALVETIX.Shared.Serialize;
 using CALVETIX.Shared.Base.ErrorHandling;
 
 using CALVETIX.Import.Interfaces;
@@ -118,7 +117,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
                 catch (Exception e)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.SysWarning, "SYSTEM", "StorageGroup {0}: File name {1} invalid ({2})", this.Name, str, e.ToString());
+                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Warning, "SYSTEM", "StorageGroup {0}: File name {1} invalid ({2})", this.Name, str, e.ToString());
                     return String.Empty;
                 }
             }
@@ -153,7 +152,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
                 catch (Exception e)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.SysWarning, "SYSTEM", "StorageGroup {0}: Raw file name {1} invalid ({2})", this.Name, str, e.ToString());
+                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Warning, "SYSTEM", "StorageGroup {0}: Raw file name {1} invalid ({2})", this.Name, str, e.ToString());
                     return String.Empty;
                 }
             }
@@ -237,7 +236,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
                 catch (Exception)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.SysWarning, "SYSTEM", "StorageGroup {0}: {1} not available", Name, DestinationPath);
+                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Warning, "SYSTEM", "StorageGroup {0}: {1} not available", Name, DestinationPath);
                     return false;
                 }
             }
@@ -330,7 +329,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             // create source name
                             string filepath = Path.ChangeExtension(file.FullName, ".ird");
 
-                            IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.SysWarning, "ACQUISITION", "StorageGroup::StorageThread(): Beginn Konvertierung Datei: {0} -> {1} -> {2}", filepath, StorageFormatId, destinationFileName);
+                            IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Warning, "ACQUISITION", "StorageGroup::StorageThread(): Beginn Konvertierung Datei: {0} -> {1} -> {2}", filepath, StorageFormatId, destinationFileName);
 
                             // write project configuration file
                             if (Configuration != null && Configuration.ProjectConfiguration != null)
@@ -344,7 +343,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                                         // directory is listed below. That way it is in
                                         // additionalFilesInfo and is moved to the backup together
                                         // with the raw data.
-                                        XmlModelWriter writer = new XmlModelWriter(Path.ChangeExtension(filepath, ".ipc"), DocumentType.IPC, 65536);
+                                        XmlModelWriter writer = new XmlModelWriter(Path.ChangeExtension(filepath, ".ipc"), DocumentType.AcquisitionConfiguration, 65536);
                                         writer.Write(Configuration.ProjectConfiguration);
                                         writer.Close();
                                     }
@@ -352,7 +351,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                                 catch (Exception e)
                                 {
                                     LogMessageHandler.AddMessage(DateTime.Now, MessageType.Error, e.Message, Name);
-                                    IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.SysWarning, "ACQUISITION", "StorageGroup::StorageThread(): Project data: {0}", e.Message);
+                                    IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Warning, "ACQUISITION", "StorageGroup::StorageThread(): Project data: {0}", e.Message);
                                 }
                             }
 
@@ -396,7 +395,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                                     // bug fix 16657
                                     if (File.Exists(destinationFileName))
                                     {
-                                        IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.SysWarning, "ACQUISITION", "Datei {0} existiert bereits.", destinationFileName);
+                                        IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Warning, "ACQUISITION", "Datei {0} existiert bereits.", destinationFileName);
                                         // The converter writes into destinationFileName, so a file
                                         // already at that path is deleted first.
                                         File.Delete(destinationFileName);
@@ -440,12 +439,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                                 if (!String.IsNullOrEmpty(Script))
                                 {
                                     (Configuration.ApplicationData as IProgramExecutor).RunProgram(Script, String.Empty,
-                                       ProgramType.Script, ProgramMode.ModUndefined);
+                                       ProgramType.Script, ProgramMode.Synchron);
                                 }
                             }
                             catch (Exception e)
                             {
-                                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.SysWarning, "ACQUISITION", "StorageGroup::StorageThread(): Exception bei Konvertierung: {0} -> {1} -> {2}: {3}", filepath, StorageFormatId, destinationFileName, e.ToString());
+                                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Warning, "ACQUISITION", "StorageGroup::StorageThread(): Exception bei Konvertierung: {0} -> {1} -> {2}: {3}", filepath, StorageFormatId, destinationFileName, e.ToString());
                                 LogMessageHandler.AddMessage(DateTime.Now, MessageType.Error, e.Message, Name);
                                 // bug fix 16437: Rohdatendatei muss verschoben werden, wenn die Konvertierung nicht erfolgreich verlaufen ist
                                 if (additionalFilesInfo != null)
@@ -458,11 +457,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                                     }
                                     catch (Exception ex)
                                     {
-                                        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.SysWarning, "ACQUISITION", "StorageGroup::StorageThread(): Verschieben: {0}", ex.ToString());
+                                        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Warning, "ACQUISITION", "StorageGroup::StorageThread(): Verschieben: {0}", ex.ToString());
                                     }
                                 }
                             }
-                            IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.SysWarning, "ACQUISITION", "StorageGroup::StorageThread(): Ende Konvertierung Datei: {0} -> {1} -> {2}", filepath, StorageFormatId, destinationFileName);
+                            IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Warning, "ACQUISITION", "StorageGroup::StorageThread(): Ende Konvertierung Datei: {0} -> {1} -> {2}", filepath, StorageFormatId, destinationFileName);
                         }
                     }
 
@@ -519,7 +518,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     // A failed lock is only traced. The index is still computed, and Unlock runs
                     // in every case.
                     if (!SafeAccess.Lock(5000))
-                        IpeTrace.Trace(IpeTrace.Severity.Debug, IpeTrace.Filter.SysWarning, "IO", "Lock");
+                        IpeTrace.Trace(IpeTrace.Severity.Debug, IpeTrace.Filter.Warning, "IO", "Lock");
 
 
                     // check for index file existence
@@ -551,7 +550,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
                 catch (Exception e)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.SysWarning, "IO", "AcquisitionDataFileIndex: {0}", e.Message);
+                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Warning, "IO", "AcquisitionDataFileIndex: {0}", e.Message);
                     index = -1;
                 }
             }
@@ -637,7 +636,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception e)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.SysWarning, "ACQUISITION", "StorageGroup::AddProjectParameters: {0}", e.Message);
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Warning, "ACQUISITION", "StorageGroup::AddProjectParameters: {0}", e.Message);
                 return false;
             }
         }
@@ -656,7 +655,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception e)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.SysWarning, "ACQUISITION", "StorageGroup::RemoveProjectParameters: {0}", e.Message);
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Warning, "ACQUISITION", "StorageGroup::RemoveProjectParameters: {0}", e.Message);
                 return false;
             }
         }
@@ -1360,15 +1359,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public override GroupType GetGroup()
         {
-            return GroupType.GROUP_ST_STORAGE;
+            return GroupType.StorageGroup;
         }
 
         public override bool CanPaste(GroupType group)
         {
-            if ((group == GroupType.GROUP_ST_ANALOG_IN) ||
-                (group == GroupType.GROUP_ST_ICP) ||
-                (group == GroupType.GROUP_ST_GLOBAL_CHANNEL_LINK) ||
-                (group == GroupType.GROUP_ST_STORAGE)
+            if ((group == GroupType.Channel) ||
+                (group == GroupType.Channel) ||
+                (group == GroupType.ChannelLink) ||
+                (group == GroupType.StorageGroup)
                 )
             {
                 return true;
@@ -1382,9 +1381,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             switch (groupType)
             {
-                case GroupType.GROUP_ST_ANALOG_IN:
-                case GroupType.GROUP_ST_ICP:
-                case GroupType.GROUP_ST_USER:
+                case GroupType.Channel:
                     {
                         // hole channel aus global array
                         Channel pasteChannelSource = (Channel)sourceNode;
@@ -1396,7 +1393,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         }
                         break;
                     }
-                case GroupType.GROUP_ST_GLOBAL_CHANNEL_LINK:
+                case GroupType.ChannelLink:
                     {
                         // hole channel aus global array
                         MalChannelLink channelLinkSource = (MalChannelLink)sourceNode;
@@ -1408,7 +1405,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         }
                         break;
                     }
-                case GroupType.GROUP_ST_STORAGE:
+                case GroupType.StorageGroup:
                     {
                         StorageGroup storageGroupSource = (StorageGroup)sourceNode;
 
@@ -1840,8 +1837,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 newStatusChannel.SetOrAddValue(PARAMETER_ACTIVE, true);
                 newStatusChannel.SetOrAddValue("cyclic", false);
                 newStatusChannel.SetOrAddValue("sampleRate", 1000.0);
-                newStatusChannel.SetOrAddValue("dataDirection", DataDirection.TO_PC);
-                newStatusChannel.SetOrAddValue("dataType", MeasurementValueType.RT_FORMAT_UINT16);
+                newStatusChannel.SetOrAddValue("dataDirection", DataDirection.INPUT);
+                newStatusChannel.SetOrAddValue("dataType", (int)DataType.U_INT16);
                 newStatusChannel.SetOrAddValue("digitaAfterDecimal", 0);
                 newStatusChannel.SetOrAddValue("displayMin", 0.0);
                 newStatusChannel.SetOrAddValue("displayMax", 1.0);
@@ -1860,7 +1857,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 DataIOManager ioManager = new DataIOManager();
                 if (!ioManager.IsExportSupported(StorageFormatId))
                 {
-                    SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.Instability, Name, Properties.Resources.STORAGE_EXPORT_FORMAT_NOT_SUPPORTED, this));
+                    SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Properties.Resources.STORAGE_EXPORT_FORMAT_NOT_SUPPORTED, this));
                 }
                 else
                     SetConfigurationStatusInfo(null);
@@ -1894,7 +1891,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 ((IProgramExecutor)Configuration.ApplicationData).IsScriptConfigValid)
             {
                 // Verweist auf nicht existierendes Script
-                statusInfo = new ConfigurationStatusInfo(StatusType.Instability, Name, Properties.Resources.LIMIT_INVALID_SCRIPT, this);
+                statusInfo = new ConfigurationStatusInfo(StatusType.STATUS_WARNING, Name, Properties.Resources.LIMIT_INVALID_SCRIPT, this);
             }
             SetConfigurationStatusInfo(statusInfo);
         }
@@ -1922,11 +1919,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         private void OnScriptConfigChanged(ScriptActionType type, ScriptChangedEventData data)
         {
             // Validieren im CASE ADD
-            if (type == ScriptActionType.ADD)
+            if (type == ScriptActionType.ScriptChanged)
             {
                 this.SetStatus();
             }
-            else if (type == ScriptActionType.RENAME)
+            else if (type == ScriptActionType.NameChanged)
             {
                 // renaming verknüpfter Objekte
                 if (data.oldName == this.Script)
@@ -1971,7 +1968,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
                 catch (Exception ex)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Debug, IpeTrace.Filter.SysWarning, "CONFIGURATION", "AddAllChannels: {0}", ex.ToString());
+                    IpeTrace.Trace(IpeTrace.Severity.Debug, IpeTrace.Filter.Warning, "CONFIGURATION", "AddAllChannels: {0}", ex.ToString());
                 }
                 Configuration.ConfigurationChanged += Configuration_ConfigurationChanged;
             }

@@ -93,7 +93,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     FireNodeChange(ConfigurationActions.Deleted);
                     // A status change is only raised when the removed simulation carried a warning
                     // or error, so that the aggregated status can clear.
-                    if (deleteTrafficSimulation.ConfigurationStatusType > StatusType.MESSAGE)
+                    if (deleteTrafficSimulation.ConfigurationStatusType > StatusType.STATUS_INFORMATION)
                         FireNodeChange(ConfigurationActions.StatusChanged);
                     return;
                 }
@@ -121,7 +121,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // instead of failing.
             if (!IPEmotionLicense.MessageTrace)
             {
-                this.SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.WARNING, this.Name, Resources.WARNING_MISSING_MESSAGE_TRACE_LICENSE, this));
+                this.SetConfigurationStatusInfo(new ConfigurationStatusInfo(StatusType.STATUS_WARNING, this.Name, Resources.WARNING_MISSING_MESSAGE_TRACE_LICENSE, this));
             }
 
         }
@@ -225,7 +225,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (!File.Exists(templateFileName))
                 return null;
 
-            XmlModelReader modelReader = new XmlModelReader(templateFileName, (int)XmlReaderOptions.SupressIgnoredChildShortNames);
+            XmlModelReader modelReader = new XmlModelReader(templateFileName, 393728);
             TrafficSimulation newElement = modelReader.Read(AcquisitionConfiguration.Factory) as TrafficSimulation;
 
             // Recording is switched off while the node is built, so the inner steps are not
@@ -316,7 +316,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             // SET commands stop here; only structural commands are passed on to the affected
             // control node.
-            if (command.GetActionType() == CALVETIX.Shared.Base.UndoRedo.CommandActionType.SET)
+            if (command.GetActionType() == CALVETIX.Shared.Base.UndoRedo.CommandActionType.Configure)
                 return;
 
             ControlNode sequenceControl = command.GetSourceObject() as ControlNode;
@@ -362,7 +362,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             switch (language)
             {
                 // Only VBScript is supported; other languages give an empty path.
-                case ScriptLanguage.VBSCRIPT:
+                case ScriptLanguage.VBScript:
                     result ="AcquisitionWorkspace.AcquisitionConfiguration.TrafficSimulationConfiguration";
                     break;
                 default:

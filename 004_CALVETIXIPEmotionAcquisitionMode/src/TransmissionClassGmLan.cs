@@ -25,14 +25,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public TransmissionClassGmLan()
         {
-            TransmissionCategory = TransmissionCategory.PERIODIC;
+            TransmissionCategory = TransmissionCategory.Slow;
             RequestRate = 1000;
         }
 
         public TransmissionClassGmLan(IDServer idServer)
             : base(idServer)
         {
-            TransmissionCategory = TransmissionCategory.PERIODIC;
+            TransmissionCategory = TransmissionCategory.Slow;
             RequestRate = 1000;
         }
 
@@ -56,7 +56,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <returns>Gruppe</returns>
         public override GroupType GetGroup()
         {
-            return GroupType.TRANSMISSION_CLASS;
+            return GroupType.MalNode;
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <returns></returns>
         public override bool CanPaste(GroupType group)
         {
-            return (group == GroupType.MAL_PROTOCOL || group == GroupType.VARIABLE) && this.GetPropertySet().AllowPaste;
+            return (group == GroupType.MalNode || group == GroupType.Channel) && this.GetPropertySet().AllowPaste;
         }
 
         /// <summary>
@@ -88,7 +88,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             catch (Exception e)
             {
-                IpeTrace.Trace(IpeTrace.Severity.WARNING, IpeTrace.Filter.PRODUCTION, "CONFIGURATION", "Paste-TransmissionClassGmLan {0}: {1}", Name, e.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Release, "CONFIGURATION", "Paste-TransmissionClassGmLan {0}: {1}", Name, e.ToString());
             }
         }
 
@@ -177,7 +177,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                return (TransmissionCategory)GetValue(PARAMETER_CATEGORY, TransmissionCategory.PERIODIC);
+                return (TransmissionCategory)GetValue(PARAMETER_CATEGORY, TransmissionCategory.Slow);
             }
             set
             {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
-using CALVETIX.IPEmotion.DataPool.MalPool.V1;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.UndoRedo;

@@ -179,7 +179,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 ScriptLanguage language = ScriptRecorder.Language;
                 switch (language)
                 {
-                    case ScriptLanguage.VBSCRIPT:
+                    case ScriptLanguage.VBScript:
                         // The path is built only when the parent gives a non-empty path.
                         result = ((IMacroRecording)p).HierarchieToScriptCode();
                         if (result.Length > 0)

@@ -64,7 +64,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override bool CanPaste(GroupType group)
         {
             // Only variables can be pasted; whether acquisition is running is not checked here.
-            return group == GroupType.VARIABLE;
+            return group == GroupType.Channel;
         }
 
 
@@ -77,7 +77,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             // alle Gleichwertigen Knoten muessen auch in gleiche Gruppe gesetzt werden
             GroupType group = sourceNode.GetGroup();
-            if (group != GroupType.VARIABLE)
+            if (group != GroupType.Channel)
                 return;
 
             // gleicher Typ
@@ -119,7 +119,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (!File.Exists(templateFileName))
                 return null;
 
-            XmlModelReader modelReader = new XmlModelReader(templateFileName, (int)XmlReaderOptions.SupressIgnoredChildShortNames);
+            XmlModelReader modelReader = new XmlModelReader(templateFileName, 393728);
             ChannelVariable element = modelReader.Read(AcquisitionConfiguration.Factory) as ChannelVariable;
 
             bool recorderActive = ScriptRecorder.RecorderActive;
@@ -229,7 +229,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             base.NotifyUndoRedo(command);
 
-            if (command.GetActionType() == CALVETIX.Shared.Base.UndoRedo.CommandActionType.SET)
+            if (command.GetActionType() == CALVETIX.Shared.Base.UndoRedo.CommandActionType.Configure)
                 return;
 
             // Structural commands are passed on to the variable they came from, if it is a

@@ -16,7 +16,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// <summary>
     /// Starts as FactorToOffset, which is one of the two modes the setter accepts.
     /// </summary>
-    private CALVETIX.Shared.Types.TransformationMode transformationMode = TransformationMode.FactorToOffset;
+    private CALVETIX.Shared.Types.TransformationMode transformationMode = TransformationMode.FactorOffset;
 
     /// <summary>
     /// Constructor
@@ -89,8 +89,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       {
         // Only FactorToOffset and FactorToSignaloffset are accepted. Any other mode throws and
         // leaves the current mode unchanged.
-        if (value != TransformationMode.FactorToOffset
-          && value != TransformationMode.FactorToSignaloffset)
+        if (value != TransformationMode.FactorOffset
+          && value != TransformationMode.FactorOffset)
         {
           throw new ApplicationException("Unsupported transformation mode for VTabScaling");
         }

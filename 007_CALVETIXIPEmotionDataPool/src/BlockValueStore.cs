@@ -7,10 +7,8 @@ using System.IO;
 
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
-using CALVETIX.Shared.Base.VSCompatibility;
+using CALVETIX.Shared.Base.IO;
 using CALVETIX.Shared.Types;
-using CALVETIX.IPEVideoCompact;
-using BinaryData = CALVETIX.Shared.Types.BinaryData;
 using DataType = CALVETIX.Shared.Types.DataType;
 
 namespace CALVETIX.IPEmotion.DataPool

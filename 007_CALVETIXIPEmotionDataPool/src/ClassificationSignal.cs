@@ -59,7 +59,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 // falls back to DefaultSymbol.
                 switch (ClassificationType)
                 {
-                    case ClassificationType.SampleCount:
+                    case ClassificationType.RandomSample:
                         return CachedBitmapResources.ClassificationSampleCount;
 
                     case ClassificationType.TimeAtLevel:

@@ -42,7 +42,7 @@ namespace CALVETIX.IPEmotion.DataPool
             Name = name;
             Unit = string.Empty;
             Description = string.Empty;
-            DataType = DataType.Float64;
+            DataType = DataType.FLOAT64;
             // The default limits span the whole double range.
             Minimum = double.MinValue;
             Maximum = double.MaxValue;

@@ -444,7 +444,7 @@ namespace CALVETIX.IPEmotion.DataPool
             if (channelInfo.ConfigType == CsvConfigTypes.Text)
             {
                 channelInfo.Close();
-                return DataGroup.AddVariableSizedBlockVector(channelInfo.Name, DataType.String,
+                return DataGroup.AddVariableSizedBlockVector(channelInfo.Name, DataType.TEXT,
                     channelInfo.BinaryFile, 0, channelInfo.BinaryFileLength, 1);
             }
             return null;

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using CALVETIX.Shared.Base.IO;
 using System.Linq;
 
 using IPEmotionTimeZoneDisplayType = CALVETIX.IPEmotion.Base.TimeZoneDisplayType;
@@ -24,7 +25,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// Utc: UTC
         /// DataSourceTimeZone: Zeitzone der Datenquelle
         /// </summary>
-        protected IPEmotionTimeZoneDisplayType timeZoneDisplayType = IPEmotionTimeZoneDisplayType.LocalTime;
+        protected IPEmotionTimeZoneDisplayType timeZoneDisplayType = IPEmotionTimeZoneDisplayType.Local;
 
         protected SharedTimeComponentView sharedTimeComponentView;
 
@@ -102,9 +103,9 @@ namespace CALVETIX.IPEmotion.DataPool
             // field is used only when the group is detached.
             switch (this.TimeZoneDisplayType)
             {
-                case IPEmotionTimeZoneDisplayType.LocalTime:
+                case IPEmotionTimeZoneDisplayType.Local:
                     return time.Value.ToLocalTime();
-                case IPEmotionTimeZoneDisplayType.DataSourceTimeZone:
+                case IPEmotionTimeZoneDisplayType.Source:
                     // This subtracts the source offset from UTC. A source offset of +2 h turns
                     // 12:00 UTC into 10:00.
                     return time.Value.ToUniversalTime() - this.SourceTimeUtcOffset;
@@ -710,7 +711,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 yStream = FileReferenceHandler.Instance.CreateFileMapping(videoFileName);
 
             BlockSignal signal = new BlockSignal((int)valueCount, startTime, cycleTime,
-                videoFileName, CALVETIX.Shared.Types.DataType.MULTIMEDIA_VIDEO, yStream, videoHandler);
+                videoFileName, CALVETIX.Shared.Types.DataType.VIDEO, yStream, videoHandler);
 
             signal.Name = name;
             signal.Y.Name = name;
@@ -732,7 +733,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 yStream = FileReferenceHandler.Instance.CreateFileMapping(videoFileName);
 
 
-            BlockSignal signal = new BlockSignal(xVector, videoFileName, CALVETIX.Shared.Types.DataType.MULTIMEDIA_VIDEO, yStream, videoHandler);
+            BlockSignal signal = new BlockSignal(xVector, videoFileName, CALVETIX.Shared.Types.DataType.VIDEO, yStream, videoHandler);
             signal.Name = name;
             signal.Y.Name = name;
             signal.X.Name = name + ".X";
@@ -787,7 +788,7 @@ namespace CALVETIX.IPEmotion.DataPool
             VariableSizedBlockInt64ValueStore secondsStore = new VariableSizedBlockInt64ValueStore(variableSizedBlockValueStore);
             // Here the X values are read out of the same variable-sized store as the block data,
             // as unsigned 8-byte values.
-            BlockSignal signal = new BlockSignal(DataType.UNSIGNED_NUMERIC_8_BYTE_LE, secondsStore, dataFormatTypeY, variableSizedBlockValueStore);
+            BlockSignal signal = new BlockSignal(DataType.U_INT64, secondsStore, dataFormatTypeY, variableSizedBlockValueStore);
             signal.Name = name;
             signal.Y.Name = name;
             signal.X.Name = name + ".X";
@@ -927,7 +928,7 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 vector = new TextVector(dataType, variableSizedBlockValueStore);
             }
-            else if (dataType == DataType.PICTURE_FRAME)
+            else if (dataType == DataType.PICTURE)
             {
                 vector = new PictureVector(variableSizedBlockValueStore);
             }
@@ -1005,10 +1006,10 @@ namespace CALVETIX.IPEmotion.DataPool
                 dataStream.Read(buffer, 0, (int)dataSize);
                 switch (dataFormatType)
                 {
-                    case DataType.NUMERIC_FLOAT_8_BYTE_LE :
+                    case DataType.FLOAT64 :
                         singleValue = new NumericSingleValue(buffer);
                         break;
-                    case DataType.TEXT_UTF8 :
+                    case DataType.TEXT :
                         singleValue = new TextSingleValue(buffer);
                         break;
                     default:
@@ -1433,8 +1434,8 @@ namespace CALVETIX.IPEmotion.DataPool
             if (valueCount > int.MaxValue)
             {
                 string errorMessage = string.Format(Resources.WARNING_NOT_ADD_TO_GROUP_CHANNEL_EXCEEDING_MAX_INT, channelName);
-                LogMessageHandler.AddMessage(MsgSink.Unknown, DateTime.Now, MessageType.Warning, errorMessage, this.Name);
-                IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.DataPool, "DataGroup.CanAdd", errorMessage);
+                LogMessageHandler.AddMessage(MsgSink.MsgSinkOutputWindow, DateTime.Now, MessageType.Warning, errorMessage, this.Name);
+                IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "DataGroup.CanAdd", errorMessage);
                 return false;
             }
             return true;

@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-using BaseResources = CALVETIX.IPEmotion.Base.Properties.Resources;
 using DataPoolResources = CALVETIX.IPEmotion.DataPool.Properties.Resources;
 
 #endregion

@@ -97,7 +97,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
         public GroupType GetGroup()
         {
-            return GroupType.NONE;
+            return GroupType.Undefined;
         }
 
         public bool CanPaste(GroupType group)

@@ -2,13 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using CALVETIX.garleVia.Wrapper;
+using CALVETIX.GarleVia.Wrapper;
 using CALVETIX.IPEmotion.Base;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
-using CALVETIX.Shared.Base.FileHandling;
-using CALVETIX.Shared.Base.Types;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 using CALVETIX.IPEmotion.Acquisition.Base;
@@ -238,7 +236,7 @@ namespace CALVETIX.IPEmotion.DataPool
 				        // copied unchanged.
 				        if (double.IsNaN(tmpCount) || double.IsInfinity(tmpCount) || tmpCount < 0 || tmpCount > int.MaxValue)
 				        {
-				            IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.DOMAIN_OBJECT,
+				            IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base,
 				                "CreateVirtualDataPool", "Calculated count of sample points {0} leads to an overflow.", tmpCount);
 				            portion = 0;
 				        }
@@ -249,7 +247,7 @@ namespace CALVETIX.IPEmotion.DataPool
 				    }
 				    catch (InvalidOperationException e)
 				    {
-				        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.DOMAIN_OBJECT,
+				        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base,
 				                "CreateVirtualDataPool",
 				                "No enough valid time information for creating vitual data pool: {0}", e.Message);
 				        portion = 0;
@@ -480,7 +478,7 @@ namespace CALVETIX.IPEmotion.DataPool
 											if (double.IsNaN(tmpLocalCount) || double.IsInfinity(tmpLocalCount) || tmpLocalCount < 0 ||
 											    tmpLocalCount > int.MaxValue)
 											{
-												IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.DOMAIN_OBJECT,
+												IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base,
 												               "CreateVirtualDataPool",
 												               "Calculated count of sample points {0} leads to an overflow.", tmpLocalCount);
 												// An unrepresentable count drops only this channel;
@@ -559,7 +557,7 @@ namespace CALVETIX.IPEmotion.DataPool
 					                if (double.IsNaN(tmpLocalCount) || double.IsInfinity(tmpLocalCount) || tmpLocalCount < 0 ||
 					                    tmpLocalCount > int.MaxValue)
 					                {
-					                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.DOMAIN_OBJECT,
+					                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base,
 					                                   "CreateVirtualDataPool",
 					                                   "Calculated count of sample points {0} leads to an overflow.", tmpLocalCount);
 					                    continue;
@@ -638,7 +636,7 @@ namespace CALVETIX.IPEmotion.DataPool
 				else
 				{
 					IndirectIndexedBlockSignal tmpBlockSignal;
-					if (blockSignal.DataFormatType == DataTypes.CanRawformat16F)
+					if (blockSignal.DataFormatType == DataType.MOTION)
 					{
                         // When the virtual step is finer than the source step, the plain
                         // (upsampling) constructor is used; otherwise the overload with true is
@@ -757,6 +755,14 @@ namespace CALVETIX.IPEmotion.DataPool
 	    public List<DataGroupBase> GetGroupList()
 	    {
 	        return groupIdArray.ToList<DataGroupBase>();
+	    }
+
+	    /// <summary>
+	    /// Returns all groups of DataPool, the operation results group included while it holds channels.
+	    /// </summary>
+	    public IEnumerable<DataGroupBase> AsEnumerable()
+	    {
+	        return this;
 	    }
 
 

@@ -124,7 +124,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
                 // The size is rounded to whole MiB first, for example 1,572,864 bytes gives 1.5
                 // and rounds to 2. Anything below 1.5 MiB therefore shows as "<= 1 MB".
-                var vwu = new ValueWithUnit(PhysicalDimensionTypes.StorageSpaceMb, Math.Round(fileSizeInByte / (1024 * 1024), 0));
+                var vwu = new ValueWithUnit(PhysicalDimensionTypes.ByteSpace, Math.Round(fileSizeInByte / (1024 * 1024), 0));
 
                 if (vwu.Value <= 1)
                 {
@@ -294,7 +294,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 // a 2000 Hz channel raises it to 2000.
                 if (value > actualProcessingModeMaximum)
                 {
-                    throw new ParameterValueInvalidException("The entered rate must be smaller than " + new ValueWithUnit(actualProcessingModeMaximum, PhysicalDimensionTypes.Frequency));
+                    throw new ParameterValueInvalidException("The entered rate must be smaller than " + new ValueWithUnit(actualProcessingModeMaximum, PhysicalDimensionTypes.Frequency).ToString());
                 }
 
                 actualStorageRate = value;

@@ -592,8 +592,8 @@ namespace CALVETIX.IPEmotion.DataPool
                 return;
             }
 
-            int startIndex = TimeRangeTool.GetStartIndex(timeVector, startAbsoluteTime, startRelativeTime);
-            int endIndex = TimeRangeTool.GetEndIndex(timeVector, dataObject, endAbsoluteTime, endRelativeTime);
+            int startIndex = TimeRangeTool.GetStartIndex(timeVector, startAbsoluteTime, startRelativeTime, null);
+            int endIndex = TimeRangeTool.GetEndIndex(timeVector, dataObject, endAbsoluteTime, endRelativeTime, null);
             if (startIndex < 0)
             {
                 // When no start index is found, the start is placed one past the end, so the count
@@ -614,7 +614,7 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             switch (dataPool.TimeZoneDisplayType)
             {
-                case Base.TimeZoneDisplayType.SourceTime:
+                case Base.TimeZoneDisplayType.Source:
                     // Stored times are UTC. Source time shows them shifted by minus the offset,
                     // and ConvertToUtcTime applies the inverse.
                     DateTime dt = dateTime - SourceTimeOffset;
@@ -639,7 +639,7 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             switch (dataPool.TimeZoneDisplayType)
             {
-                case Base.TimeZoneDisplayType.SourceTime:
+                case Base.TimeZoneDisplayType.Source:
                     DateTime dt = dateTime + SourceTimeOffset;
                     return new DateTime(dt.Ticks, DateTimeKind.Utc);
 

@@ -1,4 +1,4 @@
-using System; using System.Linq;using System.Text;using System.Collections.Generic;using System.ComponentModel;using CALVETIX.Shared.Base;using CALVETIX.Shared.Base.InternalException; namespace CALVETIX.IPEmotion.DataPool{using Shared.MathWrapper;using Shared.Types;using Material;using Material.Extensions;
+using System; using System.Linq;using System.Text;using System.Collections.Generic;using System.ComponentModel;using CALVETIX.Shared.Base;namespace CALVETIX.IPEmotion.DataPool{using Shared.MathWrapper;using Shared.Types;
 
 /// Defines a base class for fast fourier transformations.
 /// This implementation is near to direct port of the CALVETIX MATLAB Code.
@@ -56,7 +56,7 @@ int endIndex = System.Math.Min((int)algorithmWindowSize, timeChannel.Count);
 // Samples are copied into the even (real) slots, which leaves the odd (imaginary) slots at zero.
 // Fewer samples than the size leave the rest of the buffer zero-padded. A store enumerator that
 // does not yield doubles leaves the buffer all zero.
-var it = timeChannel.GetStoreEnumerator(startIndex, startIndex + endIndex - 1) as IEnumerator<double>;if (it == null){return;}
+var it = timeChannel.GetStoreEnumerator(startIndex, startIndex + endIndex - 1, 1) as IEnumerator<double>;if (it == null){return;}
 int index = 0;while (it.MoveNext()){buffer[index++ << 1] = (float)timeChannel.ConvertStoreValueToScaledValue(it.Current);}}
 
 /// Adds the window multiplication.
@@ -76,21 +76,21 @@ internal void CalcFft(){mklFft.ComputeForward(buffer, buffer);}
 /// The amplitude spectrum.
 /// </returns>
 public virtual Signal GetAmplitudeSpectrum(){
-Signal amplitude = new Signal(0, this.deltaFrequency, (int)(this.algorithmWindowSize / 2), DataType.Float32);
+Signal amplitude = new Signal(0, this.deltaFrequency, (int)(this.algorithmWindowSize / 2), DataType.FLOAT32);
 // The loop steps by two over algorithmWindowSize, so it reads complex pairs from only the first
 // half of the buffer, and each output bin i/2 has frequency deltaFrequency * i / 2. The factor 2/N
 // turns the magnitude into a one-sided amplitude. AmplitudeMin and AmplitudeMax are only ever
 // widened and never reset, so they keep their values across calls.
 for (int i = 0; i < algorithmWindowSize; i += 2){var value = 2.0 / algorithmWindowSize * System.Math.Sqrt(buffer[i] * buffer[i] + buffer[i + 1] * buffer[i + 1]);amplitude[i / 2] = value;if (!double.IsNaN(value)){value = CalculateWeighingMode(value);float newValue = CalculateValueWithWeightingFunction(deltaFrequency * i / 2, value);
 if (!float.IsNaN(newValue)){amplitude[i / 2] = newValue;AmplitudeMin = System.Math.Min(newValue, AmplitudeMin);AmplitudeMax = System.Math.Max(newValue, AmplitudeMax);}}}amplitude.X.Unit = "Hz";amplitude.ExtendedPhysicalDimension = ExtendedPhysicalDimension.Fft;return amplitude;}/// Gets the power spectrum.
-public virtual Signal GetPowerSpectrum(){Signal power = new Signal(0, this.deltaFrequency, (int)(this.algorithmWindowSize / 2), DataType.Float32);
+public virtual Signal GetPowerSpectrum(){Signal power = new Signal(0, this.deltaFrequency, (int)(this.algorithmWindowSize / 2), DataType.FLOAT32);
 // The squared magnitude is scaled by (2/N)^2, which is the square of the amplitude scaling. No
 // weighting and no dB conversion is applied here.
 for (int i = 0; i < algorithmWindowSize; i += 2){var value = 2.0 / algorithmWindowSize * (2.0 / algorithmWindowSize) * (buffer[i] * buffer[i] + buffer[i + 1] * buffer[i + 1]);power[i / 2] = value;}power.X.Unit = "Hz";power.ExtendedPhysicalDimension = ExtendedPhysicalDimension.Fft;return power;}/// Gets the phase spectrum.
 /// <returns>
 /// The phase spectrum.
 /// </returns>
-public virtual Signal GetPhaseSpectrum(){var phase = new Signal(0, this.deltaFrequency, (int)(this.algorithmWindowSize / 2), DataType.Float32);
+public virtual Signal GetPhaseSpectrum(){var phase = new Signal(0, this.deltaFrequency, (int)(this.algorithmWindowSize / 2), DataType.FLOAT32);
 // Atan2 receives the real part as its first argument and the imaginary part as its second.
 for (int i = 0; i < algorithmWindowSize; i += 2){var value = System.Math.Atan2(buffer[i], buffer[i + 1]);phase[i / 2] = value;}phase.X.Unit = "Hz";phase.ExtendedPhysicalDimension = ExtendedPhysicalDimension.Fft;return phase;}/// Calculates the effect of the correction of the weighting mode to the given amplitude value.
 /// <param name="value">

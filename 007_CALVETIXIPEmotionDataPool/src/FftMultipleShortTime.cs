@@ -42,7 +42,7 @@ namespace CALVETIX.IPEmotion.DataPool
     public FftMultipleShortTime(uint size, double reference, ScalingMode mode, WeightingMode weightingMode, bool calculateParallel = false, bool suppressDbCalculation = false)
       : base(size, reference, mode, weightingMode, suppressDbCalculation)
     {
-      dataSize = DataType.Float.GetDataSize();
+      dataSize = DataType.FLOAT32.GetDataSize();
       this.calculateParallel = calculateParallel;
 
       // Temporary files are only opened in sequential mode. In parallel mode the writers stay
@@ -231,7 +231,7 @@ namespace CALVETIX.IPEmotion.DataPool
       {
         // Each column reads valueCount floats starting at lastReference, with a stride of
         // dataSize.
-        NumericVector column = new NumericVector(valueCount, DataType.Float, s, (ushort)dataSize, lastReference, dataSize, 0ul, 0, true) { ExtendedPhysicalDimension = ExtendedPhysicalDimension.Fft };
+        NumericVector column = new NumericVector(valueCount, DataType.FLOAT32, s, (ushort)dataSize, lastReference, dataSize, 0ul, 0, true) { ExtendedPhysicalDimension = ExtendedPhysicalDimension.Fft };
 
         matrix.AddColumn(column);
         lastReference += singleDataOffset;
@@ -257,13 +257,13 @@ namespace CALVETIX.IPEmotion.DataPool
         if (results[i] != null)
         {
           var arrayStore = new ArrayFloatValueStore(results[i]);
-          var column = new NumericVector(DataType.Float, arrayStore) { ExtendedPhysicalDimension = ExtendedPhysicalDimension.Fft };
+          var column = new NumericVector(DataType.FLOAT32, arrayStore) { ExtendedPhysicalDimension = ExtendedPhysicalDimension.Fft };
 
           matrix.AddColumn(column);
         }
       }
 
-      matrix.ColumnDataFormatType = DataType.Float;
+      matrix.ColumnDataFormatType = DataType.FLOAT32;
       return matrix;
     }
 
@@ -300,7 +300,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
       for (int i = 0; i < countOfColumns; i++)
       {
-        NumericVector column = new NumericVector(valueCount, DataType.Float, s, (ushort)dataSize, lastReference, dataSize, 0ul, 0, true) { ExtendedPhysicalDimension = ExtendedPhysicalDimension.Fft };
+        NumericVector column = new NumericVector(valueCount, DataType.FLOAT32, s, (ushort)dataSize, lastReference, dataSize, 0ul, 0, true) { ExtendedPhysicalDimension = ExtendedPhysicalDimension.Fft };
         matrix.AddColumn(column);
         lastReference += singleDataOffset;
       }
@@ -341,7 +341,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
       for (int i = 0; i < countOfColumns; i++)
       {
-        NumericVector column = new NumericVector(valueCount, DataType.Float, s, (ushort)dataSize, lastReference, dataSize, 0ul, 0, true) { ExtendedPhysicalDimension = ExtendedPhysicalDimension.Fft };
+        NumericVector column = new NumericVector(valueCount, DataType.FLOAT32, s, (ushort)dataSize, lastReference, dataSize, 0ul, 0, true) { ExtendedPhysicalDimension = ExtendedPhysicalDimension.Fft };
 
         matrix.AddColumn(column);
         lastReference += singleDataOffset;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
+using CALVETIX.Shared.Base.IO;
 using CALVETIX.Shared.Base.ErrorHandling;
 
 namespace CALVETIX.IPEmotion.DataPool
@@ -256,7 +257,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 // fewer it goes to the error filter and is always written.
                 if (countOfReferences > 10)
                 {
-                    severity = IpeTrace.Filter.Debug;
+                    severity = IpeTrace.Filter.DEBUG;
                 }
 
                 // Optimale MMF-View-Grösse setzen

@@ -2,26 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using CALVETIX.Shared.Types;
-using CALVETIX.Shared.Interface;
 using GarleViaActiveX = CALVETIX.GarleVia.Wrapper;
 using CALVETIX.IPEmotion.Model;
-using CALVETIX.IPEmotion.Model.Diagram;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.IO;
 using System.IO;
-using CALVETIX.Shared.MathWrapper;
 using CALVETIX.IPEmotion.DataPool.Properties;
 using CALVETIX.IPEmotion.Acquisition;
 using CALVETIX.IPEmotion.Base;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Shared.CompactFramework;
 using CALVETIX.IPEmotion.Acquisition.Base;
-using CALVETIX.Acquisition.Base.DeviceHandling;
-using CALVETIX.Acquisition.Base.ValueBuffer;
 using CALVETIX.Shared.VideoWrapper;
-using CALVETIX.Acquisition.Base.Resources;
-using CALVETIX.Acquisition.Base.ResourceOffsetManager;
 
 namespace CALVETIX.IPEmotion.DataPool
 {
@@ -399,8 +392,8 @@ namespace CALVETIX.IPEmotion.DataPool
                     // a null stream.
                     if (count > 0)
                         xDataFileMapStream = FileReferenceHandler.Instance.CreateFileMapping(fileStreamX.Name, true);
-                    int xStoreSize = DataTypeExtension.GetDataSize(DataType.Float64);
-                    X = new NumericVector(count, DataType.Float64, xDataFileMapStream, (ushort)xStoreSize, 0, xStoreSize, 0, 0);
+                    int xStoreSize = DataTypeExtension.GetDataSize(DataType.FLOAT64);
+                    X = new NumericVector(count, DataType.FLOAT64, xDataFileMapStream, (ushort)xStoreSize, 0, xStoreSize, 0, 0);
                     // Unit and display settings come from the driving signal's time base.
                     X.CopyScalingAndDisplayProperties(timeBase);
                     if (oldYVector != null)
@@ -414,9 +407,9 @@ namespace CALVETIX.IPEmotion.DataPool
                 Stream yDataFileMapStream = null;
                 if (count > 0)
                     yDataFileMapStream = FileReferenceHandler.Instance.CreateFileMapping(fileStreamY.Name, true);
-                int yStoreSize = DataTypeExtension.GetDataSize(DataType.Float64);
+                int yStoreSize = DataTypeExtension.GetDataSize(DataType.FLOAT64);
                 // Each element is one Float64 with an 8-byte stride at offset 0.
-                Y = new NumericVector(count, DataType.Float64, yDataFileMapStream, (ushort)yStoreSize, 0, yStoreSize, 0, 0, true);
+                Y = new NumericVector(count, DataType.FLOAT64, yDataFileMapStream, (ushort)yStoreSize, 0, yStoreSize, 0, 0, true);
                 if (oldYVector != null)
                 {
                     // copy all possible properties
@@ -491,7 +484,7 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             string datagroupHierarchie = string.Empty;
             ScriptLanguage scriptLang = ScriptRecorder.Language;
-            if (scriptLang == ScriptLanguage.Vbscript && DataGroup != null)
+            if (scriptLang == ScriptLanguage.VBScript && DataGroup != null)
             {
                 datagroupHierarchie = DataGroup.HierarchieToScriptCode();
                 if (datagroupHierarchie != string.Empty)

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base;
-using CALVETIX.Shared.Interface;
 using CALVETIX.IPEmotion.DataPool.Properties;
 using GarleViaActiveX = CALVETIX.GarleVia.Wrapper;
 
@@ -177,7 +176,7 @@ namespace CALVETIX.IPEmotion.DataPool
         public override string HierarchieToScriptCode()
         {
             ScriptLanguage scriptLang = ScriptRecorder.Language;
-            if (scriptLang == ScriptLanguage.Vbscript && DataGroup != null)
+            if (scriptLang == ScriptLanguage.VBScript && DataGroup != null)
             {
                 string datagroupHierarchie = DataGroup.HierarchieToScriptCode();
                 if (string.IsNullOrEmpty(datagroupHierarchie))

@@ -3,7 +3,6 @@ using System.IO;
 using System.Collections.Generic;
 
 using CALVETIX.GarleVia.Wrapper;
-using CALVETIX.Model;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Types;
 using System.Threading;
@@ -372,7 +371,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
 		public override DataType DataFormatType
 		{
-			get { return DataType.Formula; }
+			get { return DataType.FLOAT64; }
 		}
 
 		public override double GetUnscaledNoValueValue()

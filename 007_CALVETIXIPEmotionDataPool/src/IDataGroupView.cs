@@ -1,5 +1,4 @@
 using System.Drawing;
-using CALVETIX.Shared.Collections;
 using CALVETIX.IPEmotion.Model;
 using CALVETIX.Acquisition.Model;
 

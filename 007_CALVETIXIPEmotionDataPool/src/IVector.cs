@@ -1,6 +1,5 @@
 using CALVETIX.IPEmotion.Acquisition.Base;
 using CALVETIX.IPEmotion.Model;
-using CALVETIX.Shared.Collections;
 using CALVETIX.Shared.Types;
 
 namespace CALVETIX.IPEmotion.DataPool

@@ -5,7 +5,6 @@ using System.Linq;
 
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
-using CALVETIX.Shared.Serialization;
 using CALVETIX.Shared.Types;
 
 namespace CALVETIX.IPEmotion.DataPool
@@ -66,9 +65,9 @@ namespace CALVETIX.IPEmotion.DataPool
 
         internal IndirectIndexedBlockSignal(NumericVector x, BlockSignal block, bool round)
         {
-            // When round is false, SearchType.None is passed. Which inner X values count as a
+            // When round is false, SearchType.Equals is passed. Which inner X values count as a
             // match in either mode is decided by IndexOf.
-            roundMode = round ? SearchType.Round : SearchType.None;
+            roundMode = round ? SearchType.CrossingNearest : SearchType.Equals;
             vectorX = x;
             this.block = block;
             // DataGroup is copied once here; a later change of the inner block's group is not

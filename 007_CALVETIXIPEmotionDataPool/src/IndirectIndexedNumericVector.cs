@@ -114,7 +114,7 @@ namespace CALVETIX.IPEmotion.DataPool
             // sample, for example x time 1.7 s on samples at 1.0 s and 2.0 s picks the 1.0 s
             // sample. Without rounding only an exact time match hits, so most points of an x-axis
             // sampled differently come out as no-value.
-            roundMode = round ? SearchType.LessOrEqualNumeric : SearchType.ExactNumeric;
+            roundMode = round ? SearchType.CrossingPrevious : SearchType.Equals;
 
             vectorX = x;
             this.vector = vector;

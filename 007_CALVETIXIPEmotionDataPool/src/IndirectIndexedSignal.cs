@@ -115,7 +115,7 @@ namespace CALVETIX.IPEmotion.DataPool
     {
       // Previous means each output step shows the last inner sample at or before its x, never one
       // after it.
-      this.roundMode = (round) ? SearchType.Closest : SearchType.Previous;
+      this.roundMode = (round) ? SearchType.CrossingNearest : SearchType.CrossingPrevious;
       this.vectorX = x;
       this.signal = signal;
       // Shares the inner signal's group so the wrapper appears beside the signal it wraps.

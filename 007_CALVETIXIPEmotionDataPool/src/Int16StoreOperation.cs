@@ -56,7 +56,7 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 // The raw bytes are first masked, shifted and sign-extended by the helper, and the
                 // Int16 is then read from the buffer it returns.
-                byte* transformed = ValueStoreHelper.Transform(buffer, mask, shift, signBitMask);
+                byte* transformed = (byte*)ValueStoreHelper.Transform(buffer, mask, shift, signBitMask);
                 
                 ret = *((Int16*)transformed);
             }

@@ -53,7 +53,7 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 // The helper applies mask, shift and sign extension, and the Int32 is read from
                 // the buffer it returns.
-                byte* transformed = ValueStoreHelper.Transform(buffer, mask, shift, signBitMask);
+                byte* transformed = (byte*)ValueStoreHelper.Transform(buffer, mask, shift, signBitMask);
 
                 ret = *((Int32*)transformed);
             }

@@ -51,7 +51,7 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 // The helper applies mask, shift and sign extension, and the Int64 is read from
                 // the buffer it returns.
-                byte* transformed = ValueStoreHelper.Transform(buffer, mask, shift, signBitMask);
+                byte* transformed = (byte*)ValueStoreHelper.Transform(buffer, mask, shift, signBitMask);
 
                 ret = *((Int64*)transformed);
             }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calvetix.Acquisition.Model;
+using CALVETIX.Acquisition.Model;
 using CALVETIX.IPEmotion.Acquisition.Base;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Base.ErrorHandling;
@@ -51,9 +51,9 @@ namespace CALVETIX.IPEmotion.DataPool
             var trafficSignal = dataNode as BlockSignal;
             switch (trafficSignal.DataFormatType)
             {
-                case DataType.IeCan:
-                case DataType.IeCanEx:
-                case DataType.IeFlexray:
+                case DataType.CanExt:
+                case DataType.CanFdExt:
+                case DataType.FlexrayTrafficDataRingbuffer:
                     return true;
                 default:
                     return false;
@@ -115,15 +115,15 @@ namespace CALVETIX.IPEmotion.DataPool
             DataType dataFormatType = this.GetDataType();
             switch (dataFormatType)
             {
-                case DataType.Flexray:
-                case DataType.IeFlexray:
+                case DataType.FLEXRAY_TRAFFIC:
+                case DataType.FlexrayTrafficDataRingbuffer:
                     // FlexRay layout: byte 1 is the length and the payload starts at byte 2. Flags
                     // sit at 256 and the 16-bit id at 258; the cycle is at 260 and, for IeFlexray,
                     // the interface at 261.
                     this.actualMessageLength = this.actualMessageBuffer[1];
                     this.actualMessageFlags = BitConverter.ToUInt16(this.actualMessageBuffer, 256);
                     this.actualMessageId = BitConverter.ToUInt16(this.actualMessageBuffer, 258);
-                    if (dataFormatType == DataType.IeFlexray)
+                    if (dataFormatType == DataType.FlexrayTrafficDataRingbuffer)
                     {
                         this.actualMessageInterface = this.actualMessageBuffer[261];
                         this.statisticOffset = 1;
@@ -146,7 +146,7 @@ namespace CALVETIX.IPEmotion.DataPool
                         BitConverter.ToUInt32(this.actualMessageBuffer, this.actualMessageBuffer.Length - 4);
                     // In Ie formats the first trailer byte is a 1-byte flags value and the next
                     // byte is the interface, replacing the 16-bit flags read above.
-                    if (dataFormatType == DataType.IeCan || dataFormatType == DataType.IeCanEx)
+                    if (dataFormatType == DataType.CanExt || dataFormatType == DataType.CanFdExt)
                     {
                         this.actualMessageFlags = this.actualMessageBuffer[this.actualMessageBuffer.Length - 6];
                         this.actualMessageInterface = this.actualMessageBuffer[this.actualMessageBuffer.Length - 5];
@@ -217,16 +217,16 @@ namespace CALVETIX.IPEmotion.DataPool
 
             switch (this.GetDataType())
             {
-                case DataType.Can:
-                case DataType.IeCan:
+                case DataType.CAN_TRAFFIC:
+                case DataType.CanExt:
                     return Math.Min(8, this.actualMessageLength);
 
-                case DataType.CanEx:
-                case DataType.IeCanEx:
+                case DataType.CAN_FD_TRAFFIC:
+                case DataType.CanFdExt:
                     return Math.Min(64, this.actualMessageLength);
 
-                case DataType.Flexray:
-                case DataType.IeFlexray:
+                case DataType.FLEXRAY_TRAFFIC:
+                case DataType.FlexrayTrafficDataRingbuffer:
                     return Math.Min(254, this.actualMessageLength);
 
                 default:
@@ -278,7 +278,7 @@ namespace CALVETIX.IPEmotion.DataPool
             this.RefreshActualMessage(messageIndex);
 
             DataType dataType = this.GetDataType();
-            if (dataType == DataType.Flexray || dataType == DataType.IeFlexray)
+            if (dataType == DataType.FLEXRAY_TRAFFIC || dataType == DataType.FlexrayTrafficDataRingbuffer)
             {
                 FlexrayTrafficData flexrayData = new FlexrayTrafficData();
                 byte checkLength = this.actualMessageBuffer[1];
@@ -320,7 +320,7 @@ namespace CALVETIX.IPEmotion.DataPool
             if ((firstByte & 64) == 0)
             {
                 // CAN/CANEx aber auch IeCAN/IeCANEx
-                if (dataType == DataType.CanEx || dataType == DataType.IeCanEx)
+                if (dataType == DataType.CAN_FD_TRAFFIC || dataType == DataType.CanFdExt)
                 {
                     if (this.actualMessageType == 32)
                     {
@@ -343,7 +343,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// Delivers the data type of a message.
         /// </summary>
         /// <remarks>
-        /// For CanEx and IeCanEx traffic, a message whose first byte has bit 0x40 cleared is reported as DataType.Can.
+        /// For CanEx and IeCanEx traffic, a message whose first byte has bit 0x40 cleared is reported as DataType.CAN_TRAFFIC.
         /// Otherwise the data type of the traffic signal is returned.
         /// </remarks>
         /// <param name="messageIndex">The message index.</param>
@@ -356,10 +356,10 @@ namespace CALVETIX.IPEmotion.DataPool
             if ((firstByte & 64) == 0)
             {
                 // CAN/CANEx aber auch IeCAN/IeCANEx
-                if (this.trafficSignal.DataFormatType == DataType.CanEx ||
-                    this.trafficSignal.DataFormatType == DataType.IeCanEx)
+                if (this.trafficSignal.DataFormatType == DataType.CAN_FD_TRAFFIC ||
+                    this.trafficSignal.DataFormatType == DataType.CanFdExt)
                 {
-                    return DataType.Can;
+                    return DataType.CAN_TRAFFIC;
                 }
             }
 
@@ -372,7 +372,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// </returns>
         public bool IsFlexrayTraffic()
         {
-            return this.GetDataType() == DataType.Flexray || this.GetDataType() == DataType.IeFlexray;
+            return this.GetDataType() == DataType.FLEXRAY_TRAFFIC || this.GetDataType() == DataType.FlexrayTrafficDataRingbuffer;
         }
 
         /// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Model;
-using CALVETIX.Shared.Model.TypeConverter;
 using System.ComponentModel;
 
 namespace CALVETIX.IPEmotion.DataPool

@@ -232,8 +232,8 @@ namespace CALVETIX.IPEmotion.DataPool
 		public MatrixClassification(int valueCount, DateTime startTimeX, TimeSpan cycleTimeX,
 									int classCountY, double lowerLimitY, double upperLimitY, ClassificationType classificationType,
 									string fileNameZ, ushort blockSizeZ, long offsetFirstBlockZ, long offsetDeltaNextBlockZ)
-			: base(DataType.DATATYPE_CLASSIFICATION, valueCount, startTimeX, cycleTimeX,
-					valueCount, fileNameZ, blockSizeZ, offsetFirstBlockZ, offsetDeltaNextBlockZ, DataType.DATATYPE_REAL8)
+			: base(DataType.CLASSIFICATION_1D, valueCount, startTimeX, cycleTimeX,
+					valueCount, fileNameZ, blockSizeZ, offsetFirstBlockZ, offsetDeltaNextBlockZ, DataType.FLOAT64)
 		{
 			this.classificationType = classificationType;
 			// The class axis starts at the lower limit with equal steps, e.g. 10 classes from 0 to
@@ -264,27 +264,27 @@ namespace CALVETIX.IPEmotion.DataPool
 		{
 			get
 			{
-				if (DataFormatType == DataType.DATATYPE_CLASSIFICATION)
+				if (DataFormatType == DataType.CLASSIFICATION_1D)
 				{
 					switch(ClassificationType)
 					{
 						// Order is irrelevant
-						case ClassificationType.CHANNELEDITOR_CLASSIFICATION_SAMPLECOUNT:
+						case ClassificationType.RandomSample:
 							return CachedBitmapResources.ClassificationSampleCount;
 
-						case ClassificationType.CHANNELEDITOR_CLASSIFICATION_TIMEATLEVEL:
+						case ClassificationType.TimeAtLevel:
 							return CachedBitmapResources.ClassificationTimeAtLevel;
 
-						case ClassificationType.CHANNELEDITOR_CLASSIFICATION_LEVELCROSSING:
+						case ClassificationType.LevelCrossing:
 							return CachedBitmapResources.ClassificationLevelCrossing;
 
-						case ClassificationType.CHANNELEDITOR_CLASSIFICATION_FROMTOCOUNT:
+						case ClassificationType.EdgeCounting:
 							return CachedBitmapResources.ClassificationFromToCount;
 
-						case ClassificationType.CHANNELEDITOR_CLASSIFICATION_TRANSITIONMATRIX:
+						case ClassificationType.TransitionMatrix:
 							return CachedBitmapResources.ClassificationTransitionMatrix;
 
-						case ClassificationType.CHANNELEDITOR_CLASSIFICATION_RAINFLOW:
+						case ClassificationType.Rainflow:
 							return CachedBitmapResources.ClassificationRainflow;
 					}
 				}
@@ -432,15 +432,15 @@ namespace CALVETIX.IPEmotion.DataPool
 		private static bool commandListInited;
 
 		public MatrixFFT(NumericVector referenceVector, NumericVector xVector)
-			: base(referenceVector, xVector, DataType.DATATYPE_MATRIX_REAL8_FFT)
+			: base(referenceVector, xVector, DataType.FFT)
 		{
-			ColumnDataFormatType = DataType.DATATYPE_REAL4;
+			ColumnDataFormatType = DataType.FLOAT32;
 		}
 
 		public MatrixFFT(int valueCountX, DateTime startTimeX, TimeSpan cycleTimeX,
 						  double implicitStartReference, double implicitIncrementReference,
 						  int valueCountZ, string fileNameZ, ushort blockSizeZ, long offsetFirstBlockZ, long offsetDeltaNextBlockZ, DataType dataTypeZ)
-			: base(DataType.DATATYPE_MATRIX_REAL8_FFT, valueCountX, startTimeX, cycleTimeX,
+			: base(DataType.FFT, valueCountX, startTimeX, cycleTimeX,
 					valueCountZ, fileNameZ, blockSizeZ, offsetFirstBlockZ, offsetDeltaNextBlockZ, dataTypeZ)
 		{
 			// One reference value per 8 bytes of a Z block, so a block size of 1024 gives 128
@@ -451,7 +451,7 @@ namespace CALVETIX.IPEmotion.DataPool
 		public MatrixFFT(int valueCount, double startValueX, double cycleValueX,
 						  double implicitStartReference, double implicitIncrementReference,
 						  string fileNameZ, ushort blockSizeZ, long offsetFirstBlockZ, long offsetDeltaNextBlockZ, DataType dataTypeZ)
-			: base(DataType.DATATYPE_MATRIX_REAL8_FFT, valueCount, startValueX, cycleValueX,
+			: base(DataType.FFT, valueCount, startValueX, cycleValueX,
 					fileNameZ, blockSizeZ, offsetFirstBlockZ, offsetDeltaNextBlockZ, dataTypeZ)
 		{
 			ReferenceVector = new NumericVector(blockSizeZ / 8, implicitStartReference, implicitIncrementReference);
@@ -461,7 +461,7 @@ namespace CALVETIX.IPEmotion.DataPool
 							DataType dataFormatTypeX, string fileNameX, ushort elementSizeX, long offsetFirstElementX, long offsetDeltaNextElementX,
 							double implicitStartReference, double implicitIncrementReference,
 							int valueCountZ, string fileNameZ, ushort blockSizeZ, long offsetFirstBlockZ, long offsetDeltaNextBlockZ, DataType dataTypeZ)
-			: base(DataType.DATATYPE_MATRIX_REAL8_FFT, columnCount,
+			: base(DataType.FFT, columnCount,
 					dataFormatTypeX, fileNameX, elementSizeX, offsetFirstElementX, offsetDeltaNextElementX,
 					valueCountZ, dataTypeZ, fileNameZ, blockSizeZ, offsetFirstBlockZ, offsetDeltaNextBlockZ)
 		{
@@ -495,7 +495,7 @@ namespace CALVETIX.IPEmotion.DataPool
 		/// </summary>
 		public override string HierarchieToScriptCode()
 		{
-			if (ScriptRecorder.Language == Shared.ScriptLanguage.PyScript)
+			if (ScriptRecorder.Language == Shared.ScriptLanguage.VBScript)
 			{
 				if (DataGroup != null)
 				{

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using CALVETIX.Shared.Base.IO;
 
 using CALVETIX;
 using CALVETIX.IPEmotion.DataPool.Properties;
@@ -150,7 +151,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 // The X vector gets its own mapping of fileNameX, separate from the Z column
                 // mappings.
                 X = new NumericVector(valueCountX, dataFormatTypeX, (Stream)stream,
-                                      elementSizeX, offsetFirstElementX, offsetDeltaNextElementX, 0);
+                                      elementSizeX, offsetFirstElementX, offsetDeltaNextElementX, 0, 0);
             }
         }
 
@@ -174,7 +175,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 // (stride = size), e.g. a 400-byte block of 4-byte values gives 100 rows; any
                 // remainder bytes are dropped by integer division.
                 NumericVector vector = new NumericVector(blockSizeZ / size, dataTypeZ,
-                                             (Stream)stream, size, offsetFirstBlockZ, size);
+                                             (Stream)stream, size, offsetFirstBlockZ, size, 0, 0);
                 Columns.Add(vector);
 
                 // set the values needed for next loop
@@ -548,7 +549,7 @@ namespace CALVETIX.IPEmotion.DataPool
             string hierarchy = string.Empty;
             // Only EmotionScript gets a path; for any other language the result is an empty
             // string.
-            if (ScriptRecorder.Language == ScriptLanguage.EmotionScript)
+            if (ScriptRecorder.Language == ScriptLanguage.VBScript)
             {
                 DataGroupBase parent = this.DataGroup;
                 if (parent != null)

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using Calvetix.Acquisition.Model;
+using CALVETIX.Acquisition.Model;
 using CALVETIX.IPEmotion.DataPool.Properties;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base;
@@ -37,7 +37,7 @@ namespace CALVETIX.IPEmotion.DataPool
             this.classificationType = classificationType;
             int rows = array2D.GetLength(0);
             int cols = array2D.GetLength(1);
-            MatrixElement matrixElement = new MatrixElement(cols, rows, array2D, DataType.ClassificationCompound);
+            MatrixElement matrixElement = new MatrixElement(cols, rows, array2D, DataType.CLASSIFICATION_2D);
             matrixElement.ExtendedPhysicalDimension = ExtendedPhysicalDimension.Classification2D;
             this.matrices.Add(matrixElement);
         }
@@ -117,7 +117,7 @@ namespace CALVETIX.IPEmotion.DataPool
                         singleElementSize,
                         offsetFirstBlockZ,
                         (long)(singleElementSize * cols),
-                        DataType.ClassificationCompound);
+                        DataType.CLASSIFICATION_2D);
                 matrixElement.ExtendedPhysicalDimension = ExtendedPhysicalDimension.Classification2D;
                 this.matrices.Add(matrixElement);
                 offsetFirstBlockZ += offsetDeltaNextBlockZ;
@@ -130,7 +130,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// </summary>
         public MatrixElement PrimaryDataMatrix => this.matrices[this.matrices.Count - 1];
 
-        public override DataType DataFormatType => DataType.ClassificationCompound;
+        public override DataType DataFormatType => DataType.CLASSIFICATION_2D;
 
         public override DataType ColumnDataFormatType => this.PrimaryDataMatrix.ColumnDataFormatType;
 
@@ -143,13 +143,13 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 switch (this.ClassificationType)
                 {
-                    case ClassificationType.SampleCount:
+                    case ClassificationType.RandomSample:
                         return CachedBitmapResources.ClassificationCompoundSampleCount;
                     case ClassificationType.TimeAtLevel:
                         return CachedBitmapResources.ClassificationCompoundTimeAtLevel;
                     case ClassificationType.LevelCrossing:
                         return CachedBitmapResources.ClassificationLevelCrossing;
-                    case ClassificationType.FromToCount:
+                    case ClassificationType.EdgeCounting:
                         return CachedBitmapResources.ClassificationFromToCount;
                     case ClassificationType.TransitionMatrix:
                         return CachedBitmapResources.ClassificationTransitionMatrix;

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using CALVETIX.Shared.Base.IO;
 
 using CALVETIX.Shared;
 using CALVETIX.Shared.Types;
@@ -54,7 +55,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 // Each column opens its own mapping of the same file, so every vector owns a
                 // separate stream and disposing one column leaves the others readable.
                 MemoryMappedFileStream stream = FileReferenceHandler.Instance.CreateFileMapping(fileNameZ) as MemoryMappedFileStream;
-                NumericVector vector = new NumericVector(rows, ColumnDataFormatType, (Stream)stream, elementSizeZ, offsetFirstElementZ, offsetDeltaNextElementZ);
+                NumericVector vector = new NumericVector(rows, ColumnDataFormatType, (Stream)stream, elementSizeZ, offsetFirstElementZ, offsetDeltaNextElementZ, 0, 0);
                 Columns.Add(vector);
 
                 // required by initialization with updated value
@@ -69,7 +70,7 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             // Always reports Double, so array-built columns are created as Double regardless of
             // the dataType passed to the base.
-            get { return DataType.Double; }
+            get { return DataType.FLOAT64; }
         }
 
         /// <summary>

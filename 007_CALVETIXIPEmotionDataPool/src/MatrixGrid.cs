@@ -5,7 +5,6 @@ using CALVETIX.IPEmotion.Model.Properties;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.CompactFramework;
 using CALVETIX.Shared.Types;
-using Config = CALVETIX.IPEmotion.Base.Config;
 
 namespace CALVETIX.IPEmotion.DataPool
 {

@@ -79,7 +79,7 @@ namespace CALVETIX.IPEmotion.DataPool
             // report error
             if (errorMessage != null)
             {
-                LogMessageHandler.AddMessage(MsgSink.Local, DateTime.Now, MessageType.Error, errorMessage,
+                LogMessageHandler.AddMessage(MsgSink.MsgSinkOutputWindow, DateTime.Now, MessageType.Error, errorMessage,
                                              newSource.DataGroup.Name);
                 return false;
             }

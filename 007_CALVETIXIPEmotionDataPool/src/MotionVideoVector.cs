@@ -49,7 +49,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 if (this.valueStore is MotionBlockValueStore)
                     return (this.valueStore as MotionBlockValueStore).MotionHandler.CodecId;
                 // None and Unsupported mark a store that is not a motion store.
-                return MotionCodecId.None;
+                return MotionCodecId.NONE;
             }
         }
 
@@ -60,7 +60,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
                 if (this.valueStore is MotionBlockValueStore)
                     return (this.valueStore as MotionBlockValueStore).MotionHandler.PixelFormat;
-                return MotionPixelFormat.Unsupported;                   
+                return MotionPixelFormat.NONE;                   
             }
         }
 
@@ -87,7 +87,7 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             valueStore = valueStoreY;
 
-            dataFormatType = DataType.IPE_MotionVideo;
+            dataFormatType = DataType.MOTION;
         }
 
         #endregion

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CALVETIX.Shared.Types;
 using CALVETIX.Shared;
-using CALVETIX.Shared.Interface;
 using System.Drawing;
 using CALVETIX.IPEmotion.DataPool.Properties;
 
@@ -116,7 +115,7 @@ namespace CALVETIX.IPEmotion.DataPool
         #region IFormatValue Member
         public override DataType DataFormatType
         {
-            get { return DataType.Float64; }
+            get { return DataType.FLOAT64; }
         }
         #endregion
 
@@ -178,7 +177,7 @@ namespace CALVETIX.IPEmotion.DataPool
         public override string HierarchieToScriptCode()
         {
             ScriptLanguage scriptLang = ScriptRecorder.Language;
-            if (scriptLang == ScriptLanguage.Vbscript && DataGroup != null)
+            if (scriptLang == ScriptLanguage.VBScript && DataGroup != null)
             {
                 string datagroupHierarchie = DataGroup.HierarchieToScriptCode();
                 if (string.IsNullOrEmpty(datagroupHierarchie))

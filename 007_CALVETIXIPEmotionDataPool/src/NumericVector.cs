@@ -16,6 +16,7 @@ namespace CALVETIX.IPEmotion.DataPool
     using CALVETIX.Shared.Base.ErrorHandling;
     using CALVETIX.IPEmotion.DataPool.Properties;
     using CALVETIX.Shared;
+    using CALVETIX.Shared.CompactFramework;
 
     /// <summary>
     /// Container class for numeric values (<see cref="DataNode.ContainerType.NumericVector"/>)
@@ -37,7 +38,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// offset until a data source provides its own.
         /// </summary>
         private TimeSpan sourceTimeUtcOffset = -(TimeZoneInfo.Local.GetUtcOffset(DateTime.Now));
-        private TimeZoneDisplayType timeZoneDisplayType = TimeZoneDisplayType.LocalTime;
+        private TimeZoneDisplayType timeZoneDisplayType = TimeZoneDisplayType.Local;
 
         /// <summary>
         /// Ticks offset of the numeric time values.
@@ -145,7 +146,7 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// Gets the data format type. Value stores which are not binary consistent are reported as <see cref="DataType.IEEE_REAL64"/>.
+        /// Gets the data format type. Value stores which are not binary consistent are reported as <see cref="DataType.FLOAT64"/>.
         /// </summary>
         public override DataType DataFormatType
         {
@@ -155,7 +156,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 // their format type is reported as IEEE_REAL64 regardless of the declared type.
                 if (this.numericValueStore != null && !this.numericValueStore.IsBinaryConsistent)
                 {
-                    return DataType.IEEE_REAL64;
+                    return DataType.FLOAT64;
                 }
 
                 return base.DataFormatType;
@@ -269,7 +270,7 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 // Normal follows the pool's relative flag, and a vector without a pool counts as
                 // absolute.
-                if (this.TimeDisplayType == TimeDisplayType.Normal)
+                if (this.TimeDisplayType == TimeDisplayType.GlobalDefault)
                 {
                     // Get the currently used time channel mode of the underlying datapool.
                     bool isRelativeTime = false;
@@ -689,35 +690,35 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             switch (dataFormatType)
             {
-                case DataType.IEEE_REAL64:
+                case DataType.FLOAT64:
                     numericValueStore = new ListDoubleValueStore();
                     break;
-                case DataType.IEEE_REAL32:
+                case DataType.FLOAT32:
                     numericValueStore = new ListFloatValueStore();
                     break;
-                case DataType.INTEGER64:
+                case DataType.INT64:
                     numericValueStore = new ListInt64ValueStore();
                     break;
-                case DataType.UNSIGNED_INTEGER64:
+                case DataType.U_INT64:
                     numericValueStore = new ListUInt64ValueStore();
                     break;
-                case DataType.INTEGER32:
+                case DataType.INT32:
                     numericValueStore = new ListInt32ValueStore();
                     break;
-                case DataType.UNSIGNED_INTEGER32:
+                case DataType.U_INT32:
                     numericValueStore = new ListUInt32ValueStore();
                     break;
-                case DataType.INTEGER16:
+                case DataType.INT16:
                     numericValueStore = new ListInt16ValueStore();
                     break;
-                case DataType.UNSIGNED_INTEGER16:
+                case DataType.U_INT16:
                     numericValueStore = new ListUInt16ValueStore();
                     break;
-                case DataType.INTEGER8:
+                case DataType.INT8:
                     numericValueStore = new ListSByteValueStore();
                     break;
-                case DataType.UNSIGNED_INTEGER8:
-                case DataType.DIGITAL_SIGNAL:
+                case DataType.U_INT8:
+                case DataType.BIT:
                     numericValueStore = new ListByteValueStore();
                     break;
                 default:
@@ -736,7 +737,7 @@ namespace CALVETIX.IPEmotion.DataPool
         public NumericVector(IList values)
         {
             int count = values.Count;
-            dataFormatType = DataType.IEEE_REAL64;
+            dataFormatType = DataType.FLOAT64;
             // An array store has a fixed size, and each value is set through the indexer. For time
             // vectors this would apply the time conversion, but here isTimeFormat is still false.
             this.numericValueStore = new ArrayDoubleValueStore(count);
@@ -756,35 +757,35 @@ namespace CALVETIX.IPEmotion.DataPool
 
             switch (dataFormatType)
             {
-                case DataType.IEEE_REAL64:
+                case DataType.FLOAT64:
                     numericValueStore = new ArrayDoubleValueStore(count);
                     break;
-                case DataType.IEEE_REAL32:
+                case DataType.FLOAT32:
                     numericValueStore = new ArrayFloatValueStore(count);
                     break;
-                case DataType.INTEGER64:
+                case DataType.INT64:
                     numericValueStore = new ArrayInt64ValueStore(count);
                     break;
-                case DataType.UNSIGNED_INTEGER64:
+                case DataType.U_INT64:
                     numericValueStore = new ArrayUInt64ValueStore(count);
                     break;
-                case DataType.INTEGER32:
+                case DataType.INT32:
                     numericValueStore = new ArrayInt32ValueStore(count);
                     break;
-                case DataType.UNSIGNED_INTEGER32:
+                case DataType.U_INT32:
                     numericValueStore = new ArrayUInt32ValueStore(count);
                     break;
-                case DataType.INTEGER16:
+                case DataType.INT16:
                     numericValueStore = new ArrayInt16ValueStore(count);
                     break;
-                case DataType.UNSIGNED_INTEGER16:
+                case DataType.U_INT16:
                     numericValueStore = new ArrayUInt16ValueStore(count);
                     break;
-                case DataType.INTEGER8:
+                case DataType.INT8:
                     numericValueStore = new ArraySByteValueStore(count);
                     break;
-                case DataType.UNSIGNED_INTEGER8:
-                case DataType.DIGITAL_SIGNAL:
+                case DataType.U_INT8:
+                case DataType.BIT:
                     numericValueStore = new ArrayByteValueStore(count);
                     break;
                 default:
@@ -805,7 +806,7 @@ namespace CALVETIX.IPEmotion.DataPool
         public NumericVector(Int32 count, double implicitStartValue, double implicitIncrementValue)
         {
             numericValueStore = new ImplicitDoubleValueStore(count, implicitStartValue, implicitIncrementValue);
-            dataFormatType = DataType.IEEE_REAL64;
+            dataFormatType = DataType.FLOAT64;
             this.UpdateFormatString();
         }
 
@@ -820,7 +821,7 @@ namespace CALVETIX.IPEmotion.DataPool
             // Start and increment are stored as internal ticks in an Int64 implicit store. The
             // IsTimeFormat setter then also sets the unit and the format string.
             numericValueStore = new ImplicitInt64ValueStore(count, TimeTool.DateTimeToInternalTime(implicitStartTime), implicitIncrementTimeSpan.Ticks);
-            dataFormatType = DataType.INTEGER64;
+            dataFormatType = DataType.INT64;
             this.IsTimeFormat = true;
         }
 
@@ -878,35 +879,35 @@ namespace CALVETIX.IPEmotion.DataPool
             switch (dataFormatType)
             {
 
-                case DataType.IEEE_REAL64:
+                case DataType.FLOAT64:
                     numericValueStore = new StreamDoubleValueStore(count, offsetFirstElement, offsetDeltaNextElement, dataStream);
                     break;
-                case DataType.IEEE_REAL32:
+                case DataType.FLOAT32:
                     numericValueStore = new StreamFloatValueStore(count, offsetFirstElement, offsetDeltaNextElement, dataStream);
                     break;
-                case DataType.INTEGER64:
+                case DataType.INT64:
                     numericValueStore = new StreamInt64ValueStore(count, elementSize, offsetFirstElement, offsetDeltaNextElement, mask, shift, signBitMask, dataStream);
                     break;
-                case DataType.UNSIGNED_INTEGER64:
+                case DataType.U_INT64:
                     numericValueStore = new StreamUInt64ValueStore(count, elementSize, offsetFirstElement, offsetDeltaNextElement, mask, shift, signBitMask, dataStream);
                     break;
-                case DataType.INTEGER32:
+                case DataType.INT32:
                     numericValueStore = new StreamInt32ValueStore(count, elementSize, offsetFirstElement, offsetDeltaNextElement, mask, shift, signBitMask, dataStream);
                     break;
-                case DataType.UNSIGNED_INTEGER32:
+                case DataType.U_INT32:
                     numericValueStore = new StreamUInt32ValueStore(count, elementSize, offsetFirstElement, offsetDeltaNextElement, mask, shift, signBitMask, dataStream);
                     break;
-                case DataType.INTEGER16:
+                case DataType.INT16:
                     numericValueStore = new StreamInt16ValueStore(count, elementSize, offsetFirstElement, offsetDeltaNextElement, mask, shift, signBitMask, dataStream);
                     break;
-                case DataType.UNSIGNED_INTEGER16:
+                case DataType.U_INT16:
                     numericValueStore = new StreamUInt16ValueStore(count, elementSize, offsetFirstElement, offsetDeltaNextElement, mask, shift, signBitMask, dataStream);
                     break;
-                case DataType.INTEGER8:
+                case DataType.INT8:
                     numericValueStore = new StreamSByteValueStore(count, elementSize, offsetFirstElement, offsetDeltaNextElement, mask, shift, signBitMask, dataStream);
                     break;
-                case DataType.UNSIGNED_INTEGER8:
-                case DataType.DIGITAL_SIGNAL:
+                case DataType.U_INT8:
+                case DataType.BIT:
                     numericValueStore = new StreamByteValueStore(count, elementSize, offsetFirstElement, offsetDeltaNextElement, mask, shift, signBitMask, dataStream);
                     break;
                 default:
@@ -1535,7 +1536,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 var implicitValueStore = new ImplicitDoubleValueStore(numericValueStore.Count - 1, numericValueStore.ImplicitStartValue, numericValueStore.ImplicitDeltaValue);
 
                 numericValueStore = implicitValueStore;
-                dataFormatType = DataType.IEEE_REAL64;
+                dataFormatType = DataType.FLOAT64;
 
                 this.RegisterChangeForNotification(DataNode.Change.CreateForModification(new DataNode.DataModificationDetails(DataNode.DataModificationCategory.Deletion, index, index)));
                 this.FireNodeChange();
@@ -1688,7 +1689,7 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 var implicitValueStore = new ImplicitDoubleValueStore(this.numericValueStore.Count + 1, this.numericValueStore.ImplicitStartValue, this.numericValueStore.ImplicitDeltaValue);
                 this.numericValueStore = implicitValueStore;
-                this.dataFormatType = DataType.IEEE_REAL64;
+                this.dataFormatType = DataType.FLOAT64;
             }
             else
             {
@@ -2025,13 +2026,13 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             switch (this.TimeZoneDisplayType)
             {
-                case TimeZoneDisplayType.LocalTime:
+                case TimeZoneDisplayType.Local:
                     return time.ToLocalTime();
-                case TimeZoneDisplayType.SourceTime:
+                case TimeZoneDisplayType.Source:
                     // Source time is UTC minus SourceTimeUtcOffset. Because the default offset is
                     // the negated local offset, this default gives local time.
                     return time.ToUniversalTime() - this.SourceTimeUtcOffset;
-                case TimeZoneDisplayType.UtcTime:
+                case TimeZoneDisplayType.Utc:
                     return time.ToUniversalTime();
                 default:
                     return time.ToLocalTime();
@@ -2060,14 +2061,14 @@ namespace CALVETIX.IPEmotion.DataPool
 
             switch (this.TimeZoneDisplayType)
             {
-                case TimeZoneDisplayType.LocalTime:
+                case TimeZoneDisplayType.Local:
                     return new DateTime(time.Ticks, DateTimeKind.Local).ToUniversalTime();
-                case TimeZoneDisplayType.SourceTime:
+                case TimeZoneDisplayType.Source:
                     // This is the inverse of the SourceTime branch in TransformToDisplayDateTime:
                     // adding the offset back gives UTC.
                     DateTime sourceTime = time + this.SourceTimeUtcOffset;
                     return new DateTime(sourceTime.Ticks, DateTimeKind.Utc);
-                case TimeZoneDisplayType.UtcTime:
+                case TimeZoneDisplayType.Utc:
                     return new DateTime(time.Ticks, DateTimeKind.Utc);
                 default:
                     return new DateTime(time.Ticks, DateTimeKind.Local).ToUniversalTime();
@@ -2214,7 +2215,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 {
                     switch (dataFormatType)
                     {
-                        case DataType.UNSIGNED_INTEGER64:
+                        case DataType.U_INT64:
                             // UInt64 values above Int64.MaxValue would overflow GetDiscreteValue,
                             // so the raw bytes are read as unsigned instead.
                             return System.BitConverter.ToUInt64(GetBinaryElement(index), 0).ToString();
@@ -2308,7 +2309,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
                 // Float and digital channels use the transformation's default formatting, so no
                 // fixed digit count is set.
-                if (this.IsFloat() || this.DataFormatType == DataType.DIGITAL_SIGNAL)
+                if (this.IsFloat() || this.DataFormatType == DataType.BIT)
                 {
                     this.automaticDigitsAfterDecimalPoint = -1;
                     this.formatString = String.Empty;
@@ -2517,14 +2518,14 @@ namespace CALVETIX.IPEmotion.DataPool
 
                 switch (this.SpecialTask)
                 {
-                    case Shared.Types.SpecialTask.AudioChannel:
+                    case Shared.Types.SpecialTask.AudioMono:
                         return CachedBitmapResources.Audio16;
-                    case Shared.Types.SpecialTask.LatitudeChannel:
-                    case Shared.Types.SpecialTask.LongitudeChannel:
-                    case Shared.Types.SpecialTask.AltitudeChannel:
-                    case Shared.Types.SpecialTask.HorizontalPositionChannel:
-                    case Shared.Types.SpecialTask.VerticalPositionChannel:
-                    case Shared.Types.SpecialTask.HorizontalPositionMeasure:
+                    case Shared.Types.SpecialTask.GpsLatitudeDegrees:
+                    case Shared.Types.SpecialTask.GpsLongitudeDegrees:
+                    case Shared.Types.SpecialTask.GpsAltitude:
+                    case Shared.Types.SpecialTask.GpsLongitudeFormatNmeaRaw:
+                    case Shared.Types.SpecialTask.GpsLatitudeFormatNmeaRaw:
+                    case Shared.Types.SpecialTask.GpsState:
                         return CachedBitmapResources.GPS16;
                     default:
                         if (DataTypeExtension.IsDio(this.DataFormatType))
@@ -2637,7 +2638,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 // The rate is the divider over the delta in ticks. If the divider is one second in
                 // ticks, a delta of 0.01 s gives 100 Hz.
                 implicitDelta = (DateTimeFormatManager.RELATIVE_FORMAT_DIVIDER / this.GetValueAsTimeSpan(implicitDelta).Ticks);
-                return (new Shared.Base.ValueWithUnit(implicitDelta, PhysicalDimensionTypes.HERTZ)).ToString();
+                return (new Shared.Base.ValueWithUnit(implicitDelta, PhysicalDimensionTypes.Frequency)).ToString();
             }
         }
 
@@ -2871,7 +2872,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// <returns>String for code to reference this vector starting from document of data group</returns>
         public override string HierarchieToScriptCode()
         {
-            if (ScriptRecorder.Language == ScriptLanguage.VBDotNet && this.DataGroup != null)
+            if (ScriptRecorder.Language == ScriptLanguage.VBScript && this.DataGroup != null)
             {
                 String docApi = this.DataGroup.HierarchieToScriptCode();
                 if (String.IsNullOrEmpty(docApi))

@@ -16,17 +16,17 @@ namespace CALVETIX.IPEmotion.DataPool
 		public PictureVector(int count, Stream dataStream, ushort elementSize, long offsetFirstElement, long offsetDeltaNextElement)
 		{
 			valueStore = new StreamBlockValueStore(count, elementSize, offsetFirstElement, offsetDeltaNextElement, dataStream);
-			dataFormatType = DataType.WAV_Picture;
+			dataFormatType = DataType.PICTURE;
 		}
 		public PictureVector(BlockValueStore valueStore)
 		{
 			this.valueStore = valueStore;
-			dataFormatType = DataType.WAV_Picture;
+			dataFormatType = DataType.PICTURE;
 		}
 		public PictureVector(int count)
 		{
 			valueStore = new ArrayBlockValueStore(count);	
-			dataFormatType = DataType.WAV_Picture;
+			dataFormatType = DataType.PICTURE;
 		}
         private void FindFirstValidPicture()
         {
@@ -83,7 +83,7 @@ namespace CALVETIX.IPEmotion.DataPool
         public string CodecIdName
         {
             // Always reports JPEG, whatever the stored bytes actually hold.
-            get { return MotionCodecId.JPEG.GetMotionCodecIdName(); }
+            get { return MotionCodecId.MJPEG.GetMotionCodecIdName(); }
         }
 
         #endregion

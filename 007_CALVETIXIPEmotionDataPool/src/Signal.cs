@@ -972,7 +972,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 }
                 catch
                 {
-                    return PhysicalDimensionTypes.INVALID;
+                    return PhysicalDimensionTypes.UNKNOWN;
                 }
             }
         }

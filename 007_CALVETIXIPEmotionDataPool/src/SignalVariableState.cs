@@ -2,7 +2,6 @@ using System;
 using CALVETIX.Shared.Types;
 using GarleViaActiveX = CALVETIX.GarleVia.Wrapper;
 using CALVETIX.IPEmotion.Model;
-using CALVETIX.IPEmotion.Model.Diagram;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.IO;
@@ -13,11 +12,7 @@ using CALVETIX.IPEmotion.Base;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Shared.CompactFramework;
 using CALVETIX.IPEmotion.Acquisition.Base;
-using CALVETIX.Acquisition.Base.DeviceHandling;
-using CALVETIX.Acquisition.Base.ValueBuffer;
 using CALVETIX.Shared.VideoWrapper;
-using CALVETIX.Acquisition.Base.Resources;
-using CALVETIX.Acquisition.Base.ResourceOffsetManager;
 
 namespace CALVETIX.IPEmotion.DataPool
 {

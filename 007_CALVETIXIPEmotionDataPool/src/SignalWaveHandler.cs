@@ -20,27 +20,26 @@ namespace CALVETIX.IPEmotion.DataPool
             double binaryMax;
             switch (vector.DataFormatType)
             {
-                case CALVETIX.Shared.Types.DataType.CHAR:
-                case CALVETIX.Shared.Types.DataType.BYTE:
+                case CALVETIX.Shared.Types.DataType.INT8:
+                case CALVETIX.Shared.Types.DataType.U_INT8:
                     bitsPerSample = 8;
                     // BYTE shares CHAR's raw range, so both map onto the same 8-bit span.
-                    binaryMin = CALVETIX.Shared.Types.DataType.CHAR.BinaryMin();
-                    binaryMax = CALVETIX.Shared.Types.DataType.CHAR.BinaryMax();
+                    binaryMin = CALVETIX.Shared.Types.DataType.INT8.BinaryMin();
+                    binaryMax = CALVETIX.Shared.Types.DataType.INT8.BinaryMax();
                     break;
-                case CALVETIX.Shared.Types.DataType.BOOLEAN:
-                case CALVETIX.Shared.Types.DataType.SHORT:
-                case CALVETIX.Shared.Types.DataType.DIGITAL:
+                case CALVETIX.Shared.Types.DataType.BIT:
+                case CALVETIX.Shared.Types.DataType.INT16:
                     bitsPerSample = 16;
                     // BOOLEAN and DIGITAL are widened to 16-bit samples and use SHORT's raw range.
-                    binaryMin = CALVETIX.Shared.Types.DataType.SHORT.BinaryMin();
-                    binaryMax = CALVETIX.Shared.Types.DataType.SHORT.BinaryMax();
+                    binaryMin = CALVETIX.Shared.Types.DataType.INT16.BinaryMin();
+                    binaryMax = CALVETIX.Shared.Types.DataType.INT16.BinaryMax();
                     break;
-                case CALVETIX.Shared.Types.DataType.INTEGER:
-                case CALVETIX.Shared.Types.DataType.LONG:
+                case CALVETIX.Shared.Types.DataType.INT32:
+                case CALVETIX.Shared.Types.DataType.INT64:
                     bitsPerSample = 32;
                     // LONG is narrowed to 32-bit samples and uses INTEGER's raw range.
-                    binaryMin = CALVETIX.Shared.Types.DataType.INTEGER.BinaryMin();
-                    binaryMax = CALVETIX.Shared.Types.DataType.INTEGER.BinaryMax();
+                    binaryMin = CALVETIX.Shared.Types.DataType.INT32.BinaryMin();
+                    binaryMax = CALVETIX.Shared.Types.DataType.INT32.BinaryMax();
                     break;
                 default:
                     return false;
@@ -48,7 +47,7 @@ namespace CALVETIX.IPEmotion.DataPool
             double physicalMax = vector.PhysicalMax;
             double physicalMin = vector.PhysicalMin;
             // DIGITAL signals are scaled by their display range rather than their physical range.
-            if (vector.DataFormatType == CALVETIX.Shared.Types.DataType.DIGITAL)
+            if (vector.DataFormatType == CALVETIX.Shared.Types.DataType.BIT)
             {
                 physicalMax = vector.DisplayMax;
                 physicalMin = vector.DisplayMin;

@@ -111,17 +111,16 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             switch (this.DataType)
             {
-                case CALVETIX.Shared.Types.DataType.CHAR:
-                case CALVETIX.Shared.Types.DataType.BYTE:
+                case CALVETIX.Shared.Types.DataType.INT8:
+                case CALVETIX.Shared.Types.DataType.U_INT8:
                     // The value is cast to byte before being widened to short, so only the low
                     // byte and its sign bit matter.
                     return BitConverter.GetBytes((short)((byte)((scaledValue - this.Offset) / this.Factor)));
-                case CALVETIX.Shared.Types.DataType.BOOLEAN:
-                case CALVETIX.Shared.Types.DataType.SHORT:
-                case CALVETIX.Shared.Types.DataType.DIGITAL:
+                case CALVETIX.Shared.Types.DataType.BIT:
+                case CALVETIX.Shared.Types.DataType.INT16:
                     return BitConverter.GetBytes((short)((scaledValue - this.Offset) / this.Factor));
-                case CALVETIX.Shared.Types.DataType.INTEGER:
-                case CALVETIX.Shared.Types.DataType.LONG:
+                case CALVETIX.Shared.Types.DataType.INT32:
+                case CALVETIX.Shared.Types.DataType.INT64:
                     return BitConverter.GetBytes((int)((scaledValue - this.Offset) / this.Factor));
                 default:
                     throw new ApplicationException();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CALVETIX.Shared.Types;
-using CALVETIX.Shared.Interface;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Base.IO;
 using CALVETIX.IPEmotion.DataPool.Properties;

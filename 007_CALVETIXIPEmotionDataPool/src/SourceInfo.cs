@@ -113,7 +113,7 @@ namespace CALVETIX.IPEmotion.DataPool
       }
       catch(IOException e)
       {
-        IpeTrace.Trace(IpeTrace.Severity.INFO, IpeTrace.Filter.SYSTEM, "DATA_POOL", "SourceInfo::IsSourceFileUsed(): {0}.", e.Message);
+        IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "DATA_POOL", "SourceInfo::IsSourceFileUsed(): {0}.", e.Message);
         // Returns true only when a clashing file exists, in which case filename is replaced with a
         // free name.
         result = TargetInfo.ExistsTargeFile(ref filename);  // check againt existing file if new filename exists

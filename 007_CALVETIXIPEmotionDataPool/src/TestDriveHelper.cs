@@ -566,7 +566,7 @@ namespace CALVETIX.IPEmotion.DataPool
           {
             if (!extended)
             {
-              IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Dialog, "TryGetGlobalKeyValuePairs", "DIAEXTENDED nicht in Headerdatei {0}.", filename);
+              IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.UserMessage, "TryGetGlobalKeyValuePairs", "DIAEXTENDED nicht in Headerdatei {0}.", filename);
               return false;
             }
             globalFound = true;

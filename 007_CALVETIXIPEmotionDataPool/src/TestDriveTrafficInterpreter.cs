@@ -101,7 +101,7 @@ namespace CALVETIX.IPEmotion.DataPool
             string errorMessage = String.Format(Resources.ERROR_FORMAT_NO_TRAFFIC_DATA, dataNode.Name);
             if (trafficDataGroup == null)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Runtime, "DATA_POOL",
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "DATA_POOL",
                     "TestDriveTrafficInterpreter(): Der Datenknoten ist keine Datengruppe.");
                 throw new ApplicationException(errorMessage);
             }
@@ -110,14 +110,14 @@ namespace CALVETIX.IPEmotion.DataPool
 
             if (!trafficDataGroup.UserPropertyList.ContainsKey("TESTDrive Traffic start time"))
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Runtime, "DATA_POOL",
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "DATA_POOL",
                     "TestDriveTrafficInterpreter(): Die Traffic-Datengruppe enthält keine Referenz auf die Startzeit.");
                 throw new ApplicationException(errorMessage);
             }
             long refStartTimeRaw;
             if (!long.TryParse(trafficDataGroup.UserPropertyList["TESTDrive Traffic start time"], out refStartTimeRaw))
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Runtime, "DATA_POOL",
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "DATA_POOL",
                     "TestDriveTrafficInterpreter(): Die Traffic-Datengruppe enthält eine ungültige Referenz auf die Startzeit..");
                 throw new ApplicationException(errorMessage);
             }
@@ -128,14 +128,14 @@ namespace CALVETIX.IPEmotion.DataPool
 
             if (!trafficDataGroup.UserPropertyList.ContainsKey("TESTDrive Traffic CAN timestamp"))
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Runtime, "DATA_POOL",
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "DATA_POOL",
                     "TestDriveTrafficInterpreter(): Die Traffic-Datengruppe enthält keine Referenz auf die CAN-Startzeit.");
                 throw new ApplicationException(errorMessage);
             }
             long refCanTimestamp;
             if (!long.TryParse(trafficDataGroup.UserPropertyList["TESTDrive Traffic CAN timestamp"], out refCanTimestamp))
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Runtime, "DATA_POOL",
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "DATA_POOL",
                     "TestDriveTrafficInterpreter(): Die Traffic-Datengruppe enthält eine ungültige Referenz auf die CAN-Startzeit.");
                 throw new ApplicationException(errorMessage);
             }
@@ -195,26 +195,26 @@ namespace CALVETIX.IPEmotion.DataPool
                 !trafficDataGroup.ContainsChannel("Data[6]") ||
                 !trafficDataGroup.ContainsChannel("Data[7]"))
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Runtime, "DATA_POOL",
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "DATA_POOL",
                     "TestDriveTrafficInterpreter(): Die Traffic-Datengruppe enthält nicht alle notwendigen Message-Kanäle.");
                 throw new ApplicationException(errorMessage);
             }
 
-            trafficInfo.MessageVectorArray[(int)MsgVectorIndex.Time] = (NumericVector) trafficDataGroup.GetChannel("Time");
-            trafficInfo.MessageVectorArray[(int)MsgVectorIndex.Interface] = (NumericVector) trafficDataGroup.GetChannel("Interface");
-            trafficInfo.MessageVectorArray[(int)MsgVectorIndex.MessageId] = (NumericVector) trafficDataGroup.GetChannel("MessageId");
-            trafficInfo.MessageVectorArray[(int)MsgVectorIndex.MessageLength] = (NumericVector) trafficDataGroup.GetChannel("DLC");
-            trafficInfo.MessageVectorArray[(int)MsgVectorIndex.Info] = (NumericVector) trafficDataGroup.GetChannel("Info");
-            trafficInfo.MessageVectorArray[(int)MsgVectorIndex.State] = (NumericVector) trafficDataGroup.GetChannel("State");
+            trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexTime] = (NumericVector) trafficDataGroup.GetChannel("Time");
+            trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexInterfaceNo] = (NumericVector) trafficDataGroup.GetChannel("Interface");
+            trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexMessageId] = (NumericVector) trafficDataGroup.GetChannel("MessageId");
+            trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexDataLength] = (NumericVector) trafficDataGroup.GetChannel("DLC");
+            trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexInfo] = (NumericVector) trafficDataGroup.GetChannel("Info");
+            trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexState] = (NumericVector) trafficDataGroup.GetChannel("State");
             // The eight data channels must sit consecutively starting at Data0. GetMessageByte
             // relies on this when it adds byteIndex.
             for (int i = 0; i < 8; i++)
             {
-                trafficInfo.MessageVectorArray[(int)MsgVectorIndex.Data0 + i] = (NumericVector) trafficDataGroup.GetChannel(string.Format("Data[{0}]", i));
+                trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexData0 + i] = (NumericVector) trafficDataGroup.GetChannel(string.Format("Data[{0}]", i));
             }
 
             // Kanallängen überprüfen
-            trafficInfo.MessageCount = trafficInfo.MessageVectorArray[(int)MsgVectorIndex.Time].GetValueCount();
+            trafficInfo.MessageCount = trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexTime].GetValueCount();
             // Index 0 is the Time vector that set MessageCount, so the comparison starts at 1.
             // Every message vector must have exactly as many values as Time, so later per-index
             // reads stay in range.
@@ -222,7 +222,7 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 if (trafficInfo.MessageVectorArray[i].GetValueCount() != trafficInfo.MessageCount)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Runtime, "DATA_POOL",
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "DATA_POOL",
                         "TestDriveTrafficInterpreter(): Die Kanäle der Traffic-daten enthalten nicht alle dieselbe Anzahl von Werten.");
                     throw new ApplicationException(errorMessage);
                 }
@@ -250,7 +250,7 @@ namespace CALVETIX.IPEmotion.DataPool
             // only once, and any call with another index replaces all cached fields together.
             if (messageIndex != actualMessageIndex)
             {
-                double messageRawTime = trafficInfo.MessageVectorArray[(int)MsgVectorIndex.Time][messageIndex];
+                double messageRawTime = trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexTime][messageIndex];
                 // Negative raw times are taken as having no timestamp and become NaN, so every
                 // derived time and the validity check see them as undefined.
                 if (messageRawTime < 0)
@@ -263,11 +263,11 @@ namespace CALVETIX.IPEmotion.DataPool
                 // FPGA correction factor. Example: raw 3,500,000 with reference 1,000,000 and
                 // factor 1 gives 2.5 s. A NaN raw time carries through as NaN.
                 actualMessageTime = ((messageRawTime - trafficInfo.ReferenceCanTimeStamp) * trafficInfo.FpgaTimeCorrectionFactor) / 1000000;
-                actualMessageId = (uint)trafficInfo.MessageVectorArray[(int)MsgVectorIndex.MessageId][messageIndex];
-                actualMessageLength = (int)trafficInfo.MessageVectorArray[(int)MsgVectorIndex.MessageLength][messageIndex];
-                actualMessageInfo = (uint)trafficInfo.MessageVectorArray[(int)MsgVectorIndex.Info][messageIndex];
-                actualMessageInterfaceNo = (int)trafficInfo.MessageVectorArray[(int)MsgVectorIndex.Interface][messageIndex];
-                actualMessageState = (byte)trafficInfo.MessageVectorArray[(int)MsgVectorIndex.State][messageIndex];
+                actualMessageId = (uint)trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexMessageId][messageIndex];
+                actualMessageLength = (int)trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexDataLength][messageIndex];
+                actualMessageInfo = (uint)trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexInfo][messageIndex];
+                actualMessageInterfaceNo = (int)trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexInterfaceNo][messageIndex];
+                actualMessageState = (byte)trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexState][messageIndex];
 
                 actualMessageIndex = messageIndex;
             }
@@ -362,14 +362,14 @@ namespace CALVETIX.IPEmotion.DataPool
                         DateTime local = startTime.ToLocalTime();
                         return local.AddTicks(deltaTicks);
                     }
-                case TimeZoneDisplayType.FailSafe:
+                case TimeZoneDisplayType.Source:
                     {
                         // This matches ReferenceDisplayStartTime: the start is converted to UTC
                         // and then shifted by the inverse of DisplayToUtcOffset.
                         DateTime local = startTime.ToUniversalTime() - TrafficInfo.DisplayToUtcOffset;
                         return local.AddTicks(deltaTicks);
                     }                   
-                case TimeZoneDisplayType.UTC:
+                case TimeZoneDisplayType.Utc:
                     {
                         DateTime universal = startTime.ToUniversalTime();
                         return universal.AddTicks(deltaTicks);
@@ -389,7 +389,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// <returns>der gefundene Index oder NoIndex (-1) wenn keiner vorhanden</returns>
         public int FindTimePosition(double time)
         {
-            NumericVector timeVector = trafficInfo.MessageVectorArray[(int)MsgVectorIndex.Time];
+            NumericVector timeVector = trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexTime];
             
             double internalTime;
             // Choose if delta time zone space or absolute time zone space is handled in the search
@@ -456,7 +456,7 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             // Reads the data vector directly without the message cache. byteIndex must be 0 to 7,
             // or the array index goes out of range.
-            return (byte)trafficInfo.MessageVectorArray[(int)MsgVectorIndex.Data0 + byteIndex][messageIndex];
+            return (byte)trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexData0 + byteIndex][messageIndex];
         }
 
         public byte[] GetMessageBytes(int messageIndex)
@@ -482,7 +482,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
         public CALVETIX.Shared.Types.DataType GetDataType()
         {
-            return Shared.Types.DataType.CanMessage;
+            return Shared.Types.DataType.CAN_TRAFFIC;
         }
 
         public CALVETIX.Shared.Types.DataType GetDataType(int messageIndex)
@@ -599,7 +599,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 return false;
             }
 
-            return !trafficInfo.MessageVectorArray[(int)MsgVectorIndex.Data0 + byteIndex].IsNoValue(messageIndex);
+            return !trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexData0 + byteIndex].IsNoValue(messageIndex);
         }
 
         public bool IsStatisticFrame(int messageIndex)

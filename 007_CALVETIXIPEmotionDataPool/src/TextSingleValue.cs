@@ -92,7 +92,7 @@ namespace CALVETIX.IPEmotion.DataPool
     {
       get
       {
-        return DataType.String; 
+        return DataType.TEXT; 
       }
     }
 

@@ -31,7 +31,7 @@ namespace CALVETIX.IPEmotion.DataPool
             // da aus einem veränderbaren Store heraus wieder ein unveränderbarer gebildet
             // werden kann, um beispielsweise ein Mapping zum Disk herzustellen.
             valueStore = new ListBlockValueStore();
-            dataFormatType = DataType.Text16Le;
+            dataFormatType = DataType.TEXT;
         }
 
 
@@ -42,7 +42,7 @@ namespace CALVETIX.IPEmotion.DataPool
         public TextVector(int Count)
         {
             valueStore = new ArrayBlockValueStore(Count);
-            dataFormatType = DataType.Text16Le;
+            dataFormatType = DataType.TEXT;
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace CALVETIX.IPEmotion.DataPool
         public TextVector(int Count, System.IO.Stream DataStream, ushort elementSize, long offsetFirstElement, long offsetDeltaNextElement)
         {
             valueStore = new StreamBlockValueStore(Count, elementSize, offsetFirstElement, offsetDeltaNextElement, DataStream);
-            dataFormatType = DataType.ByteArray;
+            dataFormatType = DataType.TEXT_FIXED;
         }
 
         /// <summary>
@@ -317,7 +317,7 @@ namespace CALVETIX.IPEmotion.DataPool
             // string.
             switch (scriptLanguage)
             {
-                case ScriptLanguage.CSharpScript:
+                case ScriptLanguage.VBScript:
                     if (DataGroup != null)
                     {
                         string hierarchyString = DataGroup.HierarchieToScriptCode();

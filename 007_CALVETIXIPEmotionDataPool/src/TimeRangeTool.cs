@@ -1,5 +1,4 @@
 using System;
-using CALVETIX.IPEmotion.Model.CS.Util;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Types;
 
@@ -205,7 +204,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
             if (!strictSmoothTransition)
             {
-                if (autoSplit) { IpeTrace.Trace(IpeTrace.Severity.Debug, IpeTrace.Filter.plugin, "DataPool:TimeRangeTool", "InsertionIndex -> {0}: Autosplit active but chosen epsilon was too small.", result); }
+                if (autoSplit) { IpeTrace.Trace(IpeTrace.Severity.Debug, IpeTrace.Filter.Base, "DataPool:TimeRangeTool", "InsertionIndex -> {0}: Autosplit active but chosen epsilon was too small.", result); }
             }
 
             return result;

@@ -27,7 +27,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// <summary>
         /// Converts an absolute time/date into an internal time of DataPool.
         /// </summary>
-        public static long DateTimeToInternalTime(DateTime dateTime)
+        public static long DateTimeToInternalTime(this DateTime dateTime)
         {
             // Local and unspecified kinds are turned into UTC first, so the result does not depend
             // on the caller's time zone.

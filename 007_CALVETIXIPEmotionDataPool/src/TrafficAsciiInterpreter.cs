@@ -125,36 +125,36 @@ namespace CALVETIX.IPEmotion.DataPool
                     switch (lineValues[1].ToLowerInvariant())
                     {
                         case "fr":
-                            interpreterObjectMap.TryGetValue(DataType.FlexRay2Traffic, out interpreterObject);
+                            interpreterObjectMap.TryGetValue(DataType.FlexrayTrafficDataRingbuffer, out interpreterObject);
                             if (interpreterObject == null)
                             {
-                                interpreterObjectMap.TryGetValue(DataType.FlexRayTraffic, out interpreterObject);
+                                interpreterObjectMap.TryGetValue(DataType.FLEXRAY_TRAFFIC, out interpreterObject);
                             }
 
                             break;
                         case "canfd":
-                            interpreterObjectMap.TryGetValue(DataType.CanFd2Traffic, out interpreterObject);
+                            interpreterObjectMap.TryGetValue(DataType.CanFdExt, out interpreterObject);
                             if (interpreterObject == null)
                             {
-                                interpreterObjectMap.TryGetValue(DataType.CanFdTraffic, out interpreterObject);
+                                interpreterObjectMap.TryGetValue(DataType.CAN_FD_TRAFFIC, out interpreterObject);
                             }
 
                             break;
                         default:
                             // Plain CAN lines prefer a CAN output but fall back to a CAN FD
                             // output, which can also store classic frames.
-                            interpreterObjectMap.TryGetValue(DataType.Can2Traffic, out interpreterObject);
+                            interpreterObjectMap.TryGetValue(DataType.CanExt, out interpreterObject);
                             if (interpreterObject == null)
                             {
-                                interpreterObjectMap.TryGetValue(DataType.CanTraffic, out interpreterObject);
+                                interpreterObjectMap.TryGetValue(DataType.CAN_TRAFFIC, out interpreterObject);
                             }
                             if (interpreterObject == null)
                             {
-                                interpreterObjectMap.TryGetValue(DataType.CanFd2Traffic, out interpreterObject);
+                                interpreterObjectMap.TryGetValue(DataType.CanFdExt, out interpreterObject);
                             }
                             if (interpreterObject == null)
                             {
-                                interpreterObjectMap.TryGetValue(DataType.CanFdTraffic, out interpreterObject);
+                                interpreterObjectMap.TryGetValue(DataType.CAN_FD_TRAFFIC, out interpreterObject);
                             }
 
                             break;
@@ -183,7 +183,7 @@ namespace CALVETIX.IPEmotion.DataPool
                     interpreterObject.LastValidTime = timeNow;
 
                     var dataType = interpreterObject.DataType;
-                    if ((dataType == DataType.CanTraffic) || (dataType == DataType.Can2Traffic))
+                    if ((dataType == DataType.CAN_TRAFFIC) || (dataType == DataType.CanExt))
                     {
                         // A standard CAN channel cannot hold FD frames, so these lines are counted
                         // as removed instead of being written.
@@ -202,7 +202,7 @@ namespace CALVETIX.IPEmotion.DataPool
                     var remoteFrame = false;
                     var isCanFdMessage = true;
                     var traffic = GetNextTrafficElement(lineValues, ref index);
-                    if ((dataType == DataType.FlexRayTraffic) || (dataType == DataType.FlexRay2Traffic))
+                    if ((dataType == DataType.FLEXRAY_TRAFFIC) || (dataType == DataType.FlexrayTrafficDataRingbuffer))
                     {
                         if (!traffic.ToLowerInvariant().Equals("fr"))
                         {
@@ -227,7 +227,7 @@ namespace CALVETIX.IPEmotion.DataPool
                     else
                     {
                         isCanFdMessage = false;
-                        if ((dataType == DataType.CanFdTraffic) || (dataType == DataType.CanFd2Traffic))
+                        if ((dataType == DataType.CAN_FD_TRAFFIC) || (dataType == DataType.CanFdExt))
                         {
                             // A classic frame written to a CAN FD output is tagged as type 2 in
                             // its first byte, unless message-type output replaces that byte later.
@@ -380,7 +380,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
                 index += 2;
             }
-            else if ((dataType == DataType.FlexRayTraffic) || (dataType == DataType.FlexRay2Traffic))
+            else if ((dataType == DataType.FLEXRAY_TRAFFIC) || (dataType == DataType.FlexrayTrafficDataRingbuffer))
             {
                 // Skips four FlexRay columns to reach the hexadecimal checksum. The column
                 // positions are fixed, so the layout must match exactly.
@@ -727,7 +727,7 @@ namespace CALVETIX.IPEmotion.DataPool
             ushort maxDataLength, int index, bool isCanFdMessage)
         {
             byte dlc;
-            if ((dataType == DataType.FlexRayTraffic) || (dataType == DataType.FlexRay2Traffic))
+            if ((dataType == DataType.FLEXRAY_TRAFFIC) || (dataType == DataType.FlexrayTrafficDataRingbuffer))
             {
                 if (!byte.TryParse(lineValues[index], System.Globalization.NumberStyles.AllowHexSpecifier, null,
                     out var receiverPattern))
@@ -833,13 +833,13 @@ namespace CALVETIX.IPEmotion.DataPool
 
                 switch (dataType)
                 {
-                    case DataType.Can2Traffic:
-                    case DataType.CanFd2Traffic:
+                    case DataType.CanExt:
+                    case DataType.CanFdExt:
                         // For the "2" types the channel sits just before the four ID bytes at the
                         // end of the buffer, or at byte 261 for FlexRay.
                         messageData[messageData.Length - 5] = (byte)(interfaceIdSource - 1);
                         break;
-                    case DataType.FlexRay2Traffic:
+                    case DataType.FlexrayTrafficDataRingbuffer:
                         messageData[261] = (byte)(interfaceIdSource - 1);
                         break;
                 }

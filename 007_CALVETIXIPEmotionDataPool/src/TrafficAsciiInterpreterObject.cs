@@ -25,7 +25,7 @@ namespace CALVETIX.IPEmotion.DataPool
             // Bit 0x02 is always set; time types also add 0x40 through TypeMask, which stays 0 for
             // all other types.
             FixedType = 0x02;
-            if((dataType == CALVETIX.Shared.Types.DataType.Time_US) || (dataType == CALVETIX.Shared.Types.DataType.Time_MS))
+            if((dataType == CALVETIX.Shared.Types.DataType.CAN_FD_TRAFFIC) || (dataType == CALVETIX.Shared.Types.DataType.CanFdExt))
             {
                 TypeMask = 0x40;
             }
@@ -42,16 +42,16 @@ namespace CALVETIX.IPEmotion.DataPool
             MaxDataLength = 0x08;
             switch(dataType)
             {
-                case CALVETIX.Shared.Types.DataType.Time_US:
-                case CALVETIX.Shared.Types.DataType.Time_MS:
+                case CALVETIX.Shared.Types.DataType.CAN_FD_TRAFFIC:
+                case CALVETIX.Shared.Types.DataType.CanFdExt:
                     MaxDataLength = 64;
                     break;
-                case CALVETIX.Shared.Types.DataType.ASAM_CAN:
-                case CALVETIX.Shared.Types.DataType.ASAM_LIN:
+                case CALVETIX.Shared.Types.DataType.FLEXRAY_TRAFFIC:
+                case CALVETIX.Shared.Types.DataType.FlexrayTrafficDataRingbuffer:
                     MaxDataLength = 272;
                     break;
-                case CALVETIX.Shared.Types.DataType.UART:
-                case CALVETIX.Shared.Types.DataType.SPI:
+                case CALVETIX.Shared.Types.DataType.CAN_TRAFFIC:
+                case CALVETIX.Shared.Types.DataType.CanExt:
                     break;
                 default:
                     break;
@@ -115,7 +115,7 @@ namespace CALVETIX.IPEmotion.DataPool
             }
             catch (Exception e)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.plugin,
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base,
                                                         "TrafficAsciiInterpreter",
                                                         "Could not delete {0} | Exception: {1}",
                                                         targetFilename, e.Message);

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using CALVETIX.Shared;
-using CALVETIX.Data;
 
 namespace CALVETIX.IPEmotion.DataPool
 {

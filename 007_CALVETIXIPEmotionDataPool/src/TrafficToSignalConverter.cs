@@ -6,7 +6,6 @@ using System.Text;
 using CALVETIX.IPEmotion.DataPool.Properties;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Types;
-using CALVETIX.Shared.FileAccess;
 using CALVETIX.IPEmotion.Acquisition.Base;
 using CALVETIX.Acquisition.Model;
 
@@ -99,7 +98,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
             try
             {
-                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Production, "DATA_POOL", "TrafficToSignalConverter::Convert() Start");
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Release, "DATA_POOL", "TrafficToSignalConverter::Convert() Start");
                 // State from an earlier run is reset so Convert can be called again.
                 // trafficImports is not cleared here, so a second call appends after the old
                 // entries.
@@ -121,8 +120,8 @@ namespace CALVETIX.IPEmotion.DataPool
                     {
                         switch (trafficMapping.TrafficType)
                         {
-                            case TrafficType.CAN:
-                            case TrafficType.LIN:
+                            case TrafficType.Can:
+                            case TrafficType.Lin:
                                 CanDbImport canDbImport = new CanDbImport();
                                 if (trafficMapping.UseSignalFilter)
                                 {
@@ -151,7 +150,7 @@ namespace CALVETIX.IPEmotion.DataPool
                                 }
                                 break;
 
-                            case TrafficType.FLEXRAY:
+                            case TrafficType.FlexRay:
                                 FlexRayImporter flexRayImporter = new FlexRayImporter();
                                 if (trafficMapping.UseSignalFilter)
                                 {
@@ -283,7 +282,7 @@ namespace CALVETIX.IPEmotion.DataPool
                     OnStateChanged(string.Empty, progress);
                 }
 
-                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Production, "DATA_POOL", "TrafficToSignalConverter::Convert() Ende");
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Release, "DATA_POOL", "TrafficToSignalConverter::Convert() Ende");
             }
             catch (ApplicationException ex)
             {
@@ -294,7 +293,7 @@ namespace CALVETIX.IPEmotion.DataPool
             }
             catch(Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Production, "DATA_POOL", "TrafficToSignalConverter::Convert() ExceptionHandler: {0}", ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, "DATA_POOL", "TrafficToSignalConverter::Convert() ExceptionHandler: {0}", ex.ToString());
                 DeleteInsertedSignals(targetDataGroup, insertedSignals);
                 // Any other exception is traced, rolled back and wrapped, so callers only ever see
                 // ApplicationException.
@@ -429,9 +428,9 @@ namespace CALVETIX.IPEmotion.DataPool
                     // CAN mappings and vice versa. InterfaceIndex < 0 means the mapping accepts
                     // any interface.
                     if ((trafficMapping.InterfaceIndex < 0 || trafficMapping.InterfaceIndex == interfaceNo) &&
-                        trafficMapping.TrafficType != TrafficType.FLEXRAY &&
-                        !(isLinFrame && trafficMapping.TrafficType == TrafficType.CAN) &&
-                        !(!isLinFrame && trafficMapping.TrafficType == TrafficType.LIN) &&
+                        trafficMapping.TrafficType != TrafficType.FlexRay &&
+                        !(isLinFrame && trafficMapping.TrafficType == TrafficType.Can) &&
+                        !(!isLinFrame && trafficMapping.TrafficType == TrafficType.Lin) &&
                         canDbMessageMap.TryGetValue(messageId,
                         out canDbMessage))
                     {
@@ -452,7 +451,7 @@ namespace CALVETIX.IPEmotion.DataPool
                     if (trafficMapping.InterfaceIndex < 0 || trafficMapping.InterfaceIndex == interfaceNo)
                     {
                         FlexRayFrameMap frMessageObject;
-                        if (trafficMapping.TrafficType == TrafficType.FLEXRAY && 
+                        if (trafficMapping.TrafficType == TrafficType.FlexRay && 
                         frMessageMap.TryGetValue(messageId, out frMessageObject))
                         {
                             // A FlexRay frame layout depends on the cycle number, so the frame is
@@ -653,13 +652,13 @@ namespace CALVETIX.IPEmotion.DataPool
                     Signal signal =
                         targetDataGroup.AddSignal(signalName,
                                                   signalInfo.Count, // length
-                                                  DataType.T_BINARY, // x datatype
+                                                  DataType.INT64, // x datatype
                                                   signalInfo.FileNameTime, // x stream
                                                   (ushort)
-                                                  DataType.T_BINARY.GetDataSize(),
+                                                  DataType.INT64.GetDataSize(),
                                                   // x element size
                                                   0, // x offset
-                                                  DataType.T_BINARY.GetDataSize(),
+                                                  DataType.INT64.GetDataSize(),
                                                   // x stride
                                                   0, // x order
                                                   0, // x byte order
@@ -849,10 +848,10 @@ namespace CALVETIX.IPEmotion.DataPool
                 // ".ldf" is offered only for LIN, ".dbc" is not offered for FlexRay, and ".arxml"
                 // and plain "*.xml" are not offered for LIN. The first entry is built from the
                 // combined pattern of all allowed entries, without duplicates.
-                if ((type == TrafficType.LIN || !trafficFilter.Value.Contains(".ldf")) &&
-                    (type != TrafficType.FLEXRAY || !trafficFilter.Value.Contains(".dbc")) &&
-                    (type != TrafficType.LIN || !trafficFilter.Value.Contains(".arxml")) &&
-                    (type != TrafficType.LIN || !trafficFilter.Value.Equals("*.xml")))
+                if ((type == TrafficType.Lin || !trafficFilter.Value.Contains(".ldf")) &&
+                    (type != TrafficType.FlexRay || !trafficFilter.Value.Contains(".dbc")) &&
+                    (type != TrafficType.Lin || !trafficFilter.Value.Contains(".arxml")) &&
+                    (type != TrafficType.Lin || !trafficFilter.Value.Equals("*.xml")))
                 {
                         filter += String.Format("{0} ({1})|{1}", trafficFilter.Key, trafficFilter.Value);
                         filter += "|";
@@ -898,7 +897,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 }
                 catch (Exception ex)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Production, "DATA_POOL", "TrafficToSignalConverter::DeleteInsertedSignals() Exception beim Entfernen hinzugefügter Signale: {0}.", ex.ToString());
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, "DATA_POOL", "TrafficToSignalConverter::DeleteInsertedSignals() Exception beim Entfernen hinzugefügter Signale: {0}.", ex.ToString());
                 }
             }
         }

@@ -6,6 +6,7 @@ using System.Text;
 namespace CALVETIX.IPEmotion.DataPool
 {
     using CALVETIX.Shared.Types;
+    using CALVETIX.Shared.Base;
 using System.Collections;
     using System.Globalization;
 
@@ -155,7 +156,7 @@ using System.Collections;
             return ret;
         }
 
-        protected DataType dataFormatType = DataType.UNKNOWN_UNKNOWN; // default type; should be set explicitly
+        protected DataType dataFormatType = DataType.UNDEFINED; // default type; should be set explicitly
     }
 
     public class BlockVector : Vector, IBlockVector, System.Collections.IList
@@ -211,13 +212,13 @@ using System.Collections;
         public BlockVector()
         {
             valueStore = new ListBlockValueStore();
-			dataFormatType = DataType.UNKNOWN_BLOCK;
+			dataFormatType = DataType.BLOCK;
         }
 
         public BlockVector(int Count)
         {
             valueStore = new ArrayBlockValueStore(Count);
-			dataFormatType = DataType.UNKNOWN_BLOCK;
+			dataFormatType = DataType.BLOCK;
         }
 
         // convenience call for factory which is created from file reading
@@ -225,7 +226,7 @@ using System.Collections;
             long offsetFirstElement, long offsetDeltaNextElement)
         {
             valueStore = new StreamBlockValueStore(Count, elementSize, offsetFirstElement, offsetDeltaNextElement, DataStream);
-			dataFormatType = DataType.UNKNOWN_BLOCK;
+			dataFormatType = DataType.BLOCK;
         }
 
         // convenience call for factory which is created from file reading
@@ -326,27 +327,27 @@ using System.Collections;
 			// Bit 0x40 of the first byte picks the layout for imported CAN: when it is clear the
 			// value is formatted as classic CAN, when it is set the CAN FD branch below is used.
 			// Measured CAN always takes the classic path whatever the bit says.
-			if (dataFormatType == DataType.UNKNOWN_CAN_MEASURED || ((type & 0x40) == 0 && dataFormatType == DataType.UNKNOWN_CAN_IMPORTED))
+			if (dataFormatType == DataType.CAN_TRAFFIC || ((type & 0x40) == 0 && dataFormatType == DataType.CAN_FD_TRAFFIC))
 			{
 				return HandleCanTraffic(type, data);
 			}
-			else if(dataFormatType == DataType.UNKNOWN_CAN_IMPORTED)
+			else if(dataFormatType == DataType.CAN_FD_TRAFFIC)
             {
                 return HandleCanTraffic(type, data, true);
             }
-            else if (dataFormatType == DataType.UNKNOWN_FLEXRAY)
+            else if (dataFormatType == DataType.FLEXRAY_TRAFFIC)
             {
                 return HandleFlexrayTraffic(type, data, sb);
 			}
-			else if (dataFormatType == DataType.UNKNOWN_CAN_MEASURED_IO || ((type & 0x40) == 0 && dataFormatType == DataType.UNKNOWN_CAN_IMPORTED_IO))
+			else if (dataFormatType == DataType.CanExt || ((type & 0x40) == 0 && dataFormatType == DataType.CanFdExt))
 			{
 				return HandleCanTrafficWithInterface(type, data);
 			}
-			else if (dataFormatType == DataType.UNKNOWN_CAN_IMPORTED_IO)
+			else if (dataFormatType == DataType.CanFdExt)
 			{
 				return HandleCanTrafficWithInterface(type, data, true);
 			}
-            else if (dataFormatType == DataType.UNKNOWN_FLEXRAY_IO)
+            else if (dataFormatType == DataType.FlexrayTrafficDataRingbuffer)
             {
                 return HandleFlexrayTrafficWithInterface(type, data);
             }
@@ -987,7 +988,7 @@ using System.Collections;
         public override string HierarchieToScriptCode()
         {
             string ret;
-            if (CALVETIX.Shared.ScriptRecorder.Language == Shared.ScriptLanguage.VBSCRIPT && this.DataGroup != null)
+            if (CALVETIX.Shared.ScriptRecorder.Language == Shared.ScriptLanguage.VBScript && this.DataGroup != null)
             {
                 ret = this.DataGroup.HierarchieToScriptCode();
                 if (string.IsNullOrEmpty(ret))

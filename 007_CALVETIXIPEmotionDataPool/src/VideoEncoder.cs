@@ -71,7 +71,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 // The container format is guessed from the file name extension; audio is switched
                 // off and the video codec forced from VideoInfos.
                 outputFormat = AvOutputFormat.GuessOutputFormat(string.Empty, this.videoChannelInfo.Filename, string.Empty);
-                outputFormat.AudioCodec = MotionCodecId.CodecIdNone;
+                outputFormat.AudioCodec = MotionCodecId.NONE;
                 outputFormat.VideoCodec = this.videoChannelInfo.VideoInfos.CodecId;
 
                 formatContext.OutputFormat = outputFormat;

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Drawing;
 using CALVETIX.IPEmotion.DataPool.Properties;
 using CALVETIX.Shared.Types;
@@ -72,12 +73,12 @@ namespace CALVETIX.IPEmotion.DataPool
                 // Raw video uses Bgr24; MPEG-4 and all other codecs use Yuv420.
                 switch (CodecId)
                 {
-                    case MotionCodecId.CodecIdMpeg4:
-                        return MotionPixelFormat.Yuv420;
-                    case MotionCodecId.CodecIdRawvideo:
-                        return MotionPixelFormat.Bgr24;
+                    case MotionCodecId.MPEG4:
+                        return MotionPixelFormat.YUV420P;
+                    case MotionCodecId.RAWVIDEO:
+                        return MotionPixelFormat.BGR24;
                     default:
-                        return MotionPixelFormat.Yuv420;
+                        return MotionPixelFormat.YUV420P;
                 }
             }
         }
@@ -91,10 +92,10 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 switch (CodecId)
                 {
-                    case MotionCodecId.CodecIdMpeg4:
+                    case MotionCodecId.MPEG4:
                         // 0 leaves the bitrate to the codec; raw video gets 4 Mbit/s.
                         return 0;
-                    case MotionCodecId.CodecIdRawvideo:
+                    case MotionCodecId.RAWVIDEO:
                         return 4000000;
                     default:
                         return 0;
@@ -227,8 +228,6 @@ namespace CALVETIX.IPEmotion.DataPool
                 if (string.IsNullOrEmpty(extension))
                     return false;
 
-                // Path is not brought in by this file's usings, so it must come from System.IO
-                // through another import.
                 if (!Path.HasExtension(extension))
                     return false;
 

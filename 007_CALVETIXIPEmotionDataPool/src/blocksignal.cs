@@ -30,7 +30,7 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 Y = new TextVector(count);
             }
-            else if(dataFormatTypeY == DataType.Picture)
+            else if(dataFormatTypeY == DataType.PICTURE)
             {
                 Y = new PictureVector(count);
             }
@@ -51,7 +51,7 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 Y = new TextVector(count);
             }
-            else if (dataFormatTypeY == DataType.Picture)
+            else if (dataFormatTypeY == DataType.PICTURE)
             {
                 Y = new PictureVector(count);
             }
@@ -71,7 +71,7 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 Y = new TextVector(count);
             }
-            else if (dataFormatTypeY == DataType.Picture)
+            else if (dataFormatTypeY == DataType.PICTURE)
             {
                 Y = new PictureVector(count);
             }
@@ -123,7 +123,7 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 Y = new TextVector(count, dataStreamY,  elementSizeY, offsetFirstElementY, offsetDeltaNextElementY);
             }
-            else if (dataFormatTypeY == DataType.Picture)
+            else if (dataFormatTypeY == DataType.PICTURE)
             {
                 Y = new PictureVector(count, dataStreamY, elementSizeY, offsetFirstElementY, offsetDeltaNextElementY);
             }
@@ -144,7 +144,7 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 Y = new TextVector(dataFormatTypeY, valueStoreY);
             }
-            else if (dataFormatTypeY == DataType.Picture)
+            else if (dataFormatTypeY == DataType.PICTURE)
             {
                 Y = new PictureVector(valueStoreY);
             }
@@ -165,7 +165,7 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 Y = new TextVector(dataFormatTypeY, valueStoreY);
             }
-            else if (dataFormatTypeY == DataType.Picture)
+            else if (dataFormatTypeY == DataType.PICTURE)
             {
                 Y = new PictureVector(valueStoreY);
             }

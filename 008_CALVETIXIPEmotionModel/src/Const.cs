@@ -41,6 +41,13 @@ namespace CALVETIX.IPEmotion.Model
     public const string IpeconfCompatibleDocumentXmlElementName = "CALVETIX-Configuration-File";
 
     /// <summary>
+    /// Attribute with the model version of a MAL node file, and the file version such files are
+    /// written with.
+    /// </summary>
+    public const string XmlAttrVersionModel = "versionModel";
+    public const int DocFormatVersionidInit = 393728;
+
+    /// <summary>
     /// Private constructor together with abstract prevents instances; only the constants are meant
     /// to be used.
     /// </summary>

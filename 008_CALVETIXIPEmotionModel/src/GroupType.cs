@@ -243,6 +243,9 @@ namespace CALVETIX.IPEmotion.Model
         /// <summary>
         /// lan connection
         /// </summary>
-        LanConnection
+        LanConnection,
+        SENSORS,
+        MEASUREMENTAREAS,
+        SequenceControlStepReferenceValue,
     }
 }

@@ -106,5 +106,26 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
         MalProjectSettings = 0x0060,
         MalProjectParameter = 0x0061,
+
+        // Template classes named by the acquisition model (bus systems, plug-in groups).
+        MAL_SETUP = 0x0070,
+        MAL_SETUP_LIST = 0x0071,
+        SIG_CHARACTERISTIC = 0x0072,
+        DAQ_MONITOR = 0x0073,
+        DEVICE_EXT_MONITOR = 0x0074,
+        FLX_CCP = 0x0075,
+        FIBEX_EXT_DAQ = 0x0076,
+        OSEKNM_MONITORING = 0x0077,
+        OSEKNM_SIGNAL = 0x0078,
+        MAL_SUBSYSTEM = 0x0079,
+        STARTABLE_CAN = 0x007A,
+        STARTABLE_CAN_FD = 0x007B,
+        CONNECTION_ETHERNET = 0x007C,
+        Sensor = 0x007D,
+        MeasurementArea = 0x007E,
+        PlugInHost = 0x007F,
+        MalNodeList = 0x0080,
+        Mcd7_MeasuredSignal = 0x0081,
+        MalProtocolNetxray = 0x0082,
     }
 }

@@ -792,8 +792,8 @@ namespace CALVETIX.IPEmotion.DataIO
                 {
                     // One trace entry and one user-visible log message are written for each export
                     // whose channels were cut.
-                    IpeTrace.Trace(IpeTrace.Severity.WARNING, IpeTrace.Filter.INFO, "DataIo", "Die Kanalanzahl des Exports wurde aufgrund der aktuellen Lizenz reduziert.");
-                    LogMessageHandler.AddMessage(DateTime.Now, MessageType.WARNING, Properties.Resources.EXPORT_CHANNEL_RESTRICTION, Properties.Resources.EXPORT + " " + exporter.ExportTypeName);
+                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "DataIo", "Die Kanalanzahl des Exports wurde aufgrund der aktuellen Lizenz reduziert.");
+                    LogMessageHandler.AddMessage(DateTime.Now, MessageType.Warning, Properties.Resources.EXPORT_CHANNEL_RESTRICTION, Properties.Resources.EXPORT + " " + exporter.ExportTypeName);
                 }
             }
         }

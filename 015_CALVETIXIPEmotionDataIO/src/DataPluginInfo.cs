@@ -168,22 +168,22 @@ namespace CALVETIX.IPEmotion.DataIO
                             }
                             else
                             {
-                                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.windowsMain, "FormOptions", "DataPluginInfo::ReadOptionsDeclaration(): Formatfehler: XmlKnoten {0} nicht in Datei {1} gefunden.", TAG_OPTION_ARRAY, optionDeclarationsFile);
+                                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "FormOptions", "DataPluginInfo::ReadOptionsDeclaration(): Formatfehler: XmlKnoten {0} nicht in Datei {1} gefunden.", TAG_OPTION_ARRAY, optionDeclarationsFile);
                             }
                         }
                         else
                         {
-                            IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.windowsMain, "FormOptions", "DataPluginInfo::ReadOptionsDeclaration(): Formatfehler: XmlKnoten {0} nicht in Datei {1} gefunden.", optionToken, optionDeclarationsFile);
+                            IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "FormOptions", "DataPluginInfo::ReadOptionsDeclaration(): Formatfehler: XmlKnoten {0} nicht in Datei {1} gefunden.", optionToken, optionDeclarationsFile);
                         }
                     }
                     catch (Exception e)
                     {
-                        IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.windowsMain, "FormOptions", "DataPluginInfo::ReadOptionsDeclaration(): Formatfehler: Exception beim Einlesen der Datei {0}: {1}", optionDeclarationsFile, e.ToString());
+                        IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "FormOptions", "DataPluginInfo::ReadOptionsDeclaration(): Formatfehler: Exception beim Einlesen der Datei {0}: {1}", optionDeclarationsFile, e.ToString());
                     }
                 }
                 else
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.windowsMain, "FormOptions", "DataPluginInfo::ReadOptionsDeclaration(): Die Datei {0} existiert nicht.", this.optionDeclarationsFile);
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "FormOptions", "DataPluginInfo::ReadOptionsDeclaration(): Die Datei {0} existiert nicht.", this.optionDeclarationsFile);
                 }
             }
         }
@@ -217,7 +217,7 @@ namespace CALVETIX.IPEmotion.DataIO
                 }
                 catch (Exception e)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.windowsMain, "DATAPLUGININFO", "DataPluginInfo::ReadOptionsSettings(): Formatfehler: Exception beim Laden des Profils {2} der Datei {0}: {1}", optionSettingsFile, e.ToString(), profile);
+                    IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "DATAPLUGININFO", "DataPluginInfo::ReadOptionsSettings(): Formatfehler: Exception beim Laden des Profils {2} der Datei {0}: {1}", optionSettingsFile, e.ToString(), profile);
                 }
             }
 
@@ -297,7 +297,7 @@ namespace CALVETIX.IPEmotion.DataIO
             }
             catch (Exception e)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.windowsMain, "DATAPLUGININFO", "DataPluginInfo::DeleteOptions(): Formatfehler: Exception beim Löschen des Profils {2} der Datei {0}: {1}", optionSettingsFile, e.ToString(), profile);
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "DATAPLUGININFO", "DataPluginInfo::DeleteOptions(): Formatfehler: Exception beim Löschen des Profils {2} der Datei {0}: {1}", optionSettingsFile, e.ToString(), profile);
             }
         }
 
@@ -388,7 +388,7 @@ namespace CALVETIX.IPEmotion.DataIO
             }
             catch (Exception e)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.windowsMain, "DATAPLUGININFO", "DataPluginInfo::SaveOptionsSettings(): Formatfehler: Exception beim Einlesen der Datei {0}: {1}", optionSettingsFile, e.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "DATAPLUGININFO", "DataPluginInfo::SaveOptionsSettings(): Formatfehler: Exception beim Einlesen der Datei {0}: {1}", optionSettingsFile, e.ToString());
             }
         }
 
@@ -424,7 +424,7 @@ namespace CALVETIX.IPEmotion.DataIO
             }
             catch (Exception e)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.windowsMain, "DATAPLUGININFO", "DataPluginInfo::SaveSpecialOptions(): Formatfehler: Exception beim Einlesen der Datei {0}: {1}", optionSettingsFile, e.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "DATAPLUGININFO", "DataPluginInfo::SaveSpecialOptions(): Formatfehler: Exception beim Einlesen der Datei {0}: {1}", optionSettingsFile, e.ToString());
             }
         }
 
@@ -450,7 +450,7 @@ namespace CALVETIX.IPEmotion.DataIO
                 }
                 catch (Exception e)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.windowsMain, "DATAPLUGININFO", "DataPluginInfo::ReadSpecialOptions(): Formatfehler: Exception beim Laden des Profils {2} der Datei {0}: {1}", optionSettingsFile, e.ToString(), profile);
+                    IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "DATAPLUGININFO", "DataPluginInfo::ReadSpecialOptions(): Formatfehler: Exception beim Laden des Profils {2} der Datei {0}: {1}", optionSettingsFile, e.ToString(), profile);
                 }
             }
             return new Dictionary<string, string>();
@@ -483,7 +483,7 @@ namespace CALVETIX.IPEmotion.DataIO
                 }
                 catch (Exception e)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.windowsMain, "DATAPLUGININFO", "DataPluginInfo::DeleteSpecialOption(): Formatfehler: Exception beim Laden des Profils {2} der Datei {0}: {1}", optionSettingsFile, e.ToString(), profile);
+                    IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "DATAPLUGININFO", "DataPluginInfo::DeleteSpecialOption(): Formatfehler: Exception beim Laden des Profils {2} der Datei {0}: {1}", optionSettingsFile, e.ToString(), profile);
                 }
             }
         }

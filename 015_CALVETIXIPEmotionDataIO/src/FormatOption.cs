@@ -291,7 +291,7 @@ namespace CALVETIX.IPEmotion.DataIO
                         }
                         catch (ArgumentException e)
                         {
-                            IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.windowsMain, "DataPluginInfo", "FormatOption::ParseValue(): Exception beim Parsen {0}", e.ToString());
+                            IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Base, "DataPluginInfo", "FormatOption::ParseValue(): Exception beim Parsen {0}", e.ToString());
                         }
                     }
                     break;

@@ -8,6 +8,7 @@ namespace CALVETIX.Shared.Types {
         TimeSync,
         AngularSync,
         Polling = 254,
-        NotAssigned = 255
+        NotAssigned = 255,
+        STIM = 2
     }
 }

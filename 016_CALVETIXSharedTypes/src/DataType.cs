@@ -73,5 +73,9 @@ namespace CALVETIX.Shared.Types {
         CanFdExt = 300,
         CanXMessages = 301,
         CanFDXMessages = 302,
+        /// <summary>
+        /// Raw data of a data logger, which takes data of any format.
+        /// </summary>
+        DataLogger_Raw = 303,
     }
 }

@@ -79,6 +79,53 @@ namespace CALVETIX.Shared.Types
             return dataType == DataType.FLOAT32 || dataType == DataType.FLOAT64 || dataType == DataType.FLOAT96;
         }
 
+        public static bool IsInteger(this DataType dataType)
+        {
+            return dataType.IsNumber() && !dataType.IsFloat();
+        }
+
+        /// <summary>
+        /// True for digital (on/off) signals.
+        /// </summary>
+        public static bool IsDio(this DataType dataType)
+        {
+            return dataType == DataType.BIT;
+        }
+
+        public static bool IsText(this DataType dataType)
+        {
+            return dataType == DataType.TEXT || dataType == DataType.TEXT_FIXED;
+        }
+
+        public static bool IsPicture(this DataType dataType)
+        {
+            return dataType == DataType.PICTURE;
+        }
+
+        /// <summary>
+        /// True for the bus traffic records: CAN, CAN FD, FlexRay, LIN and Ethernet in each layout.
+        /// </summary>
+        public static bool IsTraffic(this DataType dataType)
+        {
+            switch (dataType)
+            {
+                case DataType.CAN_TRAFFIC:
+                case DataType.CAN_FD_TRAFFIC:
+                case DataType.FLEXRAY_TRAFFIC:
+                case DataType.LIN_TRAFFIC:
+                case DataType.ETH_TRAFFIC:
+                case DataType.Can2:
+                case DataType.Lin2:
+                case DataType.FlexrayDynamic:
+                case DataType.FlexrayTrafficDataRingbuffer:
+                case DataType.CanExt:
+                case DataType.CanFdExt:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
         public static bool IsNumberSigned(this DataType dataType)
         {
             return dataType == DataType.INT8 || dataType == DataType.INT16 || dataType == DataType.INT32 || dataType == DataType.INT64;
@@ -195,6 +242,29 @@ namespace CALVETIX.Shared.Types
             if (number < dataType.BinaryMin() || number > dataType.BinaryMax())
                 throw new ApplicationException(Properties.Resources.WRONG_SIZE);
             return value;
+        }
+
+        /// <summary>
+        /// The no-value bytes of a channel as the number they stand for in its data type, e.g.
+        /// FF FF in U_INT16 as "65535"; empty when there are too few bytes.
+        /// </summary>
+        public static string GetNoValueString(DataType dataType, byte[] noValue)
+        {
+            if (noValue == null || noValue.Length < dataType.GetDataSize())
+                return string.Empty;
+            switch (dataType)
+            {
+                case DataType.INT8: return ((sbyte)noValue[0]).ToString(CultureInfo.InvariantCulture);
+                case DataType.INT16: return BitConverter.ToInt16(noValue, 0).ToString(CultureInfo.InvariantCulture);
+                case DataType.U_INT16: return BitConverter.ToUInt16(noValue, 0).ToString(CultureInfo.InvariantCulture);
+                case DataType.INT32: return BitConverter.ToInt32(noValue, 0).ToString(CultureInfo.InvariantCulture);
+                case DataType.U_INT32: return BitConverter.ToUInt32(noValue, 0).ToString(CultureInfo.InvariantCulture);
+                case DataType.INT64: return BitConverter.ToInt64(noValue, 0).ToString(CultureInfo.InvariantCulture);
+                case DataType.U_INT64: return BitConverter.ToUInt64(noValue, 0).ToString(CultureInfo.InvariantCulture);
+                case DataType.FLOAT32: return BitConverter.ToSingle(noValue, 0).ToString(CultureInfo.InvariantCulture);
+                case DataType.FLOAT64: return BitConverter.ToDouble(noValue, 0).ToString(CultureInfo.InvariantCulture);
+                default: return noValue[0].ToString(CultureInfo.InvariantCulture);
+            }
         }
     }
 }

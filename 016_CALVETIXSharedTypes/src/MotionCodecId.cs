@@ -7,5 +7,12 @@ namespace CALVETIX.Shared.Types {
         MJPEG,
         MPEG4,
         H264,
+        RAWVIDEO,
+    }
+
+    public static class MotionCodecIdExtension {
+        public static string GetMotionCodecIdName(this MotionCodecId codecId) {
+            return codecId.ToString();
+        }
     }
 }

@@ -51,5 +51,19 @@ namespace CALVETIX.Shared.Types {
         DltTcp = 524288,
 
         DltUdp = 1048576,
+
+        CAN_FD = 2097152,
+
+        NETXRAY = 4194304,
+
+        PROTOCOL_EMOTION_UDS = 8388608,
+
+        PROTOCOL_EMOTION_DAQ = 16777216,
+
+        PROTOCOL_FLEXRAYCCP = 33554432,
+
+        PROTOCOL_FIBEX_USING_EXT_DAQ = 67108864,
+
+        PROTOCOL_OSEKNM = 134217728,
     }
 }

@@ -34,11 +34,34 @@ namespace CALVETIX.Shared.Base.ErrorHandling
             statusList.AddStatus(statusInfo);
         }
 
-        /// <summary>Replaces the entry with the same id, or adds it.</summary>
+        /// <summary>Replaces the entry with the same id, or adds it; null clears the list.</summary>
         public void SetStatus(ObjectStatusInfo statusInfo)
         {
+            if (statusInfo == null)
+            {
+                statusList.Clear();
+                return;
+            }
             statusList.RemoveStatus(statusInfo.StatusId);
             statusList.AddStatus(statusInfo);
+        }
+
+        public bool ContainsStatus(int statusId)
+        {
+            return statusList.ContainsStatus(statusId);
+        }
+
+        /// <summary>
+        /// Replaces the entry with the same id, or adds it; false when an equal entry was already
+        /// there, so nothing changed.
+        /// </summary>
+        public bool SetOrAddStatus(ObjectStatusInfo statusInfo)
+        {
+            ObjectStatusInfo old = statusList.Find(info => info.StatusId == statusInfo.StatusId);
+            if (old != null && old.StatusType == statusInfo.StatusType && old.StateInformation == statusInfo.StateInformation)
+                return false;
+            SetStatus(statusInfo);
+            return true;
         }
 
         public bool RemoveStatus(int statusId)

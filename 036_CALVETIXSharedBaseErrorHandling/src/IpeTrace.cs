@@ -61,6 +61,12 @@ namespace CALVETIX.Shared.Base.ErrorHandling
             }
         }
 
+        /// <summary>Traces a plain message that has no category.</summary>
+        public static void Trace(Severity severity, Filter filter, string message)
+        {
+            Trace(severity, filter, string.Empty, "{0}", message);
+        }
+
         public static void Trace(Severity severity, Filter filter, string category, string format, params object[] args)
         {
             lock (sync)

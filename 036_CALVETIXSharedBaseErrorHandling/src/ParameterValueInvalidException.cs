@@ -12,5 +12,13 @@ namespace CALVETIX.Shared.Base.ErrorHandling
         public ParameterValueInvalidException(string message) : base(message)
         {
         }
+
+        /// <summary>The value is invalid from the given character position on.</summary>
+        public ParameterValueInvalidException(string message, int position) : base(message)
+        {
+            Position = position;
+        }
+
+        public int Position { get; private set; }
     }
 }

@@ -1,12 +1,11 @@
 using System;
-using CALVETIX.ZalteTra.DataPool.Properties;
-using CALVETIX.ZalteTra.Model;
+using CALVETIX.IPEmotion.DataPool.Properties;
+using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Types;
-using CALVETIX.ZalteTra.IpeTypes;
 using DataType = CALVETIX.Shared.Types.DataType;
 
-namespace CALVETIX.ZalteTra.DataPool
+namespace CALVETIX.IPEmotion.DataPool
 {
     /// <summary>
     /// Snapshot of one data object for post-processing; most values are copied in the constructor
@@ -39,7 +38,7 @@ namespace CALVETIX.ZalteTra.DataPool
         public DataType DataType { get; private set; }
         public string SpecialTask
         {
-            get { return specialTask == CALVETIX.Shared.Types.SpecialTask.NONE ? Resources.DEFAULT : CALVETIX.Shared.Types.SpecialTaskExtension.GetTaskName(specialTask); }
+            get { return specialTask == CALVETIX.Shared.Types.SpecialTask.Nothing ? Resources.DEFAULT : CALVETIX.Shared.Types.SpecialTaskExtension.GetTaskName(specialTask); }
         }
         private readonly CALVETIX.Shared.Types.SpecialTask specialTask;
         public int OriginalCount { get; set; }
@@ -173,7 +172,7 @@ namespace CALVETIX.ZalteTra.DataPool
                 {
                     return string.Empty;
                 }
-                ValueWithUnit hertz = new ValueWithUnit(SampleRate, PhysicalDimensionTypes.FREQUENCY);
+                ValueWithUnit hertz = new ValueWithUnit(SampleRate, PhysicalDimensionTypes.Frequency);
                 return hertz.ToString();
             }
         }

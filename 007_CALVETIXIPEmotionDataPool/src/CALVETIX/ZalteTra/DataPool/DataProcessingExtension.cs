@@ -1,9 +1,9 @@
 using CALVETIX.Shared.Base;
 using System.Collections.Generic;
-using CALVETIX.ZalteTra.DataPool.Properties;
+using CALVETIX.IPEmotion.DataPool.Properties;
 using CALVETIX.Shared.Types;
 
-namespace CALVETIX.ZalteTra.DataPool
+namespace CALVETIX.IPEmotion.DataPool
 {
     public static class DataProcessingExtension
     {
@@ -19,10 +19,10 @@ namespace CALVETIX.ZalteTra.DataPool
         /// </summary>
         public static readonly List<ValueWithUnit> SampleRatesList = new List<ValueWithUnit>()
                                                                 {
-                                                                    new ValueWithUnit(1,PhysicalDimensionTypes.FREQUENCY),
-                                                                    new ValueWithUnit(10,PhysicalDimensionTypes.FREQUENCY),
-                                                                    new ValueWithUnit(100,PhysicalDimensionTypes.FREQUENCY),
-                                                                    new ValueWithUnit(1000,PhysicalDimensionTypes.FREQUENCY)
+                                                                    new ValueWithUnit(1,PhysicalDimensionTypes.Frequency),
+                                                                    new ValueWithUnit(10,PhysicalDimensionTypes.Frequency),
+                                                                    new ValueWithUnit(100,PhysicalDimensionTypes.Frequency),
+                                                                    new ValueWithUnit(1000,PhysicalDimensionTypes.Frequency)
                                                                 };
 
         #endregion
@@ -44,7 +44,7 @@ namespace CALVETIX.ZalteTra.DataPool
         }
 
 
-        public static bool IsStorageRateValid(double storageRate)
+        public static bool IsStorageRateValid(this double storageRate)
         {
             // NaN is rejected explicitly; the comparison below already gives false for NaN, so
             // this check only makes that case plain.

@@ -3,25 +3,22 @@
 using System;
 using System.Collections.Generic;
 
-using CALVETIX.ZalteTra.DataPool;
-using CALVETIX.ZalteTra.Model;
-using Ipe = CALVETIX.ZalteTra.Base;
+using CALVETIX.IPEmotion.DataPool;
+using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Types;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Base.ErrorHandling;
-using CALVETIX.Shared.Types.Database;
 using CALVETIX.Shared.SensorDatabase;
-using CALVETIX.ZalteTra.Acquisition.MalPool;
-using CALVETIX.ZalteTra.Acquisition.MalApi;
-using CALVETIX.ZalteTra.Acquisition.MalPoolEx;
+using CALVETIX.IPEmotion.Acquisition.MalPool;
+using CALVETIX.IPEmotion.Acquisition.MalApi;
 #endregion ZalteTra General namespace import
 
-namespace CALVETIX.ZalteTra.Acquisition.Model
+namespace CALVETIX.IPEmotion.Acquisition.Model
 {
     /// <summary>
     /// XCP DAQ list on CAN.
     /// </summary>
-    public partial class DaqListXcpCan : DaqListXcp, CALVETIX.Acquisition.Model.IXcpDaqCan, CALVETIX.ZalteTra.Acquisition.MalApi.IMalDaqListXcpCan
+    public partial class DaqListXcpCan : DaqListXcp, CALVETIX.Acquisition.Model.IXcpDaqCan, CALVETIX.IPEmotion.Acquisition.MalApi.IMalDaqListXcpCan
     {
         public const string PARAMETER_CAN_ID = "canId";
 
@@ -44,7 +41,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
         /// Runs the base paste first, then copies the CAN identifier only when the source is also a
         /// CAN DAQ list.
         /// </summary>
-        public override void EditPaste(ZalteTraNode sourceNode, int insertIndex)
+        public override void EditPaste(IpeMotionNode sourceNode, int insertIndex)
         {
             base.EditPaste(sourceNode, insertIndex);
             DaqListXcpCan _sourceNode = sourceNode as DaqListXcpCan;
@@ -58,7 +55,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
             }
             catch (Exception e)
             {
-                CALVETIX.Shared.Base.ErrorHandling.IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.FIL_CONFIGURATION,
+                CALVETIX.Shared.Base.ErrorHandling.IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.CONFIGURATION,
                     "CONFIGURATION","Paste-DaqListXcp {0}: {1}",this.Name, e.ToString());
             }
         }

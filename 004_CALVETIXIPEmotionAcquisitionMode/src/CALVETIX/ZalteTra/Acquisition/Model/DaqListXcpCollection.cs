@@ -1,6 +1,6 @@
 using CALVETIX.Acquisition.Model;
 
-namespace CALVETIX.ZalteTra.Acquisition.Model
+namespace CALVETIX.IPEmotion.Acquisition.Model
 {
     /// <summary>
     /// Typed collection of XCP DAQ lists; it adds nothing to the generic base.

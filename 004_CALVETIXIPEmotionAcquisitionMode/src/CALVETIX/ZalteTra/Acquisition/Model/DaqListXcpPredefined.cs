@@ -4,27 +4,24 @@ using System;
 using System.Collections.Generic;
 
 using CALVETIX.Acquisition.Model;
-using CALVETIX.ZalteTra.DataPool;
-using CALVETIX.ZalteTra.Model;
-using Ipe = CALVETIX.ZalteTra.Base;
+using CALVETIX.IPEmotion.DataPool;
+using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Types;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Base.ErrorHandling;
-using CALVETIX.Shared.Types.Database;
 using CALVETIX.Shared.SensorDatabase;
-using CALVETIX.ZalteTra.Acquisition.MalPool;
-using CALVETIX.ZalteTra.Acquisition.MalApi;
-using CALVETIX.ZalteTra.Acquisition.MalPoolEx;
+using CALVETIX.IPEmotion.Acquisition.MalPool;
+using CALVETIX.IPEmotion.Acquisition.MalApi;
 #endregion ZalteTra General namespace import
 
 
-namespace CALVETIX.ZalteTra.Acquisition.Model
+namespace CALVETIX.IPEmotion.Acquisition.Model
 {
     /// <summary>
     /// Predefined XCP DAQ list.
     /// </summary>
     [Serializable]
-    public class DaqListXcpPredefined : DaqListXcp, CALVETIX.Acquisition.Model.IXcpPredefinedDaqList, CALVETIX.ZalteTra.Acquisition.MalApi.IMalDaqListXcpPredefined
+    public class DaqListXcpPredefined : DaqListXcp, CALVETIX.Acquisition.Model.IXcpPredefinedDaqList, CALVETIX.IPEmotion.Acquisition.MalApi.IMalDaqListXcpPredefined
     {
         #region constructors
 
@@ -85,11 +82,11 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
         /// <summary>
         /// Scans only direct children, unlike OdtList, which passes true to GetChildListWithType.
         /// </summary>
-        List<CALVETIX.ZalteTra.Acquisition.MalApi.IMalOdt> CALVETIX.ZalteTra.Acquisition.MalApi.IMalDaqListXcpPredefined.OdtList
+        List<CALVETIX.IPEmotion.Acquisition.MalApi.IMalOdt> CALVETIX.IPEmotion.Acquisition.MalApi.IMalDaqListXcpPredefined.OdtList
         {
             get
             {
-                List<CALVETIX.ZalteTra.Acquisition.MalApi.IMalOdt> list = new List<CALVETIX.ZalteTra.Acquisition.MalApi.IMalOdt>();
+                List<CALVETIX.IPEmotion.Acquisition.MalApi.IMalOdt> list = new List<CALVETIX.IPEmotion.Acquisition.MalApi.IMalOdt>();
                 foreach (AcquisitionNode child in childList)
                 {
                     if (child is Odt) list.Add((child as Odt));

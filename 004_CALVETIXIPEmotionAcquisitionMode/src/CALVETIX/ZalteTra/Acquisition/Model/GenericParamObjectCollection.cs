@@ -1,10 +1,11 @@
 #region namespaces
 using CALVETIX.Acquisition.Model;
-using CALVETIX.ZalteTra.Model;
+using CALVETIX.IPEmotion.Acquisition.Model;
+using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Model;
 #endregion namespaces
 
-namespace CALVETIX.ZalteTra.Acquisition.Model
+namespace CALVETIX.Acquisition.Model
 {
     /// <summary>
     /// Generic signal container.

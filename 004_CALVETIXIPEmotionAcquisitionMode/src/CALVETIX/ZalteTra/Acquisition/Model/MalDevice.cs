@@ -1,10 +1,9 @@
 using System.Collections.Generic;
 
 using CALVETIX.Shared.Model;
-using CALVETIX.Shared.Types.ErrorHandling;
 using CALVETIX.Shared.Base.ErrorHandling;
 
-namespace CALVETIX.ZalteTra.Acquisition.Model
+namespace CALVETIX.IPEmotion.Acquisition.Model
 {
     /// <summary>
     /// Mal device node.

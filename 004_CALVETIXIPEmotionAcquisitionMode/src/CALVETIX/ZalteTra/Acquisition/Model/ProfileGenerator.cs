@@ -2,17 +2,16 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Collections;
-using CALVETIX.ZalteTra.Model;
+using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Types;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Base.UndoRedo;
-using CALVETIX.ZalteTra.Import;
 
 
-namespace CALVETIX.ZalteTra.Acquisition.Model
+namespace CALVETIX.IPEmotion.Acquisition.Model
 {
     /// <summary>
     /// Step-based profile generator: the profile is a timed sequence of reference-value steps;
@@ -49,22 +48,22 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
             ConfigurationStatusInfo status = null;
             if (String.IsNullOrEmpty(SourceChannelName))
             {
-                status = new ConfigurationStatusInfo(StatusType.Error, Name,
+                status = new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name,
                     Properties.Resources.PROFILE_SOURCE_CHANNEL_NOT_ASSIGNED, this);
             }
             else if (SourceChannel != null && !SourceChannel.Active)
             {
-                status = new ConfigurationStatusInfo(StatusType.Error, Name,
+                status = new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name,
                     String.Format(Properties.Resources.SOURCE_CHANNEL_NOT_ACTIVE, SourceChannel.Name), this);
             }
             else if (SequenceControlStepArray.GetChildCount() == 0)
             {
-                status = new ConfigurationStatusInfo(StatusType.Error, Name,
+                status = new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name,
                     Properties.Resources.PROFILE_STEPS_NOT_DEFINED, this);
             }
             else if (SequenceControlStepArray.OfType<SequenceControlStepReferenceValue>().Count() < 2)
             {
-                status = new ConfigurationStatusInfo(StatusType.Error, Name,
+                status = new ConfigurationStatusInfo(StatusType.STATUS_ERROR, Name,
                     Properties.Resources.PROFILE_REFERENCE_VALUE_STEP_NOT_DEFINED, this);
             }
 
@@ -140,7 +139,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
 
             IList steps = SequenceControlStepArray.StepList;
             // With an error status the previous lists are left untouched rather than cleared.
-            if (ConfigurationStatusType >= StatusType.Error)
+            if (ConfigurationStatusType >= StatusType.STATUS_ERROR)
                 return;
 
             _timeValues.Clear();

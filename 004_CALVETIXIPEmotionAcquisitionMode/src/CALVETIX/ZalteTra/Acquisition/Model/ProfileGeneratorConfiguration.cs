@@ -3,16 +3,16 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using CALVETIX.ZalteTra.Model;
+using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.UndoRedo;
 using CALVETIX.Acquisition.Model;
-using CALVETIX.ZalteTra.License;
+using CALVETIX.IPEmotion.License;
 
 
-namespace CALVETIX.ZalteTra.Acquisition.Model
+namespace CALVETIX.IPEmotion.Acquisition.Model
 {
     /// <summary>
     /// Container of all profile generators; it creates them from XML templates, deletes, pastes and
@@ -63,7 +63,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
                     FireNodeChange(ConfigurationActions.Deleted);
                     // A generator that carried an error status is gone, so the status display must
                     // be refreshed.
-                    if (deletedProfileGenerator.ConfigurationStatusType >= StatusType.Error)
+                    if (deletedProfileGenerator.ConfigurationStatusType >= StatusType.STATUS_ERROR)
                         FireNodeChange(ConfigurationActions.StatusChanged);
                 }
                 finally
@@ -99,15 +99,15 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
             if (Configuration.IsAcquisitionRunning())
                 return false;
 
-            return group == GroupType.PROFILE_GENERATOR;
+            return group == GroupType.ProfileGenerator;
         }
 
-        public override void EditPaste(ZalteTraNode sourceNode, int insertIndex)
+        public override void EditPaste(IpeMotionNode sourceNode, int insertIndex)
         {
             GroupType group = sourceNode.GetGroup();
             switch (group)
             {
-                case GroupType.PROFILE_GENERATOR:
+                case GroupType.ProfileGenerator:
                     Model.ProfileGeneratorBase toolSetup = sourceNode as Model.ProfileGeneratorBase;
                     if (toolSetup == null)
                         return;
@@ -157,7 +157,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
         /// </summary>
         public override int ShownInSetupTree()
         {
-            if (!ZalteTraLicense.InstrumentationAndControl)
+            if (!IPEmotionLicense.InstrumentationAndControl)
                 return -1;
             return 41;
         }
@@ -275,7 +275,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
 
             base.NotifyUndoRedo(command);
 
-            if (command.GetActionType() == CommandActionType.MOVE)
+            if (command.GetActionType() == CommandActionType.Collection)
                 return;
 
             ControlNode node = command.GetSourceObject() as ControlNode;

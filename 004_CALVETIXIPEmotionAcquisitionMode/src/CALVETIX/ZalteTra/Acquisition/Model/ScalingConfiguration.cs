@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using CALVETIX.ZalteTra.Model;
+using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 using CALVETIX.Shared;
@@ -10,7 +10,7 @@ using CALVETIX.Shared.Base.UndoRedo;
 using CALVETIX.Shared.Base.ErrorHandling;
 
 
-namespace CALVETIX.ZalteTra.Acquisition.Model
+namespace CALVETIX.IPEmotion.Acquisition.Model
 {
     // #################################################
     // ScalingConfiguration
@@ -63,7 +63,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
         /// </summary>
         /// <param name="sourceNode"></param>
         /// <param name="insertIndex"></param>
-        public override void EditPaste(ZalteTraNode sourceNode, int insertIndex)
+        public override void EditPaste(IpeMotionNode sourceNode, int insertIndex)
         {
             // Pasting builds a fresh scaling from the template, then copies the source into it, so
             // the new node gets its own id and a unique name.
@@ -127,7 +127,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
 
             // Reads the template with the invariable-objects flag; the result is cast straight to
             // ChannelScaling.
-            ModelReader modelReader = new XmlModelReader(strFilename, (int)ParamObject.ParamObjectTypes.USE_INVARIABLE_OBJECTS);
+            ModelReader modelReader = new XmlModelReader(strFilename, 393728);
             ChannelScaling newScaling = (ChannelScaling)modelReader.Read(AcquisitionConfiguration.Factory);
             // Recording is paused while the node is built, so the inner steps are not logged one
             // by one; the single AddNewScalingChannel command below is recorded instead.
@@ -220,7 +220,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
                         this.RemoveChildAt(i);
 
                         //Status-Flag ist gesetzt, ergo..
-                        if (deleteScaling.ConfigurationStatusType > StatusType.warning)
+                        if (deleteScaling.ConfigurationStatusType > StatusType.STATUS_WARNING)
                         {
                             // A node above warning level was adding to this node's status, so
                             // listeners also get StatusChanged to recompute it.
@@ -263,7 +263,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
 
             // Add commands stop after the base notice; the other actions are passed on to the
             // affected scaling as well.
-            if (command.GetActionType() == CommandActionType.Add)
+            if (command.GetActionType() == CommandActionType.Create)
                 return;
 
             ChannelScaling scaling = command.GetSourceObject() as ChannelScaling;

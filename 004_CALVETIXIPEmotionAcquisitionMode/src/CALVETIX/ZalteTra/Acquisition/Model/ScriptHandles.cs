@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 
-namespace CALVETIX.ZalteTra.Acquisition.Model
+namespace CALVETIX.IPEmotion.Acquisition.Model
 {
     /// <summary>
     /// Named wait handles for one script of one element, so another component can signal run, done

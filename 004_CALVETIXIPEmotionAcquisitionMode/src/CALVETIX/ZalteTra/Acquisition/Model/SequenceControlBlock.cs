@@ -1,5 +1,5 @@
-using CALVETIX.ZalteTra.Base;
-using CALVETIX.ZalteTra.Model;
+using CALVETIX.IPEmotion.Base;
+using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Base.UndoRedo;
@@ -10,7 +10,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 
-namespace CALVETIX.ZalteTra.Acquisition.Model
+namespace CALVETIX.IPEmotion.Acquisition.Model
 {
     // #################################################
     // SequenceControlBlock
@@ -107,7 +107,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
         {
             // Pasting is refused while acquisition runs.
             if (Configuration.IsAcquisitionRunning()) return false;
-            return ((group == GroupType.Step) || (group == GroupType.SequenceControlBlock));
+            return ((group == GroupType.SequenceControlStep) || (group == GroupType.SequenceControlBlock));
         }
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
         /// </summary>
         /// <param name="sourceNode"></param>
         /// <param name="insertIndex"></param>
-        public override void EditPaste(ZalteTraNode sourceNode, Int32 insertIndex)
+        public override void EditPaste(IpeMotionNode sourceNode, Int32 insertIndex)
         {
             switch (sourceNode.GetGroup())
             {
@@ -146,7 +146,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
                     }
                     break;
 
-                case GroupType.Step:
+                case GroupType.SequenceControlStep:
                     {
                         // Pruefen ob Step referenziert wird
                         SequenceControlStep scStep = sourceNode as SequenceControlStep;
@@ -180,7 +180,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
             get
             {
                 // An ok status counts as valid whatever the Active flag is.
-                if (StatusConsiderActive == StatusType.ok)
+                if (StatusConsiderActive == StatusType.STATUS_OK)
                 {
                     // Active oder nicht wird hier ignoriert
                     return true;
@@ -192,7 +192,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
                 {
                     // Any step at error or above makes the block invalid, whether or not it is
                     // active.
-                    if (node.StatusConsiderActive >= StatusType.error)
+                    if (node.StatusConsiderActive >= StatusType.STATUS_ERROR)
                     {
                         return false;
                     }
@@ -329,7 +329,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
                     FireNodeChange(ConfigurationActions.Deleted);
                     // Removing a step above warning level changes the block's combined status, so
                     // StatusChanged is sent too.
-                    if (deleteSequenceControlStep.ConfigurationStatusType > StatusType.warning)
+                    if (deleteSequenceControlStep.ConfigurationStatusType > StatusType.STATUS_WARNING)
                     {
                         FireNodeChange(ConfigurationActions.StatusChanged);
                     }
@@ -380,7 +380,7 @@ namespace CALVETIX.ZalteTra.Acquisition.Model
             {
                 // A block with no steps is an error; with steps, the status info is cleared by
                 // passing null.
-                csi = new ConfigurationStatusInfo(StatusType.error, this.Name, String.Format(Properties.Resources.SEQUENCE_CONTROL_STEP_IN_BLOCK_NOT_DEFINED, this.Name, this));
+                csi = new ConfigurationStatusInfo(StatusType.STATUS_ERROR, this.Name, String.Format(Properties.Resources.SEQUENCE_CONTROL_STEP_IN_BLOCK_NOT_DEFINED, this.Name, this));
             }
 
             // Alle Steps sind ok

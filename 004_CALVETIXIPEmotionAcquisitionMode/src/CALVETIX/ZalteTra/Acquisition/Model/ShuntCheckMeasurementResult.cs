@@ -1,8 +1,8 @@
 using CALVETIX.Shared.SensorDatabase;
-using CALVETIX.ZalteTra.Acquisition.Base;
-using CALVETIX.ZalteTra.Acquisition.MalApi;
+using CALVETIX.IPEmotion.Acquisition.Base;
+using CALVETIX.IPEmotion.Acquisition.MalApi;
 
-namespace CALVETIX.ZalteTra.Acquisition.Model
+namespace CALVETIX.IPEmotion.Acquisition.Model
 {
 
     /// <summary>

@@ -1,0 +1,73 @@
+using System;
+using CALVETIX.IPEmotion.Acquisition.Model;
+using CALVETIX.Shared.Base.ErrorHandling;
+using CALVETIX.Shared.Base.UndoRedo;
+using CALVETIX.Shared.Model;
+using CALVETIX.Shared.Types;
+using Xunit;
+
+namespace CALVETIX.Tests.AcquisitionModelNodes
+{
+    public class ConfigurationTreeTests
+    {
+        /// <summary>A configuration with one device: system, CAN connector, message and signal.</summary>
+        internal static SignalCanDb BuildHardwareTree(AcquisitionConfiguration configuration, IDServer ids)
+        {
+            configuration.Initialize();
+            MalConfiguration malConfiguration = new MalConfiguration(ids);
+            MalSystem system = new MalSystem(ids) { Name = "Logger" };
+            MalConnectorCan connector = new MalConnectorCan(ids) { Name = "CAN1" };
+            MessageCanDb message = new MessageCanDb(ids) { Name = "Engine" };
+            SignalCanDb signal = new SignalCanDb(ids) { Name = "Speed" };
+            configuration.HardwareConfiguration.AddChild(malConfiguration);
+            malConfiguration.AddChild(system);
+            system.AddChild(connector);
+            connector.AddChild(message);
+            message.AddChild(signal);
+            system.SetOrAddValue(MalNode.PARAMETER_SAMPLE_RATE, 100.0);
+            signal.DataType = DataType.U_INT16;
+            signal.SensorMin = 0;
+            signal.SensorMax = 65535;
+            signal.SetPhysicalRange(-100, 555.35);
+            return signal;
+        }
+
+        [Fact]
+        public void SignalTakesSampleRateAndScalingFromTheTree()
+        {
+            AcquisitionConfiguration configuration = new AcquisitionConfiguration();
+            SignalCanDb signal = BuildHardwareTree(configuration, new IDServer());
+            configuration.SetVariable(signal);
+
+            Assert.Equal(100.0, signal.SamplingRate);
+            Assert.Same(signal, configuration.GetChannelById(signal.ID));
+            Assert.Equal(0.01, signal.ScalingFactor, 9);
+            Assert.Equal(-100.0, signal.PhysicalValueFromByteArray(BitConverter.GetBytes((ushort)0)), 9);
+            Assert.Equal(new byte[] { 0xE8, 0x03 }, signal.GetOutputValueFromString("-90"));
+        }
+
+        [Fact]
+        public void ChangeOfDisplayRangeIsUndone()
+        {
+            AcquisitionConfiguration configuration = new AcquisitionConfiguration();
+            SignalCanDb signal = BuildHardwareTree(configuration, new IDServer());
+            configuration.SetWorkspaceData(null, new UndoManager());
+            signal.DisplayMin = 10;
+            signal.DisplayMin = 20;
+
+            configuration.UndoManager.Undo();
+
+            Assert.Equal(10.0, signal.DisplayMin);
+        }
+
+        [Theory]
+        [InlineData("abc")]
+        [InlineData("")]
+        public void OutputValueThatIsNoNumberIsRefused(string text)
+        {
+            SignalCanDb signal = BuildHardwareTree(new AcquisitionConfiguration(), new IDServer());
+
+            Assert.Throws<ParameterValueInvalidException>(() => signal.GetOutputValueFromString(text));
+        }
+    }
+}

@@ -1,0 +1,174 @@
+namespace CALVETIX.Tests.DataPool
+{
+    using System;
+    using System.IO;
+    using System.Linq;
+    using CALVETIX.IPEmotion.DataPool;
+    using CALVETIX.Shared.Base.ErrorHandling;
+    using CALVETIX.Shared.Types;
+    using Xunit;
+    using Pool = CALVETIX.IPEmotion.DataPool.DataPool;
+
+    /// <summary>
+    /// The jobs of the measured-data model (part 007): groups and channels, values in memory and in
+    /// files, formula channels through the formula wrapper (034), spectra and bus traffic.
+    /// </summary>
+    public class DataPoolTests
+    {
+        private static double[] Values(Func<int, double> value, int count)
+        {
+            return Enumerable.Range(0, count).Select(i => Math.Round(value(i), 6)).ToArray();
+        }
+
+        private static string[] Names(IDataObjectCollection group)
+        {
+            var names = new System.Collections.Generic.List<string>();
+            for (var channels = group.GetEnumerator(); channels.MoveNext();)
+            {
+                names.Add(channels.Current.Name);
+            }
+            return names.ToArray();
+        }
+
+        private static string WriteFile(params short[] values)
+        {
+            string file = Path.GetTempFileName();
+            File.WriteAllBytes(file, values.SelectMany(BitConverter.GetBytes).ToArray());
+            return file;
+        }
+
+        [Fact]
+        public void PoolHoldsGroupsWithNamedChannels()
+        {
+            var pool = new Pool();
+            var first = pool.CreateGroup("Test 1");
+            var second = pool.CreateGroup("Test 2");
+            first.AddSignal("speed", 3, 0.0, 0.1, DataType.FLOAT64);
+            first.AddTextVector("comment");
+            second.AddVector("count", 2, DataType.INT32);
+
+            Assert.Equal(new[] { "Test 1", "Test 2" }, pool.GetGroupList().Select(g => g.Name));
+            Assert.Equal(new[] { "speed", "comment" }, Names(first));
+            Assert.IsType<Signal>(first.GetChannel("speed"));
+            Assert.True(first.DeleteChannel("comment"));
+            Assert.False(first.ContainsChannel("comment"));
+            pool.DeleteGroup(first);
+            Assert.Same(second, pool.GetGroupList().Single());
+        }
+
+        [Fact]
+        public void ValuesAddedToChannelsReadBack()
+        {
+            var group = new Pool().CreateGroup("Test");
+            var vector = group.AddVector("level", DataType.INT16);
+            vector.Add(-3);
+            vector.Add(250.7);
+            var signal = group.AddSignal("speed", 3, 10.0, 0.5, DataType.FLOAT32);
+            signal.Y[1] = 1.25;
+
+            Assert.Equal(new[] { -3.0, 251 }, Values(i => vector[i], vector.Count));
+            Assert.Equal(new[] { 10.0, 10.5, 11 }, Values(i => signal.X[i], 3));
+            Assert.Equal(1.25, signal[1]);
+        }
+
+        [Fact]
+        public void FormulaChannelIsCalculatedFromItsOperands()
+        {
+            var group = new Pool().CreateGroup("Test");
+            var speed = group.AddSignal("speed", 4, 0.0, 0.5, DataType.FLOAT64);
+            for (int i = 0; i < 4; i++)
+            {
+                speed.Y[i] = i * 1.5;
+            }
+
+            var formula = Assert.IsType<FormulaSignal>(group.AddFormula("double", "\"speed\" * 2 + 1"));
+
+            Assert.Equal(new[] { 1.0, 4, 7, 10 }, Values(i => formula[i], formula.Count));
+        }
+
+        [Fact]
+        public void FormulaWithSyntaxErrorIsRefusedWithItsPosition()
+        {
+            var group = new Pool().CreateGroup("Test");
+            group.AddSignal("speed", 2, 0.0, 1.0, DataType.FLOAT64);
+
+            var error = Assert.Throws<ParameterValueInvalidException>(() => group.AddFormula("bad", "(\"speed\" + 1"));
+
+            Assert.Contains("Position not available within this measurment: 12", error.Message);
+            Assert.Equal(1, group.ChannelCount);
+        }
+
+        [Fact]
+        public void ChannelsReadFromMappedFileWithMaskAndSignBit()
+        {
+            string file = WriteFile(0x0FFF, 0x0001, 0x0800, 0x17FF);
+            var group = new Pool().CreateGroup("Test");
+
+            var raw = group.AddSignal("raw", 4, 0.0, 1.0, DataType.INT16, file, 2, 0, 2, 0ul, 0, false);
+            var twelveBit = group.AddVector("twelve bit", 4, DataType.INT16, file, 2, 0, 2, 0x0FFFul, 0, 0x800ul);
+
+            Assert.Equal(new[] { 4095.0, 1, 2048, 6143 }, Values(i => raw[i], 4));
+            Assert.Equal(new[] { -1.0, 1, -2048, 2047 }, Values(i => twelveBit[i], 4));
+        }
+
+        [Fact]
+        public void TemporaryFileGoesWithTheLastMapping()
+        {
+            string file = WriteFile(1, 2);
+            var handler = FileReferenceHandler.Instance;
+            var first = handler.CreateFileMapping(file, true);
+            var second = handler.CreateFileMapping(file, true);
+
+            Assert.Same(first, second);
+            handler.CloseFileMapping(first);
+            Assert.True(File.Exists(file));
+            handler.CloseFileMapping(second);
+            Assert.False(File.Exists(file));
+        }
+
+        [Fact]
+        public void AmplitudeSpectrumShowsTheSineAtItsFrequency()
+        {
+            var signal = new Signal(0.0, 1.0 / 64, 64, DataType.FLOAT64);
+            for (int i = 0; i < 64; i++)
+            {
+                signal.Y[i] = 2 * Math.Sin(2 * Math.PI * 8 * i / 64.0);
+            }
+
+            var fft = new Fft(64);
+            fft.SetTimeData(signal, 0);
+            fft.Calculate();
+            var spectrum = fft.GetAmplitudeSpectrum();
+
+            var amplitudes = Values(i => spectrum[i], spectrum.Count);
+            Assert.Equal(8, Array.IndexOf(amplitudes, amplitudes.Max()));
+            Assert.Equal(2, amplitudes[8], 3);
+            Assert.Equal(8, spectrum.X[8]);
+        }
+
+        [Fact]
+        public void CanTrafficMessagesAreDecodedWithClassicLengthCap()
+        {
+            var group = new Pool().CreateGroup("Test");
+            var traffic = group.AddBlockSignal("CAN 1", 2, 0.0, 0.001, DataType.CAN_TRAFFIC);
+            var record = new byte[16];
+            record[1] = 8;
+            record[2] = 0x11;
+            BitConverter.GetBytes(0x123u).CopyTo(record, 12);
+            traffic[0] = record;
+            record = (byte[])record.Clone();
+            record[1] = 12;
+            BitConverter.GetBytes(0x80000456u).CopyTo(record, 12);
+            traffic[1] = record;
+
+            var interpreter = IpemotionTrafficInterpreter.CreateTrafficInterpreter(traffic);
+
+            Assert.Equal(2, interpreter.MessageCount);
+            Assert.Equal(new uint[] { 0x123, 0x80000456 }, new[] { interpreter.GetMessageId(0), interpreter.GetMessageId(1) });
+            Assert.Equal(0x11, interpreter.GetMessageByte(0, 0));
+            Assert.Equal(8, interpreter.GetMessageLength(1));
+            Assert.False(IpemotionTrafficInterpreter.HasMultipleInterfaces(traffic));
+            Assert.Null(IpemotionTrafficInterpreter.CreateTrafficInterpreter(group.AddBlockSignal("data", 1, 0.0, 1.0, DataType.BLOCK)));
+        }
+    }
+}
