@@ -7,6 +7,7 @@ namespace CALVETIX.Visual.Types
 		/// </summary>
 		Off = 0,
 		Fast = 1,
-		Normal = 2
+		Normal = 2,
+		Long = 3
 	}
 }

@@ -46,7 +46,7 @@ namespace CALVETIX.Visual.Controls
 
   #region Repository Item
   /// <summary>
-  /// Repository item for <see cref="RALVAZACanIdEdit"/> control.
+  /// Repository item for <see cref="IPECanIdEdit"/> control.
   /// </summary>
   [UserRepositoryItem ("RegisterCanIdEdit")]
   public class RALVAZARepositoryItemCanIdEdit : RepositoryItemButtonEdit, ISkinAdaption {
@@ -120,7 +120,7 @@ namespace CALVETIX.Visual.Controls
     // The registered name of the CanIdEdit class. The Editors are registered with their
     // names through the XtraEditors.EditorRegistrationInfo.Default.Editors collection.
     /// <summary>
-    /// Registered name of <see cref="RALVAZACanIdEdit"/> control.
+    /// Registered name of <see cref="IPECanIdEdit"/> control.
     /// </summary>
     public const string CanIdEditName = "RALVAZACanIdEdit";
 
@@ -187,7 +187,7 @@ namespace CALVETIX.Visual.Controls
     /// </summary>
     public static void RegisterCanIdEdit () {
       Image img = null;
-      EditorRegistrationInfo.Default.Editors.Add (new EditorClassInfo (CanIdEditName, typeof (RALVAZACanIdEdit),
+      EditorRegistrationInfo.Default.Editors.Add (new EditorClassInfo (CanIdEditName, typeof (IPECanIdEdit),
           typeof (RALVAZARepositoryItemCanIdEdit), typeof (ButtonEditViewInfo), new ButtonEditPainter (), true, img, typeof (ButtonEditAccessible)));
     }
 
@@ -413,7 +413,7 @@ namespace CALVETIX.Visual.Controls
 
     // This method handles control of the parsed edit value. The edit value is parsing after the user is typed something in.
     private void RepositoryItemCanIdEditParseEditValue (object sender, ConvertEditValueEventArgs e) {
-      RALVAZACanIdEdit control = sender as RALVAZACanIdEdit;
+      IPECanIdEdit control = sender as IPECanIdEdit;
       if (control == null)
         return;
 
@@ -457,7 +457,7 @@ namespace CALVETIX.Visual.Controls
     // This method handles the change of base from user clicking on button. It is important that all necessary calculation needs to be done before
     // the event is processed.
     private void RepositoryItemCanIdEditButtonClick (object sender, ButtonPressedEventArgs e) {
-      RALVAZACanIdEdit control = sender as RALVAZACanIdEdit;
+      IPECanIdEdit control = sender as IPECanIdEdit;
       if (control == null)
         return;
       // Ignore the extended and CAN-FD buttons in the read-only editor.

@@ -1,7 +1,6 @@
 using DevExpress.Data.Filtering;
 using DevExpress.Skins;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.Filtering;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;
 using CALVETIX.Visual.Controls.Properties;
@@ -42,7 +41,7 @@ namespace CALVETIX.Visual.Controls
                 ctrl = ctrl.Parent;
             }
 
-            if (!IPEDefaultFileOpenDialog.ShowFileOpenDialog(
+            if (!RALVAZADefaultFileOpenDialog.ShowFileOpenDialog(
                 parForm,
                 "CALVETIX",
                 currentGridSkin,

@@ -178,7 +178,7 @@ namespace CALVETIX.Visual.Controls
             columns[i] = column;
          }
 
-         ((IPETableColumnCollection)ipeGridView1.Columns).AddRangeBulk(columns);
+         ((RALVAZATableColumnCollection)ipeGridView1.Columns).AddRangeBulk(columns);
 
          rows.Clear();
          for (int row = 0; row < MaxOdt; ++row)

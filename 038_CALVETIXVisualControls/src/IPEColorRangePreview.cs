@@ -109,13 +109,13 @@ namespace CALVETIX.Visual.Controls
 			{
 				switch (RangeDefinitions.InterpolationMode)
 				{
-					case ColorRangeInterpolationMode.SingleColorRanges:
+					case ColorRangeInterpolationMode.NoInterpolation:
 						DrawSingleColorRanges(e);
 						break;
-					case ColorRangeInterpolationMode.InterpolateRgb:
+					case ColorRangeInterpolationMode.RgbInterpolation:
 						DrawRgbGradient(e);
 						break;
-					case ColorRangeInterpolationMode.InterpolateHsl:
+					case ColorRangeInterpolationMode.HslInterpolation:
 						DrawHslGradient(e);
 						break;
 				}

@@ -37,9 +37,9 @@ namespace CALVETIX.Visual.Controls
 
       ipeRadioGroupMode.Items.Clear();
       ipeRadioGroupMode.Items.Add(
-        new RadioGroupItem(ColorRangeInterpolationMode.Fixed, Resources.INTERPOLATION_MODE_FIXED));
+        new RadioGroupItem(ColorRangeInterpolationMode.NoInterpolation, Resources.INTERPOLATION_MODE_FIXED));
       ipeRadioGroupMode.Items.Add(
-        new RadioGroupItem(ColorRangeInterpolationMode.HslGradient, Resources.INTERPOLATION_MODE_HSL_GRADIENT));
+        new RadioGroupItem(ColorRangeInterpolationMode.HslInterpolation, Resources.INTERPOLATION_MODE_HSL_GRADIENT));
 
       // A negative value selects the "G" format for the range column.
       MaxDisplayDigits = -1;
@@ -118,7 +118,7 @@ namespace CALVETIX.Visual.Controls
           // would stay.
           if (rangeDefinitions.InterpolationMode == ColorRangeInterpolationMode.HslGradientBeforeSnap)
           {
-            rangeDefinitions.InterpolationMode = ColorRangeInterpolationMode.HslGradient;
+            rangeDefinitions.InterpolationMode = ColorRangeInterpolationMode.HslInterpolation;
           }
           for (int i = 0; i < ipeRadioGroupMode.Items.Count; i++)
           {
@@ -848,10 +848,10 @@ namespace CALVETIX.Visual.Controls
       }
       switch ((ColorRangeInterpolationMode) ipeRadioGroupMode.Items[e.Index].Value)
       {
-        case ColorRangeInterpolationMode.Fixed:
+        case ColorRangeInterpolationMode.NoInterpolation:
           e.ToolTip = Resources.TOOL_TIP_INTERPOLATION_MODE_FIXED;
           break;
-        case ColorRangeInterpolationMode.HslGradient:
+        case ColorRangeInterpolationMode.HslInterpolation:
           e.ToolTip =  Resources.TOOL_TIP_INTERPOLATION_MODE_HSL_GRADIENT;
           break;
         case ColorRangeInterpolationMode.HslGradientBeforeSnap:

@@ -8,15 +8,10 @@ using System.Linq;
 using System.Windows.Forms;
 using CALVETIX.Shared.Types;
 using DevExpress.Utils.Drawing;
-using CALVETIX.Acquisition.Model.Interface;
 using CALVETIX.Visual.Types;
-using DevExpress.Utils.Frames;
 using DevExpress.Utils.Menu;
-using DevExpress.Utils.Controls;
 using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraEditors.Drawing;
-using DevExpress.Utils.Drawing.Helpers;
-using DevExpress.Utils.ViewInfo;
 
 namespace CALVETIX.Visual.Controls
 {
@@ -85,6 +80,70 @@ namespace CALVETIX.Visual.Controls
     {
         protected ComboBoxEditItemToolTipEventArgs() : base() { }
         public ComboBoxEditItemToolTipEventArgs(Int32 index, String toolTipText) : base(index, toolTipText) { }
+    }
+    #endregion
+    #region IPEComboBoxEdit
+    /// <summary>
+    /// The program's combo box; its popup list reports the item under the mouse for the item tool tips.
+    /// </summary>
+    public class IPEComboBoxEdit : ComboBoxEdit
+    {
+        /// <summary>
+        /// Asks the owner for the tool tip of the item under the mouse.
+        /// </summary>
+        public delegate void ItemToolTipEventHandler(object sender, ref ComboBoxEditItemToolTipEventArgs e);
+
+        /// <summary>
+        /// Occurs when the tool tip controller asks for the tool tip of an item.
+        /// </summary>
+        public event ItemToolTipEventHandler ItemToolTip;
+
+        /// <summary>
+        /// Raises <see cref="ItemToolTip"/>; the handler fills in the tool tip text.
+        /// </summary>
+        public void OnItemToolTipRequested(object sender, ref ComboBoxEditItemToolTipEventArgs e)
+        {
+            ItemToolTip?.Invoke(sender, ref e);
+        }
+
+        /// <summary>
+        /// The items to choose from.
+        /// </summary>
+        public DevExpress.XtraEditors.Controls.ComboBoxItemCollection Items
+        {
+            get { return Properties.Items; }
+        }
+
+        /// <summary>
+        /// Completes typed text with a matching item.
+        /// </summary>
+        public bool AutoComplete
+        {
+            get { return Properties.AutoComplete; }
+            set { Properties.AutoComplete = value; }
+        }
+
+        /// <summary>
+        /// The popup list is the program's own, so it can report the highlighted item.
+        /// </summary>
+        protected override PopupBaseForm CreatePopupForm()
+        {
+            return new IPEPopupListBoxForm(this);
+        }
+
+        /// <summary>
+        /// Shows the tool tip of the item at <paramref name="index"/> (-1 hides it).
+        /// </summary>
+        public void UpdateItemToolTip(int index)
+        {
+            var controller = ToolTipController as IPEToolTipController;
+            if (controller == null)
+                return;
+            var info = new DevExpress.Utils.ToolTipControllerGetActiveObjectInfoEventArgs(this, null, new DevExpress.Utils.ToolTipControlInfo(index, ToolTip), PointToClient(MousePosition));
+            controller.UpdateComboBoxEditBoxToolTip(info);
+            if (index < 0)
+                controller.HideHint();
+        }
     }
     #endregion
 }

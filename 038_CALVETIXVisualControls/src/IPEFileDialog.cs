@@ -391,13 +391,13 @@ namespace CALVETIX.Visual.Controls
                 this.DirectorySelectable(this.selectedDirectoryName);
                 this.historyListLocked = false;
 
-                // Preset the file name of IPEFileSaveDialog with the initial file name,
+                // Preset the file name of RALVAZAFileSaveDialog with the initial file name,
                 // adding the extension of the selected filter if required.
                 try
                 {
                     // Only the save dialog presets a name. Any exception while deriving the
                     // extension is swallowed and the name is left unchanged.
-                    if (this is IPEFileSaveDialog && this.initialFileName != string.Empty)
+                    if (this is RALVAZAFileSaveDialog && this.initialFileName != string.Empty)
                     {
                         if (this.AddFileExtension)
                         {
@@ -895,7 +895,7 @@ namespace CALVETIX.Visual.Controls
             // instead of confirming.
             if (this.openDirctoryOnOK == true)
             {
-                if (this is IPEFileSaveDialog)
+                if (this is RALVAZAFileSaveDialog)
                 {
                     this.doubleClickHappened = true;
                 }
@@ -979,7 +979,7 @@ namespace CALVETIX.Visual.Controls
                     // In the save dialog, a typed name is kept while the list is being rebuilt
                     // (dontChangeSaveFileName) and right after a double-click that opened a
                     // folder.
-                    if (this is IPEFileSaveDialog == false || (!this.dontChangeSaveFileName && !this.doubleClickHappened)) {
+                    if (this is RALVAZAFileSaveDialog == false || (!this.dontChangeSaveFileName && !this.doubleClickHappened)) {
                         this.textEditOpenFileName.Text = ((List<IPEFileDirectoryOrDriveInfo>)this.ipeGridView1.DataSource)[dataIndex].Name;
                     }
 
@@ -1739,7 +1739,7 @@ namespace CALVETIX.Visual.Controls
                     }
                 }
 
-                if (this is IPEFileSaveDialog)
+                if (this is RALVAZAFileSaveDialog)
                 {
                     // Rebinding moves the focused row, which raises FocusedRowChanged. The flag
                     // stops that from overwriting the name typed in the save dialog.

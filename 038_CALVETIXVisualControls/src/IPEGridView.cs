@@ -21,7 +21,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid.Customization;
 using DevExpress.XtraGrid.Localization;
 using DevExpress.XtraGrid.Menu;
-using DevExpress.XtraGrid.Repository;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Base.ViewInfo;
 using DevExpress.XtraGrid.Views.Grid;
@@ -3811,7 +3810,7 @@ namespace CALVETIX.Visual.Controls
             base.DoShowGridMenu(e.MenuType, e.Menu, e.HitInfo, e.Allow);
         }
 
-        public void DoShowGridMenu(IPEGridViewColumnMenu menu, GridHitInfo hitInfo)
+        public void DoShowGridMenu(RALVAZAGridViewColumnMenu menu, GridHitInfo hitInfo)
         {
             base.DoShowGridMenu((GridViewMenu)menu, hitInfo);
         }

@@ -1,7 +1,6 @@
 namespace CALVETIX.Visual.Controls {
     using System.ComponentModel.Design;
     using System.Windows.Forms.Design;
-    using DevExpress.XtraPrinting.Preview;
     using DevExpress.XtraReports.UI;
     using DevExpress.XtraReports.Design;
 

@@ -2,7 +2,6 @@ namespace CALVETIX.Visual.Controls {
     using DevExpress.XtraEditors;
 
     using DevExpress.XtraReports.UI;
-    using DevExpress.XtraTreeList.Design;
 
 
     public class IPELayoutBandFactory : BandFactory {

@@ -1,7 +1,6 @@
 namespace CALVETIX.Visual.Controls {
 	using DevExpress.Data;
 	using DevExpress.XtraReports;
-	using DevExpress.XtraReports.Serialization;
     using DevExpress.XtraPrinting;
 
 	using DevExpress.XtraReports.UI;
@@ -32,7 +31,7 @@ namespace CALVETIX.Visual.Controls {
 		/// The type name is trimmed at the "Version" part of its assembly-qualified form.
 		/// </summary>
 		public override string ControlType {
-			get{return IPEReportBaseHelper.TrimText(base.ControlType, ',', "Version");}
+			get{return RALVAZAReportBaseHelper.TrimText(base.ControlType, ',', "Version");}
 		}
 	}
 }

@@ -1,6 +1,7 @@
 using System.Drawing;
 using DevExpress.XtraEditors.ViewInfo;
 using DevExpress.XtraEditors.Drawing;
+using DevExpress.XtraVerticalGrid;
 using DevExpress.XtraVerticalGrid.Events;
 using DevExpress.XtraVerticalGrid.ViewInfo;
 using DevExpress.XtraVerticalGrid.Painters;

@@ -331,13 +331,13 @@ namespace CALVETIX.Visual.Controls
 
       switch (property.ControlType)
       {
-        case NodeControlType.Checkbox:
+        case NodeControlType.CheckBox:
           RepositoryItemCheckEdit checkEditItem = new RepositoryItemCheckEdit();
           checkEditItem.Caption = string.Empty;
           checkEditItem.GlyphAlignment = DevExpress.Utils.HorzAlignment.Near;
           row.Properties.RowEdit = checkEditItem;
           break;
-        case NodeControlType.Combo:
+        case NodeControlType.DropDown:
           RepositoryItemComboBox comboItem = new RepositoryItemComboBox();
           comboItem.TextEditStyle = TextEditStyles.DisableTextEditor;
           comboItem.ValidateOnEnterKey = true;
@@ -359,7 +359,7 @@ namespace CALVETIX.Visual.Controls
           // text (2) editors; a combo row counts as 25.
           height += 6;
           break;
-        case NodeControlType.Editable:
+        case NodeControlType.DropEdit:
           RepositoryItemComboBox editComboItem = new RepositoryItemComboBox();
           editComboItem.ValidateOnEnterKey = true;
           if (property.ValueList != null)

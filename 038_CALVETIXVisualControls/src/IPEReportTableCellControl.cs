@@ -46,12 +46,12 @@ namespace CALVETIX.Visual.Controls
         {
             get
             {
-                return IPEReportLabelControl.ConvertToIpeTextAlignment(TextAlignment);
+                return RALVAZAReportLabelControl.ConvertToRalvazaTextAlignment(TextAlignment);
             }
 
             set
             {
-                TextAlignment = IPEReportLabelControl.ConvertToForeignTextAlignment(value);
+                TextAlignment = RALVAZAReportLabelControl.ConvertToForeignTextAlignment(value);
             }
         }
 
@@ -113,12 +113,12 @@ namespace CALVETIX.Visual.Controls
         }
 
         /// <summary>
-        /// A direct cast, so a cell hosted in a report that is not an IPELayoutBase throws here
+        /// A direct cast, so a cell hosted in a report that is not an RALVAZALayoutBase throws here
         /// rather than returning null.
         /// </summary>
-        private IPELayoutBase GetLayout()
+        private RALVAZALayoutBase GetLayout()
         {
-            return (IPELayoutBase)Report;
+            return (RALVAZALayoutBase)Report;
         }
 
         #endregion Properties
@@ -223,7 +223,7 @@ namespace CALVETIX.Visual.Controls
         {
             get
             {
-                return IPEReportBaseHelper.TrimText(base.ControlType, ',', "Version");
+                return RALVAZAReportBaseHelper.TrimText(base.ControlType, ',', "Version");
             }
         }
 
@@ -291,7 +291,7 @@ namespace CALVETIX.Visual.Controls
             IPEReportTableCellControl editedCellControl = XRControl as IPEReportTableCellControl;
             if (editedCellControl != null)
             {
-                IPELayoutBase designControl = (IPELayoutBase)editedCellControl.Report;
+                RALVAZALayoutBase designControl = (RALVAZALayoutBase)editedCellControl.Report;
                 if (designControl != null)
                 {
                     if (designControl.ShowFieldCommandContent && editedCellControl.TextBuffer != editedCellControl.Text)
@@ -315,7 +315,7 @@ namespace CALVETIX.Visual.Controls
             IPEReportTableCellControl editedCellControl = XRControl as IPEReportTableCellControl;
             if (editedCellControl != null)
             {
-                IPELayoutBase designControl = (IPELayoutBase)editedCellControl.Report;
+                RALVAZALayoutBase designControl = (RALVAZALayoutBase)editedCellControl.Report;
                 if (designControl != null && designControl.ShowFieldCommandContent)
                 {
                     editedCellControl.UpdateFieldCommands(false, false);
@@ -347,7 +347,7 @@ namespace CALVETIX.Visual.Controls
                         IPEReportTableCellControl currentTableCellControl = XRControl as IPEReportTableCellControl;
                         if (currentTableCellControl != null)
                         {
-                            IPELayoutBase designControl = (IPELayoutBase)(XRControl.Report as IPELayoutBase);
+                            RALVAZALayoutBase designControl = (RALVAZALayoutBase)(XRControl.Report as RALVAZALayoutBase);
                             if (designControl != null && designControl.ShowFieldCommandContent)
                             {
                                 currentTableCellControl.UpdateFieldCommands(true, false);

@@ -39,12 +39,12 @@ namespace CALVETIX.Visual.Controls
         {
             get
             {
-                return IPEReportLabelControl.ConvertToIpeTextAlignment(TextAlignment);
+                return RALVAZAReportLabelControl.ConvertToRalvazaTextAlignment(TextAlignment);
             }
 
             set
             {
-                TextAlignment = IPEReportLabelControl.ConvertToForeignTextAlignment(value);
+                TextAlignment = RALVAZAReportLabelControl.ConvertToForeignTextAlignment(value);
             }
         }
 
@@ -162,7 +162,7 @@ namespace CALVETIX.Visual.Controls
         {
             get
             {
-                return IPEReportBaseHelper.TrimText(base.ControlType, ',', "Version");
+                return RALVAZAReportBaseHelper.TrimText(base.ControlType, ',', "Version");
             }
         }
 

@@ -182,6 +182,10 @@ namespace CALVETIX.Visual.Controls
     }
     #endregion ContextMenu
 
+    public IPEScintilla() : this(null)
+    {
+    }
+
     public IPEScintilla(BarManager parentBarManager)
     {
       InitContextMenu(parentBarManager);
@@ -315,7 +319,7 @@ namespace CALVETIX.Visual.Controls
       base.IndicatorClearRange(position, length);
 
       // Notify the object that the indicated indicator area has been removed.
-      Tuple<int, CharacterRange> match = CurrentIndicatorRanges.Find(x => x.Item1 == this.IndicatorCurrent && x.Item2.First == position && x.Item2.Length == position + length);
+      Tuple<int, CharacterRange> match = CurrentIndicatorRanges.Find(x => x.Item1 == this.IndicatorCurrent && x.Item2.cpMin == position && x.Item2.cpMax == position + length);
       // Only the first matching entry is removed; a range that was filled twice leaves one entry
       // in the list.
       if (match != null)

@@ -408,9 +408,9 @@ namespace CALVETIX.Visual.Controls
         private MenuHotkeyList _hotkeyList;
 
         /// <summary>
-        /// Instance of <see cref="IPEScriptEditFindReplace"/> class 
+        /// Instance of <see cref="RALVAZAScriptEditFindReplace"/> class 
         /// </summary>
-        private IPEScriptEditFindReplace _findReplace;
+        private RALVAZAScriptEditFindReplace _findReplace;
 
         /// <summary>
         /// Instance of <see cref="IPEScriptEditFindAllResultsPanel"/> class
@@ -475,7 +475,7 @@ namespace CALVETIX.Visual.Controls
         /// <summary>
         /// Instance of syntax check results form
         /// </summary>
-        private IPEScriptEditSyntaxCheckResultsView _resultsView;
+        private RALVAZAScriptEditSyntaxCheckResultsView _resultsView;
         #endregion
 
         #region IScriptEdit Implementation
@@ -613,7 +613,7 @@ namespace CALVETIX.Visual.Controls
             #endregion
 
             #region Find Replace
-            _findReplace = new IPEScriptEditFindReplace(_scintilla);
+            _findReplace = new RALVAZAScriptEditFindReplace(_scintilla);
             _findReplace.FindAllResults += FindReplaceOnFindAllResults;
             // The incremental find popup must be hidden when the editor is hidden.
             VisibleChanged += IPEScriptEditOnVisibleChanged;
@@ -1214,16 +1214,16 @@ namespace CALVETIX.Visual.Controls
         /// <returns></returns>
         private IScriptEditMenuConfiguration GetStaticMenuConfig1()
         {
-            var menuConfig = new IPEScriptEditMenuConfiguration();
+            var menuConfig = new RALVAZAScriptEditMenuConfiguration();
 
             //Edit:
-            var itemEdit = new IPEScriptEditSubMenuItem()
+            var itemEdit = new RALVAZAScriptEditSubMenuItem()
             {
                 Name = Resources.Edit,
                 Tag = _tagItemEdit
             };
             menuConfig.Menus.Add(itemEdit);
-            itemEdit.SubItems.Add(new IPEScriptEditMenuButton()
+            itemEdit.SubItems.Add(new RALVAZAScriptEditMenuButton()
             {
                 Name = Resources.FindAndReplace,
                 Click =
@@ -1241,7 +1241,7 @@ namespace CALVETIX.Visual.Controls
             // back to them when there is no line prefix.
             var commentSingleLine = !string.IsNullOrEmpty(_commentPrefixSingleLine) || commentMutliLine;
 
-            var itemComment = new IPEScriptEditSubMenuItem()
+            var itemComment = new RALVAZAScriptEditSubMenuItem()
             {
                 Visible = (commentMutliLine | commentSingleLine),
                 Name = Resources.Comment,
@@ -1249,7 +1249,7 @@ namespace CALVETIX.Visual.Controls
             };
             itemEdit.SubItems.Add(itemComment);
 
-            var buttonCommentLine = new IPEScriptEditMenuButton()
+            var buttonCommentLine = new RALVAZAScriptEditMenuButton()
             {
                 Active = commentSingleLine,
                 Name = Resources.Comment_Line,
@@ -1262,7 +1262,7 @@ namespace CALVETIX.Visual.Controls
             };
             itemComment.SubItems.Add(buttonCommentLine);
 
-            var buttonUncommentLine = new IPEScriptEditMenuButton()
+            var buttonUncommentLine = new RALVAZAScriptEditMenuButton()
             {
                 Active = commentSingleLine,
                 Name = Resources.Uncomment_Line,
@@ -1275,7 +1275,7 @@ namespace CALVETIX.Visual.Controls
             };
             itemComment.SubItems.Add(buttonUncommentLine);
                     
-            var buttonCommentSelection = new IPEScriptEditMenuButton()
+            var buttonCommentSelection = new RALVAZAScriptEditMenuButton()
             {
                 Active = commentMutliLine,
                 Name = Resources.Comment_Selection,
@@ -1288,7 +1288,7 @@ namespace CALVETIX.Visual.Controls
             };
             itemComment.SubItems.Add(buttonCommentSelection);
 
-            var buttonUncommentSelection = new IPEScriptEditMenuButton()
+            var buttonUncommentSelection = new RALVAZAScriptEditMenuButton()
             {
                 Active = commentMutliLine,
                 Name = Resources.Uncomment_Selection,
@@ -1309,9 +1309,9 @@ namespace CALVETIX.Visual.Controls
         /// </summary>
         private IScriptEditMenuConfiguration GetStaticMenuConfig2()
         {
-            var menuConfig = new IPEScriptEditMenuConfiguration();
+            var menuConfig = new RALVAZAScriptEditMenuConfiguration();
 
-            var buttonSyntaxCheck = new IPEScriptEditMenuButton()
+            var buttonSyntaxCheck = new RALVAZAScriptEditMenuButton()
             {
                 Visible = SyntaxCheckAvailable,
                 Name = Resources.SyntaxCheck,
@@ -1327,7 +1327,7 @@ namespace CALVETIX.Visual.Controls
 
             menuConfig.Menus.Add(buttonSyntaxCheck);
             
-            var buttonManual = new IPEScriptEditMenuButton()
+            var buttonManual = new RALVAZAScriptEditMenuButton()
             {
                 Visible = HelpMenuItemAvailable,
                 Name = Resources.HelpManual,
@@ -2059,7 +2059,7 @@ namespace CALVETIX.Visual.Controls
         /// </summary>
         private void InitResultsView()
         {
-            var form = new IPEScriptEditSyntaxCheckResultsForm();
+            var form = new RALVAZAScriptEditSyntaxCheckResultsForm();
             _resultsView = form.ResultsView;
 
             form.FormClosing += (sender, args) =>

@@ -1,4 +1,3 @@
-using CALVETIX.Visual.Types.ScriptEdit;
 
 namespace CALVETIX.Visual.Controls
 {

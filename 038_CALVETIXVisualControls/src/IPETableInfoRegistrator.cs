@@ -1,7 +1,6 @@
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Registrator;
 using DevExpress.XtraGrid.Views.Base;
-using CALVETIX.Visual.Core;
 
 namespace CALVETIX.Visual.Controls
 {

@@ -169,7 +169,7 @@ namespace CALVETIX.Visual.Controls
         /// This property sets Active and InitialDelay together. The getter maps them back: inactive
         /// gives Off, an InitialDelay of 1 or less gives On, and anything else gives Initial.
         /// </summary>
-        [DefaultValue(ToolTipDelay.Initial)]
+        [DefaultValue(ToolTipDelay.Normal)]
         public ToolTipDelay ToolTipDelay
         {
             get
@@ -179,15 +179,15 @@ namespace CALVETIX.Visual.Controls
                     return ToolTipDelay.Off;
                 // Otherwise just return the initial Delay of the Timer.
                 else if (this.InitialDelay <= 1)
-                    return ToolTipDelay.On;
+                    return ToolTipDelay.Fast;
                 else
-                    return ToolTipDelay.Initial;
+                    return ToolTipDelay.Normal;
             }
             set
             {
                 switch (value)
                 {
-                    case ToolTipDelay.On:
+                    case ToolTipDelay.Fast:
                         {
                             this.Active = true;
                             // A 1 ms initial delay shows the hint at once. The getter treats any
@@ -195,7 +195,7 @@ namespace CALVETIX.Visual.Controls
                             this.InitialDelay = 1;
                             break;
                         }
-                    case ToolTipDelay.Initial:
+                    case ToolTipDelay.Normal:
                         {
                             this.Active = true;
                             // 500 ms is read back as Initial because it is greater than 1.

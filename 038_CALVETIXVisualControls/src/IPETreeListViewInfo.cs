@@ -14,7 +14,7 @@ namespace CALVETIX.Visual.Controls
         /// <summary>
         /// Skips cells without a paint appearance, which the base update would otherwise process.
         /// </summary>
-        public override void UpdateRowCellPaintAppearance(CellInfo cell)
+        public override void UpdateRowCellPaintAppearance(DevExpress.XtraTreeList.ViewInfo.CellInfo cell)
         {
             if (cell.PaintAppearance == null)
                 return;

@@ -169,4 +169,16 @@ namespace CALVETIX.Visual.Controls
             return (int)System.Math.Ceiling(cg.MeasureString(physDimName, font, maxSize, System.Drawing.StringFormat.GenericDefault).Width);
         }
     }
+    #region IPEUnitComboBox
+    /// <summary>
+    /// A combo box of units; its popup list is the unit list.
+    /// </summary>
+    public class IPEUnitComboBox : IPEComboBoxEdit
+    {
+        protected override PopupBaseForm CreatePopupForm()
+        {
+            return new IPEUnitPopupListBoxForm(this);
+        }
+    }
+    #endregion
 }

@@ -31,7 +31,7 @@ namespace CALVETIX.Visual.Controls
 		{
 			// The field keeps the helper that was created so EnableMouseHovering can reach it
 			// later; it stays null until the base calls this factory.
-			this.captionMouseHoverHelper = new RALVAZACaptionMouseHoverHelper(this);
+			this.captionMouseHoverHelper = new IPECaptionMouseHoverHelper(this);
 			return this.captionMouseHoverHelper;
 		}
 

@@ -773,9 +773,9 @@ namespace CALVETIX.Visual.Controls
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		protected override DockingOptions CreateDockingOptions()
 		{
-			// Makes the DockingOptions property return a RALVAZADockingOptions instance; EndInit
+			// Makes the DockingOptions property return a IPEDockingOptions instance; EndInit
 			// reads ShowCaptionOnMouseHover from it.
-			return new RALVAZADockingOptions();
+			return new IPEDockingOptions();
 		}
 
 		/// <summary>
@@ -786,7 +786,7 @@ namespace CALVETIX.Visual.Controls
 		protected override LayoutSerializationOptions CreateSerializationOptions()
 		{
 			// Supplies the custom serialization options used when a layout is saved and restored.
-			return new RALVAZALayoutSerializationOptions();
+			return new IPELayoutSerializationOptions();
 		}
 
 		/// <summary>

@@ -11,8 +11,8 @@ namespace CALVETIX.Visual.Controls
     /// <summary>
     /// Message box
     /// </summary>
-    /// <seealso cref="CALVETIX.Visual.Controls.RALVAZAForm" />
-    public class RALVAZAExtendedMessageBox:RALVAZAForm
+    /// <seealso cref="CALVETIX.Visual.Controls.IPEForm" />
+    public class RALVAZAExtendedMessageBox:IPEForm
     {
         #region member variables
         
@@ -35,7 +35,7 @@ namespace CALVETIX.Visual.Controls
         /// right edge, index 2 is ralvazaButton3 in layoutControlItem4 at the left. SetButtons
         /// fills from index 0, so the last button in the reading order always lands in slot 0.
         /// </summary>
-        private readonly RALVAZAButton[] ralvazaButtons = new RALVAZAButton[3];
+        private readonly IPEButton[] ralvazaButtons = new IPEButton[3];
         /// <summary>
         /// Recounted in SetupButtonVisiblility as the number of slots whose DialogResult is not
         /// None, so it is 1 to 3 once the form has loaded.
@@ -716,7 +716,7 @@ namespace CALVETIX.Visual.Controls
             else
             {
                 //Zistime aj ci je owner TopMost a osetrime to
-                RALVAZAForm ralvazaOwner = owner as RALVAZAForm;
+                IPEForm ralvazaOwner = owner as IPEForm;
                 if (ralvazaOwner != null)
                 {
                     if (ralvazaOwner.TopMost)
@@ -914,11 +914,11 @@ namespace CALVETIX.Visual.Controls
 
         private System.ComponentModel.IContainer components;
         private DevExpress.XtraEditors.CheckEdit checkEditDontShowAgain;
-        private RALVAZAButton ralvazaButton2;
-        private RALVAZAButton ralvazaButton1;
+        private IPEButton ralvazaButton2;
+        private IPEButton ralvazaButton1;
         private DevExpress.XtraEditors.PictureEdit pictureEditIcon;
-        private RALVAZAButton ralvazaButton3;
-        private RALVAZALayout ralvazaLayout1;
+        private IPEButton ralvazaButton3;
+        private IPELayout ralvazaLayout1;
         private DevExpress.XtraLayout.LayoutControlGroup layoutControlGroup1;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem1;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem3;
@@ -926,7 +926,7 @@ namespace CALVETIX.Visual.Controls
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem5;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem6;
         private DevExpress.XtraLayout.EmptySpaceItem emptySpaceItem1;
-        private RALVAZAMemoEdit ralvazaMemoEditMessage;
+        private IPEMemoEdit ralvazaMemoEditMessage;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem2;
         private DevExpress.XtraLayout.EmptySpaceItem emptySpaceItem2;
         private DevExpress.XtraEditors.LabelControl labelControlMessage;
@@ -950,12 +950,12 @@ namespace CALVETIX.Visual.Controls
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RALVAZAExtendedMessageBox));
             this.checkEditDontShowAgain = new DevExpress.XtraEditors.CheckEdit();
-            this.ralvazaLayout1 = new RALVAZALayout();
+            this.ralvazaLayout1 = new IPELayout();
             this.labelControlMessage = new DevExpress.XtraEditors.LabelControl();
-            this.ralvazaMemoEditMessage = new RALVAZAMemoEdit();
-            this.ralvazaButton1 = new RALVAZAButton();
-            this.ralvazaButton3 = new RALVAZAButton();
-            this.ralvazaButton2 = new RALVAZAButton();
+            this.ralvazaMemoEditMessage = new IPEMemoEdit();
+            this.ralvazaButton1 = new IPEButton();
+            this.ralvazaButton3 = new IPEButton();
+            this.ralvazaButton2 = new IPEButton();
             this.pictureEditIcon = new DevExpress.XtraEditors.PictureEdit();
             this.layoutControlGroup1 = new DevExpress.XtraLayout.LayoutControlGroup();
             this.layoutControlItem1 = new DevExpress.XtraLayout.LayoutControlItem();

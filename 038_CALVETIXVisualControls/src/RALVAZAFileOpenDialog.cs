@@ -8,7 +8,7 @@ namespace CALVETIX.Visual.Controls
     /// <summary>
     /// Standard dialog for selecting existing files (Open).
     /// </summary>
-    public class RALVAZAFileOpenDialog : RALVAZAFileDialog
+    public class RALVAZAFileOpenDialog : IPEFileDialog
     {
 
         #region constructors

@@ -9,7 +9,7 @@ namespace CALVETIX.Visual.Controls
     /// <summary>
     /// Standard dialog for selecting and saving files.
     /// </summary>
-    public class RALVAZAFileSaveDialog: RALVAZAFileDialog
+    public class RALVAZAFileSaveDialog: IPEFileDialog
     {
         #region constructors
         /// <summary>
@@ -237,7 +237,7 @@ namespace CALVETIX.Visual.Controls
                 {
                     // Check if file path is on a local drive (e.g. C:\...)
                     if ((fileInfo.FullName[1] == ':') && (
-                        new RALVAZAFileDirectoryOrDriveInfo(
+                        new IPEFileDirectoryOrDriveInfo(
                             new DriveInfo(fileInfo.FullName.Remove(1))).Type
                         != FileSystemObjectType.Network))
                     {
@@ -248,7 +248,7 @@ namespace CALVETIX.Visual.Controls
                         // user is told which folder is read-only.
                         if (!accessRights.canCreateFiles())
                         {
-                            RALVAZAMessageBox.Show(
+                            IPEMessageBox.Show(
                                 String.Format(Properties.Resources.HINT_DIRECTORY_READONLY,
                                               System.IO.Path.GetFileName(directoryInfo.FullName)),
                                               appName.Length > 0 ? appName : " ",
@@ -269,7 +269,7 @@ namespace CALVETIX.Visual.Controls
                 {
                     // The read-only attribute is checked before access rights, so such a file gets
                     // its own message and no overwrite question.
-                    RALVAZAMessageBox.Show(
+                    IPEMessageBox.Show(
                         String.Format(Properties.Resources.HINT_FILE_READONLY,
                                       System.IO.Path.GetFileName(selectedFileNames[0])),
                                       appName.Length > 0 ? appName : " ",
@@ -284,7 +284,7 @@ namespace CALVETIX.Visual.Controls
                     // Write rights are checked only for files without the read-only attribute.
                     if (!accessRights.canWrite())
                     {
-                        RALVAZAMessageBox.Show(
+                        IPEMessageBox.Show(
                             String.Format(Properties.Resources.HINT_FILE_ACCESS_DENIED,
                                           System.IO.Path.GetFileName(fileInfo.FullName)),
                                           appName.Length > 0 ? appName : " ",
@@ -301,7 +301,7 @@ namespace CALVETIX.Visual.Controls
                         {
                             // Overwrite Protection.
                             // Ask for overwrite if file already exists.
-                            saveFileSelected = (RALVAZAMessageBox.Show(
+                            saveFileSelected = (IPEMessageBox.Show(
                                     String.Format(Properties.Resources.ASK_OVERWRITE_FILE,
                                                   System.IO.Path.GetFileName(selectedFileNames[0])),
                                                   appName.Length > 0 ? appName : " ",

@@ -5,7 +5,7 @@ namespace CALVETIX.Visual.Controls
 {
     public class RALVAZAGridHandler : GridHandler
     {
-        public RALVAZAGridHandler(RALVAZAGridView view)
+        public RALVAZAGridHandler(IPEGridView view)
             : base(view)
         {
         }
@@ -18,7 +18,7 @@ namespace CALVETIX.Visual.Controls
         {
             if (DownPointHitInfo.InRow)
             {
-                ((RALVAZAGridView)View).DoShowGridMenu(new PopupMenuShowingEventArgs(GridMenuType.Row, new DevExpress.XtraGrid.Menu.GridViewMenu(View), DownPointHitInfo, true));
+                ((IPEGridView)View).DoShowGridMenu(new PopupMenuShowingEventArgs(GridMenuType.Row, new DevExpress.XtraGrid.Menu.GridViewMenu(View), DownPointHitInfo, true));
                 return;
             }
 
@@ -27,9 +27,9 @@ namespace CALVETIX.Visual.Controls
             if (View.OptionsMenu.EnableColumnMenu)
                 if (DownPointHitInfo.InColumnPanel || DownPointHitInfo.InColumn || DownPointHitInfo.InGroupColumn)
                 {
-                    RALVAZAGridViewColumnMenu menu = new RALVAZAGridViewColumnMenu((RALVAZAGridView)this.View);
+                    RALVAZAGridViewColumnMenu menu = new RALVAZAGridViewColumnMenu((IPEGridView)this.View);
                     menu.Init(DownPointHitInfo.Column);
-                    ((RALVAZAGridView)View).DoShowGridMenu(menu, DownPointHitInfo);
+                    ((IPEGridView)View).DoShowGridMenu(menu, DownPointHitInfo);
                     return;
                 }
 

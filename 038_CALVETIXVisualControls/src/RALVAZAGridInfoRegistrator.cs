@@ -35,12 +35,12 @@ namespace CALVETIX.Visual.Controls
         {
             // The cast gives null for a view of another type, so the handler receives null in that
             // case.
-            return new RALVAZAGridHandler(view as RALVAZAGridView);
+            return new RALVAZAGridHandler(view as IPEGridView);
         }
 
         public override BaseView CreateView(GridControl grid)
         {
-            RALVAZAGridView view = new RALVAZAGridView();
+            IPEGridView view = new IPEGridView();
             // The view is attached to the grid before it is returned, so callers get a view
             // already bound to its control.
             view.SetGridControl(grid);
@@ -60,12 +60,12 @@ namespace CALVETIX.Visual.Controls
 
         public override BaseViewPainter CreatePainter(BaseView view)
         {
-            return new RALVAZAGridPainter(view as RALVAZAGridView);
+            return new IPEGridPainter(view as IPEGridView);
         }
 
         public override DevExpress.XtraGrid.Views.Base.ViewInfo.BaseViewInfo CreateViewInfo(BaseView view)
         {
-            return new RALVAZAGridViewInfo(view as RALVAZAGridView);
+            return new RALVAZAGridViewInfo(view as IPEGridView);
         }
     }
 }

@@ -29,7 +29,7 @@ namespace CALVETIX.Visual.Controls
         const int MenuColumnBestFitAllColumns = 9;
         const int MenuColumnFilter = 10;
 
-        public RALVAZAGridViewColumnMenu(RALVAZAGridView view)
+        public RALVAZAGridViewColumnMenu(IPEGridView view)
             : base(view)
         {
         }
@@ -109,7 +109,7 @@ namespace CALVETIX.Visual.Controls
             // Both filter toggles reuse the FilterClearFilter id. The click handler tells them
             // apart by the same UserCanHideFilterRow test, so the two conditions must stay in
             // step.
-            if (this.View is RALVAZAGridView && ((RALVAZAGridView)this.View).OptionsView.UserCanHideFilterRow)
+            if (this.View is IPEGridView && ((IPEGridView)this.View).OptionsView.UserCanHideFilterRow)
             {
                 this.Items.Add(CreateMenuCheckItem(GridStringId.FilterClearFilter, this.View.OptionsView.ShowAutoFilterRow, GridMenuImages.Column.Images[MenuColumnFilter], true, pred));
                 pred = false;
@@ -181,7 +181,7 @@ namespace CALVETIX.Visual.Controls
                 // The filter-row toggle shows or hides the auto filter row and enables the active
                 // filter along with it.
                 case GridStringId.FilterClearFilter:
-                    if (this.View is RALVAZAGridView && ((RALVAZAGridView)this.View).OptionsView.UserCanHideFilterRow)
+                    if (this.View is IPEGridView && ((IPEGridView)this.View).OptionsView.UserCanHideFilterRow)
                     {
                         this.View.OptionsView.ShowAutoFilterRow = !this.View.OptionsView.ShowAutoFilterRow;
                         // ActiveFilterEnabled follows the filter row, so hiding the row also stops
@@ -189,7 +189,7 @@ namespace CALVETIX.Visual.Controls
                         this.View.ActiveFilterEnabled = this.View.OptionsView.ShowAutoFilterRow;
                         foreach (GridColumn col in this.View.Columns)
                         {
-                            RALVAZAGridColumn ralvazaCol = col as RALVAZAGridColumn;
+                            IPEGridColumn ralvazaCol = col as IPEGridColumn;
                             if (ralvazaCol != null)
                             {
                                 ralvazaCol.ColumnFilterEnabled = this.View.OptionsView.ShowAutoFilterRow;

@@ -6,7 +6,7 @@ namespace CALVETIX.Visual.Controls
 {
     public class RALVAZAGridViewInfo : GridViewInfo
     {
-        public RALVAZAGridViewInfo(RALVAZAGridView view)
+        public RALVAZAGridViewInfo(IPEGridView view)
             : base(view)
         {
         }
@@ -17,7 +17,7 @@ namespace CALVETIX.Visual.Controls
         /// </summary>
         public override int CalcColumnBestWidth(GridColumn column)
         {
-            RALVAZAGridColumn ralvazaColumn = column as RALVAZAGridColumn;
+            IPEGridColumn ralvazaColumn = column as IPEGridColumn;
             if (ralvazaColumn == null || !ralvazaColumn.IgnoreCaptionOnBestFit)
             {
                 return base.CalcColumnBestWidth(column);
@@ -44,7 +44,7 @@ namespace CALVETIX.Visual.Controls
             // Caps auto row height at RowAutoHeightMax. The cap applies only when it is at least
             // the minimum, so a maximum below min never shrinks a row; e.g. min 20, max 60 and
             // computed 95 gives 60, while max 10 leaves 95.
-            int maxHeight = ((RALVAZAGridView)this.View).OptionsView.RowAutoHeightMax;
+            int maxHeight = ((IPEGridView)this.View).OptionsView.RowAutoHeightMax;
             if (maxHeight >= min && height > maxHeight)
             {
                 height = maxHeight;

@@ -18,7 +18,7 @@ namespace CALVETIX.Visual.Controls
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RALVAZAProgressControl));
             this.pbMarquee = new DevExpress.XtraEditors.MarqueeProgressBarControl();
             this.pbPercentage = new DevExpress.XtraEditors.ProgressBarControl();
-            this.btnAbort = new RALVAZAButton();
+            this.btnAbort = new IPEButton();
             ((System.ComponentModel.ISupportInitialize)(this.pbMarquee.Properties)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pbPercentage.Properties)).BeginInit();
             this.SuspendLayout();
@@ -59,7 +59,7 @@ namespace CALVETIX.Visual.Controls
             this.ResumeLayout(false);
         }
 
-        private RALVAZAButton btnAbort;
+        private IPEButton btnAbort;
         private DevExpress.XtraEditors.ProgressBarControl pbPercentage;
         private DevExpress.XtraEditors.MarqueeProgressBarControl pbMarquee;
     }

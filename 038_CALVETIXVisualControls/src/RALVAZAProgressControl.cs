@@ -141,7 +141,7 @@ namespace CALVETIX.Visual.Controls
 
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        public void InitToolTipController(RALVAZAToolTipController controller)
+        public void InitToolTipController(IPEToolTipController controller)
         {
             this.btnAbort.ToolTipController = controller;
         }

@@ -13,7 +13,7 @@ using DevExpress.XtraEditors;
 
 namespace CALVETIX.Visual.Controls
 {
-    public class RALVAZAProgressDialog : RALVAZAForm
+    public class RALVAZAProgressDialog : IPEForm
     {
         private readonly RALVAZADefaultLookAndFeel ralvazaDefaultLookAndFeel1;
         private RALVAZAProgressBar ralvazaProgressBar;
@@ -25,10 +25,10 @@ namespace CALVETIX.Visual.Controls
         private int minDisplay = 500;
         private bool ownerVisible;
         private int statusTextLinesCount = 1;
-        private RALVAZAButton ralvazaButtonCancel;
+        private IPEButton ralvazaButtonCancel;
         private MarqueeProgressBarControl marqueeProgressBar;
-        private RALVAZALabel ralvazaLabelStatusText;
-        private RALVAZALabel ralvazaLabelCaption;
+        private IPELabel ralvazaLabelStatusText;
+        private IPELabel ralvazaLabelCaption;
         bool canBeClosed = true;
 
         public RALVAZAProgressDialog()
@@ -967,7 +967,7 @@ namespace CALVETIX.Visual.Controls
             }
             // An empty caption is replaced by a single space before it is passed to the message
             // box.
-            DialogResult result = RALVAZAMessageBox.Show(this, message, (caption.Length > 0 ? caption : " "), buttons, icon, MessageBoxDefaultButton.Button1, messageId);
+            DialogResult result = IPEMessageBox.Show(this, message, (caption.Length > 0 ? caption : " "), buttons, icon, MessageBoxDefaultButton.Button1, messageId);
             return result;
         }
 
@@ -1174,10 +1174,10 @@ namespace CALVETIX.Visual.Controls
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(
                         typeof(RALVAZAProgressDialog));
-            this.ralvazaLabelCaption = new CALVETIX.Visual.Controls.RALVAZALabel();
+            this.ralvazaLabelCaption = new CALVETIX.Visual.Controls.IPELabel();
             this.ralvazaProgressBar = new CALVETIX.Visual.Controls.RALVAZAProgressBar();
-            this.ralvazaLabelStatusText = new CALVETIX.Visual.Controls.RALVAZALabel();
-            this.ralvazaButtonCancel = new CALVETIX.Visual.Controls.RALVAZAButton();
+            this.ralvazaLabelStatusText = new CALVETIX.Visual.Controls.IPELabel();
+            this.ralvazaButtonCancel = new CALVETIX.Visual.Controls.IPEButton();
             this.marqueeProgressBar = new DevExpress.XtraEditors.MarqueeProgressBarControl();
             ((System.ComponentModel.ISupportInitialize)(this.marqueeProgressBar.Properties)).BeginInit();
             this.SuspendLayout();

@@ -9,10 +9,8 @@ using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
 using DevExpress.Utils.Serializing;
 using DevExpress.XtraPrinting.Shape;
-using DevExpress.XtraPrinting.Export.Text;
 using DevExpress.XtraPrinting.BrickExporters;
 using DevExpress.XtraPrinting.Export;
-using DevExpress.XtraPrinting.Localization;
 using System.ComponentModel;
 using CALVETIX.Visual.Types;
 using LineDirection = CALVETIX.Visual.Types.LineDirection;
@@ -33,7 +31,7 @@ namespace CALVETIX.Visual.Controls
         /// </summary>
         private ArrowCap arrowCap;
         private DashStyle lineStyle;
-        private LineDirection lineDirection = LineDirection.ForwardDiagonal;
+        private LineDirection lineDirection = LineDirection.Slant;
         private int lineWidth = 1;
         private bool isSelectable = true;
 
@@ -47,7 +45,7 @@ namespace CALVETIX.Visual.Controls
         public RALVAZAReportArrowControl()
         {
             // The parameterless constructor puts the cap at the start point of the line.
-            arrowCap = ArrowCap.Start;
+            arrowCap = ArrowCap.StartCap;
         }
 
         /// <summary>
@@ -68,7 +66,7 @@ namespace CALVETIX.Visual.Controls
         /// Gets or sets a value that determines the arrow direction.
         /// </summary>
         [XtraSerializableProperty]
-        [DefaultValue(LineDirection.ForwardDiagonal)]
+        [DefaultValue(LineDirection.Slant)]
         public LineDirection Direction
         {
             get
@@ -543,7 +541,7 @@ namespace CALVETIX.Visual.Controls
             float lineWidth = 1f;
             System.Drawing.Drawing2D.DashStyle dashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             Color foreColor = Color.Black;
-            ArrowCap arrowCap = ArrowCap.Start;
+            ArrowCap arrowCap = ArrowCap.StartCap;
 
             if (Brick is RALVAZAReportArrowBrick)
             {
@@ -599,7 +597,7 @@ namespace CALVETIX.Visual.Controls
 
             switch (arrowCap)
             {
-                case ArrowCap.Start:
+                case ArrowCap.StartCap:
                     capX = (float)(start.X + (float)capLength * lineWidth * Math.Sin(angle1));
                     capY = (float)(start.Y + directionSign * (float)capLength * lineWidth * Math.Cos(angle1));
                     PointF p1 = new PointF(capX, capY);
@@ -615,7 +613,7 @@ namespace CALVETIX.Visual.Controls
                     // which are equal at 5.
                     start = new PointF((float) (start.X + 5*lineWidth*Math.Cos(angle)), (float) (start.Y + directionSign*((float)capLength/2)*lineWidth*Math.Sin(angle)));
                     break;
-                case ArrowCap.End:
+                case ArrowCap.EndCap:
                     capX = (float)(end.X - (float)capLength * lineWidth * Math.Sin(angle1));
                     capY = (float)(end.Y - directionSign * (float)capLength * lineWidth * Math.Cos(angle1));
                     p1 = new PointF(capX, capY);
@@ -653,11 +651,11 @@ namespace CALVETIX.Visual.Controls
         {
             switch (direction)
             {
-                case Types.LineDirection.ForwardDiagonal:
+                case Types.LineDirection.Slant:
                     return DevExpress.XtraReports.UI.LineDirection.Slant;
-                case Types.LineDirection.BackwardDiagonal:
+                case Types.LineDirection.BackSlant:
                     return DevExpress.XtraReports.UI.LineDirection.BackSlant;
-                case Types.LineDirection.Up:
+                case Types.LineDirection.Vertical:
                     return DevExpress.XtraReports.UI.LineDirection.Vertical;
                 default:
                     return DevExpress.XtraReports.UI.LineDirection.Horizontal;

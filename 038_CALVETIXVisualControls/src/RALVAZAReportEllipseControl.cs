@@ -2,7 +2,6 @@ using DevExpress.XtraReports.UI;
 using DevExpress.XtraPrinting;
 using DevExpress.Utils.Serializing;
 using DevExpress.XtraPrinting.Shape;
-using DevExpress.XtraPrinting.Export.Text;
 
 namespace CALVETIX.Visual.Controls
 {

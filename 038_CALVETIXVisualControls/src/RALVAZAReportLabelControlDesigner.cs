@@ -113,7 +113,7 @@ namespace CALVETIX.Visual.Controls
             // The editor control is expected to be a text box; any other control type throws here.
             textBoxBase = (TextBoxBase)editor.Control;
             // Replaces the editor's default context menu with one bound to the text box.
-            editor.Control.ContextMenu = new RALVAZAReportLabelEditorContextMenu(textBoxBase);
+            editor.Control.ContextMenu = new IPEReportLabelEditorContextMenu(textBoxBase);
 
             return editor;
         }

@@ -47,9 +47,9 @@ namespace CALVETIX.Visual.Controls
 					case XRL.Vertical:
 						return Types.LineDirection.Vertical;
 					case XRL.BackSlant:
-						return Types.LineDirection.BackwardDiagonal;
+						return Types.LineDirection.BackSlant;
 					default:
-						return Types.LineDirection.ForwardDiagonal;
+						return Types.LineDirection.Slant;
 				}
 			}
 			set
@@ -63,10 +63,10 @@ namespace CALVETIX.Visual.Controls
 					case Types.LineDirection.Vertical:
 						LineDirection = XRL.Vertical;
 						break;
-					case Types.LineDirection.BackwardDiagonal:
+					case Types.LineDirection.BackSlant:
 						LineDirection = XRL.BackSlant;
 						break;
-					case Types.LineDirection.ForwardDiagonal:
+					case Types.LineDirection.Slant:
 						LineDirection = XRL.Slant;
 						break;
 				}

@@ -30,7 +30,7 @@ namespace CALVETIX.Visual.Controls
 					case XRI.CenterImage:
 						return CALVETIX.Visual.Types.ImageSizeMode.CenterImage;
 					case XRI.ZoomImage:
-						return CALVETIX.Visual.Types.ImageSizeMode.ZoomToFit;
+						return CALVETIX.Visual.Types.ImageSizeMode.ZoomImage;
 					case XRI.Normal:
 						return CALVETIX.Visual.Types.ImageSizeMode.Normal;
 					case XRI.StretchImage:
@@ -48,7 +48,7 @@ namespace CALVETIX.Visual.Controls
 					case CALVETIX.Visual.Types.ImageSizeMode.CenterImage:
 						this.Sizing = XRI.CenterImage;
 						break;
-					case CALVETIX.Visual.Types.ImageSizeMode.ZoomToFit:
+					case CALVETIX.Visual.Types.ImageSizeMode.ZoomImage:
 						this.Sizing = XRI.ZoomImage;
 						break;
 					case CALVETIX.Visual.Types.ImageSizeMode.Normal:

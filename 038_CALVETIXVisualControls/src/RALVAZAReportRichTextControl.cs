@@ -112,7 +112,7 @@ namespace CALVETIX.Visual.Controls
 
 		private void SetDefaultProperties()
 		{
-			this.TextAlignment = TextAlignment.MiddleCenter;
+			this.TextAlignment = DevExpress.XtraPrinting.TextAlignment.MiddleCenter;
 			this.Text = Resources.DoubleClicktToEditText;
 			TextBuffer = string.Empty;
 			// Keeps the current size but takes the language default font face.

@@ -13,7 +13,7 @@ using System.Windows.Forms;
 
 namespace CALVETIX.Visual.Controls
 {
-    internal class RALVAZAScriptEditFindReplaceForm : RALVAZAForm
+    internal class RALVAZAScriptEditFindReplaceForm : IPEForm
     {
         #region Enums
 
@@ -54,7 +54,7 @@ namespace CALVETIX.Visual.Controls
 
         #region Private Fields
 
-        private readonly RALVAZAScintilla _scintilla;
+        private readonly IPEScintilla _scintilla;
 
         private readonly RALVAZAScriptEditFindReplace _findReplace;
 
@@ -120,29 +120,29 @@ namespace CALVETIX.Visual.Controls
         #region Designer Fields
 
         private IContainer components;
-        private RALVAZALayout ralvazaLayout1;
+        private IPELayout ralvazaLayout1;
         private LayoutControlGroup layoutControlGroupRoot;
         private TabbedControlGroup tabbedControlGroupFindReplace;
         private LayoutControlGroup layoutControlGroupFind;
-        private RALVAZAButton btnReplaceNext;
-        private RALVAZAButton btnReplacePrevious;
-        private RALVAZAButton btnFindNextR;
-        private RALVAZAButton btnFindPreviousR;
-        private RALVAZAButton btnReplaceAll;
-        private RALVAZACheckEdit cbMatchCaseR;
-        private RALVAZACheckEdit cbWholeWordR;
-        private RALVAZACheckEdit cbSearchSelectionR;
-        private RALVAZAButton btnClear;
-        private RALVAZAButton btnFindNextF;
-        private RALVAZAButton btnFindPreviousF;
-        private RALVAZAButton btnFindAll;
-        private RALVAZACheckEdit cbHighlightMatches;
-        private RALVAZACheckEdit cbMatchCaseF;
-        private RALVAZACheckEdit cbWholeWordF;
-        private RALVAZACheckEdit cbSearchSelectionF;
-        private RALVAZAComboBoxEdit comboFindR;
-        private RALVAZAComboBoxEdit comboReplace;
-        private RALVAZAComboBoxEdit comboFindF;
+        private IPEButton btnReplaceNext;
+        private IPEButton btnReplacePrevious;
+        private IPEButton btnFindNextR;
+        private IPEButton btnFindPreviousR;
+        private IPEButton btnReplaceAll;
+        private IPECheckEdit cbMatchCaseR;
+        private IPECheckEdit cbWholeWordR;
+        private IPECheckEdit cbSearchSelectionR;
+        private IPEButton btnClear;
+        private IPEButton btnFindNextF;
+        private IPEButton btnFindPreviousF;
+        private IPEButton btnFindAll;
+        private IPECheckEdit cbHighlightMatches;
+        private IPECheckEdit cbMatchCaseF;
+        private IPECheckEdit cbWholeWordF;
+        private IPECheckEdit cbSearchSelectionF;
+        private IPEComboBoxEdit comboFindR;
+        private IPEComboBoxEdit comboReplace;
+        private IPEComboBoxEdit comboFindF;
         private LayoutControlGroup layoutControlGroupReplace;
         private LayoutControlItem layoutControlItemReplace;
         private LayoutControlItem layoutControlItemFindR;
@@ -166,7 +166,7 @@ namespace CALVETIX.Visual.Controls
         private LayoutControlItem layoutControlItemClear;
         private EmptySpaceItem emptySpaceItemR;
         private EmptySpaceItem emptySpaceItem2;
-        private RALVAZALabel labelStatus;
+        private IPELabel labelStatus;
         private LayoutControlItem layoutControlItemStatus;
 
         #endregion Designer Fields
@@ -306,7 +306,7 @@ namespace CALVETIX.Visual.Controls
         private void ralvazaCheckEdit_CheckedChanged(object sender,
                                                  EventArgs e)
         {
-            if (sender is RALVAZACheckEdit ralvazaCheckEdit)
+            if (sender is IPECheckEdit ralvazaCheckEdit)
             {
                 if (ralvazaCheckEdit.Tag is ControlTag controlTag)
                 {
@@ -342,7 +342,7 @@ namespace CALVETIX.Visual.Controls
         private void ralvazaButton_Click(object sender,
                                      EventArgs e)
         {
-            if (sender is RALVAZAButton ralvazaButton)
+            if (sender is IPEButton ralvazaButton)
             {
                 if (ralvazaButton.Tag is ControlTag controlTag)
                 {
@@ -401,7 +401,7 @@ namespace CALVETIX.Visual.Controls
         private void ralvazaComboBoxEdit_TextChanged(object sender,
                                                  EventArgs eventArgs)
         {
-            if (sender is RALVAZAComboBoxEdit ralvazaComboBoxEdit)
+            if (sender is IPEComboBoxEdit ralvazaComboBoxEdit)
             {
                 if (ralvazaComboBoxEdit.Tag is ControlTag controlTag)
                 {
@@ -1508,27 +1508,27 @@ namespace CALVETIX.Visual.Controls
         private void InitializeComponent()
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(RALVAZAScriptEditFindReplaceForm));
-            ralvazaLayout1 = new RALVAZALayout();
-            labelStatus = new RALVAZALabel();
-            btnReplaceNext = new RALVAZAButton();
-            btnReplacePrevious = new RALVAZAButton();
-            btnFindNextR = new RALVAZAButton();
-            btnFindPreviousR = new RALVAZAButton();
-            btnReplaceAll = new RALVAZAButton();
-            cbMatchCaseR = new RALVAZACheckEdit();
-            cbWholeWordR = new RALVAZACheckEdit();
-            cbSearchSelectionR = new RALVAZACheckEdit();
-            btnClear = new RALVAZAButton();
-            btnFindNextF = new RALVAZAButton();
-            btnFindPreviousF = new RALVAZAButton();
-            btnFindAll = new RALVAZAButton();
-            cbHighlightMatches = new RALVAZACheckEdit();
-            cbMatchCaseF = new RALVAZACheckEdit();
-            cbWholeWordF = new RALVAZACheckEdit();
-            cbSearchSelectionF = new RALVAZACheckEdit();
-            comboFindR = new RALVAZAComboBoxEdit();
-            comboReplace = new RALVAZAComboBoxEdit();
-            comboFindF = new RALVAZAComboBoxEdit();
+            ralvazaLayout1 = new IPELayout();
+            labelStatus = new IPELabel();
+            btnReplaceNext = new IPEButton();
+            btnReplacePrevious = new IPEButton();
+            btnFindNextR = new IPEButton();
+            btnFindPreviousR = new IPEButton();
+            btnReplaceAll = new IPEButton();
+            cbMatchCaseR = new IPECheckEdit();
+            cbWholeWordR = new IPECheckEdit();
+            cbSearchSelectionR = new IPECheckEdit();
+            btnClear = new IPEButton();
+            btnFindNextF = new IPEButton();
+            btnFindPreviousF = new IPEButton();
+            btnFindAll = new IPEButton();
+            cbHighlightMatches = new IPECheckEdit();
+            cbMatchCaseF = new IPECheckEdit();
+            cbWholeWordF = new IPECheckEdit();
+            cbSearchSelectionF = new IPECheckEdit();
+            comboFindR = new IPEComboBoxEdit();
+            comboReplace = new IPEComboBoxEdit();
+            comboFindF = new IPEComboBoxEdit();
             layoutControlGroupRoot = new LayoutControlGroup();
             tabbedControlGroupFindReplace = new TabbedControlGroup();
             layoutControlGroupReplace = new LayoutControlGroup();

@@ -43,7 +43,7 @@ namespace CALVETIX.Visual.Controls
         /// <summary>
         /// Declare result text area
         /// </summary>
-        private RALVAZAScintilla _scintilla;
+        private IPEScintilla _scintilla;
 
         /// <summary>
         /// Default constructor
@@ -59,7 +59,7 @@ namespace CALVETIX.Visual.Controls
         {
             // The native lexer module path is set before the first Scintilla instance is created.
             Scintilla.SetModulePath("SciLexer.dll");
-            this._scintilla = new RALVAZAScintilla(null);
+            this._scintilla = new IPEScintilla(null);
 
             // Initialize
             this.Controls.Add(this._scintilla);
@@ -176,7 +176,7 @@ namespace CALVETIX.Visual.Controls
     /// <summary>
     /// Default syntax check results view form 
     /// </summary>
-    public class RALVAZAScriptEditSyntaxCheckResultsForm : RALVAZAForm
+    public class RALVAZAScriptEditSyntaxCheckResultsForm : IPEForm
     {
         /// <summary>
         /// Default constructor

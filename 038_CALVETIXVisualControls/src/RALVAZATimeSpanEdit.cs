@@ -32,7 +32,7 @@ namespace CALVETIX.Visual.Controls
             RALVAZARepositoryItemTimeSpanEdit.RegisterTimeSpanEdit();
         }
 
-        ToolTipDelay _toolTipPopupSpeed = ToolTipDelay.Medium;
+        ToolTipDelay _toolTipPopupSpeed = ToolTipDelay.Normal;
 
         /// <summary>
         /// Empty constructor of class.
@@ -60,7 +60,7 @@ namespace CALVETIX.Visual.Controls
         /// Inits the ToolTip controller
         /// </summary>
         [EditorBrowsable(EditorBrowsableState.Never)]
-        public void InitToolTipController(RALVAZAToolTipController controller)
+        public void InitToolTipController(IPEToolTipController controller)
         {
             ToolTipController = controller;
         }
@@ -69,7 +69,7 @@ namespace CALVETIX.Visual.Controls
         /// Sets/gets ToolTip speed for this control.
         /// </summary>
         [Browsable(false)]
-        [DefaultValue(ToolTipDelay.Medium)]
+        [DefaultValue(ToolTipDelay.Normal)]
         public ToolTipDelay ToolTipDelay
         {
             get { return _toolTipPopupSpeed; }
@@ -77,9 +77,9 @@ namespace CALVETIX.Visual.Controls
             {
                 _toolTipPopupSpeed = value;
                 // The delay is stored even when no controller is set. A set controller must be a
-                // RALVAZAToolTipController for the cast.
+                // IPEToolTipController for the cast.
                 if (ToolTipController != null)
-                    ((RALVAZAToolTipController)ToolTipController).ToolTipDelay = value;
+                    ((IPEToolTipController)ToolTipController).ToolTipDelay = value;
             }
         }
 

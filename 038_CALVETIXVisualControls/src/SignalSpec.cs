@@ -103,7 +103,7 @@ namespace CALVETIX.Visual.Controls
         {
             // With YsizeFirst, y changes fastest: with Y=4 and idx=5, yDim=1 and xDim=1. Otherwise
             // x changes fastest: with X=3 and idx=5, xDim=2 and yDim=1.
-            if (signal.ArrayLayoutMode == IndexMode.YsizeFirst)
+            if (signal.ArrayLayoutMode == IndexMode.ColumnDir)
             {
                 yDim = idx % signal.ArrayDimensionSizeY;
                 xDim = idx / signal.ArrayDimensionSizeY;
@@ -126,7 +126,7 @@ namespace CALVETIX.Visual.Controls
         {
             // Registers the repository item once per type, before any instance is created, so the
             // designer and the editor factory can resolve "IPECanIdEdit".
-            IPERepositoryItemCanIdEdit.RegisterCanIdEdit();
+            RALVAZARepositoryItemCanIdEdit.RegisterCanIdEdit();
         }
 
         public IPECanIdEdit()
@@ -281,7 +281,7 @@ namespace CALVETIX.Visual.Controls
         [Browsable(false)]
         public override string EditorTypeName
         {
-            get { return "IPECanIdEdit"; }
+            get { return RALVAZARepositoryItemCanIdEdit.CanIdEditName; }
         }
 
         /// <summary>
@@ -328,9 +328,9 @@ namespace CALVETIX.Visual.Controls
         [EditorBrowsable(EditorBrowsableState.Never)]
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-        public IPERepositoryItemCanIdEdit Properties
+        public RALVAZARepositoryItemCanIdEdit Properties
         {
-            get { return base.Properties as IPERepositoryItemCanIdEdit; }
+            get { return base.Properties as RALVAZARepositoryItemCanIdEdit; }
         }
 
         #endregion V. Repository item definition

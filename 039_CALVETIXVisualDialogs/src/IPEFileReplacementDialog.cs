@@ -14,7 +14,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using CALVETIX.Shared.Types;
 using CALVETIX.Visual.Controls;
-using CALVETIX.Visual.Dialogs.Properties;
+using CALVETIX.Visual.Controls.Properties;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base.ErrorHandling;
 
@@ -336,7 +336,7 @@ namespace CALVETIX.Visual.Dialogs
 			}
 			else
 			{
-				IPEFileOpenDialog fileOpenDialog = new IPEFileOpenDialog ();
+				RALVAZAFileOpenDialog fileOpenDialog = new RALVAZAFileOpenDialog ();
 				fileOpenDialog.AdaptToSkin(DevExpress.Skins.CommonSkins.GetSkin(base.LookAndFeel));
 				fileOpenDialog.ApplicationName = applicationName;
 				fileOpenDialog.InitialDirectory = initDirectory;
@@ -419,10 +419,10 @@ namespace CALVETIX.Visual.Dialogs
 				if(ShowDialogOption)
 				{
 					if (ipeCheckEditShowDifferences.Checked)
-						return SyncDialogMode.Extended;
-					return SyncDialogMode.Normal;
+						return SyncDialogMode.EditablePropertiesOnly;
+					return SyncDialogMode.NoDialog;
 				}
-				return SyncDialogMode.Normal;
+				return SyncDialogMode.NoDialog;
 			}
 		}
 
@@ -439,16 +439,16 @@ namespace CALVETIX.Visual.Dialogs
 					// KeepMissingSignals.
 					switch (ipeComboBoxEditMissingSignalHandling.SelectedIndex)
 					{
-						case (int)MissingSignalHandling.KeepMissingSignals:
-							return MissingSignalHandling.KeepMissingSignals;
+						case (int)MissingSignalHandling.KeepSignals:
+							return MissingSignalHandling.KeepSignals;
 						case (int)MissingSignalHandling.DisableMissingSignals:
 							return MissingSignalHandling.DisableMissingSignals;
-						case (int)MissingSignalHandling.DeleteMissingSignals:
-							return MissingSignalHandling.DeleteMissingSignals;
+						case (int)MissingSignalHandling.RemoveMissingSignals:
+							return MissingSignalHandling.RemoveMissingSignals;
 					}
 				}
 				// This is also the result whenever the option is hidden.
-				return MissingSignalHandling.KeepMissingSignals;
+				return MissingSignalHandling.KeepSignals;
 			}
 		}
 		#endregion Public properties
@@ -637,7 +637,7 @@ namespace CALVETIX.Visual.Dialogs
 
 				// Only the entries written above are saved, so the file holds exactly what
 				// LoadSettings reads.
-				Save(fileName, XmlFormat.Normal);
+				Save(fileName, System.Xml.Formatting.Indented);
 			}
 		}
 		#endregion Grid Layout Persistance

@@ -24,7 +24,7 @@ namespace CALVETIX.Visual.Dialogs
     /// <summary>
     /// This represents the Tornado's progress dialog.
     /// </summary>
-    public class RALVAZAProgressDialog : RALVAZAForm
+    public class RALVAZAProgressDialog : IPEForm
     {
         /// <summary>
         /// Milliseconds Start waits before showing the dialog. Zero or less means Show is called at
@@ -49,11 +49,11 @@ namespace CALVETIX.Visual.Dialogs
         /// </summary>
         private bool canBeClosed = true;
         private RALVAZAProgressBar ralvazaProgressBar;
-        private RALVAZAButton ralvazaButtonCancel;
+        private IPEButton ralvazaButtonCancel;
         private DevExpress.XtraEditors.MarqueeProgressBarControl marqueeProgressBar;
         private int statusTextLinesCount = 1;
-        private RALVAZALabel ralvazaLabelStatusText;
-        private RALVAZALabel ralvazaLabelCaption;
+        private IPELabel ralvazaLabelStatusText;
+        private IPELabel ralvazaLabelCaption;
         /// <summary>
         /// Starts at int.MaxValue (2^15 - 1 is 32767) so the height clamp in OnShown has no effect
         /// until OnLoad stores the real smallest screen height.
@@ -61,7 +61,7 @@ namespace CALVETIX.Visual.Dialogs
         private int minScreenHeight = (1 << 15) - 1;
 
         private readonly RALVAZADefaultLookAndFeel ralvazaDefaultLookAndFeel1;
-        private RALVAZALayout ralvazaLayout1;
+        private IPELayout ralvazaLayout1;
         private DevExpress.XtraLayout.LayoutControlGroup layoutControlGroup1;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItem1;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItemStatusText;
@@ -671,7 +671,7 @@ namespace CALVETIX.Visual.Dialogs
 
             // An empty caption is replaced by a single space. A null caption is not accepted here,
             // because reading its Length throws.
-            DialogResult dr = RALVAZAMessageBox.Show(this, message, (caption.Length > 0) ? caption : " ", buttons, icon, MessageBoxDefaultButton.Button1, messageId);
+            DialogResult dr = IPEMessageBox.Show(this, message, (caption.Length > 0) ? caption : " ", buttons, icon, MessageBoxDefaultButton.Button1, messageId);
             return dr;
         }
         #endregion
@@ -1592,12 +1592,12 @@ namespace CALVETIX.Visual.Dialogs
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RALVAZAProgressDialog));
-            this.ralvazaLabelCaption = new CALVETIX.Visual.Controls.RALVAZALabel();
-            this.ralvazaLayout1 = new CALVETIX.Visual.Controls.RALVAZALayout();
-            this.ralvazaButtonCancel = new CALVETIX.Visual.Controls.RALVAZAButton();
+            this.ralvazaLabelCaption = new CALVETIX.Visual.Controls.IPELabel();
+            this.ralvazaLayout1 = new CALVETIX.Visual.Controls.IPELayout();
+            this.ralvazaButtonCancel = new CALVETIX.Visual.Controls.IPEButton();
             this.ralvazaProgressBar = new CALVETIX.Visual.Controls.RALVAZAProgressBar();
             this.marqueeProgressBar = new DevExpress.XtraEditors.MarqueeProgressBarControl();
-            this.ralvazaLabelStatusText = new CALVETIX.Visual.Controls.RALVAZALabel();
+            this.ralvazaLabelStatusText = new CALVETIX.Visual.Controls.IPELabel();
             this.layoutControlGroup1 = new DevExpress.XtraLayout.LayoutControlGroup();
             this.layoutControlItem1 = new DevExpress.XtraLayout.LayoutControlItem();
             this.layoutControlItemStatusText = new DevExpress.XtraLayout.LayoutControlItem();

@@ -2,12 +2,12 @@ using System;
 
 namespace CALVETIX.Visual.Controls.Instruments
 {
-    public class ColorHelper
+    public static class ColorHelper
     {
         /// <summary>
         /// Percent is a fraction, so -0.5 halves each channel and 0 keeps it.
         /// </summary>
-        public static System.Drawing.Color DeriveColor(System.Drawing.Color baseColor, double percent)
+        public static System.Drawing.Color DeriveColor(this System.Drawing.Color baseColor, double percent)
         {
             // Each channel scales by (1 + percent) and clamps to 0..255, e.g. R 200 at 0.1 gives
             // 220; alpha drops to opaque.

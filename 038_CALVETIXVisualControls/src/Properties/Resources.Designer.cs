@@ -1172,5 +1172,49 @@ namespace CALVETIX.Visual.Controls.Properties {
                 return ResourceManager.GetString("WrappedSelection", resourceCulture);
             }
         }
+        /// <summary>
+        ///   Sucht nach einer lokalisierten Zeichenfolge, die The file does not exist. ähnelt.
+        /// </summary>
+        internal static string ERROR_FILE_DOES_NOT_EXIST {
+            get {
+                return ResourceManager.GetString("ERROR_FILE_DOES_NOT_EXIST", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht nach einer lokalisierten Zeichenfolge, die The passwords are not the same. ähnelt.
+        /// </summary>
+        internal static string PASSWORD_NOT_SAME {
+            get {
+                return ResourceManager.GetString("PASSWORD_NOT_SAME", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht nach einer lokalisierten Zeichenfolge, die Delete missing signals ähnelt.
+        /// </summary>
+        internal static string SYNC_DELETE_MISSING_SIGNALS {
+            get {
+                return ResourceManager.GetString("SYNC_DELETE_MISSING_SIGNALS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht nach einer lokalisierten Zeichenfolge, die Disable missing signals ähnelt.
+        /// </summary>
+        internal static string SYNC_DISABLE_MISSING_SIGNALS {
+            get {
+                return ResourceManager.GetString("SYNC_DISABLE_MISSING_SIGNALS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Sucht nach einer lokalisierten Zeichenfolge, die Keep missing signals ähnelt.
+        /// </summary>
+        internal static string SYNC_KEEP_MISSING_SIGNALS {
+            get {
+                return ResourceManager.GetString("SYNC_KEEP_MISSING_SIGNALS", resourceCulture);
+            }
+        }
     }
 }

@@ -1,0 +1,11 @@
+using DevExpress.XtraEditors;
+
+namespace CALVETIX.Visual.Controls
+{
+    /// <summary>
+    /// The program's multi-line text editor.
+    /// </summary>
+    public class IPEMemoEdit : MemoEdit
+    {
+    }
+}

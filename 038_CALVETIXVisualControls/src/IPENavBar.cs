@@ -1,0 +1,11 @@
+using DevExpress.XtraNavBar;
+
+namespace CALVETIX.Visual.Controls
+{
+    /// <summary>
+    /// The program's navigation bar.
+    /// </summary>
+    public class IPENavBar : NavBarControl
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using DevExpress.XtraEditors;
+
+namespace CALVETIX.Visual.Controls
+{
+    /// <summary>
+    /// The program's time-of-day editor.
+    /// </summary>
+    public class IPETimeEdit : TimeEdit
+    {
+    }
+}

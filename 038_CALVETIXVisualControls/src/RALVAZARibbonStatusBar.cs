@@ -1,0 +1,11 @@
+using DevExpress.XtraBars.Ribbon;
+
+namespace CALVETIX.Visual.Controls
+{
+    /// <summary>
+    /// The status bar of the program's ribbon forms.
+    /// </summary>
+    public class RALVAZARibbonStatusBar : RibbonStatusBar
+    {
+    }
+}

@@ -1,0 +1,498 @@
+// A plain WinForms stand-in for the DevExpress layout control (DevExpress.XtraLayout), written from the
+// project's callers. The layout control places its items plainly where the designer put them: each item's
+// control in the item's bounds (less its padding and caption), with the caption as a label; a tabbed group
+// shows a TabControl header and only the items of its selected page; hidden items hide their controls.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors;
+using DevExpress.XtraLayout.Utils;
+
+namespace DevExpress.XtraLayout.Utils
+{
+    public enum LayoutVisibility { Always, Never, OnlyInCustomization, OnlyInRuntime }
+
+    /// <summary>Item padding or spacing: left, right, top, bottom.</summary>
+    public struct Padding
+    {
+        public Padding(int all) : this(all, all, all, all) { }
+        public Padding(int left, int right, int top, int bottom) { Left = left; Right = right; Top = top; Bottom = bottom; }
+        public int Left { get; set; }
+        public int Right { get; set; }
+        public int Top { get; set; }
+        public int Bottom { get; set; }
+        public int All { get { return Left == Right && Right == Top && Top == Bottom ? Left : -1; } set { Left = Right = Top = Bottom = value; } }
+        public int Width { get { return Left + Right; } }
+        public int Height { get { return Top + Bottom; } }
+        public int Horizontal { get { return Width; } }
+        public int Vertical { get { return Height; } }
+        public Size Size { get { return new Size(Width, Height); } }
+        public static readonly Padding Empty = new Padding(0);
+    }
+}
+
+namespace DevExpress.XtraLayout
+{
+    public enum SizeConstraintsType { Default, SupportHorzAlignment, Custom }
+    public enum TextAlignModeItem { UseParentOptions, AutoSize, CustomSize, UseParentOptions2 }
+    public enum TextAlignModeGroup { UseParentOptions, AlignLocal, AlignWithChildren, AutoSize, CustomSize }
+
+    public class BaseLayoutItemOptionsToolTip
+    {
+        public string ToolTip { get; set; } = string.Empty;
+        public string ToolTipTitle { get; set; } = string.Empty;
+        public ToolTipIconType ToolTipIconType { get; set; }
+        public ToolTipLocation ToolTipLocation { get; set; }
+        public bool ShowAlways { get; set; }
+    }
+
+    public class OptionsItemText
+    {
+        public int TextToControlDistance { get; set; } = 5;
+        public TextAlignModeGroup TextAlignMode { get; set; }
+    }
+
+    public class OptionsCustomizationForm
+    {
+        public Rectangle DesignTimeCustomizationFormPositionAndSize { get; set; }
+        public bool ShowPropertyGrid { get; set; }
+        public bool AllowHandleDeleteKey { get; set; }
+    }
+
+    public class OptionsPrintControl
+    {
+        public AppearanceObject AppearanceGroupCaption { get; } = new AppearanceObject();
+        public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
+    }
+
+    public class OptionsView
+    {
+        public bool UseDefaultDragAndDropRendering { get; set; } = true;
+        public bool DrawItemBorders { get; set; }
+        public bool AllowHotTrack { get; set; }
+        public bool ShareLookAndFeelWithChildren { get; set; } = true;
+    }
+
+    /// <summary>An item of a layout: where it stands (in its group) and how it looks.</summary>
+    public class BaseLayoutItem : Component, ISupportInitialize
+    {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
+        private LayoutVisibility visibility;
+        private string text;
+        private Point location;
+        private Size size = new Size(100, 24);
+
+        public event EventHandler Click;
+        public string Name { get; set; } = string.Empty;
+        public string Text { get { return text ?? Name; } set { text = value; Changed(); } }
+        public string CustomizationFormText { get; set; } = string.Empty;
+        public Point Location { get { return location; } set { location = value; Changed(); } }
+        public Size Size { get { return size; } set { size = value; Changed(); } }
+        public int Width { get { return size.Width; } set { Size = new Size(value, size.Height); } }
+        public int Height { get { return size.Height; } set { Size = new Size(size.Width, value); } }
+        public int X { get { return location.X; } }
+        public int Y { get { return location.Y; } }
+        public Rectangle Bounds { get { return new Rectangle(location, size); } }
+        public Size MinSize { get; set; }
+        public Size MaxSize { get; set; }
+        public Utils.Padding Padding { get; set; } = new Utils.Padding(5, 5, 5, 5);
+        public Utils.Padding Spacing { get; set; }
+        public LayoutVisibility Visibility { get { return visibility; } set { visibility = value; Changed(); } }
+        public bool Visible { get { return visibility != LayoutVisibility.Never && visibility != LayoutVisibility.OnlyInCustomization; } }
+        public bool TextVisible { get; set; } = true;
+        public Size TextSize { get; set; }
+        public Locations TextLocation { get; set; }
+        public TextAlignModeItem TextAlignMode { get; set; }
+        public int TextToControlDistance { get; set; } = 5;
+        public AppearanceObject AppearanceItemCaption { get; } = new AppearanceObject();
+        public BaseLayoutItemOptionsToolTip OptionsToolTip { get; } = new BaseLayoutItemOptionsToolTip();
+        public bool AllowHotTrack { get; set; } = true;
+        public bool AllowHide { get; set; } = true;
+        public SizeConstraintsType SizeConstraintsType { get; set; }
+        public double BestFitWeight { get; set; } = 100;
+        public object Tag { get; set; }
+        public bool Enabled { get; set; } = true;
+        public LayoutControlGroup Parent { get; internal set; }
+        public LayoutControl Owner { get { BaseLayoutItem i = this; while (i.Parent != null) i = i.Parent; return (i as LayoutControlGroup)?.OwnerControl; } }
+        public bool IsGroup { get { return this is LayoutGroup; } }
+        protected void Changed() { Owner?.PerformLayoutItems(); }
+        protected internal void RaiseClick() { Click?.Invoke(this, EventArgs.Empty); }
+        public override string ToString() { return Text; }
+    }
+
+    /// <summary>An item that shows a control.</summary>
+    public class LayoutControlItem : BaseLayoutItem
+    {
+        private Control control;
+        public Control Control { get { return control; } set { control = value; Changed(); } }
+        public ContentAlignment ControlAlignment { get; set; } = ContentAlignment.MiddleCenter;
+        public bool FillControlToClientArea { get; set; } = true;
+        public bool TrimClientAreaToControl { get; set; } = true;
+        public bool ContentVisible { get; set; } = true;
+        public ImageList Images { get; set; }
+        public int ImageIndex { get; set; } = -1;
+    }
+
+    public class LayoutItem : LayoutControlItem { }
+    public class EmptySpaceItem : BaseLayoutItem { public EmptySpaceItem() { TextVisible = false; } }
+    public class SimpleSeparator : BaseLayoutItem { public SimpleSeparator() { TextVisible = false; } }
+    public class SimpleLabelItem : BaseLayoutItem { }
+    public class SplitterItem : BaseLayoutItem { }
+
+    /// <summary>Items of a group.</summary>
+    public class LayoutGroupItemCollection : CollectionBase, IEnumerable<BaseLayoutItem>
+    {
+        private readonly LayoutGroup owner;
+        internal LayoutGroupItemCollection(LayoutGroup owner) { this.owner = owner; }
+        public BaseLayoutItem this[int index] { get { return (BaseLayoutItem)List[index]; } }
+        public int Add(BaseLayoutItem item) { return List.Add(item); }
+        public void AddRange(BaseLayoutItem[] items) { foreach (BaseLayoutItem i in items) Add(i); }
+        public void Remove(BaseLayoutItem item) { List.Remove(item); }
+        public int IndexOf(BaseLayoutItem item) { return List.IndexOf(item); }
+        public bool Contains(BaseLayoutItem item) { return List.Contains(item); }
+        public BaseLayoutItem FindByName(string name) { return this.FirstOrDefault(i => i.Name == name); }
+        protected override void OnInsertComplete(int index, object value) { ((BaseLayoutItem)value).Parent = owner as LayoutControlGroup; owner.Owner?.PerformLayoutItems(); }
+        public new IEnumerator<BaseLayoutItem> GetEnumerator() { return InnerList.Cast<BaseLayoutItem>().GetEnumerator(); }
+    }
+
+    public class LayoutGroup : BaseLayoutItem
+    {
+        public LayoutGroup() { Items = new LayoutGroupItemCollection(this); }
+        public LayoutGroupItemCollection Items { get; private set; }
+        public bool GroupBordersVisible { get; set; } = true;
+        public DefaultBoolean EnableIndentsWithoutBorders { get; set; } = DefaultBoolean.Default;
+        public AppearanceObject AppearanceGroup { get; } = new AppearanceObject();
+        public OptionsItemText OptionsItemText { get; } = new OptionsItemText();
+        public bool AllowCustomizeChildren { get; set; } = true;
+        public bool ExpandButtonVisible { get; set; }
+        public bool Expanded { get; set; } = true;
+        public LayoutControlItem AddItem(string text, Control control) { var i = new LayoutControlItem { Text = text, Control = control }; Items.Add(i); return i; }
+        public LayoutControlGroup AddGroup(string text) { var g = new LayoutControlGroup { Text = text }; Items.Add(g); return g; }
+    }
+
+    public class LayoutControlGroup : LayoutGroup
+    {
+        public LayoutControl OwnerControl { get; internal set; }
+    }
+
+    /// <summary>Pages of a tabbed group.</summary>
+    public class TabbedGroupPagesCollection : CollectionBase, IEnumerable<BaseLayoutItem>
+    {
+        private readonly TabbedGroup owner;
+        internal TabbedGroupPagesCollection(TabbedGroup owner) { this.owner = owner; }
+        public LayoutGroup this[int index] { get { return (LayoutGroup)List[index]; } }
+        public int Add(LayoutGroup page) { return List.Add(page); }
+        public void AddRange(BaseLayoutItem[] pages) { foreach (BaseLayoutItem p in pages) List.Add(p); }
+        public int IndexOf(BaseLayoutItem page) { return List.IndexOf(page); }
+        public new IEnumerator<BaseLayoutItem> GetEnumerator() { return InnerList.Cast<BaseLayoutItem>().GetEnumerator(); }
+        protected override void OnInsertComplete(int index, object value) { owner.Owner?.PerformLayoutItems(); }
+    }
+
+    public class LayoutTabPageChangedEventArgs : EventArgs
+    {
+        public LayoutTabPageChangedEventArgs(LayoutGroup prevPage, LayoutGroup page) { PrevPage = prevPage; Page = page; }
+        public LayoutGroup PrevPage { get; private set; }
+        public LayoutGroup Page { get; private set; }
+    }
+
+    public delegate void LayoutTabPageChangedEventHandler(object sender, LayoutTabPageChangedEventArgs e);
+
+    public class TabbedGroup : BaseLayoutItem
+    {
+        private int selectedIndex;
+        public TabbedGroup() { TabPages = new TabbedGroupPagesCollection(this); }
+        public event LayoutTabPageChangedEventHandler SelectedPageChanged;
+        public TabbedGroupPagesCollection TabPages { get; private set; }
+        public LayoutGroup SelectedTabPage { get { return selectedIndex >= 0 && selectedIndex < TabPages.Count ? TabPages[selectedIndex] : null; } set { int i = TabPages.IndexOf(value); if (i >= 0 || TabPages.Count == 0) SelectedTabPageIndex = Math.Max(0, i); } }
+
+        public int SelectedTabPageIndex
+        {
+            get { return selectedIndex; }
+            set
+            {
+                if (selectedIndex == value) return;
+                LayoutGroup prev = SelectedTabPage;
+                selectedIndex = value;
+                Changed();
+                SelectedPageChanged?.Invoke(this, new LayoutTabPageChangedEventArgs(prev, SelectedTabPage));
+            }
+        }
+    }
+
+    public class TabbedControlGroup : TabbedGroup { }
+
+    /// <summary>A control that places controls by its layout items.</summary>
+    public class LayoutControl : ContainerControl, IStyleController, ISupportInitialize
+    {
+        private LayoutControlGroup root;
+        private int updateCount;
+        private readonly Dictionary<BaseLayoutItem, Control> captions = new Dictionary<BaseLayoutItem, Control>();
+
+        public LayoutControl() { Root = new LayoutControlGroup { Name = "Root", TextVisible = false, GroupBordersVisible = false }; }
+
+        public LayoutControlGroup Root
+        {
+            get { return root; }
+            set { if (root != null) root.OwnerControl = null; root = value; if (root != null) root.OwnerControl = this; PerformLayoutItems(); }
+        }
+
+        public OptionsCustomizationForm OptionsCustomizationForm { get; } = new OptionsCustomizationForm();
+        public OptionsPrintControl OptionsPrint { get; } = new OptionsPrintControl();
+        public OptionsView OptionsView { get; } = new OptionsView();
+        public OptionsItemText OptionsItemText { get; } = new OptionsItemText();
+        public bool AllowCustomization { get; set; } = true;
+        public bool AllowCustomizationMenu { get; set; } = true;
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
+
+        public void BeginInit() { BeginUpdate(); }
+        public void EndInit() { EndUpdate(); }
+        public void BeginUpdate() { updateCount++; }
+        public void EndUpdate() { if (updateCount > 0 && --updateCount == 0) PerformLayoutItems(); }
+        public void BestFit() { PerformLayoutItems(); }
+
+        public LayoutControlItem GetItemByControl(Control control) { return AllItems(root).OfType<LayoutControlItem>().FirstOrDefault(i => i.Control == control); }
+
+        protected override void OnLayout(LayoutEventArgs e)
+        {
+            base.OnLayout(e);
+            PerformLayoutItems();
+        }
+
+        protected override void OnControlAdded(ControlEventArgs e) { base.OnControlAdded(e); if (e.Control is BaseEdit be && be.StyleController == null) be.StyleController = this; }
+
+        private static IEnumerable<BaseLayoutItem> AllItems(BaseLayoutItem item)
+        {
+            if (item == null) yield break;
+            yield return item;
+            var group = item as LayoutGroup;
+            if (group != null) foreach (BaseLayoutItem i in group.Items) foreach (BaseLayoutItem s in AllItems(i)) yield return s;
+            var tabbed = item as TabbedGroup;
+            if (tabbed != null) foreach (BaseLayoutItem p in tabbed.TabPages) foreach (BaseLayoutItem s in AllItems(p)) yield return s;
+        }
+
+        /// <summary>Places every item's control (and caption) where the layout says.</summary>
+        internal void PerformLayoutItems()
+        {
+            if (updateCount > 0 || root == null || !IsHandleCreated && Controls.Count == 0) return;
+            SuspendLayout();
+            try { Arrange(root, Point.Empty, true); }
+            finally { ResumeLayout(false); }
+        }
+
+        private void Arrange(BaseLayoutItem item, Point origin, bool shown)
+        {
+            bool visible = shown && item.Visible;
+            var bounds = new Rectangle(new Point(origin.X + item.Location.X, origin.Y + item.Location.Y), item.Size);
+            if (item is LayoutControlItem ci)
+            {
+                Rectangle r = Rectangle.FromLTRB(bounds.Left + item.Padding.Left, bounds.Top + item.Padding.Top, bounds.Right - item.Padding.Right, bounds.Bottom - item.Padding.Bottom);
+                Label label = Caption(item, visible && item.TextVisible && !string.IsNullOrEmpty(item.Text));
+                if (label != null && label.Visible)
+                {
+                    int textWidth = item.TextSize.Width > 0 ? item.TextSize.Width : TextRenderer.MeasureText(item.Text, Font).Width;
+                    if (item.TextLocation == Locations.Top)
+                    {
+                        int h = item.TextSize.Height > 0 ? item.TextSize.Height : Font.Height;
+                        label.Bounds = new Rectangle(r.Left, r.Top, r.Width, h);
+                        r = Rectangle.FromLTRB(r.Left, r.Top + h + item.TextToControlDistance, r.Right, r.Bottom);
+                    }
+                    else
+                    {
+                        label.Bounds = new Rectangle(r.Left, r.Top, textWidth, r.Height);
+                        r = Rectangle.FromLTRB(r.Left + textWidth + item.TextToControlDistance, r.Top, r.Right, r.Bottom);
+                    }
+                }
+                if (ci.Control != null)
+                {
+                    if (ci.Control.Parent != this) Controls.Add(ci.Control);
+                    ci.Control.Bounds = r;
+                    ci.Control.Visible = visible && ci.ContentVisible;
+                }
+                return;
+            }
+            if (item is TabbedGroup tabbed)
+            {
+                TabControl header = TabHeader(tabbed, visible);
+                if (visible) { header.Bounds = bounds; header.SendToBack(); }
+                Rectangle display = visible ? header.DisplayRectangle : Rectangle.Empty;
+                for (int i = 0; i < tabbed.TabPages.Count; i++)
+                    Arrange(tabbed.TabPages[i], new Point(bounds.X + display.X - tabbed.TabPages[i].Location.X, bounds.Y + display.Y - tabbed.TabPages[i].Location.Y), visible && i == tabbed.SelectedTabPageIndex);
+                return;
+            }
+            if (item is LayoutGroup group)
+            {
+                Caption(item, visible && group.GroupBordersVisible && group.TextVisible);
+                int top = group.GroupBordersVisible && group.TextVisible ? Font.Height + 6 : 0;
+                var inner = new Point(bounds.X + (group.GroupBordersVisible ? group.Padding.Left : 0), bounds.Y + top + (group.GroupBordersVisible ? group.Padding.Top : 0));
+                if (captions.TryGetValue(item, out Control c) && c.Visible) c.Bounds = new Rectangle(bounds.X, bounds.Y, bounds.Width, Font.Height + 4);
+                foreach (BaseLayoutItem child in group.Items) Arrange(child, inner, visible);
+            }
+        }
+
+        private Label Caption(BaseLayoutItem item, bool visible)
+        {
+            Control c;
+            if (!captions.TryGetValue(item, out c))
+            {
+                if (!visible) return null;
+                c = new Label { AutoEllipsis = true, TextAlign = ContentAlignment.MiddleLeft };
+                captions[item] = c;
+                Controls.Add(c);
+            }
+            c.Text = item.Text;
+            c.Visible = visible;
+            return c as Label;
+        }
+
+        private TabControl TabHeader(TabbedGroup tabbed, bool visible)
+        {
+            Control c;
+            if (!captions.TryGetValue(tabbed, out c))
+            {
+                var tabs = new TabControl();
+                tabs.SelectedIndexChanged += (s, e) => tabbed.SelectedTabPageIndex = tabs.SelectedIndex;
+                captions[tabbed] = c = tabs;
+                Controls.Add(tabs);
+            }
+            var header = (TabControl)c;
+            if (header.TabPages.Count != tabbed.TabPages.Count)
+            {
+                header.TabPages.Clear();
+                foreach (BaseLayoutItem p in tabbed.TabPages) header.TabPages.Add(p.Text);
+            }
+            if (header.SelectedIndex != tabbed.SelectedTabPageIndex && tabbed.SelectedTabPageIndex < header.TabPages.Count) header.SelectedIndex = tabbed.SelectedTabPageIndex;
+            header.Visible = visible;
+            return header;
+        }
+    }
+}
+
+namespace DevExpress.XtraTab
+{
+    /// <summary>A page of a tab control.</summary>
+    public class XtraTabPage : TabPage
+    {
+        public XtraTabPage() { }
+        public XtraTabPage(string text) : base(text) { }
+        public bool PageVisible { get; set; } = true;
+        public bool PageEnabled { get { return Enabled; } set { Enabled = value; } }
+        public Image Image { get; set; }
+        public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
+    }
+
+    public class XtraTabControl : TabControl, ISupportInitialize
+    {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
+        public XtraTabPage SelectedTabPage { get { return SelectedTab as XtraTabPage; } set { SelectedTab = value; } }
+
+        /// <summary>False hides the tab headers (the pages are chosen by code).</summary>
+        public DevExpress.Utils.DefaultBoolean ShowTabHeader
+        {
+            get { return showTabHeader; }
+            set { showTabHeader = value; if (value == DevExpress.Utils.DefaultBoolean.False) { Appearance = TabAppearance.FlatButtons; ItemSize = new Size(0, 1); SizeMode = TabSizeMode.Fixed; } }
+        }
+
+        private DevExpress.Utils.DefaultBoolean showTabHeader = DevExpress.Utils.DefaultBoolean.Default;
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
+    }
+}
+
+namespace DevExpress.XtraNavBar
+{
+    public enum NavBarGroupStyle { Default, SmallIconsText, LargeIconsText, SmallIconsList, LargeIconsList, ControlContainer }
+
+    /// <summary>The panel a nav bar group shows.</summary>
+    public class NavBarGroupControlContainer : Panel { }
+
+    /// <summary>A group of a nav bar: a caption and its container.</summary>
+    public class NavBarGroup
+    {
+        public NavBarGroup() { }
+        public NavBarGroup(string caption) { Caption = caption; }
+        public string Caption { get; set; } = string.Empty;
+        public string Hint { get; set; } = string.Empty;
+        public NavBarGroupControlContainer ControlContainer { get; set; }
+        public bool Expanded { get; set; }
+        public int GroupClientHeight { get; set; } = 100;
+        public NavBarGroupStyle GroupStyle { get; set; }
+        public object Tag { get; set; }
+        public NavBarControl NavBar { get; internal set; }
+    }
+
+    public class NavBarGroupCollection : CollectionBase, IEnumerable<NavBarGroup>
+    {
+        private readonly NavBarControl owner;
+        internal NavBarGroupCollection(NavBarControl owner) { this.owner = owner; }
+        public NavBarGroup this[int index] { get { return (NavBarGroup)List[index]; } }
+        public NavBarGroup Add() { var g = new NavBarGroup(); Add(g); return g; }
+        public int Add(NavBarGroup group) { return List.Add(group); }
+        public void AddRange(NavBarGroup[] groups) { foreach (NavBarGroup g in groups) Add(g); }
+        public int IndexOf(NavBarGroup group) { return List.IndexOf(group); }
+        protected override void OnInsertComplete(int index, object value) { ((NavBarGroup)value).NavBar = owner; owner.ArrangeGroups(); }
+        public new IEnumerator<NavBarGroup> GetEnumerator() { return InnerList.Cast<NavBarGroup>().GetEnumerator(); }
+    }
+
+    public class NavBarHitInfo
+    {
+        public NavBarGroup Group { get; set; }
+        public bool InGroupCaption { get; set; }
+    }
+
+    public class NavPaneOptions { public bool ShowOverflowPanel { get; set; } = true; public bool AllowOptionsMenuItem { get; set; } = true; public bool ShowExpandButton { get; set; } = true; public int ExpandedWidth { get; set; } = 200; }
+
+    /// <summary>A stack of groups: a caption button per group and the active group's container below.</summary>
+    public class NavBarControl : Panel, ISupportInitialize
+    {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
+        private NavBarGroup activeGroup;
+        private readonly List<Button> buttons = new List<Button>();
+        public NavBarControl() { Groups = new NavBarGroupCollection(this); }
+        public event EventHandler ActiveGroupChanged;
+        public NavBarGroupCollection Groups { get; private set; }
+        public NavPaneOptions OptionsNavPane { get; } = new NavPaneOptions();
+        public string ContentButtonHint { get; set; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel(null);
+        public NavBarGroup ActiveGroup { get { return activeGroup; } set { activeGroup = value; ArrangeGroups(); ActiveGroupChanged?.Invoke(this, EventArgs.Empty); } }
+
+        public NavBarHitInfo CalcHitInfo(Point point)
+        {
+            foreach (Button b in buttons) if (b.Bounds.Contains(point)) return new NavBarHitInfo { Group = (NavBarGroup)b.Tag, InGroupCaption = true };
+            return new NavBarHitInfo { Group = activeGroup };
+        }
+
+        internal void ArrangeGroups()
+        {
+            foreach (Button b in buttons) { Controls.Remove(b); b.Dispose(); }
+            buttons.Clear();
+            int y = 0;
+            foreach (NavBarGroup g in Groups)
+            {
+                var b = new Button { Text = g.Caption, Bounds = new Rectangle(0, y, Width, 24), Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top, Tag = g };
+                b.Click += (s, e) => ActiveGroup = (NavBarGroup)((Button)s).Tag;
+                buttons.Add(b);
+                Controls.Add(b);
+                y += b.Height;
+                if (g.ControlContainer == null) continue;
+                if (g.ControlContainer.Parent != this) Controls.Add(g.ControlContainer);
+                g.ControlContainer.Visible = g == activeGroup || g.Expanded;
+                if (!g.ControlContainer.Visible) continue;
+                g.ControlContainer.Bounds = new Rectangle(0, y, Width, g.GroupClientHeight);
+                y += g.GroupClientHeight;
+            }
+        }
+    }
+}
+
+namespace DevExpress.XtraRichEdit
+{
+    public enum DocumentFormat { Undefined, PlainText, Rtf, Html, OpenXml, Mht, WordML, OpenDocument, ePub, Doc }
+}

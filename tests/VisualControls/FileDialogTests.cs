@@ -1,0 +1,84 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using CALVETIX.Visual.Controls;
+using Xunit;
+
+namespace CALVETIX.Tests.VisualControls
+{
+    [Collection("WinForms")]
+    public class FileDialogTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "calvetix-filedialog-" + Guid.NewGuid().ToString("N"));
+
+        public FileDialogTests()
+        {
+            Directory.CreateDirectory(Path.Combine(folder, "sub"));
+            File.WriteAllText(Path.Combine(folder, "a.txt"), "a");
+            File.WriteAllText(Path.Combine(folder, "b.txt"), "b");
+            File.WriteAllText(Path.Combine(folder, "c.dat"), "c");
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>Opens the protected members a user works with.</summary>
+        private class OpenDialog : RALVAZAFileOpenDialog
+        {
+            public string[] Entries => FileListControlEntries;
+            public int Selected { get => FileListControlSelectedIndex; set => FileListControlSelectedIndex = value; }
+            public string TypedName { get => EditorFileName; set => EditorFileName = value; }
+            public void ClickOk() => OpenFileButton.PerformClick();
+        }
+
+        private class SaveDialog : RALVAZAFileSaveDialog
+        {
+            public string[] Entries => FileListControlEntries;
+            public string TypedName { get => EditorFileName; set => EditorFileName = value; }
+            public void ClickOk() => OpenFileButton.PerformClick();
+        }
+
+        [Fact]
+        public void OpenDialogListsFolderAndReturnsChosenFile()
+        {
+            using (var dialog = new OpenDialog { InitialDirectory = folder, Filter = "Text files|*.txt|All files|*.*" })
+            {
+                string[] listed = null;
+                var result = Ui.ShowDialog(dialog, () =>
+                {
+                    listed = dialog.Entries;
+                    dialog.Selected = Array.IndexOf(listed, "b.txt");
+                    dialog.ClickOk();
+                });
+                Assert.Equal(new[] { "sub", "a.txt", "b.txt" }, listed);
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal(Path.Combine(folder, "b.txt"), dialog.FileName);
+            }
+        }
+
+        [Fact]
+        public void SaveDialogReturnsTypedNameWithExtension()
+        {
+            using (var dialog = new SaveDialog { InitialDirectory = folder, Filter = "Data files|*.dat" })
+            {
+                string[] listed = null;
+                string completed = null;
+                var result = Ui.ShowDialog(dialog, () =>
+                {
+                    listed = dialog.Entries;
+                    dialog.TypedName = "new";
+                    // The first press only completes the name; the second one saves.
+                    dialog.ClickOk();
+                    completed = dialog.TypedName;
+                    dialog.ClickOk();
+                });
+                Assert.Equal(new[] { "sub", "c.dat" }, listed);
+                Assert.Equal("new.dat", completed);
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal(Path.Combine(folder, "new.dat"), dialog.FileName);
+            }
+        }
+    }
+}
