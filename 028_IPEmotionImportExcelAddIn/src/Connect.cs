@@ -199,8 +199,8 @@ namespace IPEmotionImportExcelAddIn
             }
             catch (Exception e)
             {
-                IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.Test, "EXCEPTION", "IPEmotionImportExcelAddIn::LoadFiles(): Unerwartete Exception: {0}", e.ToString());
-                IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.Test, "EXCEPTION", "IPEmotionImportExcelAddIn::LoadFiles(): Unerwartete Exception Message: {0}", e.Message);
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Test, "EXCEPTION", "IPEmotionImportExcelAddIn::LoadFiles(): Unerwartete Exception: {0}", e.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Test, "EXCEPTION", "IPEmotionImportExcelAddIn::LoadFiles(): Unerwartete Exception Message: {0}", e.Message);
             }
             finally
             {
@@ -249,7 +249,7 @@ namespace IPEmotionImportExcelAddIn
                 // and that case then ends in the empty catch.
                 System.Exception e = (System.Exception)args.ExceptionObject;
                 IpeTrace.Trace(IpeTrace.Severity.SUCCESS, IpeTrace.Filter.Test, "IPEmotionImportExcelAddIn", "IPEmotionImportExcelAddIn:UnhandledException(): Exception: {0}", e.ToString());
-                IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.Test, "IPEmotionImportExcelAddIn", "IPEmotionImportExcelAddIn:UnhandledException(): {0}", e.Message);
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Test, "IPEmotionImportExcelAddIn", "IPEmotionImportExcelAddIn:UnhandledException(): {0}", e.Message);
             }
             catch
             {
@@ -267,7 +267,7 @@ namespace IPEmotionImportExcelAddIn
             {
                 System.Exception e = args.Exception;
                 IpeTrace.Trace(IpeTrace.Severity.SUCCESS, IpeTrace.Filter.Test, "IPEmotionImportExcelAddIn", "IPEmotionImportExcelAddIn:ThreadException(): Exception: {0}", e.ToString());
-                IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.Test, "IPEmotionImportExcelAddIn", "IPEmotionImportExcelAddIn:ThreadException(): {0}", e.Message);
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Test, "IPEmotionImportExcelAddIn", "IPEmotionImportExcelAddIn:ThreadException(): {0}", e.Message);
 
             }
             catch

@@ -56,7 +56,7 @@ namespace IPEmotionImportExcelAddIn
                 string filter = String.Empty;
                 DataIOManager dataIoManager = new DataIOManager();
 
-                List<FileFilter> myData = dataIoManager.GetDataFileExtensionFilters(FileFilter.Type.Import, AllowedFormats);
+                List<FileFilter> myData = dataIoManager.GetDataFileExtensionFilters(FileFilter.Type.LOAD, AllowedFormats);
                 foreach (FileFilter fileFilter in myData)
                 {
                     if (filter != "")
@@ -92,7 +92,7 @@ namespace IPEmotionImportExcelAddIn
             }
             catch (RuntimeException re)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.General, "EXCEPTION", "IPEmotionImportExcelAddIn::OpenFile(): RuntimeException: {0}", re.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.Base, "EXCEPTION", "IPEmotionImportExcelAddIn::OpenFile(): RuntimeException: {0}", re.ToString());
             }
             return dialogResult;
         }
@@ -129,7 +129,7 @@ namespace IPEmotionImportExcelAddIn
                     importer.StateChanged += new StateChangedEventHandler(this.importer_StateChanged);
 
                     // Element or container import
-                    dataIoManager.ImportData(importer, fileName, dataPool, false, String.Empty);
+                    dataIoManager.ImportData(importer, fileName, dataPool, false, false, String.Empty, true);
                 }
             }
             catch (ThreadAbortException)
@@ -137,15 +137,15 @@ namespace IPEmotionImportExcelAddIn
                 // ResetAbort cancels the pending abort so the thread continues and the method can
                 // return false, which would not happen if the abort were left to propagate.
                 Thread.ResetAbort();
-                IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.General, "EXCEPTION",
+                IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.Base, "EXCEPTION",
                                "IPEmotionImportExcelAddIn::DoImport(): Der Thread wurde abgebrochen");
                 result = false;
             }
             catch (Exception exc)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.General, "EXCEPTION",
+                IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.Base, "EXCEPTION",
                                "IPEmotionImportExcelAddIn::DoImport(): Unerwartete Exception: {0}", exc.ToString());
-                IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.General, "EXCEPTION",
+                IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.Base, "EXCEPTION",
                                "IPEmotionImportExcelAddIn::DoImport(): Unerwartete Exception Message: {0}", exc.Message);
                 // Unexpected errors are shown to the user as well as traced; a thread abort is
                 // only traced.
@@ -318,17 +318,17 @@ namespace IPEmotionImportExcelAddIn
                         // After a memory failure the active window is closed without saving, and
                         // the loop stops for this group only; later groups still get a new sheet.
                         excelApplication.ActiveWindow.Close(false); // Discard existing data.
-                        IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.General, "EXCEPTION",
+                        IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.Base, "EXCEPTION",
                                         "IPEmotionImportExcelAddIn::WriteData(): OutOfMemoryException: {0}", oem.Message);
-                        IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.General, "EXCEPTION",
+                        IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.Base, "EXCEPTION",
                                         "IPEmotionImportExcelAddIn::WriteData(): OutOfMemoryException: {0}", oem.ToString());
                         break; // leave the loop, we have no data now
                     }
                     catch (Exception exc)
                     {
-                        IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.General, "EXCEPTION",
+                        IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.Base, "EXCEPTION",
                                         "IPEmotionImportExcelAddIn::WriteData(): Exception: {0}", exc.Message);
-                        IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.General, "EXCEPTION",
+                        IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.Base, "EXCEPTION",
                                 "IPEmotionImportExcelAddIn::WriteData(): Exception: {0}", exc.ToString());
                     }
                 }
@@ -348,7 +348,7 @@ namespace IPEmotionImportExcelAddIn
             System.Windows.Forms.MessageBox.Show(message, FRIENDLY_ADD_IN_NAME);
             // The trace is written after the box is closed and always names WriteData, even when
             // the message comes from DoImport.
-            IpeTrace.Trace(severity, IpeTrace.Filter.General, "WARNING", "IPEmotionImportExcelAddIn::WriteData(): ShowMessagebox: {0}", message);
+            IpeTrace.Trace(severity, IpeTrace.Filter.Base, "WARNING", "IPEmotionImportExcelAddIn::WriteData(): ShowMessagebox: {0}", message);
         }
         /// <summary>
         /// Displays the specified message in a message box with Yes/No Buttons
@@ -356,7 +356,7 @@ namespace IPEmotionImportExcelAddIn
         /// <param name="message">The message to display.</param>
         private static DialogResult ShowMessageboxWithYesNoButtons(string message)
         {
-            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.General, "WARNING", "IPEmotionImportExcelAddIn::WriteData(): ShowMessageboxWithYesNoButtons: {0}", message);
+            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "WARNING", "IPEmotionImportExcelAddIn::WriteData(): ShowMessageboxWithYesNoButtons: {0}", message);
             return System.Windows.Forms.MessageBox.Show(message, FRIENDLY_ADD_IN_NAME, MessageBoxButtons.YesNo);
         }
 
@@ -416,7 +416,7 @@ namespace IPEmotionImportExcelAddIn
         {
             // Only X's length counts for signals, while both X and Y are added as columns.
             int datalength = 0;
-            foreach (DataObject curObject in dataCollection)
+            foreach (CALVETIX.IPEmotion.DataPool.DataObject curObject in dataCollection)
             {
                 if (curObject is NumericVector)
                 {

@@ -40,6 +40,7 @@ namespace CALVETIX.Shared.Base.ErrorHandling
             Communication = 0x40,
             UserMessage = 0x80,
             DEBUG = 0x100,
+            Test = 0x200,
             All = 0xFFFFFFFF
         }
 
