@@ -235,7 +235,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         public void Save(string fileName, bool isTempFile, bool resetModifiedIfTempFile)
         {
             // Writes with the same model version the reader expects in New and Open.
-            XmlModelWriter modelWriter = new XmlModelWriter(fileName, DocumentType.ACQ, 393728);
+            XmlModelWriter modelWriter = new XmlModelWriter(fileName, DocumentType.AcquisitionConfiguration, 393728);
             modelWriter.Write(configuration);
             modelWriter.Close();
 
@@ -282,7 +282,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             }
             catch (Exception e)
             {
-                IpeTrace.Trace(IpeTrace.SEVERITY_ERROR, IpeTrace.FILTER_ALARM_LIMIT, "CONFIGURATION", "Unregister: {0}", e.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.CONFIGURATION, "CONFIGURATION", "Unregister: {0}", e.ToString());
             }
             finally
             {
@@ -402,9 +402,9 @@ namespace CALVETIX.IPEmotion.Acquisition
             // adds nothing.
             switch (dataType)
             {
-                case DataType.FLOAT:
+                case DataType.FLOAT32:
                     return configuration.VariableConfiguration.VariableDoubleConfiguration.AddNewVariable();
-                case DataType.STATUS:
+                case DataType.BIT:
                     return configuration.VariableConfiguration.VariableStatusConfiguration.AddNewVariable();
                 case DataType.TEXT:
                     return configuration.VariableConfiguration.VariableTextConfiguration.AddNewVariable();

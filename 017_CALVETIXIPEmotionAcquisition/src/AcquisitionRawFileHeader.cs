@@ -59,13 +59,13 @@ namespace CALVETIX.IPEmotion.Acquisition
         public static void Write(string fileName, AcquisitionRawFileHeader rawFileHeader)
         {
             // The writer is not closed here, unlike in AcquisitionDocument.Save.
-            XmlModelWriter modelWriter = new XmlModelWriter(fileName, DocumentType.ACQ_HEADER, ModelVersion);
+            XmlModelWriter modelWriter = new XmlModelWriter(fileName, DocumentType.AcquisitionDataHeader, ModelVersion);
             modelWriter.Write(rawFileHeader);
         }
 
         public static void Write(Stream targetStream, AcquisitionRawFileHeader rawFileHeader)
         {
-            XmlModelWriter modelWriter = new XmlModelWriter(DocumentType.ACQ_HEADER, ModelVersion);
+            XmlModelWriter modelWriter = new XmlModelWriter(DocumentType.AcquisitionDataHeader, ModelVersion);
             modelWriter.WriteToStream(rawFileHeader, targetStream);
         }
         #region Properties

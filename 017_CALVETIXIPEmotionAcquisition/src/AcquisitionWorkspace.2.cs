@@ -34,7 +34,7 @@ namespace CALVETIX.IPEmotion.Acquisition
       malSetup = new MalSetup();
 
       // build class list for third party mal (device driver not yet implemented)
-      MalNode.BuildMalClassList(malSetup.ClassList, MalPropertyTarget.PCUnit);
+      MalNode.BuildMalClassList(malSetup.ClassList, MalPropertyTarget.Internal);
 
       // create connection node
       MalConnection malConnection = new MalConnection { TypeId = plugInId, Active = true, PreferredVersion = plugInVersion, Selected = true };
@@ -107,7 +107,7 @@ namespace CALVETIX.IPEmotion.Acquisition
       malSetup = new MalSetup();
 
       //build class list for third party mal (device driver not yet implemented)
-      MalNode.BuildMalClassList(malSetup.ClassList, MalPropertyTarget.PCUnit);
+      MalNode.BuildMalClassList(malSetup.ClassList, MalPropertyTarget.Internal);
 
       // create connection node
       MalConnection malConnection = new MalConnection() { TypeId = plugInId, Active = true, Selected = true };
@@ -151,7 +151,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         //04.08 ipemotion kernel is accessible from web and windows schedule with several users in parallel
         if (!SafeAccess.Lock(5000))
         {
-          IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.AccessMethod, "IO", "RtSettings-Lock");
+          IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Communication, "IO", "RtSettings-Lock");
         }
 
         string filename = ApplicationSettings.ApplicationDataPath + "RtSettings.xml";
@@ -212,7 +212,7 @@ namespace CALVETIX.IPEmotion.Acquisition
               retval = RtInitRemoteClient(filename, initFlags, errorMessage, 500);
               if (retval != 0)
               {
-                LogMessageHandler.AddMessage(MsgSink.AllSockets, DateTime.Now, MessageType.ErrorMessage, Properties.Resources.REMOTE_CONNECTION_ERROR, ApplicationSettings.ApplicationName, new Guid("13DBA88F-7528-4440-B4EE-050585E5635D"));
+                LogMessageHandler.AddMessage(MsgSink.All, DateTime.Now, MessageType.Error, Properties.Resources.REMOTE_CONNECTION_ERROR, ApplicationSettings.ApplicationName, new Guid("13DBA88F-7528-4440-B4EE-050585E5635D"));
                 // try local runtime mode
                 retval = RtInitDriver(filename, initFlags, errorMessage, 500);
               }
@@ -228,7 +228,7 @@ namespace CALVETIX.IPEmotion.Acquisition
               retval = RtInitRemoteClientTCP(filename, ipAddressLong, cmdPort, eventPort, onlinePort, initFlags, errorMessage, 500);
               if (retval != 0)
               {
-                LogMessageHandler.AddMessage(MsgSink.AllSockets, DateTime.Now, MessageType.ErrorMessage, Properties.Resources.REMOTE_CONNECTION_ERROR, ApplicationSettings.ApplicationName, new Guid("13DBA88F-7528-4440-B4EE-050585E5635D"));
+                LogMessageHandler.AddMessage(MsgSink.All, DateTime.Now, MessageType.Error, Properties.Resources.REMOTE_CONNECTION_ERROR, ApplicationSettings.ApplicationName, new Guid("13DBA88F-7528-4440-B4EE-050585E5635D"));
                 // try local runtime mode
                 retval = RtInitDriver(filename, initFlags, errorMessage, 500);
               }
@@ -250,7 +250,7 @@ namespace CALVETIX.IPEmotion.Acquisition
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.AccessMethod, "SYSTEM", "InitDriver: {0} ({1})", ex.ToString(), ex.StackTrace);
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "SYSTEM", "InitDriver: {0} ({1})", ex.ToString(), ex.StackTrace);
         // Generic failure code, so the finally block below treats any exception as an init failure
         // and throws.
         retval = 0x80004005;
@@ -271,7 +271,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         // leaves the lock held or the working directory changed.
         if (retval != 0)
         {
-          IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.AccessMethod, "SYSTEM", "InitDriver: 0x{0:X}", retval);
+          IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "SYSTEM", "InitDriver: 0x{0:X}", retval);
           ThrowRtRuntimeException(Properties.Resources.ERROR_INIT_ACQUISITION_KERNEL);
         }
       }
@@ -438,7 +438,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             else
             {
               remoteMode = RemoteMode.NoRemote;
-              LogMessageHandler.AddMessage(MsgSink.AllSockets, DateTime.Now, MessageType.ErrorMessage, Properties.Resources.REMOTE_CONNECTION_ERROR, ApplicationSettings.ApplicationName, new Guid("13DBA88F-7528-4440-B4EE-050585E5635D"));
+              LogMessageHandler.AddMessage(MsgSink.All, DateTime.Now, MessageType.Error, Properties.Resources.REMOTE_CONNECTION_ERROR, ApplicationSettings.ApplicationName, new Guid("13DBA88F-7528-4440-B4EE-050585E5635D"));
             }
             break;
           case RemoteMode.IpRemote:
@@ -457,7 +457,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             else
             {
               remoteMode = RemoteMode.NoRemote;
-              LogMessageHandler.AddMessage(MsgSink.AllSockets, DateTime.Now, MessageType.ErrorMessage, Properties.Resources.REMOTE_CONNECTION_ERROR, ApplicationSettings.ApplicationName, new Guid("13DBA88F-7528-4440-B4EE-050585E5635D"));
+              LogMessageHandler.AddMessage(MsgSink.All, DateTime.Now, MessageType.Error, Properties.Resources.REMOTE_CONNECTION_ERROR, ApplicationSettings.ApplicationName, new Guid("13DBA88F-7528-4440-B4EE-050585E5635D"));
             }
             break;
           default:
@@ -483,7 +483,7 @@ namespace CALVETIX.IPEmotion.Acquisition
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.AccessMethod, "SYSTEM", "SaveRtSettings: {0}", ex.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "SYSTEM", "SaveRtSettings: {0}", ex.ToString());
         if (File.Exists(fileName) == true)
         {
           File.Delete(fileName);
@@ -523,7 +523,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             // already connected !!!!!
             return true;
           }
-          IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.AccessMethod, "SYSTEM", "RemoteConnect-Get: {0}", strBuff); 
+          IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "SYSTEM", "RemoteConnect-Get: {0}", strBuff); 
         }
         // ..... then redefine.
         // get timeout .......
@@ -551,7 +551,7 @@ namespace CALVETIX.IPEmotion.Acquisition
           // every second.
           if (iRet != resultCode)
           {
-            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.AccessMethod, "SYSTEM", "RemoteConnect-Add: {0}", iRet);
+            IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "SYSTEM", "RemoteConnect-Add: {0}", iRet);
             resultCode = iRet;
           }
 
@@ -563,7 +563,7 @@ namespace CALVETIX.IPEmotion.Acquisition
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.AccessMethod, "SYSTEM", "RemoteConnect: {0}", ex.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "SYSTEM", "RemoteConnect: {0}", ex.ToString());
         return false;
       }
     }
@@ -591,7 +591,7 @@ namespace CALVETIX.IPEmotion.Acquisition
           {
             return true;
           }
-          IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.AccessMethod, "SYSTEM", "RemoteConnect-Get: {0}", strBuff);
+          IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "SYSTEM", "RemoteConnect-Get: {0}", strBuff);
         }
 
         structNetResource stRes = new structNetResource();
@@ -606,7 +606,7 @@ namespace CALVETIX.IPEmotion.Acquisition
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.AccessMethod, "SYSTEM", "RemoteConnectTCP: {0}", ex.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "SYSTEM", "RemoteConnectTCP: {0}", ex.ToString());
         retVal = false;
       }
       return retVal;
@@ -632,7 +632,7 @@ namespace CALVETIX.IPEmotion.Acquisition
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.AccessMethod, "SYSTEM", "ExitDriver: {0} ({1})", ex.ToString(), ex.StackTrace);
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "SYSTEM", "ExitDriver: {0} ({1})", ex.ToString(), ex.StackTrace);
         retval = 0x80004005;
       }
       finally
@@ -662,7 +662,7 @@ namespace CALVETIX.IPEmotion.Acquisition
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.AccessMethod, "SYSTEM", "SetSimulationMode: {0} ({1})", ex.ToString(), ex.StackTrace);
+        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "SYSTEM", "SetSimulationMode: {0} ({1})", ex.ToString(), ex.StackTrace);
         retval = 0x80004005;
       }
       finally

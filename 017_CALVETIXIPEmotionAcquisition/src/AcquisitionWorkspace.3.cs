@@ -59,11 +59,11 @@ namespace CALVETIX.IPEmotion.Acquisition
                 // finally block, so every path out of this method, including a failed check,
                 // resumes them.
                 AcquisitionConfiguration.SuspendConfigurationChange();
-                if (null != b)
+                if (null != operationProgressEvent)
                 {
-                    b(this, progress);
+                    operationProgressEvent(this, progress);
                 }
-                progress.State = OperationProgressStates.Processing;
+                progress.State = OperationProgressStates.OPERATION_RUNNING;
 
                 // Large objects are cleaned up before the worker starts, so the check does not
                 // begin with garbage left by earlier operations.
@@ -85,16 +85,16 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         newStep = curStep.ToString();
                         progress.Step = newStep;
-                        if (null != b)
+                        if (null != operationProgressEvent)
                         {
-                            b(this, progress);
+                            operationProgressEvent(this, progress);
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.ExceptionCatchingFilter, "ACQUISITION", "AcquisitionWorkspace: CheckConfigurtion: {0}", ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Error, "ACQUISITION", "AcquisitionWorkspace: CheckConfigurtion: {0}", ex.ToString());
                 // A failure on the UI thread is mapped to the same result code the worker uses, so
                 // both kinds of failure end in the single exception raised in the finally block.
                 exchangeData.Result = 0x80004005;
@@ -105,17 +105,17 @@ namespace CALVETIX.IPEmotion.Acquisition
                 // The closing event carries an empty title and the Idle state; listeners can rely
                 // on it being raised once per call, whether the check succeeded or not.
                 progress.Title = String.Empty;
-                progress.State = OperationProgressStates.Idle;
-                if (null != b)
+                progress.State = OperationProgressStates.OPERATION_FINISHED;
+                if (null != operationProgressEvent)
                 {
-                    b(this, progress);
+                    operationProgressEvent(this, progress);
                 }
                 // The exception is raised only after configuration changes are resumed and the
                 // Idle event is sent, so callers never see a suspended configuration or a progress
                 // display left open.
                 if (exchangeData.Result != 0)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.ExceptionCatchingFilter, "ACQUISITION", "AcquisitionWorkspace: CheckConfiguration failed: {0}", exchangeData.Result);
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Error, "ACQUISITION", "AcquisitionWorkspace: CheckConfiguration failed: {0}", exchangeData.Result);
                     ThrowRtRuntimeException(Resources.ERROR_CHECKING_CONFIGURTION);
                 }
             }
@@ -145,9 +145,159 @@ namespace CALVETIX.IPEmotion.Acquisition
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Notice, IpeTrace.Filter.ExceptionCatchingFilter, "SYSTEM", "CheckConfigurationThread: {0} ({1})", ex.ToString(), ex.StackTrace);
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Error, "SYSTEM", "CheckConfigurationThread: {0} ({1})", ex.ToString(), ex.StackTrace);
                 ((ThreadExchangeData)args).Result = 0x80004005;
             }
+        }
+
+        /// <summary>
+        /// Runs one step of a worker thread as CheckConfigurationThread does: the step returns true
+        /// when the operation was canceled; an exception becomes the failure code in Result.
+        /// </summary>
+        private void RunWorkerStep(object args, string operation, Func<bool> step)
+        {
+            try
+            {
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo(ApplicationSettings.ApplicationCulture);
+                isInRtKernel = false;
+                AcquisitionConfiguration.SetCurrentOperation(operation);
+                if (step())
+                {
+                    ((ThreadExchangeData)args).Result = OperationCanceled;
+                }
+            }
+            catch (Exception ex)
+            {
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Error, "SYSTEM", "{0}: {1} ({2})", operation, ex.ToString(), ex.StackTrace);
+                ((ThreadExchangeData)args).Result = 0x80004005;
+            }
+        }
+
+        private void DetectHardwareThread(object args)
+        {
+            RunWorkerStep(args, Resources.HARDWARE_DETECTION, () => AcquisitionConfiguration.PostDetectHardware(cancelOperationHandle));
+        }
+
+        private void InitHardwareThread(object args)
+        {
+            RunWorkerStep(args, Resources.HARDWARE_INIT, () => AcquisitionConfiguration.PreInitHardware(cancelOperationHandle) || AcquisitionConfiguration.PostInitHardware(cancelOperationHandle));
+        }
+
+        private void ResetHardwareThread(object args)
+        {
+            RunWorkerStep(args, Resources.HARDWARE_RESET, () => AcquisitionConfiguration.PostResetHardware(cancelOperationHandle));
+        }
+
+        private void SyncConfigurationThread(object args)
+        {
+            RunWorkerStep(args, Resources.HARDWARE_SYNC, () => AcquisitionConfiguration.PostSyncHardware(cancelOperationHandle));
+        }
+
+        private void MapHardwareThread(object args)
+        {
+            RunWorkerStep(args, Resources.HARDWARE_MAPPING, () => ((ThreadExchangeDataMapHardware)args).MappingConfiguration.PostDetectHardware(cancelOperationHandle));
+        }
+
+        /// <summary>
+        /// Sets the kernel to the mode in args around the configuration's start steps.
+        /// </summary>
+        private void StartAcquisitionThread(object args)
+        {
+            RunWorkerStep(args, Resources.ACQUISITION_START, () =>
+            {
+                AcquisitionConfiguration.PreStartAcquisition();
+                ThreadExchangeData data = (ThreadExchangeData)args;
+                data.Result = RtSetAcquisitionMode(data.Mode, errorMessage, 500);
+                if (data.Result == 0)
+                {
+                    AcquisitionConfiguration.PostStartAcquisition();
+                }
+                return false;
+            });
+        }
+
+        /// <summary>
+        /// Sets the kernel to the idle mode around the configuration's stop steps.
+        /// </summary>
+        private void StopAcquisitionThread(object args)
+        {
+            RunWorkerStep(args, Resources.ACQUISITION_STOP, () =>
+            {
+                AcquisitionConfiguration.PreStopAcquisition();
+                ThreadExchangeData data = (ThreadExchangeData)args;
+                data.Result = RtSetAcquisitionMode((ushort)AcquisitionMode.ACQUISITION_MODE_OFF, errorMessage, 500);
+                AcquisitionConfiguration.PostStopAcquisition();
+                return false;
+            });
+        }
+
+        private void RunOffsetAdjustThread(object args)
+        {
+            var channels = ((ThreadExchangeDataRunOffsetAdjust)args).GroupedChannels;
+            RunWorkerStep(args, Resources.HARDWARE_RUN_OFFSET_ADJUST, () =>
+            {
+                AcquisitionConfiguration.PreRunOffsetAdjust(channels);
+                AcquisitionConfiguration.PostRunOffsetAdjust(channels);
+                return cancelOperationHandle.WaitOne(0);
+            });
+        }
+
+        private void RunShuntCheckThread(object args)
+        {
+            var channels = ((ThreadExchangeDataRunShuntCheck)args).GroupedChannels;
+            RunWorkerStep(args, Resources.HARDWARE_RUN_SHUNT_CHECK, () =>
+            {
+                AcquisitionConfiguration.PreRunShuntCheck(channels);
+                AcquisitionConfiguration.PostRunShuntCheck(channels);
+                return cancelOperationHandle.WaitOne(0);
+            });
+        }
+
+        private void AdjustConfigurationToSensorDatabaseThread(object args)
+        {
+            RunWorkerStep(args, Resources.ADJUST_TO_SENSOR_DATABASE, () => cancelOperationHandle.WaitOne(0));
+        }
+
+        /// <summary>
+        /// Shuts the configuration down in the kernel, between the configuration's exit steps.
+        /// </summary>
+        private void ExitConfiguration()
+        {
+            AcquisitionConfiguration.PreExitConfiguration();
+            RtExitConfiguration(errorMessage, 500);
+            AcquisitionConfiguration.PostExitConfiguration();
+        }
+
+        /// <summary>
+        /// The progress of a worker is read from the configuration, which the workers update.
+        /// </summary>
+        private uint GetCurrentOperation(StringBuilder message, ushort maxLength)
+        {
+            return AcquisitionConfiguration.GetCurrentOperation(message, maxLength);
+        }
+
+        /// <summary>
+        /// Resets the hardware before it is initialized, as the reset worker does.
+        /// </summary>
+        private void ForceSystemReset()
+        {
+            AcquisitionConfiguration.PreResetHardware();
+            AcquisitionConfiguration.PostResetHardware(cancelOperationHandle);
+        }
+
+        private void ThrowRtRuntimeException(string description)
+        {
+            throw new RuntimeException(description) { Details = errorMessage.ToString() };
+        }
+
+        private void FireAcquisitionModeChanging(object sender, AcquisitionModeChangeEventArgs e)
+        {
+            acquisitionModeChangedStartEvent?.Invoke(sender, e);
+        }
+
+        private void FireAcquisitionModeChanged(object sender, AcquisitionModeChangeEventArgs e)
+        {
+            acquisitionModeChangedEvent?.Invoke(sender, e);
         }
 
         /// <summary>
@@ -159,25 +309,25 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                OperationProgressEventHandler eventHandler = this.b;
+                OperationProgressEventHandler eventHandler = this.operationProgressEvent;
                 OperationProgressEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     OperationProgressEventHandler value2 = (OperationProgressEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationProgressEventHandler>(ref this.b, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationProgressEventHandler>(ref this.operationProgressEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
             remove
             {
-                OperationProgressEventHandler eventHandler = this.b;
+                OperationProgressEventHandler eventHandler = this.operationProgressEvent;
                 OperationProgressEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     OperationProgressEventHandler value2 = (OperationProgressEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationProgressEventHandler>(ref this.b, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationProgressEventHandler>(ref this.operationProgressEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
@@ -187,25 +337,25 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                AcquisitionModeChangeEventHandler eventHandler = this.c;
+                AcquisitionModeChangeEventHandler eventHandler = this.acquisitionModeChangedStartEvent;
                 AcquisitionModeChangeEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     AcquisitionModeChangeEventHandler value2 = (AcquisitionModeChangeEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.c, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.acquisitionModeChangedStartEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
             remove
             {
-                AcquisitionModeChangeEventHandler eventHandler = this.c;
+                AcquisitionModeChangeEventHandler eventHandler = this.acquisitionModeChangedStartEvent;
                 AcquisitionModeChangeEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     AcquisitionModeChangeEventHandler value2 = (AcquisitionModeChangeEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.c, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.acquisitionModeChangedStartEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
@@ -215,25 +365,25 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                AcquisitionModeChangeEventHandler eventHandler = this.d;
+                AcquisitionModeChangeEventHandler eventHandler = this.acquisitionModeChangedEvent;
                 AcquisitionModeChangeEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     AcquisitionModeChangeEventHandler value2 = (AcquisitionModeChangeEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.d, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.acquisitionModeChangedEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
             remove
             {
-                AcquisitionModeChangeEventHandler eventHandler = this.d;
+                AcquisitionModeChangeEventHandler eventHandler = this.acquisitionModeChangedEvent;
                 AcquisitionModeChangeEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     AcquisitionModeChangeEventHandler value2 = (AcquisitionModeChangeEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.d, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.acquisitionModeChangedEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
@@ -243,25 +393,25 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                AcquisitionConfigurationChangedEventHandler eventHandler = this.f;
+                AcquisitionConfigurationChangedEventHandler eventHandler = this.acquisitionConfigurationChangedEvent;
                 AcquisitionConfigurationChangedEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     AcquisitionConfigurationChangedEventHandler value2 = (AcquisitionConfigurationChangedEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionConfigurationChangedEventHandler>(ref this.f, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionConfigurationChangedEventHandler>(ref this.acquisitionConfigurationChangedEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
             remove
             {
-                AcquisitionConfigurationChangedEventHandler eventHandler = this.f;
+                AcquisitionConfigurationChangedEventHandler eventHandler = this.acquisitionConfigurationChangedEvent;
                 AcquisitionConfigurationChangedEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     AcquisitionConfigurationChangedEventHandler value2 = (AcquisitionConfigurationChangedEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionConfigurationChangedEventHandler>(ref this.f, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionConfigurationChangedEventHandler>(ref this.acquisitionConfigurationChangedEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
@@ -271,25 +421,25 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                ConfigurationStatusChangedEventHandler eventHandler = this.g;
+                ConfigurationStatusChangedEventHandler eventHandler = this.channelStatusChangedEvent;
                 ConfigurationStatusChangedEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     ConfigurationStatusChangedEventHandler value2 = (ConfigurationStatusChangedEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<ConfigurationStatusChangedEventHandler>(ref this.g, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<ConfigurationStatusChangedEventHandler>(ref this.channelStatusChangedEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
             remove
             {
-                ConfigurationStatusChangedEventHandler eventHandler = this.g;
+                ConfigurationStatusChangedEventHandler eventHandler = this.channelStatusChangedEvent;
                 ConfigurationStatusChangedEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     ConfigurationStatusChangedEventHandler value2 = (ConfigurationStatusChangedEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<ConfigurationStatusChangedEventHandler>(ref this.g, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<ConfigurationStatusChangedEventHandler>(ref this.channelStatusChangedEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
@@ -326,7 +476,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                 }
                 catch (Exception ex)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Notice, IpeTrace.Filter.ExceptionCatchingFilter, "CONFIGURATION", "Error loading channel pool: {0}", ex.ToString());
+                    IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Error, "CONFIGURATION", "Error loading channel pool: {0}", ex.ToString());
                     return objectPool = new ObjectPool();
                 }
             }
@@ -350,7 +500,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Notice, IpeTrace.Filter.ExceptionCatchingFilter, "CONFIGURATION", "IsChannelInChannelPool: {0}", ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Error, "CONFIGURATION", "IsChannelInChannelPool: {0}", ex.ToString());
             }
             return false;
         }
@@ -367,7 +517,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Notice, IpeTrace.Filter.ExceptionCatchingFilter, "CONFIGURATION", "IsLimitInLimitPool: {0}", ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Error, "CONFIGURATION", "IsLimitInLimitPool: {0}", ex.ToString());
             }
             return false;
         }
@@ -388,7 +538,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                 
                 string sFile = ApplicationSettings.GetApplicationDataDirectory("UserSettings");
                 sFile += "ObjectPool.xml";
-                XmlModelWriter w = new XmlModelWriter(sFile, DocumentType.ChannelPool, IO_BUFFER_SIZE);
+                XmlModelWriter w = new XmlModelWriter(sFile, DocumentType.ObjectPool, IO_BUFFER_SIZE);
                 // The backing field is written; it is set because the getter was used in the loop
                 // above. With an empty list the getter is never called, so the field may still be
                 // null.
@@ -397,7 +547,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Notice, IpeTrace.Filter.ExceptionCatchingFilter, "CONFIGURATION", "Error saving channel pool: {0}", ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Error, "CONFIGURATION", "Error saving channel pool: {0}", ex.ToString());
             }
         }
 
@@ -414,13 +564,13 @@ namespace CALVETIX.IPEmotion.Acquisition
                 sFile += "ObjectPool.xml";
                 // The limit pool shares the same file and document type as the channel pool; both
                 // live in one ObjectPool document.
-                XmlModelWriter w = new XmlModelWriter(sFile, DocumentType.ChannelPool, IO_BUFFER_SIZE);
+                XmlModelWriter w = new XmlModelWriter(sFile, DocumentType.ObjectPool, IO_BUFFER_SIZE);
                 w.Write(objectPool);
                 w.Close();
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Notice, IpeTrace.Filter.ExceptionCatchingFilter, "CONFIGURATION", "Error saving limit pool: {0}", ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Error, "CONFIGURATION", "Error saving limit pool: {0}", ex.ToString());
             }
         }
 
@@ -432,13 +582,13 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                 string sFile = ApplicationSettings.GetApplicationDataDirectory("UserSettings");
                 sFile += "ObjectPool.xml";
-                XmlModelWriter w = new XmlModelWriter(sFile, DocumentType.ChannelPool, IO_BUFFER_SIZE);
+                XmlModelWriter w = new XmlModelWriter(sFile, DocumentType.ObjectPool, IO_BUFFER_SIZE);
                 w.Write(objectPool);
                 w.Close();
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Notice, IpeTrace.Filter.ExceptionCatchingFilter, "CONFIGURATION", "Error saving object pool: {0}", ex.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Error, "CONFIGURATION", "Error saving object pool: {0}", ex.ToString());
             }
         }
 
@@ -465,9 +615,9 @@ namespace CALVETIX.IPEmotion.Acquisition
 
         public void FireOnlineViewConfigurationLoaded()
         {
-            if (i != null)
+            if (operationFinishedEvent != null)
             {
-                i(this, null);// notify views
+                operationFinishedEvent(this, null);// notify views
             }
             // Runs after the views are notified, so change events suspended while loading are
             // dropped instead of being replayed later.
@@ -634,8 +784,8 @@ namespace CALVETIX.IPEmotion.Acquisition
             {
                 // The configuration event is wired straight to this workspace's own handler list,
                 // so it reaches every registered handler directly.
-                acquisitionDocument.Configuration.ConfigurationChanged -= f;
-                acquisitionDocument.Configuration.ConfigurationChanged += f;
+                acquisitionDocument.Configuration.ConfigurationChanged -= acquisitionConfigurationChangedEvent;
+                acquisitionDocument.Configuration.ConfigurationChanged += acquisitionConfigurationChangedEvent;
             }
         }
 
@@ -658,25 +808,25 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                HardwareChangeEventHandler eventHandler = h;
+                HardwareChangeEventHandler eventHandler = hardwareChangeEvent;
                 HardwareChangeEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     HardwareChangeEventHandler value2 = (HardwareChangeEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<HardwareChangeEventHandler>(ref h, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<HardwareChangeEventHandler>(ref hardwareChangeEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
             remove
             {
-                HardwareChangeEventHandler eventHandler = h;
+                HardwareChangeEventHandler eventHandler = hardwareChangeEvent;
                 HardwareChangeEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     HardwareChangeEventHandler value2 = (HardwareChangeEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<HardwareChangeEventHandler>(ref h, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<HardwareChangeEventHandler>(ref hardwareChangeEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
@@ -686,25 +836,25 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                OperationFinishedEventHandler eventHandler = this.i;
+                OperationFinishedEventHandler eventHandler = this.operationFinishedEvent;
                 OperationFinishedEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     OperationFinishedEventHandler value2 = (OperationFinishedEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationFinishedEventHandler>(ref this.i, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationFinishedEventHandler>(ref this.operationFinishedEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
             remove
             {
-                OperationFinishedEventHandler eventHandler = this.i;
+                OperationFinishedEventHandler eventHandler = this.operationFinishedEvent;
                 OperationFinishedEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     OperationFinishedEventHandler value2 = (OperationFinishedEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationFinishedEventHandler>(ref this.i, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationFinishedEventHandler>(ref this.operationFinishedEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
@@ -714,25 +864,25 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                ProjectConfigurationChangedEventHandler eventHandler = this.j;
+                ProjectConfigurationChangedEventHandler eventHandler = this.projectConfigurationChangedEvent;
                 ProjectConfigurationChangedEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     ProjectConfigurationChangedEventHandler value2 = (ProjectConfigurationChangedEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<ProjectConfigurationChangedEventHandler>(ref this.j, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<ProjectConfigurationChangedEventHandler>(ref this.projectConfigurationChangedEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
             remove
             {
-                ProjectConfigurationChangedEventHandler eventHandler = this.j;
+                ProjectConfigurationChangedEventHandler eventHandler = this.projectConfigurationChangedEvent;
                 ProjectConfigurationChangedEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     ProjectConfigurationChangedEventHandler value2 = (ProjectConfigurationChangedEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<ProjectConfigurationChangedEventHandler>(ref this.j, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<ProjectConfigurationChangedEventHandler>(ref this.projectConfigurationChangedEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
@@ -742,25 +892,25 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                ViewConfigurationChangedEventHandler eventHandler = this.k;
+                ViewConfigurationChangedEventHandler eventHandler = this.viewConfigurationChangedEvent;
                 ViewConfigurationChangedEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     ViewConfigurationChangedEventHandler value2 = (ViewConfigurationChangedEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<ViewConfigurationChangedEventHandler>(ref this.k, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<ViewConfigurationChangedEventHandler>(ref this.viewConfigurationChangedEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }
             remove
             {
-                ViewConfigurationChangedEventHandler eventHandler = this.k;
+                ViewConfigurationChangedEventHandler eventHandler = this.viewConfigurationChangedEvent;
                 ViewConfigurationChangedEventHandler handler2;
                 do
                 {
                     handler2 = eventHandler;
                     ViewConfigurationChangedEventHandler value2 = (ViewConfigurationChangedEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<ViewConfigurationChangedEventHandler>(ref this.k, value2, handler2);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<ViewConfigurationChangedEventHandler>(ref this.viewConfigurationChangedEvent, value2, handler2);
                 }
                 while (eventHandler != handler2);
             }

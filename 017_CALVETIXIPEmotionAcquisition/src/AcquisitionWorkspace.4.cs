@@ -65,7 +65,7 @@ namespace CALVETIX.IPEmotion.Acquisition
           sectionNode.EditClear();
           foreach (ChannelVariableDouble node in templateSection.VariableArray)
           {
-            sectionNode.EditPaste(node);
+            sectionNode.EditPaste(node, -1);
           }
 
           // Variable (Status)
@@ -74,7 +74,7 @@ namespace CALVETIX.IPEmotion.Acquisition
           statusConfiguration.EditClear();
           foreach (ChannelVariableStatus node in templateStatusConfiguration.VariableArray)
           {
-            statusConfiguration.EditPaste(node);
+            statusConfiguration.EditPaste(node, -1);
           }
 
           // Variable (Text)
@@ -83,7 +83,7 @@ namespace CALVETIX.IPEmotion.Acquisition
           textConfiguration.EditClear();
           foreach (ChannelVariableText node in templateTextConfiguration.VariableArray)
           {
-            textConfiguration.EditPaste(node);
+            textConfiguration.EditPaste(node, -1);
           }
 
           // TreeView selection
@@ -98,7 +98,7 @@ namespace CALVETIX.IPEmotion.Acquisition
           formulaConfiguration.EditClear();
           foreach (ChannelFormula node in templateFormulaConfiguration.FormulaArray)
           {
-            formulaConfiguration.EditPaste(node);
+            formulaConfiguration.EditPaste(node, -1);
           }
 
           // TreeView selection
@@ -121,7 +121,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             functionGeneratorConfiguration.EditClear();
             foreach (FunctionGenerator node in templateFunctionGeneratorConfiguration.FunctionGeneratorArray)
             {
-              functionGeneratorConfiguration.EditPaste(node);
+              functionGeneratorConfiguration.EditPaste(node, -1);
             }
 
             // PID Controller
@@ -132,7 +132,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             pidControllerConfiguration.EditClear();
             foreach (PidController node in templatePidControllerConfiguration.PidControllerArray)
             {
-              pidControllerConfiguration.EditPaste(node);
+              pidControllerConfiguration.EditPaste(node, -1);
             }
 
             // Router
@@ -143,7 +143,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             routerConfiguration.EditClear();
             foreach (Router node in templateRouterConfiguration.RouterArray)
             {
-              routerConfiguration.EditPaste(node);
+              routerConfiguration.EditPaste(node, -1);
             }
 
             // Sequence Control Block
@@ -154,7 +154,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             controlBlockConfiguration.EditClear();
             foreach (SequenceControlBlock node in templateControlBlockConfiguration.SequenceControlBlockArray)
             {
-              controlBlockConfiguration.EditPaste(node);
+              controlBlockConfiguration.EditPaste(node, -1);
             }
 
             // Sequence
@@ -165,7 +165,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             sequenceControlConfiguration.EditClear();
             foreach (SequenceControl node in templateSequenceControlConfiguration.SequenceControlArray)
             {
-              sequenceControlConfiguration.EditPaste(node);
+              sequenceControlConfiguration.EditPaste(node, -1);
             }
 
             // Profile
@@ -178,7 +178,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             // ProfileGeneratorArray must therefore be of that type, or the foreach cast throws.
             foreach (SequenceControl node in templateProfileGeneratorConfiguration.ProfileGeneratorArray)
             {
-              profileControlConfiguration.EditPaste(node);
+              profileControlConfiguration.EditPaste(node, -1);
             }
 
             // TreeView selection
@@ -197,7 +197,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             routerConfiguration.EditClear();
             foreach (Router node in templateRouterConfiguration.RouterArray)
             {
-              routerConfiguration.EditPaste(node);
+              routerConfiguration.EditPaste(node, -1);
             }
 
             // TreeView selection
@@ -213,7 +213,7 @@ namespace CALVETIX.IPEmotion.Acquisition
           storageConfiguration.EditClear();
           foreach (StorageGroup node in templateStorageConfiguration.StorageGroupArray)
           {
-            storageConfiguration.EditPaste(node);
+            storageConfiguration.EditPaste(node, -1);
           }
 
           // TreeView selection
@@ -225,7 +225,7 @@ namespace CALVETIX.IPEmotion.Acquisition
           monitoringConfiguration.EditClear();
           foreach (MonitoringNode node in templateMonitoringConfiguration.MonitoringNodeArray)
           {
-            monitoringConfiguration.EditPaste(node);
+            monitoringConfiguration.EditPaste(node, -1);
           }
 
           // TreeView selection
@@ -237,7 +237,7 @@ namespace CALVETIX.IPEmotion.Acquisition
           fftConfiguration.EditClear();
           foreach (Fft node in templateFftConfiguration.FftArray)
           {
-            fftConfiguration.EditPaste(node);
+            fftConfiguration.EditPaste(node, -1);
           }
 
           // Classification
@@ -248,7 +248,7 @@ namespace CALVETIX.IPEmotion.Acquisition
           classificationConfiguration.EditClear();
           foreach (Classification node in templateClassificationConfiguration.ClassificationArray)
           {
-            classificationConfiguration.EditPaste(node);
+            classificationConfiguration.EditPaste(node, -1);
           }
 
           // TreeView selection
@@ -265,7 +265,7 @@ namespace CALVETIX.IPEmotion.Acquisition
           trafficSimulationConfiguration.EditClear();
           foreach (TrafficSimulation node in templateTrafficSimulationConfiguration.TrafficSimulationArray)
           {
-            trafficSimulationConfiguration.EditPaste(node);
+            trafficSimulationConfiguration.EditPaste(node, -1);
           }
 
           // TreeView selection
@@ -337,12 +337,12 @@ namespace CALVETIX.IPEmotion.Acquisition
 
             foreach (SequenceControlBlock node in templateConfiguration.SequenceControlBlockArray)
             {
-              controlBlockConfiguration.EditPaste(node);
+              controlBlockConfiguration.EditPaste(node, -1);
             }
 
             foreach (SequenceControl node in templateSequenceConfiguration.SequenceControlArray)
             {
-              sequenceControlConfiguration.EditPaste(node);
+              sequenceControlConfiguration.EditPaste(node, -1);
             }
 
             // TreeView selection
@@ -427,7 +427,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         catch (Exception ex)
         {
           IpeTrace.Trace(
-            IpeTrace.Severity.LowLevel, IpeTrace.Filter.Warning,
+            IpeTrace.Severity.Debug, IpeTrace.Filter.Warning,
             "ACQUISITION", "AcquisitionWorkspace: DetectDataforthHardware: {0}", ex.ToString());
         }
       }
@@ -448,13 +448,13 @@ namespace CALVETIX.IPEmotion.Acquisition
       }
 
       // Pre-initialize external dependencies
-      if (this.l != null)
+      if (this.operationPreInitializeEvent != null)
       {
         bool cancel;
         string cancelReason;
         // An external pre-initialize hook can veto the start. Its reason is recorded as a COM
         // status entry, and the method returns false as if the user had canceled.
-        l(out cancel, out cancelReason);
+        operationPreInitializeEvent(out cancel, out cancelReason);
         if (cancel)
         {
           AcquisitionConfiguration.AddConfigurationStatusInfo(new ConfigurationStatusInfo("COM", cancelReason, this));
@@ -475,13 +475,13 @@ namespace CALVETIX.IPEmotion.Acquisition
 
       Thread thread = new Thread(InitHardwareThread);
       thread.IsBackground = true;
-      if (this.b != null)
+      if (this.operationProgressEvent != null)
       {
-        this.b(this, args);
+        this.operationProgressEvent(this, args);
       }
       // The state is changed only after the first progress notification, so that first event goes
       // out with its initial state.
-      args.State = OperationProgressStates.StartShowingProgress;
+      args.State = OperationProgressStates.OPERATION_STARTED;
       if (forceSystemReset)
       {
         ForceSystemReset();
@@ -514,9 +514,9 @@ namespace CALVETIX.IPEmotion.Acquisition
               if (message != args.Step && message != string.Empty)
               {
                 args.Step = message;
-                if (this.b != null)
+                if (this.operationProgressEvent != null)
                 {
-                  this.b(this, args);
+                  this.operationProgressEvent(this, args);
                 }
               }
             }
@@ -536,9 +536,9 @@ namespace CALVETIX.IPEmotion.Acquisition
             }
           }
 
-          if (m != null)
+          if (operationPostInitializeEvent != null)
           {
-            m();
+            operationPostInitializeEvent();
           }
         }
         catch
@@ -554,7 +554,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             // The node change notification would mark the setup as modified. The flag is saved and
             // restored so that initialization alone does not leave unsaved changes.
             bool savedModified = AcquisitionConfiguration.Modified;
-            malConfiguration.FireNodeChange(ConfigurationActions.Updated);
+            malConfiguration.FireNodeChange(ConfigurationActions.Configured);
             AcquisitionConfiguration.Modified = savedModified;
           }
           // Model updates resume only after the worker has finished, so the configuration is not
@@ -566,10 +566,10 @@ namespace CALVETIX.IPEmotion.Acquisition
           }
 
           args.Title = string.Empty;
-          args.State = OperationProgressStates.CloseProgress;
-          if (this.b != null)
+          args.State = OperationProgressStates.OPERATION_FINISHED;
+          if (this.operationProgressEvent != null)
           {
-            this.b(this, args);
+            this.operationProgressEvent(this, args);
           }
 
           if (acquisitionDocument.UndoManager != null)
@@ -597,7 +597,7 @@ namespace CALVETIX.IPEmotion.Acquisition
           if (threadData.Result == OperationCanceled)
           {
             LogMessageHandler.AddMessage(
-              DateTime.Now, MessageType.Information, Resources.OPERATION_CANCELED,
+              DateTime.Now, MessageType.Info, Resources.OPERATION_CANCELED,
               Resources.HARDWARE_INIT);
           }
         }

@@ -11,8 +11,6 @@ namespace CALVETIX.IPEmotion.Acquisition
     using System.Windows.Forms;
     using Properties;
     using Base;
-    using Base.Generic;
-    using Base.Utils;
     using CALVETIX.IPEmotion.Base;
     using CALVETIX.IPEmotion.Acquisition.Model;
     using CALVETIX.IPEmotion.Acquisition.MalApi;
@@ -29,7 +27,6 @@ namespace CALVETIX.IPEmotion.Acquisition
     using CALVETIX.Shared;
     using CALVETIX.Shared.Model;
     using CALVETIX.Shared.Base.ErrorHandling;
-    using CALVETIX.Shared.Base.Localization;
 
     public partial class AcquisitionWorkspace : IAcquisitionWorkspace, IScopeWorkspace, ITrafficAnalyzerWorkspace, ITrafficGeneratorWorkspace, IMacroRecording
     {
@@ -54,11 +51,11 @@ namespace CALVETIX.IPEmotion.Acquisition
             resetThread.IsBackground = true;
 
             // notify that the operation has started
-            if (this.b != null) 
+            if (this.operationProgressEvent != null) 
             { 
-                this.b(this, progressArgs); 
+                this.operationProgressEvent(this, progressArgs); 
             }
-            progressArgs.State = OperationProgressStates.InProgress;
+            progressArgs.State = OperationProgressStates.OPERATION_RUNNING;
 
             ThreadExchangeData data = new ThreadExchangeData();
             try
@@ -89,9 +86,9 @@ namespace CALVETIX.IPEmotion.Acquisition
                         if (outp != progressArgs.Step && outp != String.Empty)
                         {
                             progressArgs.Step = outp;
-                            if (this.b != null) 
+                            if (this.operationProgressEvent != null) 
                             { 
-                                this.b(this, progressArgs); 
+                                this.operationProgressEvent(this, progressArgs); 
                             }
                         }
                     }
@@ -100,23 +97,23 @@ namespace CALVETIX.IPEmotion.Acquisition
             }
             catch (Exception)
             {
-                data.Result = (uint)ErrorCodes.E_FAIL;
+                data.Result = 0x80004005;
             }
             finally
             {
                 // notify that the operation has ended
                 progressArgs.Title = String.Empty;
-                progressArgs.State = OperationProgressStates.Ready;
-                if (this.b != null) 
+                progressArgs.State = OperationProgressStates.OPERATION_FINISHED;
+                if (this.operationProgressEvent != null) 
                 { 
-                    this.b(this, progressArgs); 
+                    this.operationProgressEvent(this, progressArgs); 
                 }
 
                 // Configuration change notifications stay suspended until here, so subscribers see
                 // one hardware change event only after the reset has finished.
                 this.AcquisitionConfiguration.FireConfigurationChange(
-                    AcquisitionNodeGroups.Hardware,
-                    ConfigurationActions.HardwareChanged);
+                    AcquisitionNodeGroups.MalConfiguration,
+                    ConfigurationActions.Configured);
 
                 this.AcquisitionConfiguration.ResumeConfigurationChange();
 
@@ -213,11 +210,11 @@ namespace CALVETIX.IPEmotion.Acquisition
                 mappingConfiguration.PreDetectHardware();
 
                 // notify that the operation has started
-                if (this.b != null) 
+                if (this.operationProgressEvent != null) 
                 { 
-                    this.b(this, progressArgs); 
+                    this.operationProgressEvent(this, progressArgs); 
                 }
-                progressArgs.State = OperationProgressStates.InProgress;
+                progressArgs.State = OperationProgressStates.OPERATION_RUNNING;
 
                 // Start the detection thread
                 Thread resetThread = new Thread(this.MapHardwareThread);
@@ -235,9 +232,9 @@ namespace CALVETIX.IPEmotion.Acquisition
                         if (outp != progressArgs.Step && outp != String.Empty)
                         {
                             progressArgs.Step = outp;
-                            if (this.b != null) 
+                            if (this.operationProgressEvent != null) 
                             { 
-                                this.b(this, progressArgs); 
+                                this.operationProgressEvent(this, progressArgs); 
                             }
                         }
                     }
@@ -249,7 +246,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             }
             catch (Exception)
             {
-                data.Result = (uint)ErrorCodes.E_FAIL;
+                data.Result = 0x80004005;
             }
             finally
             {
@@ -258,10 +255,10 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                 // notify that the operation has ended
                 progressArgs.Title = String.Empty;
-                progressArgs.State = OperationProgressStates.Ready;
-                if (this.b != null) 
+                progressArgs.State = OperationProgressStates.OPERATION_FINISHED;
+                if (this.operationProgressEvent != null) 
                 { 
-                    this.b(this, progressArgs); 
+                    this.operationProgressEvent(this, progressArgs); 
                 }
 
                 this.AcquisitionConfiguration.ResumeConfigurationChange();
@@ -291,9 +288,9 @@ namespace CALVETIX.IPEmotion.Acquisition
             // below is never reached.
             bool abortOperation;
             string message;
-            if (this.p != null)
+            if (this.operationPreSyncHardwareEvent != null)
             {
-                this.p(out abortOperation, out message);
+                this.operationPreSyncHardwareEvent(out abortOperation, out message);
                 if (abortOperation)
                 {
                     this.AcquisitionConfiguration.AddConfigurationStatusInfo(new ConfigurationStatusInfo("COM", message, this));
@@ -326,11 +323,11 @@ namespace CALVETIX.IPEmotion.Acquisition
                 this.acquisitionDocument.Configuration.PreSyncHardware();
 
                 // notify that the operation has started
-                if (this.b != null) 
+                if (this.operationProgressEvent != null) 
                 { 
-                    this.b(this, progressArgs); 
+                    this.operationProgressEvent(this, progressArgs); 
                 }
-                progressArgs.State = OperationProgressStates.InProgress;
+                progressArgs.State = OperationProgressStates.OPERATION_RUNNING;
 
                 synchronizeThread.Start(data);
                 while (synchronizeThread.IsAlive)
@@ -343,9 +340,9 @@ namespace CALVETIX.IPEmotion.Acquisition
                         if (outp != progressArgs.Step && outp != String.Empty)
                         {
                             progressArgs.Step = outp;
-                            if (this.b != null) 
+                            if (this.operationProgressEvent != null) 
                             { 
-                                this.b(this, progressArgs); 
+                                this.operationProgressEvent(this, progressArgs); 
                             }
                         }
                     }
@@ -355,15 +352,15 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                 // This post sync handler runs only when the sync loop finished without an
                 // exception.
-                if (this.q != null)
+                if (this.operationPostSyncHardwareEvent != null)
                 {
-                    this.q();
+                    this.operationPostSyncHardwareEvent();
                 }
             }
             catch (Exception ex)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.FilterMessages, "ACQUISITION", "AcquisitionWorkspace: SyncHardware: {0}", ex.ToString());
-                data.Result = (uint)ErrorCodes.E_FAIL;
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.UserMessage, "ACQUISITION", "AcquisitionWorkspace: SyncHardware: {0}", ex.ToString());
+                data.Result = 0x80004005;
             }
             finally
             {
@@ -372,10 +369,10 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                 // notify that the operation has ended
                 progressArgs.Title = String.Empty;
-                progressArgs.State = OperationProgressStates.Ready;
-                if (this.b != null) 
+                progressArgs.State = OperationProgressStates.OPERATION_FINISHED;
+                if (this.operationProgressEvent != null) 
                 { 
-                    this.b(this, progressArgs); 
+                    this.operationProgressEvent(this, progressArgs); 
                 }
 
                 if (this.acquisitionDocument.UndoManager != null)
@@ -392,7 +389,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                 }
                 else if (data.Result != 0)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.FilterMessages, "ACQUISITION", "AcquisitionWorkspace: SyncHardware failed: {0}", data.Result);
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.UserMessage, "ACQUISITION", "AcquisitionWorkspace: SyncHardware failed: {0}", data.Result);
                     ThrowRtRuntimeException(Resources.ERROR_DEVICE_INIT);
                 }
             } // finally
@@ -436,6 +433,14 @@ namespace CALVETIX.IPEmotion.Acquisition
         }
 
         /// <summary>
+        /// Gets whether an acquisition is running, as the acquisition configuration holds it.
+        /// </summary>
+        public bool IsAcquisitionRunning()
+        {
+            return this.acquisitionDocument.Configuration.IsAcquisitionRunning();
+        }
+
+        /// <summary>
         /// Sets up, starts and operates the acquisition.
         /// </summary>
         /// <param name="mode">The acquisition mode.</param>
@@ -447,9 +452,9 @@ namespace CALVETIX.IPEmotion.Acquisition
             // call the pre acquisition operation
             bool abortOperation;
             string message;
-            if (this.n != null)
+            if (this.operationPreStartAcquisitionEvent != null)
             {
-                this.n(out abortOperation, out message);
+                this.operationPreStartAcquisitionEvent(out abortOperation, out message);
                 if (abortOperation)
                 {
                     this.AcquisitionConfiguration.AddConfigurationStatusInfo(new ConfigurationStatusInfo("COM", message, this));
@@ -472,7 +477,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             if (this.acquisitionDocument.Configuration.RtInitNeeded)
             {
                 // init mal (this is needed before an acquisition)
-                if (oldMode == AcquisitionMode.Idle || (int)oldMode == 0xFFFF)
+                if (oldMode == AcquisitionMode.ACQUISITION_MODE_OFF || (int)oldMode == 0xFFFF)
                 {
                     bool recording = ScriptRecorder.RecorderActive;
                     try
@@ -511,7 +516,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                 {
                     foreach (project.Model.ProjectParameter projectParameter in this.ProjectConfiguration.Parameters.ChildList)
                     {
-                        if (projectParameter.ConfigurationStatusType == Shared.Types.StatusType.Error) 
+                        if (projectParameter.ConfigurationStatusType == Shared.Types.StatusType.STATUS_ERROR) 
                         {
                             // This flag survives the catch below, which swallows the exception, so
                             // finally can rethrow it as an InvalidOperationException instead of a
@@ -525,14 +530,14 @@ namespace CALVETIX.IPEmotion.Acquisition
                 {
                     {                
                         // notify that the operation has started
-                        if (this.b != null) 
+                        if (this.operationProgressEvent != null) 
                         { 
-                            this.b(this, progressArgs); 
+                            this.operationProgressEvent(this, progressArgs); 
                         }
-                        progressArgs.State = OperationProgressStates.InProgress;
+                        progressArgs.State = OperationProgressStates.OPERATION_RUNNING;
 
                         // Set mode state to idle. Needed in case of a change detection start/stop handling.
-                        this.FireAcquisitionModeChanging(this, new AcquisitionModeChangeEventArgs(mode, AcquisitionMode.Idle));
+                        this.FireAcquisitionModeChanging(this, new AcquisitionModeChangeEventArgs(mode, AcquisitionMode.ACQUISITION_MODE_OFF));
 
                         // Create thread to start acquisition             
                         Thread startAcquisitionThread = new Thread(this.StartAcquisitionThread);
@@ -551,7 +556,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                             // 
                             // handling change detection events 
                             // 
-                            if ((int)oldMode == 0xFFFF || oldMode == AcquisitionMode.Idle)
+                            if ((int)oldMode == 0xFFFF || oldMode == AcquisitionMode.ACQUISITION_MODE_OFF)
                             {
                                 // Only change detection needs Windows message processing during 
                                 // acquisition setup. Other acquisition setups resp. their callback 
@@ -567,9 +572,9 @@ namespace CALVETIX.IPEmotion.Acquisition
                                 if (outp != progressArgs.Step && outp != String.Empty)
                                 {
                                     progressArgs.Step = outp;
-                                    if (this.b != null) 
+                                    if (this.operationProgressEvent != null) 
                                     { 
-                                        this.b(this, progressArgs); 
+                                        this.operationProgressEvent(this, progressArgs); 
                                     }
                                 }
                             }
@@ -589,9 +594,9 @@ namespace CALVETIX.IPEmotion.Acquisition
                             // The command is recorded even when the worker reported an error.
                             RecordCommand("StartAcquisition", param);
 
-                            if (this.o != null)
+                            if (this.operationPostStartAcquisitionEvent != null)
                             {
-                                this.o();
+                                this.operationPostStartAcquisitionEvent();
                             }
                         }
                     }
@@ -599,8 +604,8 @@ namespace CALVETIX.IPEmotion.Acquisition
             } // try
             catch (Exception ex)
             {
-                data.Result = (uint)ErrorCodes.E_FAIL;
-                IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.FilterMessages, "ACQUISITION", "StartAcquisition: {0}", ex.ToString());
+                data.Result = 0x80004005;
+                IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.UserMessage, "ACQUISITION", "StartAcquisition: {0}", ex.ToString());
             } // catch
             finally
             {                       
@@ -608,10 +613,10 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                 // notify that the operation has ended
                 progressArgs.Title = String.Empty;
-                progressArgs.State = OperationProgressStates.Ready;
-                if (this.b != null) 
+                progressArgs.State = OperationProgressStates.OPERATION_FINISHED;
+                if (this.operationProgressEvent != null) 
                 { 
-                    this.b(this, progressArgs); 
+                    this.operationProgressEvent(this, progressArgs); 
                 }
 
                 // The changed event is raised in finally, so listeners are told on success, on
@@ -658,11 +663,11 @@ namespace CALVETIX.IPEmotion.Acquisition
             {
 
                 // notify that the operation has started
-                if (this.b != null) 
+                if (this.operationProgressEvent != null) 
                 { 
-                    this.b(this, progressArgs); 
+                    this.operationProgressEvent(this, progressArgs); 
                 }
-                progressArgs.State = OperationProgressStates.InProgress;
+                progressArgs.State = OperationProgressStates.OPERATION_RUNNING;
 
                 // If the pool is not initialized, the CY-Check and the Shunt-Check 
                 // will initialize the Malpool on their own. (pool runs into 'idle' state)
@@ -687,16 +692,16 @@ namespace CALVETIX.IPEmotion.Acquisition
                         if (outp != progressArgs.Step && outp != String.Empty)
                         {
                             progressArgs.Step = outp;
-                            if (this.b != null) 
+                            if (this.operationProgressEvent != null) 
                             { 
-                                this.b(this, progressArgs); 
+                                this.operationProgressEvent(this, progressArgs); 
                             }
                         }
                     }
                 }  
 
                 // Restart the acquisition in the requested mode.
-                if (mode != AcquisitionMode.Idle)
+                if (mode != AcquisitionMode.ACQUISITION_MODE_OFF)
                 {
                     // The acquisition is restarted inside the try. A failure there is swallowed
                     // and reported as an offset adjust device error.
@@ -705,16 +710,16 @@ namespace CALVETIX.IPEmotion.Acquisition
             }
             catch (Exception)
             {
-                data.Result = (uint)ErrorCodes.E_FAIL;
+                data.Result = 0x80004005;
             }
             finally
             {
                 // notify that the operation has ended
                 progressArgs.Title = String.Empty;
-                progressArgs.State = OperationProgressStates.Ready;
-                if (this.b != null) 
+                progressArgs.State = OperationProgressStates.OPERATION_FINISHED;
+                if (this.operationProgressEvent != null) 
                 { 
-                    this.b(this, progressArgs); 
+                    this.operationProgressEvent(this, progressArgs); 
                 }
 
                 AcquisitionWorkspace.HardwareChangeCallbackState = false;
@@ -750,11 +755,11 @@ namespace CALVETIX.IPEmotion.Acquisition
             {
 
                 // notify that the operation has started
-                if (this.b != null) 
+                if (this.operationProgressEvent != null) 
                 { 
-                    this.b(this, progressArgs); 
+                    this.operationProgressEvent(this, progressArgs); 
                 }
-                progressArgs.State = OperationProgressStates.InProgress;
+                progressArgs.State = OperationProgressStates.OPERATION_RUNNING;
 
                 // If the pool is not initialized, the CY-Check and the Shunt-Check 
                 // will initialize the Malpool on their own. (pool runs into 'idle' state)
@@ -785,23 +790,23 @@ namespace CALVETIX.IPEmotion.Acquisition
                         if (outp != progressArgs.Step && outp != String.Empty)
                         {
                             progressArgs.Step = outp;
-                            if (this.b != null) 
+                            if (this.operationProgressEvent != null) 
                             { 
-                                this.b(this, progressArgs); 
+                                this.operationProgressEvent(this, progressArgs); 
                             }
                         }
                     }
                 }  
 
                 // Restart the acquisition in the requested mode.
-                if (mode != AcquisitionMode.Idle)
+                if (mode != AcquisitionMode.ACQUISITION_MODE_OFF)
                 {
                     this.StartAcquisition(mode);
                 } // if
             }
             catch (Exception)
             {
-                data.Result = (uint)ErrorCodes.E_FAIL;
+                data.Result = 0x80004005;
             }
             finally
             {
@@ -811,10 +816,10 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                 // notify that the operation has ended
                 progressArgs.Title = String.Empty;
-                progressArgs.State = OperationProgressStates.Ready;
-                if (this.b != null) 
+                progressArgs.State = OperationProgressStates.OPERATION_FINISHED;
+                if (this.operationProgressEvent != null) 
                 { 
-                    this.b(this, progressArgs); 
+                    this.operationProgressEvent(this, progressArgs); 
                 }
 
                 AcquisitionWorkspace.HardwareChangeCallbackState = false;
@@ -845,11 +850,11 @@ namespace CALVETIX.IPEmotion.Acquisition
             AcquisitionWorkspace.HardwareChangeCallbackState = true;
 
             // call the prestop function
-            if (this.r != null)
+            if (this.operationPreStopAcquisitionEvent != null)
             {
                 bool abortOperation;
                 string message;
-                this.r(out abortOperation, out message);
+                this.operationPreStopAcquisitionEvent(out abortOperation, out message);
                 if (abortOperation)
                 {
                     this.AcquisitionConfiguration.AddConfigurationStatusInfo(new ConfigurationStatusInfo("COM", message, this));
@@ -869,14 +874,14 @@ namespace CALVETIX.IPEmotion.Acquisition
                 AcquisitionMode oldMode = this.AcquisitionMode;
                 // The changing event goes out before the worker starts, with Idle as the target
                 // mode.
-                this.FireAcquisitionModeChanging(this, new AcquisitionModeChangeEventArgs(AcquisitionMode.Idle, oldMode));
+                this.FireAcquisitionModeChanging(this, new AcquisitionModeChangeEventArgs(AcquisitionMode.ACQUISITION_MODE_OFF, oldMode));
 
                 // notify that the operation has started
-                if (this.b != null) 
+                if (this.operationProgressEvent != null) 
                 { 
-                    this.b(this, progressArgs); 
+                    this.operationProgressEvent(this, progressArgs); 
                 }
-                progressArgs.State = OperationProgressStates.InProgress;
+                progressArgs.State = OperationProgressStates.OPERATION_RUNNING;
 
                 // Create thread to stop acquisition                
                 Thread stopAcquisitionThread = new Thread(this.StopAcquisitionThread);
@@ -903,9 +908,9 @@ namespace CALVETIX.IPEmotion.Acquisition
                         if (outp != progressArgs.Step && outp != String.Empty)
                         {
                             progressArgs.Step = outp;
-                            if (this.b != null) 
+                            if (this.operationProgressEvent != null) 
                             { 
-                                this.b(this, progressArgs); 
+                                this.operationProgressEvent(this, progressArgs); 
                             }
                         }
                     }
@@ -913,18 +918,18 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                 // notify that the operation has ended
                 progressArgs.Title = String.Empty;
-                progressArgs.State = OperationProgressStates.Ready;
-                if (this.b != null) 
+                progressArgs.State = OperationProgressStates.OPERATION_FINISHED;
+                if (this.operationProgressEvent != null) 
                 { 
-                    this.b(this, progressArgs); 
+                    this.operationProgressEvent(this, progressArgs); 
                 }
 
                 AcquisitionModeChangeEventArgs modeChangedArgs = new AcquisitionModeChangeEventArgs(
-                    AcquisitionMode.Idle, this.AcquisitionMode);
+                    AcquisitionMode.ACQUISITION_MODE_OFF, this.AcquisitionMode);
 
                 // The mode becomes Idle even if the worker failed. The error is thrown only after
                 // listeners and the recorder have seen the stop.
-                this.AcquisitionMode = AcquisitionMode.Idle;
+                this.AcquisitionMode = AcquisitionMode.ACQUISITION_MODE_OFF;
                 this.FireAcquisitionModeChanged(this, modeChangedArgs);
 
                 RecordCommand("StopAcquisition", null);
@@ -935,11 +940,11 @@ namespace CALVETIX.IPEmotion.Acquisition
                 }
 
                 // wrap up the stop operation
-                if (this.s != null)
+                if (this.operationPostStopAcquisitionEvent != null)
                 {
                     // The wrap up handler runs only when the stop succeeded, because the error
                     // check above throws first.
-                    this.s();
+                    this.operationPostStopAcquisitionEvent();
                 }
             }
             finally
@@ -990,10 +995,10 @@ namespace CALVETIX.IPEmotion.Acquisition
                     // connect to master to check the configuration state of scope configuration in view node
                     this.onlineViewDocument.Configuration.AcquisitionConfiguration = this.acquisitionDocument.Configuration;
                     this.onlineViewDocument.Configuration.ApplicationData = this.ApplicationData;
-                    if (this.k != null)
+                    if (this.viewConfigurationChangedEvent != null)
                     {
                         // The handler is attached to the configuration that New just created.
-                        this.OnlineViewConfiguration.ConfigurationChanged += this.k;
+                        this.OnlineViewConfiguration.ConfigurationChanged += this.viewConfigurationChangedEvent;
                     }
 
                     this.onlineViewDocument.Configuration.InitAfterLoad(); 

@@ -153,9 +153,9 @@ namespace CALVETIX.IPEmotion.Acquisition
             
                 onlineViewDocument.Configuration.ApplicationData = ApplicationData;
                 
-                if (k != null)
+                if (viewConfigurationChangedEvent != null)
                 {
-                    OnlineViewConfiguration.ConfigurationChanged += k;
+                    OnlineViewConfiguration.ConfigurationChanged += viewConfigurationChangedEvent;
                 }
                 // InitAfterLoad runs after all references are set and before the loaded event
                 // fires, so listeners see an initialized configuration.
@@ -178,7 +178,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             }
 
             // The load is recorded only if opening and wiring did not throw.
-            RecordCommand("LoadOnlineViewConfiguration", fileName);
+            RecordCommand("LoadOnlineViewConfiguration", new object[] { fileName });
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             // document is saved
             onlineViewDocument.Save(fileName, isTempFile, resetModifiedIfTempFile);
 
-            RecordCommand("SaveOnlineViewConfiguration", fileName);
+            RecordCommand("SaveOnlineViewConfiguration", new object[] { fileName });
         }
 
         /// <summary>
@@ -210,7 +210,18 @@ namespace CALVETIX.IPEmotion.Acquisition
         public void NewProjectConfiguration()
         {
             // The parameterless overload always asks for default logging.
-            NewProjectConfiguration(true);
+            projectParameterDocument.New();
+            if (projectConfigurationChangedEvent != null)
+            {
+                projectParameterDocument.Configuration.ConfigurationChanged += projectConfigurationChangedEvent;
+            }
+            if (null != acquisitionDocument.Configuration)
+            {
+                projectParameterDocument.Configuration.SetStatusMessages();
+                acquisitionDocument.Configuration.ProjectConfiguration = projectParameterDocument.Configuration;
+            }
+            ProjectConfiguration.FireConfigurationChange(false);
+            RecordCommand("NewProjectConfiguration", null);
         }
 
         /// <summary>
@@ -234,9 +245,9 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                 projectParameterDocument.Open(fileName, isTempFile, clearOnTempFile);
 
-                if (j != null)
+                if (projectConfigurationChangedEvent != null)
                 {
-                    projectParameterDocument.Configuration.ConfigurationChanged += j;
+                    projectParameterDocument.Configuration.ConfigurationChanged += projectConfigurationChangedEvent;
                 }
 
                 // The project configuration is linked to the acquisition configuration only when
@@ -269,7 +280,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
             // The command is recorded only after the load succeeded. It runs outside the try
             // block, where recording has already been restored.
-            RecordCommand("LoadProjectConfiguration", fileName);
+            RecordCommand("LoadProjectConfiguration", new object[] { fileName });
         }
 
         /// <summary>
@@ -285,7 +296,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             // document is saved
             projectParameterDocument.Save(fileName, isTempFile, resetModifiedIfTempFile);
 
-            RecordCommand("SaveProjectConfiguration", fileName);
+            RecordCommand("SaveProjectConfiguration", new object[] { fileName });
         }
 
         /// <summary>
@@ -321,15 +332,15 @@ namespace CALVETIX.IPEmotion.Acquisition
                     // Limit evaluation results are blocked on every hardware configuration for the
                     // whole adjustment. EndBlockOperation in the finally block lifts the block
                     // with the same action and arguments.
-                    malConfiguration.BeginBlockOperation(MalConfigurationAction.MalConfigurationActionRequestLimitEvaluationResults,
+                    malConfiguration.BeginBlockOperation(MalConfigurationAction.AdjustToSensorDatabase,
                         null, null, malConfiguration);
                 }
 
-                if (b != null)
+                if (operationProgressEvent != null)
                 {
-                    b(this, progress);         // show wait dialog
+                    operationProgressEvent(this, progress);         // show wait dialog
                 }
-                progress.State = OperationProgressStates.RunForever;
+                progress.State = OperationProgressStates.OPERATION_RUNNING;
                 // The worker gets the cmd object. Its Result is read in the finally block below,
                 // so a non-zero value set by either the worker or the catch block leads to the
                 // exception.
@@ -346,15 +357,15 @@ namespace CALVETIX.IPEmotion.Acquisition
                     // means a current operation was read into the buffer. The dialog is updated
                     // only when the text is non-empty and differs from the step already shown, so
                     // repeated polls do not redraw the same step.
-                    if (GetCurrentOperation(currentOperation, (UInt32)MalConfigurationAction.MalConfigurationActionRequestLimitEvaluationResults) == 0)
+                    if (GetCurrentOperation(currentOperation, 256) == 0)
                     {   // check for pending operation
                         lastCurrentOperation = currentOperation.ToString();
                         if (lastCurrentOperation != progress.Step && lastCurrentOperation != string.Empty)
                         {   // show new operation
                             progress.Step = lastCurrentOperation;
-                            if (b != null)
+                            if (operationProgressEvent != null)
                             {
-                                b(this, progress);       // show updated operation
+                                operationProgressEvent(this, progress);       // show updated operation
                             }
                         }
                     }
@@ -362,7 +373,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             }
             catch (Exception e)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.User, "ACQUISITION", "AcquisitionWorkspace: AdjsutSesnors: {0}", e.ToString());
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.UserMessage, "ACQUISITION", "AcquisitionWorkspace: AdjsutSesnors: {0}", e.ToString());
                 // 0x80004005 is the generic COM failure code (E_FAIL). Any non-zero Result makes
                 // the finally block throw, even though the exception itself is only traced here.
                 cmd.Result = 0x80004005; // notify error handling
@@ -374,16 +385,16 @@ namespace CALVETIX.IPEmotion.Acquisition
                 // fails.
                 foreach (MalConfiguration malConfiguration in AcquisitionConfiguration.HardwareConfiguration.MalConfigurationArray)
                 {
-                    malConfiguration.EndBlockOperation(MalConfigurationAction.MalConfigurationActionRequestLimitEvaluationResults, null, null, malConfiguration);
+                    malConfiguration.EndBlockOperation(MalConfigurationAction.AdjustToSensorDatabase, null, null, malConfiguration);
                 }
                 // This pairs with SuspendConfigurationChange above and always runs, even on
                 // failure.
                 AcquisitionConfiguration.ResumeConfigurationChange();
 
-                progress.State = OperationProgressStates.Completed;
-                if (b != null)
+                progress.State = OperationProgressStates.OPERATION_FINISHED;
+                if (operationProgressEvent != null)
                 {
-                    b(this, progress);                    //show completed message
+                    operationProgressEvent(this, progress);                    //show completed message
                 }
 
                 // The error is raised only after the configurations are unblocked and the progress
@@ -391,7 +402,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                 // propagates.
                 if (cmd.Result != 0) // something went wrong (don't want UI element for that)
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.User, "ACQUISITION", "AcquisitionWorkspace: AdjsutSensor failed: {0}", cmd.Result);
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.UserMessage, "ACQUISITION", "AcquisitionWorkspace: AdjsutSensor failed: {0}", cmd.Result);
                     ThrowRtRuntimeException(Properties.Resources.ERROR_ADJUSTING_SENSOR_DATABASE);
                 }
             }
@@ -407,7 +418,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             // Without an active acquisition mode no live values exist, so NaN is returned and the
             // name cache is left untouched.
-            if (AcquisitionMode.None == AcquisitionMode)
+            if (AcquisitionMode.ACQUISITION_MODE_UNDEFINED == AcquisitionMode)
             {
                 return double.NaN;
             }
@@ -441,7 +452,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             // Writes are silently ignored when there is no acquisition mode, and nothing is
             // cached.
-            if (AcquisitionMode.None == AcquisitionMode)
+            if (AcquisitionMode.ACQUISITION_MODE_UNDEFINED == AcquisitionMode)
             {
                 return;
             }
@@ -480,7 +491,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             // With no acquisition mode, an empty string is returned, matching the result for an
             // unknown name.
-            if (AcquisitionMode.None == AcquisitionMode)
+            if (AcquisitionMode.ACQUISITION_MODE_UNDEFINED == AcquisitionMode)
             {
                 return String.Empty;
             }
@@ -509,7 +520,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         public void SetTextChannelValue(string channelName, string newValue)
         {
             // Text writes are ignored with no acquisition mode, just as numeric writes are.
-            if (AcquisitionMode.None == AcquisitionMode)
+            if (AcquisitionMode.ACQUISITION_MODE_UNDEFINED == AcquisitionMode)
             {
                 return;
             }
@@ -548,11 +559,11 @@ namespace CALVETIX.IPEmotion.Acquisition
                 // Handlers are combined into a private multicast delegate instead of
                 // compiler-generated event storage. The add and remove accessors are not
                 // synchronized.
-                l = (OperationPreInitialize)Delegate.Combine(l, value);
+                operationPreInitializeEvent = (OperationPreInitialize)Delegate.Combine(operationPreInitializeEvent, value);
             } 
             remove
             {
-                l = (OperationPreInitialize)Delegate.Remove(l, value);
+                operationPreInitializeEvent = (OperationPreInitialize)Delegate.Remove(operationPreInitializeEvent, value);
             }
         }
 
@@ -563,11 +574,11 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                m = (OperationPostInitialize)Delegate.Combine(m, value);
+                operationPostInitializeEvent = (OperationPostInitialize)Delegate.Combine(operationPostInitializeEvent, value);
             }
             remove
             {
-                m = (OperationPostInitialize)Delegate.Remove(m, value);
+                operationPostInitializeEvent = (OperationPostInitialize)Delegate.Remove(operationPostInitializeEvent, value);
             }
         }
 
@@ -578,11 +589,11 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                n = (OperationPreStartAcquisition)Delegate.Combine(n, value);
+                operationPreStartAcquisitionEvent = (OperationPreStartAcquisition)Delegate.Combine(operationPreStartAcquisitionEvent, value);
             }
             remove
             {
-                n = (OperationPreStartAcquisition)Delegate.Remove(n, value);
+                operationPreStartAcquisitionEvent = (OperationPreStartAcquisition)Delegate.Remove(operationPreStartAcquisitionEvent, value);
             }
         }
 
@@ -593,11 +604,11 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                o = (OperationPostStartAcquisition)Delegate.Combine(o, value);
+                operationPostStartAcquisitionEvent = (OperationPostStartAcquisition)Delegate.Combine(operationPostStartAcquisitionEvent, value);
             }
             remove
             {
-                o = (OperationPostStartAcquisition)Delegate.Remove(o, value);
+                operationPostStartAcquisitionEvent = (OperationPostStartAcquisition)Delegate.Remove(operationPostStartAcquisitionEvent, value);
             }
         }
 
@@ -608,11 +619,11 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                p = (OperationPreSyncHardware)Delegate.Combine(p, value);
+                operationPreSyncHardwareEvent = (OperationPreSyncHardware)Delegate.Combine(operationPreSyncHardwareEvent, value);
             }
             remove
             {
-                p = (OperationPreSyncHardware)Delegate.Remove(p, value);
+                operationPreSyncHardwareEvent = (OperationPreSyncHardware)Delegate.Remove(operationPreSyncHardwareEvent, value);
             }
         }
 
@@ -623,11 +634,11 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                q = (OperationPostSyncHardware)Delegate.Combine(q, value);
+                operationPostSyncHardwareEvent = (OperationPostSyncHardware)Delegate.Combine(operationPostSyncHardwareEvent, value);
             }
             remove
             {
-                q = (OperationPostSyncHardware)Delegate.Remove(q, value);
+                operationPostSyncHardwareEvent = (OperationPostSyncHardware)Delegate.Remove(operationPostSyncHardwareEvent, value);
             }
         }
 
@@ -638,11 +649,11 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                r = (OperationPreStopAcquisition)Delegate.Combine(r, value);
+                operationPreStopAcquisitionEvent = (OperationPreStopAcquisition)Delegate.Combine(operationPreStopAcquisitionEvent, value);
             }
             remove
             {
-                r = (OperationPreStopAcquisition)Delegate.Remove(r, value);
+                operationPreStopAcquisitionEvent = (OperationPreStopAcquisition)Delegate.Remove(operationPreStopAcquisitionEvent, value);
             }
         }
 
@@ -653,11 +664,11 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                s = (OperationPostStopAcquisition)Delegate.Combine(s, value);
+                operationPostStopAcquisitionEvent = (OperationPostStopAcquisition)Delegate.Combine(operationPostStopAcquisitionEvent, value);
             }
             remove
             {
-                s = (OperationPostStopAcquisition)Delegate.Remove(s, value);
+                operationPostStopAcquisitionEvent = (OperationPostStopAcquisition)Delegate.Remove(operationPostStopAcquisitionEvent, value);
             }
         }
 
@@ -668,11 +679,11 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                t = (OperationPreDetectHardware)Delegate.Combine(t, value);
+                operationPreDetectHardwareEvent = (OperationPreDetectHardware)Delegate.Combine(operationPreDetectHardwareEvent, value);
             }
             remove
             {
-                t = (OperationPreDetectHardware)Delegate.Remove(t, value);
+                operationPreDetectHardwareEvent = (OperationPreDetectHardware)Delegate.Remove(operationPreDetectHardwareEvent, value);
             }
         }
 
@@ -683,11 +694,11 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             add
             {
-                u = (OperationPostDetectHardware)Delegate.Combine(u, value);
+                operationPostDetectHardwareEvent = (OperationPostDetectHardware)Delegate.Combine(operationPostDetectHardwareEvent, value);
             }
             remove
             {
-                u = (OperationPostDetectHardware)Delegate.Remove(u, value);
+                operationPostDetectHardwareEvent = (OperationPostDetectHardware)Delegate.Remove(operationPostDetectHardwareEvent, value);
             }
         }
 

@@ -132,7 +132,7 @@ namespace CALVETIX.IPEmotion.Acquisition {
 		#endregion
 
 		private StringBuilder errorMessage = new StringBuilder(500);
-		private AcquisitionMode acquisitionMode = AcquisitionMode.Max;
+		private AcquisitionMode acquisitionMode = AcquisitionMode.ACQUISITION_MODE_UNDEFINED;
 
 		private AcquisitionDocument acquisitionDocument;
 		private MalSetup malSetup;
@@ -286,7 +286,7 @@ namespace CALVETIX.IPEmotion.Acquisition {
 						sensordDatabaseXML = new SensorDatabaseXML(baseFile);
 					} 
 					catch (System.Xml.XmlException ex) {
-						IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Application, "IO", "Reading sensordatabase file {0} failed: {1}", baseFile, ex.Message);
+						IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "IO", "Reading sensordatabase file {0} failed: {1}", baseFile, ex.Message);
 						LogMessageHandler.AddMessage(DateTime.Now, MessageType.Error, ex.Message, "Sensordatabase");
 					}
 				}
@@ -302,7 +302,7 @@ namespace CALVETIX.IPEmotion.Acquisition {
 						sensordDatabaseXML.ReadUserSensorsFromFile(customFile);
 					} 
 					catch (System.Xml.XmlException ex) {
-						IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Application, "IO", "Reading TEDS sensordatabase file {0} failed: {1}", customFile, ex.Message);
+						IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "IO", "Reading TEDS sensordatabase file {0} failed: {1}", customFile, ex.Message);
 						LogMessageHandler.AddMessage(DateTime.Now, MessageType.Error, ex.Message, "Sensordatabase");
 					}
 				}
@@ -315,7 +315,7 @@ namespace CALVETIX.IPEmotion.Acquisition {
 						sensordDatabaseXML.ReadUserSensorsFromFile(customFile);
 					} 
 					catch (System.Xml.XmlException ex) {
-						IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Application, "IO", "Reading user sensordatabase file {0} failed: {1}", customFile, ex.Message);
+						IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "IO", "Reading user sensordatabase file {0} failed: {1}", customFile, ex.Message);
 						LogMessageHandler.AddMessage(DateTime.Now, MessageType.Error, ex.Message, "Sensordatabase");
 					}
 				}
@@ -462,18 +462,18 @@ namespace CALVETIX.IPEmotion.Acquisition {
 				}
 				catch (Exception ex)
 				{
-					IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Application, "IO", "ReadMalFile: {0}", ex.ToString());
+					IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "IO", "ReadMalFile: {0}", ex.ToString());
 					malSetup = new MalSetup();
 				}
 			}
 			else {
-				IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Application, "IO", "MalSetup not existing");
+				IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "IO", "MalSetup not existing");
 				malSetup = new MalSetup();
 			}
 
 			// The class list is built before syncing so that MAL entries newly added from the
 			// database can be matched against it.
-			MalNode.BuildMalClassList(malSetup.ClassList, MalPropertyTarget.Acquisition);
+			MalNode.BuildMalClassList(malSetup.ClassList, MalPropertyTarget.All);
 			malSetup.SyncWithDatabase(activateNewMals, usePath);	// add and set MALs from new database entries
 		}
 		#endregion
@@ -548,7 +548,7 @@ namespace CALVETIX.IPEmotion.Acquisition {
 					// file.
 					FormulaWorkspace.ReadUserFunctions(fileName, "dll", true, true, ref message);
 					if (!String.IsNullOrEmpty(message))
-						IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Application, "SYSTEM", "InitUserOperations-{0}: {1}", fileName, message);
+						IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "SYSTEM", "InitUserOperations-{0}: {1}", fileName, message);
 				}
 			}
 			#endregion User Operations & Shared Libraries
@@ -566,7 +566,7 @@ namespace CALVETIX.IPEmotion.Acquisition {
 		private void OnAcquisitionConfigurationChanged(object sender, AcquisitionConfigurationChangedEventArgs e) {
 			// Only a change affecting all groups pushes the acquisition configuration to the
 			// online view. Partial changes leave it untouched.
-			if (e.AffectedGroups == AcquisitionConfigurationChangeGroup.All && OnlineViewConfiguration != null)
+			if (e.AffectedGroups == AcquisitionNodeGroups.All && OnlineViewConfiguration != null)
 				OnlineViewConfiguration.AcquisitionConfiguration = this.AcquisitionConfiguration;
 		}
 
@@ -589,7 +589,7 @@ namespace CALVETIX.IPEmotion.Acquisition {
 				String fileName = FormulaWorkspace.ReadUserFunctions(climateModuleFilePath, "dll", true, true, ref message);
 
 				if (!String.IsNullOrEmpty(message))
-					IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Application, "SYSTEM", "InitClimate-{0}: {1}", fileName, message);
+					IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "SYSTEM", "InitClimate-{0}: {1}", fileName, message);
 
 				// Success means the reader returned a non-empty file name. A reported message
 				// alone does not make this false.
@@ -598,7 +598,7 @@ namespace CALVETIX.IPEmotion.Acquisition {
 			catch (Exception e)
 			{
 				// Exceptions are traced and reported as false rather than propagated.
-				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Application, "SYSTEM", "InitClimate-Exception: {0}", e.ToString());
+				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "SYSTEM", "InitClimate-Exception: {0}", e.ToString());
 			}
 
 			return false;

@@ -53,7 +53,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             catch (Exception ex)
             {
                 // Unexpected errors are logged and then reported as the generic export error.
-                Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Warning, Shared.Base.ErrorHandling.IpeTrace.Filter.Function, "SYSTEM", "BuildAppExportSystemList: {0}", ex.ToString());
+                Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Warning, Shared.Base.ErrorHandling.IpeTrace.Filter.Base, "SYSTEM", "BuildAppExportSystemList: {0}", ex.ToString());
                 return Properties.Resources.ERROR_EXPORT;
             }
         }
@@ -97,7 +97,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             {
                 // If enumeration fails, the list keeps the entries added so far, which may be
                 // none, and no exception reaches the caller.
-                Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Warning, Shared.Base.ErrorHandling.IpeTrace.Filter.Function, "SYSTEM", "BuildAppExportSystemList: {0}", ex.ToString());
+                Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Warning, Shared.Base.ErrorHandling.IpeTrace.Filter.Base, "SYSTEM", "BuildAppExportSystemList: {0}", ex.ToString());
             }
         }
     }

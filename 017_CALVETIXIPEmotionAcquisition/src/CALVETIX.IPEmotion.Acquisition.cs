@@ -34,7 +34,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                                 catch (Exception exception)
                                 {
                                     Shared.Base.ErrorHandling.IpeTrace.Severity error = Shared.Base.ErrorHandling.IpeTrace.Severity.Error;
-                                    Shared.Base.ErrorHandling.IpeTrace.Filter functionsInternal = Shared.Base.ErrorHandling.IpeTrace.Filter.FunctionsInternal;
+                                    Shared.Base.ErrorHandling.IpeTrace.Filter functionsInternal = Shared.Base.ErrorHandling.IpeTrace.Filter.Base;
                                     string component = "IO";
                                     string msg = "ReadConfigurationptions {0} failed: {1}";
                                     object[] args = new object[] { option.Name, exception.ToString() };
@@ -98,9 +98,9 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             // Events are dropped while detection runs, so subscribers see only the single reset
             // notification sent when suppression starts.
-            if ((h != null) && !hardwareChangeCallbackDisabled)
+            if ((hardwareChangeEvent != null) && !hardwareChangeCallbackDisabled)
             {
-                h(null, new HardwareChangeEventArgs(mode, id, description));
+                hardwareChangeEvent(null, new HardwareChangeEventArgs(mode, id, description));
             }
         }
 
@@ -118,7 +118,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             catch (Exception exception)
             {
                 Shared.Base.ErrorHandling.IpeTrace.Severity error = Shared.Base.ErrorHandling.IpeTrace.Severity.Error;
-                Shared.Base.ErrorHandling.IpeTrace.Filter functionsInternal = Shared.Base.ErrorHandling.IpeTrace.Filter.FunctionsInternal;
+                Shared.Base.ErrorHandling.IpeTrace.Filter functionsInternal = Shared.Base.ErrorHandling.IpeTrace.Filter.Base;
                 string component = "SYSTEM";
                 string msg = "HandleMessageCallback: {0}";
                 object[] args = new object[] { exception.ToString() };
@@ -157,7 +157,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     source = malNodeById.Name;
                 }
             }
-            Shared.Base.ErrorHandling.LogMessageHandler.AddMessage(Shared.Base.ErrorHandling.MsgSink.K3i, time, (Shared.Base.ErrorHandling.MessageType)type, message, source);
+            Shared.Base.ErrorHandling.LogMessageHandler.AddMessage(Shared.Base.ErrorHandling.MsgSink.All, time, (Shared.Base.ErrorHandling.MessageType)type, message, source);
         }
 
         public IPEmotion.Model.IApplicationData ApplicationData { get; set; }
@@ -182,35 +182,35 @@ namespace CALVETIX.IPEmotion.Acquisition
                 Shared.ScriptRecorder.RecorderActive = false;
                 // The change handler is detached from the old configuration before it is replaced
                 // so the old instance no longer raises events into it.
-                if ((f != null) && (acquisitionDocument.Configuration != null))
+                if ((acquisitionConfigurationChangedEvent != null) && (acquisitionDocument.Configuration != null))
                 {
-                    acquisitionDocument.Configuration.ConfigurationChanged -= f;
+                    acquisitionDocument.Configuration.ConfigurationChanged -= acquisitionConfigurationChangedEvent;
                 }
                 ExitConfiguration();
                 acquisitionDocument.New();
                 this.acquisitionDocument.Sync(this.malSetup);
-                if (f != null)
+                if (acquisitionConfigurationChangedEvent != null)
                 {
                     // The -1 casts signal a change of all node groups and actions, telling
                     // subscribers to refresh completely.
-                    f(null, new AcquisitionConfigurationChangedEventArgs((AcquisitionNodeGroups)(-1), (ConfigurationActions)(-1)));
+                    acquisitionConfigurationChangedEvent(null, new AcquisitionConfigurationChangedEventArgs(AcquisitionNodeGroups.All, ConfigurationActions.All));
                 }
                 // The handler is attached only after the full refresh notice above, so it is not
                 // raised twice.
-                if (f != null)
+                if (acquisitionConfigurationChangedEvent != null)
                 {
-                    acquisitionDocument.Configuration.ConfigurationChanged += f;
+                    acquisitionDocument.Configuration.ConfigurationChanged += acquisitionConfigurationChangedEvent;
                 }
                 if ((this.projectParameterDocument != null) && (this.projectParameterDocument.Configuration != null))
                 {
                     acquisitionDocument.Configuration.ProjectConfiguration = this.projectParameterDocument.Configuration;
                 }
-                this.FireAcquisitionModeChanged(this, new AcquisitionModeChangeEventArgs(AcquisitionMode.Stopped, this.AcquisitionMode));
+                this.FireAcquisitionModeChanged(this, new AcquisitionModeChangeEventArgs(AcquisitionMode.ACQUISITION_MODE_OFF, this.AcquisitionMode));
                 acquisitionDocument.Configuration.ApplicationData = ApplicationData;
-                this.AcquisitionMode = AcquisitionMode.Stopped;
-                if (this.g != null)
+                this.AcquisitionMode = AcquisitionMode.ACQUISITION_MODE_OFF;
+                if (this.channelStatusChangedEvent != null)
                 {
-                    this.g(this, null);
+                    this.channelStatusChangedEvent(this, null);
                 }
                 if (this.AcquisitionConfiguration.UndoManager != null)
                 {
@@ -232,14 +232,14 @@ namespace CALVETIX.IPEmotion.Acquisition
             // ends.
             HardwareChangeCallbackState = true;
 
-            if (t != null)
+            if (operationPreDetectHardwareEvent != null)
             {
                 bool cancelled;
                 string message;
-                t(out cancelled, out message);
+                operationPreDetectHardwareEvent(out cancelled, out message);
                 if (cancelled)
                 {
-                    AcquisitionConfiguration.AddConfigurationStatusInfo(new Shared.Base.ErrorHandling.ConfigurationStatusInfo(Shared.Types.StatusType.Error, "COM", message, this));
+                    AcquisitionConfiguration.AddConfigurationStatusInfo(new Shared.Base.ErrorHandling.ConfigurationStatusInfo(Shared.Types.StatusType.STATUS_ERROR, "COM", message, this));
                     // The callback state must be restored on this early return too, because the
                     // finally block below is never reached from here.
                     HardwareChangeCallbackState = false;
@@ -259,9 +259,9 @@ namespace CALVETIX.IPEmotion.Acquisition
             try
             {
                 Shared.ScriptRecorder.RecorderActive = false;
-                if ((f != null) && (acquisitionDocument.Configuration != null))
+                if ((acquisitionConfigurationChangedEvent != null) && (acquisitionDocument.Configuration != null))
                 {
-                    acquisitionDocument.Configuration.ConfigurationChanged -= f;
+                    acquisitionDocument.Configuration.ConfigurationChanged -= acquisitionConfigurationChangedEvent;
                 }
                 ExitConfiguration();
                 acquisitionDocument.New();
@@ -274,11 +274,11 @@ namespace CALVETIX.IPEmotion.Acquisition
                 }
                 acquisitionDocument.Configuration.PreDetectHardware();
                 acquisitionDocument.Configuration.ApplicationData = ApplicationData;
-                if (b != null)
+                if (operationProgressEvent != null)
                 {
-                    b(this, e);
+                    operationProgressEvent(this, e);
                 }
-                e.State = IPEmotion.Base.OperationProgressStates.Running;
+                e.State = IPEmotion.Base.OperationProgressStates.OPERATION_RUNNING;
                 System.Threading.Thread thread1 = new System.Threading.Thread(DetectHardwareThread);
                 thread1.IsBackground = true;
                 thread1.Start(data);
@@ -297,9 +297,9 @@ namespace CALVETIX.IPEmotion.Acquisition
                         if ((op != e.Step) && (op != string.Empty))
                         {
                             e.Step = op;
-                            if (b != null)
+                            if (operationProgressEvent != null)
                             {
-                                b(this, e);
+                                operationProgressEvent(this, e);
                             }
                         }
                     }
@@ -309,9 +309,9 @@ namespace CALVETIX.IPEmotion.Acquisition
                 Shared.ScriptRecorder.RecorderActive = recorderActive;
                 RecordCommand("DetectHardware", null);
 
-                if (u != null)
+                if (operationPostDetectHardwareEvent != null)
                 {
-                    u();
+                    operationPostDetectHardwareEvent();
                 }
             }
             catch
@@ -323,10 +323,10 @@ namespace CALVETIX.IPEmotion.Acquisition
             finally
             {
                 e.Title = string.Empty;
-                e.State = IPEmotion.Base.OperationProgressStates.Finished;
-                if (b != null)
+                e.State = IPEmotion.Base.OperationProgressStates.OPERATION_FINISHED;
+                if (operationProgressEvent != null)
                 {
-                    b(this, e);
+                    operationProgressEvent(this, e);
                 }
                 // The saved workspace is reapplied only when detection produced exactly one
                 // system; with zero or several systems the file is left unused.
@@ -343,26 +343,26 @@ namespace CALVETIX.IPEmotion.Acquisition
                     catch (Exception exception2)
                     {
                         Shared.Base.ErrorHandling.IpeTrace.Severity error = Shared.Base.ErrorHandling.IpeTrace.Severity.Error;
-                        Shared.Base.ErrorHandling.IpeTrace.Filter functionsInternal = Shared.Base.ErrorHandling.IpeTrace.Filter.FunctionsInternal;
+                        Shared.Base.ErrorHandling.IpeTrace.Filter functionsInternal = Shared.Base.ErrorHandling.IpeTrace.Filter.Base;
                         string component = "ACQUISITION";
                         string msg = "OpenWorkspaceFromIbf: {0}";
                         object[] args = new object[] { exception2.ToString() };
                         Shared.Base.ErrorHandling.IpeTrace.Trace(error, functionsInternal, component, msg, args);
                     }
                 }
-                acquisitionDocument.Configuration.FireConfigurationChange((AcquisitionNodeGroups)(-1), (ConfigurationActions)(-1));
+                acquisitionDocument.Configuration.FireConfigurationChange(AcquisitionNodeGroups.All, ConfigurationActions.All);
                 if (acquisitionDocument.UndoManager != null)
                 {
                     AcquisitionConfiguration.UndoManager.Clear();
                 }
-                AcquisitionMode = AcquisitionMode.Stopped;
+                AcquisitionMode = AcquisitionMode.ACQUISITION_MODE_OFF;
                 Shared.ScriptRecorder.RecorderActive = recorderActive;
                 HardwareChangeCallbackState = false;
                 // A cancelled run is logged as a plain message; every other non-zero result is
                 // raised as a runtime exception after all cleanup above has run.
                 if (data.Result == OperationCanceled)
                 {
-                    Shared.Base.ErrorHandling.LogMessageHandler.AddMessage(DateTime.Now, Shared.Base.ErrorHandling.MessageType.Message, Properties.Resources.OPERATION_CANCELED, Properties.Resources.HARDWARE_DETECTION);
+                    Shared.Base.ErrorHandling.LogMessageHandler.AddMessage(DateTime.Now, Shared.Base.ErrorHandling.MessageType.Info, Properties.Resources.OPERATION_CANCELED, Properties.Resources.HARDWARE_DETECTION);
                 }
                 else if (data.Result != 0)
                 {
@@ -377,15 +377,15 @@ namespace CALVETIX.IPEmotion.Acquisition
             try
             {
                 Shared.ScriptRecorder.RecorderActive = false;
-                if ((f != null) && (acquisitionDocument.Configuration != null))
+                if ((acquisitionConfigurationChangedEvent != null) && (acquisitionDocument.Configuration != null))
                 {
-                    acquisitionDocument.Configuration.ConfigurationChanged -= f;
+                    acquisitionDocument.Configuration.ConfigurationChanged -= acquisitionConfigurationChangedEvent;
                 }
                 ExitConfiguration();
                 acquisitionDocument.Open(fileName, isTempFile, clearOnTempFile);
-                if (f != null)
+                if (acquisitionConfigurationChangedEvent != null)
                 {
-                    acquisitionDocument.Configuration.ConfigurationChanged += f;
+                    acquisitionDocument.Configuration.ConfigurationChanged += acquisitionConfigurationChangedEvent;
                 }
                 if ((this.projectParameterDocument != null) && (this.projectParameterDocument.Configuration != null))
                 {
@@ -413,13 +413,13 @@ namespace CALVETIX.IPEmotion.Acquisition
                         }
                     }
                 }
-                acquisitionDocument.Configuration.FireConfigurationChange((AcquisitionNodeGroups)(-1), (ConfigurationActions)(-1));
+                acquisitionDocument.Configuration.FireConfigurationChange(AcquisitionNodeGroups.All, ConfigurationActions.All);
                 acquisitionDocument.Configuration.ResumeConfigurationChange();
-                this.FireAcquisitionModeChanged(this, new AcquisitionModeChangeEventArgs(AcquisitionMode.Stopped, this.AcquisitionMode));
-                this.AcquisitionMode = AcquisitionMode.Stopped;
-                if (this.g != null)
+                this.FireAcquisitionModeChanged(this, new AcquisitionModeChangeEventArgs(AcquisitionMode.ACQUISITION_MODE_OFF, this.AcquisitionMode));
+                this.AcquisitionMode = AcquisitionMode.ACQUISITION_MODE_OFF;
+                if (this.channelStatusChangedEvent != null)
                 {
-                    this.g(this, null);
+                    this.channelStatusChangedEvent(this, null);
                 }
                 if (this.AcquisitionConfiguration.UndoManager != null)
                 {

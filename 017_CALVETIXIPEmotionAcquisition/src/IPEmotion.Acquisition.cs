@@ -170,7 +170,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     // Only the low 16 bits of sensorMode hold the physical dimension; the upper
                     // bits are masked off before the unit lookup.
                     var sensorDimensions = (PhysicalDimensionTypes)((uint)GetValue("sensorMode") & 0xff_ff);
-                    return UnitConverter.UnitName(sensorDimensions);
+                    return UnitConverter.UnitName((uint)sensorDimensions);
                 }
                 return string.Empty;
             }
@@ -261,7 +261,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                 // mode scales binary to physical range. Example: binary 0..4095 to sensor 0..10
                 // gives factor 10/4095. Equal BinaryMin and BinaryMax divide by zero and give
                 // infinity or NaN, since this getter has no zero-span guard.
-                if (TransformationMode == TransformationMode.DirectLinear)
+                if (TransformationMode == TransformationMode.FactorOffset)
                     return (SensorMax - SensorMin) / (BinaryMax - BinaryMin);
                 // PhysicalMin and PhysicalMax fall back to the sensor range, and that in turn to
                 // the binary range, so with no ranges stored the factor is 1.
@@ -284,7 +284,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                 // Base is chosen so that BinaryMax maps exactly onto the upper range value.
                 // Example: binary 0..4095 to sensor -5..5 gives factor 10/4095 and base 5 -
                 // 4095*10/4095 = -5.
-                if (TransformationMode == TransformationMode.DirectLinear)
+                if (TransformationMode == TransformationMode.FactorOffset)
                     return SensorMax - (BinaryMax * ((SensorMax - SensorMin) / (BinaryMax - BinaryMin)));
                 return PhysicalMax - (BinaryMax * ((PhysicalMax - PhysicalMin) / (BinaryMax - BinaryMin)));
             }
@@ -302,7 +302,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                 // elsewhere.
                 if (HasValue(PARAMETER_SCALE_FACTOR))
                 {
-                    if (TransformationMode != TransformationMode.DirectLinear)
+                    if (TransformationMode != TransformationMode.FactorOffset)
                         return 1.0;
 
                     return ScaleFactor;
@@ -328,7 +328,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                 // DirectLinear mode, otherwise the offset is 0.
                 if (HasValue(PARAMETER_SCALE_BASE))
                 {
-                    if (TransformationMode != TransformationMode.DirectLinear)
+                    if (TransformationMode != TransformationMode.FactorOffset)
                         return 0.0;
 
                     return ScaleBase;
@@ -369,7 +369,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
         public SpecialTask SpecialTask
         {
-            get => (SpecialTask)GetValue("specialTask", (int)SpecialTask.None);
+            get => (SpecialTask)GetValue("specialTask", (int)SpecialTask.Nothing);
             set
             {
                 if (value == SpecialTask)
@@ -644,14 +644,14 @@ namespace CALVETIX.IPEmotion.Acquisition
         // type matrix column
         public DataType MatrixColumnDataType
         {
-            get => (DataType)GetValue(PARAMETER_MATRIX_COLUMN_DATA_TYPE, DataType.Unknown);
+            get => (DataType)GetValue(PARAMETER_MATRIX_COLUMN_DATA_TYPE, DataType.UNDEFINED);
             set => SetOrAddValue(PARAMETER_MATRIX_COLUMN_DATA_TYPE, (int)value);
         }
 
         // type channel classification
         public ClassificationType ClassificationType
         {
-            get => (ClassificationType)GetValue("classificationType", ClassificationType.Absolute);
+            get => (ClassificationType)GetValue("classificationType", ClassificationType.RandomSample);
             set => SetOrAddValue("classificationType", value);
         }
         // channel classification lower limit
@@ -780,7 +780,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
         public DataType DataType
         {
-            get => (DataType)GetValue("dataType", DataType.Unknown);
+            get => (DataType)GetValue("dataType", DataType.UNDEFINED);
             set => SetOrAddValue("dataType", (int)value);
         }
 

@@ -99,7 +99,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     }
                     catch (Exception ex)
                     {
-                        Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.severityError, Shared.Base.ErrorHandling.IpeTrace.Filter.filterBoth, "CONFIGURATION", "Mapping-SetMemberValue-{0}: {1}", targetParameter.Name, ex.ToString());
+                        Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Error, Shared.Base.ErrorHandling.IpeTrace.Filter.All, "CONFIGURATION", "Mapping-SetMemberValue-{0}: {1}", targetParameter.Name, ex.ToString());
                     }
                 }
             }

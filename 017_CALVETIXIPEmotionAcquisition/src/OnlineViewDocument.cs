@@ -131,7 +131,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         public void Save(string fileName, bool isTempFile, bool resetModifiedIfTempFile)
         {
             // write xml file
-            XmlModelWriter modelWriter = new XmlModelWriter(fileName, DocumentType.OnlineView, 262656);
+            XmlModelWriter modelWriter = new XmlModelWriter(fileName, DocumentType.OnlineViewConfiguration, 262656);
             // The writer is not closed if Write throws.
             modelWriter.Write(configuration);
             modelWriter.Close();

@@ -113,7 +113,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         public void Save(string fileName, bool isTempFile, bool resetModifiedIfTempFile)
         {
             // write xml file
-            XmlModelWriter modelWriter = new XmlModelWriter(fileName, DocumentType.Project, 65536);
+            XmlModelWriter modelWriter = new XmlModelWriter(fileName, DocumentType.ProjectConfiguration, 65536);
             // The writer is not closed if Write throws.
             modelWriter.Write(configuration);
             modelWriter.Close();

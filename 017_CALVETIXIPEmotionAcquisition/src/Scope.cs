@@ -353,7 +353,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             {
                 if (!this.dataReceiveThreadHandles[1].Set())
                 {
-                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Function, "ACQUISITION", "Scope handle not set");
+                    IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "ACQUISITION", "Scope handle not set");
                 }
 
                 // Waits in steps of 100 ms. From the fifth step (500 ms) onward, Abort is called
@@ -366,7 +366,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     if (waitSum >= 500) // [ms]
                     {
                         this.dataReceiveThread.Abort();
-                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Function, "ACQUISITION", "Scope thread aborted");
+                        IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "ACQUISITION", "Scope thread aborted");
                     }
                 }
                 this.dataReceiveThread = null;

@@ -58,7 +58,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             }
             catch (Exception ex)
             {
-                Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Error, Shared.Base.ErrorHandling.IpeTrace.Filter.Function, "ACQUISITION", "Scope channel read: {0}", ex.ToString());
+                Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Error, Shared.Base.ErrorHandling.IpeTrace.Filter.Base, "ACQUISITION", "Scope channel read: {0}", ex.ToString());
             }
         }
 
@@ -84,7 +84,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
             switch (this.channel.DataType)
             {
-                case DataType.Bool:
+                case DataType.BIT:
                     while (pos < lastPos)
                     {
                         xdata.Add(time);
@@ -108,7 +108,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.Int8:
+                case DataType.INT8:
                     while (pos < lastPos)
                     {
                         xdata.Add(time);
@@ -131,7 +131,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.UInt8:
+                case DataType.U_INT8:
                     while (pos < lastPos)
                     {
                         xdata.Add(time);
@@ -150,7 +150,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.Int16:
+                case DataType.INT16:
                     while (pos < lastPos)
                     {
                         xdata.Add(time);
@@ -169,7 +169,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.UInt16:
+                case DataType.U_INT16:
                     while (pos < lastPos)
                     {
                         xdata.Add(time);
@@ -188,7 +188,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.Int32:
+                case DataType.INT32:
                     while (pos < lastPos)
                     {
                         xdata.Add(time);
@@ -207,7 +207,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.UInt32:
+                case DataType.U_INT32:
                     while (pos < lastPos)
                     {
                         xdata.Add(time);
@@ -226,7 +226,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.Int64:
+                case DataType.INT64:
                     while (pos < lastPos)
                     {
                         xdata.Add(time);
@@ -245,7 +245,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.UInt64:
+                case DataType.U_INT64:
                     while (pos < lastPos)
                     {
                         xdata.Add(time);
@@ -264,7 +264,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.Real32:
+                case DataType.FLOAT32:
                     while (pos < lastPos)
                     {
                         xdata.Add(time);
@@ -283,7 +283,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.Real64:
+                case DataType.FLOAT64:
                     while (pos < lastPos)
                     {
                         xdata.Add(time);
@@ -320,7 +320,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
             switch (this.channel.DataType)
             {
-                case DataType.Bool:
+                case DataType.BIT:
                     while (pos < lastPos)
                     {
                         // Each X value is the record's time relative to the reference stamp,
@@ -347,7 +347,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.Int8:
+                case DataType.INT8:
                     while (pos < lastPos)
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
@@ -366,7 +366,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.UInt8:
+                case DataType.U_INT8:
                     while (pos < lastPos)
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
@@ -385,7 +385,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.Int16:
+                case DataType.INT16:
                     while (pos < lastPos)
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
@@ -404,7 +404,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.UInt16:
+                case DataType.U_INT16:
                     while (pos < lastPos)
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
@@ -423,7 +423,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.Int32:
+                case DataType.INT32:
                     while (pos < lastPos)
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
@@ -442,7 +442,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.UInt32:
+                case DataType.U_INT32:
                     while (pos < lastPos)
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
@@ -461,7 +461,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.Int64:
+                case DataType.INT64:
                     while (pos < lastPos)
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
@@ -480,7 +480,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.UInt64:
+                case DataType.U_INT64:
                     while (pos < lastPos)
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
@@ -499,7 +499,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.Real32:
+                case DataType.FLOAT32:
                     while (pos < lastPos)
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
@@ -518,7 +518,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                     break;
 
-                case DataType.Real64:
+                case DataType.FLOAT64:
                     while (pos < lastPos)
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
@@ -567,7 +567,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             }
             catch (Exception ex)
             {
-                Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Error, Shared.Base.ErrorHandling.IpeTrace.Filter.Function, "ACQUISITION", "Scope channel read traffic: {0}", ex.ToString());
+                Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Error, Shared.Base.ErrorHandling.IpeTrace.Filter.Base, "ACQUISITION", "Scope channel read traffic: {0}", ex.ToString());
             }
         }
         private void HandleTraffic(
@@ -583,21 +583,21 @@ namespace CALVETIX.IPEmotion.Acquisition
                 // Data types that are not bus types produce no traffic records.
                 default:
                     return;
-                case DataType.Can:
+                case DataType.CAN_TRAFFIC:
                 case DataType.CanMux:
-                case DataType.CAN_ExtMux:
+                case DataType.CanExt:
                 case DataType.CAN_ExtMux_File:
                     TrafficAnalzerHelper.HandleCan(this.dataBuffer, this.noValueValue, this.channel.DataType, trafficDataList, enableFiltering, filters, offset, size, startTime);
                     break;
-                case DataType.FlexRay:
+                case DataType.FLEXRAY_TRAFFIC:
                 case DataType.FlexRayMux:
                     TrafficAnalzerHelper.HandleFlexRay(this.dataBuffer, this.noValueValue, trafficDataList, offset, size, startTime);
                     break;
                 // These bus types are accepted, but no records are produced for them.
                 case DataType.J1939:
-                case DataType.OBD2:
+                case DataType.Obdii:
                 case DataType.ISOTP:
-                case DataType.LIN:
+                case DataType.LIN_TRAFFIC:
                     break;
             }
         }
@@ -618,13 +618,13 @@ namespace CALVETIX.IPEmotion.Acquisition
                 // Allocates space for time base × rate samples plus 2 extra, and adds a 20-byte
                 // header. For example, a 4-byte type at 100 Hz over 1000 ms gives 4 × 102 + 20 =
                 // 428 bytes.
-                this.dataMmfSize = (this.channel.GetDataSize() * (int)((((MalNode)this.channel).SampleRateValue * scopeTimeBase.TotalMilliseconds / 1000) + 2)) + 4 + 8 + 8;
+                this.dataMmfSize = (this.channel.DataSize * (int)((((MalNode)this.channel).SampleRateValue * scopeTimeBase.TotalMilliseconds / 1000) + 2)) + 4 + 8 + 8;
             }
             else
             {
                 // Event records also carry an 8-byte stamp; with the same 4-byte example this
                 // gives 12 × 102 + 20 = 1244 bytes.
-                this.dataMmfSize = ((this.channel.GetDataSize() + 8) * (int)((((MalNode)this.channel).SampleRateValue * scopeTimeBase.TotalMilliseconds / 1000) + 2)) + 4 + 8 + 8;
+                this.dataMmfSize = ((this.channel.DataSize + 8) * (int)((((MalNode)this.channel).SampleRateValue * scopeTimeBase.TotalMilliseconds / 1000) + 2)) + 4 + 8 + 8;
             }
 
             // The position is taken before the offset is moved forward, so channels lie one after

@@ -132,7 +132,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             for (int index = startIndex; index < trafficDataList.Count; index++)
             {
                 ICanData trafficData = trafficDataList[index];
-                if(trafficData.DataType == Shared.Types.DataType.CanRawData || 
+                if(trafficData.DataType == Shared.Types.DataType.CAN_TRAFFIC || 
                     trafficData.DataType == Shared.Types.DataType.CanSymbolicData ||
                     trafficData.DataType == Shared.Types.DataType.J1939RawData || 
                     trafficData.DataType == Shared.Types.DataType.J1939SymbolicData)
@@ -151,7 +151,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     (idData as CanIdentifierData).AddFrame(trafficData as CanTrafficData);
                     (trafficData as CanTrafficData).MessageCount = idData.MessageCount;
                 }
-                else if (trafficData.DataType == Shared.Types.DataType.FlexrayRawData || 
+                else if (trafficData.DataType == Shared.Types.DataType.FLEXRAY_TRAFFIC || 
                     trafficData.DataType == Shared.Types.DataType.FlexraySymbolicData)
                 {
                     ICanData idData;
@@ -211,14 +211,14 @@ namespace CALVETIX.IPEmotion.Acquisition
 
             switch (identifierData.DataType)
             {
-                case Shared.Types.DataType.CanRawData:
+                case Shared.Types.DataType.CAN_TRAFFIC:
                 case Shared.Types.DataType.CanSymbolicData:
                 case Shared.Types.DataType.J1939RawData:
                 case Shared.Types.DataType.J1939SymbolicData:
                     TrafficAnalzerHelper.AddSignalsFromCanDb(DescriptionFileImports, identifierData);
                     break;
 
-                case Shared.Types.DataType.FlexrayRawData:
+                case Shared.Types.DataType.FLEXRAY_TRAFFIC:
                 case Shared.Types.DataType.FlexraySymbolicData:
                     TrafficAnalzerHelper.AddSignalsFromFibex(DescriptionFileImports, identifierData);
                     break;
