@@ -216,7 +216,7 @@ namespace CALVETIX.Shared.Types
         {
             if (!dataType.IsNumber() || noValueType == NoValueType.UNKNOWN)
                 return false;
-            return noValueType != NoValueType.NaN || dataType == DataType.FLOAT32 || dataType == DataType.FLOAT64 || dataType == DataType.FLOAT96;
+            return noValueType != NoValueType.NaN || dataType.IsFloat();
         }
 
         /// <summary>
