@@ -7,8 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using ERGOSIGN.XControls;
-using CALVETIX.Bootstrapper.HelpfulTools;
-using CALVETIX.Bootstrapper.Model;
 using CALVETIX.Bootstrapper.Resources;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Microsoft.Win32;

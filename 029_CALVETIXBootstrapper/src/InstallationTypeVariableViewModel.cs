@@ -4,8 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using System.Net.NetworkInformation;
-using CALVETIX.Bootstrapper.Model;
-using CALVETIX.Bootstrapper.HelpfulTools;
 using Microsoft.Win32;
 using ERGOSIGN.XControls;
 

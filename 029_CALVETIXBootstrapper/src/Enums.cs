@@ -1,0 +1,34 @@
+namespace CALVETIX.Bootstrapper
+{
+    public enum InstallationTypeEnum
+    {
+        Full,
+        Typical,
+        Custom
+    }
+
+    public enum UninstallationTypeEnum
+    {
+        Modify,
+        Repair,
+        Remove,
+        Exit
+    }
+
+    /// <summary>
+    /// Named like the WiX InstallScope values, which the scope variable receives.
+    /// </summary>
+    public enum InstallationScopeEnum
+    {
+        perUser,
+        perMachine
+    }
+
+    public enum InstallationState
+    {
+        Initializing,
+        Applying,
+        Applied,
+        Failed
+    }
+}
