@@ -1,14 +1,17 @@
 using System;
 using System.Windows.Forms;
 
+using CALVETIX.IPEmotion.Acquisition;
 using CALVETIX.IPEmotion.Base;
 using CALVETIX.Shared;
+using CALVETIX.Shared.Base.UndoRedo;
 
 namespace CALVETIX.IPEmotion
 {
     /// <summary>
     /// The program's start: opens the settings from the workspace file beside the program, stops
-    /// an expired beta or release candidate, and closes the settings again on exit.
+    /// an expired beta or release candidate, sets up the acquisition (plug-ins, documents, device
+    /// kernel) and shuts it down, and closes the settings again on exit.
     /// </summary>
     internal static class Program
     {
@@ -31,6 +34,12 @@ namespace CALVETIX.IPEmotion
                                     ApplicationSettings.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     return 1;
                 }
+                // The acquisition: the plug-ins of the database, the documents, the device kernel.
+                AcquisitionWorkspace acquisition = new AcquisitionWorkspace();
+                acquisition.InitMalSetup(true);
+                acquisition.Init(new UndoManager());
+                acquisition.InitDriver();
+                acquisition.ExitDriver();
                 return 0;
             }
             finally

@@ -1045,6 +1045,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
         }
 
+        /// <summary>
+        /// Checks the configuration again, the plug-ins' checks included (a thread or timer callback:
+        /// the state is not used).
+        /// </summary>
+        public void CheckConfigurationState(object state)
+        {
+            CheckConfiguration();
+        }
+
         public void PreExitConfiguration()
         {
             currentOperation = string.Empty;

@@ -9,13 +9,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     using CALVETIX.Shared.Base;
     using CALVETIX.Shared.Base.ErrorHandling;
     using CALVETIX.Shared.Model;
+    using CALVETIX.Shared.SensorDatabase;
     using CALVETIX.Shared.Types;
 
     /// <summary>
     /// A measured or calculated channel of the configuration: its data type, sensor and physical
     /// ranges, display settings and verbal table, all kept in the node's parameters.
     /// </summary>
-    public class Channel : MalNode, IMalChannel
+    public class Channel : MalNode, IMalChannel, IChannel
     {
         public const string PARAMETER_DATA_TYPE = "dataType";
         public const string PARAMETER_DATA_DIRECTION = "dataDirection";
@@ -597,6 +598,101 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 try { DigitsAfterDecimalPoint = Convert.ToInt32(value); }
                 catch (Exception) { throw new ParameterValueInvalidException(Properties.Resources.INVALID_FORMAT); }
             }
+        }
+
+        /// <summary>
+        /// The channel's block of the online data, reserved by InitAcquisition; null while the
+        /// channel takes no part in an acquisition.
+        /// </summary>
+        private MemoryMappedFile dataMmf;
+        private int dataMmfPosition;
+
+        public bool HasActualValue
+        {
+            get { return hasActualValue; }
+        }
+
+        public override void InitAcquisition(MemoryMappedFile onlineDataMmf, ref int onlineDataMmfSize)
+        {
+            base.InitAcquisition(onlineDataMmf, ref onlineDataMmfSize);
+            dataMmf = Active ? onlineDataMmf : null;
+            if (dataMmf == null)
+                return;
+            dataMmfPosition = onlineDataMmfSize;
+            onlineDataMmfSize += DataSize;
+        }
+
+        /// <summary>
+        /// The raw bytes of the actual value; null while the channel has none.
+        /// </summary>
+        private byte[] ReadActualValue()
+        {
+            if (dataMmf == null || !hasActualValue)
+                return null;
+            byte[] data = new byte[DataSize];
+            dataMmf.Read(data, dataMmfPosition, data.Length);
+            return data;
+        }
+
+        public double GetActualValueAsDouble()
+        {
+            byte[] data = ReadActualValue();
+            return data == null || !IsNumber() ? double.NaN : PhysicalValueFromByteArray(data);
+        }
+
+        /// <summary>
+        /// The actual value as shown, or why the channel has none.
+        /// </summary>
+        public string GetActualValueAsString(bool withUnit)
+        {
+            byte[] data = ReadActualValue();
+            if (data == null)
+                return noActualValueReason;
+            if (!IsNumber())
+                return System.Text.Encoding.Default.GetString(data).TrimEnd('\0');
+            double value = PhysicalValueFromByteArray(data);
+            return withUnit ? GetPhysicalValueAsString(value) : GetFormattedValue(value);
+        }
+
+        /// <summary>
+        /// A physical value of the channel with its unit, e.g. "12.50 bar".
+        /// </summary>
+        public string GetPhysicalValueAsString(double value)
+        {
+            return string.IsNullOrEmpty(PhysicalUnit) ? GetFormattedValue(value) : GetFormattedValue(value) + " " + PhysicalUnit;
+        }
+
+        public void SetNumericalActualValue(double value)
+        {
+            SetActualValueFromString(value.ToString("R", CultureInfo.CurrentCulture));
+        }
+
+        /// <summary>
+        /// Writes a physical value (text for text channels) into the channel's block; nothing while
+        /// the channel takes no part in an acquisition.
+        /// </summary>
+        public void SetActualValueFromString(string value)
+        {
+            byte[] data = IsNumber() ? GetOutputValueFromString(value) : System.Text.Encoding.Default.GetBytes(value);
+            if (dataMmf != null)
+                dataMmf.Write(data, dataMmfPosition, Math.Min(data.Length, DataSize));
+        }
+
+        /// <summary>
+        /// True when the channel's template offers a sensor mode of the sensor's output quantity
+        /// (the low 16 bits of a sensor mode).
+        /// </summary>
+        public bool IsSensorSupported(ISensorSpec sensor)
+        {
+            MalSensorDefinition definition = malTemplate == null ? null : malTemplate.SensorDefinition;
+            if (definition == null || sensor == null || sensor.SensorOutputRange == null)
+                return false;
+            foreach (MalSensorMode mode in definition.SensorModeList.ModeList)
+            {
+                if (((int)mode.Mode & 0xFFFF) == (int)sensor.SensorOutputRange.PhysicalDimension)
+                    return true;
+            }
+            return false;
         }
 
         private static double ToDouble(string value)

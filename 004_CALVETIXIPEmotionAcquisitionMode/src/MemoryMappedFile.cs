@@ -26,6 +26,14 @@ namespace CALVETIX.IPEmotion.Acquisition
             view.ReadArray(position, buffer, 0, size);
         }
 
+        /// <summary>
+        /// Copies size bytes from the start of buffer to the given position of the block.
+        /// </summary>
+        public void Write(byte[] buffer, int position, int size)
+        {
+            view.WriteArray(position, buffer, 0, size);
+        }
+
         public void Close()
         {
             if (view != null)

@@ -13,6 +13,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
   /// </summary>
   public class MonitoringConfiguration : AcquisitionNode
   {
+    /// <summary>
+    /// Monitors removed since the last acquisition leave the limit map here.
+    /// </summary>
+    public override void InitAcquisition(MemoryMappedFile onlineDataMmf, ref int onlineDataMmfSize)
+    {
+      MonitoringNode.limitCallbackMap.Clear();
+      base.InitAcquisition(onlineDataMmf, ref onlineDataMmfSize);
+    }
+
     public LimitConfiguration LimitConfiguration
     {
       // Assumes the limit configuration is the first child. Any other first child gives null.

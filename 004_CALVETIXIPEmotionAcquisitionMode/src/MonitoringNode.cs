@@ -27,6 +27,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public const string PARAMETER_PROGRAM = "program";
         public const string PARAMETER_SCRIPT = "script";
         public const string PARAMETER_IMAGE_PATH = "imagePath";
+        public const string PARAMETER_MESSAGE_TEXT = "messageText";
+        public const string PARAMETER_MESSAGE_TYPE = "messageType";
+        public const string PARAMETER_COLOR = "color";
+
+        /// <summary>
+        /// The active monitors of the running acquisition by their id, the limit id with which the
+        /// device kernel reports a violation.
+        /// </summary>
+        public static Dictionary<int, MonitoringNode> limitCallbackMap = new Dictionary<int, MonitoringNode>();
 
         protected MonitoringNode()
         {
@@ -56,6 +65,34 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public virtual void UnregisterEvents()
         {
+        }
+
+        public override void InitAcquisition(MemoryMappedFile onlineDataMmf, ref int onlineDataMmfSize)
+        {
+            base.InitAcquisition(onlineDataMmf, ref onlineDataMmfSize);
+            if (Active)
+                limitCallbackMap[ID] = this;
+        }
+
+        /// <summary>
+        /// Text, kind and colour of the message shown when the monitor is violated.
+        /// </summary>
+        public string MessageText
+        {
+            get { return (string)GetValue(PARAMETER_MESSAGE_TEXT, string.Empty); }
+            set { SetOrAddRecordableValue(PARAMETER_MESSAGE_TEXT, value); }
+        }
+
+        public MessageType MessageType
+        {
+            get { return (MessageType)Convert.ToInt32(GetValue(PARAMETER_MESSAGE_TYPE, (int)MessageType.Warning)); }
+            set { SetOrAddRecordableValue(PARAMETER_MESSAGE_TYPE, (int)value); }
+        }
+
+        public Color Color
+        {
+            get { return Color.FromArgb((int)GetValue(PARAMETER_COLOR, Color.Red.ToArgb())); }
+            set { SetOrAddRecordableValue(PARAMETER_COLOR, value.ToArgb()); }
         }
 
         /// <summary>

@@ -5,7 +5,7 @@ namespace CALVETIX.Shared.Types
         /// <summary>
         /// Returns the localized display name, resolved from resources at call time.
         /// </summary>
-        public static string GetByteOrderName(ByteOrder byteOrder)
+        public static string GetByteOrderName(this ByteOrder byteOrder)
         {
             switch (byteOrder)
             {

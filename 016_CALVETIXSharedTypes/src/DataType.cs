@@ -77,5 +77,19 @@ namespace CALVETIX.Shared.Types {
         /// Raw data of a data logger, which takes data of any format.
         /// </summary>
         DataLogger_Raw = 303,
+        /// <summary>
+        /// Bus channels of the acquisition workspace (multiplexed CAN, extended multiplexed CAN from
+        /// a file, multiplexed FlexRay, J1939, ISO TP) and the data types of the traffic records
+        /// decoded from them (raw or symbolic). Values guessed: no file states them.
+        /// </summary>
+        CanMux = 304,
+        CAN_ExtMux_File = 305,
+        FlexRayMux = 306,
+        J1939 = 307,
+        ISOTP = 308,
+        CanSymbolicData = 309,
+        J1939RawData = 310,
+        J1939SymbolicData = 311,
+        FlexraySymbolicData = 312,
     }
 }

@@ -11,6 +11,10 @@ namespace CALVETIX.Shared.Types {
         /// <summary>
         /// This signal corresponds to a characteristic
         /// </summary>
-        Characteristic
+        Characteristic,
+        Virtual,
+        Protocol,
+        Pdu,
+        Calculated
     }
 }

@@ -180,7 +180,15 @@ namespace CALVETIX.IPEmotion.Acquisition
 
         private void InitHardwareThread(object args)
         {
-            RunWorkerStep(args, Resources.HARDWARE_INIT, () => AcquisitionConfiguration.PreInitHardware(cancelOperationHandle) || AcquisitionConfiguration.PostInitHardware(cancelOperationHandle));
+            RunWorkerStep(args, Resources.HARDWARE_INIT, () =>
+            {
+                // The online data: the acquisition time (see GetAcquisitionTime), then the block of
+                // each node that takes part, as its InitAcquisition reserves it.
+                onlineDataMmfSize = 16;
+                AcquisitionConfiguration.InitAcquisition(onlineDataMmf, ref onlineDataMmfSize);
+                onlineDataMmf.Open(string.Format("Mmf_Online_{0}", System.Diagnostics.Process.GetCurrentProcess().Id), onlineDataMmfSize);
+                return AcquisitionConfiguration.PreInitHardware(cancelOperationHandle) || AcquisitionConfiguration.PostInitHardware(cancelOperationHandle);
+            });
         }
 
         private void ResetHardwareThread(object args)
@@ -263,9 +271,10 @@ namespace CALVETIX.IPEmotion.Acquisition
         /// </summary>
         private void ExitConfiguration()
         {
-            AcquisitionConfiguration.PreExitConfiguration();
+            // Before the first configuration is made there is none to tell.
+            AcquisitionConfiguration?.PreExitConfiguration();
             RtExitConfiguration(errorMessage, 500);
-            AcquisitionConfiguration.PostExitConfiguration();
+            AcquisitionConfiguration?.PostExitConfiguration();
         }
 
         /// <summary>

@@ -30,6 +30,14 @@ namespace CALVETIX.Acquisition.Model
         }
 
         /// <summary>
+        /// Bytes the packed signals of the DAQ list take up.
+        /// </summary>
+        public static int UsedBytes(IDaqList daqList)
+        {
+            return new Packing(daqList).Packet;
+        }
+
+        /// <summary>
         /// Whether all active signals of the DAQ list fit into the DTOs it may use.
         /// </summary>
         public static bool IsValid(IDaqList daqList)

@@ -89,6 +89,23 @@ namespace CALVETIX.Visual.Controls
     public class IPEComboBoxEdit : ComboBoxEdit
     {
         /// <summary>
+        /// Width that shows the given number of characters plus the drop-down button and the borders.
+        /// </summary>
+        public int CalculateMinimumComboBoxWidth(int minVisibleChars)
+        {
+            return CalculateMinimumComboBoxWidth(new string('M', minVisibleChars));
+        }
+
+        /// <summary>
+        /// Width that shows the given text plus the drop-down button and the borders.
+        /// </summary>
+        public int CalculateMinimumComboBoxWidth(string text)
+        {
+            int textWidth = TextRenderer.MeasureText(text ?? string.Empty, Font).Width;
+            return textWidth + SystemInformation.VerticalScrollBarWidth + (Width - ClientSize.Width) + 6;
+        }
+
+        /// <summary>
         /// Asks the owner for the tool tip of the item under the mouse.
         /// </summary>
         public delegate void ItemToolTipEventHandler(object sender, ref ComboBoxEditItemToolTipEventArgs e);

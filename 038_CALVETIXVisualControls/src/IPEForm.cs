@@ -24,6 +24,23 @@ namespace CALVETIX.Visual.Controls
         public ToolTipDelay ToolTipDelay { get; set; } = ToolTipDelay.Normal;
 
         /// <summary>
+        /// Takes a restored location and client size only if the form would then lie on a screen.
+        /// </summary>
+        protected void SetLocationAndSizeIfInVisibleRange(Point location, Size clientSize)
+        {
+            Rectangle bounds = new Rectangle(location, SizeFromClientSize(clientSize));
+            foreach (Screen screen in Screen.AllScreens)
+            {
+                if (screen.WorkingArea.IntersectsWith(bounds))
+                {
+                    Location = location;
+                    ClientSize = clientSize;
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
         /// Takes the skin's name and passes the skin on to the controls that adapt to skins.
         /// </summary>
         public virtual void AdaptToSkin(Skin currentSkin)

@@ -68,6 +68,14 @@ namespace CALVETIX.Visual.Controls
         }
 
         /// <summary>
+        /// Whether the user chose not to see the message of this id again.
+        /// </summary>
+        public static bool IsMessageIdDisabled(Guid messageId)
+        {
+            return disabledMessages.Contains(messageId);
+        }
+
+        /// <summary>
         /// Shows a message that the user can choose not to see again; it then returns the default button's
         /// result at once.
         /// </summary>

@@ -33,7 +33,7 @@ namespace CALVETIX.Visual.Dialogs
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(BinDecHexOctValueEditForm));
             this.ipeButtonOk = new CALVETIX.Visual.Controls.IPEButton();
             this.ipeButtonCancel = new CALVETIX.Visual.Controls.IPEButton();
-            this.ipeDefaultLookAndFeel = new CALVETIX.Visual.Controls.IPEDefaultLookAndFeel();
+            this.ipeDefaultLookAndFeel = new CALVETIX.Visual.Controls.RALVAZADefaultLookAndFeel();
             this.ipeBinDecHexOctEdit = new CALVETIX.Visual.Controls.IPEBinDecHexOctEdit();
             this.ipeLayout1 = new CALVETIX.Visual.Controls.IPELayout();
             this.layoutControlGroup1 = new DevExpress.XtraLayout.LayoutControlGroup();
@@ -170,7 +170,7 @@ namespace CALVETIX.Visual.Dialogs
 
         private CALVETIX.Visual.Controls.IPEButton ipeButtonOk;
         private CALVETIX.Visual.Controls.IPEButton ipeButtonCancel;
-        private CALVETIX.Visual.Controls.IPEDefaultLookAndFeel ipeDefaultLookAndFeel;
+        private CALVETIX.Visual.Controls.RALVAZADefaultLookAndFeel ipeDefaultLookAndFeel;
         private CALVETIX.Visual.Controls.IPEBinDecHexOctEdit ipeBinDecHexOctEdit;
         private CALVETIX.Visual.Controls.IPELayout ipeLayout1;
         private DevExpress.XtraLayout.LayoutControlGroup layoutControlGroup1;

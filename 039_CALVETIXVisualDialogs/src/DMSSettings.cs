@@ -391,7 +391,7 @@ namespace CALVETIX.Visual.Dialogs
         #region IToolTipController
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        public void InitToolTipController(RALVAZAToolTipController controller)
+        public void InitToolTipController(IPEToolTipController controller)
         {
             foreach (Control anControl in Controls)
             {

@@ -62,7 +62,7 @@ namespace CALVETIX.Visual.Dialogs
             }
             // Only cyclic and angular-synchronous lists are accepted, matching the filter in the
             // list constructor.
-            if ((daqList.DaqType != DaqType.Cyclic) && (daqList.DaqType != DaqType.AngularSynchronous))
+            if ((daqList.DaqType != DaqType.TimeSync) && (daqList.DaqType != DaqType.AngularSync))
             {
                 throw new Exception("DaqListFillForm: Only cyclic or a angular synchronous DAQ list are supported.");
             }
@@ -94,7 +94,7 @@ namespace CALVETIX.Visual.Dialogs
             {
                 // Lists of other types are dropped without notice; the exception below is thrown
                 // only when none of the lists is cyclic or angular synchronous.
-                if ((aktDaqList.DaqType == DaqType.Cyclic) || (aktDaqList.DaqType == DaqType.AngularSynchronous))
+                if ((aktDaqList.DaqType == DaqType.TimeSync) || (aktDaqList.DaqType == DaqType.AngularSync))
                 {
                     lstDaqLists.Add(aktDaqList);
                 }
@@ -198,8 +198,8 @@ namespace CALVETIX.Visual.Dialogs
                 this.daqListFillDisplay.MaxDataBytesOfFirstDto = 7;
                 switch (daqList.DaqType)
                 {
-                    case DaqType.Cyclic:
-                    case DaqType.AngularSynchronous:
+                    case DaqType.TimeSync:
+                    case DaqType.AngularSync:
                         this.daqListFillDisplay.MaxOdtEntries = 7 * ccpDaqList.ListLength;
                         break;
 
@@ -230,8 +230,8 @@ namespace CALVETIX.Visual.Dialogs
 
                 switch (daqList.DaqType)
                 {
-                    case DaqType.Cyclic:
-                    case DaqType.AngularSynchronous:
+                    case DaqType.TimeSync:
+                    case DaqType.AngularSync:
                         {
                             IXcpDaqList xcpDaqList = (IXcpDaqList)daqList;
 
@@ -558,7 +558,7 @@ namespace CALVETIX.Visual.Dialogs
 
             fileExtension = CsvFileExtension;
 
-            if (IPEDefaultFileOpenDialog.UseStandardDialog)
+            if (RALVAZADefaultFileOpenDialog.UseStandardDialog)
             {
                 SaveFileDialog theDialog = new SaveFileDialog();
                 theDialog.InitialDirectory = this.ExportPath;
@@ -584,7 +584,7 @@ namespace CALVETIX.Visual.Dialogs
             }
             else
             {
-                IPEFileSaveDialog theDialog = new IPEFileSaveDialog
+                RALVAZAFileSaveDialog theDialog = new RALVAZAFileSaveDialog
                 {
                     ApplicationName = String.Empty,
                     InitialDirectory = this.ExportPath,

@@ -1,6 +1,7 @@
 using System.Drawing.Drawing2D;
 using CALVETIX.Shared.SensorDatabase;
 using CALVETIX.Visual.Types;
+using DashStyle = System.Drawing.Drawing2D.DashStyle;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -216,7 +217,7 @@ namespace CALVETIX.Visual.Dialogs
         /// <summary>
         /// Draws the measurement area display.
         /// </summary>
-        public static void DrawMeasurementArea(IOffsetAdjustChannel channel, DrawingContextData data, bool drawNumber)
+        public static void DrawMeasurementArea(this IOffsetAdjustChannel channel, DrawingContextData data, bool drawNumber)
         {
             // Get basic data.
             var boundingRectangle = data.BoundingRectangle;

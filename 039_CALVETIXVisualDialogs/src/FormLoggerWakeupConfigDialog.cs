@@ -197,7 +197,7 @@ namespace CALVETIX.Visual.Dialogs
         private void FormLoggerWakeupConfigDialog_Load(object sender, EventArgs e)
         {
             // Load the skin desired by the user.
-            ipeDefaultLookAndFeel.AddSkinAssembly(typeof(DevExpress.UserSkins.CALVETIXSkins_18_1_4).Assembly);
+            ipeDefaultLookAndFeel.AddSkinAssembly(typeof(DevExpress.UserSkins.CALVETIXBright).Assembly);
             // Form skins are enabled even when no user skin is set, so the default look-and-feel
             // still applies to the frame.
             SkinManager.EnableFormSkins();
@@ -252,7 +252,7 @@ namespace CALVETIX.Visual.Dialogs
         private CALVETIX.Visual.Controls.IPEGridColumn ipeGridColumnNoMessageLost;
         private CALVETIX.Visual.Controls.IPEButton ipeButtonOk;
         private CALVETIX.Visual.Controls.IPEButton ipeButtonCancel;
-        private CALVETIX.Visual.Controls.IPEDefaultLookAndFeel ipeDefaultLookAndFeel;
+        private CALVETIX.Visual.Controls.RALVAZADefaultLookAndFeel ipeDefaultLookAndFeel;
         private CALVETIX.Visual.Controls.IPETextEdit ipeTextEditWakeOnRtcDuration;
         private CALVETIX.Visual.Controls.IPETimeEdit ipeTimeEditWakeOnRtcTime;
         private CALVETIX.Visual.Controls.IPEDateEdit ipeDateEditWakeOnRtcDate;
@@ -360,7 +360,7 @@ namespace CALVETIX.Visual.Dialogs
             this.emptySpaceItem5 = new DevExpress.XtraLayout.EmptySpaceItem();
             this.layoutControlItemPowerSupply = new DevExpress.XtraLayout.LayoutControlItem();
             this.layoutControlItemPowerSupplyValue = new DevExpress.XtraLayout.LayoutControlItem();
-            this.ipeDefaultLookAndFeel = new CALVETIX.Visual.Controls.IPEDefaultLookAndFeel(this.components);
+            this.ipeDefaultLookAndFeel = new CALVETIX.Visual.Controls.RALVAZADefaultLookAndFeel(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.ipeGridStartStop)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ipeGridViewStartStop)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ipeLayout1)).BeginInit();

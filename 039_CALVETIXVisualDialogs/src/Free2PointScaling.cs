@@ -14,7 +14,6 @@ using CALVETIX.Visual.Controls;
 using CALVETIX.Shared.SensorDatabase;
 using System.Drawing;
 using DevExpress.Utils;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.Skins;
 using DevExpress.LookAndFeel;
 using DevExpress.Utils.Drawing;

@@ -1,6 +1,5 @@
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraLayout;
-using DevExpress.XtraLayout.Customization;
 using CALVETIX.Visual.Types;
 using System.Collections.Generic;
 using System;

@@ -13,13 +13,9 @@ namespace CALVETIX.Visual.Dialogs
 	using DevExpress.XtraGrid.Columns;
 	using CALVETIX.Visual.Controls;
 	using System.ComponentModel;
-	using DevExpress.XtraTreeList.Data;
 	using DevExpress.XtraGrid.Views.Base;
-	using DevExpress.XtraGrid.Views.Bands;
-	using DevExpress.XtraGrid.Views.Card;
 	using DevExpress.XtraGrid.Views.Grid;
 	using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-	using DevExpress.XtraGrid.Views.Layout;
 	using DevExpress.XtraTreeList;
 	using CALVETIX.Shared;
 	using CALVETIX.Shared.Base;

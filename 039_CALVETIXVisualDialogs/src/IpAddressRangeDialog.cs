@@ -43,7 +43,7 @@ namespace CALVETIX.Visual.Dialogs
         private const long initialIp4AddessServer = 192L * 256 * 256 * 256 + 168 * 256 * 256 + 232 * 256 + 250;
 
         private uint ip4AddessSystem;
-        private IpAddressAssignmentMethod initialAssignmentMethod = IpAddressAssignmentMethod.Dhcp;
+        private IpAddressAssignmentMethod initialAssignmentMethod = IpAddressAssignmentMethod.DHCP;
 
         private readonly List<NetworkInterfaceDescription> supportedInterfaces = new List<NetworkInterfaceDescription>();
 
@@ -243,7 +243,7 @@ namespace CALVETIX.Visual.Dialogs
 
                 if (this.comboBoxEditNetworkInterface.SelectedIndex >= 0 && this.SelectedIpAssignmentMethod == IpAddressAssignmentMethod.Static)
                     SetStaticIPAddressAndMaskFromEthernetInterface(this.supportedInterfaces[this.comboBoxEditNetworkInterface.SelectedIndex]);
-                else if (this.SelectedIpAssignmentMethod == IpAddressAssignmentMethod.AutoIp)
+                else if (this.SelectedIpAssignmentMethod == IpAddressAssignmentMethod.APIPA)
                 {
                     this.checkEditUseNetworkMask.Checked = false;
                     this.checkEditUseNetworkMask.Enabled = false;
@@ -297,7 +297,7 @@ namespace CALVETIX.Visual.Dialogs
                 this.ipeipNumberEditIpAddressServer.ErrorText = validationResult;
                 this.ipeipNumberEditIpAddressServer.Focus();
             }
-            else if(this.SelectedIpAssignmentMethod == IpAddressAssignmentMethod.Dhcp)
+            else if(this.SelectedIpAssignmentMethod == IpAddressAssignmentMethod.DHCP)
             {
                 validationResult = this.IsServerAddressValid(Ip4AddessSystem, Ip4AddessServer);
                 if (!String.IsNullOrEmpty(validationResult))
@@ -408,7 +408,7 @@ namespace CALVETIX.Visual.Dialogs
                 // AutoIp always reports the APIPA default of 255.255.0.0. Otherwise a custom mask
                 // applies only while the checkbox is checked; if not, the classful default of the
                 // system address is used.
-                if (this.SelectedIpAssignmentMethod == IpAddressAssignmentMethod.AutoIp)
+                if (this.SelectedIpAssignmentMethod == IpAddressAssignmentMethod.APIPA)
                     return DefaultNetworkMask((uint)ApipaInitialStartNum);
                 else
                     return this.checkEditUseNetworkMask.Checked ? this.networkMask : DefaultNetworkMask(this.Ip4AddessSystem);
@@ -426,7 +426,7 @@ namespace CALVETIX.Visual.Dialogs
                 // directly. After that, it only sticks while the custom-mask checkbox is checked
                 // and the method is not AutoIp.
                 if ((int)this.SelectedIpAssignmentMethod < 0 ||
-                    (this.checkEditUseNetworkMask.Checked && this.SelectedIpAssignmentMethod != IpAddressAssignmentMethod.AutoIp))
+                    (this.checkEditUseNetworkMask.Checked && this.SelectedIpAssignmentMethod != IpAddressAssignmentMethod.APIPA))
                     this.SetupNetworkMask(value, Ip4AddessSystem);
 
                 //update combobox
@@ -478,7 +478,7 @@ namespace CALVETIX.Visual.Dialogs
                         serverIp = (serverIp & 0xFFFFFF00) + 255 - (uint)this.DhcpServerIpRangeSize;
                     this.Ip4AddessServer = serverIp;
                 }
-                if (SelectedIpAssignmentMethod == IpAddressAssignmentMethod.Dhcp)
+                if (SelectedIpAssignmentMethod == IpAddressAssignmentMethod.DHCP)
                 {
                     string validationResult = IsServerAddressValid(newIp, Ip4AddessServer);
                     this.ipeipNumberEditIpAddressServer.ErrorText = validationResult;
@@ -681,7 +681,7 @@ namespace CALVETIX.Visual.Dialogs
             this.ipeComboBoxEditSystemMask.Enabled = this.checkEditUseNetworkMask.Checked;
             this.ipeComboBoxEditSystemMask.Text = NetworkInterfaceDescription.Ip4NumberToString(NetworkMask);
 
-            if (SelectedIpAssignmentMethod == IpAddressAssignmentMethod.Dhcp)
+            if (SelectedIpAssignmentMethod == IpAddressAssignmentMethod.DHCP)
             {
                 // Validate new value (even dependent IP (server) may change)
                 var validationResult = IsServerAddressValid(Ip4AddessSystem, Ip4AddessServer);
@@ -711,7 +711,7 @@ namespace CALVETIX.Visual.Dialogs
                     break;
             }
 
-            if (SelectedIpAssignmentMethod == IpAddressAssignmentMethod.Dhcp)
+            if (SelectedIpAssignmentMethod == IpAddressAssignmentMethod.DHCP)
             {
                 // Validate new value (even dependent IP (server) may change)
                 var validationResult = IsServerAddressValid(Ip4AddessSystem, Ip4AddessServer);
@@ -795,10 +795,10 @@ namespace CALVETIX.Visual.Dialogs
 
             switch (this.SelectedIpAssignmentMethod)
             {
-                case IpAddressAssignmentMethod.Dhcp:
+                case IpAddressAssignmentMethod.DHCP:
                     break;
 
-                case IpAddressAssignmentMethod.AutoIp:
+                case IpAddressAssignmentMethod.APIPA:
                     if (!IPEIPNumberEdit.IsApipaAddress(systemAddress))
                     {
                         return String.Format(Resources.ERROR_IP_ADDRESS_OUTSIDE_APIPA_RANGE);

@@ -22,7 +22,7 @@ namespace CALVETIX.Visual.Dialogs
         public MeasurementDiagram(PlotControlOnlineBase plotControl, ISkinProvider lookAndFeel, BindingSource source)
             : base(plotControl, lookAndFeel)
         {
-            plot.HistoryBuffer = new HistoryBuffer(0);
+            plot.HistoryBuffer = new HistoryBuffer(0, RingBufferType.NONE, CompressorType.NONE);
             dataSource = source;
 
             xAxis.Label = "";
@@ -42,7 +42,7 @@ namespace CALVETIX.Visual.Dialogs
 
             plot.HistoryBuffer.Clear();
             // Resized to exactly the number of rows before the points are added.
-            Plot.HistoryBuffer = new HistoryBuffer(dataSource.Count);
+            Plot.HistoryBuffer = new HistoryBuffer(dataSource.Count, RingBufferType.NONE, CompressorType.NONE);
 
             /* Datenpunkten ins Diagramm legen */
             for (int index = 0; index < dataSource.Count; index++)

@@ -3197,7 +3197,7 @@ namespace CALVETIX.Visual.Dialogs
         }
       }
 
-      bool ok = IPEDefaultFileOpenDialog.ShowFileOpenDialog(
+      bool ok = RALVAZADefaultFileOpenDialog.ShowFileOpenDialog(
           parentForm,
           parentName,
           owner,
@@ -3263,7 +3263,7 @@ namespace CALVETIX.Visual.Dialogs
         }
       }
 
-      bool ok = IPEDefaultFileSaveDialog.ShowFileSaveDialog(
+      bool ok = RALVAZADefaultFileSaveDialog.ShowFileSaveDialog(
           parentForm,
           parentName,
           owner,

@@ -19,8 +19,8 @@ using CALVETIX.Shared;
 using CALVETIX.Shared.Types;
 using CALVETIX.Visual.Controls;
 using CALVETIX.Visual.Dialogs.Properties;
-using CALVETIX.Visual.NPlot;
 using CALVETIX.Visual.Types;
+using EResult = CALVETIX.Visual.Types.EResult;
 
 namespace CALVETIX.Visual.Dialogs
 {
@@ -373,7 +373,7 @@ namespace CALVETIX.Visual.Dialogs
 
         private void ShowMeasColumn()
         {
-            var isMode1 = offsetAdjustFunc.Mode.Equals(EMode.Mode1);
+            var isMode1 = offsetAdjustFunc.Mode.Equals(EMode.Measurement);
             gridColumnMeasValue.Visible = isMode1;
             //if mode = manual, the columns with min and max values are editable
             gridColumnPhysMin.OptionsColumn.AllowEdit = !isMode1;
@@ -798,7 +798,7 @@ namespace CALVETIX.Visual.Dialogs
                 settings.MakeEntry(SettingsTagForm, SettingsTagLocationY, Location.Y.ToString());
                 settings.MakeEntry(SettingsTagForm, SettingsTagSizeX, ClientSize.Width.ToString());
                 settings.MakeEntry(SettingsTagForm, SettingsTagSizeY, ClientSize.Height.ToString());
-                settings.Save(fullname, CommonSettings.FileContentType.XML);
+                settings.Save(fullname, System.Xml.Formatting.Indented);
             }
             catch
             {

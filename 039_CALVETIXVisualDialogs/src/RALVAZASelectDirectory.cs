@@ -17,7 +17,7 @@ namespace CALVETIX.Visual.Dialogs
     /// <summary>
     /// This dialog is used to browse the file system directory and select a directory.
     /// </summary>
-    public class RALVAZASelectDirectory : RALVAZAForm
+    public class RALVAZASelectDirectory : IPEForm
     {
         #region Data Members
         /// <summary>
@@ -37,16 +37,16 @@ namespace CALVETIX.Visual.Dialogs
 
         private bool loadDrives = false;
         private bool selectStartDir = true;
-        private RALVAZAButton simpleButtonSelectDirectoryCancel;
-        private RALVAZAButton simpleButtonSelectDirectory;
-        private RALVAZAButton simpleButtonCreateFolder;
-        private RALVAZATreeListColumn treeListColumnName;
-        private RALVAZATreeListColumn treeListColumnFullName;
+        private IPEButton simpleButtonSelectDirectoryCancel;
+        private IPEButton simpleButtonSelectDirectory;
+        private IPEButton simpleButtonCreateFolder;
+        private IPETreeListColumn treeListColumnName;
+        private IPETreeListColumn treeListColumnFullName;
         private DevExpress.XtraEditors.Repository.RepositoryItemTextEdit repositoryItemTextEdit1;
-        private RALVAZATreeList treeListDirectoryList;
-        private RALVAZATextEdit selectedPath;
-        private RALVAZAMemoEdit ralvazaMemoEditDescription;
-        private RALVAZALayout layoutControl1;
+        private IPETreeList treeListDirectoryList;
+        private IPETextEdit selectedPath;
+        private IPEMemoEdit ralvazaMemoEditDescription;
+        private IPELayout layoutControl1;
         private DevExpress.XtraLayout.LayoutControlGroup layoutControlGroup1;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItemDirectoryList;
         private DevExpress.XtraLayout.LayoutControlItem layoutControlItemSelectedPath;
@@ -82,7 +82,7 @@ namespace CALVETIX.Visual.Dialogs
         {
             base.AdaptToSkin(currentSkin);
             ralvazaMemoEditDescription.Properties.AppearanceReadOnly.ForeColor = currentSkin.TranslateColor(SystemColors.ControlText);
-            ralvazaMemoEditDescription.Properties.AppearanceReadOnly.BackColor = RALVAZAStyleGuide.GetControlBackColor(currentSkin);
+            ralvazaMemoEditDescription.Properties.AppearanceReadOnly.BackColor = IPEStyleGuide.GetControlBackColor(currentSkin);
         }
 
         public string Description
@@ -543,16 +543,16 @@ namespace CALVETIX.Visual.Dialogs
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RALVAZASelectDirectory));
-            this.treeListDirectoryList = new CALVETIX.Visual.Controls.RALVAZATreeList();
-            this.treeListColumnName = new CALVETIX.Visual.Controls.RALVAZATreeListColumn();
+            this.treeListDirectoryList = new CALVETIX.Visual.Controls.IPETreeList();
+            this.treeListColumnName = new CALVETIX.Visual.Controls.IPETreeListColumn();
             this.repositoryItemTextEdit1 = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
-            this.treeListColumnFullName = new CALVETIX.Visual.Controls.RALVAZATreeListColumn();
-            this.simpleButtonSelectDirectoryCancel = new CALVETIX.Visual.Controls.RALVAZAButton();
-            this.layoutControl1 = new CALVETIX.Visual.Controls.RALVAZALayout();
-            this.ralvazaMemoEditDescription = new CALVETIX.Visual.Controls.RALVAZAMemoEdit();
-            this.simpleButtonSelectDirectory = new CALVETIX.Visual.Controls.RALVAZAButton();
-            this.simpleButtonCreateFolder = new CALVETIX.Visual.Controls.RALVAZAButton();
-            this.selectedPath = new CALVETIX.Visual.Controls.RALVAZATextEdit();
+            this.treeListColumnFullName = new CALVETIX.Visual.Controls.IPETreeListColumn();
+            this.simpleButtonSelectDirectoryCancel = new CALVETIX.Visual.Controls.IPEButton();
+            this.layoutControl1 = new CALVETIX.Visual.Controls.IPELayout();
+            this.ralvazaMemoEditDescription = new CALVETIX.Visual.Controls.IPEMemoEdit();
+            this.simpleButtonSelectDirectory = new CALVETIX.Visual.Controls.IPEButton();
+            this.simpleButtonCreateFolder = new CALVETIX.Visual.Controls.IPEButton();
+            this.selectedPath = new CALVETIX.Visual.Controls.IPETextEdit();
             this.layoutControlGroup1 = new DevExpress.XtraLayout.LayoutControlGroup();
             this.layoutControlItemDirectoryList = new DevExpress.XtraLayout.LayoutControlItem();
             this.layoutControlItemSelectedPath = new DevExpress.XtraLayout.LayoutControlItem();

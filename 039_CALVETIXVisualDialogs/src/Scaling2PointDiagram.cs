@@ -17,7 +17,7 @@ namespace CALVETIX.Visual.Dialogs
             : base(plotControl, lookAndFeel)
         {
             // The buffer holds exactly two points, which is the line's start and end.
-            plot.HistoryBuffer = new HistoryBuffer(MaxDataPointCount);
+            plot.HistoryBuffer = new HistoryBuffer(MaxDataPointCount, RingBufferType.NONE, CompressorType.NONE);
             plot.AddDataPoint(0, 0);
             plot.AddDataPoint(0, 0);
         }

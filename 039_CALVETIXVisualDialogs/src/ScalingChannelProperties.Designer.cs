@@ -18,13 +18,13 @@ namespace CALVETIX.Visual.Dialogs
 		private void InitializeComponent()
 		{
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ScalingChannelProperties));
-			this.ralvazaLayout1 = new CALVETIX.Visual.Controls.RALVAZALayout();
-			this.sensorDeviceModes = new CALVETIX.Visual.Controls.RALVAZAComboBoxEdit();
-			this.RALVAZA_sensorRanges = new CALVETIX.Visual.Controls.RALVAZAComboBoxEdit();
-			this.sensorRangeMax = new CALVETIX.Visual.Controls.RALVAZAValueUnitEdit();
-			this.scalingPhysicalUnitList = new CALVETIX.Visual.Controls.RALVAZAUnitComboBox();
-			this.ralvazaButtonUnitConvert = new CALVETIX.Visual.Controls.RALVAZAButton();
-			this.sensorRangeMin = new CALVETIX.Visual.Controls.RALVAZAValueUnitEdit();
+			this.ralvazaLayout1 = new CALVETIX.Visual.Controls.IPELayout();
+			this.sensorDeviceModes = new CALVETIX.Visual.Controls.IPEComboBoxEdit();
+			this.RALVAZA_sensorRanges = new CALVETIX.Visual.Controls.IPEComboBoxEdit();
+			this.sensorRangeMax = new CALVETIX.Visual.Controls.IPEValueUnitEdit();
+			this.scalingPhysicalUnitList = new CALVETIX.Visual.Controls.IPEUnitComboBox();
+			this.ralvazaButtonUnitConvert = new CALVETIX.Visual.Controls.IPEButton();
+			this.sensorRangeMin = new CALVETIX.Visual.Controls.IPEValueUnitEdit();
 			this.layoutControlGroup1 = new DevExpress.XtraLayout.LayoutControlGroup();
 			this.layoutControlItem1 = new DevExpress.XtraLayout.LayoutControlItem();
 			this.layoutControlItem2 = new DevExpress.XtraLayout.LayoutControlItem();
@@ -258,13 +258,13 @@ namespace CALVETIX.Visual.Dialogs
 
 		#endregion
 
-		private CALVETIX.Visual.Controls.RALVAZAComboBoxEdit sensorDeviceModes;
-		private CALVETIX.Visual.Controls.RALVAZAComboBoxEdit RALVAZA_sensorRanges;
-		private CALVETIX.Visual.Controls.RALVAZAValueUnitEdit sensorRangeMax;
-		private CALVETIX.Visual.Controls.RALVAZAValueUnitEdit sensorRangeMin;
-		private CALVETIX.Visual.Controls.RALVAZAUnitComboBox scalingPhysicalUnitList;
-		private CALVETIX.Visual.Controls.RALVAZAButton ralvazaButtonUnitConvert;
-		private CALVETIX.Visual.Controls.RALVAZALayout ralvazaLayout1;
+		private CALVETIX.Visual.Controls.IPEComboBoxEdit sensorDeviceModes;
+		private CALVETIX.Visual.Controls.IPEComboBoxEdit RALVAZA_sensorRanges;
+		private CALVETIX.Visual.Controls.IPEValueUnitEdit sensorRangeMax;
+		private CALVETIX.Visual.Controls.IPEValueUnitEdit sensorRangeMin;
+		private CALVETIX.Visual.Controls.IPEUnitComboBox scalingPhysicalUnitList;
+		private CALVETIX.Visual.Controls.IPEButton ralvazaButtonUnitConvert;
+		private CALVETIX.Visual.Controls.IPELayout ralvazaLayout1;
 		private DevExpress.XtraLayout.LayoutControlGroup layoutControlGroup1;
 		private DevExpress.XtraLayout.LayoutControlItem layoutControlItem1;
 		private DevExpress.XtraLayout.LayoutControlItem layoutControlItem2;

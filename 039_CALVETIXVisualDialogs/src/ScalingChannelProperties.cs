@@ -71,7 +71,7 @@ namespace CALVETIX.Visual.Dialogs
 		{
 			base.OnLoad(e);
 
-			var btn = new RALVAZAButton { Text = "M" };
+			var btn = new IPEButton { Text = "M" };
 			int ht = btn.PreferredSize.Height;
 			this.ralvazaButtonUnitConvert.MinimumSize = new Size(ht + 4, ht);
 
@@ -121,7 +121,7 @@ namespace CALVETIX.Visual.Dialogs
 		#region IToolTipController
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
-		public void InitToolTipController(RALVAZAToolTipController controller)
+		public void InitToolTipController(IPEToolTipController controller)
 		{
 			// Only direct children are initialized. Nested controls must forward the controller
 			// themselves.

@@ -2,6 +2,7 @@
 
 using System;
 
+using CALVETIX.Acquisition.Model;
 using CALVETIX.Shared.SensorDatabase;
 using CALVETIX.Shared.Types;
 

@@ -49,7 +49,7 @@ namespace CALVETIX.Visual.Dialogs
         public ScalingLinearizationDiagram(PlotControlOnlineBase plotControl, ISkinProvider lookAndFeel, BindingSource source)
             : base(plotControl, lookAndFeel)
         {
-            plot.HistoryBuffer = new HistoryBuffer(0);
+            plot.HistoryBuffer = new HistoryBuffer(0, RingBufferType.NONE, CompressorType.NONE);
             dataSource = source;
 
             minLimitPlot = control.Plots.Add("MinLimit", string.Empty, xAxis, yAxis, plotSurface);
@@ -57,8 +57,8 @@ namespace CALVETIX.Visual.Dialogs
             minLimitPlot.Color = Color.LightGreen;
             maxLimitPlot.Color = Color.LightGreen;
 
-            minLimitPlot.HistoryBuffer = new HistoryBuffer(0);
-            maxLimitPlot.HistoryBuffer = new HistoryBuffer(0);
+            minLimitPlot.HistoryBuffer = new HistoryBuffer(0, RingBufferType.NONE, CompressorType.NONE);
+            maxLimitPlot.HistoryBuffer = new HistoryBuffer(0, RingBufferType.NONE, CompressorType.NONE);
         }
         #endregion
 
@@ -241,7 +241,7 @@ namespace CALVETIX.Visual.Dialogs
             }
 
             /* Daten */
-            Plot.HistoryBuffer = new HistoryBuffer(samplingPointData.Count + elementCount);
+            Plot.HistoryBuffer = new HistoryBuffer(samplingPointData.Count + elementCount, RingBufferType.NONE, CompressorType.NONE);
 
             /* min */
             if (samplingPointData.Count > 0 && xRealMin > sensorMin)
@@ -268,13 +268,13 @@ namespace CALVETIX.Visual.Dialogs
                 // A table that reaches beyond a sensor limit gets a vertical line at that limit.
                 if (xRealMin < sensorMin)
                 {
-                    minLimitPlot.HistoryBuffer = new HistoryBuffer(2);
+                    minLimitPlot.HistoryBuffer = new HistoryBuffer(2, RingBufferType.NONE, CompressorType.NONE);
                     minLimitPlot.AddDataPoint(sensorMin, yAxis.WorldMin);
                     minLimitPlot.AddDataPoint(sensorMin, yAxis.WorldMax);
                 }
                 if (xRealMax > sensorMax)
                 {
-                    maxLimitPlot.HistoryBuffer = new HistoryBuffer(2);
+                    maxLimitPlot.HistoryBuffer = new HistoryBuffer(2, RingBufferType.NONE, CompressorType.NONE);
                     maxLimitPlot.AddDataPoint(sensorMax, yAxis.WorldMin);
                     maxLimitPlot.AddDataPoint(sensorMax, yAxis.WorldMax);
                 }

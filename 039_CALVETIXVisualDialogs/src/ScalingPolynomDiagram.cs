@@ -31,7 +31,7 @@ namespace CALVETIX.Visual.Dialogs
         public ScalingPolynomDiagram(PlotControlOnlineBase plotControl, ISkinProvider lookAndFeel, BindingSource source)
             : base(plotControl, lookAndFeel)
         {
-            plot.HistoryBuffer = new HistoryBuffer(0);
+            plot.HistoryBuffer = new HistoryBuffer(0, RingBufferType.NONE, CompressorType.NONE);
             dataSource = source;
 
             // Starts with nine zero coefficients, which is a flat zero polynomial.
@@ -118,7 +118,7 @@ namespace CALVETIX.Visual.Dialogs
             yMin = Double.MaxValue;
             yMax = Double.MinValue;
 
-            Plot.HistoryBuffer = new HistoryBuffer(MaxDrawData + 1);
+            Plot.HistoryBuffer = new HistoryBuffer(MaxDrawData + 1, RingBufferType.NONE, CompressorType.NONE);
 
             /* Polynom berechnen: Bereich durch die Anzahl der Zwischenwerte teilen */
             double xPointWidth = (xMax - xMin) / MaxDrawData;

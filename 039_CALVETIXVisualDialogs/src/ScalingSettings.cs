@@ -3,7 +3,6 @@ using DevExpress.Skins;
 using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.SensorDatabase;

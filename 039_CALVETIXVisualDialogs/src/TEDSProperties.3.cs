@@ -13,6 +13,7 @@ using CALVETIX.Shared.Types;
 #if !COMPACT
 using CALVETIX.Shared;
 using CALVETIX.Visual.Controls;
+using CALVETIX.Acquisition.Model;
 using CALVETIX.Shared.SensorDatabase;
 #else
 using CALVETIX.CompactFramework.Shared;

@@ -1206,7 +1206,7 @@ namespace CALVETIX.Visual.Dialogs
 
         [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
         [ExcludeFromCodeCoverage]
-        public new Padding Padding { get => base.Padding; set => base.Padding = value; }
+        public new System.Windows.Forms.Padding Padding { get => base.Padding; set => base.Padding = value; }
 
         [Browsable(false), EditorBrowsable(EditorBrowsableState.Never)]
         [ExcludeFromCodeCoverage]

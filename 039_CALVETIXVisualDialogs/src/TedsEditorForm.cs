@@ -8,6 +8,7 @@ namespace CALVETIX.Visual.Dialogs
     using DevExpress.Skins;
     using DevExpress.Utils;
     using DevExpress.Utils.Serializing;
+    using DevExpress.XtraGrid;
     using DevExpress.XtraBars;
     using DevExpress.XtraEditors;
     using DevExpress.XtraLayout.Utils;
@@ -183,7 +184,7 @@ namespace CALVETIX.Visual.Dialogs
             ApplicationSettings.Init();
 
             bool useStandardDialogs = Convert.ToBoolean(ApplicationSettings.GetEntry("CommonSettings", "useStandardDialogs", bool.TrueString));
-            IPEDefaultFileOpenDialog.UseStandardDialog = useStandardDialogs;
+            RALVAZADefaultFileOpenDialog.UseStandardDialog = useStandardDialogs;
 
             string settingsFile = ApplicationSettings.ApplicationDataPath + IPETedsEditorsSettingsFileName;
 
@@ -396,7 +397,7 @@ namespace CALVETIX.Visual.Dialogs
 
             int filterIndex = 1;
             string[] files;
-            if (IPEDefaultFileOpenDialog.ShowFileOpenDialog(
+            if (RALVAZADefaultFileOpenDialog.ShowFileOpenDialog(
                 this,
                 this.Text,
                 this.currentGridSkin,
@@ -470,7 +471,7 @@ namespace CALVETIX.Visual.Dialogs
 
             var initDir = ApplicationSettings.GetUserDataSubDirectory("Custom", "TedsTemplates");
 
-            if (IPEDefaultFileOpenDialog.UseStandardDialog)
+            if (RALVAZADefaultFileOpenDialog.UseStandardDialog)
             {
                 var fsDialog = new SaveFileDialog();
                 fsDialog.InitialDirectory = initDir;
@@ -492,7 +493,7 @@ namespace CALVETIX.Visual.Dialogs
             }
             else
             {
-                var fsDialog = new IPEFileSaveDialog();
+                var fsDialog = new RALVAZAFileSaveDialog();
                 fsDialog.ApplicationName = string.Empty;
                 fsDialog.InitialDirectory = initDir;
                 fsDialog.Filter = TedsFileFilter;

@@ -257,7 +257,7 @@ namespace DevExpress.XtraBars
     }
 
     /// <summary>Keeps the items, bars and dock controls of a form.</summary>
-    public class BarManager : Component, ISupportInitialize
+    public class BarManager : Component, ISupportInitialize, DevExpress.Utils.Menu.IDXMenuManager
     {
         private Control form;
         private int initCount;
@@ -323,6 +323,7 @@ namespace DevExpress.XtraBars
     /// <summary>A context menu of bar items, shown as a ContextMenuStrip.</summary>
     public class PopupMenu : Component, ISupportInitialize
     {
+        public string Name { get; set; }
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
         private ContextMenuStrip strip;

@@ -78,6 +78,9 @@ namespace DevExpress.XtraEditors
         internal bool settingFromText;
 
         public BaseEdit() { Size = new Size(100, 20); }
+        public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
+        /// <summary>The size the editor needs for its content.</summary>
+        public virtual Size CalcBestSize() { return GetPreferredSize(Size.Empty); }
 
         public event EventHandler EditValueChanged;
         public event ChangingEventHandler EditValueChanging;
@@ -147,7 +150,7 @@ namespace DevExpress.XtraEditors
         /// <summary>Checks the edit value as when the focus leaves: Validating, then Validated if it passed.</summary>
         public virtual bool DoValidate()
         {
-            var e = new CancelEventArgs();
+            var e = new DevExpress.XtraEditors.Controls.BaseEditValidatingEventArgs();
             OnValidating(e);
             if (e.Cancel) return false;
             OnValidated(EventArgs.Empty);
@@ -162,6 +165,7 @@ namespace DevExpress.XtraEditors
         public bool IsUpdateLocked { get { return updateCount > 0; } }
         public virtual void Reset() { EditValue = null; }
         public virtual void SendKey(object message, KeyPressEventArgs e) { }
+        public virtual void SendKey(KeyEventArgs e) { OnKeyDown(e); }
         public object GetViewInfo() { return CreateViewInfo(); }
         protected virtual BaseEditViewInfo CreateViewInfo() { return new BaseEditViewInfo(Properties) { Bounds = ClientRectangle }; }
 
@@ -600,6 +604,7 @@ namespace DevExpress.XtraEditors
             Controls.Add(box);
             box.Click += (s, e) => { if (!Properties.ReadOnly && Properties.Enabled) Toggle(); OnClick(e); };
             box.KeyDown += (s, e) => OnKeyDown(e);
+            box.MouseWheel += (s, e) => Properties.RaiseMouseWheel(e);
             EditValue = false;
         }
 
@@ -888,8 +893,11 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A group box with a caption.</summary>
-    public class GroupControl : GroupBox
+    public class GroupControl : GroupBox, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
+        public bool AllowHtmlText { get; set; }
         private bool showCaption = true;
         private string caption = string.Empty;
         private readonly AppearanceObject appearance = new AppearanceObject();
@@ -955,6 +963,8 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel(null);
         public ToolTipController ToolTipController { get; set; }
         public bool HotTrackItems { get; set; }
+        /// <summary>The border kind; no border maps to none, every other kind to a single line.</summary>
+        public new BorderStyles BorderStyle { get { return base.BorderStyle == System.Windows.Forms.BorderStyle.None ? BorderStyles.NoBorder : BorderStyles.Default; } set { base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; } }
     }
 
     public class CheckedListBoxControl : CheckedListBox
@@ -974,8 +984,42 @@ namespace DevExpress.XtraEditors
     public delegate void SplitGroupPanelCollapsingEventHandler(object sender, SplitGroupPanelCollapsingEventArgs e);
 
     /// <summary>Two panels with a splitter between them.</summary>
-    public class SplitContainerControl : SplitContainer
+    /// <summary>A side of a split container (placed inside the WinForms panel); MinSize is the container's minimum size for that side.</summary>
+    public class SplitGroupPanel : Panel
     {
+        private readonly SplitContainer owner;
+        private readonly bool first;
+        private int minSize = 25;
+        internal SplitGroupPanel(SplitContainer owner, bool first) { this.owner = owner; this.first = first; Dock = DockStyle.Fill; }
+        public int MinSize
+        {
+            get { return minSize; }
+            set
+            {
+                minSize = value;
+                int other = first ? owner.Panel2MinSize : owner.Panel1MinSize;
+                int size = owner.Orientation == Orientation.Vertical ? owner.Width : owner.Height;
+                if (value + other + owner.SplitterWidth <= size) { if (first) owner.Panel1MinSize = value; else owner.Panel2MinSize = value; }
+            }
+        }
+    }
+
+    public class SplitContainerControl : SplitContainer, ISupportInitialize
+    {
+        // Mono's SplitContainer does not implement it; the designer code calls it on every container.
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
+        private readonly SplitGroupPanel panel1, panel2;
+        public SplitContainerControl()
+        {
+            base.Panel1.Controls.Add(panel1 = new SplitGroupPanel(this, true));
+            base.Panel2.Controls.Add(panel2 = new SplitGroupPanel(this, false));
+        }
+        public new SplitGroupPanel Panel1 { get { return panel1; } }
+        public new SplitGroupPanel Panel2 { get { return panel2; } }
+        /// <summary>The border kind; a simple or 3D one draws the container's fixed single border.</summary>
+        public new BorderStyles BorderStyle { get { return borderStyle; } set { borderStyle = value; base.BorderStyle = value == BorderStyles.NoBorder || value == BorderStyles.Default ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; } }
+        private BorderStyles borderStyle;
         private SplitPanelVisibility visibility;
         private SplitCollapsePanel collapsePanel;
         public event SplitGroupPanelCollapsingEventHandler SplitGroupPanelCollapsing;
@@ -992,12 +1036,12 @@ namespace DevExpress.XtraEditors
             get { return collapsePanel == SplitCollapsePanel.Panel1 ? Panel1Collapsed : collapsePanel == SplitCollapsePanel.Panel2 && Panel2Collapsed; }
             set
             {
-                SplitterPanel panel = collapsePanel == SplitCollapsePanel.Panel1 ? Panel1 : collapsePanel == SplitCollapsePanel.Panel2 ? Panel2 : null;
+                SplitterPanel panel = collapsePanel == SplitCollapsePanel.Panel1 ? base.Panel1 : collapsePanel == SplitCollapsePanel.Panel2 ? base.Panel2 : null;
                 if (panel == null) return;
                 var e = new SplitGroupPanelCollapsingEventArgs(panel);
                 SplitGroupPanelCollapsing?.Invoke(this, e);
                 if (e.Cancel) return;
-                if (panel == Panel1) Panel1Collapsed = value; else Panel2Collapsed = value;
+                if (panel == base.Panel1) Panel1Collapsed = value; else Panel2Collapsed = value;
                 SplitGroupPanelCollapsed?.Invoke(this, EventArgs.Empty);
             }
         }
@@ -1061,7 +1105,7 @@ namespace DevExpress.XtraEditors.Popup
         public PopupListBox(PopupListBoxForm ownerForm)
         {
             OwnerForm = ownerForm;
-            Dock = DockStyle.Fill; IntegralHeight = false; DrawMode = DrawMode.OwnerDrawFixed; BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            Dock = DockStyle.Fill; IntegralHeight = false; DrawMode = DrawMode.OwnerDrawFixed; ((ListBox)this).BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
         }
 
         public PopupListBoxForm OwnerForm { get; private set; }

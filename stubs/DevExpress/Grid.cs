@@ -367,6 +367,7 @@ namespace DevExpress.XtraGrid.Columns
         protected virtual OptionsColumnFilter CreateOptionsFilter() { return new OptionsColumnFilter(this); }
 
         public bool Visible { get { return visible; } set { if (visible == value) return; visible = value; if (value && visibleIndex < 0) visibleIndex = int.MaxValue; if (!value) visibleIndex = -1; View?.UpdateVisibleIndexes(this); Changed(); } }
+        public DevExpress.XtraGrid.Views.Base.ShowButtonModeEnum ShowButtonMode { get; set; }
         public int VisibleIndex { get { return visibleIndex; } set { visibleIndex = value; visible = value >= 0; View?.UpdateVisibleIndexes(this); Changed(); } }
         public int GroupIndex { get { return groupIndex; } set { groupIndex = value; Changed(); } }
         public ColumnSortOrder SortOrder { get { return sortOrder; } set { if (sortOrder == value) return; sortOrder = value; View?.OnColumnSortChanged(this); } }

@@ -37,8 +37,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public class GridOptionsBehavior : ColumnViewOptionsBehavior
     {
-        public bool AllowAddRows { get; set; }
-        public bool AllowDeleteRows { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowAddRows { get; set; }
+        public DevExpress.Utils.DefaultBoolean AllowDeleteRows { get; set; }
         public bool AutoExpandAllGroups { get; set; }
         public bool SmartVertScrollBar { get; set; } = true;
         public bool AllowPixelScrolling { get; set; }
@@ -469,7 +469,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public Rectangle Bounds { get; set; }
     }
 
-    public class GridGroupRowInfo { public string GroupText { get; set; } public int RowHandle { get; set; } }
+    public class GridGroupRowInfo : DevExpress.Utils.Drawing.ObjectInfoArgs { public string GroupText { get; set; } public string GroupValueText { get; set; } public int RowHandle { get; set; } }
 
     public class GridViewRects
     {

@@ -110,6 +110,21 @@ namespace DevExpress.XtraGrid.Views.Base
 
     public delegate void CustomColumnDataEventHandler(object sender, CustomColumnDataEventArgs e);
 
+    public class CustomColumnDisplayTextEventArgs : EventArgs
+    {
+        public CustomColumnDisplayTextEventArgs(GridColumn column, int listSourceRowIndex, object value, string displayText)
+        {
+            Column = column; ListSourceRowIndex = listSourceRowIndex; Value = value; DisplayText = displayText;
+        }
+
+        public GridColumn Column { get; private set; }
+        public int ListSourceRowIndex { get; private set; }
+        public object Value { get; private set; }
+        public string DisplayText { get; set; }
+    }
+
+    public delegate void CustomColumnDisplayTextEventHandler(object sender, CustomColumnDisplayTextEventArgs e);
+
     public class CustomColumnSortEventArgs : EventArgs
     {
         public CustomColumnSortEventArgs(GridColumn column, object value1, object value2, ColumnSortOrder sortOrder, int listSourceRowIndex1, int listSourceRowIndex2)
@@ -402,6 +417,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public event EventHandler ShownEditor;
         public event EventHandler HiddenEditor;
         public event CustomColumnDataEventHandler CustomUnboundColumnData;
+        public event CustomColumnDisplayTextEventHandler CustomColumnDisplayText;
         public event CustomColumnSortEventHandler CustomColumnSort;
         public event RowFilterEventHandler CustomRowFilter;
         public event EventHandler StartSorting;
@@ -447,7 +463,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public string RowFilter { get { return FilterPanelText; } }
         public int SelectedRowsCount { get { return selectedRows.Count; } }
         public string FindFilterText { get; set; } = string.Empty;
-        public bool FindPanelVisible { get; private set; }
+        public bool FindPanelVisible { get; set; }
         public void ShowFindPanel() { FindPanelVisible = true; }
         public void HideFindPanel() { FindPanelVisible = false; }
         public override object DataSource { get { return dataController.DataSource; } }
@@ -516,7 +532,14 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         public string GetRowCellDisplayText(int rowHandle, string fieldName) { return GetRowCellDisplayText(rowHandle, Columns.ColumnByFieldName(fieldName)); }
-        public virtual string GetRowCellDisplayText(int rowHandle, GridColumn column) { return column == null ? string.Empty : column.GetDisplayText(GetRowCellValue(rowHandle, column)); }
+        public virtual string GetRowCellDisplayText(int rowHandle, GridColumn column)
+        {
+            if (column == null) return string.Empty;
+            object value = GetRowCellValue(rowHandle, column);
+            CustomColumnDisplayTextEventArgs e = new CustomColumnDisplayTextEventArgs(column, GetDataSourceRowIndex(rowHandle), value, column.GetDisplayText(value));
+            if (CustomColumnDisplayText != null) CustomColumnDisplayText(this, e);
+            return e.DisplayText;
+        }
         public void SetRowCellValue(int rowHandle, GridColumn column, object value) { SetRowCellValueCore(rowHandle, column, value, false); }
         public void SetRowCellValue(int rowHandle, string fieldName, object value) { SetRowCellValue(rowHandle, Columns.ColumnByFieldName(fieldName), value); }
         public void SetFocusedRowCellValue(GridColumn column, object value) { SetRowCellValue(focusedRowHandle, column, value); }
@@ -595,14 +618,33 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         internal void OnColumnsCollectionChanged(CollectionChangeEventArgs e) { if (!populating) LayoutChanged(); }
-        internal void UpdateVisibleIndexes(GridColumn changed) { Columns.UpdateIndexesInternal(); }
+        internal void UpdateVisibleIndexes(GridColumn changed) { Columns.UpdateIndexesInternal(); ColumnPositionChanged?.Invoke(this, EventArgs.Empty); }
+        public event EventHandler ColumnPositionChanged;
+
+        /// <summary>Writes the visible columns and rows as CSV (the options' separator) or as an HTML table.</summary>
+        public void Export(DevExpress.XtraPrinting.ExportTarget target, string filePath, DevExpress.XtraPrinting.ExportOptionsBase options)
+        {
+            List<GridColumn> columns = VisibleColumns.Cast<GridColumn>().ToList();
+            var csv = options as DevExpress.XtraPrinting.CsvExportOptions;
+            var sb = new System.Text.StringBuilder();
+            Func<int, IEnumerable<string>> row = r => columns.Select(c => r < 0 ? c.GetCaption() : GetRowCellDisplayText(r, c));
+            for (int r = -1; r < RowCount; r++)
+            {
+                if (target == DevExpress.XtraPrinting.ExportTarget.Html)
+                    sb.Append("<tr>").Append(string.Concat(row(r).Select(t => "<td>" + System.Net.WebUtility.HtmlEncode(t) + "</td>"))).AppendLine("</tr>");
+                else
+                    sb.AppendLine(string.Join(csv != null ? csv.Separator : ",", row(r)));
+            }
+            string text = target == DevExpress.XtraPrinting.ExportTarget.Html ? "<html><body><table>" + sb + "</table></body></html>" : sb.ToString();
+            System.IO.File.WriteAllText(filePath, text, csv != null && csv.Encoding != null ? csv.Encoding : System.Text.Encoding.UTF8);
+        }
         internal RepositoryItem GetDefaultEditor(GridColumn column) { return column.ColumnType == typeof(bool) ? (RepositoryItem)new RepositoryItemCheckEdit() : new RepositoryItemTextEdit(); }
 
         // Filtering
         public virtual CriteriaOperator ActiveFilterCriteria { get { return activeFilter; } set { activeFilter = value; ApplyColumnsFilter(); } }
         public string ActiveFilterString { get { return CriteriaOperator.ToString(activeFilter); } set { ActiveFilterCriteria = CriteriaOperator.Parse(value); } }
         public bool ActiveFilterEnabled { get { return activeFilterEnabled; } set { activeFilterEnabled = value; ApplyColumnsFilter(); } }
-        public CriteriaOperator ActiveFilter { get { return GetCombinedFilter(); } }
+        public ViewFilter ActiveFilter { get { return new ViewFilter(this); } }
         public void ClearColumnsFilter() { dataController.BeginUpdate(); foreach (GridColumn c in Columns) c.FilterInfo = ColumnFilterInfo.Empty; activeFilter = null; dataController.CancelUpdate(); ApplyColumnsFilter(); }
         public void ApplyColumnsFilter() { ApplyColumnsFilterCore(true, false); }
 
@@ -851,6 +893,15 @@ namespace DevExpress.XtraGrid.Views.Base
             if (e.Handled) return;
             if (e.KeyCode == Keys.F2 || e.KeyCode == Keys.Enter) { ShowEditor(); e.Handled = activeEditor != null; }
         }
+    }
+
+    /// <summary>The view's active filter (its column filters and filter criteria); Clear removes them.</summary>
+    public class ViewFilter
+    {
+        private readonly ColumnView view;
+        internal ViewFilter(ColumnView view) { this.view = view; }
+        public void Clear() { view.ClearColumnsFilter(); }
+        public CriteriaOperator Criteria { get { return view.ActiveFilterCriteria; } }
     }
 }
 

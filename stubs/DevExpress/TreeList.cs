@@ -86,6 +86,7 @@ namespace DevExpress.XtraTreeList
     public class TreeListOptionsBehavior
     {
         public TreeListOptionsBehavior(TreeList treeList) { TreeList = treeList; }
+        public bool SortValuesRecognizingNumbers { get; set; }
         public TreeList TreeList { get; private set; }
         public virtual bool ImmediateEditor { get; set; } = true;
         public bool Editable { get; set; } = true;

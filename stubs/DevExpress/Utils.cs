@@ -329,7 +329,7 @@ namespace DevExpress.Utils
         public int RoundRadius { get; set; } = 7;
         public bool ShowBeak { get; set; }
         public bool ShowShadow { get; set; } = true;
-        public DefaultBoolean AllowHtmlText { get; set; }
+        public bool AllowHtmlText { get; set; }
         public bool KeepWhileHovered { get; set; }
         public ToolTipLocation ToolTipLocation { get; set; }
         public ToolTipType ToolTipType { get; set; }
@@ -341,7 +341,7 @@ namespace DevExpress.Utils
         protected internal bool IsHintShown { get; private set; }
 
         public ToolTipControllerShowEventArgs CloneCurrentShowArgs() { return CurrentShowArgs != null ? CurrentShowArgs.Clone() : CreateShowArgs(); }
-        public ToolTipControllerShowEventArgs CreateShowArgs() { return new ToolTipControllerShowEventArgs { ToolTipLocation = ToolTipLocation, ToolTipType = ToolTipType, Rounded = Rounded, RoundRadius = RoundRadius, ShowBeak = ShowBeak, AllowHtmlText = AllowHtmlText }; }
+        public ToolTipControllerShowEventArgs CreateShowArgs() { return new ToolTipControllerShowEventArgs { ToolTipLocation = ToolTipLocation, ToolTipType = ToolTipType, Rounded = Rounded, RoundRadius = RoundRadius, ShowBeak = ShowBeak, AllowHtmlText = AllowHtmlText ? DefaultBoolean.True : DefaultBoolean.Default }; }
         protected virtual ToolTipViewInfoBase CreateViewInfo() { return new ToolTipViewInfo(); }
 
         /// <summary>Lets the controller show hints over the control.</summary>
@@ -659,6 +659,9 @@ namespace DevExpress.Utils.Serializing
         public abstract void DeserializeObjects(XtraObjectInfo[] objects, System.IO.Stream stream, string appName);
         public virtual void SerializeObjects(XtraObjectInfo[] objects, string path, string appName) { using (var s = System.IO.File.Create(path)) SerializeObjects(objects, s, appName); }
         public virtual void DeserializeObjects(XtraObjectInfo[] objects, string path, string appName) { using (var s = System.IO.File.OpenRead(path)) DeserializeObjects(objects, s, appName); }
+        // The layout options say which parts are stored; the stand-in stores and restores all of them.
+        public void SerializeObjects(XtraObjectInfo[] objects, string path, string appName, OptionsLayoutBase options) { SerializeObjects(objects, path, appName); }
+        public void DeserializeObjects(XtraObjectInfo[] objects, string path, string appName, OptionsLayoutBase options) { DeserializeObjects(objects, path, appName); }
     }
 
     /// <summary>Writes and reads the simple public read/write properties of objects as XML.</summary>

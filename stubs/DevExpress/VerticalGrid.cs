@@ -59,7 +59,14 @@ namespace DevExpress.XtraVerticalGrid
 
     public class PGridOptionsView : VGridOptionsView { public PGridOptionsView() { } }
     public class VGridOptionsFind { public virtual FindPanelVisibility Visibility { get; set; } }
-    public class VGridOptionsLayout : OptionsLayoutBase { public bool StoreAppearance { get; set; } }
+    public class VGridOptionsLayout : OptionsLayoutBase
+    {
+        public bool StoreAppearance { get; set; }
+        public bool StoreDataSettings { get; set; } = true;
+        public bool StoreVisualOptions { get; set; } = true;
+        public DevExpress.XtraGrid.OptionsColumnLayout Columns { get; } = new DevExpress.XtraGrid.OptionsColumnLayout();
+    }
+    public class VGridOptionsMenu { public bool EnableContextMenu { get; set; } = true; }
     public class VGridOptionsRow { public bool AllowFocus { get; set; } = true; public bool AllowSize { get; set; } = true; public bool AllowMove { get; set; } = true; public bool ShowInCustomizationForm { get; set; } = true; public bool DblClickExpanding { get; set; } = true; }
 
     public class VGridAppearanceCollection
@@ -185,6 +192,9 @@ namespace DevExpress.XtraVerticalGrid
 
         public void BeginUpdate() { updateCount++; }
         public void EndUpdate() { if (updateCount > 0 && --updateCount == 0) RefreshRows(); }
+        public void BeginDataUpdate() { BeginUpdate(); }
+        public void EndDataUpdate() { EndUpdate(); }
+        public VGridOptionsMenu OptionsMenu { get; } = new VGridOptionsMenu();
         public void CloseEditor() { view.EndEdit(); }
         public void PostEditor() { view.EndEdit(); }
         public void UpdateFocusedRecord() { view.EndEdit(); }
@@ -426,6 +436,15 @@ namespace DevExpress.XtraVerticalGrid.ViewInfo
         public BaseViewInfo(VGridControl grid) { Grid = grid; }
         public VGridControl Grid { get; private set; }
         public VGridAppearanceCollection PaintAppearance { get { return Grid.Appearance; } }
+        public ScrollInfo Scroller { get { return new ScrollInfo(Grid); } }
+    }
+
+    /// <summary>The grid's scroll bars; they are the rows view's own, so an update redraws the grid.</summary>
+    public class ScrollInfo
+    {
+        private readonly VGridControl grid;
+        public ScrollInfo(VGridControl grid) { this.grid = grid; }
+        public void Update() { grid.Invalidate(true); }
     }
 }
 
