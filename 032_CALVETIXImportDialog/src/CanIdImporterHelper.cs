@@ -144,7 +144,7 @@ namespace CALVETIX.Import.Dialog
             // Set protocol
             switch (entries[0].ProtocolType)
             {
-                case ProtocolTypes.ProtocolFreeRunningCAN:
+                case ProtocolTypes.FreeRunning:
                     // The field is typed as the derived factory, so this cast always succeeds; it
                     // reaches the overload that takes an ECU rather than the one that takes a
                     // protocol to clone.
@@ -155,7 +155,7 @@ namespace CALVETIX.Import.Dialog
                     canLinProtocol.AddCanMsgList(canMessageList);
 
                     break;
-                case ProtocolTypes.ProtocolFreeRunningLIN:
+                case ProtocolTypes.LIN:
                     canLinProtocol = this.factory.CreateLinProtocol(ecu);
                     ecu.AddProtocol(canLinProtocol);
 
@@ -253,7 +253,7 @@ namespace CALVETIX.Import.Dialog
         /// <param name="lookAndFeel">The look and feel.</param>
         /// <param name="fileToImport">The file to import.</param>
         /// <param name="error">The error.</param>
-        public void ImportViaDialog(Form mainForm, IPEDefaultLookAndFeel lookAndFeel, string fileToImport, out string error)
+        public void ImportViaDialog(Form mainForm, RALVAZADefaultLookAndFeel lookAndFeel, string fileToImport, out string error)
         {
             DialogResult res;
             // Rebuilds the path of the file the importer last read, as directory plus backslash
@@ -344,7 +344,7 @@ namespace CALVETIX.Import.Dialog
             this.canIdsFromDbc.Clear();
             this.candbFileName = string.Empty;
             this.variantName = string.Empty;
-            this.importedProtocol = ProtocolTypes.ProtocolNull;
+            this.importedProtocol = ProtocolTypes.None;
             this.dummyConnector.Clear();
         }
 

@@ -39,22 +39,22 @@ namespace CALVETIX.Import.Dialog
          {
             JobModes = new Dictionary<JobMode, string>()
             {
-              { JobMode.PDT_JOB_MODE_INIT,                       Properties.Resources.JOB_MODE_BEGIN_OF_MEA         },
-              { JobMode.PDT_JOB_MODE_FINAL,                      Properties.Resources.JOB_MODE_END_OF_MEA           },
-              { JobMode.PDT_JOB_MODE_CYCLIC_INIT,                Properties.Resources.JOB_MODE_BEGIN_OF_MEA_CYCLIC  },
-              { JobMode.PDT_JOB_MODE_CYCLIC_FINAL,               Properties.Resources.JOB_MODE_END_OF_MEA_CYCLIC    },
-              { JobMode.PDT_JOB_MODE_CYCLIC_READ_INIT,           Properties.Resources.JOB_MODE_BEGIN_OF_MEA_CYCLIC_READ },
-              { JobMode.PDT_JOB_MODE_CYCLIC_READ_FINAL,          Properties.Resources.JOB_MODE_END_OF_MEA_CYCLIC_READ }
+              { JobMode.BeginOfMea,                       Properties.Resources.JOB_MODE_BEGIN_OF_MEA         },
+              { JobMode.EndOfMea,                      Properties.Resources.JOB_MODE_END_OF_MEA           },
+              { JobMode.BeginOfMea | JobMode.PeriodicallyMea,                Properties.Resources.JOB_MODE_BEGIN_OF_MEA_CYCLIC  },
+              { JobMode.EndOfMea | JobMode.PeriodicallyMea,               Properties.Resources.JOB_MODE_END_OF_MEA_CYCLIC    },
+              { JobMode.BeginOfMea | JobMode.PeriodicallyRead,           Properties.Resources.JOB_MODE_BEGIN_OF_MEA_CYCLIC_READ },
+              { JobMode.EndOfMea | JobMode.PeriodicallyRead,          Properties.Resources.JOB_MODE_END_OF_MEA_CYCLIC_READ }
             };
             return;
 
          }
          JobModes = new Dictionary<JobMode, string>()
          {
-           { JobMode.PDT_JOB_MODE_INIT,                       Properties.Resources.JOB_MODE_START_MEASUREMENT         },
-           { JobMode.PDT_JOB_MODE_FINAL,                      Properties.Resources.JOB_MODE_END_MEASUREMENT           },
-           { JobMode.PDT_JOB_MODE_CYCLIC_INIT,                Properties.Resources.JOB_MODE_START_MEASUREMENT_AND_CYCLIC  },
-           { JobMode.PDT_JOB_MODE_CYCLIC_FINAL,               Properties.Resources.JOB_MODE_END_MEASUREMENT_AND_CYCLIC    },
+           { JobMode.BeginOfMea,                       Properties.Resources.JOB_MODE_START_MEASUREMENT         },
+           { JobMode.EndOfMea,                      Properties.Resources.JOB_MODE_END_MEASUREMENT           },
+           { JobMode.BeginOfMea | JobMode.PeriodicallyMea,                Properties.Resources.JOB_MODE_START_MEASUREMENT_AND_CYCLIC  },
+           { JobMode.EndOfMea | JobMode.PeriodicallyMea,               Properties.Resources.JOB_MODE_END_MEASUREMENT_AND_CYCLIC    },
 
          };
 
@@ -123,10 +123,10 @@ namespace CALVETIX.Import.Dialog
         public static  readonly List<ValueWithUnit> JobFrequencyList =
             new List<ValueWithUnit>()
             {
-                new ValueWithUnit(1d, PhysicalDimensionTypes.NoUnit),
-                new ValueWithUnit(10d, PhysicalDimensionTypes.NoUnit), 
-                new ValueWithUnit(100d, PhysicalDimensionTypes.NoUnit), 
-                new ValueWithUnit(1000d, PhysicalDimensionTypes.NoUnit), 
+                new ValueWithUnit(1d, PhysicalDimensionTypes.NONE),
+                new ValueWithUnit(10d, PhysicalDimensionTypes.NONE), 
+                new ValueWithUnit(100d, PhysicalDimensionTypes.NONE), 
+                new ValueWithUnit(1000d, PhysicalDimensionTypes.NONE), 
               
             };
 
@@ -143,7 +143,7 @@ namespace CALVETIX.Import.Dialog
                 // Cycle time in milliseconds converted to frequency in hertz: a rate of 100 gives
                 // 1000/100 = 10, and a rate of 1 gives 1000. A rate of 0 on a cyclic job divides
                 // by zero in floating point and shows as infinity rather than throwing.
-                return new  ValueWithUnit(1000d/JobRequestRate, PhysicalDimensionTypes.NoUnit).ToString();
+                return new  ValueWithUnit(1000d/JobRequestRate, PhysicalDimensionTypes.NONE).ToString();
             }
             set 
             {
@@ -154,7 +154,7 @@ namespace CALVETIX.Import.Dialog
                 {
                     return;
                 }
-                ValueWithUnit unit = new ValueWithUnit(value, PhysicalDimensionTypes.NoUnit);
+                ValueWithUnit unit = new ValueWithUnit(value, PhysicalDimensionTypes.NONE);
                 // The inverse of the getter, truncated to a whole number: entering 10 stores 100,
                 // entering 3 stores 333 (not 333.33), so reading it back gives 1000/333, about
                 // 3.003, not 3. Entering 0 yields infinity and a value of 2000 or more truncates
@@ -344,7 +344,7 @@ namespace CALVETIX.Import.Dialog
                 switch (protocolType)
                 {
 
-                    case ProtocolTypes.KWP2000:
+                    case ProtocolTypes.KWPonCAN:
                         if (SidNamesKwp.ContainsKey(sid))
                         {
                          return SidNamesKwp[sid];
@@ -388,8 +388,8 @@ namespace CALVETIX.Import.Dialog
         {
             // A mode counts as cyclic when all bits of either cyclic flag are set, so combined
             // modes such as cyclic init or cyclic final match as well.
-            return (JobMode & JobMode.PDT_JOB_MODE_CYCLIC) == JobMode.PDT_JOB_MODE_CYCLIC
-                || (JobMode & JobMode.PDT_JOB_MODE_CYCLIC_READ) == JobMode.PDT_JOB_MODE_CYCLIC_READ;
+            return (JobMode & JobMode.PeriodicallyMea) == JobMode.PeriodicallyMea
+                || (JobMode & JobMode.PeriodicallyRead) == JobMode.PeriodicallyRead;
         }
 
         #endregion

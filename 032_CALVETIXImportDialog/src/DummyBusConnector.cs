@@ -176,7 +176,7 @@ namespace CALVETIX.Import.Dialog
 		{
 			// Only free-running and J1939 bits survive the mask, so the importer offers at most
 			// these two protocols even when the wrapped connector supports more.
-			get { return originalBusConnector.SupportedProtocols & (ProtocolTypes.FREE_RUNNING | ProtocolTypes.J1939); }
+			get { return originalBusConnector.SupportedProtocols & (ProtocolTypes.FreeRunning | ProtocolTypes.J1939); }
 		}
 
 		public bool SupportsCanFD(ProtocolTypes proto)
@@ -202,26 +202,19 @@ namespace CALVETIX.Import.Dialog
 		{
 			switch (protoType)
 			{
-				case ProtocolTypes.CAN:
-				case ProtocolTypes.FREE_RUNNING:
-				case ProtocolTypes.XCP_ON_CAN:
+				case ProtocolTypes.FreeRunning:
+				case ProtocolTypes.XCPonCAN:
 				case ProtocolTypes.J1939:
-				case ProtocolTypes.XCP_ON_ETH:
-				case ProtocolTypes.XCP_ON_FLEXRAY:
-				case ProtocolTypes.XCP_ON_SPI:
+				case ProtocolTypes.XCPonUDP:
+				case ProtocolTypes.XCPonFlexRay:
 				case ProtocolTypes.LIN:
-				case ProtocolTypes.OASIS:
-				case ProtocolTypes.ETHERNETP:
-				case ProtocolTypes.ETHERCAT:
-				case ProtocolTypes.LIN_SLAVE:
-				case ProtocolTypes.SAEJ1850:
-				case ProtocolTypes.ISO9141:
+				case ProtocolTypes.NETXRAY:
+				case ProtocolTypes.Pdu:
+				case ProtocolTypes.SomeIp:
+				case ProtocolTypes.KWPonCAN:
 					return true;
-				case ProtocolTypes.KW2000_Class:
-				case ProtocolTypes.FLEXRAY:
+				case ProtocolTypes.FlexRay:
 				case ProtocolTypes.UDS:
-				case ProtocolTypes.UDS_2009:
-				case ProtocolTypes.ISO15765:
 					return false;
 				default:
 					return false;
@@ -232,26 +225,19 @@ namespace CALVETIX.Import.Dialog
 		{
 			switch (protoType)
 			{
-				case ProtocolTypes.XCP_ON_CAN:
-				case ProtocolTypes.XCP_ON_ETH:
-				case ProtocolTypes.XCP_ON_FLEXRAY:
-				case ProtocolTypes.XCP_ON_SPI:
+				case ProtocolTypes.XCPonCAN:
+				case ProtocolTypes.XCPonUDP:
+				case ProtocolTypes.XCPonFlexRay:
 				case ProtocolTypes.LIN:
-				case ProtocolTypes.LIN_SLAVE:
 					return true;
-				case ProtocolTypes.CAN:
-				case ProtocolTypes.KW2000_Class:
-				case ProtocolTypes.FREE_RUNNING:
-				case ProtocolTypes.FLEXRAY:
+				case ProtocolTypes.FreeRunning:
+				case ProtocolTypes.KWPonCAN:
+				case ProtocolTypes.FlexRay:
 				case ProtocolTypes.J1939:
 				case ProtocolTypes.UDS:
-				case ProtocolTypes.OASIS:
-				case ProtocolTypes.ETHERNETP:
-				case ProtocolTypes.ETHERCAT:
-				case ProtocolTypes.SAEJ1850:
-				case ProtocolTypes.ISO9141:
-				case ProtocolTypes.UDS_2009:
-				case ProtocolTypes.ISO15765:
+				case ProtocolTypes.NETXRAY:
+				case ProtocolTypes.Pdu:
+				case ProtocolTypes.SomeIp:
 					return false;
 				default:
 					return false;
@@ -295,12 +281,12 @@ namespace CALVETIX.Import.Dialog
 		{
 			switch (protoType)
 			{
-				case ProtocolTypes.FREE_RUNNING:
+				case ProtocolTypes.FreeRunning:
 					return true;
-				case ProtocolTypes.ETHERNETP:
-				case ProtocolTypes.ETHERCAT:
+				case ProtocolTypes.Pdu:
+				case ProtocolTypes.SomeIp:
 					return true;
-				case ProtocolTypes.OASIS:
+				case ProtocolTypes.NETXRAY:
 					return true;
 				default:
 					return false;
@@ -315,7 +301,7 @@ namespace CALVETIX.Import.Dialog
 		/// </summary>
 		public bool SupportsSendingMessages(ProtocolTypes proto)
 		{
-			if (proto == ProtocolTypes.ETHERNETP || proto == ProtocolTypes.ETHERCAT)
+			if (proto == ProtocolTypes.Pdu || proto == ProtocolTypes.SomeIp)
 				return true;
 			return false;
 		}
@@ -344,10 +330,8 @@ namespace CALVETIX.Import.Dialog
 	    {
 		    switch (proto)
 		    {
-			    case ProtocolTypes.KW2000_Class:
+			    case ProtocolTypes.KWPonCAN:
 			    case ProtocolTypes.UDS:
-			    case ProtocolTypes.UDS_2009:
-			    case ProtocolTypes.ISO15765:
 				    return true;
 			    default:
 				    return false;

@@ -1,7 +1,6 @@
 using CALVETIX.Acquisition.Model;
 
 using CALVETIX.Shared.Model;
-using CALVETIX.Shared.Serializers;
 
 namespace CALVETIX.Import.Dialog
 {

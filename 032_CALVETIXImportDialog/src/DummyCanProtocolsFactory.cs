@@ -31,7 +31,7 @@ namespace CALVETIX.Import.Dialog
                 {
                     // Any other mode throws, so callers cannot switch a plain factor/offset
                     // scaling to a table mode.
-                    if (value != TransformationMode.TransformationFormulaCP)
+                    if (value != TransformationMode.FactorOffset)
                     {
                         throw new System.ApplicationException(Resources.ERROR_UNSUPPORTED_FACTOR_OFFSET_SCALING_MODE);
                     }
@@ -62,12 +62,12 @@ namespace CALVETIX.Import.Dialog
             {
                 get
                 {
-                    return TransformationMode.TransformationFormulaCT;
+                    return TransformationMode.InterpolationTable;
                 }
 
                 set
                 {
-                    if (value != TransformationMode.TransformationFormulaCT)
+                    if (value != TransformationMode.InterpolationTable)
                     {
                         throw new System.ApplicationException(Resources.ERROR_UNSUPPORTED_COMPU_TAB_MODE);
                     }
@@ -102,7 +102,7 @@ namespace CALVETIX.Import.Dialog
             public DummyVTab()
             {
                 // The mode is written through the field because the base setter would reject VTAB.
-                this.transformationMode = TransformationMode.TransformationFormulaVTAB;
+                this.transformationMode = TransformationMode.VerbalTable;
                 this.Factor = 1.0;
                 this.Offset = 0.0;
                 this.DefaultText = null;
@@ -130,7 +130,7 @@ namespace CALVETIX.Import.Dialog
 
                 set
                 {
-                    if (value != TransformationMode.TransformationFormulaVTAB && value != TransformationMode.TransformationFormulaCOMPUVTAB_RANGE)
+                    if (value != TransformationMode.VerbalTable && value != TransformationMode.VerbalTableRange)
                     {
                         throw new System.ApplicationException(Resources.ERROR_UNSUPPORTED_VTAB_MODE);
                     }

@@ -2,6 +2,7 @@ namespace CALVETIX.Import.Dialog
 {
     using System;
     using CALVETIX.Acquisition.Model;
+    using CALVETIX.Shared.Model;
     using CALVETIX.Shared.Base;
     using CALVETIX.Shared.Types;
 

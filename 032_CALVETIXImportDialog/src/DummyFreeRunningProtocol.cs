@@ -28,7 +28,7 @@ namespace CALVETIX.Import.Dialog
 
 		public override ProtocolTypes ProtocolType
 		{
-			get { return ProtocolTypes.FREE_RUNNING; }
+			get { return ProtocolTypes.FreeRunning; }
 		}
 	}
 }

@@ -1,9 +1,6 @@
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Shared.Base;
-using CALVETIX.Shared.ErrorHandling;
 using CALVETIX.Shared.Model;
-using CALVETIX.Shared.Serializers;
-using CALVETIX.Shared.Settings;
 using CALVETIX.Shared.Types;
 
 namespace CALVETIX.Import.Dialog

@@ -67,7 +67,7 @@ namespace CALVETIX.Import.Dialog
                         /// compute DAQ memory usage
                         double memoryUsage = daqListLimits.MemoryUsage;
 
-                        BaseRow DaqMemoryFillLevelRow = this.SetupPropertyRow(IMPORT_PROPERTY_DAQ_MEMORY_FILL_LEVEL, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_MEMORY_FILL_LEVEL, string.Format("{0:F2}%", memoryUsage));
+                        BaseRow DaqMemoryFillLevelRow = SetupPropertyRow(IMPORT_PROPERTY_DAQ_MEMORY_FILL_LEVEL, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_MEMORY_FILL_LEVEL, string.Format("{0:F2}%", memoryUsage));
 
                         /// add notification if DAQ memory fill level exceeds total usable memory for list config
                         bool exceedsListConfig = memoryUsage > 100;
@@ -117,7 +117,7 @@ namespace CALVETIX.Import.Dialog
                             /// compute DAQ CPU load
                             double cpuLoad = daqListLimits.CpuLoad;
 
-                            BaseRow CpuLoadRow = this.SetupPropertyRow(IMPORT_PROPERTY_DAQ_CPU_LOAD, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_CPU_LOAD, string.Format("{0:F2}%", cpuLoad));
+                            BaseRow CpuLoadRow = SetupPropertyRow(IMPORT_PROPERTY_DAQ_CPU_LOAD, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_CPU_LOAD, string.Format("{0:F2}%", cpuLoad));
 
                             /// add notification if CPU load exceeds
                             bool exceedsCpuLoad = cpuLoad > 100;
@@ -150,7 +150,7 @@ namespace CALVETIX.Import.Dialog
                 // DTO custom lists never get a category row. UpdateXcpDaqListProperties skips the
                 // same type when it counts displayed indexes, so the two filters must stay
                 // identical.
-                if (daqList.DaqType != ImportedDialogDaqList.DaqTypeDtoCustom)
+                if (daqList.DaqType != DaqType.NotAssigned)
                 {
                     string eventListString = string.Empty;
                     switch (daqList.ListType)
@@ -169,34 +169,34 @@ namespace CALVETIX.Import.Dialog
                     }
 
                     BaseRow[] daqListRows;
-                    if (daqList.DaqType == ImportedDialogDaqList.DaqTypeStimOnly)
+                    if (daqList.DaqType == DaqType.STIM)
                     {
                         daqListRows = new BaseRow[]
                         {
-                            this.SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_TYPE, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_TYPE, daqList.DaqType),
-                            this.SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_SAMPLE_PERIOD, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_SAMPLE_PERIOD, new ValueWithUnit(1000.0 / daqList.SampleInterval, PhysicalDimensionTypes.Frequency))
+                            SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_TYPE, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_TYPE, daqList.DaqType),
+                            SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_SAMPLE_PERIOD, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_SAMPLE_PERIOD, new ValueWithUnit(1000.0 / daqList.SampleInterval, PhysicalDimensionTypes.Frequency))
                         };
                     }
-                    else if (daqList.DaqType == ImportedDialogDaqList.DaqTypeDynamic)
+                    else if (daqList.DaqType == DaqType.TimeSync)
                     {
                         // Stim-only lists are left out of addedDaqLists; only dynamic and other
                         // non-custom lists are added.
                         addedDaqLists.Add(daqList);
 
                         daqListRows = new BaseRow[11];
-                        daqListRows[0] = this.SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_NUMBER, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_LIST_NUMBER, daqList.ListNo);
-                        daqListRows[1] = this.SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_TYPE, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_TYPE, daqList.DaqType);
-                        daqListRows[2] = this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_DYNAMIC, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DYNAMIC, daqList.IsDynamic);
-                        daqListRows[3] = this.SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_EVENT_NUMBER, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_NUMBER, daqList.EventNo);
-                        daqListRows[4] = this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_EVENT_PRIORITY, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_PRIORITY, daqList.EventPriority);
-                        daqListRows[5] = this.SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_FIRST_PID, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_FIRST_PID, daqList.FirstPid);
-                        daqListRows[6] = this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_EVENT_LIST_TYPE, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_LIST_TYPE, eventListString);
+                        daqListRows[0] = SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_NUMBER, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_LIST_NUMBER, daqList.ListNo);
+                        daqListRows[1] = SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_TYPE, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_TYPE, daqList.DaqType);
+                        daqListRows[2] = SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_DYNAMIC, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DYNAMIC, daqList.IsDynamic);
+                        daqListRows[3] = SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_EVENT_NUMBER, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_NUMBER, daqList.EventNo);
+                        daqListRows[4] = SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_EVENT_PRIORITY, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_PRIORITY, daqList.EventPriority);
+                        daqListRows[5] = SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_FIRST_PID, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_FIRST_PID, daqList.FirstPid);
+                        daqListRows[6] = SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_EVENT_LIST_TYPE, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_LIST_TYPE, eventListString);
 
                         /// if the properties are editable (not exceeding limits or manually overwritten in file) and the list is not predefined
                         /// show them, otherwise mark the value as ignored and make it read-only
                         daqListRows[7] = (DaqListFillLevelInfo.XcpDaqPropertyMaxDtoEditable && !daqList.IsPredefined) ?
-                            this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT, daqList.MaxOdt) :
-                            this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT, $"{daqList.MaxOdt} (ignored)");
+                            SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT, daqList.MaxOdt) :
+                            SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT, $"{daqList.MaxOdt} (ignored)");
                         // The read-only state uses the same condition as the value text above it,
                         // so an "(ignored)" value can never be edited.
                         daqListRows[7].Properties.ReadOnly = !(DaqListFillLevelInfo.XcpDaqPropertyMaxDtoEditable && !daqList.IsPredefined);
@@ -204,44 +204,44 @@ namespace CALVETIX.Import.Dialog
                         /// if the properties are editable (not exceeding limits or manually overwritten in file) and the list is not predefined
                         /// show them, otherwise mark the value as ignored and make it read-only
                         daqListRows[8] = (DaqListFillLevelInfo.XcpDaqPropertyMaxDtoEntriesEditable && !daqList.IsPredefined) ?
-                            this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT_ENTRIES, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT_ENTRIES, daqList.MaxOdtEntries) :
-                            this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT_ENTRIES, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT_ENTRIES, $"{daqList.MaxOdtEntries} (ignored)");
+                            SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT_ENTRIES, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT_ENTRIES, daqList.MaxOdtEntries) :
+                            SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT_ENTRIES, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT_ENTRIES, $"{daqList.MaxOdtEntries} (ignored)");
                         daqListRows[8].Properties.ReadOnly = !(DaqListFillLevelInfo.XcpDaqPropertyMaxDtoEntriesEditable && !daqList.IsPredefined);
-                        daqListRows[9] = this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_NO_VALUE_TIMEOUT, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_NO_VALUE_TIMEOUT, daqList.NoValueTimeout);
-                        daqListRows[10] = this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PRESCALER, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_PRESCALER, daqList.Prescaler);
+                        daqListRows[9] = SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_NO_VALUE_TIMEOUT, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_NO_VALUE_TIMEOUT, daqList.NoValueTimeout);
+                        daqListRows[10] = SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PRESCALER, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_PRESCALER, daqList.Prescaler);
                     }
                     else
                     {
                         addedDaqLists.Add(daqList);
 
                         daqListRows = new BaseRow[12];
-                        daqListRows[0] = this.SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_NUMBER, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_LIST_NUMBER, daqList.ListNo);
-                        daqListRows[1] = this.SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_TYPE, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_TYPE, daqList.DaqType);
-                        daqListRows[2] = this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_DYNAMIC, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DYNAMIC, daqList.IsDynamic);
-                        daqListRows[3] = this.SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_EVENT_NUMBER, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_NUMBER, daqList.EventNo);
-                        daqListRows[4] = this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_EVENT_PRIORITY, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_PRIORITY, daqList.EventPriority);
-                        daqListRows[5] = this.SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_FIRST_PID, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_FIRST_PID, daqList.FirstPid);
+                        daqListRows[0] = SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_NUMBER, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_LIST_NUMBER, daqList.ListNo);
+                        daqListRows[1] = SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_TYPE, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_TYPE, daqList.DaqType);
+                        daqListRows[2] = SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_DYNAMIC, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_DYNAMIC, daqList.IsDynamic);
+                        daqListRows[3] = SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_EVENT_NUMBER, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_NUMBER, daqList.EventNo);
+                        daqListRows[4] = SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_EVENT_PRIORITY, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_PRIORITY, daqList.EventPriority);
+                        daqListRows[5] = SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_FIRST_PID, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_FIRST_PID, daqList.FirstPid);
                         // In this branch the sample period is at index 6, which moves the event
                         // list type and every later row down by one compared with the dynamic
                         // branch.
-                        daqListRows[6] = this.SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_SAMPLE_PERIOD, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_SAMPLE_PERIOD, new ValueWithUnit(1000.0 / daqList.SampleInterval, PhysicalDimensionTypes.Frequency));
-                        daqListRows[7] = this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_EVENT_LIST_TYPE, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_LIST_TYPE, eventListString);
+                        daqListRows[6] = SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_SAMPLE_PERIOD, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_SAMPLE_PERIOD, new ValueWithUnit(1000.0 / daqList.SampleInterval, PhysicalDimensionTypes.Frequency));
+                        daqListRows[7] = SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_EVENT_LIST_TYPE, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_LIST_TYPE, eventListString);
 
                         /// if the properties are editable (not exceeding limits or manually overwritten in file) and the list is not predefined
                         /// show them, otherwise mark the value as ignored and make it read-only
                         daqListRows[8] = (DaqListFillLevelInfo.XcpDaqPropertyMaxDtoEditable && !daqList.IsPredefined) ?
-                            this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT, daqList.MaxOdt) :
-                            this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT, $"{daqList.MaxOdt} (ignored)");
+                            SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT, daqList.MaxOdt) :
+                            SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT, $"{daqList.MaxOdt} (ignored)");
                         daqListRows[8].Properties.ReadOnly = !(DaqListFillLevelInfo.XcpDaqPropertyMaxDtoEditable && !daqList.IsPredefined);
 
                         /// if the properties are editable (not exceeding limits or manually overwritten in file) and the list is not predefined
                         /// show them, otherwise mark the value as ignored and make it read-only
                         daqListRows[9] = (DaqListFillLevelInfo.XcpDaqPropertyMaxDtoEntriesEditable && !daqList.IsPredefined) ?
-                            this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT_ENTRIES, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT_ENTRIES, daqList.MaxOdtEntries) :
-                            this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT_ENTRIES, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT_ENTRIES, $"{daqList.MaxOdtEntries} (ignored)");
+                            SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT_ENTRIES, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT_ENTRIES, daqList.MaxOdtEntries) :
+                            SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT_ENTRIES, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_MAX_ODT_ENTRIES, $"{daqList.MaxOdtEntries} (ignored)");
                         daqListRows[9].Properties.ReadOnly = !(DaqListFillLevelInfo.XcpDaqPropertyMaxDtoEntriesEditable && !daqList.IsPredefined);
-                        daqListRows[10] = this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_NO_VALUE_TIMEOUT, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_NO_VALUE_TIMEOUT, daqList.NoValueTimeout);
-                        daqListRows[11] = this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PRESCALER, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_PRESCALER, daqList.Prescaler);
+                        daqListRows[10] = SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_NO_VALUE_TIMEOUT, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_NO_VALUE_TIMEOUT, daqList.NoValueTimeout);
+                        daqListRows[11] = SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PRESCALER, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_PRESCALER, daqList.Prescaler);
                     }
 
                     /// create row category
@@ -255,11 +255,11 @@ namespace CALVETIX.Import.Dialog
                     if (daqList is IXcpDaqCan xcpDaqListCan)
                     {
                         // Stim-only lists get no CAN ID row, even on CAN.
-                        if (daqList.DaqType != ImportedDialogDaqList.DaqTypeStimOnly)
+                        if (daqList.DaqType != DaqType.STIM)
                         {
                             daqListRows = new BaseRow[1]
                             {
-                                this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_CAN_ID, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_CAN_ID, xcpDaqListCan.CanID & 0x9FFFFFFFu, ProtocolSpecificGridColumn.EditorTypes.CanIdEdit)
+                                SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_CAN_ID, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_CAN_ID, xcpDaqListCan.CanID & 0x9FFFFFFFu, ProtocolSpecificGridColumn.EditorTypes.CanIdEdit)
                             };
                             daqListCategoryRow[0].ChildRows.AddRange(daqListRows);
                             // Bit 0x40000000 of the raw CanID marks the identifier as using CAN
@@ -269,18 +269,18 @@ namespace CALVETIX.Import.Dialog
                             {
                                 daqListRows = new BaseRow[1]
                                 {
-                                    this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_CAN_ID_USES_FD, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_CAN_ID_USES_FD, true)
+                                    SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_CAN_ID_USES_FD, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_CAN_ID_USES_FD, true)
                                 };
                                 daqListCategoryRow[0].ChildRows.AddRange(daqListRows);
                             }
                         }
                     }
 
-                    if (daqList.DaqType == ImportedDialogDaqList.DaqTypeDynamic || daqList.DaqType == ImportedDialogDaqList.DaqTypePredefined)
+                    if (daqList.DaqType == DaqType.TimeSync || daqList.DaqType == DaqType.AngularSync)
                     {
                         daqListRows = new BaseRow[1]
                         {
-                            this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_CONSISTENCY, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_CONSISTENCY, daqList.DaqConsistency.ToString())
+                            SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_CONSISTENCY, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_EVENT_CONSISTENCY, daqList.DaqConsistency.ToString())
                         };
                         daqListCategoryRow[0].ChildRows.AddRange(daqListRows);
                     }
@@ -291,25 +291,25 @@ namespace CALVETIX.Import.Dialog
                     /// add to DAQ list row
                     xcpDaqListsCategoryRow.ChildRows.AddRange(daqListCategoryRow);
 
-                    if (daqList.DaqType == ImportedDialogDaqList.DaqTypeDynamic || daqList.DaqType == ImportedDialogDaqList.DaqTypePredefined)
+                    if (daqList.DaqType == DaqType.TimeSync || daqList.DaqType == DaqType.AngularSync)
                     {
                         BaseRow[] packedModeRows;
                         if (daqList.DaqPackedModeSupported)
                         {
                             packedModeRows = new BaseRow[5]
                             {
-                                this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PACKED_MODE, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_PACKED_MODE_USED, daqList.DaqPackedModeSupported),
-                                this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PACKED_MODE_GROUPED_BY, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_PACKED_MODE_GROUPED_BY, daqList.DaqPackedModeGroupedBy),
-                                this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PACKED_MODE_TIME_STAMP, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_PACKED_MODE_TIME_STAMP, daqList.DaqPackedModeTimeStampType),
-                                this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PACKED_MODE_SAMPLE_COUNT, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_PACKED_MODE_SAMPLE_COUNT, daqList.DaqPackedModeSampleCount),
-                                this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PACKED_MODE_SAMPLE_COUNTS, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_PACKED_MODE_SAMPLE_COUNTS, (daqList.DaqPackedModeSampleCountValues is null) ? string.Empty : string.Join(", ", daqList.DaqPackedModeSampleCountValues.Select(i => i.ToString())))
+                                SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PACKED_MODE, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_PACKED_MODE_USED, daqList.DaqPackedModeSupported),
+                                SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PACKED_MODE_GROUPED_BY, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_PACKED_MODE_GROUPED_BY, daqList.DaqPackedModeGroupedBy),
+                                SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PACKED_MODE_TIME_STAMP, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_PACKED_MODE_TIME_STAMP, daqList.DaqPackedModeTimeStampType),
+                                SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PACKED_MODE_SAMPLE_COUNT, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_PACKED_MODE_SAMPLE_COUNT, daqList.DaqPackedModeSampleCount),
+                                SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PACKED_MODE_SAMPLE_COUNTS, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_PACKED_MODE_SAMPLE_COUNTS, (daqList.DaqPackedModeSampleCountValues is null) ? string.Empty : string.Join(", ", daqList.DaqPackedModeSampleCountValues.Select(i => i.ToString())))
                             };
                         }
                         else
                         {
                             packedModeRows = new BaseRow[1]
                             {
-                                this.SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PACKED_MODE, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_PACKED_MODE_USED, daqList.DaqPackedModeSupported),
+                                SetupPropertyRow(IMPORT_PROPERTY_XCP_DAQ_LIST_PACKED_MODE, CALVETIX.Import.Dialog.Properties.Resources.PROPERTY_GRID_DAQ_LIST_PROP_PACKED_MODE_USED, daqList.DaqPackedModeSupported),
                             };
                         }
 
@@ -374,7 +374,7 @@ namespace CALVETIX.Import.Dialog
             /// DAQ Lists
             foreach (ImportedDialogDaqList daqList in this.daqLists)
             {
-                if (daqList.DaqType != ImportedDialogDaqList.DaqTypeDtoCustom)
+                if (daqList.DaqType != DaqType.NotAssigned)
                 {
                     // The displayed index counts only the lists that got a category row, matching
                     // the order in which setup added them.

@@ -268,7 +268,7 @@ namespace CALVETIX.Import.Dialog
 		/// </summary>
 		private string DialogLayoutFileName()
 		{
-			if (handler.SelectedProtocol == ProtocolTypes.Unknown)
+			if (handler.SelectedProtocol == ProtocolTypes.None)
 			{
 				return "ImportDialogLayout.xml";
 			}
@@ -284,7 +284,7 @@ namespace CALVETIX.Import.Dialog
 			case ProtocolTypes.FreeRunning:
 				arg = "_FreeRunning";
 				break;
-			case ProtocolTypes.GM_LAN:
+			case ProtocolTypes.GMLan:
 				arg = "_GM_LAN";
 				break;
 			case ProtocolTypes.KWPonCAN:
@@ -294,17 +294,15 @@ namespace CALVETIX.Import.Dialog
 				arg = "_LIN";
 				break;
 			case ProtocolTypes.UDS:
-			case ProtocolTypes.UDSonFlexRay:
 				arg = "_UDS";
 				break;
 			case ProtocolTypes.UDSonEthernet:
 				arg = "_UDSonEthernet";
 				break;
-			case ProtocolTypes.XCP_CAN:
-			case ProtocolTypes.XCP_FlexRay:
-			case ProtocolTypes.XCP_TCP:
-			case ProtocolTypes.XCP_UDP:
-			case ProtocolTypes.XCP_Ethernet:
+			case ProtocolTypes.XCPonCAN:
+			case ProtocolTypes.XCPonFlexRay:
+			case ProtocolTypes.XCPonTCP:
+			case ProtocolTypes.XCPonUDP:
 				arg = "_XCP";
 				break;
 			case ProtocolTypes.XCPonTCPfx:
@@ -313,17 +311,17 @@ namespace CALVETIX.Import.Dialog
 			case ProtocolTypes.J1939:
 				arg = "_J1939";
 				break;
-			case ProtocolTypes.J1939withDiag:
+			case ProtocolTypes.J1939WithDiagnostic:
 				arg = "_J1939withDiagnostic";
 				break;
 			case ProtocolTypes.SomeIp:
 				arg = "_SomeIp";
 				break;
-			case ProtocolTypes.SignalPdu:
+			case ProtocolTypes.Pdu:
 				arg = "_SignalPdu";
 				break;
-			case ProtocolTypes.XCP_DLT:
-			case ProtocolTypes.Log:
+			case ProtocolTypes.DltTcp:
+			case ProtocolTypes.DltUdp:
 				arg = "_DLT";
 				break;
 			default:

@@ -343,7 +343,7 @@ namespace CALVETIX.Import.Dialog
                 break;
                 case ProtocolSpecificGridColumn.EditorTypes.CanIdEdit:
                 {
-                    IPERepositoryItemCanIdEdit editor = new IPERepositoryItemCanIdEdit { ReadOnly = true, Enabled = false, NumericBase = 16, SupportsBinary = false, SupportsOctal = false, SupportsHex = true };
+                    RALVAZARepositoryItemCanIdEdit editor = new RALVAZARepositoryItemCanIdEdit { ReadOnly = true, Enabled = false, NumericBase = 16, SupportsBinary = false, SupportsOctal = false, SupportsHex = true };
                     row.Properties.RowEdit = editor;
                 }
                 break;

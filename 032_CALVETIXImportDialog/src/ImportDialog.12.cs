@@ -239,7 +239,7 @@ namespace CALVETIX.Import.Dialog {
                 items = new[] {
                     (proto.Baudrate > 0)         ? SetupPropertyRow(IMPORT_PROPERTY_CAN_BAUDRATE,     Resources.PROPERTY_GRID_PROTO_PROP_CAN_BAUDRATE,     new ValueWithUnit(proto.Baudrate, PhysicalDimensionTypes.Frequency)) 
                                                  : SetupPropertyRow(IMPORT_PROPERTY_CAN_BAUDRATE,     Resources.PROPERTY_GRID_PROTO_PROP_CAN_BAUDRATE,     Resources.VALUE_UNSPECIFIED),
-                    (proto.SamplePoint > 0)      ? SetupPropertyRow(IMPORT_PROPERTY_BIT_SAMPLE_POINT, Resources.PROPERTY_GRID_PROTO_PROP_BIT_SAMPLE_POINT, new ValueWithUnit(proto.SamplePoint, PhysicalDimensionTypes.Percentage))
+                    (proto.SamplePoint > 0)      ? SetupPropertyRow(IMPORT_PROPERTY_BIT_SAMPLE_POINT, Resources.PROPERTY_GRID_PROTO_PROP_BIT_SAMPLE_POINT, new ValueWithUnit(proto.SamplePoint, PhysicalDimensionTypes.Percent))
                                                  : SetupPropertyRow(IMPORT_PROPERTY_BIT_SAMPLE_POINT, Resources.PROPERTY_GRID_PROTO_PROP_BIT_SAMPLE_POINT, Resources.VALUE_UNSPECIFIED),
                     (proto.BtlCycles > 0)        ? SetupPropertyRow(IMPORT_PROPERTY_BTL_CYCLES,       Resources.PROPERTY_GRID_PROTO_PROP_BTL_CYCLES,       proto.BtlCycles) 
                                                  : SetupPropertyRow(IMPORT_PROPERTY_BTL_CYCLES,       Resources.PROPERTY_GRID_PROTO_PROP_BTL_CYCLES,       Resources.VALUE_UNSPECIFIED),
@@ -286,7 +286,7 @@ namespace CALVETIX.Import.Dialog {
             // Only ODT type lists get an ellipsis button on the fill level cell. The button's Tag
             // carries the list so the click handler knows which list to open; the editor is read
             // only so the value cannot be typed over.
-            if (importerDaqList.DaqType == DaqType.MeasurementOdt || importerDaqList.DaqType == DaqType.CalibrationOdt)
+            if (importerDaqList.DaqType == DaqType.TimeSync || importerDaqList.DaqType == DaqType.AngularSync)
                 {
                 RepositoryItemButtonEdit buttonEdit = new RepositoryItemButtonEdit();
                 buttonEdit.Buttons.Clear();
@@ -341,10 +341,10 @@ namespace CALVETIX.Import.Dialog {
         private void ipeButtonDaqFillLevels_Click(object sender, EventArgs e) {
             List<IDaqList> daqLists = new List<IDaqList>();
             foreach (ImportedDialogDaqList daqList in this.daqLists) {
-                if (daqList.DaqType == DaqType.Unknown || daqList.DaqType == DaqType.Invalid) continue;
+                if (daqList.DaqType == DaqType.NotAssigned || daqList.DaqType == DaqType.NotAssigned) continue;
                 // Both branches add the list, so measurement and other ODT types are treated
                 // alike.
-                if (daqList.DaqType == DaqType.MeasurementOdt) {
+                if (daqList.DaqType == DaqType.TimeSync) {
                     daqLists.Add(daqList);
                 } else {
                     daqLists.Add(daqList);

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 
-using CALVETIX.Import.Interfaces.Dialog;
 using DevExpress.LookAndFeel;
 using CALVETIX.Import.Dialog.Properties;
 using DevExpress.XtraTreeList;
@@ -13,12 +12,9 @@ using CALVETIX.Import.Handler;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Types;
 using System.Collections;
-using CALVETIX.Import.Fibex;
 using DevExpress.XtraTreeList.Nodes;
-using DevExpress.XtraEditors.DXErrorProvider;
 using System.Linq;
 using CALVETIX.Visual.Dialogs;
-using CALVETIX.Visual.Dialogs.MessageBoxClasses;
 using DevExpress.XtraTreeList.Columns;
 using CALVETIX.Import.ASAP2Importer;
 using Mod = CALVETIX.Import.Handler;
@@ -27,18 +23,10 @@ using DevExpress.XtraVerticalGrid.Rows;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraPrinting;
-using CALVETIX.Import.WizardInterface;
-using CALVETIX.Import.Support;
-using CALVETIX.Visual.Font;
 using CALVETIX.Visual.Controls;
-using CALVETIX.Visual.Skins;
-using CALVETIX.Import.Dialog.Controls;
-using CALVETIX.Import.Dialog.Model;
-using CALVETIX.Visual.GridClasses;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.Utils;
 using DevExpress.Data;
-using CALVETIX.Import.Common;
 using CALVETIX.Shared;
 using CALVETIX.Acquisition.Model;
 
@@ -56,7 +44,7 @@ namespace CALVETIX.Import.Dialog {
                 bool containsDAQ = false;
 
                 foreach (IDaqList dl in l) {
-                    if (dl.DaqType == DaqType.Cyclic || dl.DaqType == DaqType.AngularSynchrone) {
+                    if (dl.DaqType == DaqType.TimeSync || dl.DaqType == DaqType.AngularSync) {
                         containsDAQ = true;
                         break;
                     }
@@ -70,7 +58,7 @@ namespace CALVETIX.Import.Dialog {
             }
             else {
                 IDaqList dl = (IDaqList)e.Button.Tag;
-                if (dl.DaqType != DaqType.Cyclic && dl.DaqType != DaqType.AngularSynchrone) {
+                if (dl.DaqType != DaqType.TimeSync && dl.DaqType != DaqType.AngularSync) {
                     throw new Exception("DaqListFillForm: Only cyclic or a angular synchronous DAQ list are supported.");
                 }
                 form = new DaqListFillForm(dl);
@@ -110,7 +98,7 @@ namespace CALVETIX.Import.Dialog {
                 // For stimulation lists the overall level is flagged only when free 8-bit slots go
                 // negative; other lists are flagged when bytes must be removed.
                 propertyRows[startIndex].Properties.Value = fillLevelInfo.FillLevel;
-                if (importerDaqList.DaqType == DaqType.Stimulation) {
+                if (importerDaqList.DaqType == DaqType.STIM) {
                     propertyRows[startIndex].Appearance.Options.UseBackColor = fillLevelInfo.FreeSignals[0] < 0;
                 }
                 else {
@@ -190,10 +178,10 @@ namespace CALVETIX.Import.Dialog {
             // fill-level row sits right after them.
             int startIndex;
             switch (importerDaqList.DaqType) {
-                case DaqType.Cyclic:
+                case DaqType.TimeSync:
                     startIndex = 6;
                     break;
-                case DaqType.Stimulation:
+                case DaqType.STIM:
                     startIndex = 2;
                     break;
                 default:
@@ -219,7 +207,7 @@ namespace CALVETIX.Import.Dialog {
             IXcpDaqCan xcpCanDaq = importerDaqList as IXcpDaqCan;
             int startIndex;
             switch (importerDaqList.DaqType) {
-                case DaqType.Cyclic:
+                case DaqType.TimeSync:
                     // XCP on CAN lists carry one extra property row, and a consistency row, when
                     // present, adds one more before the fill-level rows.
                     startIndex = xcpCanDaq != null ? 12 : 11;
@@ -227,7 +215,7 @@ namespace CALVETIX.Import.Dialog {
                         startIndex++;
                     }
                     break;
-                case DaqType.Stimulation:
+                case DaqType.STIM:
                     startIndex = 2;
                     break;
                 default:
@@ -307,17 +295,17 @@ namespace CALVETIX.Import.Dialog {
             foreach (ImportedCcpDaqList daqList in daqLists) {
                 // General lists get no row, and the update methods skip them the same way so row
                 // indices stay aligned.
-                if (daqList.DaqType != DaqType.General) {
+                if (daqList.DaqType != DaqType.NotAssigned) {
                     BaseRow[] propRows;
 
                     switch (daqList.DaqType) {
-                        case DaqType.Stimulation:
+                        case DaqType.STIM:
                             propRows = new BaseRow[] {
                                 SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_TYPE, Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_TYPE, daqList.DaqType),
                                 SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_SAMPLE_PERIOD, Resources.PROPERTY_GRID_DAQ_LIST_PROP_SAMPLE_PERIOD, new ValueWithUnit(1000.0 / daqList.SampleInterval, PhysicalDimensionTypes.Time))
                             };
                             break;
-                        case DaqType.Cyclic:
+                        case DaqType.TimeSync:
                             needsFillLevelFix.Add(daqList);
                             propRows = new BaseRow[] {
                                 SetupPropertyRow(IMPORT_PROPERTY_DAQ_LIST_NUMBER, Resources.PROPERTY_GRID_DAQ_LIST_PROP_LIST_NUMBER, daqList.ListNumber),
@@ -375,7 +363,7 @@ namespace CALVETIX.Import.Dialog {
             CategoryRow daqListRow = (CategoryRow)ipeVGridSignalProps.Rows[4];
             bool invalidDaqLists = false;
             foreach (ImportedDialogDaqList daqList in daqLists) {
-                if (daqList.DaqType != DaqType.General) {
+                if (daqList.DaqType != DaqType.NotAssigned) {
                     bool isValid = UpdateCcpDaqListFillLevel(daqListRow, index, daqList);
                     index++;
                     if (!isValid) {

@@ -13,15 +13,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraPrinting;
 
 using CALVETIX;
-using CALVETIX.Collections;
-using CALVETIX.Controls;
-using CALVETIX.DataModel;
-using CALVETIX.Dialogs;
-using CALVETIX.Events;
-using CALVETIX.Forms;
-using CALVETIX.Misc;
-using CALVETIX.MeasObjects;
-using CALVETIX.MeasObjects.Properties;
 using CALVETIX.Import.Handler;
 using CALVETIX.Import.CanDbImporter;
 using CALVETIX.Import.LdfImporter;
@@ -30,19 +21,14 @@ using CALVETIX.Import.PDXImporter;
 using CALVETIX.Import.AutosarImporter;
 using CALVETIX.Import.FibexImporter;
 using CALVETIX.Import.ASAP2Importer;
-using CALVETIX.Misc.ErrorHandling;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.Interfaces;
 using CALVETIX.Shared.Types;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Base.ErrorHandling;
-using CALVETIX.Shared.Utils;
 using CALVETIX.Visual.Dialogs;
 using CALVETIX.Visual.Controls;
-using CALVETIX.Visual.Controls.XtraEditors;
-using CALVETIX.Visual.Controls.XtraEditors.Controls;
-using static CALVETIX.Import.Dialog.Constants;
 
 namespace CALVETIX.Import.Dialog
 {
@@ -61,32 +47,32 @@ namespace CALVETIX.Import.Dialog
             ImportedProtocolXcp newXcpProto;
             switch (xcpProto.ProtocolType)
             {
-                case ProtocolTypes.XcpOnCan:
+                case ProtocolTypes.XCPonCAN:
                 {
                     newXcpProto = new ImportedProtocolXcpOnCan((ImportedProtocolXcpOnCan) xcpProto);
                     break;
                 }
-                case ProtocolTypes.XcpOnCanFd:
+                case ProtocolTypes.XCPonCANFD:
                 {
                     newXcpProto = new ImportedProtocolXcpOnCanFd((ImportedProtocolXcpOnCanFd) xcpProto);
                     break;
                 }
-                case ProtocolTypes.XcpOnFlexRay:
+                case ProtocolTypes.XCPonFlexRay:
                 {
                     newXcpProto = new ImportedProtocolXcpOnFlexRay((ImportedProtocolXcpOnFlexRay) xcpProto);
                     break;
                 }
-                case ProtocolTypes.XcpOnTcpIp:
+                case ProtocolTypes.XCPonTCP:
                 {
                     newXcpProto = new ImportedProtocolXcpOnTcp((ImportedProtocolXcpOnTcp) xcpProto);
                     break;
                 }
-                case ProtocolTypes.XcpOnIxxatFlexRay:
+                case ProtocolTypes.XCPonTCPfx:
                 {
                     newXcpProto = new ImportedProtocolXcpOnIxxatFlexRay((ImportedProtocolXcpOnIxxatFlexRay) xcpProto);
                     break;
                 }
-                case ProtocolTypes.XcpOnUdp:
+                case ProtocolTypes.XCPonUDP:
                 {
                     newXcpProto = new ImportedProtocolXcpOnUdp((ImportedProtocolXcpOnUdp) xcpProto);
                     break;
@@ -102,7 +88,7 @@ namespace CALVETIX.Import.Dialog
                 var daqList = (IXcpDaqList) daqListProto;
 
                 // skip default event list
-                if (daqList.DaqType == DaqType.DefaultList)
+                if (daqList.DaqType == DaqType.NotAssigned)
                     continue;
 
                 // The dialog list object itself is added, cast to its protocol interface, so later
@@ -135,7 +121,7 @@ namespace CALVETIX.Import.Dialog
                 var daqList = (ICcpDaqList) daqListProto;
                 
                 // skip default event list
-                if (daqList.DaqType == DaqType.DefaultList)
+                if (daqList.DaqType == DaqType.NotAssigned)
                     continue;
 
                 newCcpProto.AddDaqList(daqList);
@@ -579,7 +565,7 @@ namespace CALVETIX.Import.Dialog
 
             if (signal is ICcpSignal ccpSignal)
             {
-                bitOperationMode = ccpSignal.BitOperationMode;
+                bitOperationMode = (BitOperationModeUi)ccpSignal.BitOperationMode;
                 shiftCount = ccpSignal.ShiftCount;
                 signExtend = ccpSignal.SignExtend;
 
@@ -592,7 +578,7 @@ namespace CALVETIX.Import.Dialog
             }
             else if (signal is IXcpSignal xcpSignal)
             {
-                bitOperationMode = xcpSignal.BitOperationMode;
+                bitOperationMode = (BitOperationModeUi)xcpSignal.BitOperationMode;
                 shiftCount = xcpSignal.ShiftCount;
                 signExtend = xcpSignal.SignExtend;
 
@@ -603,7 +589,7 @@ namespace CALVETIX.Import.Dialog
             }
             else if (signal is IKwpOnCanSignal kwpSignal)
             {
-                bitOperationMode = kwpSignal.BitOperationMode;
+                bitOperationMode = (BitOperationModeUi)kwpSignal.BitOperationMode;
                 shiftCount = kwpSignal.ShiftCount;
                 signExtend = kwpSignal.SignExtend;
 
@@ -688,29 +674,29 @@ namespace CALVETIX.Import.Dialog
                 double dInitialValue = 0;
                 switch (signal.DataType)
                 {
-                    case DataType.Char:
-                    case DataType.UChar:
+                    case DataType.INT8:
+                    case DataType.U_INT8:
                         // Signed types are read as unsigned, so an Int value of -1 is shown as
                         // 0xFFFF. InitialValue must hold at least as many bytes as the type needs,
                         // or BitConverter throws.
                         uInitialValue = signal.InitialValue[0];
                         break;
-                    case DataType.Int:
-                    case DataType.UInt:
+                    case DataType.INT16:
+                    case DataType.U_INT16:
                         uInitialValue = BitConverter.ToUInt16(signal.InitialValue, 0);
                         break;
-                    case DataType.Long:
-                    case DataType.ULong:
+                    case DataType.INT32:
+                    case DataType.U_INT32:
                         uInitialValue = BitConverter.ToUInt32(signal.InitialValue, 0);
                         break;
-                    case DataType.LongLong:
-                    case DataType.ULongLong:
+                    case DataType.INT64:
+                    case DataType.U_INT64:
                         uInitialValue = BitConverter.ToUInt64(signal.InitialValue, 0);
                         break;
-                    case DataType.Float:
+                    case DataType.FLOAT32:
                         dInitialValue = BitConverter.ToSingle(signal.InitialValue, 0);
                         break;
-                    case DataType.Double:
+                    case DataType.FLOAT64:
                         dInitialValue = BitConverter.ToDouble(signal.InitialValue, 0);
                         break;
                     // Any other data type leaves both values at 0, so its row shows 0.
@@ -727,7 +713,7 @@ namespace CALVETIX.Import.Dialog
                         ? SetupPropertyRow(IMPORT_PROPERTY_SIGNAL_INITIAL_VALUE,
                             Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_INITIAL_VALUE,
                             string.Empty)
-                        : signal.DataType == DataType.Float || signal.DataType == DataType.Double
+                        : signal.DataType == DataType.FLOAT32 || signal.DataType == DataType.FLOAT64
                         ? SetupPropertyRow(IMPORT_PROPERTY_SIGNAL_INITIAL_VALUE,
                             Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_INITIAL_VALUE,
                             dInitialValue)
@@ -763,7 +749,7 @@ namespace CALVETIX.Import.Dialog
                     Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_DATA_DIRECTION,
                     signal.DataDirectionMixed
                         ? (bool?) null
-                        : signal.DataDirection == DataDirection.StimulationOnly)
+                        : signal.DataDirection == DataDirection.OUTPUT)
             });
         }
     }

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Windows.Forms;
 using DevExpress.Utils;
-using DevExpress.XtraSplashScreen;
 using DevExpress.XtraVerticalGrid.Rows;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.AutosarImporter;
@@ -82,7 +81,7 @@ namespace CALVETIX.Import.Dialog
             {
                 return;
             }
-            else if (signal.DataDirectionMixed || signal.DataDirection == DataDirection.ReceiveAndRead)
+            else if (signal.DataDirectionMixed || signal.DataDirection == DataDirection.INPUT)
             {
                 // The read-only row appears only for receive-and-read signals, shown as true, or
                 // for mixed selections, shown as an indeterminate null. Other directions add no
@@ -171,7 +170,7 @@ namespace CALVETIX.Import.Dialog
             // those nulls are then handed to AddRange.
             switch (valTable.TransformationMode)
             {
-                case TransformationMode.NUMERIC_TO_TEXT:
+                case TransformationMode.VerbalTable:
                     for (int i = 0; i < entryCountToWrite; i++)
                     {
                         IVTabRangeEntry entry = valTable.GetEntry(i);
@@ -181,7 +180,7 @@ namespace CALVETIX.Import.Dialog
                         index++;
                     }
                     break;
-                case TransformationMode.TEXT_TO_NUMERIC:
+                case TransformationMode.VerbalTableRange:
                     for (int i = 0; i < entryCountToWrite; i++)
                     {
                         IVTabRangeEntry entry = valTable.GetEntry(i);

@@ -40,50 +40,42 @@ namespace CALVETIX.Import.Dialog
       ImportedSignalBase combinedSignal;
       switch ( protType )
       {
-        case ProtocolTypes.Ccp:
+        case ProtocolTypes.CCP:
           // The cast must match the protocol; a signal whose ProtocolType disagrees with its
           // runtime type throws InvalidCastException here.
           combinedSignal = new ImportedMergedCcpSignal( (ImportedCcpSignal)signalFirst );
           break;
-        case ProtocolTypes.KwpOnCan:
+        case ProtocolTypes.KWPonCAN:
           combinedSignal = new ImportedMergedKwpOnCanSignal( (ImportedKwpOnCanSignal)signalFirst );
           break;
         // All CANape variants share the merged XCP signal type.
-        case ProtocolTypes.CANape:
-        case ProtocolTypes.CANapeOnCcp:
-        case ProtocolTypes.CANapeOnKWP:
-        case ProtocolTypes.CANapeOnDAQParserSig:
-        case ProtocolTypes.CANapeOnDAQParserPhy:
-        case ProtocolTypes.CANapeOnCanOeSemphr:
+        case ProtocolTypes.XCPonCAN:
           combinedSignal = new ImportedMergedXcpSignal( (ImportedXcpSignal)signalFirst );
           break;
-        case ProtocolTypes.CanDb:
-        case ProtocolTypes.CanDbOnXcp:
+        case ProtocolTypes.FreeRunning:
           combinedSignal = new ImportedMergedCanDbSignal( (ImportedCanDbSignal)signalFirst );
           break;
         case ProtocolTypes.J1939:
-        case ProtocolTypes.J1939OnXcp:
           combinedSignal = new ImportedMergedJ1939Signal( (ImportedJ1939Signal)signalFirst );
           break;
         case ProtocolTypes.FlexRay:
           combinedSignal = new ImportedMergedFlexRaySignal( (ImportedFlexRaySignal)signalFirst );
           break;
-        case ProtocolTypes.GmLan:
+        case ProtocolTypes.GMLan:
           combinedSignal = new ImportedMergedGmLanSignal( (ImportedGmLanSignal)signalFirst );
           break;
-        case ProtocolTypes.SomeIP:
+        case ProtocolTypes.SomeIp:
           combinedSignal = new ImportedMergedSomeIpSignal( (ImportedSomeIpSignal)signalFirst );
           break;
         case ProtocolTypes.Pdu:
           combinedSignal = new ImportedMergedPduSignal( (ImportedPduSignal)signalFirst );
           break;
-        case ProtocolTypes.Uds:
-        case ProtocolTypes.UdsOnCan:
-        case ProtocolTypes.UdsOnFibex:
+        case ProtocolTypes.UDS:
+        case ProtocolTypes.UDSonEthernet:
           combinedSignal = new ImportedMergedUdsSignal( (ImportedUdsSignal)signalFirst );
           break;
-        case ProtocolTypes.DltTraceOnFlexRay:
-        case ProtocolTypes.DltTraceOnSomeIp:
+        case ProtocolTypes.DltTcp:
+        case ProtocolTypes.DltUdp:
           combinedSignal = new ImportedMergedDltSignal( (ImportedDltSignal)signalFirst );
           break;
         default:
@@ -128,7 +120,7 @@ namespace CALVETIX.Import.Dialog
           ProtocolTypes protType = importDialogSignal.ProtocolType;
           // SomeIP and PDU signals are wrapped even when only one is selected, so the grid gets
           // the merged type for these two protocols.
-          if ( protType == ProtocolTypes.SomeIP )
+          if ( protType == ProtocolTypes.SomeIp )
           {
             importDialogSignal = new ImportedMergedSomeIpSignal( (ImportedSomeIpSignal)importDialogSignal );
           }

@@ -9,7 +9,6 @@ using DevExpress.Skins;
 using DevExpress.Utils;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
-using DevExpress.XtraGrid.Locations;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.Interfaces;
 using CALVETIX.Import.Handler;
@@ -56,7 +55,7 @@ namespace CALVETIX.Import.Dialog
                     // signal; an empty list throws here.
                     switch (Project.SignalList[0].ProtocolType)
                     {
-                        case ProtocolTypes.Can:
+                        case ProtocolTypes.FreeRunning:
                             // A CAN XML file read by the Fibex importer gets the Fibex caption;
                             // any other CAN XML importer gets the DBC caption.
                             if(handler.Importer is FibexImporter.FibexImporter)
@@ -68,25 +67,23 @@ namespace CALVETIX.Import.Dialog
                                 Text = Resources.DIALOG_CAPTION_IMPORT_DBC;
                             }
                             break;
-                        case ProtocolTypes.GmLan:
-                        case ProtocolTypes.DiagnosticLin:
-                        case ProtocolTypes.DiagnosticEthernet:
+                        case ProtocolTypes.GMLan:
+                        case ProtocolTypes.UDSonEthernet:
                             Text = Resources.DIALOG_CAPTION_IMPORT_DBC;
                             break;
-                        case ProtocolTypes.Lin:
+                        case ProtocolTypes.LIN:
                             Text = Resources.DIALOG_CAPTION_IMPORT_LDF;
                             break;
                         case ProtocolTypes.FlexRay:
                             Text = Resources.DIALOG_CAPTION_IMPORT_FIBEX;
                             break;
-                        case ProtocolTypes.E2ESM:
+                        case ProtocolTypes.UDS:
                             Text = Resources.DIALOG_CAPTION_IMPORT_UDS_XML;
                             break;
-                        case ProtocolTypes.Ethernet:
+                        case ProtocolTypes.SomeIp:
                             Text = Resources.DIALOG_CAPTION_IMPORT_FIBEX;
                             break;
-                        case ProtocolTypes.Raw:
-                        case ProtocolTypes.RawIP:
+                        case ProtocolTypes.Pdu:
                             Text = Resources.DIALOG_CAPTION_IMPORT_FIBEX;
                             break;
                         default:
@@ -130,7 +127,7 @@ namespace CALVETIX.Import.Dialog
 
             switch (ptype)
             {
-                case ProtocolTypes.Ccp3:
+                case ProtocolTypes.CCP:
                     // For CCP the signal's grandparent is taken to be the CCP protocol; any other
                     // object makes the cast throw.
                     ICcpProtocol tmpCcp = (ICcpProtocol)Project.SignalList[0].Parent.Parent;
@@ -198,12 +195,11 @@ namespace CALVETIX.Import.Dialog
                     dummyProto = CreateDummyCcpProtocol((ImportedProtocolCcp)tmpCcp);
                     break;
 
-                case ProtocolTypes.Xcp:
-                case ProtocolTypes.XcpRaw:
-                case ProtocolTypes.XcpEthUdp:
-                case ProtocolTypes.XcpEthUdpRaw:
-                case ProtocolTypes.XcpEthTcp:
-                case ProtocolTypes.XcpEthTcpRaw:
+                case ProtocolTypes.XCPonCAN:
+                case ProtocolTypes.XCPonCANFD:
+                case ProtocolTypes.XCPonUDP:
+                case ProtocolTypes.XCPonTCP:
+                case ProtocolTypes.XCPonTCPfx:
                     IXcpProtocol tmpXcp = (IXcpProtocol)Project.SignalList[0].Parent.Parent;
 
                     // Determine the maximum number of xcp polling channels
@@ -226,7 +222,7 @@ namespace CALVETIX.Import.Dialog
                     }
 
                     // XcpPredefinedDaqListI generation
-                    if (ptype == ProtocolTypes.Xcp || ptype == ProtocolTypes.XcpEthTcpRaw)
+                    if (ptype == ProtocolTypes.XCPonCAN || ptype == ProtocolTypes.XCPonTCPfx)
                     {
                         foreach (IXcpDaqList dlist in tmpXcp.DaqListList)
                         {
@@ -354,7 +350,7 @@ namespace CALVETIX.Import.Dialog
                     dummyProto = CreateDummyXcpProtocol((ImportedProtocolXcp)tmpXcp);
                     break;
 
-                case ProtocolTypes.GmLan:
+                case ProtocolTypes.GMLan:
                     IGmLanProtocol tmpGmLan = (IGmLanProtocol)Project.SignalList[0].Parent.Parent;
 
                     // GmLan request rate
@@ -438,7 +434,7 @@ namespace CALVETIX.Import.Dialog
 
             // J1939 handling only applies to CAN. Every signal in the list must be an
             // ImportedCanDbSignal whose parent is an ImportedCanMessage, or the casts throw.
-            if (ptype == ProtocolTypes.Can && ((IFreeRunningProtocol)Project.SignalList[0].Protocol).IsJ1939 == true)
+            if (ptype == ProtocolTypes.FreeRunning && ((IFreeRunningProtocol)Project.SignalList[0].Protocol).IsJ1939 == true)
             {
                 // The CAN ID has to be set in the signal is will also be 
                 // set in the message

@@ -23,7 +23,7 @@ namespace CALVETIX.Import.Dialog
     private void ImportDialog_Shown(object sender, EventArgs e)
     {
       List<ProtocolTypes> protocols = new List<ProtocolTypes>();
-      if (handler.SelectedProtocol != ProtocolTypes.UnknownProtocol)
+      if (handler.SelectedProtocol != ProtocolTypes.None)
       {
         protocols.Add(handler.SelectedProtocol);
         protocolsUsedByImportedSignals = handler.SelectedProtocol;
@@ -58,7 +58,7 @@ namespace CALVETIX.Import.Dialog
         // The J1939 On Request column is skipped only when J1939 is the single protocol and the
         // connector cannot send for it.
         if (protocols.Count == 1
-          && (protocols[0] == ProtocolTypes.J193980 || protocols[0] == ProtocolTypes.J1939FourByteIdentifer)
+          && (protocols[0] == ProtocolTypes.J1939 || protocols[0] == ProtocolTypes.J1939)
           && column.PropertyName.Equals(PROTOCOL_SPECIFIC_COLUMN_FIELD_NAME_J1939_ON_REQUEST)
           && !handler.BusConnector.SupportsSendingMessages(protocols[0]))
         {
@@ -158,12 +158,12 @@ namespace CALVETIX.Import.Dialog
         switch (p)
         {
           // these protocols may use the daq list name for transmissions in Project.SignalList[0].DaqListMode == DaqListModes.MixedMeasuringModes
-          case ProtocolTypes.XcpOnCan:
-          case ProtocolTypes.XcpOnCanFd:
-          case ProtocolTypes.XcpOnFDX:
-          case ProtocolTypes.XcpOnTcpIp:
-          case ProtocolTypes.IxxatFlexRay:
-          case ProtocolTypes.XcpOnUdp:
+          case ProtocolTypes.XCPonCAN:
+          case ProtocolTypes.XCPonCANFD:
+          case ProtocolTypes.XCPonTCPfx:
+          case ProtocolTypes.XCPonTCP:
+          case ProtocolTypes.XCPonFlexRay:
+          case ProtocolTypes.XCPonUDP:
           case ProtocolTypes.CCP:
 
             daqProtocolImported = true;
@@ -171,7 +171,7 @@ namespace CALVETIX.Import.Dialog
             ipeGridColumnDaqListName.Caption = Resources.PROPERTY_GRID_CAPTION_DAQ_LIST;
             break;
           // these protocols use the daq list name for transmission classes
-          case ProtocolTypes.GmLan:
+          case ProtocolTypes.GMLan:
 
             daqProtocolImported = true;
 
@@ -229,10 +229,10 @@ namespace CALVETIX.Import.Dialog
             switch (daqList.DaqType)
             {
               // daqlist / tx class with direction send (0x00) or receive (0x01) is selectable for fill level calculation
-              case DaqType.Send:
-              case DaqType.Receive:
+              case DaqType.TimeSync:
+              case DaqType.AngularSync:
               // also with direction "send *and* receive" (0xFE) the upload shows a fill level
-              case DaqType.SendAndReceive:
+              case DaqType.STIM:
                 daqListFillLevelAvailable = true;
                 break;
               default:
@@ -367,19 +367,19 @@ namespace CALVETIX.Import.Dialog
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if (protocol is IFreeRunningProtocol && (!protocols.Contains(ProtocolTypes.CAN)))
+            else if (protocol is IFreeRunningProtocol && (!protocols.Contains(ProtocolTypes.FreeRunning)))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if (protocol is IGmLanProtocol && (!protocols.Contains(ProtocolTypes.GmLan)))
+            else if (protocol is IGmLanProtocol && (!protocols.Contains(ProtocolTypes.GMLan)))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if (protocol is IKwpOnCanProtocol && (!protocols.Contains(ProtocolTypes.KWP_on_CAN)))
+            else if (protocol is IKwpOnCanProtocol && (!protocols.Contains(ProtocolTypes.KWPonCAN)))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if (protocol is ILinProtocol && (!protocols.Contains(ProtocolTypes.Lin)))
+            else if (protocol is ILinProtocol && (!protocols.Contains(ProtocolTypes.LIN)))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
@@ -387,44 +387,44 @@ namespace CALVETIX.Import.Dialog
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if (protocol is IUdsProtocolCanFd && (!protocols.Contains(ProtocolTypes.UdsOverCanFd)))
+            else if (protocol is IUdsProtocolCanFd && (!protocols.Contains(ProtocolTypes.UDSonCANFD)))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
             else
-            if (protocol is IUdsProtocolEth && (!protocols.Contains(ProtocolTypes.UdsOverEth)))
+            if (protocol is IUdsProtocolEth && (!protocols.Contains(ProtocolTypes.UDSonEthernet)))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if (protocol is IXcpProtocolCan && (!protocols.Contains(ProtocolTypes.XcpOnCan)))
+            else if (protocol is IXcpProtocolCan && (!protocols.Contains(ProtocolTypes.XCPonCAN)))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if (protocol is IXcpProtocolCanFd && (!protocols.Contains(ProtocolTypes.XcpOnCanFd)))
+            else if (protocol is IXcpProtocolCanFd && (!protocols.Contains(ProtocolTypes.XCPonCANFD)))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if (protocol is IXcpProtocolIxxatFlexRay && (!protocols.Contains(ProtocolTypes.IxxatFlexRay)))
+            else if (protocol is IXcpProtocolIxxatFlexRay && (!protocols.Contains(ProtocolTypes.XCPonTCPfx)))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if (protocol is IXcpProtocolUdp && (!protocols.Contains(ProtocolTypes.XcpOnUdp)))
+            else if (protocol is IXcpProtocolUdp && (!protocols.Contains(ProtocolTypes.XCPonUDP)))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if (protocol is IXcpProtocolTcp && !(protocol is IXcpProtocolIxxatFlexRay) && (!protocols.Contains(ProtocolTypes.XcpOnTcpIp)))
+            else if (protocol is IXcpProtocolTcp && !(protocol is IXcpProtocolIxxatFlexRay) && (!protocols.Contains(ProtocolTypes.XCPonTCP)))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if (protocol is IXcpProtocolFlexRay && (!protocols.Contains(ProtocolTypes.XcpOnFDX)))
+            else if (protocol is IXcpProtocolFlexRay && (!protocols.Contains(ProtocolTypes.XCPonTCPfx)))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if (protocol is IJ1939Protocol && (!protocols.Contains(ProtocolTypes.J193980) && !protocols.Contains(ProtocolTypes.J1939FourByteIdentifer)))
+            else if (protocol is IJ1939Protocol && (!protocols.Contains(ProtocolTypes.J1939) && !protocols.Contains(ProtocolTypes.J1939)))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if ((protocol is ISomeIpProtocol) && (!protocols.Contains(ProtocolTypes.SOME_IP) && !protocols.Contains(ProtocolTypes.SOME_IP)))
+            else if ((protocol is ISomeIpProtocol) && (!protocols.Contains(ProtocolTypes.SomeIp) && !protocols.Contains(ProtocolTypes.SomeIp)))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }

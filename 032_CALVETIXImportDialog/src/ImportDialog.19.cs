@@ -61,18 +61,16 @@ namespace CALVETIX.Import.Dialog
 				// the same base.
 				switch (signal.ProtocolType)
 				{
-					case ProtocolTypes.CanDB:
-					case ProtocolTypes.KwpOnCan:
+					case ProtocolTypes.FreeRunning:
+					case ProtocolTypes.KWPonCAN:
 					case ProtocolTypes.J1939:
-					case ProtocolTypes.GmLanEx:
-					case ProtocolTypes.Ccp:
-					case ProtocolTypes.UdsOnCan:
-					case ProtocolTypes.Xcp:
-					case ProtocolTypes.Xcp_Fr:
-					case ProtocolTypes.Obd2:
-					case ProtocolTypes.WwhObd:
+					case ProtocolTypes.GMLan:
+					case ProtocolTypes.CCP:
+					case ProtocolTypes.UDS:
+					case ProtocolTypes.XCPonCAN:
+					case ProtocolTypes.XCPonFlexRay:
 						{
-							var canIdEdit = new IPERepositoryItemCanIdEdit()
+							var canIdEdit = new RALVAZARepositoryItemCanIdEdit()
 							{
 								NumericBase = canIdDisplayBase,
 								SupportsBinary = false,
@@ -127,10 +125,9 @@ namespace CALVETIX.Import.Dialog
 				switch (signalAsHex.ProtocolType)
 				{
 					case ProtocolTypes.J1939:
-					case ProtocolTypes.GmLan:
-					case ProtocolTypes.IsoTp:
-					case ProtocolTypes.GmLanEx:
-					case ProtocolTypes.Lin:
+					case ProtocolTypes.GMLan:
+					case ProtocolTypes.UDS:
+					case ProtocolTypes.LIN:
 					case ProtocolTypes.FlexRay:
 						var messageIdEdit = new IPERepositoryItemBinDecHexOctEdit()
 						{
@@ -184,7 +181,7 @@ namespace CALVETIX.Import.Dialog
 						{
 							// Basic sampling DAQ lists give no rate. Duplicate rates are added
 							// only once.
-							if (daqList.DaqType != DAQ_LIST_TYPE.XCP_BASIC_SAMPLING_DAQ)  // some ECUs may have defined simple DAQ in SLP although simple DAQ is not supported
+							if (daqList.DaqType != DaqType.Polling)  // some ECUs may have defined simple DAQ in SLP although simple DAQ is not supported
 							{
 								double signalSampleRate = 1000.0 / daqList.SampleInterval;
 								if (!sampleRates.Contains(signalSampleRate))
@@ -198,14 +195,14 @@ namespace CALVETIX.Import.Dialog
 					{
 						foreach (IXcpDaqList daqList in ((IXcpProtocol)((IParamObject)xcpSignal).Parent.Parent).DaqListList)
 						{
-							if (daqList.DaqType != DAQ_LIST_TYPE.XCP_BASIC_SAMPLING_DAQ)  // up to now (03/18) no ECU supports basic DAQ for XCP
+							if (daqList.DaqType != DaqType.Polling)  // up to now (03/18) no ECU supports basic DAQ for XCP
 							{
 								// An XCP DAQ list counts when the signal has no event restriction,
 								// when the list is a stimulation list, or when the list's event
 								// number is one the signal may use.
 								if (xcpSignal.AssignableEventNumbers == null
 								 || xcpSignal.AssignableEventNumbers.Count <= 0
-								 || daqList.DaqType == DAQ_LIST_TYPE.XCP_STIMULATION_DAQ
+								 || daqList.DaqType == DaqType.STIM
 								 || xcpSignal.AssignableEventNumbers.Contains((uint)daqList.EventNo)
 								 )
 								{
@@ -311,12 +308,12 @@ namespace CALVETIX.Import.Dialog
 							if (xcpDaqList != null && xcpDaqList.IsPredefined)
 								continue;
 
-							bool isStimulationOrBasicDaq = daqList.DaqType == DAQ_LIST_TYPE.XCP_STIMULATION_DAQ
-														|| daqList.DaqType == DAQ_LIST_TYPE.XCP_BASIC_SAMPLING_DAQ;
+							bool isStimulationOrBasicDaq = daqList.DaqType == DaqType.STIM
+														|| daqList.DaqType == DaqType.Polling;
 
 							// Eight-bit signals are only offered stimulation or basic sampling
 							// lists.
-							if (signalDataType == DataType.Eight_bit && !isStimulationOrBasicDaq)
+							if (signalDataType == DataType.U_INT8 && !isStimulationOrBasicDaq)
 								continue;
 
 							bool addToCombo = xcpSignal == null
@@ -347,7 +344,7 @@ namespace CALVETIX.Import.Dialog
 		{
 			canIdDisplayBase = e.NewBase;
 
-			var repositoryItemCanIdEditAsProtocolSpecific = source as IPERepositoryItemCanIdEdit;
+			var repositoryItemCanIdEditAsProtocolSpecific = source as RALVAZARepositoryItemCanIdEdit;
 			var repositoryItemBinDecHexOctEdit = source as IPERepositoryItemBinDecHexOctEdit;
 			if (repositoryItemCanIdEditAsProtocolSpecific != null || repositoryItemBinDecHexOctEdit != null)
 			{
@@ -406,18 +403,14 @@ namespace CALVETIX.Import.Dialog
 			IImportDialogSignal signal = (IImportDialogSignal)((IList)ipeGridSignals.DataSource)[dataSourceRowIndex];
 			switch (signal.ProtocolType)
 			{
-				case ProtocolTypes.CanDB:
-				case ProtocolTypes.KwpOnCan:
+				case ProtocolTypes.FreeRunning:
+				case ProtocolTypes.KWPonCAN:
 				case ProtocolTypes.J1939:
-				case ProtocolTypes.GmLanEx:
-				case ProtocolTypes.Ccp:
-				case ProtocolTypes.UdsOnCan:
-				case ProtocolTypes.Xcp:
-				case ProtocolTypes.Xcp_Fr:
-				case ProtocolTypes.Obd2:
-				case ProtocolTypes.WwhObd:
-				case ProtocolTypes.GmLan:
-				case ProtocolTypes.IsoTp:
+				case ProtocolTypes.GMLan:
+				case ProtocolTypes.CCP:
+				case ProtocolTypes.UDS:
+				case ProtocolTypes.XCPonCAN:
+				case ProtocolTypes.XCPonFlexRay:
 					{
 						// Only UInt32 values are formatted here. Any other type keeps the grid's
 						// default text.
@@ -505,11 +498,11 @@ namespace CALVETIX.Import.Dialog
 				{
 					switch (rejectReason)
 					{
-						case ImportHandlerNoUi.SignalRejectReason.SizeNotSupportedByPlugin:
+						case ImportHandlerNoUi.SignalRejectReason.BitCountExceedsPlugInLimit:
 							edit.ErrorText = (selectedRows.Length > 1) ? String.Format(Resources.ERROR_SIGNAL_IN_SELECTION_WITH_UNSUPPORTED_DATA_TYPE, maxSizeSupportedByPlugin) : String.Format(Resources.ERROR_SIGNAL_DATA_TYPE_UNSUPPORTED, maxSizeSupportedByPlugin);
 							break;
 
-						case ImportHandlerNoUi.SignalRejectReason.DataTypeNotSupportedByPlugin:
+						case ImportHandlerNoUi.SignalRejectReason.DataTypeNotSupportedByPlugIn:
 							edit.ErrorText = (selectedRows.Length > 1) ? String.Format(Resources.ERROR_SIGNAL_IN_SELECTION_WITH_UNSUPPORTED_SPECIFIC_DATA_TYPE, signal.DataTypeName) : String.Format(Resources.ERROR_SIGNAL_SPECIFIC_DATA_TYPE_UNSUPPORTED, signal.DataTypeName);
 							break;
 					}

@@ -216,7 +216,7 @@ namespace CALVETIX.Import.Dialog
         {
             CategoryRow signalCategory =
                 (CategoryRow)ipeVGridSignalProps.Rows[INDEX_CATEGORY_SIGNAL];
-            if (ccpSignal.SignalType == Shared.Types.ImportedSignalType.SIGNAL)
+            if (ccpSignal.SignalType == Shared.Types.ImportedSignalType.Measurement)
             {
                 signalCategory.Properties.Caption =
                     Properties.Resources.PROPERTY_GRID_CAPTION_SIGNAL;
@@ -490,7 +490,7 @@ namespace CALVETIX.Import.Dialog
             pduCategory.Visible = true;
 
             // multiplexer
-            if (dltSignal.MultiplexerType != MultiplexerType.NONE)
+            if (dltSignal.MultiplexerType != MultiplexerType.NormalSignal)
             {
                 AddMultiplexerProperties(dltSignal, signalCategory);
             }
@@ -510,7 +510,7 @@ namespace CALVETIX.Import.Dialog
 
             // The text string rows are only added for variable-length strings; all other data
             // types end here.
-            if (dltSignal.DataType != Shared.Types.ImportedDataType.CUString_Variable_Length)
+            if (dltSignal.DataType != Shared.Types.DataType.TEXT)
             {
                 return;
             }

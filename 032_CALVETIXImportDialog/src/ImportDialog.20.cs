@@ -56,11 +56,10 @@ namespace CALVETIX.Import.Dialog
                 var protocolType = Project.SignalList[0].ProtocolType;
                 switch (protocolType)
                 {
-                    case ProtocolTypes.Ccp:
-                    case ProtocolTypes.Xcp:
-                    case ProtocolTypes.XcpOnSerial:
-                    case ProtocolTypes.XcpOnUdp:
-                    case ProtocolTypes.XcpOnTcp:
+                    case ProtocolTypes.CCP:
+                    case ProtocolTypes.XCPonCAN:
+                    case ProtocolTypes.XCPonUDP:
+                    case ProtocolTypes.XCPonTCP:
                         // An empty Begin/End pair makes the grid reload and redraw the cells, so
                         // the acquisition list colours follow the new rate or cyclic setting.
                         ipeGridViewSignals.BeginDataUpdate();
@@ -85,7 +84,7 @@ namespace CALVETIX.Import.Dialog
                     if ((IImportDialogSignal) ((IList) ipeGridSignals.DataSource)[row] is IXcpSignal sig)
                         switch (sig.DataType)
                         {
-                            case DataType.VAL_BLK:
+                            case DataType.BLOCK:
                                 if (sig.CharacteristicDescription?.AxisDescriptionX?.InputQuantity == null)
                                     continue;
                                 sig.CharacteristicDescription.AxisDescriptionX.InputQuantity.Active = true;
@@ -132,8 +131,8 @@ namespace CALVETIX.Import.Dialog
                 {
                     var resolutionStrategies = new List<DuplicateSignalNamesDialog.ResolutionStrategy>
                     {
-                        DuplicateSignalNamesDialog.ResolutionStrategy.OverrideWhenGoodData,
-                        DuplicateSignalNamesDialog.ResolutionStrategy.OverrideWhenGoodDataOrEmpty
+                        DuplicateSignalNamesDialog.ResolutionStrategy.NoSignalNameChange,
+                        DuplicateSignalNamesDialog.ResolutionStrategy.ManuallyRenameSignals
                     };
                     using (var dlg = new DuplicateSignalNamesDialog(Project.Connector, duplicateSignals,
                         nonDuplicateSignals, resolutionStrategies))
@@ -150,7 +149,7 @@ namespace CALVETIX.Import.Dialog
             }
 
             // DaqList assigned to invalid and check, that DaqLists not assigned
-            if (ipeGridColumnDaqListName.Visible && handler.SelectedProtocol != ProtocolTypes.Ethernet &&
+            if (ipeGridColumnDaqListName.Visible && handler.SelectedProtocol != ProtocolTypes.SomeIp &&
                 !CheckDaqListAssignmentValid())
             {
                 DialogResult = DialogResult.None;
@@ -382,14 +381,14 @@ namespace CALVETIX.Import.Dialog
                 var daqList = signal.DaqList;
                 if (signal.Active)
                 {
-                    if (daqList.DaqType == ScopeEnum.SCOPE_DIRECT)
+                    if (daqList.DaqType == DaqType.Polling)
                     {
                         IPEMessageBox.Show(Resources.MESSAGE_NOT_ASSIGNED_DAQ_LIST_IN_USE);
                         return false;
                     }
                     continue;
                 }
-                if (daqList.DaqType != ScopeEnum.SCOPE_DIRECT)
+                if (daqList.DaqType != DaqType.Polling)
                 {
                     IPEMessageBox.Show(Resources.MESSAGE_UNSELECTED_SIGNAL_ASSIGNED_TO_DAQ_LIST);
                     return false;
@@ -430,7 +429,7 @@ namespace CALVETIX.Import.Dialog
                 // Only active signals read by ReadDataByLocalIdentifier use dynamic local
                 // identifiers; other read services do not count toward these limits.
                 if (signal is ImportedUdsSignal udsSignal
-                    && udsSignal.ReadService == ServiceJobType.ReadDataByLocalIdentifier
+                    && udsSignal.ReadService == ServiceJobType.ReadDataByPredefinedLocalIdentifier
                     && signal.Active)
                 {
                     if (!sampleRatesToCount.ContainsKey(signal.SamplingRate))
@@ -635,7 +634,7 @@ namespace CALVETIX.Import.Dialog
                                 // A signal's list is matched by type, event and name. Direct scope
                                 // is never marked, because it stands for no list.
                                 if (d.DaqType == signal.DaqList.DaqType && d.EventNumber == signal.DaqList.EventNumber && d.Name == signal.DaqList.Name
-                                    && d.DaqType != ScopeEnum.SCOPE_DIRECT)
+                                    && d.DaqType != DaqType.Polling)
                                 {
                                     assignedDList = d.IsValid;
                                     break;
@@ -651,7 +650,7 @@ namespace CALVETIX.Import.Dialog
                             foreach (ImportedXcpDaqList d in daqLists)
                             {
                                 if (d.DaqType == signal.DaqList.DaqType && d.EventNo == signal.DaqList.EventNumber
-                                    && d.Name == signal.DaqList.Name && d.DaqType != ScopeEnum.SCOPE_DIRECT)
+                                    && d.Name == signal.DaqList.Name && d.DaqType != DaqType.Polling)
                                 {
                                     assignedDList = d.IsValid;
                                     break;

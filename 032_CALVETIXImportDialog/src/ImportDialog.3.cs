@@ -54,7 +54,7 @@ namespace CALVETIX.Import.Dialog
             // used for macrotickDuration.
             protoRow.ChildRows.AddRange(new BaseRow[] {
                 SetupPropertyRow(IMPORT_PROPERTY_FLEXRAY_BAUDRATE, 
-                    Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_BAUDRATE, new ValueWithUnit(proto.Baudrate, PhysicalDimensionTypes.BaudRate)),
+                    Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_BAUDRATE, new ValueWithUnit(proto.Baudrate, PhysicalDimensionTypes.BaudeRate)),
                 SetupPropertyRow(IMPORT_PROPERTY_FLEXRAY_CHANNEL_REF,
                     Resources.PROPERTY_GRID_PROTO_PROP_CHANNEL_REF, proto.ChannelRef),
                 SetupPropertyRow(IMPORT_PROPERTY_FLEXRAY_COLD_START_ATTEMPTS,
@@ -327,7 +327,7 @@ namespace CALVETIX.Import.Dialog
 
             // Multiplexer rows are added to the signal category only for multiplexed signals,
             // after any update-bit row.
-            if (flexRaySignal.MultiplexerType != MultiplexerType.NoMultiplexer)
+            if (flexRaySignal.MultiplexerType != MultiplexerType.NormalSignal)
             {
                 AddMultiplexerProperties(flexRaySignal, signalPropParentRows);
             }

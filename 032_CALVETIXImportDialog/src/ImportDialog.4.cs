@@ -9,7 +9,6 @@ using CALVETIX.Import.Handler;
 using CALVETIX.Import.FibexImporter;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Base.ErrorHandling;
-using CALVETIX.Shared.DataComparison;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 using CALVETIX.Visual.Controls;
@@ -94,7 +93,7 @@ namespace CALVETIX.Import.Dialog
 				GridRows = new BaseRow[5]
 				{
 					SetupPropertyRow("IMPORT_PROPERTY_CAN_FD_USEFD", Resources.PROPERTY_GRID_PROTO_TRANSMIT_REQUEST_AS_CAN_FD, proto.UseFd),
-					SetupPropertyRow("IMPORT_PROPERTY_CAN_FD_DATARATE", Resources.PROPERTY_GRID_PROTO_PROP_CAN_FD_DATARATE, new ValueWithUnit(proto.Datarate, PhysicalDimensionTypes.DataRate)),
+					SetupPropertyRow("IMPORT_PROPERTY_CAN_FD_DATARATE", Resources.PROPERTY_GRID_PROTO_PROP_CAN_FD_DATARATE, new ValueWithUnit(proto.Datarate, PhysicalDimensionTypes.TransferRate)),
 					null,
 					null,
 					null
@@ -113,7 +112,7 @@ namespace CALVETIX.Import.Dialog
 			}
 			if (proto.SamplePointFast > 0.0)
 			{
-				GridRows[2] = SetupPropertyRow("IMPORT_PROPERTY_BIT_SAMPLE_POINT_FAST", Resources.PROPERTY_GRID_PROTO_PROP_BIT_SAMPLE_POINT_FAST, new ValueWithUnit(proto.SamplePointFast, PhysicalDimensionTypes.SamplePointFd));
+				GridRows[2] = SetupPropertyRow("IMPORT_PROPERTY_BIT_SAMPLE_POINT_FAST", Resources.PROPERTY_GRID_PROTO_PROP_BIT_SAMPLE_POINT_FAST, new ValueWithUnit(proto.SamplePointFast, PhysicalDimensionTypes.Percent));
 			}
 			else
 			{
@@ -286,7 +285,7 @@ namespace CALVETIX.Import.Dialog
 				};
 				categoryRow.ChildRows.AddRange(gridRows);
 			}
-			if (freeRunningSignal.MultiplexerType != MultiplexerType.None)
+			if (freeRunningSignal.MultiplexerType != MultiplexerType.NormalSignal)
 			{
 				AddMultiplexerProperties(freeRunningSignal, categoryRow);
 			}
@@ -309,12 +308,12 @@ namespace CALVETIX.Import.Dialog
 			// as the multiplexer and anything else as a multiplexed signal.
 			BaseRow[] gridRows = new BaseRow[1]
 			{
-				SetupPropertyRow("IMPORT_PROPERTY_SIGNAL_MULTIPLEXER_TYPE", Resources.PROPERTY_GRID_SIGNAL_PROP_MULTIPLEXER_TYPE, signal.MultiplexerTypeMixed ? string.Empty : ((signal.MultiplexerType != MultiplexerType.Selector) ? Resources.PROPERTY_GRID_SIGNAL_TYPE_MULTIPLEXED_SIGNAL : Resources.PROPERTY_GRID_SIGNAL_TYPE_MULTIPLEXER))
+				SetupPropertyRow("IMPORT_PROPERTY_SIGNAL_MULTIPLEXER_TYPE", Resources.PROPERTY_GRID_SIGNAL_PROP_MULTIPLEXER_TYPE, signal.MultiplexerTypeMixed ? string.Empty : ((signal.MultiplexerType != MultiplexerType.Multiplexer) ? Resources.PROPERTY_GRID_SIGNAL_TYPE_MULTIPLEXED_SIGNAL : Resources.PROPERTY_GRID_SIGNAL_TYPE_MULTIPLEXER))
 			};
 			signalRow.ChildRows.AddRange(gridRows);
 			// The details of the controlling multiplexer apply only to multiplexed signals, so
 			// selectors and mixed selections stop after the type row.
-			if (signal.MultiplexerTypeMixed || signal.MultiplexerType != MultiplexerType.Multiplexed)
+			if (signal.MultiplexerTypeMixed || signal.MultiplexerType != MultiplexerType.MultiplexedSignal)
 			{
 				return;
 			}

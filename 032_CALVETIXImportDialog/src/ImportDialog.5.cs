@@ -11,7 +11,6 @@ using DevExpress.XtraVerticalGrid;
 using DevExpress.XtraVerticalGrid.Rows;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Acquisition.Model.Properties;
-using CALVETIX.Global.Properties;
 using CALVETIX.Import.CanDbImporter;
 using CALVETIX.Import.DiagnosticImporter;
 using CALVETIX.Import.FibexImporter;
@@ -27,17 +26,15 @@ using CALVETIX.Visual.Controls;
 using CALVETIX.Visual.Dialogs;
 using CALVETIX.Import.Dialog.Properties;
 using CALVETIX.Shared.Base.ErrorHandling;
-using CALVETIX.Shared.Diagnostics;
-using CALVETIX.Visual.Controls.DragDrop;
 using CALVETIX.Import.ASAP2Importer;
 using CALVETIX.Import.AutosarImporter;
 
 namespace CALVETIX.Import.Dialog
 {
     /// <summary>
-    /// Import dialog based on <see cref="Visual.Controls.RALVAZAForm"/>
+    /// Import dialog based on <see cref="Visual.Controls.IPEForm"/>
     /// </summary>
-    public partial class ImportDialog : RALVAZAForm
+    public partial class ImportDialog : IPEForm
     {
         private void SetupGmLanProtocolProperties( ImportedProtocolGmLan gmLanProto )
         {
@@ -45,7 +42,7 @@ namespace CALVETIX.Import.Dialog
             SetupEcuProperties( true );
 
             // afterwards fill the gmlan stuff with the content of the selected gmlan-protocol object
-            var selectedNodeRow = (CategoryRow)ralvazaVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS ];
+            var selectedNodeRow = (CategoryRow)ipeVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS ];
             // The protocol row is always Rows[PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS], and the cast
             // assumes that row is a CategoryRow. If the grid's row layout changes, this cast
             // throws.
@@ -88,20 +85,20 @@ namespace CALVETIX.Import.Dialog
         {
             // Index +2 is the category shared with the J1939 message view. For GM LAN it holds the
             // transmission classes instead.
-            CategoryRow categoryRow = (CategoryRow)ralvazaVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 2 ];
+            CategoryRow categoryRow = (CategoryRow)ipeVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 2 ];
             categoryRow.Properties.Caption = Resources.PROPERTY_GRID_CAPTION_TRANSMISSION_CLASSES;
             categoryRow.ChildRows.Clear();
 
             // The grid update is batched, and EndDataUpdate sits in finally so the grid is
             // released even if building a row throws.
-            ralvazaVGridSignalProps.BeginDataUpdate();
+            ipeVGridSignalProps.BeginDataUpdate();
             try
             {
                 foreach (ITransmissionClass transmissionClass in gmLanProto.TransmissionClassList )
                 {
                     // Classes of category TransmissionRequest get no rows. Every other class gets
                     // its own sub-category.
-                    if (transmissionClass.TransmissionCategory != TransmissionCategory.TransmissionRequest)
+                    if (transmissionClass.TransmissionCategory != TransmissionCategory.Polling)
                     {
                         BaseRow[] rows = new BaseRow[2];
                         rows[0] = SetupPropertyRow( IMPORT_PROPERTY_TRANSMISSION_CLASS_CATEGORY, Resources.PROPERTY_GRID_DAQ_LIST_PROP_TRANSMISSION_CLASS_CATEGORY, transmissionClass.TransmissionCategory );
@@ -120,14 +117,14 @@ namespace CALVETIX.Import.Dialog
             }
             finally
             {
-                ralvazaVGridSignalProps.EndDataUpdate();
+                ipeVGridSignalProps.EndDataUpdate();
             }
         }
 
         void SetupSignalGmLanProperties( ImportedGmLanSignal gmLanSignal )
         {
             // Index +4 is the signal category, the same row the J1939 signal view uses.
-            CategoryRow selectedNodeRow = (CategoryRow)ralvazaVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 4 ];
+            CategoryRow selectedNodeRow = (CategoryRow)ipeVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 4 ];
             selectedNodeRow.ChildRows.Clear();
             AddImportedSignalProperties( selectedNodeRow, gmLanSignal );
             AddSignalProperties( selectedNodeRow, gmLanSignal );
@@ -196,7 +193,7 @@ namespace CALVETIX.Import.Dialog
 
             // Index +4 + 2 is the scaling table category. It is cleared and hidden first so that a
             // table from an earlier selection never stays visible.
-            var selectedSubNodeCompuTabRow = (CategoryRow)ralvazaVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 4 + 2 ];
+            var selectedSubNodeCompuTabRow = (CategoryRow)ipeVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 4 + 2 ];
             selectedSubNodeCompuTabRow.ChildRows.Clear();
             selectedSubNodeCompuTabRow.Visible = false;
 
@@ -218,7 +215,7 @@ namespace CALVETIX.Import.Dialog
             SetupEcuProperties( false );
 
             // afterwards fill the j1939 stuff with the content of the selected j1939-protocol object
-            CategoryRow selectedNodeRow = (CategoryRow)ralvazaVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS ];
+            CategoryRow selectedNodeRow = (CategoryRow)ipeVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS ];
             // The caption takes the same format as the GM LAN protocol view. Only the protocol
             // type differs.
             selectedNodeRow.Properties.Caption = string.Format( Resources.PROPERTY_GRID_CAPTION_FORMAT_PROTOCOL, Resources.PROPERTY_GRID_CAPTION_PROTOCOL, new EProtocolToString( j1939Proto.ProtocolType, 0 ) );
@@ -227,14 +224,14 @@ namespace CALVETIX.Import.Dialog
             AddCanBasedProtocolProperties( selectedNodeRow, j1939Proto );
 
             // afterwards fill the j1939 stuff with the content of the selected j1939-protocol object's message
-            CategoryRow selectedSubNodeRow = (CategoryRow)ralvazaVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 2 ];
+            CategoryRow selectedSubNodeRow = (CategoryRow)ipeVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 2 ];
             selectedSubNodeRow.Properties.Caption = Resources.PROPERTY_GRID_CAPTION_MESSAGE;
             selectedSubNodeRow.ChildRows.Clear();
             // The message category at +2 is left empty and visible here. AddJ1939MessageProperties
             // fills it when a signal is selected.
             selectedSubNodeRow.Visible = true;
 
-            CategoryRow assemblyListNodeRow = (CategoryRow)ralvazaVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 3 ];
+            CategoryRow assemblyListNodeRow = (CategoryRow)ipeVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 3 ];
             // The assembly list category at +3 is hidden for J1939.
             assemblyListNodeRow.Visible = false;
 
@@ -344,7 +341,7 @@ namespace CALVETIX.Import.Dialog
 
         private void SetupSignalJ1939Properties( ImportedJ1939Signal j1939Signal )
         {
-            CategoryRow selectedNodeRow = (CategoryRow)ralvazaVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 4 ];
+            CategoryRow selectedNodeRow = (CategoryRow)ipeVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 4 ];
             selectedNodeRow.ChildRows.Clear();
             AddImportedSignalProperties( selectedNodeRow, j1939Signal );
             AddSignalProperties( selectedNodeRow, j1939Signal );
@@ -356,7 +353,7 @@ namespace CALVETIX.Import.Dialog
             }
 
             // settings for message category
-            CategoryRow messageRow = (CategoryRow)ralvazaVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 2 ];
+            CategoryRow messageRow = (CategoryRow)ipeVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 2 ];
             // Message rows are built before the signal's CAN ID row is added below. That row goes
             // into the signal category, not the message category.
             AddJ1939MessageProperties( messageRow, j1939Signal );
@@ -378,7 +375,7 @@ namespace CALVETIX.Import.Dialog
             selectedNodeRow.ChildRows.AddRange( childRows );
 
             // multiplexer configuration
-            if (j1939Signal.MultiplexerType != MultiplexerType.None)
+            if (j1939Signal.MultiplexerType != MultiplexerType.NormalSignal)
             {
                 // Multiplexer rows are appended after the CAN ID row, and only for multiplexed
                 // signals.
@@ -386,7 +383,7 @@ namespace CALVETIX.Import.Dialog
             }
 
             // The same hide-then-fill step for the scaling table as in the GM LAN signal view.
-            var selectedSubNodeCompuTabRow = (CategoryRow)ralvazaVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 4 + 2 ];
+            var selectedSubNodeCompuTabRow = (CategoryRow)ipeVGridSignalProps.Rows[ PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS + 4 + 2 ];
             selectedSubNodeCompuTabRow.ChildRows.Clear();
             selectedSubNodeCompuTabRow.Visible = false;
 

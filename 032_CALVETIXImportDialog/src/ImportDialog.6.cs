@@ -14,11 +14,6 @@ namespace CALVETIX.Import.Dialog
   using CALVETIX.Import.Dialog.Properties;
   using CALVETIX.Import.Handler;
   using CALVETIX.Import.Interfaces;
-  using CALVETIX.Import.Interfaces.CanDb;
-  using CALVETIX.Import.Interfaces.Diagnostic;
-  using CALVETIX.Import.Interfaces.FIBEX;
-  using CALVETIX.Import.Interfaces.LDF;
-  using CALVETIX.Import.Interfaces.PDX;
   using CALVETIX.Shared;
   using CALVETIX.Shared.Base;
   using CALVETIX.Shared.Types;
@@ -57,8 +52,8 @@ namespace CALVETIX.Import.Dialog
                       new EProtocolToString(kwpProto.ProtocolType));
       protoRow.ChildRows.Clear();
 
-      this.AddGeneralProtocolProperties(protoRow, kwpProto);
-      this.AddCanBasedProtocolProperties(protoRow, kwpProto);
+      AddGeneralProtocolProperties(protoRow, kwpProto);
+      AddCanBasedProtocolProperties(protoRow, kwpProto);
 
       //
       // This rows does not fit to "general protocol parameters" so we 
@@ -99,10 +94,10 @@ namespace CALVETIX.Import.Dialog
       var signalRow = (CategoryRow)this.ipeVGridSignalProps.Rows[6];
       signalRow.ChildRows.Clear();
 
-      this.AddImportedSignalProperties(signalRow, kwpSignal);
+      AddImportedSignalProperties(signalRow, kwpSignal);
 
-      this.AddSignalProperties(signalRow, kwpSignal);
-      this.AddA2LSignalProperties(signalRow, kwpSignal);
+      AddSignalProperties(signalRow, kwpSignal);
+      AddA2LSignalProperties(signalRow, kwpSignal);
       this.AddArraySignalProperties(signalRow, kwpSignal);
 
       // Slot 0 holds the address and slot 1 the address extension; both are always filled before
@@ -162,7 +157,7 @@ namespace CALVETIX.Import.Dialog
                       new EProtocolToString(linProto.ProtocolType));
       protoRow.ChildRows.Clear();
 
-      this.AddGeneralProtocolProperties(protoRow, linProto);
+      AddGeneralProtocolProperties(protoRow, linProto);
 
       // This row does not fit to "general protocol parameters" so we have to handle it here.
       protoRow.ChildRows.AddRange(new BaseRow [] {
@@ -172,7 +167,7 @@ namespace CALVETIX.Import.Dialog
 
       // For LIN the version row comes before the CAN-based rows, so their order in the grid
       // differs from KWP.
-      this.AddCanBasedProtocolProperties(protoRow, linProto);
+      AddCanBasedProtocolProperties(protoRow, linProto);
 
 
       // Setup LIN message information parameter:
@@ -231,8 +226,8 @@ namespace CALVETIX.Import.Dialog
                       new EProtocolToString(pduProto.ProtocolType));
       protoRow.ChildRows.Clear();
 
-      this.AddGeneralProtocolProperties(protoRow, pduProto);
-      this.AddEthernetBasedProtocolProperties(protoRow, pduProto);
+      AddGeneralProtocolProperties(protoRow, pduProto);
+      AddEthernetBasedProtocolProperties(protoRow, pduProto);
 
       // Setup Pdu message information parameter:
       var messageRow = (CategoryRow)ipeVGridSignalProps.Rows[4];
@@ -278,7 +273,7 @@ namespace CALVETIX.Import.Dialog
         transportLayerRow[1] = SetupPropertyRow(IMPORT_PROPERTY_IP_NUMBER, Resources.PROPERTY_GRID_IP_ADDRESS, string.Empty);
         transportLayerRow[2] = SetupPropertyRow(IMPORT_PROPERTY_SUB_NET_MASK, Resources.PROPERTY_GRID_ETHERNET_NETWORK_MASK, string.Empty);
       }
-      else if (layer.AddressType == EthernetAddressType.Ipv4)
+      else if (layer.AddressType == EthernetAddressType.IP4)
       {
         var Ip4AddressString = string.Format("{0}.{1}.{2}.{3}", (layer.Ip4Address & 0xff000000) >> 24, (layer.Ip4Address & 0x00ff0000) >> 16, (layer.Ip4Address & 0x0000ff00) >> 8, layer.Ip4Address & 0x000000ff);
         transportLayerRow[1] = SetupPropertyRow(IMPORT_PROPERTY_IP_NUMBER, Resources.PROPERTY_GRID_IP_ADDRESS, layer.Ip4AddressMixed ? string.Empty : Ip4AddressString);
@@ -404,8 +399,8 @@ namespace CALVETIX.Import.Dialog
       var signalRow = (CategoryRow)this.ipeVGridSignalProps.Rows[6];
       signalRow.ChildRows.Clear();
 
-      this.AddImportedSignalProperties(signalRow, pduSignal);
-      this.AddSignalBaseProperties(signalRow, pduSignal);
+      AddImportedSignalProperties(signalRow, pduSignal);
+      AddSignalBaseProperties(signalRow, pduSignal);
 
       BaseRow[] pduParams = new BaseRow[1];
 
@@ -416,8 +411,8 @@ namespace CALVETIX.Import.Dialog
 
       signalRow.ChildRows.AddRange(pduParams);
       
-      this.AddSignalScalingProperties(signalRow, pduSignal);
-      this.AddDataDirectionSignalProperties(signalRow, pduSignal);
+      AddSignalScalingProperties(signalRow, pduSignal);
+      AddDataDirectionSignalProperties(signalRow, pduSignal);
 
       // Setup the messageRow information parameter:
       var messageRow = (CategoryRow)this.ipeVGridSignalProps.Rows[4];
@@ -427,7 +422,7 @@ namespace CALVETIX.Import.Dialog
       //
       // Setup multiplexer parameters.
       //
-      if (pduSignal.MultiplexerType != MultiplexerType.Undefined)
+      if (pduSignal.MultiplexerType != MultiplexerType.NormalSignal)
       {
         AddMultiplexerProperties(pduSignal, signalRow);
       }

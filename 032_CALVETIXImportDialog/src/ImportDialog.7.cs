@@ -7,15 +7,12 @@ using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraVerticalGrid;
 using DevExpress.XtraVerticalGrid.Rows;
 using CALVETIX.Acquisition;
 using CALVETIX.Acquisition.Model;
-using CALVETIX.Acquisition.UI;
 using CALVETIX.Import.Dialog.Properties;
 using CALVETIX.Import.Handler;
 using CALVETIX.Shared.Base;
@@ -62,7 +59,7 @@ namespace CALVETIX.Import.Dialog
 					properties[1] = SetupPropertyRow(IMPORT_PROPERTY_IP_NUMBER, Resources.PROPERTY_GRID_IP_ADDRESS, string.Empty);
 					properties[2] = SetupPropertyRow(IMPORT_PROPERTY_SUB_NET_MASK, Resources.PROPERTY_GRID_ETHERNET_NETWORK_MASK, string.Empty);
 				}
-				else if (layer.AddressType == EthernetAddressType.Ip4)
+				else if (layer.AddressType == EthernetAddressType.IP4)
 				{
 					// The address is held as one 32-bit value with the most significant byte
 					// first. Each mask-and-shift pulls out one octet, so 0xC0A80001 is shown as
@@ -127,7 +124,7 @@ namespace CALVETIX.Import.Dialog
 			//Required length
 			properties[2] = SetupPropertyRow(IMPORT_PROPERTY_MESSAGE_LENGTH, Resources.PROPERTY_GRID_MESSAGE_LENGTH, message.LengthMixed ? string.Empty : message.Length.ToString());
 			//Sampling Rate
-			properties[3] = SetupPropertyRow(IMPORT_PROPERTY_MESSAGE_SAMPLERATE, Resources.PROPERTY_GRID_MESSAGE_SAMPLERATE, signal.SamplingRateMixed ? string.Empty : new ValueWithUnit(signal.SamplingRate, PhysicalDimensionTypes.Hertz).ToString());
+			properties[3] = SetupPropertyRow(IMPORT_PROPERTY_MESSAGE_SAMPLERATE, Resources.PROPERTY_GRID_MESSAGE_SAMPLERATE, signal.SamplingRateMixed ? string.Empty : new ValueWithUnit(signal.SamplingRate, PhysicalDimensionTypes.Frequency).ToString());
 			//Periodic/Cyclic
 			bool? IsCyclic = message.CyclicMixed ? default(bool?) : message.Cyclic;
 			properties[4] = SetupBoolPropertyRow(IMPORT_PROPERTY_MESSAGE_CYCLIC, Resources.PROPERTY_GRID_MESSAGE_CYCLIC, IsCyclic);
@@ -210,8 +207,8 @@ namespace CALVETIX.Import.Dialog
 			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_UDS_ECU_ADDRESS, Resources.PROPERTY_GRID_PROTO_PROP_ECU_ADDRESS, udsProto.EcuAddr, ProtocolSpecificGridColumn.EditorTypes.HexEdit);
 			// The timeout is stored in milliseconds and shown in seconds, so 5000 becomes 5 s. The
 			// double divisor keeps fractions, so 250 becomes 0.25 s.
-			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_UDS_RESPONSE_TIMEOUT_MS, Resources.PROPERTY_GRID_PROTO_PROP_RESPONSE_TIMOUT_MS, new ValueWithUnit(udsProto.ResponseTimeoutMs / 1000d, PhysicalDimensionTypes.Second));
-			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_UDS_EXT_RESPONSE_TIMEOUT_MS, Resources.PROPERTY_GRID_PROTO_PROP_EXTENDED_RESPONSE_TIMEOUT_MS, new ValueWithUnit(udsProto.ExtResponseTimeoutMs / 1000d, PhysicalDimensionTypes.Second));
+			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_UDS_RESPONSE_TIMEOUT_MS, Resources.PROPERTY_GRID_PROTO_PROP_RESPONSE_TIMOUT_MS, new ValueWithUnit(udsProto.ResponseTimeoutMs / 1000d, PhysicalDimensionTypes.Time));
+			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_UDS_EXT_RESPONSE_TIMEOUT_MS, Resources.PROPERTY_GRID_PROTO_PROP_EXTENDED_RESPONSE_TIMEOUT_MS, new ValueWithUnit(udsProto.ExtResponseTimeoutMs / 1000d, PhysicalDimensionTypes.Time));
 			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_UDS_FIRST_DYNAMICALLY_DEFINABLE_LOCAL_ID, Resources.PROPERTY_GRID_PROTO_FIRST_DYNAMICALLY_DEFINABLE_LOCAL_ID, udsProto.FirstDynamicallyDefinableLocalId);
 			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_UDS_MAX_DYNAMICALLY_DEFINABLE_LOCAL_IDS, Resources.PROPERTY_GRID_PROTO_MAX_DYNAMICALLY_DEFINABLE_LOCAL_IDS, udsProto.MaxDynamicallyDefinableLocalIds);
 			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_UDS_MAX_SIGNAL_COUNT_IN_LOCAL_ID, Resources.PROPERTY_GRID_PROTO_MAX_SIGNAL_COUNT_IN_LOCAL_ID, udsProto.MaxSignalCountInLocalId);
@@ -281,7 +278,7 @@ namespace CALVETIX.Import.Dialog
 				// handed to the grid.
 				protoProperties = new BaseRow[5];
 				protoProperties[0] = SetupPropertyRow(IMPORT_PROPERTY_UDS_TRANSMIT_REQUEST_AS_CAN_FD, Resources.PROPERTY_GRID_PROTO_TRANSMIT_REQUEST_AS_CAN_FD, udsOnCanFdProto.UseFd);
-				protoProperties[1] = SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_CAN_FD_TRANSFER_BAUDRATE, Resources.PROPERTY_GRID_PROTO_PROP_CAN_TRANSFER_BAUDRATE, new ValueWithUnit(udsOnCanFdProto.Datarate, PhysicalDimensionTypes.Baud));
+				protoProperties[1] = SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_CAN_FD_TRANSFER_BAUDRATE, Resources.PROPERTY_GRID_PROTO_PROP_CAN_TRANSFER_BAUDRATE, new ValueWithUnit(udsOnCanFdProto.Datarate, PhysicalDimensionTypes.BaudeRate));
 				protoProperties[2] = SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_CAN_FD_MAX_DLC, Resources.PROPERTY_GRID_PROTO_PROP_XCP_ON_CAN_FD_MAX_DLC, udsOnCanFdProto.FdMaxDlc);
 
 				// A sample point of zero or below means it was not given, and it is shown as the
@@ -325,16 +322,16 @@ namespace CALVETIX.Import.Dialog
 			// The timeout is treated as microseconds, and dividing by 1,000,000 turns it into
 			// seconds, so 2,000,000 is shown as 2 s. The double cast keeps values under one second
 			// from dropping to zero.
-			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_DOIP_ROUTING_ACTIVATION_TIMEOUT, Resources.PROPERTY_GRID_PROTO_DOIP_ROUTING_ACTIVATION_TIMEOUT, new ValueWithUnit((double)udsOnEthProto.DoIPRoutingActivationTimeout / (1000 * 1000), PhysicalDimensionTypes.Second));
+			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_DOIP_ROUTING_ACTIVATION_TIMEOUT, Resources.PROPERTY_GRID_PROTO_DOIP_ROUTING_ACTIVATION_TIMEOUT, new ValueWithUnit((double)udsOnEthProto.DoIPRoutingActivationTimeout / (1000 * 1000), PhysicalDimensionTypes.Time));
 			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_DOIP_ROUTING_ACTIVATION_TYPE, Resources.PROPERTY_GRID_PROTO_DOIP_ROUTING_ACTIVATION_TYPE, udsOnEthProto.DoIPRoutingActivationType);
 			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_DOIP_LOGICAL_ECU_ADDRESS, Resources.PROPERTY_GRID_PROTO_DOIP_LOGICAL_ECU_ADDRESS, udsOnEthProto.DoIPLogicalEcuAddress);
 			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_DOIP_LOGICAL_ECU_RESPONSE_ADDRESS, Resources.PROPERTY_GRID_PROTO_DOIP_LOGICAL_ECU_RESPONSE_ADDRESS, udsOnEthProto.DoIPSecondaryLogicalECUResponseAddress);
 			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_DOIP_NUMBER_OF_RETRIES, Resources.PROPERTY_GRID_PROTO_DOIP_NUMBER_OF_RETRIES, udsOnEthProto.DoIPNumberOfRetries);
 			// The acknowledge timeout is converted from microseconds to seconds the same way, so
 			// 500,000 is shown as 0.5 s.
-			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_DOIP_DIAGNOSTIC_ACK_TIMEOUT, Resources.PROPERTY_GRID_PROTO_DOIP_DIAGNOSTIC_ACK_TIMEOUT, new ValueWithUnit((double)udsOnEthProto.DoIPDiagnosticAckTimeout / (1000 * 1000), PhysicalDimensionTypes.Second));
+			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_DOIP_DIAGNOSTIC_ACK_TIMEOUT, Resources.PROPERTY_GRID_PROTO_DOIP_DIAGNOSTIC_ACK_TIMEOUT, new ValueWithUnit((double)udsOnEthProto.DoIPDiagnosticAckTimeout / (1000 * 1000), PhysicalDimensionTypes.Time));
 			// The retry period uses the same microseconds-to-seconds conversion.
-			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_DOIP_RETRY_PERIOD, Resources.PROPERTY_GRID_PROTO_DOIP_RETRY_PERIOD, new ValueWithUnit((double)udsOnEthProto.DoIPRetryPeriod / (1000 * 1000), PhysicalDimensionTypes.Second));
+			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_DOIP_RETRY_PERIOD, Resources.PROPERTY_GRID_PROTO_DOIP_RETRY_PERIOD, new ValueWithUnit((double)udsOnEthProto.DoIPRetryPeriod / (1000 * 1000), PhysicalDimensionTypes.Time));
 			protoProperties[index++] = SetupPropertyRow(IMPORT_PROPERTY_DOIP_ECU_LAYER_SHORT_NAME, Resources.PROPERTY_GRID_PROTO_DOIP_ECU_LAYER_SHORT_NAME, udsOnEthProto.ECULayerShortName);
 
 			protoRow.ChildRows.AddRange(protoProperties);

@@ -1,33 +1,16 @@
-using DevExpress.Data.Helpers;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraVerticalGrid;
 using DevExpress.XtraVerticalGrid.Rows;
-using CALVETIX.Acquisition.Export;
 using CALVETIX.Acquisition.Model;
-using CALVETIX.Import.Autosar;
-using CALVETIX.Import.CAN;
-using CALVETIX.Import.Dialog.Decorator;
 using CALVETIX.Import.Dialog.Properties;
-using CALVETIX.Import.Dialog.UserControls;
 using CALVETIX.Import.Handler;
 using CALVETIX.Import.Interfaces;
-using CALVETIX.Import.LDF;
 using CALVETIX.Shared;
 using CALVETIX.Shared.Base;
-using CALVETIX.Shared.DataIO;
-using CALVETIX.Shared.Diagnostics;
-using CALVETIX.Shared.dDAQ;
-using CALVETIX.Shared.Exceptions;
-using CALVETIX.Shared.FIBEX;
-using CALVETIX.Shared.Images;
-using CALVETIX.Shared.Measure;
-using CALVETIX.Shared.PDX;
 using CALVETIX.Shared.Types;
 using CALVETIX.Visual.Controls;
 using CALVETIX.Visual.Dialogs;
-using ProgressHandler;
 using System;
 using System.Collections.Generic;
 using System.IO.Compression;
@@ -59,7 +42,7 @@ namespace CALVETIX.Import.Dialog
             // String or Undefined.
             if (!udsSignal.DataTypeMixed)
             {
-                if (udsSignal.DataType == EDataType.String || udsSignal.DataType == EDataType.Undefined)
+                if (udsSignal.DataType == DataType.TEXT || udsSignal.DataType == DataType.UNDEFINED)
                     AddTextSignalProperties(commParams, udsSignal);
             }
 
@@ -85,13 +68,13 @@ namespace CALVETIX.Import.Dialog
             {
                 switch (udsSignal.ReadService)
                 {
-                    case Shared.Types.ServiceJobType.ReadDataByDynamicUdsIdentifier:
+                    case Shared.Types.ServiceJobType.ReadDataByDynamicallyDefinedLocalIdentifier:
                         readService = Resources.PROPERTY_GRID_SIGNAL_PROP_READ_SERVICE_ENUM_BY_DYNAMIC_ID;
                         break;
                     case Shared.Types.ServiceJobType.ReadMemoryByAddress:
                         readService = Resources.PROPERTY_GRID_SIGNAL_PROP_READ_SERVICE_ENUM_BY_ADDRESS;
                         break;
-                    case Shared.Types.ServiceJobType.ReadDataByPredefinedUdsIdentifier:
+                    case Shared.Types.ServiceJobType.ReadDataByPredefinedLocalIdentifier:
                         readService = Resources.PROPERTY_GRID_SIGNAL_PROP_READ_SERVICE_ENUM_BY_PREDEFINED_ID;                        
                         break;
                 }
@@ -388,14 +371,14 @@ namespace CALVETIX.Import.Dialog
         private static void AddXcpOnCanFdProtocolProperties(CategoryRow protoRow, IXcpProtocolCanFd proto)
         {
             var rows = new BaseRow[8];
-            rows[0] = SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_CAN_FD_TRANSFER_BAUDRATE, Resources.PROPERTY_GRID_PROTO_PROP_CAN_TRANSFER_BAUDRATE, new ValueWithUnit(proto.FdTransferBaudrate, Shared.Types.PhysicalDimensionTypes.Baudrate, 0));
+            rows[0] = SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_CAN_FD_TRANSFER_BAUDRATE, Resources.PROPERTY_GRID_PROTO_PROP_CAN_TRANSFER_BAUDRATE, new ValueWithUnit(proto.FdTransferBaudrate, Shared.Types.PhysicalDimensionTypes.BaudeRate, 0));
 
             rows[1] = SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_CAN_FD_MAX_DLC, Resources.PROPERTY_GRID_PROTO_PROP_XCP_ON_CAN_FD_MAX_DLC, proto.FdMaxDlc);
             rows[2] = SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_CAN_FD_MAX_DLC_REQUIRED, Resources.PROPERTY_GRID_PROTO_PROP_XCP_ON_CAN_FD_MAX_DLC_REQUIRED, proto.FdMaxDlcRequired);
             // Zero or negative FD timing values mean unspecified and are shown as that text rather
             // than as 0; the same rule applies to BTL cycles and SJW below.
             if (proto.FdReceiverSamplePoint > 0)
-                rows[3] = SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_CAN_FD_RECEIVER_SAMPLE_POINT, Resources.PROPERTY_GRID_PROTO_PROP_BIT_SAMPLE_POINT_FAST, new ValueWithUnit(proto.FdReceiverSamplePoint, Shared.Types.PhysicalDimensionTypes.Ratio, 0));
+                rows[3] = SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_CAN_FD_RECEIVER_SAMPLE_POINT, Resources.PROPERTY_GRID_PROTO_PROP_BIT_SAMPLE_POINT_FAST, new ValueWithUnit(proto.FdReceiverSamplePoint, Shared.Types.PhysicalDimensionTypes.Percent, 0));
             else
                 rows[3] = SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_CAN_FD_RECEIVER_SAMPLE_POINT, Resources.PROPERTY_GRID_PROTO_PROP_BIT_SAMPLE_POINT_FAST, Resources.VALUE_UNSPECIFIED);
 

@@ -1,5 +1,4 @@
 using DevExpress.Utils;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
@@ -7,9 +6,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraVerticalGrid;
 using DevExpress.XtraVerticalGrid.Rows;
-using CALVETIX.Extensions.System;
-using CALVETIX.Import.Dialog.userctrl;
-using CALVETIX.Import.FibexImporter.RestbusProvider;
 using CALVETIX.Import.Handler;
 using CALVETIX.Import.Interfaces;
 using CALVETIX.Shared.Types;
@@ -31,7 +27,7 @@ namespace CALVETIX.Import.Dialog
         private readonly Color InvalidDaqListTextColor = Color.FromArgb(0xff, 0x80, 0x00, 0x00);
         private readonly Color InvalidDaqListCellBackgroundColor = Color.FromArgb(0xff, 0xff, 0xe0, 0xe0);
 
-        private readonly IpeVGridOptionsLayout gridLayoutOptions = new IpeVGridOptionsLayout();
+        private readonly RalvazaVGridOptionsLayout gridLayoutOptions = new RalvazaVGridOptionsLayout();
 
         private string importedFileName = string.Empty;
 
@@ -110,15 +106,15 @@ namespace CALVETIX.Import.Dialog
             // MSG
             Dictionary<ProtocolTypes, string> protoSpecificProtocols = new Dictionary<ProtocolTypes, string>
             {
-                { ProtocolTypes.CAN_v30, Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE },
+                { ProtocolTypes.FreeRunning, Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE },
                     { ProtocolTypes.LIN, Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE },
                 { ProtocolTypes.FlexRay, Properties.Resources.PROPERTY_GRID_CAPTION_FRAME },
-                { ProtocolTypes.AE_MOST_v22, Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE },
-                    { ProtocolTypes.AE_CAN_v32, Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE },
-                { ProtocolTypes.ETHERNET, Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE },
-                { ProtocolTypes.AUTOSAR_ETHERNET, Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE },
-                    { ProtocolTypes.DLT, Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE },
-                { ProtocolTypes.AUTOSAR_DLT, Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE }
+                { ProtocolTypes.J1939, Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE },
+                    { ProtocolTypes.J1939WithDiagnostic, Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE },
+                { ProtocolTypes.SomeIp, Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE },
+                { ProtocolTypes.Pdu, Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE },
+                    { ProtocolTypes.DltTcp, Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE },
+                { ProtocolTypes.DltUdp, Properties.Resources.PROPERTY_GRID_CAPTION_MESSAGE }
             };
             // Each block adds its column only when the selected protocol is a key of the
             // dictionary. The column therefore exists in the grid only for protocols listed in
@@ -135,11 +131,11 @@ namespace CALVETIX.Import.Dialog
             protoSpecificProtocols.Clear();
             // The same dictionary instance is cleared and refilled for every column block. Each
             // column is constructed before the next Clear call.
-            protoSpecificProtocols.Add(ProtocolTypes.CAN_v30, Properties.Resources.PROPERTY_GRID_MESSAGE_CAN_ID);
+            protoSpecificProtocols.Add(ProtocolTypes.FreeRunning, Properties.Resources.PROPERTY_GRID_MESSAGE_CAN_ID);
             protoSpecificProtocols.Add(ProtocolTypes.LIN, Properties.Resources.PROPERTY_GRID_MESSAGE_LIN_ID);
             protoSpecificProtocols.Add(ProtocolTypes.FlexRay, Properties.Resources.PROPERTY_GRID_FRAME_ID);
-            protoSpecificProtocols.Add(ProtocolTypes.AE_MOST_v22, Properties.Resources.PROPERTY_GRID_MESSAGE_CAN_ID);
-            protoSpecificProtocols.Add(ProtocolTypes.AE_CAN_v32, Properties.Resources.PROPERTY_GRID_MESSAGE_CAN_ID);
+            protoSpecificProtocols.Add(ProtocolTypes.J1939, Properties.Resources.PROPERTY_GRID_MESSAGE_CAN_ID);
+            protoSpecificProtocols.Add(ProtocolTypes.J1939WithDiagnostic, Properties.Resources.PROPERTY_GRID_MESSAGE_CAN_ID);
             if (protoSpecificProtocols.ContainsKey(importHandler.SelectedProtocol))
             {
                 protoSpecificColumns.Add(
@@ -151,7 +147,7 @@ namespace CALVETIX.Import.Dialog
             protoSpecificProtocols.Clear();
             // Ethernet and AUTOSAR Ethernet each get their own MessageId column with a different
             // caption. Because the two blocks have disjoint keys, at most one of them is added.
-            protoSpecificProtocols.Add(ProtocolTypes.ETHERNET, Properties.Resources.PROPERTY_GRID_SOMEIP_MESSAGE_ID);
+            protoSpecificProtocols.Add(ProtocolTypes.SomeIp, Properties.Resources.PROPERTY_GRID_SOMEIP_MESSAGE_ID);
             if (protoSpecificProtocols.ContainsKey(importHandler.SelectedProtocol))
             {
                 protoSpecificColumns.Add(
@@ -160,7 +156,7 @@ namespace CALVETIX.Import.Dialog
             }
 
             protoSpecificProtocols.Clear();
-            protoSpecificProtocols.Add(ProtocolTypes.AUTOSAR_ETHERNET, Properties.Resources.PROPERTY_GRID_PDU_MESSAGE_ID);
+            protoSpecificProtocols.Add(ProtocolTypes.Pdu, Properties.Resources.PROPERTY_GRID_PDU_MESSAGE_ID);
             if (protoSpecificProtocols.ContainsKey(importHandler.SelectedProtocol))
             {
                 protoSpecificColumns.Add(
@@ -171,8 +167,8 @@ namespace CALVETIX.Import.Dialog
            
             // Ethernet and SOMEIP IP address, port number receiver names
             protoSpecificProtocols.Clear();
-            protoSpecificProtocols.Add(ProtocolTypes.AUTOSAR_ETHERNET, Properties.Resources.PROPERTY_GRID_IP_ADDRESS);
-            protoSpecificProtocols.Add(ProtocolTypes.ETHERNET, Properties.Resources.PROPERTY_GRID_IP_ADDRESS);
+            protoSpecificProtocols.Add(ProtocolTypes.Pdu, Properties.Resources.PROPERTY_GRID_IP_ADDRESS);
+            protoSpecificProtocols.Add(ProtocolTypes.SomeIp, Properties.Resources.PROPERTY_GRID_IP_ADDRESS);
             if (protoSpecificProtocols.ContainsKey(importHandler.SelectedProtocol))
             {
                 protoSpecificColumns.Add(
@@ -181,8 +177,8 @@ namespace CALVETIX.Import.Dialog
             }
 
             protoSpecificProtocols.Clear();
-            protoSpecificProtocols.Add(ProtocolTypes.AUTOSAR_ETHERNET, Properties.Resources.PROPERTY_GRID_PORT_NUMBER);
-            protoSpecificProtocols.Add(ProtocolTypes.ETHERNET, Properties.Resources.PROPERTY_GRID_PORT_NUMBER);
+            protoSpecificProtocols.Add(ProtocolTypes.Pdu, Properties.Resources.PROPERTY_GRID_PORT_NUMBER);
+            protoSpecificProtocols.Add(ProtocolTypes.SomeIp, Properties.Resources.PROPERTY_GRID_PORT_NUMBER);
             if (protoSpecificProtocols.ContainsKey(importHandler.SelectedProtocol))
             {
                 protoSpecificColumns.Add(
@@ -191,8 +187,8 @@ namespace CALVETIX.Import.Dialog
             }
 
             protoSpecificProtocols.Clear();
-            protoSpecificProtocols.Add(ProtocolTypes.AUTOSAR_ETHERNET, Properties.Resources.PROPERTY_GRID_RECEIVER_NAMES);
-            protoSpecificProtocols.Add(ProtocolTypes.ETHERNET, Properties.Resources.PROPERTY_GRID_RECEIVER_NAMES);
+            protoSpecificProtocols.Add(ProtocolTypes.Pdu, Properties.Resources.PROPERTY_GRID_RECEIVER_NAMES);
+            protoSpecificProtocols.Add(ProtocolTypes.SomeIp, Properties.Resources.PROPERTY_GRID_RECEIVER_NAMES);
             if (protoSpecificProtocols.ContainsKey(importHandler.SelectedProtocol))
             {
                 protoSpecificColumns.Add(
@@ -204,8 +200,8 @@ namespace CALVETIX.Import.Dialog
             protoSpecificProtocols.Clear();
             // The DLT MessageId column reuses the "MessageId" field name used for Ethernet. Their
             // protocol sets do not overlap, so only one such column is ever added.
-            protoSpecificProtocols.Add(ProtocolTypes.DLT, Properties.Resources.PROPERTY_GRID_DLT_MESSAGE_ID);
-            protoSpecificProtocols.Add(ProtocolTypes.AUTOSAR_DLT, Properties.Resources.PROPERTY_GRID_DLT_MESSAGE_ID);
+            protoSpecificProtocols.Add(ProtocolTypes.DltTcp, Properties.Resources.PROPERTY_GRID_DLT_MESSAGE_ID);
+            protoSpecificProtocols.Add(ProtocolTypes.DltUdp, Properties.Resources.PROPERTY_GRID_DLT_MESSAGE_ID);
             if (protoSpecificProtocols.ContainsKey(importHandler.SelectedProtocol))
             {
                 protoSpecificColumns.Add(
@@ -214,8 +210,8 @@ namespace CALVETIX.Import.Dialog
             }
 
             protoSpecificProtocols.Clear();
-            protoSpecificProtocols.Add(ProtocolTypes.DLT, Properties.Resources.PROPERTY_GRID_PDU_ID);
-            protoSpecificProtocols.Add(ProtocolTypes.AUTOSAR_DLT, Properties.Resources.PROPERTY_GRID_PDU_ID);
+            protoSpecificProtocols.Add(ProtocolTypes.DltTcp, Properties.Resources.PROPERTY_GRID_PDU_ID);
+            protoSpecificProtocols.Add(ProtocolTypes.DltUdp, Properties.Resources.PROPERTY_GRID_PDU_ID);
             if (protoSpecificProtocols.ContainsKey(importHandler.SelectedProtocol))
             {
                 protoSpecificColumns.Add(
@@ -225,8 +221,8 @@ namespace CALVETIX.Import.Dialog
 
             // UDSaddress
             protoSpecificProtocols.Clear();
-            protoSpecificProtocols.Add(ProtocolTypes.DIAGNOSTIC, Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_ADDRESS);
-                protoSpecificProtocols.Add(ProtocolTypes.AUTOSAR_DIAGNOSTIC, Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_ADDRESS);
+            protoSpecificProtocols.Add(ProtocolTypes.UDS, Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_ADDRESS);
+                protoSpecificProtocols.Add(ProtocolTypes.UDSonEthernet, Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_ADDRESS);
             if (protoSpecificProtocols.ContainsKey(importHandler.SelectedProtocol))
             {
                 protoSpecificColumns.Add(
@@ -236,13 +232,13 @@ namespace CALVETIX.Import.Dialog
 
             // Cyclic signal property
             protoSpecificProtocols.Clear();
-            protoSpecificProtocols.Add(ProtocolTypes.CAN_v30, Properties.Resources.PROPERTY_GRID_SIGNAL_CYCLIC);
+            protoSpecificProtocols.Add(ProtocolTypes.FreeRunning, Properties.Resources.PROPERTY_GRID_SIGNAL_CYCLIC);
                 protoSpecificProtocols.Add(ProtocolTypes.LIN, Properties.Resources.PROPERTY_GRID_SIGNAL_CYCLIC);
                 protoSpecificProtocols.Add(ProtocolTypes.FlexRay, Properties.Resources.PROPERTY_GRID_SIGNAL_CYCLIC);
-                protoSpecificProtocols.Add(ProtocolTypes.AE_MOST_v22, Properties.Resources.PROPERTY_GRID_SIGNAL_CYCLIC);
-                    protoSpecificProtocols.Add(ProtocolTypes.AE_CAN_v32, Properties.Resources.PROPERTY_GRID_SIGNAL_CYCLIC);
-            protoSpecificProtocols.Add(ProtocolTypes.ETHERNET, Properties.Resources.PROPERTY_GRID_SIGNAL_CYCLIC);
-                protoSpecificProtocols.Add(ProtocolTypes.AUTOSAR_ETHERNET, Properties.Resources.PROPERTY_GRID_SIGNAL_CYCLIC);
+                protoSpecificProtocols.Add(ProtocolTypes.J1939, Properties.Resources.PROPERTY_GRID_SIGNAL_CYCLIC);
+                    protoSpecificProtocols.Add(ProtocolTypes.J1939WithDiagnostic, Properties.Resources.PROPERTY_GRID_SIGNAL_CYCLIC);
+            protoSpecificProtocols.Add(ProtocolTypes.SomeIp, Properties.Resources.PROPERTY_GRID_SIGNAL_CYCLIC);
+                protoSpecificProtocols.Add(ProtocolTypes.Pdu, Properties.Resources.PROPERTY_GRID_SIGNAL_CYCLIC);
             if (protoSpecificProtocols.ContainsKey(importHandler.SelectedProtocol))
             {
                 // The cyclic column passes false as an extra last argument, as on-request does,
@@ -259,9 +255,9 @@ namespace CALVETIX.Import.Dialog
 
             // on_request
             protoSpecificProtocols.Clear();
-            protoSpecificProtocols.Add(ProtocolTypes.AE_MOST_v22,
+            protoSpecificProtocols.Add(ProtocolTypes.J1939,
                 Properties.Resources.PROPERTY_GRID_SIGNAL_J1939_ON_REQUEST_ONLY);
-            protoSpecificProtocols.Add(ProtocolTypes.AE_CAN_v32,
+            protoSpecificProtocols.Add(ProtocolTypes.J1939WithDiagnostic,
                 Properties.Resources.PROPERTY_GRID_SIGNAL_J1939_ON_REQUEST_ONLY);
             // The last argument is the negation of isJ1939Dbc. It is therefore true only when the
             // source file's name, without its directory, equals J1939.dbc in any letter case.
@@ -276,7 +272,7 @@ namespace CALVETIX.Import.Dialog
 
             // J1939 status available
             protoSpecificProtocols.Clear();
-            protoSpecificProtocols.Add(ProtocolTypes.AE_CAN_v32,
+            protoSpecificProtocols.Add(ProtocolTypes.J1939WithDiagnostic,
                 Properties.Resources.PROPERTY_GRID_SIGNAL_J1939_STATUS_AVAILABLE);
             // Unlike on-request, this column always gets true as its last argument, whatever the
             // source file name.
@@ -291,7 +287,7 @@ namespace CALVETIX.Import.Dialog
 
             // create status
             protoSpecificProtocols.Clear();
-            protoSpecificProtocols.Add(ProtocolTypes.AE_CAN_v32,
+            protoSpecificProtocols.Add(ProtocolTypes.J1939WithDiagnostic,
                 Properties.Resources.PROPERTY_GRID_SIGNAL_J1939_CREATE_STATUS);
             gridColumn = new ProtocolSpecificGridColumn(protoSpecificProtocols,
                 PROTOCOL_SPECIFIC_COLUMN_FIELD_NAME_J1939_CREATE_STATUS, 5, 50,
@@ -304,7 +300,7 @@ namespace CALVETIX.Import.Dialog
 
             // create FMI
             protoSpecificProtocols.Clear();
-            protoSpecificProtocols.Add(ProtocolTypes.AE_CAN_v32,
+            protoSpecificProtocols.Add(ProtocolTypes.J1939WithDiagnostic,
                 Properties.Resources.PROPERTY_GRID_SIGNAL_J1939_CREATE_FMI);
             gridColumn = new ProtocolSpecificGridColumn(protoSpecificProtocols,
                 PROTOCOL_SPECIFIC_COLUMN_FIELD_NAME_J1939_CREATE_FMI, 6, 40,
@@ -317,7 +313,7 @@ namespace CALVETIX.Import.Dialog
 
             // create OC
             protoSpecificProtocols.Clear();
-            protoSpecificProtocols.Add(ProtocolTypes.AE_CAN_v32,
+            protoSpecificProtocols.Add(ProtocolTypes.J1939WithDiagnostic,
                 Properties.Resources.PROPERTY_GRID_SIGNAL_J1939_CREATE_OC);
             gridColumn = new ProtocolSpecificGridColumn(protoSpecificProtocols,
                 PROTOCOL_SPECIFIC_COLUMN_FIELD_NAME_J1939_CREATE_OC, 7, 40,
@@ -332,9 +328,9 @@ namespace CALVETIX.Import.Dialog
             protoSpecificProtocols.Clear();
             // Support is asked per protocol, so CAN_v30 and FlexRay can each get the PDU name
             // column independently.
-            if (importHandler.BusConnector.SupportsDynamicPdus(ProtocolTypes.CAN_v30))
+            if (importHandler.BusConnector.SupportsDynamicPdus(ProtocolTypes.FreeRunning))
             {
-                protoSpecificProtocols.Add(ProtocolTypes.CAN_v30, Properties.Resources.GRID_COLUMN_PDU_NAME);
+                protoSpecificProtocols.Add(ProtocolTypes.FreeRunning, Properties.Resources.GRID_COLUMN_PDU_NAME);
             }
 
             if (importHandler.BusConnector.SupportsDynamicPdus(ProtocolTypes.FlexRay))
@@ -361,14 +357,14 @@ namespace CALVETIX.Import.Dialog
 
             // sender_name
             protoSpecificProtocols.Clear();
-            protoSpecificProtocols.Add(ProtocolTypes.CAN_v30, Properties.Resources.PROPERTY_GRID_MESSAGE_SENDER_NAME);
-            protoSpecificProtocols.Add(ProtocolTypes.AE_MOST_v22,
+            protoSpecificProtocols.Add(ProtocolTypes.FreeRunning, Properties.Resources.PROPERTY_GRID_MESSAGE_SENDER_NAME);
+            protoSpecificProtocols.Add(ProtocolTypes.J1939,
                 Properties.Resources.PROPERTY_GRID_MESSAGE_SENDER_NAME);
-            protoSpecificProtocols.Add(ProtocolTypes.AE_CAN_v32,
+            protoSpecificProtocols.Add(ProtocolTypes.J1939WithDiagnostic,
                 Properties.Resources.PROPERTY_GRID_MESSAGE_SENDER_NAME);
             protoSpecificProtocols.Add(ProtocolTypes.FlexRay, Properties.Resources.PROPERTY_GRID_MESSAGE_SENDER_NAME);
-            protoSpecificProtocols.Add(ProtocolTypes.ETHERNET, Properties.Resources.PROPERTY_GRID_MESSAGE_SENDER_NAME);
-            protoSpecificProtocols.Add(ProtocolTypes.AUTOSAR_ETHERNET, Properties.Resources.PROPERTY_GRID_MESSAGE_SENDER_NAME);
+            protoSpecificProtocols.Add(ProtocolTypes.SomeIp, Properties.Resources.PROPERTY_GRID_MESSAGE_SENDER_NAME);
+            protoSpecificProtocols.Add(ProtocolTypes.Pdu, Properties.Resources.PROPERTY_GRID_MESSAGE_SENDER_NAME);
 
             if (protoSpecificProtocols.ContainsKey(importHandler.SelectedProtocol))
             {
@@ -476,7 +472,7 @@ namespace CALVETIX.Import.Dialog
                 // column is given a position only when the restored layout left it hidden
                 // (VisibleIndex below zero). Columns the saved layout already placed keep their
                 // position.
-                if (((handler.SelectedProtocol & (ProtocolTypes.AE_CAN_v32 | ProtocolTypes.AE_MOST_v22)) != 0) &&
+                if (((handler.SelectedProtocol & (ProtocolTypes.J1939WithDiagnostic | ProtocolTypes.J1939)) != 0) &&
                     (col.Column.VisibleIndex < 0) &&
                     (col.PropertyName.Equals(PROTOCOL_SPECIFIC_COLUMN_FIELD_NAME_J1939_ON_REQUEST)))
                 {
@@ -486,7 +482,7 @@ namespace CALVETIX.Import.Dialog
                     col.Column.VisibleIndex = (highestColumnDisplayIndex < 0) ? 3 : highestColumnDisplayIndex;
                 }
 
-                if (((handler.SelectedProtocol & ProtocolTypes.AE_CAN_v32) != 0) &&
+                if (((handler.SelectedProtocol & ProtocolTypes.J1939WithDiagnostic) != 0) &&
                     (col.Column.VisibleIndex < 0) &&
                     (col.PropertyName.Equals(PROTOCOL_SPECIFIC_COLUMN_FIELD_NAME_J1939_STATUS_AVAILABLE)))
                 {

@@ -12,7 +12,6 @@ using CALVETIX.Shared;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Types;
-using CALVETIX.Shared.Types.DataType;
 using CALVETIX.Visual.Controls;
 
 namespace CALVETIX.Import.Dialog

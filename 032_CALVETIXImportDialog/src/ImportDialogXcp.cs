@@ -63,15 +63,15 @@ namespace CALVETIX.Import.Dialog
                 SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_FLEXRAY_T1, Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_T1, proto.T1 + " ms"),
                 SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_FLEXRAY_NAX, Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_NAX, proto.Nax),
                 SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_FLEXRAY_HEADER_FORMAT, Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_HEADER_FORMAT,
-                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.NotUsed ? "NAX" : (
-                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.NaxLengthWithFill ? "NAX Fill" : (
-                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.NaxLengthWithFill3 ? "NAX Fill3" : (
-                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.NaxLengthWithCounter ? "NAX Counter" : (
-                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.NaxLengthWithCounterAndFill2 ? "NAX Counter Fill2" : (
-                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.NaxLengthMultiplierLength ? "NAX Length" : (
-                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.NaxLengthMultiplierLengthWithFill2 ? "NAX Fill2 Length" : (
-                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.NaxLengthMultiplierLengthWithCounter ? "NAX Counter Length" : (
-                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.NaxLengthMultiplierLengthWithCounterAndFill ? "NAX Counter Fill Length" : "INVALID"))))))))),
+                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.HEADER_NAX ? "NAX" : (
+                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.HEADER_NAX_FILL ? "NAX Fill" : (
+                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.HEADER_NAX_FILL3 ? "NAX Fill3" : (
+                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.HEADER_NAX_CTR ? "NAX Counter" : (
+                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.HEADER_NAX_CTR_FILL2 ? "NAX Counter Fill2" : (
+                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.HEADER_NAX_LEN ? "NAX Length" : (
+                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.HEADER_NAX_FILL2_LEN ? "NAX Fill2 Length" : (
+                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.HEADER_NAX_CTR_LEN ? "NAX Counter Length" : (
+                    proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.HEADER_NAX_CTR_FILL_LEN ? "NAX Counter Fill Length" : "INVALID"))))))))),
                 SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_FLEXRAY_PACKET_ALIGNMENT, Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_PACKET_ALIGNMENT, ((int)proto.PacketAlignment < 0 || (int)proto.PacketAlignment > 2 ? "1 Byte" : ((int)(1 << (byte)proto.PacketAlignment)).ToString() + " Byte"))
             };
             protoRow.ChildRows.AddRange(rows);
@@ -218,10 +218,10 @@ namespace CALVETIX.Import.Dialog
                 // caption set on the previous call.
                 switch (xcpSignal.DataType)
                 {
-                    case DataType.Curve:
+                    case DataType.CURVE:
                         axisRow.Properties.Caption = Resources.PROPERTY_GRID_CAPTION_AXIS;
                         break;
-                    case DataType.Map:
+                    case DataType.MAP:
                         axisRow.Properties.Caption = Resources.PROPERTY_GRID_CAPTION_CALIBRATION_X_AXIS;
                         break;
                 }
@@ -241,11 +241,11 @@ namespace CALVETIX.Import.Dialog
             BaseRow[] rows = null;
             switch (xcpSignal.DataType)
             {
-                case DataType.Curve:
+                case DataType.CURVE:
                     rows = new BaseRow[1];
                     rows[0] = SetupPropertyRow(IMPORT_PROPERTY_XCP_CHARACTERISTIC_CURVE_COUNT, Resources.PROPERTY_GRID_XCP_CHARACTERISTIC_CURVE_COUNT, desc.ArraySizeX);
                     break;
-                case DataType.Map:
+                case DataType.MAP:
                 // Any data type other than a curve is shown with a map's column and row counts.
                 default:
                     rows = new BaseRow[2];
@@ -278,7 +278,7 @@ namespace CALVETIX.Import.Dialog
             axisRow.ChildRows.AddRange(rows);
             // The read-only flag is listed only for axes that are not fixed and are marked
             // read-only.
-            if (axisDesc.AxisType != AxisType.FIX_AXIS && axisDesc.ReadOnly)
+            if (axisDesc.AxisType != AxisType.FixAxis && axisDesc.ReadOnly)
             {
                 rows = new BaseRow[1];
                 rows[0] = SetupPropertyRow(IMPORT_PROPERTY_XCP_CHARACTERISTIC_AXIS_READ_ONLY, Resources.PROPERTY_GRID_CHARACTERISTIC_AXIS_READ_ONLY, true);
@@ -304,7 +304,7 @@ namespace CALVETIX.Import.Dialog
                 axisRow.ChildRows.AddRange(rows);
             }
 
-            if (axisDesc.AxisType == AxisType.FIX_AXIS)
+            if (axisDesc.AxisType == AxisType.FixAxis)
             {
                 var axisPoints = new IpeCategoryRow();
                 axisPoints.Properties.Caption = Resources.PROPERTY_GRID_CAPTION_FIX_AXIS_POINTS;
@@ -314,12 +314,12 @@ namespace CALVETIX.Import.Dialog
                 for (int idx = 0; idx < axisDesc.AxisPoints; idx++)
                 {
                     rows[idx] = SetupPropertyRow(IMPORT_PROPERTY_XCP_CHARACTERISTIC_FIX_AXIS_POINT_VALUE, idx.ToString(),
-                            axisDesc.GetFixAxisPointValue(idx));
+                            CharacteristicExtension.GetFixAxisPointValue(axisDesc, idx));
                 }
                 axisPoints.ChildRows.AddRange(rows);
                 axisRow.ChildRows.Add(axisPoints);
             }
-            else if (axisDesc.AxisType == AxisType.COM_AXIS)
+            else if (axisDesc.AxisType == AxisType.ComAxis)
             {
                 var comAxisData = new IpeCategoryRow();
                 comAxisData.Properties.Caption = Resources.PROPERTY_GRID_CAPTION_COM_AXIS_DATA;

@@ -76,7 +76,7 @@ namespace CALVETIX.Import.Dialog {
             Importer = GetImporter(newFileName, BusConnector, ProtocolTypes.None);
             this.supportedProtocols = this.BusConnector.SupportedProtocols;
 
-            this.missingSignalHandling = MissingSignalHandling.Keep;
+            this.missingSignalHandling = MissingSignalHandling.KeepSignals;
             List<ISignal> missingSignals;
             SynchronizeSignalsFromFileInternal(form, lookAndFeel, oldFileName, newFileName, SyncDialogMode.NoDialog, out missingSignals, false);
             return missingSignals;
@@ -143,7 +143,7 @@ namespace CALVETIX.Import.Dialog {
             #region --Search-All-Signals-from an already open Importer----------------
 
             try {
-                this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                this.progress = IPEThreadedProgressDialog.AcquireInstance();
                 if (this.progress != null) {
                     this.progress.AbortButtonEnabled = false;
                     this.progress.Caption = GetImporterProgressCaption();
@@ -249,7 +249,7 @@ namespace CALVETIX.Import.Dialog {
                     cursor = form1.Cursor;
                     form1.Cursor = Cursors.WaitCursor;
 
-                    this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                    this.progress = IPEThreadedProgressDialog.AcquireInstance();
                     if (this.progress != null) {
                         this.progress.AbortButtonEnabled = false;
                         this.progress.Caption = Properties.Resources.PROGRESS_TEXT_SYNCHRONIZING_SIGNALS;
@@ -381,7 +381,7 @@ namespace CALVETIX.Import.Dialog {
                 // synchronisation goes on with no progress display.
                 if (appMainForm != null) {
                     appMainForm.Cursor = Cursors.WaitCursor;
-                    this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                    this.progress = IPEThreadedProgressDialog.AcquireInstance();
                     if (this.progress != null) {
                         this.progress.AbortButtonEnabled = false;
                         this.progress.Caption = Properties.Resources.PROGRESS_TEXT_SYNCHRONIZING_SIGNALS;
@@ -608,7 +608,7 @@ namespace CALVETIX.Import.Dialog {
             try {
                 form1.Cursor = Cursors.WaitCursor;
 
-                this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                this.progress = IPEThreadedProgressDialog.AcquireInstance();
                 if (this.progress != null) {
                     this.progress.AbortButtonEnabled = false;
                     this.progress.Caption = GetImporterProgressCaption();
@@ -771,7 +771,7 @@ namespace CALVETIX.Import.Dialog {
         private void ReopenProgressDialog(System.Windows.Forms.Form appMainForm) {
             appMainForm.Cursor = Cursors.WaitCursor;
             if (this.progress == null) {
-                this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                this.progress = IPEThreadedProgressDialog.AcquireInstance();
                 if (this.progress != null) {
                     this.progress.AbortButtonEnabled = false;
                     this.progress.Caption = GetImporterProgressCaption();
@@ -810,7 +810,7 @@ namespace CALVETIX.Import.Dialog {
 
                 appMainForm.Cursor = Cursors.WaitCursor;
 
-                this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                this.progress = IPEThreadedProgressDialog.AcquireInstance();
                 if (this.progress != null) {
                     this.progress.AbortButtonEnabled = false;
                     this.progress.Caption = GetImporterProgressCaption();
@@ -935,7 +935,7 @@ namespace CALVETIX.Import.Dialog {
                 try {
                     appMainForm.Cursor = Cursors.WaitCursor;
 
-                    this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                    this.progress = IPEThreadedProgressDialog.AcquireInstance();
                     if (this.progress != null) {
                         this.progress.AbortButtonEnabled = false;
                         this.progress.Caption = GetImporterProgressCaption();
@@ -1034,11 +1034,11 @@ namespace CALVETIX.Import.Dialog {
                         // asked again.
                         if (protoList.Count > 1) {
                             if (this.BusConnector.EcuList != null && this.BusConnector.EcuList.GetChildCount() > 0) {
-                                if (pType == ProtocolTypes.TcpSerial) {
+                                if (pType == ProtocolTypes.DltTcp) {
                                     foreach (IEcu ecu in this.BusConnector.EcuList) {
                                         if (ecu.A2LFile.Equals(fInfo.Name) && ecu.EcuKey.Equals(((FibexImporter.FibexObject)((FibexImporter.FibexImporter)this.Importer).Ecus[0]).ShortName)) {
                                             if (((IList)ecu.Protocols)[0] is IDltProtocolTcp) {
-                                                this.SelectedProtocol = ProtocolTypes.TcpSerial;
+                                                this.SelectedProtocol = ProtocolTypes.DltTcp;
                                             }
                                         }
                                         // The break stands outside the if, so only the first model
@@ -1047,11 +1047,11 @@ namespace CALVETIX.Import.Dialog {
                                         // here.
                                         break;
                                     }
-                                } else if (pType == ProtocolTypes.UdpSerial) {
+                                } else if (pType == ProtocolTypes.DltUdp) {
                                     foreach (IEcu ecu in this.BusConnector.EcuList) {
                                         if (ecu.A2LFile.Equals(fInfo.Name) && ecu.EcuKey.Equals(((FibexImporter.FibexObject)((FibexImporter.FibexImporter)this.Importer).Ecus[0]).ShortName)) {
                                             if (((IList)ecu.Protocols)[0] is IDltProtocolUdp) {
-                                                this.SelectedProtocol = ProtocolTypes.UdpSerial;
+                                                this.SelectedProtocol = ProtocolTypes.DltUdp;
                                             }
                                         }
                                         break;
@@ -1087,9 +1087,9 @@ namespace CALVETIX.Import.Dialog {
 
                     ASAP2Importer.ASAP2Importer a2lImporter = this.Importer as ASAP2Importer.ASAP2Importer;
                     if (a2lImporter != null) {
-                        if (this.SelectedProtocol == ProtocolTypes.XcpOnCan || this.SelectedProtocol == ProtocolTypes.XcpOnCanFd ||
-                            this.SelectedProtocol == ProtocolTypes.XcpOnFlexRay || this.SelectedProtocol == ProtocolTypes.XcpOnIxxatFlexRay ||
-                            this.SelectedProtocol == ProtocolTypes.XcpOnTcp || this.SelectedProtocol == ProtocolTypes.XcpOnUdp) {
+                        if (this.SelectedProtocol == ProtocolTypes.XCPonCAN || this.SelectedProtocol == ProtocolTypes.XCPonCANFD ||
+                            this.SelectedProtocol == ProtocolTypes.XCPonFlexRay || this.SelectedProtocol == ProtocolTypes.XCPonTCPfx ||
+                            this.SelectedProtocol == ProtocolTypes.XCPonTCP || this.SelectedProtocol == ProtocolTypes.XCPonUDP) {
 
                             a2lImporter.CollectTransportLayerInstanceNames(this.SelectedProtocol);
 
@@ -1132,7 +1132,7 @@ namespace CALVETIX.Import.Dialog {
                                             } finally {
                                                 appMainForm.Cursor = Cursors.WaitCursor;
                                                 if (this.progress == null) {
-                                                    this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                                                    this.progress = IPEThreadedProgressDialog.AcquireInstance();
                                                     if (this.progress != null) {
                                                         this.progress.AbortButtonEnabled = false;
                                                         this.progress.Caption = GetImporterProgressCaption();
@@ -1267,24 +1267,24 @@ namespace CALVETIX.Import.Dialog {
                         #region --Issue user-dialog-----------------------------------------
 
                         switch (this.SelectedProtocol) {
-                            case ProtocolTypes.XcpOnCan:
+                            case ProtocolTypes.XCPonCAN:
                                 // importSignals[0] needs at least one signal. The list is filled
                                 // by DetectExistingSignals, and the check above ensures the signal
                                 // list is not empty.
                                 AskForXcpOnCanTransportLayerProperties(form, importSignals[0].Protocol as ImportedProtocolXcpOnCan);
                                 break;
-                            case ProtocolTypes.XcpOnCanFd:
+                            case ProtocolTypes.XCPonCANFD:
                                 AskForXcpOnCanFdTransportLayerProperties(form, importSignals[0].Protocol as ImportedProtocolXcpOnCanFd);
                                 break;
-                            case ProtocolTypes.XcpOnTcp:
+                            case ProtocolTypes.XCPonTCP:
                                 AskForXcpOnTcpTransportLayerProperties(form, importSignals[0].Protocol as ImportedProtocolXcpOnTcp);
                                 break;
-                            case ProtocolTypes.XcpOnUdp:
+                            case ProtocolTypes.XCPonUDP:
                                 AskForXcpOnUdpTransportLayerProperties(form, importSignals[0].Protocol as ImportedProtocolXcpOnUdp);
                                 break;
                             // For XCP on FlexRay no dialog is shown; the ASAP2 importer sets
                             // defaults.
-                            case ProtocolTypes.XcpOnFlexRay:
+                            case ProtocolTypes.XCPonFlexRay:
                                 ((ASAP2Importer.ASAP2Importer)this.Importer).SetXcpOnFlexRayFallbackProperties(importSignals[0].Protocol as ImportedProtocolXcpOnFlexRay);
                                 break;
                         }
@@ -1327,11 +1327,11 @@ namespace CALVETIX.Import.Dialog {
             // user can switch between them. The list is copied first so the importer's own list
             // stays unchanged.
             if (forSync) {
-                if (this.SelectedProtocol == ProtocolTypes.XcpOnCan || this.SelectedProtocol == ProtocolTypes.XcpOnCanFd) {
-                    if ((this.Importer.AvailableProtocols & (ProtocolTypes.XcpOnCan | ProtocolTypes.XcpOnCanFd)) ==
-                        (ProtocolTypes.XcpOnCan | ProtocolTypes.XcpOnCanFd)) {
+                if (this.SelectedProtocol == ProtocolTypes.XCPonCAN || this.SelectedProtocol == ProtocolTypes.XCPonCANFD) {
+                    if ((this.Importer.AvailableProtocols & (ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonCANFD)) ==
+                        (ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonCANFD)) {
                         List<string> otherImportableElements = a2lImporter.GetImportableElements(
-                        this.SelectedProtocol == ProtocolTypes.XcpOnCan ? ProtocolTypes.XcpOnCanFd : ProtocolTypes.XcpOnCan);
+                        this.SelectedProtocol == ProtocolTypes.XCPonCAN ? ProtocolTypes.XCPonCANFD : ProtocolTypes.XCPonCAN);
 
                         importableElements = new List<string>(importableElements);
                         importableElements.AddRange(otherImportableElements);
@@ -1343,8 +1343,8 @@ namespace CALVETIX.Import.Dialog {
             if (importableElements == null || importableElements.Count < 1) {
                 // The CAN layers are collected and then mapped to CAN FD; ClearSelectedLayerNames
                 // drops any choice from the earlier collection before the names are read again.
-                if (this.SelectedProtocol == ProtocolTypes.XcpOnCanFd) {
-                    a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.XcpOnCan);
+                if (this.SelectedProtocol == ProtocolTypes.XCPonCANFD) {
+                    a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.XCPonCAN);
                     a2lImporter.UseXcpOnCanTransportLayerInstancesForXcpOnCanFd();
                     a2lImporter.ClearSelectedLayerNames();
                     importableElements = a2lImporter.GetImportableElements(this.SelectedProtocol);
@@ -1353,8 +1353,8 @@ namespace CALVETIX.Import.Dialog {
             }
 
             if (importableElements == null || importableElements.Count < 1) {
-                if (this.SelectedProtocol == ProtocolTypes.XcpOnUdp) {
-                    a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.XcpOnTcp);
+                if (this.SelectedProtocol == ProtocolTypes.XCPonUDP) {
+                    a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.XCPonTCP);
                     a2lImporter.UseXcpOnTcpTransportLayerInstancesForXcpOnUdp();
                     a2lImporter.ClearSelectedLayerNames();
                     importableElements = a2lImporter.GetImportableElements(this.SelectedProtocol);
@@ -1363,8 +1363,8 @@ namespace CALVETIX.Import.Dialog {
             }
 
             if (importableElements == null || importableElements.Count < 1) {
-                if (this.SelectedProtocol == ProtocolTypes.XcpOnTcp) {
-                    a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.XcpOnUdp);
+                if (this.SelectedProtocol == ProtocolTypes.XCPonTCP) {
+                    a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.XCPonUDP);
                     a2lImporter.UseXcpOnUdpTransportLayerInstancesForXcpOnTcp();
                     a2lImporter.ClearSelectedLayerNames();
                     importableElements = a2lImporter.GetImportableElements(this.SelectedProtocol);
@@ -1455,7 +1455,7 @@ namespace CALVETIX.Import.Dialog {
                     } finally {
                         appMainForm.Cursor = Cursors.WaitCursor;
                         if (this.progress == null) {
-                            this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                            this.progress = IPEThreadedProgressDialog.AcquireInstance();
                             if (this.progress != null) {
                                 this.progress.AbortButtonEnabled = false;
                                 this.progress.Caption = GetImporterProgressCaption();
@@ -1489,7 +1489,7 @@ namespace CALVETIX.Import.Dialog {
                     AutosarImporter.AutosarImporter autosarImporter = multiImporter as AutosarImporter.AutosarImporter;
                     // Only AUTOSAR files holding nothing but LIN need a physical channel and a
                     // schedule table; with several of either the user picks one.
-                    if (autosarImporter != null && autosarImporter.AvailableProtocols == ProtocolTypes.Lin) {
+                    if (autosarImporter != null && autosarImporter.AvailableProtocols == ProtocolTypes.LIN) {
                         try {
                             appMainForm.Cursor = oldCursor;
                             if (this.progress != null) {
@@ -1555,7 +1555,7 @@ namespace CALVETIX.Import.Dialog {
                         } finally {
                             appMainForm.Cursor = Cursors.WaitCursor;
                             if (this.progress == null) {
-                                this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                                this.progress = IPEThreadedProgressDialog.AcquireInstance();
                                 if (this.progress != null) {
                                     this.progress.AbortButtonEnabled = false;
                                     this.progress.Caption = GetImporterProgressCaption();
@@ -1608,37 +1608,37 @@ namespace CALVETIX.Import.Dialog {
             string usedLayer = string.Empty;
             foreach (IProtocol proto in usedEcu.Protocols) {
                 switch (this.SelectedProtocol) {
-                    case ProtocolTypes.XcpOnCan:
+                    case ProtocolTypes.XCPonCAN:
                         IXcpProtocolCan xcpCan = proto as IXcpProtocolCan;
                         if (xcpCan != null) {
                             usedLayer = xcpCan.TransportLayerName;
                         }
                         break;
-                    case ProtocolTypes.XcpOnCanFd:
+                    case ProtocolTypes.XCPonCANFD:
                         IXcpProtocolCanFd xcpCanFd = proto as IXcpProtocolCanFd;
                         if (xcpCanFd != null) {
                             usedLayer = xcpCanFd.TransportLayerName;
                         }
                         break;
-                    case ProtocolTypes.XcpOnFlexRay:
+                    case ProtocolTypes.XCPonFlexRay:
                         IXcpProtocolFlexRay xcpFr = proto as IXcpProtocolFlexRay;
                         if (xcpFr != null) {
                             usedLayer = xcpFr.TransportLayerName;
                         }
                         break;
-                    case ProtocolTypes.XcpOnTcp:
+                    case ProtocolTypes.XCPonTCP:
                         IXcpProtocolTcp xcpTcp = proto as IXcpProtocolTcp;
                         if (xcpTcp != null) {
                             usedLayer = xcpTcp.TransportLayerName;
                         }
                         break;
-                    case ProtocolTypes.XcpOnIxxatFlexRay:
+                    case ProtocolTypes.XCPonTCPfx:
                         IXcpProtocolIxxatFlexRay xcpIxFr = proto as IXcpProtocolIxxatFlexRay;
                         if (xcpIxFr != null) {
                             usedLayer = xcpIxFr.TransportLayerName;
                         }
                         break;
-                    case ProtocolTypes.XcpOnUdp:
+                    case ProtocolTypes.XCPonUDP:
                         IXcpProtocolUdp xcpUdp = proto as IXcpProtocolUdp;
                         if (xcpUdp != null) {
                             usedLayer = xcpUdp.TransportLayerName;
@@ -1707,14 +1707,14 @@ namespace CALVETIX.Import.Dialog {
 
                 if (importedSignalList.Count > 0) {
                     switch (importedSignalList[0].ProtocolType) {
-                        case ProtocolTypes.Ccp:
+                        case ProtocolTypes.CCP:
                             supportsXcpMeasurement = true;
                             break;
-                        case ProtocolTypes.XcpOnCan:
-                        case ProtocolTypes.XcpOnFlexRay:
-                        case ProtocolTypes.XcpOnUdp:
-                        case ProtocolTypes.XcpOnTcp:
-                        case ProtocolTypes.XcpOnCanFd:
+                        case ProtocolTypes.XCPonCAN:
+                        case ProtocolTypes.XCPonFlexRay:
+                        case ProtocolTypes.XCPonUDP:
+                        case ProtocolTypes.XCPonTCP:
+                        case ProtocolTypes.XCPonCANFD:
                             canAvailable = true;
                             break;
                     }
@@ -1722,20 +1722,20 @@ namespace CALVETIX.Import.Dialog {
                     CharacteristicSupport charSupport = this.BusConnector.SupportsCharacteristics(importedSignalList[0].ProtocolType);
                     // Polling counts only when the connector has polling DAQ lists and does not
                     // offer free characteristics.
-                    if (charSupport == CharacteristicSupport.None || charSupport == CharacteristicSupport.PredefinedCharacteristics) {
+                    if (charSupport == CharacteristicSupport.Ignore || charSupport == CharacteristicSupport.AsCharacteristic) {
                         pollingAllowed = (this.BusConnector.NumberOfPollingDaqLists(importedSignalList[0].ProtocolType) > 0);
                     }
 
                     // Without polling and characteristics, text signals may still be needed for
                     // calibration RAM; this is allowed when the factory can create a CCP or XCP
                     // parameter signal.
-                    if (!pollingAllowed && charSupport == CharacteristicSupport.None) {
+                    if (!pollingAllowed && charSupport == CharacteristicSupport.Ignore) {
                         // if neither POLLING nor CHARACTERISTICS is allowed then it is still possible for cal-rams
                         ISignal tmpSignal = null;
                         if (supportsXcpMeasurement) {
-                            tmpSignal = this.Factory.CreateCcpSignal(ImportedSignalType.Parameter);
+                            tmpSignal = this.Factory.CreateCcpSignal(ImportedSignalType.Characteristic);
                         } else if (canAvailable) {
-                            tmpSignal = this.Factory.CreateXcpSignal(ImportedSignalType.Parameter);
+                            tmpSignal = this.Factory.CreateXcpSignal(ImportedSignalType.Characteristic);
                         }
                         pollingAllowed = (tmpSignal != null);
                     }
@@ -1746,9 +1746,9 @@ namespace CALVETIX.Import.Dialog {
                     // protocols other than CCP and XCP. Other data types the connector does not
                     // support are dropped.
                     if (supportedDataTypes.Contains(signal.DataType)) {
-                        if (signal.DataType == DataType.Text) {
-                            if (signal.ProtocolType == ProtocolTypes.TcpSerial ||
-                                signal.ProtocolType == ProtocolTypes.UdpSerial) {
+                        if (signal.DataType == DataType.TEXT) {
+                            if (signal.ProtocolType == ProtocolTypes.DltTcp ||
+                                signal.ProtocolType == ProtocolTypes.DltUdp) {
                                 filteredSignals.Add(signal);
                             } else if (pollingAllowed) {
                                 filteredSignals.Add(signal);
@@ -1760,9 +1760,9 @@ namespace CALVETIX.Import.Dialog {
                         } else {
                             filteredSignals.Add(signal);
                         }
-                    } else if (signal.DataType == DataType.Unknown && supportedDataTypes.Contains(DataType.Uint8Arr)) {
+                    } else if (signal.DataType == DataType.UNDEFINED && supportedDataTypes.Contains(DataType.BLOCK)) {
                         // convert unknown data types to uint8 arrays and handle them here
-                        ((ImportedSignal)signal).DataType = DataType.Uint8Arr;
+                        ((ImportedSignal)signal).DataType = DataType.BLOCK;
                         filteredSignals.Add(signal);
                     }
                 }
@@ -1838,7 +1838,7 @@ namespace CALVETIX.Import.Dialog {
 
                 try {
                     appMainForm.Cursor = Cursors.WaitCursor;
-                    this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                    this.progress = IPEThreadedProgressDialog.AcquireInstance();
                     if (this.progress != null) {
                         this.progress.AbortButtonEnabled = false;
                         this.progress.Caption = GetImporterProgressCaption();
@@ -1853,7 +1853,7 @@ namespace CALVETIX.Import.Dialog {
                     }
 
                     // A new import replaces what is there: signals not found again are deleted.
-                    this.missingSignalHandling = MissingSignalHandling.Delete;
+                    this.missingSignalHandling = MissingSignalHandling.RemoveMissingSignals;
                     this.ChangeProtocolType = false;
                     this.TransferSelectedSignalsToModel(true, false, importDlg.ConfigViaDaqLists, false);
                 } finally {
@@ -1908,7 +1908,7 @@ namespace CALVETIX.Import.Dialog {
 
             #region --Element-Selection----------------------------------------
             using (JobSequencesDialog dlg = new JobSequencesDialog()) {
-                dlg.Init(fileName, ProtocolTypes.UdsOnCan, jobSequencesToAdd, availableJobs, this.Factory);
+                dlg.Init(fileName, ProtocolTypes.UDS, jobSequencesToAdd, availableJobs, this.Factory);
                 dlg.Text = Properties.Resources.DIALOG_CAPTION_IMPORT_PDX;
                 if (this.BusConnector != null && !string.IsNullOrEmpty(this.BusConnector.Name)) {
                     dlg.Text += ": " + this.BusConnector.Name;
@@ -1943,14 +1943,14 @@ namespace CALVETIX.Import.Dialog {
 
                 try {
                     appMainForm.Cursor = Cursors.WaitCursor;
-                    this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                    this.progress = IPEThreadedProgressDialog.AcquireInstance();
                     if (this.progress != null) {
                         this.progress.AbortButtonEnabled = false;
                         this.progress.Caption = GetImporterProgressCaption();
                         this.progress.Delay = 1000;
                         // Progress advances once every ten jobs, e.g. 95 UDS jobs give a maximum
                         // of 9.
-                        int signalCount = this.Importer.ProtocolSignalCount(ProtocolTypes.UdsOnCan);
+                        int signalCount = this.Importer.ProtocolSignalCount(ProtocolTypes.UDS);
                         this.progress.Maximum = Math.Max(signalCount / 10, 1);
                         this.progress.StepValue = 0;
                         this.progress.StatusTextLinesCount = 1;
@@ -2056,7 +2056,7 @@ namespace CALVETIX.Import.Dialog {
                             foreach (ICcpDaqList importedDaqList in ccpProto.DaqLists) {
                                 ICcpDaqList oldDaqList = this.FindCcpDaqListInModel(oldProto, importedDaqList);
                                 if (oldDaqList != null) {
-                                    if ((oldDaqList.DaqType == DaqType.Polling) || (oldDaqList.DaqType == DaqType.Angular)) {
+                                    if ((oldDaqList.DaqType == DaqType.Polling) || (oldDaqList.DaqType == DaqType.AngularSync)) {
                                         importedDaqList.SampleInterval = oldDaqList.SampleInterval;
                                     }
                                 }
@@ -2070,7 +2070,7 @@ namespace CALVETIX.Import.Dialog {
                                 foreach (IXcpDaqList importedDaqList in xcpProto.DaqListList) {
                                     IXcpDaqList oldDaqList = this.FindXcpDaqListInModel(oldProto, importedDaqList);
                                     if (oldDaqList != null) {
-                                        if ((oldDaqList.DaqType == DaqType.Polling) || (oldDaqList.DaqType == DaqType.Angular)) {
+                                        if ((oldDaqList.DaqType == DaqType.Polling) || (oldDaqList.DaqType == DaqType.AngularSync)) {
                                             importedDaqList.SampleInterval = oldDaqList.SampleInterval;
                                         }
 
@@ -2088,16 +2088,26 @@ namespace CALVETIX.Import.Dialog {
         }
 
         /// <summary>
+        /// Sets the importer's flags for the protocol to import: XCP on CAN from an A2L file takes
+        /// the fake XCP protocol, as the handler without dialog does.
+        /// </summary>
+        private void SetupImporterFlags(ProtocolTypes protocol) {
+            if (protocol == ProtocolTypes.XCPonCAN && this.Importer is ASAP2Importer.ASAP2Importer) {
+                ((ASAP2Importer.ASAP2Importer)this.Importer).ImportFakeXcpProtokoll = true;
+            }
+        }
+
+        /// <summary>
         /// Throws OperationCanceledException on abort; ImportViaDialogInternal turns that into
         /// Cancel.
         /// </summary>
         private static void AskForXcpOnCanTransportLayerProperties(System.Windows.Forms.Form form, ImportedProtocolXcpOnCan proto) {
-            using (XcpOnCanTransLayerProps dlg = new XcpOnCanTransLayerProps {
+            using (XcpOnCanFdTransLayerProps dlg = new XcpOnCanFdTransLayerProps {
                 Version = proto.Version,
                 Baudrate = proto.Baudrate,
                 CanIdMaster = proto.CanIDMaster,
                 CanIdSlave = proto.CanIDSlave,
-                DlcReqired = proto.MaxDlcRequired
+                MaxDlcRequired = proto.MaxDlcRequired
             }) {
                 if (form is DevExpress.XtraEditors.XtraForm) {
                     dlg.AdaptToSkin(CommonSkins.GetSkin(((DevExpress.XtraEditors.XtraForm)form).LookAndFeel));
@@ -2113,12 +2123,12 @@ namespace CALVETIX.Import.Dialog {
                 canProto.Baudrate = dlg.Baudrate;
                 canProto.CanIDMaster = dlg.CanIdMaster;
                 canProto.CanIDSlave = dlg.CanIdSlave;
-                canProto.MaxDlcRequired = dlg.DlcReqired;
+                canProto.MaxDlcRequired = dlg.MaxDlcRequired;
                 // No bus-load value comes from the dialog, so a fixed 90 is set.
                 canProto.MaxBusLoad = 90d;
 
                 foreach (IXcpDaqList daqList in proto.DaqListList) {
-                    if (daqList.DaqType != DaqType.Angular) {
+                    if (daqList.DaqType != DaqType.AngularSync) {
                         IXcpDaqCan canDaqList = (IXcpDaqCan)daqList;
                         // DAQ lists with no CAN ID, or with the old slave ID, follow the new slave
                         // ID; lists with their own ID keep it. Angular lists have no CAN ID.
@@ -2160,7 +2170,7 @@ namespace CALVETIX.Import.Dialog {
                 canFdProto.FdTransceiverDelayCompensation = dlg.FdTransceiverDelayCompensation;
 
                 foreach (IXcpDaqList daqList in proto.DaqListList) {
-                    if (daqList.DaqType != DaqType.Angular) {
+                    if (daqList.DaqType != DaqType.AngularSync) {
                         IXcpDaqCan canDaqList = (IXcpDaqCan)daqList;
                         if (canDaqList.CanID == 0 || canDaqList.CanID == proto.CanIDSlave) {
                             canDaqList.CanID = canFdProto.CanIDSlave;
@@ -2171,13 +2181,13 @@ namespace CALVETIX.Import.Dialog {
         }
 
         private void AskForXcpOnTcpTransportLayerProperties(System.Windows.Forms.Form form, ImportedProtocolXcpOnTcp proto) {
-            bool supportsIPv6 = this.BusConnector.SupportsEthernetIpV6(ProtocolTypes.XcpOnTcp);
-            AskForXcpOnUdpTransportLayerProperties(form, proto, ProtocolTypes.XcpOnTcp, supportsIPv6);
+            bool supportsIPv6 = this.BusConnector.SupportsEthernetIpV6(ProtocolTypes.XCPonTCP);
+            AskForXcpOnUdpTransportLayerProperties(form, proto, ProtocolTypes.XCPonTCP, supportsIPv6);
         }
 
         private void AskForXcpOnUdpTransportLayerProperties(System.Windows.Forms.Form form, ImportedProtocolXcpOnUdp proto) {
-            bool supportsIPv6 = this.BusConnector.SupportsEthernetIpV6(ProtocolTypes.XcpOnUdp);
-            AskForXcpOnUdpTransportLayerProperties(form, proto, ProtocolTypes.XcpOnUdp, supportsIPv6);
+            bool supportsIPv6 = this.BusConnector.SupportsEthernetIpV6(ProtocolTypes.XCPonUDP);
+            AskForXcpOnUdpTransportLayerProperties(form, proto, ProtocolTypes.XCPonUDP, supportsIPv6);
         }
 
         /// <summary>
@@ -2198,7 +2208,7 @@ namespace CALVETIX.Import.Dialog {
 
                 IXcpProtocolEthernet netProto = null;
                 switch (protoType) {
-                    case ProtocolTypes.XcpOnUdp:
+                    case ProtocolTypes.XCPonUDP:
                         ImportedProtocolXcpOnUdp importedUdpProto = proto as ImportedProtocolXcpOnUdp;
                         if (importedUdpProto == null) {
                             return;
@@ -2206,7 +2216,7 @@ namespace CALVETIX.Import.Dialog {
                         netProto = (ImportedProtocolXcpOnUdp)importedUdpProto.TransportLayer;
                         importedUdpProto.TransportLayer.TransportLayerVersion = dlg.Version;
                         break;
-                    case ProtocolTypes.XcpOnTcp:
+                    case ProtocolTypes.XCPonTCP:
                         ImportedProtocolXcpOnTcp importedTcpProto = proto as ImportedProtocolXcpOnTcp;
                         if (importedTcpProto == null) {
                             return;
@@ -2223,7 +2233,7 @@ namespace CALVETIX.Import.Dialog {
                 netProto.DestPort = dlg.DestPort;
                 netProto.HostName = dlg.HostName;
                 // The media type is always reset to Unspecified.
-                netProto.MediaType = MediaType.Unspecified;
+                netProto.MediaType = MediaType.Auto;
 
                 if (!string.IsNullOrEmpty(dlg.DestIpAddress)) {
                     netProto.DestIpAddress = dlg.DestIpAddress;
@@ -2281,7 +2291,7 @@ namespace CALVETIX.Import.Dialog {
             proto.SlaveInitDataAddress = 0x00;
             proto.SlaveInitDataAdrExtension = 0x00;
             proto.TimeStampFixed = true;
-            proto.TimeStampResolution = DaqTimestampUnit.TimestampUnit1us;
+            proto.TimeStampResolution = DaqTimestampUnit.DAQ_TIMESTAMP_UNIT_1US;
             proto.TimeStampSize = 4;
             proto.TimeStampTicks = 1;
             proto.UseEpk = false;
@@ -2361,12 +2371,12 @@ namespace CALVETIX.Import.Dialog {
                 // changeEcuVariant.
                 if (a2lImporter != null) {
                     switch (protos) {
-                        case ProtocolTypes.XcpOnCan:
-                        case ProtocolTypes.XcpOnCanFd:
-                        case ProtocolTypes.XcpOnFlexRay:
-                        case ProtocolTypes.XcpOnIxxatFlexRay:
-                        case ProtocolTypes.XcpOnTcp:
-                        case ProtocolTypes.XcpOnUdp:
+                        case ProtocolTypes.XCPonCAN:
+                        case ProtocolTypes.XCPonCANFD:
+                        case ProtocolTypes.XCPonFlexRay:
+                        case ProtocolTypes.XCPonTCPfx:
+                        case ProtocolTypes.XCPonTCP:
+                        case ProtocolTypes.XCPonUDP:
                             this.SelectedProtocol = protos;
 
                             string proposedLayer = this.SelectedTransportLayer(oldFileName);
@@ -2375,9 +2385,9 @@ namespace CALVETIX.Import.Dialog {
                             // When the file has both CAN and CAN FD, the layers of both are
                             // collected, so a layer that moved from one protocol to the other is
                             // still found.
-                            if ((this.Importer.AvailableProtocols & (ProtocolTypes.XcpOnCan | ProtocolTypes.XcpOnCanFd)) ==
-                                (ProtocolTypes.XcpOnCan | ProtocolTypes.XcpOnCanFd)) {
-                                a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.XcpOnCan | ProtocolTypes.XcpOnCanFd);
+                            if ((this.Importer.AvailableProtocols & (ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonCANFD)) ==
+                                (ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonCANFD)) {
+                                a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonCANFD);
                             } else {
                                 a2lImporter.CollectTransportLayerInstanceNames(protos);
                             }
@@ -2421,26 +2431,26 @@ namespace CALVETIX.Import.Dialog {
                     }
                 } else if ((changeEcuVariant || isA2lTransportLayerChange) && a2lImporter != null) {
                     switch (protos) {
-                        case ProtocolTypes.XcpOnCan:
-                        case ProtocolTypes.XcpOnCanFd:
-                        case ProtocolTypes.XcpOnFlexRay:
-                        case ProtocolTypes.XcpOnIxxatFlexRay:
-                        case ProtocolTypes.XcpOnTcp:
-                        case ProtocolTypes.XcpOnUdp:
+                        case ProtocolTypes.XCPonCAN:
+                        case ProtocolTypes.XCPonCANFD:
+                        case ProtocolTypes.XCPonFlexRay:
+                        case ProtocolTypes.XCPonTCPfx:
+                        case ProtocolTypes.XCPonTCP:
+                        case ProtocolTypes.XCPonUDP:
                             this.SelectedProtocol = protos;
 
                             // Select/Change current layer for a2l import
-                            if (this.SelectedProtocol == ProtocolTypes.XcpOnCan || this.SelectedProtocol == ProtocolTypes.XcpOnCanFd) {
-                                if ((this.Importer.AvailableProtocols & (ProtocolTypes.XcpOnCan | ProtocolTypes.XcpOnCanFd)) != 0) {
-                                    if ((this.Importer.AvailableProtocols & (ProtocolTypes.XcpOnCan | ProtocolTypes.XcpOnCanFd)) ==
-                                        (ProtocolTypes.XcpOnCan | ProtocolTypes.XcpOnCanFd)) {
-                                        a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.XcpOnCan | ProtocolTypes.XcpOnCanFd);
+                            if (this.SelectedProtocol == ProtocolTypes.XCPonCAN || this.SelectedProtocol == ProtocolTypes.XCPonCANFD) {
+                                if ((this.Importer.AvailableProtocols & (ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonCANFD)) != 0) {
+                                    if ((this.Importer.AvailableProtocols & (ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonCANFD)) ==
+                                        (ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonCANFD)) {
+                                        a2lImporter.CollectTransportLayerInstanceNames(ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonCANFD);
                                     } else {
                                         // When the file no longer has the CAN flavour in use, it
                                         // switches to the other one and sets ChangeProtocolType,
                                         // so the sync converts the protocol type.
                                         if ((this.SelectedProtocol & this.Importer.AvailableProtocols) == ProtocolTypes.None) {
-                                            protos = this.Importer.AvailableProtocols & (ProtocolTypes.XcpOnCan | ProtocolTypes.XcpOnCanFd);
+                                            protos = this.Importer.AvailableProtocols & (ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonCANFD);
                                             this.SelectedProtocol = protos;
                                             this.ChangeProtocolType = true;
                                         }
@@ -2586,13 +2596,13 @@ namespace CALVETIX.Import.Dialog {
                     this.IssueMissingDaqListsWarning(missingDaqLists, true);
 
                     switch (this.missingSignalHandling) {
-                        case MissingSignalHandling.Keep:
+                        case MissingSignalHandling.KeepSignals:
                             foreach (ISignal signal in missingSignals) {
                                 oldActiveStates.Add(signal, signal.Active);
                                 signal.Active = true;
                             }
                             break;
-                        case MissingSignalHandling.Delete:
+                        case MissingSignalHandling.RemoveMissingSignals:
                             foreach (ISignal signal in missingSignals) {
                                 oldActiveStates.Add(signal, signal.Active);
                                 signal.Active = false;
@@ -2614,7 +2624,7 @@ namespace CALVETIX.Import.Dialog {
                     this.progress.Maximum = Math.Max(total / 500, 1);
                     this.progress.StepValue = 0;
                 } else if (cancelMainProgress) {                    
-                    this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                    this.progress = IPEThreadedProgressDialog.AcquireInstance();
                     this.progress.Maximum = Math.Max(total / 500, 1);
                     this.progress.StepValue = 0;
                     this.progress.AbortButtonEnabled = oldAbortBt;
@@ -2640,7 +2650,7 @@ namespace CALVETIX.Import.Dialog {
                     foreach (ISignal signal in missingSignals) {
                         // Deactivate turns every missing signal off, even those that were on
                         // before; Keep and Delete restore the earlier state.
-                        if (this.missingSignalHandling != MissingSignalHandling.Deactivate) {
+                        if (this.missingSignalHandling != MissingSignalHandling.DisableMissingSignals) {
                             signal.Active = oldActiveStates[signal];
                         } else if (signal.Active) {
                             signal.Active = false;
@@ -2649,10 +2659,10 @@ namespace CALVETIX.Import.Dialog {
 
                     string info = string.Empty;
                     switch (missingSignalHandling) {
-                        case MissingSignalHandling.Keep:
+                        case MissingSignalHandling.KeepSignals:
                             info = string.Format(Properties.Resources.INFORMATION_SIGNALS_NOT_FOUND_DURING_SYNC_KEEP, missingSignalsText);
                             break;
-                        case MissingSignalHandling.Deactivate:
+                        case MissingSignalHandling.DisableMissingSignals:
                             info = string.Format(Properties.Resources.INFORMATION_SIGNALS_NOT_FOUND_DURING_SYNC_DISABLE, missingSignalsText);
                             break;
                         default:
@@ -2696,7 +2706,7 @@ namespace CALVETIX.Import.Dialog {
                 if (removeEmptyDaqLists) {
                     if (daqList.GetSignalList().Count < 1) {
                         deleteParamsText += string.Format(", {0}", daqName);
-                        daqList.DaqType = DaqType.Unassigned;
+                        daqList.DaqType = DaqType.NotAssigned;
                     } else {
                         forLocatingText += string.Format(", {0}", daqName);
                     }
@@ -2787,7 +2797,7 @@ namespace CALVETIX.Import.Dialog {
                 }
 
                 if (this.progress == null) {
-                    this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                    this.progress = IPEThreadedProgressDialog.AcquireInstance();
                     if (this.progress != null) {
                         this.progress.AbortButtonEnabled = false;
                         this.progress.Caption = GetImporterProgressCaption();
@@ -2974,7 +2984,7 @@ namespace CALVETIX.Import.Dialog {
                 }
 
                 if (this.progress == null) {
-                    this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                    this.progress = IPEThreadedProgressDialog.AcquireInstance();
                     if (this.progress != null) {
                         this.progress.AbortButtonEnabled = false;
                         this.progress.Caption = GetImporterProgressCaption();
@@ -3003,9 +3013,9 @@ namespace CALVETIX.Import.Dialog {
             }
 
             // layer selection for xcp based protocols
-            if ((protocols & (ProtocolTypes.XcpOnCan | ProtocolTypes.XcpOnCanFd |
-                ProtocolTypes.XcpOnFlexRay | ProtocolTypes.XcpOnIxxatFlexRay |
-                ProtocolTypes.XcpOnUdp | ProtocolTypes.XcpOnTcp)) == ProtocolTypes.None) {
+            if ((protocols & (ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonCANFD |
+                ProtocolTypes.XCPonFlexRay | ProtocolTypes.XCPonTCPfx |
+                ProtocolTypes.XCPonUDP | ProtocolTypes.XCPonTCP)) == ProtocolTypes.None) {
 
                 return true; // no xcp import file
             }
@@ -3089,7 +3099,7 @@ namespace CALVETIX.Import.Dialog {
                                 } finally {
                                     this.applicationForm.Cursor = oldCursor;
                                     if (recreateProgress && this.progress == null) {
-                                        this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                                        this.progress = IPEThreadedProgressDialog.AcquireInstance();
                                         if (this.progress != null) {
                                             this.progress.AbortButtonEnabled = false;
                                             this.progress.Caption = GetImporterProgressCaption();
@@ -3201,7 +3211,7 @@ namespace CALVETIX.Import.Dialog {
             try {
                 appMainForm.Cursor = Cursors.WaitCursor;
 
-                this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                this.progress = IPEThreadedProgressDialog.AcquireInstance();
                 if (this.progress != null) {
                     this.progress.AbortButtonEnabled = false;
                     this.progress.Caption = Properties.Resources.PROGRESS_TEXT_SYNCHRONIZING_SIGNALS;
@@ -3275,7 +3285,7 @@ namespace CALVETIX.Import.Dialog {
                         appMainForm.Cursor = Cursors.WaitCursor;
                     }
 
-                    this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                    this.progress = IPEThreadedProgressDialog.AcquireInstance();
                     if (this.progress != null) {
                         this.progress.AbortButtonEnabled = false;
                         this.progress.Caption = GetImporterProgressCaption();
@@ -3436,7 +3446,7 @@ namespace CALVETIX.Import.Dialog {
                             appMainForm.Cursor = Cursors.WaitCursor;
                         }
 
-                        this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                        this.progress = IPEThreadedProgressDialog.AcquireInstance();
                         if (this.progress != null) {
                             this.progress.AbortButtonEnabled = false;
                             this.progress.Caption = GetImporterProgressCaption();
@@ -3522,7 +3532,7 @@ namespace CALVETIX.Import.Dialog {
 
             using (JobSequencesDialog dlg = new JobSequencesDialog()) {
                 // The path is built from the ECU's source folder and file name.
-                dlg.Init(importedEcu.SourcePath + "\\" + importedEcu.A2LFile, ProtocolTypes.UdsOnCan, jobSequencesToAdd, availableServices, this.Factory);
+                dlg.Init(importedEcu.SourcePath + "\\" + importedEcu.A2LFile, ProtocolTypes.UDS, jobSequencesToAdd, availableServices, this.Factory);
                 dlg.Text = Properties.Resources.DIALOG_CAPTION_IMPORT_PDX;
                 if (this.BusConnector != null && !string.IsNullOrEmpty(this.BusConnector.Name)) {
                     dlg.Text += ": " + this.BusConnector.Name;
@@ -3563,7 +3573,7 @@ namespace CALVETIX.Import.Dialog {
                     appMainForm.Cursor = Cursors.WaitCursor;
                 }
 
-                this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                this.progress = IPEThreadedProgressDialog.AcquireInstance();
                 if (this.progress != null) {
                     this.progress.AbortButtonEnabled = false;
                     this.progress.Caption = GetImporterProgressCaption();
@@ -3704,7 +3714,7 @@ namespace CALVETIX.Import.Dialog {
                         }
 
                         if (this.progress == null) {
-                            this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                            this.progress = IPEThreadedProgressDialog.AcquireInstance();
                             if (this.progress != null) {
                                 this.progress.AbortButtonEnabled = false;
                                 this.progress.Caption = GetImporterProgressCaption();
@@ -3813,7 +3823,7 @@ namespace CALVETIX.Import.Dialog {
 
                 // A new progress dialog is started after any selection dialog, even when none was
                 // running before.
-                this.progress = RALVAZAThreadedProgressDialog.AcquireInstance();
+                this.progress = IPEThreadedProgressDialog.AcquireInstance();
                 if (this.progress != null) {
                     this.progress.AbortButtonEnabled = false;
                     this.progress.Caption = GetImporterProgressCaption();

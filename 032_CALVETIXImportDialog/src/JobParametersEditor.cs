@@ -161,21 +161,21 @@ namespace CALVETIX.Import.Dialog
                         // setter reverses them again before storing. So the stored order is the
                         // reverse of BitConverter's host order. On a little-endian host,
                         // {0x12,0x34} as u16 reads as 0x1234.
-                        byte[] arr = parameter.Value.Reverse().ToArray();
+                        byte[] arr = Enumerable.Reverse(parameter.Value).ToArray();
                         switch (parameter.DataType)
                         {
-                            case DataType.ieee_Float32:
+                            case DataType.FLOAT32:
                                 return BitConverter.ToSingle(arr, 0);
-                            case DataType.ieee_Float64:
+                            case DataType.FLOAT64:
                                 return BitConverter.ToDouble(arr, 0);
-                            case DataType.i8:
+                            case DataType.INT8:
                                 // Single-byte types need no reordering, so they read the stored
                                 // byte directly.
                                 return (sbyte)parameter.Value[0];
-                            case DataType.u8:
+                            case DataType.U_INT8:
                                 return parameter.Value[0];
-                            case DataType.u16:
-                            case DataType.i16:
+                            case DataType.U_INT16:
+                            case DataType.INT16:
                                 // A value shorter than the type fills only the low bytes of the
                                 // buffer, and the rest stays zero. A 2-byte u32 {0x01,0x02}
                                 // becomes arr {0x02,0x01}, then {02,01,00,00}, which reads as
@@ -186,7 +186,7 @@ namespace CALVETIX.Import.Dialog
                                     ushortArr[i] = arr[i];
                                 }
 
-                                if (parameter.DataType == DataType.i16)
+                                if (parameter.DataType == DataType.INT16)
                                 {
                                     return BitConverter.ToInt16(ushortArr, 0);
                                 }
@@ -194,14 +194,14 @@ namespace CALVETIX.Import.Dialog
                                 {
                                     return BitConverter.ToUInt16(ushortArr, 0);
                                 }
-                            case DataType.u32:
-                            case DataType.i32:
+                            case DataType.U_INT32:
+                            case DataType.INT32:
                                 var uintArr = new byte[4];
                                 for (int i = 0; i < arr.Length; i++)
                                 {
                                     uintArr[i] = arr[i];
                                 }
-                                if (parameter.DataType == DataType.i32)
+                                if (parameter.DataType == DataType.INT32)
                                 {
                                     return BitConverter.ToInt32(uintArr, 0);
                                 }
@@ -209,15 +209,15 @@ namespace CALVETIX.Import.Dialog
                                 {
                                     return BitConverter.ToUInt32(uintArr, 0);
                                 }
-                            case DataType.u64:
-                            case DataType.i64:
+                            case DataType.U_INT64:
+                            case DataType.INT64:
                                 var ulongArr = new byte[8];
                                 for (int i = 0; i < arr.Length; i++)
                                 {
                                     ulongArr[i] = arr[i];
                                 }
 
-                                if (parameter.DataType == DataType.i64)
+                                if (parameter.DataType == DataType.INT64)
                                 {
                                     return BitConverter.ToInt64(ulongArr, 0);
                                 }
@@ -256,13 +256,13 @@ namespace CALVETIX.Import.Dialog
 
                     switch (parameter.DataType)
                     {
-                        case DataType.ieee_Float32:
+                        case DataType.FLOAT32:
                             parameter.Value = BitConverter.GetBytes((float)value);
                             break;
-                        case DataType.ieee_Float64:
+                        case DataType.FLOAT64:
                             parameter.Value = BitConverter.GetBytes((double)value);
                             break;
-                        case DataType.i8:
+                        case DataType.INT8:
                             if (value is byte) {
                                 parameter.Value = new byte[] { (byte)value};
                             }
@@ -270,7 +270,7 @@ namespace CALVETIX.Import.Dialog
                                 parameter.Value = new byte[] { (byte)(((long)value) & 0xFF) };
                             }
                             break;
-                        case DataType.i16:
+                        case DataType.INT16:
                             if (value is short)
                             {
                                 parameter.Value = BitConverter.GetBytes((short)value);
@@ -280,7 +280,7 @@ namespace CALVETIX.Import.Dialog
                                 parameter.Value = BitConverter.GetBytes((ushort)((ulong)value));
                             }
                             break;
-                        case DataType.i32:
+                        case DataType.INT32:
                             if (value is int)
                             {
                                 parameter.Value = BitConverter.GetBytes((int)value);
@@ -290,7 +290,7 @@ namespace CALVETIX.Import.Dialog
                                 parameter.Value = BitConverter.GetBytes((uint)((ulong)value));
                             }
                             break;
-                        case DataType.i64:
+                        case DataType.INT64:
                             if (value is long)
                             {
                                 parameter.Value = BitConverter.GetBytes((long)value);
@@ -300,7 +300,7 @@ namespace CALVETIX.Import.Dialog
                                 parameter.Value = BitConverter.GetBytes((ulong)value);
                             }
                             break;
-                        case DataType.u8:
+                        case DataType.U_INT8:
                             if (value is byte)
                             {
                                 parameter.Value = new byte[] { (byte)value };
@@ -310,7 +310,7 @@ namespace CALVETIX.Import.Dialog
                                 parameter.Value = new byte[] { (byte)(((ulong)value) & 0xFF) };
                             }
                             break;
-                        case DataType.u16: 
+                        case DataType.U_INT16: 
                             if (value is ushort)
                             {
                                 parameter.Value = BitConverter.GetBytes((ushort)value);
@@ -320,7 +320,7 @@ namespace CALVETIX.Import.Dialog
                                 parameter.Value = BitConverter.GetBytes((ushort)((ulong)value));
                             }
                             break;
-                        case DataType.u32:
+                        case DataType.U_INT32:
                             byte[] arr;
                             if(value is uint)
                             {
@@ -345,7 +345,7 @@ namespace CALVETIX.Import.Dialog
                                 parameter.Value = arr;
                             }
                             break;
-                        case DataType.u64:
+                        case DataType.U_INT64:
                             if (value is ulong)
                             {
                                 arr = BitConverter.GetBytes((ulong)value);
@@ -401,7 +401,7 @@ namespace CALVETIX.Import.Dialog
                             }
                             if (parameter.Value.Length > 1)
                             {
-                                parameter.Value = parameter.Value.Reverse().ToArray();
+                                parameter.Value = Enumerable.Reverse(parameter.Value).ToArray();
                             }
                             break;
                     }
@@ -409,7 +409,7 @@ namespace CALVETIX.Import.Dialog
                     // Zero- and one-byte values need no reordering.
                     if (parameter.Value.Length > 1)
                     {
-                        parameter.Value = parameter.Value.Reverse().ToArray();
+                        parameter.Value = Enumerable.Reverse(parameter.Value).ToArray();
                     }
                 }
             }
@@ -451,7 +451,7 @@ namespace CALVETIX.Import.Dialog
                 {
                     switch (DataType)
                     {
-                        case DataType.ieee_Float32:
+                        case DataType.FLOAT32:
                             // The bounds are clamped to the float range only for the message text.
                             // The comparison below still uses the unclamped MinValue and MaxValue.
                             var min = Convert.ToSingle(ValueInRange(MinValue, float.MinValue, float.MaxValue));
@@ -467,7 +467,7 @@ namespace CALVETIX.Import.Dialog
                                 return String.Format(Resources.ERROR_VALUE_OUT_OF_RANGE_DEC, min, max);
                             }
                             break;
-                        case DataType.ieee_Float64:
+                        case DataType.FLOAT64:
                             double val;
                             if (!double.TryParse(newValue, out val))
                             {
@@ -526,28 +526,28 @@ namespace CALVETIX.Import.Dialog
                     // A signed type with a negative minimum is entered as its raw unsigned bit
                     // pattern. So the whole unsigned range of the type width is allowed; for
                     // example, i16 -1 is typed as FFFF = 65535.
-                    case DataType.i8:
+                    case DataType.INT8:
                         if (MinValue < 0)
                         {
                             min2 = 0;
                             max2 = byte.MaxValue;
                         }
                         break;
-                    case DataType.i16:
+                    case DataType.INT16:
                         if (MinValue < 0)
                         {
                             min2 = 0;
                             max2 = ushort.MaxValue;
                         }
                         break;
-                    case DataType.i32:
+                    case DataType.INT32:
                         if (MinValue < 0)
                         {
                             min2 = 0;
                             max2 = uint.MaxValue;
                         }
                         break;
-                    case DataType.i64:
+                    case DataType.INT64:
                         if (MinValue < 0)
                         {
                             min2 = 0;
@@ -594,7 +594,7 @@ namespace CALVETIX.Import.Dialog
             {
                 get
                 {                    
-                    if (DataType == DataType.u64)
+                    if (DataType == DataType.U_INT64)
                     {
                         // NaN or negative infinity means no lower bound, and positive infinity
                         // means no value is below the top of the range.
@@ -618,7 +618,7 @@ namespace CALVETIX.Import.Dialog
             {
                 get
                 {
-                    if (DataType == DataType.u64)
+                    if (DataType == DataType.U_INT64)
                     {
                         if (double.IsNaN(MaxValue) || double.IsPositiveInfinity(MaxValue))
                         {
@@ -694,16 +694,16 @@ namespace CALVETIX.Import.Dialog
             {
                 switch (DataType)
                 {
-                    case DataType.u8:
+                    case DataType.U_INT8:
                         typeMin = 0;
                         typeMax = byte.MaxValue;
                         break;
-                    case DataType.u16:
+                    case DataType.U_INT16:
                         typeMin = 0;
                         // A u16 stored in one byte is limited to 0..255.
                         typeMax = LengthInByteStreamLong == 1 ? byte.MaxValue : ushort.MaxValue;
                         break;
-                    case DataType.u32:
+                    case DataType.U_INT32:
                         typeMin = 0;
                         switch (LengthInByteStreamLong)
                         {
@@ -721,11 +721,11 @@ namespace CALVETIX.Import.Dialog
                                 break;
                         }
                         break;
-                    case DataType.i8:
+                    case DataType.INT8:
                         typeMin = sbyte.MinValue;
                         typeMax = sbyte.MaxValue;
                         break;
-                    case DataType.i16:
+                    case DataType.INT16:
                         if (LengthInByteStreamLong == 1)
                         {
                             typeMin = sbyte.MinValue;
@@ -737,7 +737,7 @@ namespace CALVETIX.Import.Dialog
                             typeMax = short.MaxValue;
                         }
                         break;
-                    case DataType.i32:
+                    case DataType.INT32:
                         switch (LengthInByteStreamLong)
                         {
                             case 1:
@@ -758,7 +758,7 @@ namespace CALVETIX.Import.Dialog
                                 break;
                         }
                         break;
-                    case DataType.i64:
+                    case DataType.INT64:
                         switch (LengthInByteStreamLong)
                         {
                             case 1:
@@ -901,14 +901,14 @@ namespace CALVETIX.Import.Dialog
             var param = parameter[paramIndex];
             switch (param.DataType)
             {
-                case DataType.u8:
-                case DataType.u16:
-                case DataType.u32:
-                case DataType.u64:
-                case DataType.i8:
-                case DataType.i16:
-                case DataType.i32:
-                case DataType.i64:
+                case DataType.U_INT8:
+                case DataType.U_INT16:
+                case DataType.U_INT32:
+                case DataType.U_INT64:
+                case DataType.INT8:
+                case DataType.INT16:
+                case DataType.INT32:
+                case DataType.INT64:
                     var decHexEdit = new IPERepositoryItemBinDecHexOctEdit
                         {
                             NumericBase = 16, // always default to hex
@@ -926,10 +926,10 @@ namespace CALVETIX.Import.Dialog
                     decHexEdit.DisplayBaseChanged += decHexEdit_DisplayBaseChanged;
 
                     // calculate null text
-                    if (param.DataType == DataType.i8 ||
-                        param.DataType == DataType.i16 ||
-                        param.DataType == DataType.i32 ||
-                        param.DataType == DataType.i64)
+                    if (param.DataType == DataType.INT8 ||
+                        param.DataType == DataType.INT16 ||
+                        param.DataType == DataType.INT32 ||
+                        param.DataType == DataType.INT64)
                     {
                         // A negative minimum is shown as the full unsigned range of the type
                         // width, matching the range ValidateInput enforces.
@@ -938,16 +938,16 @@ namespace CALVETIX.Import.Dialog
                             ulong min = 0, max = 0;
                             switch (param.DataType)
                             {
-                                case DataType.i8:
+                                case DataType.INT8:
                                     max = byte.MaxValue;
                                     break;
-                                case DataType.i16:
+                                case DataType.INT16:
                                     max = ushort.MaxValue;
                                     break;
-                                case DataType.i32:
+                                case DataType.INT32:
                                     max = uint.MaxValue;
                                     break;
-                                case DataType.i64:
+                                case DataType.INT64:
                                     max = ulong.MaxValue;
                                     break;;
                             }

@@ -12,12 +12,13 @@ using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.Utils.Serializing;
 using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
-using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.Dialog.Properties;
+using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.Handler;
 using CALVETIX.Import.Interfaces;
 using CALVETIX.Shared;
@@ -622,7 +623,7 @@ namespace CALVETIX.Import.Dialog
                         break;
                     }
 
-                    if (odxParam.Semantic == OdxParamSemantic.DataId)
+                    if (odxParam.Semantic == OdxParamSemantic.DATA_ID)
                     {
                         break;
                     }

@@ -301,7 +301,7 @@ namespace CALVETIX.Import.Dialog
 			else
 			{
 				// Create file dialog window
-				using ( IPEFileSaveDialog saveFileDialog = new IPEFileSaveDialog()
+				using ( RALVAZAFileSaveDialog saveFileDialog = new RALVAZAFileSaveDialog()
 				{
 					ApplicationName = String.Empty,
 					InitialDirectory = ExportPath,

@@ -37,7 +37,7 @@ namespace CALVETIX.Import.Dialog
             // Request-only messages are dropped only when the protocol is UDS on CAN or LIN and
             // the bus connector reports it cannot send for that protocol; otherwise the caller's
             // list is kept as given.
-            if ((sampleProto.ProtocolType == ProtocolType.UdsOnCan || sampleProto.ProtocolType == ProtocolType.UdsOnLin) && !handler.BusConnector.SupportsSendingMessages(sampleProto.ProtocolType))
+            if ((sampleProto.ProtocolType == ProtocolTypes.UDS || sampleProto.ProtocolType == ProtocolTypes.LIN) && !handler.BusConnector.SupportsSendingMessages(sampleProto.ProtocolType))
             {
                 List<IImportDialogSignal> filteredList = new List<IImportDialogSignal>();
 
@@ -74,12 +74,12 @@ namespace CALVETIX.Import.Dialog
                     // is remembered separately for binary arrays.
                     switch (daq.DaqType)
                     {
-                        case DaqType.Daq:
+                        case DaqType.TimeSync:
                             if (DaqToChoose == null)
                             {
                                 DaqToChoose = daq;
                             }
-                            else if (DaqToChoose.DaqType == DaqType.Stim)
+                            else if (DaqToChoose.DaqType == DaqType.STIM)
                             {
                                 DaqToChoose = daq;
                             }
@@ -88,7 +88,7 @@ namespace CALVETIX.Import.Dialog
                                 DaqToChoose = daq;
                             }
                             break;
-                        case DaqType.Stim:
+                        case DaqType.STIM:
                             if (stimDaq == null)
                             {
                                 stimDaq = daq;
@@ -124,12 +124,12 @@ namespace CALVETIX.Import.Dialog
                     }
                     switch (daq.DaqType)
                     {
-                        case DaqType.Daq:
+                        case DaqType.TimeSync:
                             if (DaqToChoose == null)
                             {
                                 DaqToChoose = daq;
                             }
-                            else if (DaqToChoose.DaqType == DaqType.Stim)
+                            else if (DaqToChoose.DaqType == DaqType.STIM)
                             {
                                 DaqToChoose = daq;
                             }
@@ -138,7 +138,7 @@ namespace CALVETIX.Import.Dialog
                                 DaqToChoose = daq;
                             }
                             break;
-                        case DaqType.Stim:
+                        case DaqType.STIM:
                             if (stimDaq == null)
                             {
                                 stimDaq = daq;
@@ -171,7 +171,7 @@ namespace CALVETIX.Import.Dialog
                 {
                     // A GMLAN response class is taken at once and ends the search once it counts
                     // as STIM; among other classes the one with the smallest request rate is kept.
-                    if (tcl.TransmissionCategory == TransmissionCategory.Response)
+                    if (tcl.TransmissionCategory == TransmissionCategory.Polling)
                     {
                         if (stimDaq == null)
                         {
@@ -185,12 +185,12 @@ namespace CALVETIX.Import.Dialog
                         {
                             DaqToChoose = new ImportedGmLanTransmissionClass(tcl);
                         }
-                        else if (DaqToChoose.DaqType != DaqType.Stim && DaqToChoose.SampleInterval > tcl.RequestRate)
+                        else if (DaqToChoose.DaqType != DaqType.STIM && DaqToChoose.SampleInterval > tcl.RequestRate)
                         {
                             DaqToChoose = new ImportedGmLanTransmissionClass(tcl);
                         }
                     }
-                    if (DaqToChoose.DaqType == DaqType.Stim)
+                    if (DaqToChoose.DaqType == DaqType.STIM)
                         break;
                 }
             }
@@ -354,15 +354,15 @@ namespace CALVETIX.Import.Dialog
                     {
                         // Binary arrays go only to a STIM list; if the protocol has none, the
                         // signal's list is left unchanged.
-                        if (sig.DataType == SignalDataType.BIN_Array)
+                        if (sig.DataType == DataType.BLOCK)
                         {
                             if (stimDaq != null)
                             {
                                 IDaqListImporter   stimImp = stimDaq as IDaqListImporter;
-                                sig.DaqList = new ImportedCcpDaqList(stimDaq.Name, stimImp.ListKey, ((ICcpDaqList)stimDaq).EventNumber, ((ICcpDaqList)stimDaq).ListNumber, DaqType.Stim);
+                                sig.DaqList = new ImportedCcpDaqList(stimDaq.Name, stimImp.ListKey, ((ICcpDaqList)stimDaq).EventNumber, ((ICcpDaqList)stimDaq).ListNumber, DaqType.STIM);
                             }
                         }
-                        else if (((IDaqList)(ICcpDaqList)sig.Parent).DaqType != DaqType.Predefined)
+                        else if (((IDaqList)(ICcpDaqList)sig.Parent).DaqType != DaqType.NotAssigned)
                         {
                             String chosenDaqName = DaqToChoose.Name;
                             if (DaqListPrev != null && DaqListPrev.Count > 0)
@@ -386,7 +386,7 @@ namespace CALVETIX.Import.Dialog
                         {   // not_assigned
                             // Signals whose parent list is predefined are marked not assigned with
                             // event and list number 0.
-                            sig.DaqList = new ImportedCcpDaqList(Resources.DAQ_LIST_NAME_NOT_ASSIGNED, 0, 0, DaqType.Predefined);
+                            sig.DaqList = new ImportedCcpDaqList(Resources.DAQ_LIST_NAME_NOT_ASSIGNED, 0, 0, DaqType.NotAssigned);
                         }
                     }
                     else if (glProto != null)
@@ -397,15 +397,15 @@ namespace CALVETIX.Import.Dialog
                     }
                     else
                     {
-                        if (sig.DataType == SignalDataType.BIN_Array)
+                        if (sig.DataType == DataType.BLOCK)
                         {
                             if (stimDaq != null)
                             {
                                 IDaqListImporter   stimImp = stimDaq as IDaqListImporter;
-                                sig.DaqList = new ImportedXcpDaqList(stimDaq.Name, stimImp.ListKey, (uint)((IXcpDaqList)stimDaq).EventNo, (uint)((IXcpDaqList)stimDaq).ListNo, DaqType.Stim, ((IXcpDaqList)stimDaq).DaqConsistency);
+                                sig.DaqList = new ImportedXcpDaqList(stimDaq.Name, stimImp.ListKey, (uint)((IXcpDaqList)stimDaq).EventNo, (uint)((IXcpDaqList)stimDaq).ListNo, DaqType.STIM, ((IXcpDaqList)stimDaq).DaqConsistency);
                             }
                         }
-                        else if (((IDaqList)(IXcpDaqList)sig.Parent).DaqType != DaqType.Predefined)
+                        else if (((IDaqList)(IXcpDaqList)sig.Parent).DaqType != DaqType.NotAssigned)
                         {
                             String chosenDaqName = DaqToChoose.Name;
 
@@ -428,7 +428,7 @@ namespace CALVETIX.Import.Dialog
                         }
                         else
                         {   // not_assigned
-                            sig.DaqList = new ImportedXcpDaqList(Resources.DAQ_LIST_NAME_NOT_ASSIGNED, 0, 0, DaqType.Predefined, DaqConsistency.All);
+                            sig.DaqList = new ImportedXcpDaqList(Resources.DAQ_LIST_NAME_NOT_ASSIGNED, 0, 0, DaqType.NotAssigned, DaqConsistency.DAQ);
                         }
                     }
                 }
@@ -471,7 +471,7 @@ namespace CALVETIX.Import.Dialog
                 foreach (IXcpDaqList AvailDaqList in xcpProto.DaqListList)
                 {
                     DaqType daqType = AvailDaqList.DaqType;
-                    if (daqType != DaqType.Stim && daqType != DaqType.Predefined)
+                    if (daqType != DaqType.STIM && daqType != DaqType.NotAssigned)
                     {
                         if (AvailDaqList.EventNo == xcpSig.PreferedEventNumber)
                         {

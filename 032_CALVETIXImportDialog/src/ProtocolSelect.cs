@@ -34,7 +34,7 @@ namespace CALVETIX.Import.Dialog
         /// <summary>
         /// Stores the currently selected protocol.
         /// </summary>
-        private EProtocolToString selectedProtocol = new EProtocolToString(ProtocolTypes.UNKNOWN, 0);
+        private EProtocolToString selectedProtocol = new EProtocolToString(ProtocolTypes.None, 0);
 
         /// <summary>
         /// Stores the avaialable protocols.

@@ -19,7 +19,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.Skins;
 using DevExpress.Utils;
 using CALVETIX.Visual.Controls;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.Utils.Menu;
 
 namespace CALVETIX.Import.Dialog
@@ -27,7 +26,7 @@ namespace CALVETIX.Import.Dialog
   /// <summary>
   /// The dialog to parameterize the acceptance filter.
   /// </summary>
-  public partial class RALVAZAAcceptanceFilterDialog : RALVAZAForm
+  public partial class RALVAZAAcceptanceFilterDialog : IPEForm
   {
     /// <summary>
     /// The file name of persistence file (optional).
@@ -354,7 +353,7 @@ namespace CALVETIX.Import.Dialog
       // A filter set that accepts every ID is rejected outright and the dialog stays open.
       if (this.calculator.FilterAcceptsAll)
       {
-        RALVAZAMessageBox.Show(
+        IPEMessageBox.Show(
           this,
           Properties.Resources.ACCEPTANCE_FILTER_INVALID_FILTER,
           this.Owner.Text,
@@ -371,9 +370,9 @@ namespace CALVETIX.Import.Dialog
         // This fixed ID lets the user turn off the leak warning permanently. Keep the GUID
         // constant so that choice keeps working.
         Guid messageId = new Guid("9F833422-FDDD-419F-B5E4-F749FE2511B2");
-        if (!RALVAZAMessageBox.IsMessageIdDisabled(messageId))
+        if (!IPEMessageBox.IsMessageIdDisabled(messageId))
         {
-          DialogResult result = RALVAZAMessageBox.Show(
+          DialogResult result = IPEMessageBox.Show(
             this,
             Properties.Resources.ACCEPTANCE_FILTER_LEAKING_FILTER,
             this.Owner.Text,
@@ -787,7 +786,7 @@ namespace CALVETIX.Import.Dialog
       if (datasourceRowIndex < 0)
         return;
 
-      // Validate RALVAZACanIdEdit precisely
+      // Validate IPECanIdEdit precisely
       if (focusedColumn == this.ralvazaGridColumnRangeHigh)
       {
         // Errors that the CAN ID editor has already set take precedence over the checks that
@@ -913,7 +912,7 @@ namespace CALVETIX.Import.Dialog
       uint endCanId = this.calculator.CanIdRanges[datasourceRowIndex].EndCanId;
       object oldValue = null;
       bool oldModified = false;
-      RALVAZACanIdEdit activeEditor = this.ralvazaGridViewCanIdRanges.ActiveEditor as RALVAZACanIdEdit;
+      IPECanIdEdit activeEditor = this.ralvazaGridViewCanIdRanges.ActiveEditor as IPECanIdEdit;
       if (activeEditor != null)
       {
         if (!activeEditor.DoValidate())
@@ -950,7 +949,7 @@ namespace CALVETIX.Import.Dialog
         // Block the user from editing lower limit higher than upper limit
         string warning = this.ralvazaGridViewCanIdRanges.FocusedColumn == this.ralvazaGridColumnRangeLow ? Properties.Resources.ERROR_CAN_ID_RANGE_LOWER_LIMIT : Properties.Resources.ERROR_CAN_ID_RANGE_UPPER_LIMIT;
         this.ralvazaGridViewCanIdRanges.ShowEditor();
-        activeEditor = this.ralvazaGridViewCanIdRanges.ActiveEditor as RALVAZACanIdEdit;
+        activeEditor = this.ralvazaGridViewCanIdRanges.ActiveEditor as IPECanIdEdit;
         if (activeEditor != null)
         {
           activeEditor.ErrorText = warning;
@@ -1117,7 +1116,7 @@ namespace CALVETIX.Import.Dialog
       int index = 1;
       string bigFilter = string.Empty;
       // Description file types are offered only when the importer supports classic CAN.
-      if ((this.importerHelper.SupportedProtocols & SupportedCanProtocol.Can) != 0)
+      if ((this.importerHelper.SupportedProtocols & Shared.Types.ProtocolTypes.FreeRunning) != 0)
       {
         bigFilter = Properties.Resources.ACCEPTANCE_FILTER_DESCRIPTION_FILES_ALL_SUPPORTED_NO_LDF + "|*.dbc;*.xml;*.arxml";
         bigFilter += "|" + Properties.Resources.ACCEPTANCE_FILTER_DESCRIPTION_FILES_CANDB + "|*.dbc";

@@ -7,6 +7,7 @@ namespace CALVETIX.Import.Dialog
     using CALVETIX.Visual.Controls;
     using DevExpress.XtraEditors;
     using DevExpress.XtraLayout;
+    using DevExpress.XtraGrid;
     using DevExpress.XtraGrid.Columns;
     using DevExpress.XtraGrid.Views.Grid;
     using DevExpress.XtraEditors.Repository;
@@ -351,7 +352,7 @@ namespace CALVETIX.Import.Dialog
             }
             else
             {
-                IPEFileSaveDialog ipeSaveDialog = new IPEFileSaveDialog()
+                RALVAZAFileSaveDialog ipeSaveDialog = new RALVAZAFileSaveDialog()
                 {
                     ApplicationName = string.Empty,
                     InitialDirectory = this.ExportPath,

@@ -26,14 +26,14 @@ namespace CALVETIX.Import.Dialog
 
          switch (protoType)
          {
-            case ProtocolTypes.Xcp_On_Udp:
+            case ProtocolTypes.XCPonUDP:
                layoutControlItemVersion.Text = Resources.XCP_ON_UDP_VERSION_LABEL;
                layoutControlItemVersion.OptionsToolTip.ToolTip = Resources.XCP_ON_UDP_VERSION_TOOLTIP;
                ipeTextEditVersion.ToolTip = Resources.XCP_ON_UDP_VERSION_TOOLTIP;
                Text = Resources.XCP_ON_UDP_SETTINGS_DIALOG_CAPTION;
                break;
 
-            case ProtocolTypes.Xcp_On_Tcp:
+            case ProtocolTypes.XCPonTCP:
                layoutControlItemVersion.Text = Resources.XCP_ON_TCP_VERSION_LABEL;
                layoutControlItemVersion.OptionsToolTip.ToolTip = Resources.XCP_ON_TCP_VERSION_TOOLTIP;
                ipeTextEditVersion.ToolTip = Resources.XCP_ON_TCP_VERSION_TOOLTIP;

@@ -810,6 +810,7 @@ namespace DevExpress.XtraEditors
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel(null);
         public bool AllowFocus { get { return TabStop; } set { TabStop = value; } }
         public BorderStyles ButtonStyle { get; set; }
+        public bool AutoWidthInLayoutControl { get; set; }
         public string ToolTip { get { return toolTip; } set { toolTip = value ?? string.Empty; ToolTipHelper.Attach(this, toolTipController); } }
         public ToolTipController ToolTipController { get { return toolTipController; } set { toolTipController = value; ToolTipHelper.Attach(this, value); } }
 
@@ -1216,8 +1217,17 @@ namespace DevExpress.XtraEditors.ViewInfo
     public class ButtonEditViewInfo : TextEditViewInfo
     {
         public ButtonEditViewInfo(RepositoryItem item) : base(item) { }
-        public List<EditorButton> RightButtons { get { return ((RepositoryItemButtonEdit)base.Item).Buttons.Cast<EditorButton>().Where(b => !b.IsLeft).ToList(); } }
+        public EditorButtonObjectCollection RightButtons { get { var list = new EditorButtonObjectCollection(); list.AddRange(((RepositoryItemButtonEdit)base.Item).Buttons.Cast<EditorButton>().Where(b => !b.IsLeft)); return list; } }
         public List<EditorButton> LeftButtons { get { return ((RepositoryItemButtonEdit)base.Item).Buttons.Cast<EditorButton>().Where(b => b.IsLeft).ToList(); } }
+    }
+
+    /// <summary>
+    /// Buttons of one side of an editor; Width is their total width (13 pixels for a button
+    /// without its own width).
+    /// </summary>
+    public class EditorButtonObjectCollection : List<EditorButton>
+    {
+        public int Width { get { return this.Where(b => b.Visible).Sum(b => b.Width > 0 ? b.Width : 13); } }
     }
 
     public class RadioGroupViewInfo : BaseEditViewInfo

@@ -133,6 +133,7 @@ namespace DevExpress.XtraGrid
         /// <summary>The DataGridView that shows the main view.</summary>
         public DataGridView GridView { get { return grid; } }
         public ViewRepositoryCollection ViewCollection { get; } = new ViewRepositoryCollection();
+        public ViewRepositoryCollection Views { get { return ViewCollection; } }
         public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
         public RepositoryItemCollection ExternalRepository { get; set; }
         public ToolTipController ToolTipController { get; set; }
@@ -250,7 +251,8 @@ namespace DevExpress.XtraGrid
 
         private void OnGridSelectionChanged()
         {
-            if (syncing || !(MainView is ColumnView view)) return;
+            // A grid being disposed drops its rows; that is no selection by the user.
+            if (syncing || Disposing || IsDisposed || !(MainView is ColumnView view)) return;
             syncing = true;
             try
             {

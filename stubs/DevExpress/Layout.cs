@@ -387,11 +387,24 @@ namespace DevExpress.XtraTab
         public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
     }
 
+    /// <summary>The pages of a tab control, as tab pages of this library.</summary>
+    public class XtraTabPageCollection : System.Collections.IEnumerable
+    {
+        private readonly TabControl.TabPageCollection pages;
+        internal XtraTabPageCollection(TabControl.TabPageCollection pages) { this.pages = pages; }
+        public XtraTabPage this[int index] { get { return (XtraTabPage)pages[index]; } }
+        public int Count { get { return pages.Count; } }
+        public void Add(XtraTabPage page) { pages.Add(page); }
+        public void AddRange(XtraTabPage[] pages) { this.pages.AddRange(pages); }
+        public System.Collections.IEnumerator GetEnumerator() { return pages.GetEnumerator(); }
+    }
+
     public class XtraTabControl : TabControl, ISupportInitialize
     {
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
         public XtraTabPage SelectedTabPage { get { return SelectedTab as XtraTabPage; } set { SelectedTab = value; } }
+        public new XtraTabPageCollection TabPages { get { return new XtraTabPageCollection(base.TabPages); } }
 
         /// <summary>False hides the tab headers (the pages are chosen by code).</summary>
         public DevExpress.Utils.DefaultBoolean ShowTabHeader

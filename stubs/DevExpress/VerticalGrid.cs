@@ -67,6 +67,7 @@ namespace DevExpress.XtraVerticalGrid
         public DevExpress.XtraGrid.OptionsColumnLayout Columns { get; } = new DevExpress.XtraGrid.OptionsColumnLayout();
     }
     public class VGridOptionsMenu { public bool EnableContextMenu { get; set; } = true; }
+    public class VGridOptionsFilter { public bool AllowFilter { get; set; } = true; public bool AllowFilterEditor { get; set; } = true; public bool AllowMRUFilterList { get; set; } = true; }
     public class VGridOptionsRow { public bool AllowFocus { get; set; } = true; public bool AllowSize { get; set; } = true; public bool AllowMove { get; set; } = true; public bool ShowInCustomizationForm { get; set; } = true; public bool DblClickExpanding { get; set; } = true; }
 
     public class VGridAppearanceCollection
@@ -162,6 +163,8 @@ namespace DevExpress.XtraVerticalGrid
         public VGridOptionsView OptionsView { get { return optionsView ?? (optionsView = CreateOptionsView()); } }
         public VGridOptionsFind OptionsFind { get { return optionsFind ?? (optionsFind = CreateOptionsFind()); } }
         public VGridOptionsLayout OptionsLayout { get { return optionsLayout ?? (optionsLayout = CreateOptionsLayout()); } }
+        public VGridOptionsFilter OptionsFilter { get; } = new VGridOptionsFilter();
+        public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
         private VGridOptionsBehavior optionsBehavior;
         private VGridOptionsView optionsView;
         private VGridOptionsFind optionsFind;
@@ -250,6 +253,8 @@ namespace DevExpress.XtraVerticalGrid
         internal void RefreshRows()
         {
             if (updateCount > 0) return;
+            // A refresh asked for while the rows are being set (from the view's events) runs after it.
+            if (syncing) { refreshPending = true; return; }
             syncing = true;
             try
             {
@@ -261,7 +266,9 @@ namespace DevExpress.XtraVerticalGrid
                 view.Invalidate();
             }
             finally { syncing = false; }
+            if (refreshPending) { refreshPending = false; RefreshRows(); }
         }
+        private bool refreshPending;
 
         private void AddShown(IEnumerable<BaseRow> rows)
         {

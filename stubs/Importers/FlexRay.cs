@@ -43,6 +43,7 @@ namespace CALVETIX.Import.AutosarImporter
 
     public class ArFlexRayCommunicationController
     {
+        public string ShortName { get; set; }
         public bool AllowHaltDueToClock { get; set; }
         public byte AllowPassiveToActive { get; set; }
         public byte ClusterDriftDamping { get; set; }
@@ -111,7 +112,7 @@ namespace CALVETIX.Import.FibexImporter
         public double SampleClockPeriod { get; set; }
     }
 
-    public class FlexRayController
+    public class FlexRayController : FibexController
     {
         public bool AllowHaltDueToClock { get; set; }
         public byte AllowPassiveToActive { get; set; }

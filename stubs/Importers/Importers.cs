@@ -1,5 +1,5 @@
 // A stand-in for the missing file importer assemblies (ASAP2, CanDB, LDF, AUTOSAR, FIBEX, PDX, ODX,
-// diagnostic and UDS acquisition importers), written from the import handler's (033) callers: only
+// diagnostic and UDS acquisition importers), written from the import handler's (033) and dialog's (032) callers: only
 // the classes and members it uses. It parses nothing: every importer refuses to read a file.
 using System;
 using System.Collections.Generic;
@@ -54,7 +54,19 @@ namespace CALVETIX.Import.ASAP2Importer
         public void UseXcpOnCanTransportLayerInstancesForXcpOnCanFd() { }
         public void UseXcpOnTcpTransportLayerInstancesForXcpOnUdp() { }
         public void UseXcpOnUdpTransportLayerInstancesForXcpOnTcp() { }
+        public string ProjectName { get; } = string.Empty;
+        public string ModuleIdentifier { get; } = string.Empty;
+        public ModCommon ModCommon { get; } = new ModCommon();
+        public List<FunctionalGroup> FunctionalGroups { get; } = new List<FunctionalGroup>();
+        public List<GroupGroup> GroupGroups { get; } = new List<GroupGroup>();
+        public void SetXcpOnFlexRayFallbackProperties(IXcpProtocolFlexRay proto) { }
     }
+
+    public class ModCommon { public ByteOrder ByteOrder { get; set; } }
+
+    public class FunctionalGroup { }
+
+    public class GroupGroup { }
 }
 
 namespace CALVETIX.Import.CanDbImporter
@@ -75,11 +87,23 @@ namespace CALVETIX.Import.AutosarImporter
     {
         public List<ArEcuInstance> Ecus { get; } = new List<ArEcuInstance>();
         public string ScheduleTableToImport { get; set; }
+        public List<ArFlexRayCluster> FlexRayClusters { get; } = new List<ArFlexRayCluster>();
+        public List<ArEcuInstance> FlexRayEcus { get; } = new List<ArEcuInstance>();
+        public int SignalsPerProgressStep { get; set; }
+        public void IssueCollectedWarnings() { }
+        public List<string> PhysicalChannels { get; } = new List<string>();
+        public string PhysicalChannelToImport { get; set; }
+        public List<string> ScheduleTables { get; } = new List<string>();
+        public string SelectPhysicalChannelDialogTitle { get; } = "Select physical channel";
+        public string SelectPhysicalChannelDialogDescriptionText { get; } = "Select the physical channel to import.";
+        public string SelectScheduleTableDialogTitle { get; } = "Select schedule table";
+        public string SelectScheduleTableDialogDescriptionText { get; } = "Select the schedule table to import.";
     }
 
     public class ArEcuInstance
     {
         public string ShortName { get; set; }
+        public List<ArFlexRayCommunicationController> FlexRayCommunicationControllers { get; } = new List<ArFlexRayCommunicationController>();
     }
 }
 
@@ -90,7 +114,11 @@ namespace CALVETIX.Import.FibexImporter
         public int MaxImportableArraySize { get; set; }
         public List<FlexRayCluster> FlexRayClusters { get; } = new List<FlexRayCluster>();
         public List<FibexObject> Ecus { get; } = new List<FibexObject>();
+        public List<FibexController> Controllers { get; } = new List<FibexController>();
     }
+
+    /// <summary>A controller of a FIBEX file (CAN or FlexRay).</summary>
+    public class FibexController { }
 
     public class FibexObject
     {
@@ -103,6 +131,8 @@ namespace CALVETIX.Import.PDXImporter
     public class PDXImporter : UnavailableImporter, IImporterInterfaceMultipleElements
     {
         public bool ValidateFile { get; set; }
+        public List<string> GetImportableVariants(List<string> ecuKeyFilter) { return new List<string>(); }
+        public List<IDiagnosticJob> ImportableJobs { get; } = new List<IDiagnosticJob>();
     }
 }
 

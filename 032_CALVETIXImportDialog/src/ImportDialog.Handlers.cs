@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using DevExpress.Skins;
+using DevExpress.XtraVerticalGrid.Rows;
+using CALVETIX.Acquisition.Model;
+using CALVETIX.Import.Dialog.Properties;
+using CALVETIX.Import.Handler;
+using CALVETIX.Shared.Types;
+using CALVETIX.Visual.Controls;
+
+namespace CALVETIX.Import.Dialog
+{
+    // The handlers the designer wires up, written from their names and the dialog's other pieces.
+    public partial class ImportDialog
+    {
+        /// <summary>
+        /// The help file that the dialog's help button opens.
+        /// </summary>
+        public string HelpFilesPath { get; set; }
+
+        private void ImportDialog_HelpButtonClicked(object sender, CancelEventArgs e)
+        {
+            e.Cancel = true;
+            if (!string.IsNullOrEmpty(HelpFilesPath))
+                Help.ShowHelp(this, HelpFilesPath);
+        }
+
+        /// <summary>
+        /// Shows the help text of the category that holds the row: the categories are named by their
+        /// IMPORT_CATEGORY_ tag, and their help keys put "IMPORT_CATEGORY_" in front of it.
+        /// </summary>
+        private void UpdatePropertyHelpText(BaseRow row)
+        {
+            while (row != null && row.ParentRow != null)
+                row = row.ParentRow;
+            ShowHelpText(row == null ? IMPORT_HELP_GENERAL : "IMPORT_CATEGORY_" + row.Name);
+        }
+
+        private void ShowHelpText(string helpKey)
+        {
+            ipeHelpEdit.Text = Resources.ResourceManager.GetString(helpKey, Resources.Culture) ?? string.Empty;
+        }
+
+        private void ipeGridSignals_Enter(object sender, EventArgs e)
+        {
+            ShowHelpText(IMPORT_HELP_GENERAL);
+        }
+
+        private void ipeVGridSignalProps_Enter(object sender, EventArgs e)
+        {
+            UpdatePropertyHelpText(ipeVGridSignalProps.FocusedRow);
+        }
+
+        // The property grid only shows the signal's properties; its editors change nothing.
+        private void ipeVGridSignalProps_CellValueChanged(object sender, DevExpress.XtraVerticalGrid.Events.CellValueChangedEventArgs e)
+        {
+        }
+
+        private void ipeVGridSignalProps_Validating(object sender, DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// The wheel scrolls the grid and never toggles a check box.
+        /// </summary>
+        private void repositoryItemCheckEdit_MouseWheel(object sender, MouseEventArgs e)
+        {
+            if (e is HandledMouseEventArgs handled)
+                handled.Handled = true;
+        }
+
+        private bool IsJ1939Import()
+        {
+            return handler.SelectedProtocol == ProtocolTypes.J1939 || handler.SelectedProtocol == ProtocolTypes.J1939WithDiagnostic;
+        }
+
+        private IList<IImportDialogSignal> GridSignals
+        {
+            get { return (ipeGridSignals.DataSource as IList<IImportDialogSignal>) ?? new List<IImportDialogSignal>(); }
+        }
+
+        /// <summary>
+        /// Selects the signals whose names a CSV or LAB file lists (one name first in each line);
+        /// unchecking shows the button's first caption again.
+        /// </summary>
+        private void ipeCheckButtonSelectByCsv_CheckedChanged(object sender, EventArgs e)
+        {
+            if (!ipeCheckButtonSelectByCsv.Checked)
+            {
+                ipeCheckButtonSelectByCsv.Text = Resources.BUTTON_TITLE_SELECT_BY_CSV;
+                return;
+            }
+            int filterIndex = 0;
+            string[] fileNames;
+            if (!RALVAZADefaultFileOpenDialog.ShowFileOpenDialog(this, Text, CommonSkins.GetSkin(LookAndFeel), lastCsvDir, string.Empty, false, true,
+                    AllSupportedCsvFileFilterName.Trim() + "|*.csv;*.lab", ref filterIndex, out fileNames, string.Empty) || fileNames == null || fileNames.Length == 0)
+            {
+                ipeCheckButtonSelectByCsv.Checked = false;
+                return;
+            }
+            lastCsvDir = Path.GetDirectoryName(fileNames[0]);
+            HashSet<string> names = new HashSet<string>(File.ReadAllLines(fileNames[0])
+                .Select(line => line.Split(';', ',', '\t')[0].Trim().Trim('"')).Where(name => name.Length > 0));
+            foreach (IImportDialogSignal signal in GridSignals)
+                signal.Selected = names.Contains(signal.Name);
+            ipeCheckButtonSelectByCsv.Text = Resources.BUTTON_TITLE_SELECT_BY_CSV_DISABLE;
+            ipeGridViewSignals.RefreshData();
+            SetSelectedSignalCount();
+        }
+
+        /// <summary>
+        /// Scans the J1939 bus and selects the signals whose parameter group (bits 8 to 25 of the
+        /// CAN id) was seen.
+        /// </summary>
+        private void ipeCheckButtonSelectByScan_CheckedChanged(object sender, EventArgs e)
+        {
+            if (!ipeCheckButtonSelectByScan.Checked)
+            {
+                ipeCheckButtonSelectByScan.Text = Resources.BUTTON_TITLE_SELECT_BY_SCAN;
+                return;
+            }
+            ICanBasedProtocol protocol = GridSignals.Select(s => s.Protocol).OfType<ICanBasedProtocol>().FirstOrDefault();
+            List<uint> pgns;
+            string resultMessage;
+            if (!handler.BusConnector.ScanJ1939(protocol != null ? protocol.Baudrate : 250000, out pgns, out resultMessage))
+            {
+                IPEMessageBox.Show(this, resultMessage, Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                ipeCheckButtonSelectByScan.Checked = false;
+                return;
+            }
+            foreach (IImportDialogSignal signal in GridSignals)
+                signal.Selected = signal is IJ1939Signal j1939 && pgns.Contains((j1939.CanID >> 8) & 0x3FFFF);
+            ipeCheckButtonSelectByScan.Text = Resources.BUTTON_TITLE_SELECT_BY_SCAN_DISABLE;
+            ipeGridViewSignals.RefreshData();
+            SetSelectedSignalCount();
+        }
+
+        /// <summary>
+        /// Saves the names of the selected signals, one a line, as a CSV file.
+        /// </summary>
+        private void ipeButtonSaveAsCsv_Click(object sender, EventArgs e)
+        {
+            int filterIndex = 0;
+            string fileName;
+            if (!RALVAZADefaultFileSaveDialog.ShowFileSaveDialog(this, Text, CommonSkins.GetSkin(LookAndFeel), lastCsvDir, string.Empty, false,
+                    CsvFileFilter.Trim(), ref filterIndex, out fileName, string.Empty) || string.IsNullOrEmpty(fileName))
+                return;
+            lastCsvDir = Path.GetDirectoryName(fileName);
+            File.WriteAllLines(fileName, GridSignals.Where(s => s.Selected).Select(s => s.Name), Encoding.UTF8);
+        }
+
+        private void ipeSplitContainerFunctionalGroups_SplitGroupPanelCollapsing(object sender, DevExpress.XtraEditors.SplitGroupPanelCollapsingEventArgs e)
+        {
+        }
+
+        private void ipeTreeListFunctionalGroups_FocusedNodeChanged(object sender, DevExpress.XtraTreeList.FocusedNodeChangedEventArgs e)
+        {
+        }
+
+        private void ipeTreeListFunctionalGroups_PopupMenuShowing(object sender, DevExpress.XtraTreeList.PopupMenuShowingEventArgs e)
+        {
+        }
+    }
+}

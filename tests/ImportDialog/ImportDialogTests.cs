@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using CALVETIX.Acquisition.Model;
+using CALVETIX.Import.Handler;
+using CALVETIX.Import.Interfaces;
+using CALVETIX.Shared.Base.ErrorHandling;
+using CALVETIX.Shared.Types;
+using CALVETIX.Tests.AcquisitionModel;
+using CALVETIX.Tests.Shared;
+using CALVETIX.Tests.VisualControls;
+using CALVETIX.Visual.Controls;
+using Xunit;
+
+namespace CALVETIX.Tests.ImportDialog
+{
+    [Collection("WinForms")]
+    public class ImportDialogTests
+    {
+        /// <summary>A CAN description file importer: ECU "Body", message "Engine" with signals Rpm and Temp.</summary>
+        private sealed class TestImporter : IImporterInterface
+        {
+            private IAcquisitionFactory factory;
+
+            public void Init(string fileName, IBusConnectorImporter connector, IAcquisitionFactory inFactory) { SourceFileName = fileName; factory = inFactory; }
+            public void PrescanFile() { }
+            public void Import(ProtocolTypes selectedProto)
+            {
+                IEcu ecu = factory.CreateEcu(selectedProto);
+                ecu.Name = "Body";
+                ecu.A2LFile = SourceFileName;
+                IFreeRunningProtocol can = factory.CreateFreeRunningProtocol(ecu);
+                can.AddCanMsgList(factory.CreateCanMessageList());
+                ecu.AddProtocol(can);
+                ICanMessage message = factory.CreateCanMessage();
+                message.Name = "Engine";
+                message.Length = 8;
+                can.CanMessageList.AddCanMsg(message);
+                foreach (string name in new[] { "Rpm", "Temp" })
+                {
+                    ICanDBSignal signal = factory.CreateCanDBSignal();
+                    ((IImportedSignal)signal).SignalKey = name;
+                    signal.Name = name;
+                    signal.BitCount = 16;
+                    message.AddSignal(signal);
+                }
+                ImportedEcuList.Add(ecu);
+            }
+            public Dictionary<string, IVTabImporter> VerbalTables { get; } = new Dictionary<string, IVTabImporter>();
+            public bool SetOnlyVTabIdentifier { get; }
+            public ProtocolTypes AvailableProtocols => ProtocolTypes.FreeRunning;
+            public int ProtocolSignalCount(ProtocolTypes proto) => 2;
+            public IList<IEcu> ImportedEcuList { get; } = new List<IEcu>();
+            public string ProjectVersion { get; }
+            public string ProjectNumber { get; }
+            public string ProjectComment { get; }
+            public List<uint> CanIdsToCheck(ProtocolTypes proto) => new List<uint>();
+            public event EventHandler<MessageEventArgs> ErrorMessageHandler { add { } remove { } }
+            public bool UseNotAssignedDaqList { get; set; }
+            public string SourceFileName { get; private set; }
+            public event EventHandler<EventArgs> ProgressHandler { add { } remove { } }
+        }
+
+        /// <summary>The dialog's handler after the file was read: it shows the import dialog on what was found.</summary>
+        private sealed class Handler : CALVETIX.Import.Dialog.ImportHandler
+        {
+            public DialogResult Show(Form owner, IBusConnectorImporter connector)
+            {
+                BusConnector = connector;
+                signalList = new ImportedSignalList(connector, false);
+                Factory = new ImportedSignalList(connector, false);
+                Importer = new TestImporter();
+                Importer.Init("Body.dbc", connector, signalList);
+                Importer.Import(ProtocolTypes.FreeRunning);
+                SelectedProtocol = ProtocolTypes.FreeRunning;
+                return ReOpenImportDialog(owner, "Body.dbc", false, out _);
+            }
+        }
+
+        private sealed class EcuList : ImportedParamObjectList, IEcuList
+        {
+            public void AddEcu(IEcu ecuToAdd) => Add(ecuToAdd);
+            public void RemoveEcu(IEcu ecuToRemove) => Remove(ecuToRemove);
+            public ISignalArray GetSignalList() => null;
+            public ISignalArray GetActiveSignalList() => null;
+        }
+
+        [Fact]
+        public void ImportDialogListsTheFoundSignalsAndHandsOnTheChosenOnes()
+        {
+            TestWorkspace.Open();
+            CALVETIX.Shared.Base.UnitConverter.Init(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "no-such-units-file.xml"));
+            var connector = Fake.Of<IBusConnectorImporter>(
+                "SupportedProtocols", ProtocolTypes.FreeRunning,
+                "EcuList", new EcuList(),
+                "GetSupportedDataTypes", Enum.GetValues(typeof(DataType)).Cast<DataType>().ToList(),
+                "GetDefaultSampleRate", 100.0);
+            string[] listed = null;
+            var answer = new Timer { Interval = 200 };
+            answer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<CALVETIX.Import.Dialog.ImportDialog>().FirstOrDefault();
+                if (dialog == null || !dialog.Visible)
+                    return;
+                answer.Stop();
+                var signals = (IList<IImportDialogSignal>)Ui.All<IPEGrid>(dialog).First().DataSource;
+                listed = signals.Select(signal => signal.Name).ToArray();
+                signals.First(signal => signal.Name == "Rpm").Selected = true;
+                Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick();
+            };
+            answer.Start();
+            DialogResult result;
+            using (var owner = new Form())
+            {
+                try
+                {
+                    result = new Handler().Show(owner, connector);
+                }
+                finally
+                {
+                    answer.Dispose();
+                }
+            }
+
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(new[] { "Rpm", "Temp" }, listed.OrderBy(n => n));
+            IEcu ecu = connector.EcuList.Cast<IEcu>().Single();
+            var created = ((IFreeRunningProtocol)ecu.Protocols[0]).CanMessageList.Cast<ICanMessage>().SelectMany(m => m.GetSignalList());
+            Assert.Equal(new[] { "Rpm" }, created.Select(signal => signal.Name));
+        }
+
+        [Fact]
+        public void ElementSelectionOfAFileWithSeveralElementsReturnsTheChosenOne()
+        {
+            using (var dialog = new CALVETIX.Import.Dialog.ElementSelectionDlg { ElementNames = new List<string> { "Body", "Engine" } })
+            {
+                string[] listed = null;
+                var result = Ui.ShowDialog(dialog, () =>
+                {
+                    var list = Ui.All<IPEListBox>(dialog).First();
+                    listed = list.Items.Cast<string>().ToArray();
+                    list.SelectedItem = "Engine";
+                    Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOk").PerformClick();
+                });
+
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal(new[] { "Body", "Engine" }, listed);
+                Assert.Equal("Engine", dialog.SelectedElement);
+            }
+        }
+    }
+}
