@@ -48,6 +48,12 @@ namespace CALVETIX.Shared.Types
         /// Full bridge, 2 active STG, 2 transverse STG (type nonlinear)
         /// </summary>
         [Description("Full bridge, 2 active, 2 transverse (non-linear)")]
-        FullBridge2x2nl
+        FullBridge2x2nl,
+
+        /// <summary>
+        /// Quarter bridge with a 120 ohm gauge (TEDS bridge data); QuarterBridge stands for 350 ohm.
+        /// </summary>
+        [Description("Quarter bridge, 120 ohm")]
+        QuarterBridge120Ohm
     }
 }

@@ -34,7 +34,7 @@ namespace CALVETIX.Shared.Types
         /// <summary>
         /// Unknown and any unlisted value both yield the unknown-type name.
         /// </summary>
-        public static string GetBridgeTypeName(BridgeType bridgeType)
+        public static string GetBridgeTypeName(this BridgeType bridgeType)
         {
             switch (bridgeType)
             {

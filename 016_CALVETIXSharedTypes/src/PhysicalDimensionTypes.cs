@@ -49,6 +49,13 @@ namespace CALVETIX.Shared.Types {
         /// <summary>
         /// A value whose dimension matches no known one, e.g. a ratio of two equal dimensions.
         /// </summary>
-        Undefined = 65534
+        Undefined = 65534,
+
+        MagneticField = 36,
+
+        /// <summary>
+        /// Any dimension: a range or filter that takes every physical dimension.
+        /// </summary>
+        DT_ALL_PHYSICALS = 37
     }
 }

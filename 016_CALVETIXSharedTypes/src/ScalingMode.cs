@@ -29,5 +29,26 @@ namespace CALVETIX.Shared.Types {
         ScalingIntVerbalTable = 11,
 
         UNDEFINED = -1,
+
+        // Scaling kinds of a device channel, as the sample measurement and the channel properties
+        // of the scaling calculator name them.
+        NotScaled = 12,
+        StraightScaled = 13,
+        QuadraticScaled = 14,
+        CubicScaled = 15,
+        QuarticScaled = 16,
+        RootScaled = 17,
+        SquareRootScaled = 18,
+        Linearized = 19,
+        Formula = 20,
+        LINEAR_FIXED = 21,
+        TABLE_FIXED_POINT = 22,
+        TABLE_FLOATING_POINT = 23,
+        LINEAR_DERIVATION = 24,
+        POLYNOMIAL = 25,
+        FLOATING = 26,
+        COUNTER_DECREMENT_CONTINUOUS = 27,
+        LINEAR_DERIVATION_VARIABLE = 28,
+        LINEAR_INTEGRATION_LOW_PASS_FILTER = 29,
     }
 }

@@ -31,7 +31,19 @@ namespace CALVETIX.Shared.Types {
         StrainGauge,
         LVDT,
         StrainGaugeBridge,
-        TemperatureSensor
+        TemperatureSensor,
+        /// <summary>
+        /// Sensor with a 4 to 20 mA current loop output.
+        /// </summary>
+        Smart4to20mA,
+        /// <summary>
+        /// Sensor whose output is a frequency.
+        /// </summary>
+        FrequencyOutput,
+        /// <summary>
+        /// Sensor built as a half bridge (two active gauges).
+        /// </summary>
+        HalfBridge
     
     };
 }

@@ -13,5 +13,10 @@ namespace CALVETIX.Acquisition.Model
         string DefaultText { get; }
 
         bool Modified { get; }
+
+        /// <summary>
+        /// Scaling mode chosen in the scaling calculator; UNDEFINED (-1) when none.
+        /// </summary>
+        CALVETIX.Shared.Types.ScalingMode SelectedMode { get; }
     }
 }

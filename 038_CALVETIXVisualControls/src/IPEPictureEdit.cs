@@ -9,6 +9,8 @@ namespace CALVETIX.Visual.Controls
     /// </summary>
     public class IPEPictureEdit : PictureEdit, ISkinAdaption
     {
+        public DevExpress.XtraEditors.Controls.PictureSizeMode SizeMode { get { return Properties.SizeMode; } set { Properties.SizeMode = value; } }
+
         /// <summary>
         /// The background follows the skin.
         /// </summary>

@@ -175,6 +175,53 @@ namespace CALVETIX.Visual.Controls
     /// </summary>
     public class IPEUnitComboBox : IPEComboBoxEdit
     {
+        private System.Collections.Generic.List<CALVETIX.Shared.Base.UnitDefinition> units;
+
+        /// <summary>
+        /// When set, a unit's display variants (e.g. "mV" beside "V") are offered too.
+        /// </summary>
+        public bool ShowDisplayVariants { get; set; }
+
+        /// <summary>
+        /// The units offered; null empties the list. Units of several dimensions are grouped
+        /// under a heading entry ("-$##$-" and the dimension's name) per dimension.
+        /// </summary>
+        public System.Collections.Generic.List<CALVETIX.Shared.Base.UnitDefinition> Units
+        {
+            get { return units; }
+            set
+            {
+                units = value;
+                Properties.Items.Clear();
+                if (units == null)
+                    return;
+                bool headings = units.Exists(o => o.Type != units[0].Type);
+                var type = (CALVETIX.Shared.Types.PhysicalDimensionTypes)(-1);
+                foreach (var unit in units)
+                {
+                    if (headings && unit.Type != type)
+                        Properties.Items.Add("-$##$-" + CALVETIX.Shared.Base.UnitConverter.PhysicalDimensionName(unit.Type));
+                    type = unit.Type;
+                    Properties.Items.Add(unit.Name);
+                    if (ShowDisplayVariants && unit.DisplayVariants != null)
+                        foreach (var variant in unit.DisplayVariants)
+                            Properties.Items.Add(variant.Name);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Dimension of the unit in the text; Undefined when the list holds no such unit.
+        /// </summary>
+        public CALVETIX.Shared.Types.PhysicalDimensionTypes SelectedUnitsPhysicalDimensionType
+        {
+            get
+            {
+                var unit = units == null ? null : units.Find(o => o.Name == Text || (o.DisplayVariants != null && o.DisplayVariants.Exists(v => v.Name == Text)));
+                return unit == null ? CALVETIX.Shared.Types.PhysicalDimensionTypes.Undefined : unit.Type;
+            }
+        }
+
         protected override PopupBaseForm CreatePopupForm()
         {
             return new IPEUnitPopupListBoxForm(this);

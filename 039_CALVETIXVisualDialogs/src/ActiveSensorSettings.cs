@@ -433,7 +433,7 @@ namespace CALVETIX.Visual.Dialogs
         private void AddAvailableUnits(IPEComboBoxEdit comboBox, PhysicalDimensionTypes unitType)
         {
             comboBox.Items.Clear();
-            if (unitType == PhysicalDimensionTypes.None || (int)unitType == 0xFFFF) return;
+            if (unitType == PhysicalDimensionTypes.NONE || (int)unitType == 0xFFFF) return;
             List<UnitDefinition> availableDisplayUnits = UnitConverter.Units(unitType);
 
             if (availableDisplayUnits != null)

@@ -200,14 +200,14 @@ namespace CALVETIX.Visual.Dialogs
             // through to "DC" through the shared default label.
             switch (((SpecificSensorDataBaseEntry)sensorSpec).ExcitationType)
             {
-                case TedsSensorExcitationType.Dc:
+                case TedsSensorExcitationType.DC:
                 default:
                     excitationType = "DC";
                     break;
-                case TedsSensorExcitationType.BipolarDc:
+                case TedsSensorExcitationType.BipolarDC:
                     excitationType = "Bipolar DC";
                     break;
-                case TedsSensorExcitationType.Ac:
+                case TedsSensorExcitationType.ACrms:
                     excitationType = "AC (rms)";
                     break;
             }
@@ -222,7 +222,7 @@ namespace CALVETIX.Visual.Dialogs
 
             // Bridge data is only produced for strain-gauge bipolar DC and AC sensor types.
             // HasDmsInformation relies on that.
-            if (sensorSpec.SensorTypeId != SensorType.SensSgBipolarDC && sensorSpec.SensorTypeId != SensorType.SensSgAC)
+            if (sensorSpec.SensorTypeId != SensorType.StrainGaugeBridge && sensorSpec.SensorTypeId != SensorType.StrainGauge)
                 return;
 
 
@@ -245,9 +245,9 @@ namespace CALVETIX.Visual.Dialogs
             dmsValue = string.Format("{0:G6} {1}", resistance.DisplayValue, resistance.DisplayUnitString);
             dmsGroup.Add("Resistance", dmsValue);
             // EpsilonMax is left out for AC strain-gauge sensors and whenever it is zero.
-            if (sensorSpec.SensorTypeId != SensorType.SensSgAC && sensorSpec.EpsilonMax != 0)
+            if (sensorSpec.SensorTypeId != SensorType.StrainGauge && sensorSpec.EpsilonMax != 0)
             {
-                var epsMax = new ValueWithUnit(sensorSpec.EpsilonMax, PhysicalDimensionTypes.StrainRelative, 0);
+                var epsMax = new ValueWithUnit(sensorSpec.EpsilonMax, PhysicalDimensionTypes.Strain, 0);
                 dmsValue = string.Format("{0:G6} {1}", epsMax.DisplayValue, epsMax.DisplayUnitString);
                 dmsGroup.Add("EpsilonMax", dmsValue);
             }
@@ -286,7 +286,7 @@ namespace CALVETIX.Visual.Dialogs
             // A non-strain-gauge sensor with a positive resistance shows it here, because the
             // bridge group is not built for that sensor. Strain-gauge types already list it under
             // the bridge data.
-            if (sensorSpec.SensorTypeId != SensorType.SensSgBipolarDC && sensorSpec.SensorTypeId != SensorType.SensSgAC)
+            if (sensorSpec.SensorTypeId != SensorType.StrainGaugeBridge && sensorSpec.SensorTypeId != SensorType.StrainGauge)
             {
                 if (sensorSpec.Resistance > 0)
                     dmsResistance = true;

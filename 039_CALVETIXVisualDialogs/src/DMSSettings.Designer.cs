@@ -150,7 +150,7 @@ namespace CALVETIX.Visual.Dialogs
             this.desiredMax.Digits = 1;
             this.desiredMax.ErrorText = "";
             this.desiredMax.Name = "desiredMax";
-            this.desiredMax.PhysicalDimension = CALVETIX.Shared.Types.PhysicalDimensionTypes.DMSSTRAIN;
+            this.desiredMax.PhysicalDimension = CALVETIX.Shared.Types.PhysicalDimensionTypes.Strain;
             this.desiredMax.TabStop = true;
             this.desiredMax.Unit = "µm/m";
             this.desiredMax.UnitDisplayWidth = 40;
@@ -204,7 +204,7 @@ namespace CALVETIX.Visual.Dialogs
             resources.ApplyResources(this.accuracy, "accuracy");
             this.accuracy.ErrorText = "";
             this.accuracy.Name = "accuracy";
-            this.accuracy.PhysicalDimension = CALVETIX.Shared.Types.PhysicalDimensionTypes.DMSSTRAIN;
+            this.accuracy.PhysicalDimension = CALVETIX.Shared.Types.PhysicalDimensionTypes.Strain;
             this.accuracy.Unit = "µm/m";
             this.accuracy.Value = 0D;
             this.accuracy.Validating += new System.ComponentModel.CancelEventHandler(this.accuracy_Validating);
@@ -214,7 +214,7 @@ namespace CALVETIX.Visual.Dialogs
             resources.ApplyResources(this.sensorCurrentMax, "sensorCurrentMax");
             this.sensorCurrentMax.ErrorText = "";
             this.sensorCurrentMax.Name = "sensorCurrentMax";
-            this.sensorCurrentMax.PhysicalDimension = CALVETIX.Shared.Types.PhysicalDimensionTypes.CURRENT;
+            this.sensorCurrentMax.PhysicalDimension = CALVETIX.Shared.Types.PhysicalDimensionTypes.Current;
             this.sensorCurrentMax.Unit = "A";
             this.sensorCurrentMax.Value = 0D;
             this.sensorCurrentMax.Validating += new System.ComponentModel.CancelEventHandler(this.sensorCurrentMax_Validating);
@@ -234,7 +234,7 @@ namespace CALVETIX.Visual.Dialogs
             this.optimumRangeValue.DisplayFormat = "± {0:G9}";
             this.optimumRangeValue.ErrorText = "";
             this.optimumRangeValue.Name = "optimumRangeValue";
-            this.optimumRangeValue.PhysicalDimension = CALVETIX.Shared.Types.PhysicalDimensionTypes.VOLTAGE;
+            this.optimumRangeValue.PhysicalDimension = CALVETIX.Shared.Types.PhysicalDimensionTypes.Voltage;
             this.optimumRangeValue.Unit = "V";
             this.optimumRangeValue.Value = 0D;
             // 
@@ -243,7 +243,7 @@ namespace CALVETIX.Visual.Dialogs
             resources.ApplyResources(this.measurementMax, "measurementMax");
             this.measurementMax.ErrorText = "";
             this.measurementMax.Name = "measurementMax";
-            this.measurementMax.PhysicalDimension = CALVETIX.Shared.Types.PhysicalDimensionTypes.DMSSTRAIN;
+            this.measurementMax.PhysicalDimension = CALVETIX.Shared.Types.PhysicalDimensionTypes.Strain;
             this.measurementMax.Unit = "µm/m";
             this.measurementMax.Value = 0D;
             this.measurementMax.Validating += new System.ComponentModel.CancelEventHandler(this.measurementMax_Validating);

@@ -63,13 +63,13 @@ namespace CALVETIX.Visual.Dialogs
             DefaultInit();
 
             bridgeType.Items.Clear();
-            bridgeType.Items.Add(BridgeType.QUARTER_BRIDGE.GetBridgeTypeName());
-            bridgeType.Items.Add(BridgeType.TWO_WIRE.GetBridgeTypeName());
-            bridgeType.Items.Add(BridgeType.SIX_WIRE.GetBridgeTypeName());
-            bridgeType.Items.Add(BridgeType.FOUR_WIRE.GetBridgeTypeName());
-            bridgeType.Items.Add(BridgeType.FULL_BRIDGE.GetBridgeTypeName());
-            bridgeType.Items.Add(BridgeType.FULL_BRIDGE_NONLINEAR.GetBridgeTypeName());
-            bridgeType.Items.Add(BridgeType.UNKNOWN.GetBridgeTypeName());
+            bridgeType.Items.Add(BridgeType.QuarterBridge.GetBridgeTypeName());
+            bridgeType.Items.Add(BridgeType.HalfBridge.GetBridgeTypeName());
+            bridgeType.Items.Add(BridgeType.HalfBridge1x1.GetBridgeTypeName());
+            bridgeType.Items.Add(BridgeType.FullBridge.GetBridgeTypeName());
+            bridgeType.Items.Add(BridgeType.FullBridge2x2l.GetBridgeTypeName());
+            bridgeType.Items.Add(BridgeType.FullBridge2x2nl.GetBridgeTypeName());
+            bridgeType.Items.Add(BridgeType.Unknown.GetBridgeTypeName());
         }
 
         #endregion Constructor
@@ -162,19 +162,19 @@ namespace CALVETIX.Visual.Dialogs
                 sensorMaterial.Items.Clear();
                 if (UnitConverter.PhysicalDimensions != null)
                 {
-                    bridgeResistor.Items.Add(new ValueWithUnit(120, PhysicalDimensionTypes.RESISTANCE));
-                    bridgeResistor.Items.Add(new ValueWithUnit(350, PhysicalDimensionTypes.RESISTANCE));
+                    bridgeResistor.Items.Add(new ValueWithUnit(120, PhysicalDimensionTypes.Resistance));
+                    bridgeResistor.Items.Add(new ValueWithUnit(350, PhysicalDimensionTypes.Resistance));
                     // MaxCurrentLimitSensorFallback is reused here as the value 1000 for a 1000 Ω
                     // preset.
-                    bridgeResistor.Items.Add(new ValueWithUnit(DMSSettings.MaxCurrentLimitSensorFallback, PhysicalDimensionTypes.RESISTANCE));
+                    bridgeResistor.Items.Add(new ValueWithUnit(DMSSettings.MaxCurrentLimitSensorFallback, PhysicalDimensionTypes.Resistance));
 
-                    supply.Items.Add(new RangeWithUnit(0.5, 0.5, PhysicalDimensionTypes.VOLTAGE, 0, true));
-                    supply.Items.Add(new RangeWithUnit(1.25, 1.25, PhysicalDimensionTypes.VOLTAGE, 0, true));
-                    supply.Items.Add(new RangeWithUnit(2.5, 2.5, PhysicalDimensionTypes.VOLTAGE, 0, true));
-                    supply.Items.Add(new RangeWithUnit(5, 5, PhysicalDimensionTypes.VOLTAGE, 0, true));
+                    supply.Items.Add(new RangeWithUnit(0.5, 0.5, PhysicalDimensionTypes.Voltage, 0, true));
+                    supply.Items.Add(new RangeWithUnit(1.25, 1.25, PhysicalDimensionTypes.Voltage, 0, true));
+                    supply.Items.Add(new RangeWithUnit(2.5, 2.5, PhysicalDimensionTypes.Voltage, 0, true));
+                    supply.Items.Add(new RangeWithUnit(5, 5, PhysicalDimensionTypes.Voltage, 0, true));
 
-                    ValueWithUnit bridgeResistor = new ValueWithUnit(350, PhysicalDimensionTypes.RESISTANCE);
-                    this.bridgeResistor.Text = bridgeResistor.ToString();   // default 350 Ohms
+                    ValueWithUnit defaultResistor = new ValueWithUnit(350, PhysicalDimensionTypes.Resistance);
+                    this.bridgeResistor.Text = defaultResistor.ToString();   // default 350 Ohms
                     // Index 2 is the 2.5 V entry added above. These indices depend on the order of
                     // the items.
                     this.supply.SelectedIndex = 2;                          // 2.50 V
@@ -184,16 +184,16 @@ namespace CALVETIX.Visual.Dialogs
 
                 // SetBridgeType runs here while isInitializing is true, so it keeps an existing
                 // zero lateral strain factor.
-                SetBridgeType(BridgeType.QUARTER_BRIDGE);
+                SetBridgeType(BridgeType.QuarterBridge);
 
                 // measurement range
-                this.desiredMax.PhysicalDimension = PhysicalDimensionTypes.DMSSTRAIN;
+                this.desiredMax.PhysicalDimension = PhysicalDimensionTypes.Strain;
                 // The default desired strain is 1000 µm/m, using the same constant value of 1000.
                 this.desiredMax.Value = MaxCurrentLimitSensorFallback;
 
                 // 2-point-scaling
-                free2PointScaling.DeviceUnitType = PhysicalDimensionTypes.DMSSTRAIN;
-                free2PointScaling.DeviceUnit = UnitConverter.UnitName(PhysicalDimensionTypes.DMSSTRAIN, UnitConverter.UserUnit(PhysicalDimensionTypes.DMSSTRAIN));
+                free2PointScaling.DeviceUnitType = PhysicalDimensionTypes.Strain;
+                free2PointScaling.DeviceUnit = UnitConverter.UnitName(PhysicalDimensionTypes.Strain, UnitConverter.UserUnit(PhysicalDimensionTypes.Strain));
             }
             finally
             {
@@ -224,7 +224,7 @@ namespace CALVETIX.Visual.Dialogs
                 {
                     for (int i = 0; i < resistanceValues.Length; i++)
                     {
-                        bridgeResistor.Items.Add(new ValueWithUnit(resistanceValues[i], PhysicalDimensionTypes.RESISTANCE));
+                        bridgeResistor.Items.Add(new ValueWithUnit(resistanceValues[i], PhysicalDimensionTypes.Resistance));
                     }
                     // An empty resistor list removes the dropdown button, so the field then
                     // accepts free text only.
@@ -256,7 +256,7 @@ namespace CALVETIX.Visual.Dialogs
                 }
                 layoutControlItemMaterial.OptionsToolTip.ToolTip = layoutControlItemMaterial.Text.Equals(" ") ? "" : Resources.TOOLTIP_MATERIAL;
 
-                ValueWithUnit bridgeResistance = new ValueWithUnit(sourceChannel.Resistance, PhysicalDimensionTypes.RESISTANCE);
+                ValueWithUnit bridgeResistance = new ValueWithUnit(sourceChannel.Resistance, PhysicalDimensionTypes.Resistance);
                 // G6 keeps large resistances from being shown rounded to fewer significant digits.
                 bridgeResistance.DisplayFormat = "{0:G6}"; // to avoid disply rounding issues with huge values
                 this.Resistance = bridgeResistance.Value;
@@ -278,13 +278,13 @@ namespace CALVETIX.Visual.Dialogs
                 }
                 else
                 {
-                    bridgeType.Items.Add(BridgeType.QUARTER_BRIDGE.GetBridgeTypeName());
-                    bridgeType.Items.Add(BridgeType.TWO_WIRE.GetBridgeTypeName());
-                    bridgeType.Items.Add(BridgeType.SIX_WIRE.GetBridgeTypeName());
-                    bridgeType.Items.Add(BridgeType.FOUR_WIRE.GetBridgeTypeName());
-                    bridgeType.Items.Add(BridgeType.FULL_BRIDGE.GetBridgeTypeName());
-                    bridgeType.Items.Add(BridgeType.FULL_BRIDGE_NONLINEAR.GetBridgeTypeName());
-                    bridgeType.Items.Add(BridgeType.UNKNOWN.GetBridgeTypeName());
+                    bridgeType.Items.Add(BridgeType.QuarterBridge.GetBridgeTypeName());
+                    bridgeType.Items.Add(BridgeType.HalfBridge.GetBridgeTypeName());
+                    bridgeType.Items.Add(BridgeType.HalfBridge1x1.GetBridgeTypeName());
+                    bridgeType.Items.Add(BridgeType.FullBridge.GetBridgeTypeName());
+                    bridgeType.Items.Add(BridgeType.FullBridge2x2l.GetBridgeTypeName());
+                    bridgeType.Items.Add(BridgeType.FullBridge2x2nl.GetBridgeTypeName());
+                    bridgeType.Items.Add(BridgeType.Unknown.GetBridgeTypeName());
                 }
 
                 // the types need not to be, and are not named the same as in DMSSensor
@@ -301,9 +301,9 @@ namespace CALVETIX.Visual.Dialogs
 
                 // note: This parameter will be filled with the parameters of the current scaling mode.
                 // Do not trust the mode it stated there, but use the current parameters of the channel instead.
-                // So if the mode within the ScalingChannelSettings is different to ScalingMode.FreeScaling,
+                // So if the mode within the ScalingChannelSettings is different to ScalingMode.ScalingFree,
                 // the ui will be initialized with default values and therefore overwriting the current scaling parameters.
-                if (channel.SelectedMode == ScalingMode.FreeScaling && updateScaling)
+                if (channel.SelectedMode == ScalingMode.ScalingFree && updateScaling)
                 {
                     // These are physical values at the sensor range ends, from raw * ScalingFactor
                     // + ScalingOffset. Example: raw 2 with factor 10 and offset 1 gives 21.
@@ -544,7 +544,7 @@ namespace CALVETIX.Visual.Dialogs
             double supplyValue,
             bool supplySymetric)
         {
-            RangeWithUnit rangeWithUnit = new RangeWithUnit(supplyValue, supplyValue, PhysicalDimensionTypes.VOLTAGE, 0, supplySymetric);
+            RangeWithUnit rangeWithUnit = new RangeWithUnit(supplyValue, supplyValue, PhysicalDimensionTypes.Voltage, 0, supplySymetric);
             // The combo text and dmsSensor are set together, because the text alone may not fire a
             // change when it is unchanged.
             supply.Text = rangeWithUnit.ToString();
@@ -2644,7 +2644,7 @@ namespace CALVETIX.Visual.Dialogs
             // computation below.
             double range = dmsSensor.OptimumRange;
             sensorCurrentMax.Value = dmsSensor.MaxCurrent;
-            if (UnitConverter.Units(PhysicalDimensionTypes.VOLTAGE) != null)
+            if (UnitConverter.Units(PhysicalDimensionTypes.Voltage) != null)
             {
                 optimumRangeValue.Value = range;
             }
@@ -2716,7 +2716,7 @@ namespace CALVETIX.Visual.Dialogs
                     // gives a symmetric 2.5 V entry.
                     double value = supplyValues[i] < 0 ? -supplyValues[i] : supplyValues[i];
                     bool symetric = supplyValues[i] < 0;
-                    supply.Items.Add(new RangeWithUnit(value, value, PhysicalDimensionTypes.VOLTAGE, 0, symetric));
+                    supply.Items.Add(new RangeWithUnit(value, value, PhysicalDimensionTypes.Voltage, 0, symetric));
                 }
                 // A dropdown button is added back only when there is at least one value. An empty
                 // or null list leaves the combo as a plain text field.
@@ -2743,7 +2743,7 @@ namespace CALVETIX.Visual.Dialogs
                     return (ValueWithUnit)item;
                 }
             }
-            return new ValueWithUnit(bridgeResistor.Text, PhysicalDimensionTypes.RESISTANCE);
+            return new ValueWithUnit(bridgeResistor.Text, PhysicalDimensionTypes.Resistance);
         }
 
         private void bridgeResistor_EditValueChanged(object sender, EventArgs e)
@@ -2851,7 +2851,7 @@ namespace CALVETIX.Visual.Dialogs
             // text.
             if (supply.Text.TrimStart().StartsWith("+-")) { supply.Text = supply.Text.Replace("+-", "±"); }
             else if (supply.Text.TrimStart().StartsWith("+/-")) { supply.Text = supply.Text.Replace("+/-", "±"); }
-            return new RangeWithUnit(supply.Text, PhysicalDimensionTypes.VOLTAGE);
+            return new RangeWithUnit(supply.Text, PhysicalDimensionTypes.Voltage);
         }
 
         private void supply_EditValueChanged(object sender, EventArgs e)
@@ -3013,24 +3013,24 @@ namespace CALVETIX.Visual.Dialogs
             {
                 // An index of -1, meaning nothing is selected, maps to UNKNOWN. Any name that
                 // doesn't match a known type also ends up as UNKNOWN.
-                return BridgeType.UNKNOWN;      // catches initial state
+                return BridgeType.Unknown;      // catches initial state
             }
 
             string bridgeType = this.bridgeType.Items[selectedEntry].ToString();
-            if (bridgeType.Equals(BridgeType.QUARTER_BRIDGE.GetBridgeTypeName()))
-                return BridgeType.QUARTER_BRIDGE;
-            else if (bridgeType.Equals(BridgeType.TWO_WIRE.GetBridgeTypeName()))
-                return BridgeType.TWO_WIRE;
-            else if (bridgeType.Equals(BridgeType.SIX_WIRE.GetBridgeTypeName()))
-                return BridgeType.SIX_WIRE;
-            else if (bridgeType.Equals(BridgeType.FOUR_WIRE.GetBridgeTypeName()))
-                return BridgeType.FOUR_WIRE;
-            else if (bridgeType.Equals(BridgeType.FULL_BRIDGE.GetBridgeTypeName()))
-                return BridgeType.FULL_BRIDGE;
-            else if (bridgeType.Equals(BridgeType.FULL_BRIDGE_NONLINEAR.GetBridgeTypeName()))
-                return BridgeType.FULL_BRIDGE_NONLINEAR;
+            if (bridgeType.Equals(BridgeType.QuarterBridge.GetBridgeTypeName()))
+                return BridgeType.QuarterBridge;
+            else if (bridgeType.Equals(BridgeType.HalfBridge.GetBridgeTypeName()))
+                return BridgeType.HalfBridge;
+            else if (bridgeType.Equals(BridgeType.HalfBridge1x1.GetBridgeTypeName()))
+                return BridgeType.HalfBridge1x1;
+            else if (bridgeType.Equals(BridgeType.FullBridge.GetBridgeTypeName()))
+                return BridgeType.FullBridge;
+            else if (bridgeType.Equals(BridgeType.FullBridge2x2l.GetBridgeTypeName()))
+                return BridgeType.FullBridge2x2l;
+            else if (bridgeType.Equals(BridgeType.FullBridge2x2nl.GetBridgeTypeName()))
+                return BridgeType.FullBridge2x2nl;
             else
-                return BridgeType.UNKNOWN;
+                return BridgeType.Unknown;
         }
 
         /// <summary>
@@ -3055,13 +3055,13 @@ namespace CALVETIX.Visual.Dialogs
 
                 switch (type)
                 {
-                    case BridgeType.QUARTER_BRIDGE:
-                    case BridgeType.TWO_WIRE:
-                    case BridgeType.FOUR_WIRE:
+                    case BridgeType.QuarterBridge:
+                    case BridgeType.HalfBridge:
+                    case BridgeType.FullBridge:
                         // Bridge factor by type: quarter bridge 1, two-wire 2, four-wire 4. These
                         // types have no lateral strain, so the factor is forced to 0 and its
                         // editor is locked.
-                        dmsSensor.BridgeFactor = ((type == BridgeType.QUARTER_BRIDGE) ? 1 : ((type == BridgeType.TWO_WIRE) ? 2 : 4));
+                        dmsSensor.BridgeFactor = ((type == BridgeType.QuarterBridge) ? 1 : ((type == BridgeType.HalfBridge) ? 2 : 4));
                         dmsSensor.LateralStrainFactor = 0;
                         lateralStrainFactor.Enabled = false;
                         lateralStrainFactor.TabStop = false;
@@ -3070,12 +3070,12 @@ namespace CALVETIX.Visual.Dialogs
                         bridgeFactor.TabStop = false;
                         BridgeFactor = dmsSensor.BridgeFactor;
                         break;
-                    case BridgeType.SIX_WIRE:
-                    case BridgeType.FULL_BRIDGE:
-                    case BridgeType.FULL_BRIDGE_NONLINEAR:
+                    case BridgeType.HalfBridge1x1:
+                    case BridgeType.FullBridge2x2l:
+                    case BridgeType.FullBridge2x2nl:
                         // Six-wire uses bridge factor 1, and both full bridge types use 2. The
                         // lateral strain factor becomes editable for these types.
-                        dmsSensor.BridgeFactor = ((type == BridgeType.SIX_WIRE) ? 1 : 2);
+                        dmsSensor.BridgeFactor = ((type == BridgeType.HalfBridge1x1) ? 1 : 2);
                         // A default of 0.3 is filled in only when the user switches the type and
                         // no factor is set. While loading a channel, its stored factor is kept,
                         // even if that factor is 0.
@@ -3090,7 +3090,7 @@ namespace CALVETIX.Visual.Dialogs
                         break;
                     // For an unknown bridge, only the bridge factor is user-editable. The factor
                     // already in dmsSensor is kept, and lateral strain is reset to 0.
-                    case BridgeType.UNKNOWN:
+                    case BridgeType.Unknown:
                         dmsSensor.LateralStrainFactor = 0;
                         lateralStrainFactor.Enabled = false;
                         lateralStrainFactor.TabStop = false;
@@ -3102,25 +3102,25 @@ namespace CALVETIX.Visual.Dialogs
                 } // switch(cBType)
                 switch (type)
                 {
-                    case BridgeType.QUARTER_BRIDGE:
+                    case BridgeType.QuarterBridge:
                         ralvazaPictureEdit1.Image = Resources.Wheatstone_1;
                         break;
-                    case BridgeType.TWO_WIRE:
+                    case BridgeType.HalfBridge:
                         ralvazaPictureEdit1.Image = Resources.Wheatstone_2;
                         break;
-                    case BridgeType.SIX_WIRE:
+                    case BridgeType.HalfBridge1x1:
                         ralvazaPictureEdit1.Image = Resources.Wheatstone_1_1;
                         break;
-                    case BridgeType.FOUR_WIRE:
+                    case BridgeType.FullBridge:
                         ralvazaPictureEdit1.Image = Resources.Wheatstone_4;
                         break;
-                    case BridgeType.FULL_BRIDGE:
+                    case BridgeType.FullBridge2x2l:
                         ralvazaPictureEdit1.Image = Resources.Wheatstone_2_2_l;
                         break;
-                    case BridgeType.FULL_BRIDGE_NONLINEAR:
+                    case BridgeType.FullBridge2x2nl:
                         ralvazaPictureEdit1.Image = Resources.Wheatstone_2_2_nl;
                         break;
-                    case BridgeType.UNKNOWN:
+                    case BridgeType.Unknown:
                         ralvazaPictureEdit1.Image = Resources.Wheatstone;
                         break;
                 } // switch(cBType)

@@ -47,7 +47,7 @@ namespace CALVETIX.Visual.Dialogs
         /// <summary>
         /// Unknown lets DeviceUnit accept a unit of any dimension.
         /// </summary>
-        PhysicalDimensionTypes unitType = PhysicalDimensionTypes.Unknown;
+        PhysicalDimensionTypes unitType = PhysicalDimensionTypes.UNKNOWN;
         /// <summary>
         /// An empty unit makes the DeviceUnitType setter pick the dimension's base unit.
         /// </summary>
@@ -2257,7 +2257,7 @@ namespace CALVETIX.Visual.Dialogs
                     // When a known unitType is set and the dimension differs, the setter returns
                     // without changing anything.
                     ValueWithUnit val = new ValueWithUnit(0, value);
-                    if ((unitType != PhysicalDimensionTypes.Unknown)
+                    if ((unitType != PhysicalDimensionTypes.UNKNOWN)
                         && (unitType != val.UnitType))
                         return;
                     // The unit is stored before the texts are rebuilt, because Value2DisplayString
@@ -2628,13 +2628,13 @@ namespace CALVETIX.Visual.Dialogs
                     // The inputs are parsed without a dimension here, unlike the Validated
                     // handlers. If parsing fails, the previous ValueMin is kept and the Validating
                     // handler shows the error.
-                    ValueWithUnit v1 = new ValueWithUnit(this.inputMin.Text, PhysicalDimensionTypes.Unknown);
+                    ValueWithUnit v1 = new ValueWithUnit(this.inputMin.Text, PhysicalDimensionTypes.UNKNOWN);
                     scaling2Point.ValueMin = v1.Value;
                 }
                 catch { /*error is shown in validate*/}
                 try
                 {
-                    ValueWithUnit v1 = new ValueWithUnit(this.inputMax.Text, PhysicalDimensionTypes.Unknown);
+                    ValueWithUnit v1 = new ValueWithUnit(this.inputMax.Text, PhysicalDimensionTypes.UNKNOWN);
                     scaling2Point.ValueMax = v1.Value;
                 }
                 catch { /*error is shown in validate*/}

@@ -3273,7 +3273,7 @@ namespace CALVETIX.Visual.Dialogs
           checkValidLongFlieName, // when checking: file name must be <=255
                                   // chars
           filter,
-          out filterIndex,
+          ref filterIndex,
           out pathFilenameReturn,
           pathFilenames);
 

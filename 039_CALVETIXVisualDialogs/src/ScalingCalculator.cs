@@ -133,7 +133,7 @@ namespace CALVETIX.Visual.Dialogs
             verbalTablePanel.VerbalTablePropertiesChanged += verbalTablePanel_VerbalTablePropertiesChanged;
             verbalTableIntPanel.VerbalTablePropertiesChanged += verbalTableIntPanel_VerbalTablePropertiesChanged;
 
-            LastSelectedSimpleScalingMode = ScalingMode.Scaling2Point;
+            LastSelectedSimpleScalingMode = ScalingMode.Scaling;
 
             scalingChannelProperties.PhysicalUnitAndRangeChanged += scalingChannelProperties_PhysicalUnitAndRangeChanged;
 
@@ -156,7 +156,7 @@ namespace CALVETIX.Visual.Dialogs
         private bool supportsVTab = true;
         private bool supportsVTabInt = true;
 
-        private ScalingMode selectedMode = ScalingMode.Scaling2Point;
+        private ScalingMode selectedMode = ScalingMode.Scaling;
         private readonly Dictionary<SensorMode, string> sensorModeNames = new Dictionary<SensorMode, string>();
 
         private IContainer components = null;
@@ -368,15 +368,15 @@ namespace CALVETIX.Visual.Dialogs
                 // into the last simple mode.
                 switch (channel.SelectedMode)
                 {
-                    case ScalingMode.Multipoint:
+                    case ScalingMode.ScalingMultipoint:
                         if (!supportsMultipointLinearisation)
                             channel.SelectedMode = (ScalingMode)(-1);
                         break;
-                    case ScalingMode.Polynom:
+                    case ScalingMode.ScalingPolynom:
                         if (!supportsPolynomLinearisation)
                             channel.SelectedMode = (ScalingMode)(-1);
                         break;
-                    case ScalingMode.DMS:
+                    case ScalingMode.StrainGage:
                         if (!supportsDMS)
                             channel.SelectedMode = (ScalingMode)(-1);
                         break;
@@ -388,15 +388,15 @@ namespace CALVETIX.Visual.Dialogs
                         if (!supportsPassiveSensors)
                             channel.SelectedMode = (ScalingMode)(-1);
                         break;
-                    case ScalingMode.TEDS:
+                    case ScalingMode.TedsSensor:
                         if (!supportsTedsSensors)
                             channel.SelectedMode = (ScalingMode)(-1);
                         break;
-                    case ScalingMode.VTab:
+                    case ScalingMode.ScalingVerbalTable:
                         if (!supportsVTab)
                             channel.SelectedMode = (ScalingMode)(-1);
                         break;
-                    case ScalingMode.VTabInt:
+                    case ScalingMode.ScalingIntVerbalTable:
                         if (!supportsVTabInt)
                             channel.SelectedMode = (ScalingMode)(-1);
                         break;
@@ -555,7 +555,7 @@ namespace CALVETIX.Visual.Dialogs
                     }
                 }
                 // The database button is hidden in TEDS mode.
-                layoutControlItem3.Visibility = supportsSensorDataBase && (selectedMode != ScalingMode.TEDS) ? DevExpress.XtraLayout.Utils.LayoutVisibility.Always : DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
+                layoutControlItem3.Visibility = supportsSensorDataBase && (selectedMode != ScalingMode.TedsSensor) ? DevExpress.XtraLayout.Utils.LayoutVisibility.Always : DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
                 ipeComboBoxEditScalingMode.Properties.DropDownRows = 10;
                 if (acquireDataPermitted)
                     UpdateSampleMeasurementSettings();
@@ -639,22 +639,22 @@ namespace CALVETIX.Visual.Dialogs
             string modeName;
             switch (mode)
             {
-                case ScalingMode.Scaling2Point:
+                case ScalingMode.Scaling:
                     modeName = Resources.SCALING_MODE_SCALING_2_POINT;
                     break;
-                case ScalingMode.Scaling2PointFree:
+                case ScalingMode.ScalingFree:
                     modeName = Resources.SCALING_MODE_SCALING_2_POINT_FREE;
                     break;
                 case ScalingMode.ScalingFactorOffset:
                     modeName = Resources.SCALING_MODE_SCALING_FACTOR_OFFSET;
                     break;
-                case ScalingMode.Multipoint:
+                case ScalingMode.ScalingMultipoint:
                     modeName = Resources.SCALING_MODE_MULTIPOINT_SCALING;
                     break;
-                case ScalingMode.Polynom:
+                case ScalingMode.ScalingPolynom:
                     modeName = Resources.SCALING_MODE_POLYNOM_SCALING;
                     break;
-                case ScalingMode.DMS:
+                case ScalingMode.StrainGage:
                     modeName = Resources.SCALING_MODE_DMS;
                     break;
                 case ScalingMode.ActiveSensor:
@@ -663,13 +663,13 @@ namespace CALVETIX.Visual.Dialogs
                 case ScalingMode.PassiveSensor:
                     modeName = Resources.SCALING_MODE_PASSIVE_SENSOR;
                     break;
-                case ScalingMode.TEDS:
+                case ScalingMode.TedsSensor:
                     modeName = Resources.SCALING_MODE_TEDS_SENSOR;
                     break;
-                case ScalingMode.VTab:
+                case ScalingMode.ScalingVerbalTable:
                     modeName = Resources.SCALING_MODE_VERBAL_TABLE;
                     break;
-                case ScalingMode.VTabInt:
+                case ScalingMode.ScalingIntVerbalTable:
                     modeName = Resources.SCALING_MODE_VERBAL_TABLE_INT;
                     break;
                 default:
@@ -720,7 +720,7 @@ namespace CALVETIX.Visual.Dialogs
             //assure correct panels are validated!
             switch (channel.SelectedMode)
             {
-                case ScalingMode.Multipoint:
+                case ScalingMode.ScalingMultipoint:
                         if (!multiPointLinearisation.IsTableValid) return false;
                         if (CompareMultipointArrays(multiPointLinearisation.LinearizationValues, channel.LinearizationValues))
                         {
@@ -729,7 +729,7 @@ namespace CALVETIX.Visual.Dialogs
                         }
 
                         return IsMultipointLinearizationValid(ref channel, false);
-                case ScalingMode.Polynom:
+                case ScalingMode.ScalingPolynom:
                         if (!polynomLinearisation.IsTableValid) return false;
                         if (ComparePolynomArrays(polynomLinearisation.PolynomCoefficients, channel.PolynomCoefficients))
                         {
@@ -738,16 +738,16 @@ namespace CALVETIX.Visual.Dialogs
                         }
 
                         return IsPolynomLinearizationValid(ref channel);
-                case ScalingMode.Scaling2Point:
-                case ScalingMode.Scaling2PointFree:
+                case ScalingMode.Scaling:
+                case ScalingMode.ScalingFree:
                 case ScalingMode.ScalingFactorOffset:
-                case ScalingMode.DMS:
+                case ScalingMode.StrainGage:
                 case ScalingMode.ActiveSensor:
                 case ScalingMode.PassiveSensor:
-                case ScalingMode.None:
-                case ScalingMode.TEDS:
-                case ScalingMode.VTab:
-                case ScalingMode.VTabInt:
+                case ScalingMode.SensorDatabase:
+                case ScalingMode.TedsSensor:
+                case ScalingMode.ScalingVerbalTable:
+                case ScalingMode.ScalingIntVerbalTable:
                     // The same factor rule as in UpdateChannelSettings applies. Text-table modes
                     // also run form validation.
                     if (double.IsNaN(channel.SourceChannel.ScalingFactor))
@@ -755,7 +755,7 @@ namespace CALVETIX.Visual.Dialogs
                     if (channel.ScalingFactor == 0 || double.IsInfinity(channel.ScalingFactor) || double.IsNaN(channel.ScalingFactor))
                         return false;
 
-                    if (channel.SelectedMode == ScalingMode.VTab || channel.SelectedMode == ScalingMode.VTabInt)
+                    if (channel.SelectedMode == ScalingMode.ScalingVerbalTable || channel.SelectedMode == ScalingMode.ScalingIntVerbalTable)
                     {
                         if (!Validate())
                             return false;
@@ -1045,42 +1045,42 @@ namespace CALVETIX.Visual.Dialogs
             ScalingMode selectedScalingMode = (ScalingMode)(-1);
 
             if (newSelectedMode.Equals(Resources.SCALING_MODE_SCALING_2_POINT))
-                selectedScalingMode = ScalingMode.Scaling2Point;
+                selectedScalingMode = ScalingMode.Scaling;
             else if (newSelectedMode.Equals(Resources.SCALING_MODE_SCALING_2_POINT_FREE))
-                selectedScalingMode = ScalingMode.Scaling2PointFree;
+                selectedScalingMode = ScalingMode.ScalingFree;
             else if (newSelectedMode.Equals(Resources.SCALING_MODE_SCALING_FACTOR_OFFSET))
                 selectedScalingMode = ScalingMode.ScalingFactorOffset;
             else if (newSelectedMode.Equals(Resources.SCALING_MODE_MULTIPOINT_SCALING))
-                selectedScalingMode = ScalingMode.Multipoint;
+                selectedScalingMode = ScalingMode.ScalingMultipoint;
             else if (newSelectedMode.Equals(Resources.SCALING_MODE_POLYNOM_SCALING))
-                selectedScalingMode = ScalingMode.Polynom;
+                selectedScalingMode = ScalingMode.ScalingPolynom;
             else if (newSelectedMode.Equals(Resources.SCALING_MODE_DMS))
-                selectedScalingMode = ScalingMode.DMS;
+                selectedScalingMode = ScalingMode.StrainGage;
             else if (newSelectedMode.Equals(Resources.SCALING_MODE_PASSIVE_SENSOR))
                 selectedScalingMode = ScalingMode.PassiveSensor;
             else if (newSelectedMode.Equals(Resources.SCALING_MODE_ACTIVE_SENSOR))
                 selectedScalingMode = ScalingMode.ActiveSensor;
             else if (newSelectedMode.Equals(Resources.SCALING_MODE_TEDS_SENSOR))
-                selectedScalingMode = ScalingMode.TEDS;
+                selectedScalingMode = ScalingMode.TedsSensor;
             else if (newSelectedMode.Equals(Resources.SCALING_MODE_VERBAL_TABLE))
-                selectedScalingMode = ScalingMode.VTab;
+                selectedScalingMode = ScalingMode.ScalingVerbalTable;
             else if (newSelectedMode.Equals(Resources.SCALING_MODE_VERBAL_TABLE_INT))
-                selectedScalingMode = ScalingMode.VTabInt;
+                selectedScalingMode = ScalingMode.ScalingIntVerbalTable;
 
             return selectedScalingMode;
         }
 
         private void EnableScalingPanel(ScalingMode newMode)
         {
-            scalingSettingsTab.Visible = newMode == ScalingMode.Scaling2Point || newMode == ScalingMode.Scaling2PointFree || newMode == ScalingMode.ScalingFactorOffset;
-            multiPointLinearisation.Visible = newMode == ScalingMode.Multipoint;
-            polynomLinearisation.Visible = newMode == ScalingMode.Polynom;
-            dmsSettings.Visible = newMode == ScalingMode.DMS;
+            scalingSettingsTab.Visible = newMode == ScalingMode.Scaling || newMode == ScalingMode.ScalingFree || newMode == ScalingMode.ScalingFactorOffset;
+            multiPointLinearisation.Visible = newMode == ScalingMode.ScalingMultipoint;
+            polynomLinearisation.Visible = newMode == ScalingMode.ScalingPolynom;
+            dmsSettings.Visible = newMode == ScalingMode.StrainGage;
             sensorSettings.Visible = newMode == ScalingMode.PassiveSensor;
             activeSensorSettings.Visible = newMode == ScalingMode.ActiveSensor;
-            tedsProperties.Visible = newMode == ScalingMode.TEDS;
-            verbalTablePanel.Visible = newMode == ScalingMode.VTab;
-            verbalTableIntPanel.Visible = newMode == ScalingMode.VTabInt;
+            tedsProperties.Visible = newMode == ScalingMode.TedsSensor;
+            verbalTablePanel.Visible = newMode == ScalingMode.ScalingVerbalTable;
+            verbalTableIntPanel.Visible = newMode == ScalingMode.ScalingIntVerbalTable;
 
             if (CanAddToSensorDatabase(newMode))
             {
@@ -1098,11 +1098,11 @@ namespace CALVETIX.Visual.Dialogs
         {
             switch (newMode)
             {
-                case ScalingMode.Scaling2Point:
-                case ScalingMode.Scaling2PointFree:
+                case ScalingMode.Scaling:
+                case ScalingMode.ScalingFree:
                 case ScalingMode.ScalingFactorOffset:
-                case ScalingMode.Multipoint:
-                case ScalingMode.TEDS:
+                case ScalingMode.ScalingMultipoint:
+                case ScalingMode.TedsSensor:
                     var channel = ((ScalingChannelSettings) channelSettings[selectedChannel]).SourceChannel;
                     scalingSampleMeasurement.Enabled = channel.CanAcquireData;
                     scalingSampleMeasurement.Visible = true;
@@ -1127,23 +1127,23 @@ namespace CALVETIX.Visual.Dialogs
 
             switch (newMode)
             {
-                case ScalingMode.Scaling2Point:
+                case ScalingMode.Scaling:
                     scalingSettingsTab.ScalingMode = ScalingCalculatorTabs.Scaling2Point;
                     break;
-                case ScalingMode.Scaling2PointFree:
+                case ScalingMode.ScalingFree:
                     scalingSettingsTab.ScalingMode = ScalingCalculatorTabs.Scaling2PointFree;
                     break;
                 case ScalingMode.ScalingFactorOffset:
                     scalingSettingsTab.ScalingMode = ScalingCalculatorTabs.ScalingFactorOffset;
                     break;
-                case ScalingMode.Multipoint:
-                case ScalingMode.Polynom:
+                case ScalingMode.ScalingMultipoint:
+                case ScalingMode.ScalingPolynom:
                     break;
-                case ScalingMode.DMS:
+                case ScalingMode.StrainGage:
                     // The DMS optimum range is applied only when the user switches into DMS, not
                     // while loading a channel already in DMS. Otherwise a saved range would be
                     // replaced.
-                    if (!channelChanging && selectedMode != ScalingMode.DMS)
+                    if (!channelChanging && selectedMode != ScalingMode.StrainGage)
                     {
                         double optimumRange = dmsSettings.OptimumRange;
                         scalingChannelProperties.BestMatchingSymetricRange = optimumRange;
@@ -1158,22 +1158,22 @@ namespace CALVETIX.Visual.Dialogs
                     scalingChannelProperties.SetBestMatchingRange(PhysicalDimensionTypes.Voltage, activeSensorSettings.OptimumRangeMin, activeSensorSettings.OptimumRangeMax);
                     UpdateSensorRange();
                     break;
-                case ScalingMode.TEDS:
+                case ScalingMode.TedsSensor:
                     var channel = (ScalingChannelSettings)channelSettings[selectedChannel];
                     // TEDS mode restores the range and unit stored on the channel.
                     scalingChannelProperties.SetBestMatchingRange(channel.SensorRangeUnitType, channel.SensorRangeMinValue, channel.SensorRangeMaxValue);
                     UpdateSensorRange();
                     scalingChannelProperties.PhysicalUnit = channel.PhysicalUnit;
                     break;
-                case ScalingMode.VTab:
-                case ScalingMode.VTabInt:
+                case ScalingMode.ScalingVerbalTable:
+                case ScalingMode.ScalingIntVerbalTable:
                     break;
                 default:
-                    newMode = ScalingMode.Scaling2Point;
+                    newMode = ScalingMode.Scaling;
                     break;
             }
             selectedMode = newMode;
-            layoutControlItem3.Visibility = supportsSensorDataBase && (selectedMode != ScalingMode.TEDS) ? DevExpress.XtraLayout.Utils.LayoutVisibility.Always : DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
+            layoutControlItem3.Visibility = supportsSensorDataBase && (selectedMode != ScalingMode.TedsSensor) ? DevExpress.XtraLayout.Utils.LayoutVisibility.Always : DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
         }
 
         /// <summary>
@@ -1193,17 +1193,17 @@ namespace CALVETIX.Visual.Dialogs
 
                 switch (channel.SelectedMode)
                 {
-                    case ScalingMode.VTab:
+                    case ScalingMode.ScalingVerbalTable:
                         if (!verbalTablePanel.IsTableValid)
                         {
-                            SetModeDropDown(ScalingMode.VTab);
+                            SetModeDropDown(ScalingMode.ScalingVerbalTable);
                             return;
                         }
                         break;
-                    case ScalingMode.VTabInt:
+                    case ScalingMode.ScalingIntVerbalTable:
                         if (!verbalTableIntPanel.IsTableValid)
                         {
-                            SetModeDropDown(ScalingMode.VTabInt);
+                            SetModeDropDown(ScalingMode.ScalingIntVerbalTable);
                             return;
                         }
                         break;
@@ -1234,8 +1234,8 @@ namespace CALVETIX.Visual.Dialogs
             // unavailable.
             switch (tempChannel.SelectedMode)
             {
-                case ScalingMode.Scaling2Point:
-                case ScalingMode.Scaling2PointFree:
+                case ScalingMode.Scaling:
+                case ScalingMode.ScalingFree:
                 case ScalingMode.ScalingFactorOffset:
                     LastSelectedSimpleScalingMode = tempChannel.SelectedMode;
                     break;
@@ -1381,7 +1381,7 @@ namespace CALVETIX.Visual.Dialogs
 
             // Both text-table panels share one channel table and one default text. A change in one
             // is mirrored into the other.
-            if (supportsVTab && channel.SelectedMode == ScalingMode.VTab)
+            if (supportsVTab && channel.SelectedMode == ScalingMode.ScalingVerbalTable)
             {
                 if (CompareVerbalTable(verbalTablePanel.VerbalTable, channel.VerbalTable))
                 {
@@ -1399,7 +1399,7 @@ namespace CALVETIX.Visual.Dialogs
                         verbalTableIntPanel.DefaultText = channel.DefaultText;
                 }
             }
-            else if (supportsVTabInt && channel.SelectedMode == ScalingMode.VTabInt)
+            else if (supportsVTabInt && channel.SelectedMode == ScalingMode.ScalingIntVerbalTable)
             {
                 if (CompareVerbalTable(verbalTableIntPanel.VerbalTable, channel.VerbalTable))
                 {
@@ -1696,7 +1696,7 @@ namespace CALVETIX.Visual.Dialogs
             bool modified = UpdateScalingSettings(ref channel);
 
             // update DMS settings
-            if (supportsDMS && selectedMode == ScalingMode.DMS)
+            if (supportsDMS && selectedMode == ScalingMode.StrainGage)
                 modified |= UpdateDMSSettings(ref channel);
 
             // update Passive Sensor settings
@@ -1708,7 +1708,7 @@ namespace CALVETIX.Visual.Dialogs
                 modified |= UpdateActiveSensorSettings(ref channel);
 
             //update TEDS sensor settings
-            if (supportsTedsSensors && selectedMode == ScalingMode.TEDS)               
+            if (supportsTedsSensors && selectedMode == ScalingMode.TedsSensor)               
                 modified |= UpdateTedsSensorSettings(ref channel);
 
             // check for Modifications
@@ -1717,7 +1717,7 @@ namespace CALVETIX.Visual.Dialogs
 
             // update channel settings
             if (dmsSettings.Visible)
-                channel.SelectedMode = ScalingMode.DMS;
+                channel.SelectedMode = ScalingMode.StrainGage;
             else if (activeSensorSettings.Visible)
             {
                 channel.SelectedMode = ScalingMode.ActiveSensor;
@@ -1731,22 +1731,22 @@ namespace CALVETIX.Visual.Dialogs
                 channel.FreeSensorMax = sensorSettings.OptimumRangeMax;
             }
             else if (tedsProperties.Visible)
-                channel.SelectedMode = ScalingMode.TEDS;
+                channel.SelectedMode = ScalingMode.TedsSensor;
             else if (scalingSettingsTab.Visible)
             {
                 switch (selectedMode)
                 {
-                    case ScalingMode.Scaling2Point:
-                        channel.SelectedMode = ScalingMode.Scaling2Point;
+                    case ScalingMode.Scaling:
+                        channel.SelectedMode = ScalingMode.Scaling;
                         break;
-                    case ScalingMode.Scaling2PointFree:
-                        channel.SelectedMode = ScalingMode.Scaling2PointFree;
+                    case ScalingMode.ScalingFree:
+                        channel.SelectedMode = ScalingMode.ScalingFree;
                         break;
                     case ScalingMode.ScalingFactorOffset:
                         channel.SelectedMode = ScalingMode.ScalingFactorOffset;
                         break;
                     default:
-                        channel.SelectedMode = ScalingMode.Scaling2Point;
+                        channel.SelectedMode = ScalingMode.Scaling;
                         break;
                 }
             }
@@ -1764,26 +1764,26 @@ namespace CALVETIX.Visual.Dialogs
                         multiPointLinearisation.LinearizationValues = new[,] { { minX, minY }, { maxX, maxY } };
                     }
                 }
-                channel.SelectedMode = ScalingMode.Multipoint;
+                channel.SelectedMode = ScalingMode.ScalingMultipoint;
             }
             else if (polynomLinearisation.Visible)
             {
                 if (polynomLinearisation.PolynomCoefficients.Length < 1)
                     polynomLinearisation.PolynomCoefficients = new[] { channel.ScalingOffset, channel.ScalingFactor };
-                channel.SelectedMode = ScalingMode.Polynom;
+                channel.SelectedMode = ScalingMode.ScalingPolynom;
             }
             else if (verbalTablePanel.Visible)
             {
-                channel.SelectedMode = ScalingMode.VTab;
+                channel.SelectedMode = ScalingMode.ScalingVerbalTable;
             }
             else if (verbalTableIntPanel.Visible)
             {
-                channel.SelectedMode = ScalingMode.VTabInt;
+                channel.SelectedMode = ScalingMode.ScalingIntVerbalTable;
             }
 
             // An unresolved mode is stored as two-point, so the channel never keeps -1.
             if ((int)channel.SelectedMode == -1)
-                channel.SelectedMode = ScalingMode.Scaling2Point;
+                channel.SelectedMode = ScalingMode.Scaling;
 
             //Reset Sensor information eventually
             if (channel.SelectedSensor == null)
@@ -1809,20 +1809,20 @@ namespace CALVETIX.Visual.Dialogs
             }
             switch (channel.SelectedMode)
             {
-                case ScalingMode.Multipoint:
+                case ScalingMode.ScalingMultipoint:
                     return IsMultipointLinearizationValid(ref channel, initMultipointIfMissing);
-                case ScalingMode.Polynom:
+                case ScalingMode.ScalingPolynom:
                     return IsPolynomLinearizationValid(ref channel);
-                case ScalingMode.Scaling2Point:
-                case ScalingMode.Scaling2PointFree:
+                case ScalingMode.Scaling:
+                case ScalingMode.ScalingFree:
                 case ScalingMode.ScalingFactorOffset:
-                case ScalingMode.DMS:
+                case ScalingMode.StrainGage:
                 case ScalingMode.ActiveSensor:
                 case ScalingMode.PassiveSensor:
-                case ScalingMode.None:
-                case ScalingMode.TEDS:
-                case ScalingMode.VTab:
-                case ScalingMode.VTabInt:
+                case ScalingMode.SensorDatabase:
+                case ScalingMode.TedsSensor:
+                case ScalingMode.ScalingVerbalTable:
+                case ScalingMode.ScalingIntVerbalTable:
                     // If the source channel has no scaling factor (NaN), linear modes are accepted
                     // as they are. Otherwise a factor of zero, infinity or NaN is rejected.
                     if (double.IsNaN(channel.SourceChannel.ScalingFactor))
@@ -1830,12 +1830,12 @@ namespace CALVETIX.Visual.Dialogs
                     if (channel.ScalingFactor == 0 || double.IsInfinity(channel.ScalingFactor) || double.IsNaN(channel.ScalingFactor))
                         return false;
 
-                    if (channel.SelectedMode == ScalingMode.VTab)
+                    if (channel.SelectedMode == ScalingMode.ScalingVerbalTable)
                     {
                         if (!verbalTablePanel.IsTableValid)
                             return false;
                     }
-                    else if (channel.SelectedMode == ScalingMode.VTabInt)
+                    else if (channel.SelectedMode == ScalingMode.ScalingIntVerbalTable)
                     {
                         if (!verbalTableIntPanel.IsTableValid)
                             return false;
@@ -2393,7 +2393,7 @@ namespace CALVETIX.Visual.Dialogs
             // recomputed from the sensor's output range ends and its physical range in its own
             // unit. The editor's values are used otherwise. Example: output 4..20 mapping to
             // 0..160 gives factor 10 and offset -40.
-            if (scalingChannelProperties.PhysicalUnit != physicalUnit && physicalRange.PhysicalDimension != PhysicalDimensionTypes.None)
+            if (scalingChannelProperties.PhysicalUnit != physicalUnit && physicalRange.PhysicalDimension != PhysicalDimensionTypes.NONE)
             {
                 var modifiedOutputRange = sensor.SensorOutputRange.MinValue.Value;
                 var modifiedPhysicalRange = sensor.SensorOutputRange.MaxValue.Value;
@@ -2441,33 +2441,33 @@ namespace CALVETIX.Visual.Dialogs
             // here.
             switch (selectedMode)
             {
-                case ScalingMode.Scaling2Point:
-                case ScalingMode.Scaling2PointFree:
+                case ScalingMode.Scaling:
+                case ScalingMode.ScalingFree:
                 case ScalingMode.ScalingFactorOffset:
                 case ScalingMode.ActiveSensor:
                 case ScalingMode.PassiveSensor:
                     break;  //keep mode
-                case ScalingMode.Multipoint:
+                case ScalingMode.ScalingMultipoint:
                     if (sensor.LinearizationValues == null)  //Switch to simple mode if no settings are available
-                        SwitchToScalingMode(ScalingMode.Scaling2Point);
+                        SwitchToScalingMode(ScalingMode.Scaling);
                     break;
-                case ScalingMode.Polynom:
-                case ScalingMode.None:
-                case ScalingMode.VTab:
-                case ScalingMode.VTabInt:
-                    SwitchToScalingMode(ScalingMode.Scaling2Point);
+                case ScalingMode.ScalingPolynom:
+                case ScalingMode.SensorDatabase:
+                case ScalingMode.ScalingVerbalTable:
+                case ScalingMode.ScalingIntVerbalTable:
+                    SwitchToScalingMode(ScalingMode.Scaling);
                     break;
-                case ScalingMode.DMS:
+                case ScalingMode.StrainGage:
                     // DMS mode is kept only for full- or half-bridge sensors with a positive
                     // resistance.
-                    if (sensor.SensorTypeId != SensorType.FullBridge && sensor.SensorTypeId != SensorType.HalfBridge)
-                        SwitchToScalingMode(ScalingMode.Scaling2Point);
+                    if (sensor.SensorTypeId != SensorType.StrainGaugeBridge && sensor.SensorTypeId != SensorType.HalfBridge)
+                        SwitchToScalingMode(ScalingMode.Scaling);
                     else if (sensor.Resistance <= 0.0)
-                        SwitchToScalingMode(ScalingMode.Scaling2Point);
+                        SwitchToScalingMode(ScalingMode.Scaling);
                     break;
-                case ScalingMode.TEDS:
+                case ScalingMode.TedsSensor:
                     if (sensor.TedsId == 0)
-                        SwitchToScalingMode(ScalingMode.Scaling2Point);
+                        SwitchToScalingMode(ScalingMode.Scaling);
                     break;
             }
 
@@ -2643,7 +2643,7 @@ namespace CALVETIX.Visual.Dialogs
                 switch (selectedMode)
                 {
                     // DMS bridge
-                    case ScalingMode.DMS:
+                    case ScalingMode.StrainGage:
                         if (supportsDMS)
                         {
                             if (sensor.Resistance == 0.0)
@@ -2710,7 +2710,7 @@ namespace CALVETIX.Visual.Dialogs
                         }
                         break;
                     // TEDS sensor
-                    case ScalingMode.TEDS:
+                    case ScalingMode.TedsSensor:
                         if (supportsTedsSensors)
                         {
                             var physUnit = sensor.SensorPhysicalUnit;
@@ -2806,18 +2806,18 @@ namespace CALVETIX.Visual.Dialogs
         private void ScalingModeChanged(ScalingChannelSettings channel)
         {
             var selectedMode = channel != null ? channel.SelectedMode : (ScalingMode)(-1);
-            if (selectedMode == ScalingMode.None)
+            if (selectedMode == ScalingMode.SensorDatabase)
             {
                 if (scalingSettingsTab.Visible)
-                    selectedMode = ScalingMode.Scaling2Point;
+                    selectedMode = ScalingMode.Scaling;
                 else if (multiPointLinearisation.Visible)
-                    selectedMode = ScalingMode.Multipoint;
+                    selectedMode = ScalingMode.ScalingMultipoint;
                 else if (dmsSettings.Visible)
-                    selectedMode = ScalingMode.DMS;
+                    selectedMode = ScalingMode.StrainGage;
                 else if (verbalTablePanel.Visible)
-                    selectedMode = ScalingMode.VTab;
+                    selectedMode = ScalingMode.ScalingVerbalTable;
                 else if (verbalTableIntPanel.Visible)
-                    selectedMode = ScalingMode.VTabInt;
+                    selectedMode = ScalingMode.ScalingIntVerbalTable;
                 else
                     selectedMode = (ScalingMode)(-1);
             }
@@ -2833,41 +2833,41 @@ namespace CALVETIX.Visual.Dialogs
         {
             double minimum, maximum;
             var activeMode = SelectedMode;
-            bool noMode = activeMode == ScalingMode.None;
+            bool noMode = activeMode == ScalingMode.SensorDatabase;
             if (noMode)
             {
                 var scalingVisible = scalingSettingsTab.Visible;
                 if (scalingVisible)
                 {
-                    activeMode = ScalingMode.Scaling2Point;
+                    activeMode = ScalingMode.Scaling;
                 }
                 else
                 {
                     var polynomVisible = multiPointLinearisation.Visible;
                     if (polynomVisible)
                     {
-                        activeMode = ScalingMode.Multipoint;
+                        activeMode = ScalingMode.ScalingMultipoint;
                     }
                     else
                     {
                         var dmsVisible = dmsSettings.Visible;
                         if (dmsVisible)
                         {
-                            activeMode = ScalingMode.DMS;
+                            activeMode = ScalingMode.StrainGage;
                         }
                         else
                         {
                             var vtabVisible = verbalTablePanel.Visible;
                             if (vtabVisible)
                             {
-                                activeMode = ScalingMode.VTab;
+                                activeMode = ScalingMode.ScalingVerbalTable;
                             }
                             else
                             {
                                 var vtabIntVisible = verbalTableIntPanel.Visible;
                                 if (vtabIntVisible)
                                 {
-                                    activeMode = ScalingMode.VTabInt;
+                                    activeMode = ScalingMode.ScalingIntVerbalTable;
                                 }
                             }
                         }
@@ -2876,23 +2876,23 @@ namespace CALVETIX.Visual.Dialogs
             }
             switch (activeMode)
             {
-                case ScalingMode.None:
+                case ScalingMode.SensorDatabase:
                     break;
-                case ScalingMode.Scaling2Point:
-                case ScalingMode.Scaling2PointFree:
+                case ScalingMode.Scaling:
+                case ScalingMode.ScalingFree:
                 case ScalingMode.ScalingFactorOffset:
                     minimum = scalingSettingsTab.PhysicalMinValue;
                     maximum = scalingSettingsTab.PhysicalMaxValue;
                     scalingChannelProperties.SetPhysicalRange(minimum, maximum);
                     break;
-                case ScalingMode.Multipoint:
+                case ScalingMode.ScalingMultipoint:
                     minimum = multiPointLinearisation.PhysicalMinValue;
                     maximum = multiPointLinearisation.PhysicalMaxValue;
                     scalingChannelProperties.SetPhysicalRange(minimum, maximum);
                     break;
-                case ScalingMode.Polynom:
+                case ScalingMode.ScalingPolynom:
                     break;
-                case ScalingMode.DMS:
+                case ScalingMode.StrainGage:
                     break;
                 case ScalingMode.ActiveSensor:
                     minimum = activeSensorSettings.SensorPhysicalMin;
@@ -2904,18 +2904,18 @@ namespace CALVETIX.Visual.Dialogs
                     maximum = sensorSettings.SensorPhysicalMax;
                     scalingChannelProperties.SetPhysicalRange(minimum, maximum);
                     break;
-                case ScalingMode.TEDS:
+                case ScalingMode.TedsSensor:
                     var channel = (ScalingChannelSettings)channelSettings[selectedChannel];
                     minimum = channel.SensorPhysicalMin;
                     maximum = channel.SensorPhysicalMax;
                     scalingChannelProperties.SetPhysicalRange(minimum, maximum);
                     break;
-                case ScalingMode.VTab:
+                case ScalingMode.ScalingVerbalTable:
                     minimum = verbalTablePanel.PhysicalMinValue;
                     maximum = verbalTablePanel.PhysicalMaxValue;
                     scalingChannelProperties.SetPhysicalRange(minimum, maximum);
                     break;
-                case ScalingMode.VTabInt:
+                case ScalingMode.ScalingIntVerbalTable:
                     minimum = verbalTableIntPanel.PhysicalMinValue;
                     maximum = verbalTableIntPanel.PhysicalMaxValue;
                     scalingChannelProperties.SetPhysicalRange(minimum, maximum);
@@ -2950,11 +2950,11 @@ namespace CALVETIX.Visual.Dialogs
         {
             switch (mode)
             {
-                case ScalingMode.Scaling2Point:
-                case ScalingMode.Scaling2PointFree:
+                case ScalingMode.Scaling:
+                case ScalingMode.ScalingFree:
                 case ScalingMode.ScalingFactorOffset:
-                case ScalingMode.Multipoint:
-                case ScalingMode.DMS:
+                case ScalingMode.ScalingMultipoint:
+                case ScalingMode.StrainGage:
                 case ScalingMode.ActiveSensor:
                 case ScalingMode.PassiveSensor:
                     if (channelSettings == null || selectedChannel < 0 || selectedChannel >= channelSettings.Count)
@@ -2963,8 +2963,8 @@ namespace CALVETIX.Visual.Dialogs
                     if (channel.TedsId != 0)
                         return false;
                     return true;
-                case ScalingMode.Polynom:
-                case ScalingMode.TEDS:
+                case ScalingMode.ScalingPolynom:
+                case ScalingMode.TedsSensor:
                 default:
                     return false;
             }
@@ -3029,11 +3029,11 @@ namespace CALVETIX.Visual.Dialogs
             {
                 // In DMS mode the type is preset to full bridge, and name fields from a sensor of
                 // another type are cleared.
-                if (SelectedMode == ScalingMode.DMS)
+                if (SelectedMode == ScalingMode.StrainGage)
                 {
                     //enforce type change to default for DMS
-                    dlg.SensorTypeName = SensorTypesHelper.GetSensorTypeName(SensorType.FullBridge);
-                    if (sensor.SensorTypeId != SensorType.FullBridge)
+                    dlg.SensorTypeName = SensorTypesHelper.GetSensorTypeName(SensorType.StrainGaugeBridge);
+                    if (sensor.SensorTypeId != SensorType.StrainGaugeBridge)
                     {
                         dlg.Manufacturer = string.Empty;
                         dlg.SensorName = string.Empty;
@@ -3042,7 +3042,7 @@ namespace CALVETIX.Visual.Dialogs
                 }
                 else
                 {
-                    if (sensor.SensorTypeId > SensorType.Undefined)
+                    if (sensor.SensorTypeId > SensorType.UNKNOWN)
                         dlg.SensorTypeName = SensorTypesHelper.GetSensorTypeName(sensor.SensorTypeId);
                     else
                         dlg.SensorTypeName = sensor.SensorTypeName ?? string.Empty;
@@ -3084,7 +3084,7 @@ namespace CALVETIX.Visual.Dialogs
                 //Sensor does not exist
                 baseSensor = new SensorDataBaseEntry { Manufacturer = newSensorManufacturer, SensorName = newSensorName };
                 baseSensor.SensorTypeId = SensorTypesHelper.FindSensorTypeByName(newSensorTypeName);
-                if (baseSensor.SensorTypeId == SensorType.Undefined)
+                if (baseSensor.SensorTypeId == SensorType.UNKNOWN)
                     baseSensor.SensorTypeName = newSensorTypeName;
                 modifySensor = InitBaseSensorPropertiesFromChannel((SensorDataBaseEntry)baseSensor, channel);
                 modifySensor.SensorSerialNumber = newSerialNumber;
@@ -3123,11 +3123,11 @@ namespace CALVETIX.Visual.Dialogs
             {
                 case (ScalingMode)(-1):
                     throw new NotImplementedException("Sollte nie auftreten.");
-                case ScalingMode.Scaling2Point:
-                case ScalingMode.Scaling2PointFree:
+                case ScalingMode.Scaling:
+                case ScalingMode.ScalingFree:
                 case ScalingMode.ScalingFactorOffset:
                     break;
-                case ScalingMode.Multipoint:
+                case ScalingMode.ScalingMultipoint:
                     // Rank is 2 here, so dim is the row count. The column loop swaps (electrical,
                     // physical) into the database's (physical, electrical).
                     var dim = channel.LinearizationValues.Length / channel.LinearizationValues.Rank;
@@ -3140,9 +3140,9 @@ namespace CALVETIX.Visual.Dialogs
                         }
                     }
                     break;
-                case ScalingMode.Polynom:
+                case ScalingMode.ScalingPolynom:
                     throw new NotImplementedException("Poylnomskalierung nicht unterstützt.");
-                case ScalingMode.DMS:
+                case ScalingMode.StrainGage:
                     baseSensor.Resistance = channel.Resistance;
                     baseSensor.SensorSupply = new RangeWithUnit(channel.DMSSupply, channel.DMSSupply, PhysicalDimensionTypes.Voltage, 0, channel.DMSSupplySymetric);
                     baseSensor.KFactor = channel.KFactor;
@@ -3180,12 +3180,12 @@ namespace CALVETIX.Visual.Dialogs
                         baseSensor.SensorSupply = new RangeWithUnit(channel.SensorSupply, channel.SensorSupply, PhysicalDimensionTypes.Voltage, 0, false);
                     }
                     break;
-                case ScalingMode.None:
+                case ScalingMode.SensorDatabase:
                     throw new NotImplementedException("Duplizieren eines Sensors wird nicht unterstützt.");
-                case ScalingMode.TEDS:
+                case ScalingMode.TedsSensor:
                     throw new NotImplementedException("TEDS Sensors werden in die TEDS-Sensor-Datenbank geschrieben.");
-                case ScalingMode.VTab:
-                case ScalingMode.VTabInt:
+                case ScalingMode.ScalingVerbalTable:
+                case ScalingMode.ScalingIntVerbalTable:
                     throw new NotImplementedException("VTabs werden in der Sensordatenbank nicht unterstützt.");
             }
             // Only the first mode whose display name matches the channel's device mode is stored.
@@ -3250,11 +3250,11 @@ namespace CALVETIX.Visual.Dialogs
             {
                 case (ScalingMode)(-1):
                     throw new NotImplementedException("Sollte nie auftreten.");
-                case ScalingMode.Scaling2Point:
-                case ScalingMode.Scaling2PointFree:
+                case ScalingMode.Scaling:
+                case ScalingMode.ScalingFree:
                 case ScalingMode.ScalingFactorOffset:
                     break;
-                case ScalingMode.Multipoint:
+                case ScalingMode.ScalingMultipoint:
                     var dim = channel.LinearizationValues.Length / channel.LinearizationValues.Rank;
                     sensor.LinearizationValues = new double[dim, 2];
                     for (int i = 0; i < channel.LinearizationValues.Rank; i++)
@@ -3265,9 +3265,9 @@ namespace CALVETIX.Visual.Dialogs
                         }
                     }
                     break;
-                case ScalingMode.Polynom:
+                case ScalingMode.ScalingPolynom:
                     throw new NotImplementedException("Poylnomskalierung nicht unterstützt.");
-                case ScalingMode.DMS:
+                case ScalingMode.StrainGage:
                     break;
                 case ScalingMode.ActiveSensor:
                     break;
@@ -3291,12 +3291,12 @@ namespace CALVETIX.Visual.Dialogs
                         sensor.SensorSupply = new RangeWithUnit(channel.SensorSupply, channel.SensorSupply, PhysicalDimensionTypes.Voltage, 0, false);
                     }
                     break;
-                case ScalingMode.None:
+                case ScalingMode.SensorDatabase:
                     throw new NotImplementedException("Duplizieren eines Sensors wird nicht unterstützt.");
-                case ScalingMode.TEDS:
+                case ScalingMode.TedsSensor:
                     throw new NotImplementedException("TEDS Sensors werden in die TEDS-Sensor-Datenbank geschrieben.");
-                case ScalingMode.VTab:
-                case ScalingMode.VTabInt:
+                case ScalingMode.ScalingVerbalTable:
+                case ScalingMode.ScalingIntVerbalTable:
                     throw new NotImplementedException("VTabs werden in der Sensordatenbank nicht unterstützt.");
             }
         }
@@ -3408,7 +3408,7 @@ namespace CALVETIX.Visual.Dialogs
             resources.ApplyResources(scalingChannelProperties, "scalingChannelProperties");
             scalingChannelProperties.Name = "scalingChannelProperties";
             scalingChannelProperties.PhysicalUnit = "";
-            scalingChannelProperties.PhysicalUnitType = PhysicalDimensionTypes.None;
+            scalingChannelProperties.PhysicalUnitType = PhysicalDimensionTypes.NONE;
             scalingChannelProperties.SelectedRangeChanged += scalingChannelProperties_SelectedRangeChanged;
             scalingChannelProperties.PhysicalUnitChanged += scalingChannelProperties_PhysicalUnitChanged;
             scalingChannelProperties.SensorModeChanged += scalingChannelProperties_SensorModeChanged;
@@ -3429,7 +3429,7 @@ namespace CALVETIX.Visual.Dialogs
             scalingSampleMeasurement.PhysicalUnit = null;
             scalingSampleMeasurement.ScalingFactor = 0D;
             scalingSampleMeasurement.ScalingOffset = 0D;
-            scalingSampleMeasurement.SelectedMode = ScalingMode.Scaling2Point;
+            scalingSampleMeasurement.SelectedMode = ScalingMode.Scaling;
             scalingSampleMeasurement.Value = 0D;
             scalingSampleMeasurement.MeasuredValueChanged += scalingSampleMeasurement_MeasuredValueChanged;
             // 

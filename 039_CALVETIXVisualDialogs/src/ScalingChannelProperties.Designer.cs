@@ -88,7 +88,7 @@ namespace CALVETIX.Visual.Dialogs
 			this.sensorRangeMax.Digits = -1;
 			this.sensorRangeMax.ErrorText = "";
 			this.sensorRangeMax.Name = "sensorRangeMax";
-			this.sensorRangeMax.PhysicalDimension = CALVETIX.Shared.Types.PhysicalDimensionTypes.DT_VOLTAGE;
+			this.sensorRangeMax.PhysicalDimension = CALVETIX.Shared.Types.PhysicalDimensionTypes.Voltage;
 			this.sensorRangeMax.TabStop = true;
 			this.sensorRangeMax.Unit = "V";
 			this.sensorRangeMax.UnitDisplayWidth = 38;
@@ -127,7 +127,7 @@ namespace CALVETIX.Visual.Dialogs
 			this.sensorRangeMin.Digits = -1;
 			this.sensorRangeMin.ErrorText = "";
 			this.sensorRangeMin.Name = "sensorRangeMin";
-			this.sensorRangeMin.PhysicalDimension = CALVETIX.Shared.Types.PhysicalDimensionTypes.DT_VOLTAGE;
+			this.sensorRangeMin.PhysicalDimension = CALVETIX.Shared.Types.PhysicalDimensionTypes.Voltage;
 			this.sensorRangeMin.TabStop = true;
 			this.sensorRangeMin.Unit = "V";
 			this.sensorRangeMin.UnitDisplayWidth = 38;

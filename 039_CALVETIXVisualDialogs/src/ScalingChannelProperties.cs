@@ -1354,7 +1354,7 @@ namespace CALVETIX.Visual.Dialogs
 					switch (dimensionType)
 					{
 					// DT_UNDEFINED clears the unit list altogether.
-					case PhysicalDimensionTypes.DT_UNDEFINED:
+					case PhysicalDimensionTypes.Undefined:
 						scalingPhysicalUnitList.Units = null;
 						break;
 					case PhysicalDimensionTypes.DT_ALL_PHYSICALS:
@@ -2184,7 +2184,7 @@ namespace CALVETIX.Visual.Dialogs
 			// The running candidate is seeded from double.MaxValue. A later containing entry
 			// replaces it only if it lies inside the current candidate, so the narrowest cover
 			// wins.
-			var range = new SensorRange(value.Mode, value.PhysicalDimension, value.Unit, double.MaxValue);
+			ISensorRange range = new SensorRange(value.Mode, value.PhysicalDimension, value.Unit, double.MaxValue);
 
 			for (int i = 0; i < this.actualRanges.Count; i++)
 			{

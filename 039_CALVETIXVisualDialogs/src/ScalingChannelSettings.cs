@@ -14,7 +14,7 @@ namespace CALVETIX.Visual.Dialogs
   /// Scaling settings an scaling actions
   /// </summary>
   public class ScalingChannelSettings
-    : IScalingCalculatorChannelSettings
+    : IScalingCalculatorChannelSettings, ISensorChannelSettings
   {
     private readonly IScalableChannel dataSource;
 

@@ -1051,7 +1051,7 @@ namespace CALVETIX.Visual.Dialogs {
             {
                 return vwu.ValueAs(unit);
             }
-            else if (vwu.UnitType != inUnitType && (vwu.UnitType != PhysicalDimensionTypes.UNDEFINED || inUnitType != PhysicalDimensionTypes.UNKNOWN) && (vwu.UnitType != PhysicalDimensionTypes.UNKNOWN || inUnitType != PhysicalDimensionTypes.UNDEFINED)) {
+            else if (vwu.UnitType != inUnitType && (vwu.UnitType != PhysicalDimensionTypes.Undefined || inUnitType != PhysicalDimensionTypes.UNKNOWN) && (vwu.UnitType != PhysicalDimensionTypes.UNKNOWN || inUnitType != PhysicalDimensionTypes.Undefined)) {
                 return double.NaN;
             }
             return vwu.ValueAs(unit);
@@ -1094,7 +1094,7 @@ namespace CALVETIX.Visual.Dialogs {
                 // A unit of another dimension is rejected only when the panel has a known
                 // dimension. With UNKNOWN or UNDEFINED, any unit passes.
                 if (vwu.UnitType != unitType && (unitType != PhysicalDimensionTypes.UNKNOWN) 
-                        && (unitType != PhysicalDimensionTypes.UNDEFINED)) {
+                        && (unitType != PhysicalDimensionTypes.Undefined)) {
                     this.OutputPhysMinSimple.ErrorText = CALVETIX.Visual.Dialogs.Properties.Resources.ERROR_TEXT_UNIT_CONVERSION_IMPOSSIBLE;
                     e.Cancel = true;
                 } else if (unitSet) {
@@ -1142,7 +1142,7 @@ namespace CALVETIX.Visual.Dialogs {
                 // It is allowed to enter no unit - In this case the unit is added again.
                 ValueWithUnit vwu = GetValueWithUnit(this.OutputPhysMaxSimple.Text, out unitSet);
                 if (vwu.UnitType != unitType && (unitType != PhysicalDimensionTypes.UNKNOWN)
-                        && (unitType != PhysicalDimensionTypes.UNDEFINED)) {
+                        && (unitType != PhysicalDimensionTypes.Undefined)) {
                     this.OutputPhysMaxSimple.ErrorText = CALVETIX.Visual.Dialogs.Properties.Resources.ERROR_TEXT_UNIT_CONVERSION_IMPOSSIBLE;
                     e.Cancel = true;
                 } else if (unitSet) {
@@ -1282,7 +1282,7 @@ namespace CALVETIX.Visual.Dialogs {
                 ValueWithUnit vwu = GetValueWithUnit(this.OutputPhysMin.Text, out unitSet);
 
                 if (vwu.UnitType != unitType && (unitType != PhysicalDimensionTypes.UNKNOWN)
-                        && (unitType != PhysicalDimensionTypes.UNDEFINED)) {
+                        && (unitType != PhysicalDimensionTypes.Undefined)) {
                     this.OutputPhysMin.ErrorText = CALVETIX.Visual.Dialogs.Properties.Resources.ERROR_TEXT_UNIT_CONVERSION_IMPOSSIBLE;
                     e.Cancel = true;
                 } else if (unitSet) {
@@ -1325,7 +1325,7 @@ namespace CALVETIX.Visual.Dialogs {
                 ValueWithUnit vwu = GetValueWithUnit(this.OutputPhysMax.Text, out unitSet);
 
                 if (vwu.UnitType != unitType && (unitType != PhysicalDimensionTypes.UNKNOWN)
-                        && (unitType != PhysicalDimensionTypes.UNDEFINED)) {
+                        && (unitType != PhysicalDimensionTypes.Undefined)) {
                     this.OutputPhysMax.ErrorText = CALVETIX.Visual.Dialogs.Properties.Resources.ERROR_TEXT_UNIT_CONVERSION_IMPOSSIBLE;
                     e.Cancel = true;
                 } else if (unitSet) {

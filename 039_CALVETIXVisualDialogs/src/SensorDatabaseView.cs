@@ -105,7 +105,7 @@ namespace CALVETIX.Visual.Dialogs
         editorPhysicalType.TextEditStyle = TextEditStyles.Standard;
         editorPhysicalType.ValidateOnEnterKey = true;
         List<string> physicalDimensions = new List<string>();
-        physicalDimensions.Add(UnitConverter.PhysicalDimensionName(PhysicalDimensionTypes.None));
+        physicalDimensions.Add(UnitConverter.PhysicalDimensionName(PhysicalDimensionTypes.NONE));
         if(UnitConverter.PhysicalDimensions != null)
         {
             foreach(PhysicalDimension dim in UnitConverter.PhysicalDimensions)
@@ -123,10 +123,10 @@ namespace CALVETIX.Visual.Dialogs
         // three are added only when UnitConverter has dimensions loaded. The first entry is added
         // before sorting, so "None" is sorted in with the others.
         List<string> outputDimensions = new List<string>();
-        outputDimensions.Add(UnitConverter.PhysicalDimensionName(PhysicalDimensionTypes.None));
+        outputDimensions.Add(UnitConverter.PhysicalDimensionName(PhysicalDimensionTypes.NONE));
         if(UnitConverter.PhysicalDimensions != null)
         {
-          outputDimensions.Add(UnitConverter.PhysicalDimensionName(PhysicalDimensionTypes.Electricity));
+          outputDimensions.Add(UnitConverter.PhysicalDimensionName(PhysicalDimensionTypes.Voltage));
           outputDimensions.Add(UnitConverter.PhysicalDimensionName(PhysicalDimensionTypes.Current));
           outputDimensions.Add(UnitConverter.PhysicalDimensionName(PhysicalDimensionTypes.MagneticField));
           outputDimensions.Sort();
@@ -2937,7 +2937,7 @@ namespace CALVETIX.Visual.Dialogs
             {
                 // When no row is focused, manufacturer and name stay empty. The new entry is then
                 // found again by empty strings in SelectSensorInList.
-                baseSensor = new SensorDataBaseEntry(manufacturer, SensorType.VoltageSupply, "",
+                baseSensor = new SensorDataBaseEntry(manufacturer, SensorType.UNKNOWN, "",
                     sensorName, "", 0d, 1d, "", 0d, 1d);
                 newSensorSpec = new SpecificSensorDataBaseEntry(baseSensor);
                 newSensorSpec.SensorSerialNumber = string.Empty;
@@ -3603,13 +3603,13 @@ namespace CALVETIX.Visual.Dialogs
                 // The supply is always parsed as a range in the Electricity dimension, whatever
                 // dimension the old value had.
                 case "SensorSupply":
-                    e.Value = new RangeWithUnit((string)e.Value, PhysicalDimensionTypes.Electricity);
+                    e.Value = new RangeWithUnit((string)e.Value, PhysicalDimensionTypes.Voltage);
                     break;
                 // An empty reference supply is stored as null rather than as a parsed value, so
                 // the entry can have no reference supply.
                 case "ReferenceSensorSupply":
                     if(!String.IsNullOrEmpty(e.Value as string))
-                        e.Value = new ValueWithUnit((string)e.Value, PhysicalDimensionTypes.Electricity);
+                        e.Value = new ValueWithUnit((string)e.Value, PhysicalDimensionTypes.Voltage);
                     else
                         e.Value = null;
                     break;

@@ -529,8 +529,8 @@ namespace CALVETIX.Visual.Dialogs
                             // unit and column 1 with the output unit.
                             for (int i = 0; i < specSensProp.LinearizationValues.Length / 2; ++i)
                             {
-                                string linearizationValue = specSensProp.LinearizationValues[i, 0].ToString() + " " + UnitConverter.UnitName(sens.SensorPhysicalRange.MaxValue.UnitType) + " = " +
-                                    specSensProp.LinearizationValues[i, 1].ToString() + " " + UnitConverter.UnitName(sens.SensorOutputRange.MaxValue.UnitType);
+                                string linearizationValue = specSensProp.LinearizationValues[i, 0].ToString() + " " + UnitConverter.UnitName(sens.SensorPhysicalRange.MaxValue.UnitType, 0) + " = " +
+                                    specSensProp.LinearizationValues[i, 1].ToString() + " " + UnitConverter.UnitName(sens.SensorOutputRange.MaxValue.UnitType, 0);
                                 cat.ChildRows.Add(CreateRow(i.ToString(), linearizationValue, false));
                             }
                         }
@@ -968,7 +968,7 @@ namespace CALVETIX.Visual.Dialogs
                             type = "DC"; break;
                         case TedsSensorExcitationType.BipolarDC:
                             type = "Bipolar DC"; break;
-                        case TedsSensorExcitationType.AC:
+                        case TedsSensorExcitationType.ACrms:
                             type = "AC (rms)"; break;
                         default:
                             type = "DC"; break;
@@ -1036,7 +1036,7 @@ namespace CALVETIX.Visual.Dialogs
                             type = "DC"; break;
                         case TedsSensorExcitationType.BipolarDC:
                             type = "Bipolar DC"; break;
-                        case TedsSensorExcitationType.AC:
+                        case TedsSensorExcitationType.ACrms:
                             type = "AC (rms)"; break;
                         default:
                             type = "DC"; break;
@@ -1059,7 +1059,7 @@ namespace CALVETIX.Visual.Dialogs
         /// </summary>
         internal static void AddDmsInformation(ISensorSpec sens, IEditableTedsSensor tedsSensSpec, IPEVGrid propertyGrid, bool editable, bool rangeExpanded, bool forTedsEditor)
         {
-            if(sens.SensorTypeId!=SensorType.DMSBasedSensor && sens.SensorTypeId != SensorType.PiezoResistiveSensor)
+            if(sens.SensorTypeId!=SensorType.StrainGauge && sens.SensorTypeId != SensorType.StrainGaugeBridge)
                 return;
 
             if (sens.Resistance <= 0d)
@@ -1080,26 +1080,26 @@ namespace CALVETIX.Visual.Dialogs
             if (bridgeTypeProp != null && editable)
             {
                 // An invalid bridge type shows as an empty combo, not as the invalid type's name.
-                if (sens.BridgeType == BridgeType.Invalid)
+                if (sens.BridgeType == BridgeType.Unknown)
                     bridgeType = string.Empty;
 
                 BaseRow row = CreateRow(caption, bridgeType, "BridgeType", sens, bridgeTypeProp.BitCount != 0, forTedsEditor);
                 RepositoryItemComboBox item = new RepositoryItemComboBox();
                 // Piezoresistive sensors offer only the quarter bridges and half bridge 2B.
-                if (sens.SensorTypeId == SensorType.DMSBasedSensor)
+                if (sens.SensorTypeId == SensorType.StrainGauge)
                 {
-                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.QuarterBridgeType1A));
-                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.QuarterBridgeType1B));
-                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.HalfBridgeType2A));
-                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.HalfBridgeType2B));
-                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.FullBridge1));
-                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.FullBridge2));
+                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.QuarterBridge));
+                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.HalfBridge));
+                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.HalfBridge1x1));
+                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.FullBridge));
+                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.FullBridge2x2l));
+                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.FullBridge2x2nl));
                 }
                 else//piezoresistive
                 {
-                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.QuarterBridgeType1A));
-                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.QuarterBridgeType1B));
-                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.HalfBridgeType2B));
+                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.QuarterBridge));
+                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.HalfBridge));
+                    item.Items.Add(BridgeTypeExtension.GetBridgeTypeName(BridgeType.FullBridge));
                 }
                 item.TextEditStyle = TextEditStyles.DisableTextEditor;
                 item.SelectedIndexChanged += new EventHandler(BridgeTypeEdit_SelectedIndexChanged);
@@ -1113,13 +1113,13 @@ namespace CALVETIX.Visual.Dialogs
             // Piezoresistive sensors in the TEDS editor get no bridge factor, lateral strain or
             // k-factor rows. The static rows are nulled, so the bridge-type handler skips its
             // factor updates.
-            if (tedsSensSpec == null || sens.SensorTypeId != SensorType.PiezoResistiveSensor)
+            if (tedsSensSpec == null || sens.SensorTypeId != SensorType.StrainGaugeBridge)
             {
                 caption = Properties.Resources.SENSOR_DMS_BRIDGE_FACTOR_CAPTION;
                 bridgeFactorRow = CreateRow(caption, string.Format("{0:G6}", sens.BridgeFactor), "BridgeFactor", sens, false, forTedsEditor);
                 // The bridge factor can be entered by hand only when no valid bridge type is set.
                 // Otherwise the bridge type decides it.
-                bridgeFactorRow.OptionsRow.AllowFocus = (sens.BridgeType == BridgeType.Invalid) ? true : false;
+                bridgeFactorRow.OptionsRow.AllowFocus = (sens.BridgeType == BridgeType.Unknown) ? true : false;
                 bridgeFactorRow.Properties.ToolTip = Properties.Resources.TOOLTIP_TEDS_BRIDGE_FACTOR;
                 category.ChildRows.Add(bridgeFactorRow);
 
@@ -1129,8 +1129,8 @@ namespace CALVETIX.Visual.Dialogs
                     caption = Properties.Resources.SENSOR_DMS_LATERAL_STRAIN_FACTOR_CAPTION;
                     // Quarter bridges and half bridge 2B have no lateral strain term, so the
                     // factor is locked for them. This matches BridgeTypeEdit_SelectedIndexChanged.
-                    bool allowFocus = !(sens.BridgeType == BridgeType.QuarterBridgeType1A | sens.BridgeType == BridgeType.QuarterBridgeType1B |
-                        sens.BridgeType == BridgeType.HalfBridgeType2B);
+                    bool allowFocus = !(sens.BridgeType == BridgeType.QuarterBridge | sens.BridgeType == BridgeType.HalfBridge |
+                        sens.BridgeType == BridgeType.FullBridge);
                     lateralStrainFactorRow = CreateRow(caption, string.Format("{0:G6}", sens.LateralStrainFactor), "LateralStrainFactor", sens, allowFocus, forTedsEditor);
                     lateralStrainFactorRow.Properties.ToolTip = Properties.Resources.TOOLTIP_TEDS_BRIDGE_LATERAL_STRAIN_FACTOR;
                     category.ChildRows.Add(lateralStrainFactorRow);
@@ -1151,14 +1151,14 @@ namespace CALVETIX.Visual.Dialogs
             }
 
             caption = Properties.Resources.SENSOR_DMS_RESISTANCE_CAPTION;
-            ValueWithUnit resVal = new ValueWithUnit(sens.Resistance, PhysicalDimensionTypes.ElectricalResistance);
+            ValueWithUnit resVal = new ValueWithUnit(sens.Resistance, PhysicalDimensionTypes.Resistance);
             string value = string.Format("{0:G6} {1}", resVal.DisplayValue, resVal.DisplayUnitString);
             BaseRow resistanceRow = CreateRow(caption, value, "Resistance", sens, editable, forTedsEditor);
             resistanceRow.Properties.ToolTip = Properties.Resources.TOOLTIP_TEDS_BRIDGE_RESISTANCE;
             category.ChildRows.Add(resistanceRow);
 
             // Maximum strain is shown only for strain-gauge sensors.
-            if (sens.SensorTypeId != SensorType.DMSBasedSensor)
+            if (sens.SensorTypeId != SensorType.StrainGauge)
                 return;
 
             // max strain only exist on DMS
@@ -1170,7 +1170,7 @@ namespace CALVETIX.Visual.Dialogs
                     return;
 
                 caption = Properties.Resources.SENSOR_DMS_MAX_STRAIN_CAPTION;
-                ValueWithUnit maxVal = new ValueWithUnit(sens.EpsilonMax, PhysicalDimensionTypes.UnitStrain);
+                ValueWithUnit maxVal = new ValueWithUnit(sens.EpsilonMax, PhysicalDimensionTypes.Strain);
                 string maxValue = string.Format("{0:G6} {1}", maxVal.DisplayValue, maxVal.DisplayUnitString);
                 maxStrainRow = CreateRow(caption, maxValue, "EpsilonMax", sens, false, forTedsEditor);
                 maxStrainRow.Properties.ToolTip = Properties.Resources.TOOLTIP_TEDS_BRIDGE_EPXILON_MAX;
@@ -1209,7 +1209,7 @@ namespace CALVETIX.Visual.Dialogs
             sensEntry.EpsilonMax = epsilonMax;
 
             string caption = Properties.Resources.SENSOR_DMS_MAX_STRAIN_CAPTION;
-            ValueWithUnit maxVal = new ValueWithUnit(epsilonMax, PhysicalDimensionTypes.UnitStrain);
+            ValueWithUnit maxVal = new ValueWithUnit(epsilonMax, PhysicalDimensionTypes.Strain);
             string value = string.Format("{0:G6} {1}", maxVal.DisplayValue, maxVal.DisplayUnitString);
             maxStrainRow = CreateRow(caption, value, "EpsilonMax", sens, false, forTedsEditor);
             maxStrainRow.Properties.ToolTip = Properties.Resources.TOOLTIP_TEDS_BRIDGE_EPXILON_MAX;
@@ -1260,37 +1260,37 @@ namespace CALVETIX.Visual.Dialogs
                     double manualFactor;
                     switch (bridgeType)
                     {
-                        case BridgeType.QuarterBridgeType1A:
+                        case BridgeType.QuarterBridge:
                             bridgeFactorRow.OptionsRow.AllowFocus = false;
                             lateralStrainFactorRow.OptionsRow.AllowFocus = false;
                             factor = 1;
                             manualFactor = 0;
                             break;
-                        case BridgeType.QuarterBridgeType1B:
+                        case BridgeType.HalfBridge:
                             bridgeFactorRow.OptionsRow.AllowFocus = false;
                             lateralStrainFactorRow.OptionsRow.AllowFocus = false;
                             factor = 2;
                             manualFactor = 0;
                             break;
-                        case BridgeType.HalfBridgeType2A:
+                        case BridgeType.HalfBridge1x1:
                             bridgeFactorRow.OptionsRow.AllowFocus = false;
                             lateralStrainFactorRow.OptionsRow.AllowFocus = true;
                             factor = 1;
                             manualFactor = 0.3;
                             break;
-                        case BridgeType.HalfBridgeType2B:
+                        case BridgeType.FullBridge:
                             bridgeFactorRow.OptionsRow.AllowFocus = false;
                             lateralStrainFactorRow.OptionsRow.AllowFocus = false;
                             factor = 4;
                             manualFactor = 0;
                             break;
-                        case BridgeType.FullBridge1:
+                        case BridgeType.FullBridge2x2l:
                             bridgeFactorRow.OptionsRow.AllowFocus = false;
                             lateralStrainFactorRow.OptionsRow.AllowFocus = true;
                             factor = 2;
                             manualFactor = 0.3d;
                             break;
-                        case BridgeType.FullBridge2:
+                        case BridgeType.FullBridge2x2nl:
                             bridgeFactorRow.OptionsRow.AllowFocus = false;
                             lateralStrainFactorRow.OptionsRow.AllowFocus = true;
                             factor = 2;
@@ -1323,7 +1323,7 @@ namespace CALVETIX.Visual.Dialogs
                             // The reference supply is always used here, unlike UpdateMaxStrain,
                             // which falls back to the supply range.
                             double epsilonMax = GetEpsilonMax(sens.KFactor, factor, manualFactor, sens.SensorOutputRange.MaxValue.Value, Math.Abs(sens.ReferenceSensorSupply.Value));
-                            ValueWithUnit val = new ValueWithUnit(epsilonMax, PhysicalDimensionTypes.UnitStrain);
+                            ValueWithUnit val = new ValueWithUnit(epsilonMax, PhysicalDimensionTypes.Strain);
                             maxStrainRow.Properties.Value = string.Format("{0:G6} {1}", val.DisplayValue, val.DisplayUnitString);
                         }
                     }
@@ -1369,8 +1369,8 @@ namespace CALVETIX.Visual.Dialogs
             {
                 for (int i = 0; i < sens.LinearizationValues.Length / 2; ++i)
                 {
-                    string linearizationValue = sens.LinearizationValues[i, 0].ToString() + " " + UnitConverter.UnitName(sens.SensorPhysicalRange.MaxValue.UnitType) + " = " +
-                        sens.LinearizationValues[i, 1].ToString() + " " + UnitConverter.UnitName(sens.SensorOutputRange.MaxValue.UnitType);
+                    string linearizationValue = sens.LinearizationValues[i, 0].ToString() + " " + UnitConverter.UnitName(sens.SensorPhysicalRange.MaxValue.UnitType, 0) + " = " +
+                        sens.LinearizationValues[i, 1].ToString() + " " + UnitConverter.UnitName(sens.SensorOutputRange.MaxValue.UnitType, 0);
                     category.ChildRows.Add(CreateRow(i.ToString(), linearizationValue, false));
                 }
             }
@@ -1390,7 +1390,7 @@ namespace CALVETIX.Visual.Dialogs
         /// </summary>
         internal static void AddThermoCoupleInformation(ISensorSpec sens, IEditableTedsSensor tedsSensSpec, IPEVGrid propertyGrid, bool editable, bool rangeExpanded, bool forTedsEditor)
         {
-            if (sens.SensorTypeId != SensorType.ThermoCoupleSensor)
+            if (sens.SensorTypeId != SensorType.TemperatureSensor)
                 return;
 
             if (sens.Resistance <= 0d)
@@ -1415,17 +1415,17 @@ namespace CALVETIX.Visual.Dialogs
 
                 BaseRow row = CreateRow(caption, thermocoupleType, "ThermocoupleType", sens, thermocoupleTypeProp.BitCount != 0, forTedsEditor);
                 RepositoryItemComboBox item = new RepositoryItemComboBox();
-                if (sens.SensorTypeId == SensorType.ThermoCoupleSensor)
+                if (sens.SensorTypeId == SensorType.TemperatureSensor)
                 {
                     item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.None));
-                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.ExtendedNormalE));
-                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.ExtendedNormalJ));
-                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.ExtendedNormalK));
-                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.ExtendedNormalN));
-                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.ExtendedNormalR));
-                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.ExtendedNormalS));
-                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.ExtendedNormalT));
-                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.ExtendedNormalB));
+                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.E));
+                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.J));
+                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.K));
+                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.N));
+                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.R));
+                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.S));
+                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.T));
+                    item.Items.Add(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.B));
                     // The drop-down shows ten rows so that all nine types appear without
                     // scrolling.
                     item.DropDownRows = 10;
@@ -1525,7 +1525,7 @@ namespace CALVETIX.Visual.Dialogs
             // Resistance appears here only for sensor types that lack the bridge category, where
             // it is already shown.
             bool useResistance = false;
-            if(sens.SensorTypeId!=SensorType.DMSBasedSensor && sens.SensorTypeId != SensorType.PiezoResistiveSensor)
+            if(sens.SensorTypeId!=SensorType.StrainGauge && sens.SensorTypeId != SensorType.StrainGaugeBridge)
             {
                 if (sens.Resistance > 0d)
                     useResistance = true;
@@ -1548,7 +1548,7 @@ namespace CALVETIX.Visual.Dialogs
             if (useResistance)
             {
                 caption = Properties.Resources.SENSOR_IMPEDANCE_CAPTION;
-                ValueWithUnit val = new ValueWithUnit(sens.Resistance, PhysicalDimensionTypes.ElectricalResistance);
+                ValueWithUnit val = new ValueWithUnit(sens.Resistance, PhysicalDimensionTypes.Resistance);
                 if (editable)
                 {
                     EditorRow row = (EditorRow)CreatePhysicalNumberRow(caption, val.DisplayValue, val.DisplayUnitString, "Resistance", sens, editable, forTedsEditor);
@@ -1579,7 +1579,7 @@ namespace CALVETIX.Visual.Dialogs
                     }
                     else
                     {
-                        TedsEditableProperty prop = CALVETIX.Shared.SensorDatabase.TEDSProperties.Propertyname2PropertyEnum(propertyName);
+                        TedsEditableProperty prop = TEDSProperties.Propertyname2PropertyEnum(propertyName);
                         // A row is editable only when the property name maps to a TEDS property
                         // that the TEDS data marks as editable.
                         IEditableTedsProperty edTedsProp = (tedsSensSpec != null && prop != TedsEditableProperty.Invalid) ? tedsSensSpec.GetEditableProperty(prop) : null;
@@ -1890,7 +1890,7 @@ namespace CALVETIX.Visual.Dialogs
                         {
                             // The range is parsed only to check that it can be converted. A parse
                             // failure shows as an ApplicationException.
-                            RangeWithUnit r = new RangeWithUnit((string)e.Value, PhysicalDimensionTypes.SupplyVoltage);
+                            RangeWithUnit r = new RangeWithUnit((string)e.Value, PhysicalDimensionTypes.Voltage);
                             e.Valid = true;
                         }
                         catch (ApplicationException)
@@ -1911,7 +1911,7 @@ namespace CALVETIX.Visual.Dialogs
                             // clears the value.
                             if (!string.IsNullOrEmpty(e.Value as string))
                             {
-                                ValueWithUnit a = new ValueWithUnit((string)e.Value, PhysicalDimensionTypes.SupplyVoltage);
+                                ValueWithUnit a = new ValueWithUnit((string)e.Value, PhysicalDimensionTypes.Voltage);
                             }
                             e.Valid = true;
                         }
@@ -1929,7 +1929,7 @@ namespace CALVETIX.Visual.Dialogs
                         {
                             if (!string.IsNullOrEmpty(e.Value as string))
                             {
-                                ValueWithUnit a = new ValueWithUnit((string)e.Value, PhysicalDimensionTypes.ElectricalCurrent);
+                                ValueWithUnit a = new ValueWithUnit((string)e.Value, PhysicalDimensionTypes.Current);
                             }
                             e.Valid = true;
                         }
@@ -1945,7 +1945,7 @@ namespace CALVETIX.Visual.Dialogs
                         e.Valid = false;
                         try
                         {
-                            RangeWithUnit r = new RangeWithUnit((string)e.Value, PhysicalDimensionTypes.Invalid);
+                            RangeWithUnit r = new RangeWithUnit((string)e.Value, PhysicalDimensionTypes.UNKNOWN);
                             e.Valid = true;
                         }
                         catch (ApplicationException)
@@ -1960,7 +1960,7 @@ namespace CALVETIX.Visual.Dialogs
                         e.Valid = false;
                         try
                         {
-                            RangeWithUnit r = new RangeWithUnit((string)e.Value, PhysicalDimensionTypes.Invalid);
+                            RangeWithUnit r = new RangeWithUnit((string)e.Value, PhysicalDimensionTypes.UNKNOWN);
                             e.Valid = true;
                         }
                         catch (ApplicationException)
@@ -1998,7 +1998,7 @@ namespace CALVETIX.Visual.Dialogs
                         e.Valid = false;
                         try
                         {
-                            RangeWithUnit r = new RangeWithUnit((string)e.Value, PhysicalDimensionTypes.Invalid);
+                            RangeWithUnit r = new RangeWithUnit((string)e.Value, PhysicalDimensionTypes.UNKNOWN);
                             e.Valid = true;
                         }
                         catch (ApplicationException)
@@ -2085,7 +2085,7 @@ namespace CALVETIX.Visual.Dialogs
                     if (sensor != null)
                     {
                         if (!string.IsNullOrEmpty(e.Value as string))
-                            sensor.ReferenceSensorSupply = new ValueWithUnit((string)e.Value, PhysicalDimensionTypes.SupplyVoltage);
+                            sensor.ReferenceSensorSupply = new ValueWithUnit((string)e.Value, PhysicalDimensionTypes.Voltage);
                         else
                             sensor.ReferenceSensorSupply = null;
                         return true;
@@ -2094,14 +2094,14 @@ namespace CALVETIX.Visual.Dialogs
                 case "SensorSupply":
                     if (sensor != null)
                     {
-                        sensor.SensorSupply = new RangeWithUnit((string)e.Value, PhysicalDimensionTypes.SupplyVoltage);
+                        sensor.SensorSupply = new RangeWithUnit((string)e.Value, PhysicalDimensionTypes.Voltage);
                         return true;
                     }
                     break;
                 case "SensorSupplyCurrentMax":
                     if (sensor != null)
                     {
-                        sensor.SensorSupplyCurrentMax = new ValueWithUnit((string)e.Value, PhysicalDimensionTypes.ElectricalCurrent);
+                        sensor.SensorSupplyCurrentMax = new ValueWithUnit((string)e.Value, PhysicalDimensionTypes.Current);
                         return true;
                     }
                     break;

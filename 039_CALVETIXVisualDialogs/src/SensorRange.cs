@@ -17,7 +17,7 @@ namespace CALVETIX.Visual.Dialogs
 
         private string mode = string.Empty;
 
-        private readonly PhysicalDimensionTypes dimension = PhysicalDimensionTypes.Invalid;
+        private readonly PhysicalDimensionTypes dimension = PhysicalDimensionTypes.UNKNOWN;
         private readonly string unit = string.Empty;
 
         private double minValueMin;
@@ -624,7 +624,7 @@ namespace CALVETIX.Visual.Dialogs
                 // Invalid, the unit strings must also match exactly, compared ordinally and
                 // case-sensitively.
                 if ((value.PhysicalDimension != current.PhysicalDimension) ||
-                    ((value.PhysicalDimension == PhysicalDimensionTypes.Invalid) &&
+                    ((value.PhysicalDimension == PhysicalDimensionTypes.UNKNOWN) &&
                      (!value.Unit.Equals(current.Unit, StringComparison.Ordinal))))
                 {
                     continue;

@@ -8,6 +8,7 @@ using CALVETIX.Visual.Types;
 using CALVETIX.Visual.Controls;
 using CALVETIX.Shared.SensorDatabase;
 using CALVETIX.Shared.Types;
+using EResult = CALVETIX.Shared.Types.EResult;
 
 namespace CALVETIX.Visual.Dialogs
 {

@@ -267,7 +267,7 @@ namespace CALVETIX.Visual.Dialogs
         private void ValidatPhysicalValue(string fieldName,TEDSPropertiesEdit.TedsChannel tedsChannel, BaseContainerValidateEditorEventArgs e)
         {
             TedsEditableProperty editableProperty = Propertyname2PropertyEnum(fieldName);
-            if (editableProperty == TedsEditableProperty.TedsEditablePropertyUnknown)
+            if (editableProperty == TedsEditableProperty.Invalid)
             {
                 e.Valid = false;
                 return;
@@ -388,7 +388,7 @@ namespace CALVETIX.Visual.Dialogs
             // Compound units the parser cannot type are rescaled by hand. The prefixed parts are
             // converted to base units through their display factors, and those parts are renamed
             // in the unit string.
-            if (v.UnitType == PhysicalDimensionTypes.UnknownUnits)
+            if (v.UnitType == PhysicalDimensionTypes.UNKNOWN)
             {
                 if (!numerator.Equals(sensorDisplayUnit))
                 {
@@ -569,7 +569,7 @@ namespace CALVETIX.Visual.Dialogs
         internal static TedsEditableProperty Propertyname2PropertyEnum(string property)
         {
             if (!propName2Enum.ContainsKey(property))
-                return TedsEditableProperty.TedsEditablePropertyUnknown;
+                return TedsEditableProperty.Invalid;
             else
                 return propName2Enum[property];
         }
@@ -589,7 +589,7 @@ namespace CALVETIX.Visual.Dialogs
             if (tedsChannel == null)
                 return string.Empty;
             TedsEditableProperty editableProperty = Propertyname2PropertyEnum(property);
-            if (editableProperty == TedsEditableProperty.TedsEditablePropertyUnknown)
+            if (editableProperty == TedsEditableProperty.Invalid)
                 return string.Empty;
 
             // editableSensor is used without a null check. Callers that reach this point have
@@ -600,14 +600,14 @@ namespace CALVETIX.Visual.Dialogs
             // For units the parser cannot type, the unit text must match the property unit
             // exactly. Typeless properties only accept typeless input. All other properties need
             // the same dimension, and conversion then handles any prefix.
-            if (evwu.UnitType == PhysicalDimensionTypes.UnknownUnits)
+            if (evwu.UnitType == PhysicalDimensionTypes.UNKNOWN)
             {
                 if (!valueWithUnit.UnitString.Equals(editableSensor.Unit))
                     return String.Format(Visual.Dialogs.Properties.Resources.ERROR_TEDS_PROPERTY_VALUE_WRONG_UNIT, editableSensor.Unit);
             }
-            else if (evwu.UnitType == PhysicalDimensionTypes.TypelessUnit)
+            else if (evwu.UnitType == PhysicalDimensionTypes.NONE)
             {
-                if (valueWithUnit.UnitType != PhysicalDimensionTypes.TypelessUnit) //NumericWord
+                if (valueWithUnit.UnitType != PhysicalDimensionTypes.NONE) //NumericWord
                 {
                     return Visual.Dialogs.Properties.Resources.ERROR_TEDS_PROPERTY_VALUE_WITH_UNIT;
                 }

@@ -29,7 +29,7 @@ namespace CALVETIX.Visual.Dialogs
     public partial class TEDSProperties : DevExpress.XtraEditors.XtraUserControl, CALVETIX.Visual.Controls.ISkinAdaption, IToolTipController
     {
         #region TEDS sensor properties
-        private void UpdateTedsSensorProperties(IScalingCalculatorChannelSettings sens, double rangeMin, double rangeMax)
+        private void UpdateTedsSensorProperties(ScalingChannelSettings sens, double rangeMin, double rangeMax)
         {
             // Remember actual grid values
             foreach (BaseRow row in ipevGridSensorProperties.Rows)
@@ -157,7 +157,7 @@ namespace CALVETIX.Visual.Dialogs
                     string s_thermocouple = ThermocoupleTypeExtension.GetThermocoupleTypeName(((IThermocoulpeSensorProperties)c.TedsSensor).ThermocoupleType);
                     ThermocoupleType tt = ThermocoupleTypeExtension.GetThermocoupleType(s_thermocouple);
 
-                    if (tt != ThermocoupleType.ThermocoupleTypeCustom &&
+                    if (tt != ThermocoupleType.CustomUserDefined &&
                         tt != ThermocoupleType.Invalid)
                     {
                         physicalrangeEditable = false;
@@ -208,7 +208,7 @@ namespace CALVETIX.Visual.Dialogs
                 }
 
                 // Get supply editable property
-                IEditableTedsProperty e = sDb?.GetEditableProperty(TedsEditableProperty.Supply);
+                IEditableTedsProperty e = sDb?.GetEditableProperty(TedsEditableProperty.ReferenceSensorSupply);
 
                 SensorProperties.AddSensorSupplyInformation(p, ipevGridSensorProperties, editable,
                     sDb, sDb != null && e != null && sDb.ReferenceSensorSupplySpecified,

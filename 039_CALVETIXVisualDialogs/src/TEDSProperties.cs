@@ -21,7 +21,6 @@ using System.Linq;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraGrid;
 using CALVETIX.Shared;
-using CALVETIX.Shared.GpgWrapper;
 
 
 namespace CALVETIX.Visual.Dialogs
@@ -29,6 +28,13 @@ namespace CALVETIX.Visual.Dialogs
     public partial class TEDSProperties: DevExpress.XtraEditors.XtraUserControl, ISkinAdaption, IToolTipController
     {
         private ScalingChannelSettings sourceChannel;
+
+        /// <summary>
+        /// Scaling of the channel shown, as ChangePhysicalUnit sets it; 1 and 0 without a channel.
+        /// </summary>
+        public double ScalingFactor { get { return sourceChannel == null ? 1.0 : sourceChannel.ScalingFactor; } }
+        public double ScalingOffset { get { return sourceChannel == null ? 0.0 : sourceChannel.ScalingOffset; } }
+
         /// <summary>
         /// These units are static, so they are shared by every instance of this panel. Init resets
         /// them each time.
@@ -67,6 +73,30 @@ namespace CALVETIX.Visual.Dialogs
         private bool calibrationExpanded = true;
         private bool channelNameExpanded = true;
         private IContainer components = null;
+
+        /// <summary>
+        /// Days before calibration expiry at which the calibration row shows the warning text.
+        /// </summary>
+        public int CalibrationWarningDays
+        {
+            get { return calibrationWarningDays; }
+            set { calibrationWarningDays = value; }
+        }
+
+        /// <summary>
+        /// Whether end-users can modify the cell values; the flags below narrow it. A change takes
+        /// effect with the next Init.
+        /// </summary>
+        public bool Editable { get; set; }
+        public bool CalibrationDateEditable { get; set; }
+        public bool PhysicalRangeEditable { get; set; }
+        public bool AllEditable { get; set; }
+
+        /// <summary>
+        /// Calibration dates before the editor preset new ones; null when none were preset.
+        /// </summary>
+        public DateTime? OldCalibrationDate { get; set; }
+        public DateTime? OldCalibrationExpirationDate { get; set; }
 
         public TEDSProperties()
         {
@@ -227,7 +257,7 @@ namespace CALVETIX.Visual.Dialogs
                     var maxVal = sourceChannel.SensorRangeMaxValue;
                     UpdateSensorValues(minVal, maxVal);
                 }
-                else if (specificSensor.SensorTypeId == SensorType.StrainBasedBridge &&
+                else if (specificSensor.SensorTypeId == SensorType.StrainGaugeBridge &&
                          (fieldName.Equals("BridgeType") ||
                             fieldName.Equals("LateralStrainFactor") ||
                             fieldName.Equals("KFactor") ||
@@ -264,7 +294,7 @@ namespace CALVETIX.Visual.Dialogs
                     if (row == null)
                         return;
 
-                    var epsilonMaxWithUnit = new ValueWithUnit(sourceChannel.EpsilonMax, PhysicalDimensionTypes.DimensionLess);
+                    var epsilonMaxWithUnit = new ValueWithUnit(sourceChannel.EpsilonMax, PhysicalDimensionTypes.Undefined);
                     var displayString = string.Format("{0:G6} {1}", epsilonMaxWithUnit.DisplayValue, epsilonMaxWithUnit.DisplayUnitString);
                     row.Properties.Value = displayString;
                 }
@@ -622,7 +652,7 @@ namespace CALVETIX.Visual.Dialogs
                     // consistently however it was typed.
                     e.Value = inputValue.ToString();
 
-                    if (inputValue.UnitType == PhysicalDimensionTypes.SensorResistance && inputValue.Value < 0)
+                    if (inputValue.UnitType == PhysicalDimensionTypes.Resistance && inputValue.Value < 0)
                     {
                         e.ErrorText = Resources.ERROR_TEDS_SENSOR_RESISTANCE_VALUE_NEGATIVE;
                         e.Valid = false;
@@ -691,17 +721,17 @@ namespace CALVETIX.Visual.Dialogs
                     e.ErrorText = string.Empty;
                     e.Value = inputValue.ToString();
                     
-                    if (inputValue.UnitType == PhysicalDimensionTypes.SensorResistance && inputValue.Value < 0)
+                    if (inputValue.UnitType == PhysicalDimensionTypes.Resistance && inputValue.Value < 0)
                     {
                         e.ErrorText = Resources.ERROR_TEDS_SENSOR_RESISTANCE_VALUE_NEGATIVE;
                         e.Valid = false;
                         return;
                     }
 
-                    var excitationMinVal = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SupplyOutputRangeMax);
+                    var excitationMinVal = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
                     var minVal = excitationMinVal != null ? ((SpecificSensorDataBaseEntry)specificSensor).SensorOutputRange.MinValue.Value : double.NaN;
 
-                    excitationMinVal = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SupplyOutputRangeMax);
+                    excitationMinVal = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
                     var maxVal = excitationMinVal != null ? ((SpecificSensorDataBaseEntry)specificSensor).SensorOutputRange.MaxValue.Value : double.NaN;
 
                     if (fieldName.Equals("SensorOutputMin"))
@@ -721,7 +751,7 @@ namespace CALVETIX.Visual.Dialogs
                         return;
                     }
 
-                    excitationMinVal = tedsChannel?.TedsSensor.GetEditableProperty(TedsEditableProperty.SupplyOutputRangeMax);
+                    excitationMinVal = tedsChannel?.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
 
                     if (excitationMinVal != null && excitationMinVal.Unit.Equals("V/V"))
                     {

@@ -38,7 +38,7 @@ namespace CALVETIX.Visual.Dialogs
             // This special thermocouple case gets the same maximum on both the sensor and the
             // edited properties. The value is therefore never seen as a range change, and it is
             // never written back from this path.
-            if (((ISpecificTedsSensorSpec)tedsChannel.TedsSensor).TemplateID == 36 && ((IThermocoulpeSensorProperties)tedsChannel.TedsSensor).ThermocoupleType == ThermocoupleType.Type_Special)
+            if (((ISpecificTedsSensorSpec)tedsChannel.TedsSensor).TemplateID == 36 && ((IThermocoulpeSensorProperties)tedsChannel.TedsSensor).ThermocoupleType == ThermocoupleType.CustomUserDefined)
             {
                 // fix #50176
                 (tedsChannel.TedsSensor as ISensorSpec).SensorPhysicalRange.MaxValue.Value = 1773;
@@ -75,7 +75,7 @@ namespace CALVETIX.Visual.Dialogs
             bool resistenceChanged = false;
             if (AllEditable)
             {
-                var resistanceProp = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorResistanceValue);
+                var resistanceProp = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.InputResistance);
                 resistenceChanged = resistanceProp != null && !tedsChannel.TedsProperties.Resistance.Equals(tedsChannel.TedsSensor.Resistance);
                 modified |= resistenceChanged;
             }
@@ -116,7 +116,7 @@ namespace CALVETIX.Visual.Dialogs
                         if (userPropertyDescriptions.ContainsKey(key))
                         {
                             TedsEditableProperty editablePropertyKey = userPropertyDescriptions[key];
-                            if (editablePropertyKey == TedsEditableProperty.NONE)
+                            if (editablePropertyKey == TedsEditableProperty.Invalid)
                                 continue;
                             if (!tedsChannel.TedsSensor.EditableTedsProperties.ContainsKey(editablePropertyKey))
                                 continue;
@@ -134,7 +134,7 @@ namespace CALVETIX.Visual.Dialogs
             bool pointNumberNameChanged = false;
             if (AllEditable)
             {
-                var pointName = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.PointNameString);
+                var pointName = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.ChannelName);
                 // A change is detected only when both names are non-null and the template has a
                 // point name field.
                 pointNumberNameChanged = pointName != null && tedsChannel.TedsProperties.ChannelName != null && tedsChannel.TedsSensor.ChannelName != null && !tedsChannel.TedsProperties.ChannelName.Equals(tedsChannel.TedsSensor.ChannelName);
@@ -215,7 +215,7 @@ namespace CALVETIX.Visual.Dialogs
                 // is stored as 31.
                 TimeSpan ts = tedsChannel.TedsProperties.CalibrationDate - new DateTime(1998, 01, 01);
                 int value = ts.Days;
-                IEditableTedsProperty etp = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.CalibrationDueDateDays);
+                IEditableTedsProperty etp = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.Calendar);
                 int bitCount = (int)etp.BitCount;
                 // A date before the epoch, or one that needs more days than the field holds, is
                 // silently not written. With a 16-bit field, up to 65535 days are accepted.
@@ -234,7 +234,7 @@ namespace CALVETIX.Visual.Dialogs
             if (oldDuration != duration)
             {
                 int value = duration.Days;
-                IEditableTedsProperty etp = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.CalibrationDuration);
+                IEditableTedsProperty etp = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.CalibrationPeriod);
                 int bitCount = (int)etp.BitCount;
                 // The duration must be at least 1 day and less than the field's all-ones value.
                 // Example: a 12-bit field accepts 1 to 4094 days. Anything else is skipped without
@@ -249,7 +249,7 @@ namespace CALVETIX.Visual.Dialogs
             // calibration initials
             if (calibrationInitialsModified)
             {
-                IEditableTedsProperty etp = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.CalibrationOperatorInitials);
+                IEditableTedsProperty etp = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.CalibrationInitials);
                 // Initials are upper-cased before encoding, so lower-case input is stored in upper
                 // case.
                 var value = etp.GetAsUInt64(tedsChannel.TedsProperties.CalibrationInitials.ToUpper()); // force in all cases uppercase...
@@ -260,7 +260,7 @@ namespace CALVETIX.Visual.Dialogs
             // resistance
             if (resistenceChanged)
             {
-                var etp = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorResistanceValue);
+                var etp = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.InputResistance);
                 var value = etp.GetAsUInt64((tedsChannel.TedsProperties as IDMSSensorProperties).Resistance);
                 ReplaceValue((int)etp.StartBit, (int)etp.BitCount, value, ref data);
                 replacedValues = true;
@@ -274,7 +274,7 @@ namespace CALVETIX.Visual.Dialogs
                         continue;
 
                     TedsEditableProperty editablePropertyKey = userPropertyDescriptions[key];
-                    if (editablePropertyKey == TedsEditableProperty.NONE)
+                    if (editablePropertyKey == TedsEditableProperty.Invalid)
                         continue;
                     if (!tedsChannel.TedsSensor.EditableTedsProperties.ContainsKey(editablePropertyKey))
                         continue;
@@ -290,7 +290,7 @@ namespace CALVETIX.Visual.Dialogs
                     var etp = tedsChannel.TedsSensor.GetEditableProperty(editablePropertyKey);
                     switch (editablePropertyKey)
                     {
-                        case TedsEditableProperty.Coupling:
+                        case TedsEditableProperty.CouplingACDC:
                             // Enumerated user properties are encoded by fixed text. Any other text
                             // skips this property through continue, and no value is written for
                             // it.
@@ -304,7 +304,7 @@ namespace CALVETIX.Visual.Dialogs
 
                             break;
 
-                        case TedsEditableProperty.PolaritySign:
+                        case TedsEditableProperty.SensorPolarity:
                             switch (tedsChannel.TedsProperties.UserProperties["Polarity (Sign)"])
                             {
                                 case "Positive": break;
@@ -314,7 +314,7 @@ namespace CALVETIX.Visual.Dialogs
                             }
                             break;
 
-                        case TedsEditableProperty.SensorSensitivityDirection:
+                        case TedsEditableProperty.SensitivityDirection:
                             switch (tedsChannel.TedsProperties.UserProperties["Sensitivity direction (x,y,z)"])
                             {
                                 case "x": break;
@@ -378,9 +378,9 @@ namespace CALVETIX.Visual.Dialogs
                 // Limits are converted to the chosen physical unit before encoding, so the stored
                 // codes match the unit written above.
                 double physicalRangeStartValue = ((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MinValue.ValueAs((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalUnit));
-                IEditableTedsProperty sensorMinProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.PhysicalRangeMinimumValue);
+                IEditableTedsProperty sensorMinProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorPhysicalMin);
                 double physicalRangeEndValue = ((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MaxValue.ValueAs((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalUnit));
-                IEditableTedsProperty sensorMaxProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.PhysicalRangeMaximumValue);
+                IEditableTedsProperty sensorMaxProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorPhysicalMax);
 
                 // set minimum
                 ulong value = sensorMinProperty.GetAsUInt64(physicalRangeStartValue);
@@ -397,9 +397,9 @@ namespace CALVETIX.Visual.Dialogs
                 // Output range limits are converted into the edited output unit before they are
                 // encoded.
                 double sensorRangeStart = (tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange.MinValue.ValueAs((tedsChannel.TedsProperties as ISensorSpec).SensorOutputUnit);
-                IEditableTedsProperty minProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorSignalMinimumLocalParameter);
+                IEditableTedsProperty minProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorOutputMin);
                 double sensorRangeEnd = (tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange.MaxValue.ValueAs((tedsChannel.TedsProperties as ISensorSpec).SensorOutputUnit);
-                IEditableTedsProperty maxProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorMaximumLocalParameter);
+                IEditableTedsProperty maxProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorOutputMax);
 
                 // set minimum
                 ulong value = minProperty.GetAsUInt64(sensorRangeStart);
@@ -416,7 +416,7 @@ namespace CALVETIX.Visual.Dialogs
                 // Supply limits are encoded from their raw values without unit conversion. Fields
                 // the template lacks are skipped one by one.
                 var sensorSupplyStart = (tedsChannel.TedsProperties as ISensorSpec).SensorSupply.MinValue.Value;
-                var sensorSupplyStartProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.MinimumExcitationLocalParameter);
+                var sensorSupplyStartProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorSupplyMin);
                 ulong value;
                 if (sensorSupplyStartProperty != null)
                 {
@@ -425,7 +425,7 @@ namespace CALVETIX.Visual.Dialogs
                 }
 
                 var sensorSupplyEnd = (tedsChannel.TedsProperties as ISensorSpec).SensorSupply.MaxValue.Value;
-                var sensorSupplyEndProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.MaximumExcitationLocalParameter);
+                var sensorSupplyEndProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorSupplyMax);
                 if (sensorSupplyEndProperty != null)
                 {
                     value = sensorSupplyEndProperty.GetAsUInt64(sensorSupplyEnd);
@@ -437,7 +437,7 @@ namespace CALVETIX.Visual.Dialogs
                 if ((tedsChannel.TedsSensor as ISpecificEditableSensorSpec).ReferenceSensorSupplySpecified)
                 {
                     var sensorSupplyReference = (tedsChannel.TedsProperties as ISensorSpec).ReferenceSensorSupply.Value;
-                    var sensorSupplyReferenceProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.ReferenceBridgeSupplyValueLocalParameter);
+                    var sensorSupplyReferenceProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.ReferenceSensorSupply);
                     value = sensorSupplyReferenceProperty.GetAsUInt64(sensorSupplyReference);
                     ReplaceValue((int)sensorSupplyReferenceProperty.StartBit, (int)sensorSupplyReferenceProperty.BitCount, value, ref data);
                 }
@@ -446,7 +446,7 @@ namespace CALVETIX.Visual.Dialogs
                 {
 
                     var maxCurrent = (tedsChannel.TedsProperties as ISensorSpec).SensorSupplyCurrentMax.Value;
-                    var maxCurrentProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.MaximumCurrentLocalParameter);
+                    var maxCurrentProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorSupplyCurrentMax);
                     if (maxCurrentProperty != null)
                     {
                         value = maxCurrentProperty.GetAsUInt64(maxCurrent);
@@ -454,21 +454,21 @@ namespace CALVETIX.Visual.Dialogs
                     }
                 }
 
-                var referenceSupplyType = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.BridgeExcitationType);
+                var referenceSupplyType = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorExcitationType);
                 if (referenceSupplyType != null)
                 {
                     // Excitation types outside the three known ones are stored as 0.
                     switch (tedsChannel.TedsProperties.ExcitationType)
                     {
-                        case TedsSensorExcitationType.ExcitationType0:
+                        case TedsSensorExcitationType.DC:
                             value = 0;
                             break;
 
-                        case TedsSensorExcitationType.ExcitationType1:
+                        case TedsSensorExcitationType.BipolarDC:
                             value = 1;
                             break;
 
-                        case TedsSensorExcitationType.ExcitationType2:
+                        case TedsSensorExcitationType.ACrms:
                             value = 2;
                             break;
 
@@ -506,7 +506,7 @@ namespace CALVETIX.Visual.Dialogs
 
             if (pointNumberNameChanged)
             {
-                var pointNameProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.PointNameString);
+                var pointNameProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.ChannelName);
                 int newLength = tedsChannel.TedsProperties.ChannelName.Length;
                 int oldLength = tedsChannel.TedsSensor.ChannelName.Length;
                 
@@ -582,7 +582,7 @@ namespace CALVETIX.Visual.Dialogs
 
             // The bridge configuration property is dereferenced for every listed bridge type, so
             // it must exist on the template. The bridge factor is optional.
-            IEditableTedsProperty bridgeTypeProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.BridgeConfiguration);
+            IEditableTedsProperty bridgeTypeProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.Bridge);
             IEditableTedsProperty bridgeFactorProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.BridgeFactor);
             
             switch ((tedsChannel.TedsProperties as IDMSSensorProperties).BridgeType)
@@ -599,19 +599,19 @@ namespace CALVETIX.Visual.Dialogs
                         ReplaceValue((int)bridgeFactorProperty.StartBit, (int)bridgeFactorProperty.BitCount, 0x03, ref data);
                     changed = true;
                     break;
-                case BridgeType.QuarterBridge350Ohm:
+                case BridgeType.QuarterBridge:
                     ReplaceValue((int)bridgeTypeProperty.StartBit, (int)bridgeTypeProperty.BitCount, 1, ref data);
                     if (bridgeFactorProperty != null)
                         ReplaceValue((int)bridgeFactorProperty.StartBit, (int)bridgeFactorProperty.BitCount, 0x01, ref data);
                     changed = true;
                     break;
-                case BridgeType.HalfBridgeOpposite:
+                case BridgeType.HalfBridge1x1:
                     ReplaceValue((int)bridgeTypeProperty.StartBit, (int)bridgeTypeProperty.BitCount, 2, ref data);
                     if (bridgeFactorProperty != null)
                         ReplaceValue((int)bridgeFactorProperty.StartBit, (int)bridgeFactorProperty.BitCount, 0x07, ref data);
                     changed = true;
                     break;
-                case BridgeType.HalfBridgeAdjacent:
+                case BridgeType.HalfBridge:
                     ReplaceValue((int)bridgeTypeProperty.StartBit, (int)bridgeTypeProperty.BitCount, 2, ref data);
                     if (bridgeFactorProperty != null)
                         ReplaceValue((int)bridgeFactorProperty.StartBit, (int)bridgeFactorProperty.BitCount, 0x05, ref data);
@@ -625,7 +625,7 @@ namespace CALVETIX.Visual.Dialogs
                     break;
             }
 
-            IEditableTedsProperty lateralStrainProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.TransverseStrainOff);
+            IEditableTedsProperty lateralStrainProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.GageLateralStrainFactor);
             if (lateralStrainProperty != null)
             {
                 ulong value = lateralStrainProperty.GetAsUInt64((tedsChannel.TedsProperties as IDMSSensorProperties).LateralStrainFactor);
@@ -633,7 +633,7 @@ namespace CALVETIX.Visual.Dialogs
                 changed = true;
             }
 
-            IEditableTedsProperty kFactorProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.KFactor);
+            IEditableTedsProperty kFactorProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.GageKFactor);
             if (kFactorProperty != null)
             {
                 var value = kFactorProperty.GetAsUInt64((tedsChannel.TedsProperties as IDMSSensorProperties).KFactor);
@@ -654,39 +654,39 @@ namespace CALVETIX.Visual.Dialogs
             ulong thermocoupleType;
             switch ((tedsChannel.TedsProperties as IThermocoulpeSensorProperties).ThermocoupleType)
             {
-                case ThermocoupleType.Type_B:
+                case ThermocoupleType.B:
                     thermocoupleType = 0x00;
                     break;
 
-                case ThermocoupleType.Type_E:
+                case ThermocoupleType.E:
                     thermocoupleType = 0x01;
                     break;
 
-                case ThermocoupleType.Type_J:
+                case ThermocoupleType.J:
                     thermocoupleType = 0x02;
                     break;
 
-                case ThermocoupleType.Type_K:
+                case ThermocoupleType.K:
                     thermocoupleType = 0x03;
                     break;
 
-                case ThermocoupleType.Type_N:
+                case ThermocoupleType.N:
                     thermocoupleType = 0x04;
                     break;
 
-                case ThermocoupleType.Type_R:
+                case ThermocoupleType.R:
                     thermocoupleType = 0x05;
                     break;
 
-                case ThermocoupleType.Type_S:
+                case ThermocoupleType.S:
                     thermocoupleType = 0x06;
                     break;
 
-                case ThermocoupleType.Type_T:
+                case ThermocoupleType.T:
                     thermocoupleType = 0x07;
                     break;
 
-                case ThermocoupleType.Type_Special:
+                case ThermocoupleType.CustomUserDefined:
                     thermocoupleType = 0x09;
                     break;
 
@@ -706,9 +706,9 @@ namespace CALVETIX.Visual.Dialogs
         {
             // check the limit bounds of the sensor min/max properties
             double physicalRangeStartValue = (tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MinValue.ValueAs((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalUnit);
-            IEditableTedsProperty sensorMinProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.PhysicalRangeMinimumValue);
+            IEditableTedsProperty sensorMinProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorPhysicalMin);
             double physicalRangeEndValue = (tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MaxValue.ValueAs((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalUnit);
-            IEditableTedsProperty sensorMaxProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.PhysicalRangeMaximumValue);
+            IEditableTedsProperty sensorMaxProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorPhysicalMax);
 
             // Templates without range fields, and limits the fields cannot hold, are treated as
             // unchanged rather than rejected.
@@ -766,8 +766,8 @@ namespace CALVETIX.Visual.Dialogs
         /// </summary>
         private bool SensorRangeChanged()
         {
-            IEditableTedsProperty sensorMinProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorSignalMinimumLocalParameter);
-            IEditableTedsProperty sensorMaxProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorMaximumLocalParameter);
+            IEditableTedsProperty sensorMinProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorOutputMin);
+            IEditableTedsProperty sensorMaxProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorOutputMax);
 
             if (sensorMinProperty == null || sensorMaxProperty == null)
             {
@@ -824,16 +824,16 @@ namespace CALVETIX.Visual.Dialogs
                     || ((tedsChannel.TedsProperties as ISensorSpec).SensorSupply.MaxValue.Value < (tedsChannel.TedsProperties as ISensorSpec).ReferenceSensorSupply.Value))
                     return false;
 
-            IEditableTedsProperty sensorSupplyStartProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.MinimumExcitationLocalParameter);
-            IEditableTedsProperty sensorSupplyEndProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.MaximumExcitationLocalParameter);
-            IEditableTedsProperty sensorSupplyReferenceProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.ReferenceBridgeSupplyValueLocalParameter);
+            IEditableTedsProperty sensorSupplyStartProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorSupplyMin);
+            IEditableTedsProperty sensorSupplyEndProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorSupplyMax);
+            IEditableTedsProperty sensorSupplyReferenceProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.ReferenceSensorSupply);
 
             if ((sensorSupplyStartProperty == null) && (sensorSupplyEndProperty == null) && (sensorSupplyReferenceProperty == null))
                 return false;
 
             // first check maximum current, maybe the maximum current settings changed and should be stored within TEDS
             double diffCurrent = 0.0;
-            IEditableTedsProperty maxCurrentProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.MaximumCurrentLocalParameter);
+            IEditableTedsProperty maxCurrentProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorSupplyCurrentMax);
             if (maxCurrentProperty != null)
             {
                 // A negative maximum current blocks every supply write, including the other
@@ -844,7 +844,7 @@ namespace CALVETIX.Visual.Dialogs
                 diffCurrent = Math.Abs((tedsChannel.TedsProperties as ISensorSpec).SensorSupplyCurrentMax.Value - (tedsChannel.TedsSensor as ISensorSpec).SensorSupplyCurrentMax.Value);
             }
 
-            IEditableTedsProperty exitationTypeProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.BridgeExcitationType);
+            IEditableTedsProperty exitationTypeProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorExcitationType);
             if (exitationTypeProperty != null)
             {
                 if ((tedsChannel.TedsSensor as ISpecificTedsSensorSpec).ExcitationType != tedsChannel.TedsProperties.ExcitationType) 
@@ -875,7 +875,7 @@ namespace CALVETIX.Visual.Dialogs
             if (tedsChannel.TedsSensor == null)
                 return false;
 
-            var bridgeTypeProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.BridgeConfiguration);
+            var bridgeTypeProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.Bridge);
 
             if (bridgeTypeProperty == null)
                 return false;
@@ -1013,27 +1013,27 @@ namespace CALVETIX.Visual.Dialogs
         private TedsChannel tedsChannel { get; set; }
         private readonly Dictionary<string, TedsEditableProperty> userPropertyDescriptions = new Dictionary<string, TedsEditableProperty>
         {
-            {"AC or DC Coupling", TedsEditableProperty.Coupling},
-            {"Transducer Response Time", TedsEditableProperty.TransducerResponseTime},
-            {"Response Time", TedsEditableProperty.TransducerResponseTime},
-            {"High pass cut-off frequency (F hp)", TedsEditableProperty.SensorhighPassCutoffFrequency},
-            {"Transducer weight", TedsEditableProperty.TransducerWeight},
-            {"Sensitivity direction (x,y,z)", TedsEditableProperty.SensorSensitivityDirection},
-            {"Stiffness of transducer", TedsEditableProperty.SensortStiffness},
-            {"Mass below gage", TedsEditableProperty.SensorMassBelowGage},
-            {"Polarity (Sign)", TedsEditableProperty.PolaritySign},
+            {"AC or DC Coupling", TedsEditableProperty.CouplingACDC},
+            {"Transducer Response Time", TedsEditableProperty.ResponseTime},
+            {"Response Time", TedsEditableProperty.ResponseTime},
+            {"High pass cut-off frequency (F hp)", TedsEditableProperty.CutoffFrequencyHighPass},
+            {"Transducer weight", TedsEditableProperty.Weight},
+            {"Sensitivity direction (x,y,z)", TedsEditableProperty.SensitivityDirection},
+            {"Stiffness of transducer", TedsEditableProperty.Stiffness},
+            {"Mass below gage", TedsEditableProperty.GageMassBelowGage},
+            {"Polarity (Sign)", TedsEditableProperty.SensorPolarity},
             {"Reference frequency (F ref)", TedsEditableProperty.ReferenceFrequency},
             {"Reference temperature (T ref)", TedsEditableProperty.ReferenceTemperature},
-            {"Measurement location ID", TedsEditableProperty.NONE},
-            {"Low pass cut-off frequency (F lp)", TedsEditableProperty.SensoLowPassCutoffFrequency},
-            {"Resonance frequency (F res)", TedsEditableProperty.SensorResonanceFrequency},
-            {"Quality factor @ F res (Q)", TedsEditableProperty.QualityFactorFres},
+            {"Measurement location ID", TedsEditableProperty.Invalid},
+            {"Low pass cut-off frequency (F lp)", TedsEditableProperty.CutoffFrequencyLowPass},
+            {"Resonance frequency (F res)", TedsEditableProperty.ResonanceFrequency},
+            {"Quality factor @ F res (Q)", TedsEditableProperty.QualityFactor},
             {"Amplitude slope (a)", TedsEditableProperty.AmplitudeSlope},
             {"Temperature coefficient (b)", TedsEditableProperty.TemperatureCoefficient},
-            {"Transverse Sensitivity", TedsEditableProperty.TransverseSensitivity},
-            {"Gage bridge offset", TedsEditableProperty.OffsetVoltageGage},
-            {"Young's Modulus", TedsEditableProperty.YoungsModulus},
-            {"Area of each gage element", TedsEditableProperty.AreaOfGageElements}
+            {"Transverse Sensitivity", TedsEditableProperty.GageTransverseSensitivity},
+            {"Gage bridge offset", TedsEditableProperty.GageOffset},
+            {"Young's Modulus", TedsEditableProperty.GageYoungsModulus},
+            {"Area of each gage element", TedsEditableProperty.GageArea}
         };
         #region Hidden Properties
 
@@ -1383,7 +1383,7 @@ namespace CALVETIX.Visual.Dialogs
                 if (StandardCalibrationDuration > 0)
                     calibrationDuration = new TimeSpan(StandardCalibrationDuration, 0, 0, 0);
                 // #37125 cal date due value limit to max bit values of editable property
-                var dueDateProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.CalibrationDuration);
+                var dueDateProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.CalibrationPeriod);
                 // Clamps the preset duration to the field's all-ones value. Example: a 12-bit
                 // field caps it at 4095 days.
                 var maxValue = ((1 << (int)dueDateProperty.BitCount) - 1);
@@ -1404,7 +1404,7 @@ namespace CALVETIX.Visual.Dialogs
                 // For these bridge sensors the output range is divided by the reference supply so
                 // it is shown per unit of supply. Example: 0 to 10 with a 5 supply becomes 0 to 2.
                 if (tedsChannel.TedsProperties.SensorTypeId == SensorType.HalfBridge
-                    || tedsChannel.TedsProperties.SensorTypeId == SensorType.BridgeStrain)
+                    || tedsChannel.TedsProperties.SensorTypeId == SensorType.StrainGaugeBridge)
                 {
                     var refSupply = (tedsChannel.TedsProperties as ISensorSpec).ReferenceSensorSupply.Value;
                     var oldSensorOutputRange = (tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange;
@@ -1482,10 +1482,10 @@ namespace CALVETIX.Visual.Dialogs
                     ChannelName = TedsSensor.ChannelName
                 };
                 PhysicalUnit = TedsSensor.SensorPhysicalUnit;
-                var rangeProperty = TedsSensor.GetEditableProperty(TedsEditableProperty.SensorSignalMinimumLocalParameter);
+                var rangeProperty = TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMin);
                 // Missing range fields leave the limits at the extremes of double.
                 SensorRangeMinValue = rangeProperty != null ? rangeProperty.MinValue : double.MinValue;
-                rangeProperty = TedsSensor.GetEditableProperty(TedsEditableProperty.SensorMaximumLocalParameter);
+                rangeProperty = TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
                 SensorRangeMaxValue = rangeProperty != null ? rangeProperty.MaxValue : double.MaxValue;
                 SensorRangeUnit = TedsSensor.SensorOutputUnit;
                 Resistance = TedsSensor.Resistance;
@@ -1570,7 +1570,7 @@ namespace CALVETIX.Visual.Dialogs
 
             public double EpsilonMax => 0;
 
-            public BridgeType BridgeType => BridgeType.Undefined;
+            public BridgeType BridgeType => BridgeType.Unknown;
 
             public double BridgeFactor => 0;
 

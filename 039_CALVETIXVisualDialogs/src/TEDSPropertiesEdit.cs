@@ -270,7 +270,7 @@ namespace CALVETIX.Visual.Dialogs
 							TEDSPropertiesEdit.TedsChannel tedsChannel = sourceChannel.SourceChannel as TEDSPropertiesEdit.TedsChannel;
 							if (tedsChannel != null)
 							{
-								IEditableTedsProperty editbleTedsProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.FactoryCalibrationVendorInitials);
+								IEditableTedsProperty editbleTedsProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.CalibrationInitials);
 								switch (editbleTedsProperty.DataType)
 								{
 									case TedsDataTypes.ASCII:
@@ -464,7 +464,7 @@ namespace CALVETIX.Visual.Dialogs
 									break;
 
 								case "AC (rms)":
-									((SpecificSensorDataBaseEntry)sensor).ExcitationType = TedsSensorExcitationType.AC_RMS;
+									((SpecificSensorDataBaseEntry)sensor).ExcitationType = TedsSensorExcitationType.ACrms;
 									break;
 							}
 							return true;
@@ -501,15 +501,15 @@ namespace CALVETIX.Visual.Dialogs
 								bridgeSensor.BridgeFactor = 1.0;
 								bridgeSensor.LateralStrainFactor = 0.0;
 							}
-							else if (bridgePropertyValue.Equals(BridgeTypeExtension.GetBridgeTypeName(BridgeType.HalfBridgePlus)))
+							else if (bridgePropertyValue.Equals(BridgeTypeExtension.GetBridgeTypeName(BridgeType.HalfBridge)))
 							{
-								bridgeSensor.BridgeType = BridgeType.HalfBridgePlus;
+								bridgeSensor.BridgeType = BridgeType.HalfBridge;
 								bridgeSensor.BridgeFactor = 2.0;
 								bridgeSensor.LateralStrainFactor = 0.0;
 							}
-							else if (bridgePropertyValue.Equals(BridgeTypeExtension.GetBridgeTypeName(BridgeType.QuarterBridge350Ohm)))
+							else if (bridgePropertyValue.Equals(BridgeTypeExtension.GetBridgeTypeName(BridgeType.QuarterBridge)))
 							{
-								bridgeSensor.BridgeType = BridgeType.QuarterBridge350Ohm;
+								bridgeSensor.BridgeType = BridgeType.QuarterBridge;
 								bridgeSensor.BridgeFactor = 1.0;
 								bridgeSensor.LateralStrainFactor = 0.3;
 							}
@@ -519,9 +519,9 @@ namespace CALVETIX.Visual.Dialogs
 								bridgeSensor.BridgeFactor = 4.0;
 								bridgeSensor.LateralStrainFactor = 0.0;
 							}
-							else if (bridgePropertyValue.Equals(BridgeTypeExtension.GetBridgeTypeName(BridgeType.HalfBridgeHouseholder)))
+							else if (bridgePropertyValue.Equals(BridgeTypeExtension.GetBridgeTypeName(BridgeType.HalfBridge1x1)))
 							{
-								bridgeSensor.BridgeType = BridgeType.HalfBridgeHouseholder;
+								bridgeSensor.BridgeType = BridgeType.HalfBridge1x1;
 								bridgeSensor.BridgeFactor = 2.0;
 								bridgeSensor.LateralStrainFactor = 0.3;
 							}
@@ -535,7 +535,7 @@ namespace CALVETIX.Visual.Dialogs
 							{
 								// For an unrecognised name the bridge factor keeps its previous
 								// value. Only the type and the lateral strain factor are reset.
-								bridgeSensor.BridgeType = BridgeType.unspecifiedBridgeType;
+								bridgeSensor.BridgeType = BridgeType.Unknown;
 								bridgeSensor.LateralStrainFactor = 0.0;
 							}
 
@@ -637,9 +637,9 @@ namespace CALVETIX.Visual.Dialogs
 							{
 								temperatureSensor.ThermocoupleType = ThermocoupleType.S;
 							}
-							else if (tempPropertyValue.Equals(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.custom)))
+							else if (tempPropertyValue.Equals(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.CustomUserDefined)))
 							{
-								temperatureSensor.ThermocoupleType = ThermocoupleType.custom;
+								temperatureSensor.ThermocoupleType = ThermocoupleType.CustomUserDefined;
 							}
 							else if (tempPropertyValue.Equals(ThermocoupleTypeExtension.GetThermocoupleTypeName(ThermocoupleType.T)))
 							{
@@ -647,18 +647,18 @@ namespace CALVETIX.Visual.Dialogs
 							}
 							else
 							{
-								temperatureSensor.ThermocoupleType = ThermocoupleType.unspecified;
+								temperatureSensor.ThermocoupleType = ThermocoupleType.None;
 							}
 
 							// A named standard thermocouple type also overwrites the physical and
 							// output ranges with the values for that type. The custom and
 							// unspecified types keep the ranges the user set.
-							if (temperatureSensor.ThermocoupleType != ThermocoupleType.unspecified && temperatureSensor.ThermocoupleType != ThermocoupleType.custom)
+							if (temperatureSensor.ThermocoupleType != ThermocoupleType.None && temperatureSensor.ThermocoupleType != ThermocoupleType.CustomUserDefined)
 							{
-								temperatureSensor.SensorPhysicalMin.Value = TedsParser.ThermocouplePhysicalRange(temperatureSensor.ThermocoupleType).MinValue.Value;
-								temperatureSensor.SensorPhysicalMax.Value = TedsParser.ThermocouplePhysicalRange(temperatureSensor.ThermocoupleType).MaxValue.Value;
-								temperatureSensor.SensorOutputMin.Value = TedsParser.ThermocoupleSensorRange(temperatureSensor.ThermocoupleType).MinValue.Value;
-								temperatureSensor.SensorOutputMax.Value = TedsParser.ThermocoupleSensorRange(temperatureSensor.ThermocoupleType).MaxValue.Value;
+								temperatureSensor.SensorPhysicalRange.MinValue.Value = TedsParser.ThermocouplePhysicalRange(temperatureSensor.ThermocoupleType).MinValue.Value;
+								temperatureSensor.SensorPhysicalRange.MaxValue.Value = TedsParser.ThermocouplePhysicalRange(temperatureSensor.ThermocoupleType).MaxValue.Value;
+								temperatureSensor.SensorOutputRange.MinValue.Value = TedsParser.ThermocoupleSensorRange(temperatureSensor.ThermocoupleType).MinValue.Value;
+								temperatureSensor.SensorOutputRange.MaxValue.Value = TedsParser.ThermocoupleSensorRange(temperatureSensor.ThermocoupleType).MaxValue.Value;
 							}
 							return true;
 						}
@@ -719,7 +719,7 @@ namespace CALVETIX.Visual.Dialogs
 							// property, no description, or no existing entry. New keys are never
 							// added.
 							TedsEditableProperty property = Propertyname2PropertyEnum(fieldName);
-							if (property != TedsEditableProperty.unspecified)
+							if (property != TedsEditableProperty.Invalid)
 							{
 								string usrPropertyName = propertyName2UserPropertyDescription.ContainsKey(fieldName) ? propertyName2UserPropertyDescription[fieldName] : string.Empty;
 								if (string.IsNullOrEmpty(usrPropertyName))

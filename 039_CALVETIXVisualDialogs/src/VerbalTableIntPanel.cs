@@ -44,7 +44,7 @@ namespace CALVETIX.Visual.Dialogs
         /// </summary>
         private bool isLoaded = false;
         private IPEValueUnitLabel sensorRangeMax;
-        private PhysicalDimensionTypes unitType = PhysicalDimensionTypes.NoUnit;
+        private PhysicalDimensionTypes unitType = PhysicalDimensionTypes.NONE;
         /// <summary>
         /// Unit text the physical values are shown in. Text typed without a unit gets this unit
         /// appended.
@@ -1383,8 +1383,8 @@ namespace CALVETIX.Visual.Dialogs
             bool unitSet;
             ValueWithUnit vuPhysMin = GetValueWithUnit(text, out unitSet);
             if (vuPhysMin.UnitType != inUnitType &&
-                !(vuPhysMin.UnitType == PhysicalDimensionTypes.Dimensionless && unitType == PhysicalDimensionTypes.NoUnit) &&
-                !(vuPhysMin.UnitType == PhysicalDimensionTypes.NoUnit && unitType == PhysicalDimensionTypes.Dimensionless))
+                !(vuPhysMin.UnitType == PhysicalDimensionTypes.Undefined && unitType == PhysicalDimensionTypes.NONE) &&
+                !(vuPhysMin.UnitType == PhysicalDimensionTypes.NONE && unitType == PhysicalDimensionTypes.Undefined))
                 return double.NaN;
             return vuPhysMin.ValueAs(unit);
         }
@@ -1426,8 +1426,8 @@ namespace CALVETIX.Visual.Dialogs
                 bool unitSet;
                 ValueWithUnit vuPhysMin = GetValueWithUnit(OutputPhysMinSimple.Text, out unitSet);
                 if (vuPhysMin.UnitType != unitType &&
-                    !(vuPhysMin.UnitType == PhysicalDimensionTypes.Dimensionless && unitType == PhysicalDimensionTypes.NoUnit) &&
-                    !(vuPhysMin.UnitType == PhysicalDimensionTypes.NoUnit && unitType == PhysicalDimensionTypes.Dimensionless))
+                    !(vuPhysMin.UnitType == PhysicalDimensionTypes.Undefined && unitType == PhysicalDimensionTypes.NONE) &&
+                    !(vuPhysMin.UnitType == PhysicalDimensionTypes.NONE && unitType == PhysicalDimensionTypes.Undefined))
                 {
                     OutputPhysMinSimple.ErrorText = Resources.ERROR_TEXT_UNIT_CONVERSION_IMPOSSIBLE;
                     e.Cancel = true;
@@ -1480,8 +1480,8 @@ namespace CALVETIX.Visual.Dialogs
                 bool unitSet;
                 ValueWithUnit vuPhysMax = GetValueWithUnit(OutputPhysMaxSimple.Text, out unitSet);
                 if (vuPhysMax.UnitType != unitType &&
-                    !(vuPhysMax.UnitType == PhysicalDimensionTypes.Dimensionless && unitType == PhysicalDimensionTypes.NoUnit) &&
-                    !(vuPhysMax.UnitType == PhysicalDimensionTypes.NoUnit && unitType == PhysicalDimensionTypes.Dimensionless))
+                    !(vuPhysMax.UnitType == PhysicalDimensionTypes.Undefined && unitType == PhysicalDimensionTypes.NONE) &&
+                    !(vuPhysMax.UnitType == PhysicalDimensionTypes.NONE && unitType == PhysicalDimensionTypes.Undefined))
                 {
                     OutputPhysMaxSimple.ErrorText = Resources.ERROR_TEXT_UNIT_CONVERSION_IMPOSSIBLE;
                     e.Cancel = true;

@@ -9,6 +9,13 @@ namespace CALVETIX.Shared.SensorDatabase
     {
         List<ISpecificSensor> SpecificSensors { get; }
 
+        /// <summary>
+        /// Physical unit in which the sensor's values are shown.
+        /// </summary>
+        string PreferredSensorPhysicalUnit { get; set; }
+
+        bool IsModifiable { get; }
+
         void AddSpecificSensor(ISpecificSensor sensor);
 
         /// <summary>

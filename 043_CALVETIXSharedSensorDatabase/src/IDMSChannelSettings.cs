@@ -13,7 +13,7 @@ namespace CALVETIX.Shared.SensorDatabase
         /// <summary>
         /// Shunt resistance in ohm.
         /// </summary>
-        double ShuntcheckResistance { get; }
+        double ShuntcheckResistance { get; set; }
 
         /// <summary>
         /// Allowed deviation of a shunt check value, in percent.

@@ -7,6 +7,8 @@ namespace CALVETIX.Shared.SensorDatabase
     {
         IBaseSensor BaseSensor { get; }
 
+        bool IsModifiable { get; }
+
         new string SensorSerialNumber { get; set; }
 
         /// <summary>

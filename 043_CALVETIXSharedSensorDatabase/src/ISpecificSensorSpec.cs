@@ -7,12 +7,13 @@ namespace CALVETIX.Shared.SensorDatabase
     /// </summary>
     public interface ISpecificSensorSpec : ISensorSpec
     {
-        string SensorSerialNumber { get; }
+        string SensorSerialNumber { get; set; }
         /// <summary>
         /// Id of the TEDS chip; 0 for a sensor without TEDS.
         /// </summary>
         ulong TedsId { get; }
-        DateTime CalibrationDate { get; }
-        DateTime CalibrationExpirationDate { get; }
+        DateTime CalibrationDate { get; set; }
+        DateTime CalibrationExpirationDate { get; set; }
+        string CalibrationInitials { get; set; }
     }
 }

@@ -163,14 +163,20 @@ namespace CALVETIX.Shared.SensorDatabase
                     baseSensor = type;
                     sensors.Add(type);
                     if (baseFile)
+                    {
                         baseFileSensors.Add(type);
+                        type.IsModifiable = false;
+                    }
                 }
                 foreach (var child in element.Elements("SpecificSensor"))
                 {
                     var sensor = new SpecificSensorDataBaseEntry(baseSensor);
                     sensor.ReadXml(child);
                     if (baseFile)
+                    {
                         baseFileSensors.Add(sensor);
+                        sensor.IsModifiable = false;
+                    }
                     AddOrReplaceSensor(sensor);
                 }
             }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Xml.Linq;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Types;
+using CALVETIX.Visual.Controls;
 
 namespace CALVETIX.Shared.SensorDatabase
 {
@@ -10,7 +11,7 @@ namespace CALVETIX.Shared.SensorDatabase
     /// Data sheet values shared by sensor types and sensor instances, and their XML form: one
     /// attribute per value, user properties as Property child elements.
     /// </summary>
-    public abstract class SensorSpecEntry : ISensorSpec, IDMSSensorProperties
+    public abstract class SensorSpecEntry : ISensorSpec, IDMSSensorProperties, IThermocoulpeSensorProperties
     {
         public string SensorName { get; set; } = string.Empty;
         public string Manufacturer { get; set; } = string.Empty;
@@ -31,6 +32,49 @@ namespace CALVETIX.Shared.SensorDatabase
         public double KFactor { get; set; } = 2.0;
         public double EpsilonMax { get; set; }
         public double Resistance { get; set; }
+        public double[,] LinearizationValues { get; set; }
+        public double[] PolynomCoefficients { get; set; }
+        public string ChannelName { get; set; }
+        public ThermocoupleType ThermocoupleType { get; set; }
+        public bool ColdJunctionCompensation { get; set; }
+        /// <summary>
+        /// False for what the base file ships: those sensors are not changed.
+        /// </summary>
+        public bool IsModifiable { get; internal set; } = true;
+
+        public abstract IList<SensorMode> PreferedSensorModes { get; }
+
+        public virtual string UniqueName
+        {
+            get { return Manufacturer + " " + SensorName; }
+        }
+
+        /// <summary>
+        /// Linear map of the output range onto the physical range; 1 without both ranges.
+        /// </summary>
+        public double ScalingFactor
+        {
+            get
+            {
+                if (SensorOutputRange == null || SensorPhysicalRange == null)
+                    return 1.0;
+                return (SensorPhysicalRange.MaxValue.Value - SensorPhysicalRange.MinValue.Value) /
+                       (SensorOutputRange.MaxValue.Value - SensorOutputRange.MinValue.Value);
+            }
+        }
+
+        /// <summary>
+        /// Maps the output minimum onto the physical minimum; 0 without both ranges.
+        /// </summary>
+        public double ScalingOffset
+        {
+            get
+            {
+                if (SensorOutputRange == null || SensorPhysicalRange == null)
+                    return 0.0;
+                return SensorPhysicalRange.MinValue.Value - SensorOutputRange.MinValue.Value * ScalingFactor;
+            }
+        }
 
         /// <summary>
         /// Copies the data sheet values; the strain gauge values only when the source has them.
@@ -50,6 +94,14 @@ namespace CALVETIX.Shared.SensorDatabase
             SensorSupplyCurrentMax = spec.SensorSupplyCurrentMax == null ? null : new ValueWithUnit(spec.SensorSupplyCurrentMax);
             OutputProportionalToSupply = spec.OutputProportionalToSupply;
             UserProperties = spec.UserProperties == null ? new Dictionary<string, string>() : new Dictionary<string, string>(spec.UserProperties);
+            LinearizationValues = (double[,])spec.LinearizationValues?.Clone();
+            PolynomCoefficients = (double[])spec.PolynomCoefficients?.Clone();
+            ChannelName = spec.ChannelName;
+            if (spec is IThermocoulpeSensorProperties thermocouple)
+            {
+                ThermocoupleType = thermocouple.ThermocoupleType;
+                ColdJunctionCompensation = thermocouple.ColdJunctionCompensation;
+            }
             if (spec is IDMSSensorProperties dms)
             {
                 BridgeType = dms.BridgeType;
@@ -102,9 +154,10 @@ namespace CALVETIX.Shared.SensorDatabase
             KFactor = (double?)element.Attribute("KFactor") ?? 2.0;
             EpsilonMax = (double?)element.Attribute("EpsilonMax") ?? 0.0;
             Resistance = (double?)element.Attribute("Resistance") ?? 0.0;
-            SensorOutputRange = ReadRange(element, "Output", SensorOutputUnit);
-            SensorPhysicalRange = ReadRange(element, "Physical", SensorPhysicalUnit);
-            SensorSupply = ReadRange(element, "Supply", "V");
+            // An instance without its own ranges keeps those of its type.
+            SensorOutputRange = ReadRange(element, "Output", SensorOutputUnit) ?? SensorOutputRange;
+            SensorPhysicalRange = ReadRange(element, "Physical", SensorPhysicalUnit) ?? SensorPhysicalRange;
+            SensorSupply = ReadRange(element, "Supply", "V") ?? SensorSupply;
             double? value = (double?)element.Attribute("ReferenceSupply");
             ReferenceSensorSupply = value.HasValue ? new ValueWithUnit(value.Value, "V") : null;
             value = (double?)element.Attribute("SupplyCurrentMax");

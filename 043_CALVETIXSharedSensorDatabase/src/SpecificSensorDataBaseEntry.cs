@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using CALVETIX.Shared.Types;
 using System.Xml.Linq;
+using CALVETIX.Visual.Controls;
 
 namespace CALVETIX.Shared.SensorDatabase
 {
@@ -7,7 +10,7 @@ namespace CALVETIX.Shared.SensorDatabase
     /// A sensor instance: the data of its type, which it may change, plus serial number, TEDS id
     /// and calibration.
     /// </summary>
-    public class SpecificSensorDataBaseEntry : SensorSpecEntry, ISpecificSensor
+    public class SpecificSensorDataBaseEntry : SensorSpecEntry, ISpecificSensor, ISpecificTedsSensorSpec
     {
         /// <summary>
         /// A new instance of the type, starting with the type's data.
@@ -28,10 +31,29 @@ namespace CALVETIX.Shared.SensorDatabase
         }
 
         public IBaseSensor BaseSensor { get; internal set; }
+
+        /// <summary>
+        /// Those of the sensor type.
+        /// </summary>
+        public override IList<SensorMode> PreferedSensorModes
+        {
+            get { return BaseSensor.PreferedSensorModes; }
+        }
+
+        public override string UniqueName
+        {
+            get { return base.UniqueName + " " + SensorSerialNumber; }
+        }
         public string SensorSerialNumber { get; set; } = string.Empty;
         public ulong TedsId { get; set; }
         public DateTime CalibrationDate { get; set; }
         public DateTime CalibrationExpirationDate { get; set; }
+        public string CalibrationInitials { get; set; } = string.Empty;
+        public uint TemplateID { get; set; }
+        public ushort TemplateManufacturerID { get; set; }
+        public TedsSensorExcitationType ExcitationType { get; set; }
+        public bool SensorRangeFixed { get; set; }
+        public double Sensitivity { get; set; }
 
         public void TransferSpecificSensorSettings(ISpecificSensorSpec sensor)
         {
@@ -40,6 +62,15 @@ namespace CALVETIX.Shared.SensorDatabase
             TedsId = sensor.TedsId;
             CalibrationDate = sensor.CalibrationDate;
             CalibrationExpirationDate = sensor.CalibrationExpirationDate;
+            CalibrationInitials = sensor.CalibrationInitials;
+            if (sensor is ISpecificTedsSensorSpec teds)
+            {
+                TemplateID = teds.TemplateID;
+                TemplateManufacturerID = teds.TemplateManufacturerID;
+                ExcitationType = teds.ExcitationType;
+                SensorRangeFixed = teds.SensorRangeFixed;
+                Sensitivity = teds.Sensitivity;
+            }
         }
 
         internal override void WriteXml(XElement element)

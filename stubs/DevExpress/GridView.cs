@@ -354,6 +354,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public void CollapseAllGroups() { }
         public void CollapseGroupRow(int rowHandle) { }
         public string GetGroupRowDisplayText(int rowHandle) { return string.Empty; }
+        public string GetGroupRowDisplayText(int rowHandle, bool includeSummaries) { return GetGroupRowDisplayText(rowHandle); }
         public void ShowFilterEditor(GridColumn defaultColumn) { }
         public void ShowEditorByMouse() { ShowEditor(); }
         public void SelectCell(int rowHandle, GridColumn column) { SelectRow(rowHandle); }

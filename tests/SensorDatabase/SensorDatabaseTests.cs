@@ -81,7 +81,7 @@ namespace CALVETIX.Tests.SensorDatabase
             public double EpsilonMax => 0;
             public double Resistance => 350;
             public double QuaterBridgeCompletionResistance => 0;
-            public double ShuntcheckResistance => 100000;
+            public double ShuntcheckResistance { get; set; } = 100000;
             public double Tolerance { get; set; } = 5;
             public IShuntCheckMeasurementResult MeasurementResult => null;
             public bool IsBridgeTypeSupported(BridgeType newBridgeType) => true;
