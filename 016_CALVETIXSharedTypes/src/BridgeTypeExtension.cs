@@ -27,6 +27,8 @@ namespace CALVETIX.Shared.Types
                 return BridgeType.HalfBridge1x1;
             if (String.Compare(bridgeTypeName, Resources.DMS_BRIDGE_TYPE_QUARTER) == 0)
                 return BridgeType.QuarterBridge;
+            if (String.Compare(bridgeTypeName, Resources.DMS_BRIDGE_TYPE_QUARTER_120) == 0)
+                return BridgeType.QuarterBridge120Ohm;
 
             return BridgeType.Unknown;
         }
@@ -50,6 +52,8 @@ namespace CALVETIX.Shared.Types
                     return Resources.DMS_BRIDGE_TYPE_HALF_1x1;
                 case BridgeType.QuarterBridge:
                     return Resources.DMS_BRIDGE_TYPE_QUARTER;
+                case BridgeType.QuarterBridge120Ohm:
+                    return Resources.DMS_BRIDGE_TYPE_QUARTER_120;
                 default:
                     return Resources.DMS_BRIDGE_TYPE_UNKNOWN;
             }

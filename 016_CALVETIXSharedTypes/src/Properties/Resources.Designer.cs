@@ -519,6 +519,15 @@ namespace CALVETIX.Shared.Types.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Quarter Bridge 120 Ohm.
+        /// </summary>
+        internal static string DMS_BRIDGE_TYPE_QUARTER_120 {
+            get {
+                return ResourceManager.GetString("DMS_BRIDGE_TYPE_QUARTER_120", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Unknown.
         /// </summary>
         internal static string DMS_BRIDGE_TYPE_UNKNOWN {
