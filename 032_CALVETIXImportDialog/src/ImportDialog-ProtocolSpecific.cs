@@ -250,6 +250,7 @@ namespace CALVETIX.Import.Dialog
                         new IpeCategoryRow()
                     };
                     daqListCategoryRow[0].Properties.Caption = daqList.Name;
+                    daqListCategoryRow[0].Tag = daqList; // the list whose MaxOdt rows the property grid edits
                     daqListCategoryRow[0].ChildRows.AddRange(daqListRows);
 
                     if (daqList is IXcpDaqCan xcpDaqListCan)

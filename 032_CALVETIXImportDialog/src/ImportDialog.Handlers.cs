@@ -56,13 +56,31 @@ namespace CALVETIX.Import.Dialog
             UpdatePropertyHelpText(ipeVGridSignalProps.FocusedRow);
         }
 
-        // The property grid only shows the signal's properties; its editors change nothing.
+        /// <summary>
+        /// Only the MaxOdt and MaxOdtEntries rows of an XCP DAQ list are editable (every other row is
+        /// set up read-only): the value goes to the list in its category's Tag, and the fill levels
+        /// and bus load follow.
+        /// </summary>
         private void ipeVGridSignalProps_CellValueChanged(object sender, DevExpress.XtraVerticalGrid.Events.CellValueChangedEventArgs e)
         {
+            IXcpDaqList daqList = (IXcpDaqList)e.Row.ParentRow.Tag;
+            if (e.Row.Name == IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT)
+                daqList.MaxOdt = (byte)e.Value;
+            else
+                daqList.MaxOdtEntries = (byte)e.Value;
+            ipeGridViewSignals.RefreshData();
+            SetSelectedSignalCount();
         }
 
+        /// <summary>
+        /// MaxOdt and MaxOdtEntries are bytes: any other text is refused.
+        /// </summary>
         private void ipeVGridSignalProps_Validating(object sender, DevExpress.XtraEditors.Controls.BaseContainerValidateEditorEventArgs e)
         {
+            byte value;
+            e.Valid = byte.TryParse(Convert.ToString(e.Value), out value);
+            e.Value = e.Valid ? value : e.Value;
+            e.ErrorText = e.Valid ? string.Empty : string.Format(Resources.ERROR_VALUE_OUT_OF_RANGE_DEC, byte.MinValue, byte.MaxValue);
         }
 
         /// <summary>
@@ -154,14 +172,26 @@ namespace CALVETIX.Import.Dialog
             File.WriteAllLines(fileName, GridSignals.Where(s => s.Selected).Select(s => s.Name), Encoding.UTF8);
         }
 
+        /// <summary>
+        /// The signal grid shows the signals of the focused functional group (a TreeListEntry), or
+        /// all signals when no group is focused or the groups are hidden.
+        /// </summary>
+        private void ShowFunctionalGroupSignals(DevExpress.XtraTreeList.Nodes.TreeListNode node)
+        {
+            ipeGridSignals.DataSource = node == null ? Project.SignalList : ((TreeListEntry)ipeTreeListFunctionalGroups.GetDataRecordByNode(node)).Signals;
+        }
+
         private void ipeSplitContainerFunctionalGroups_SplitGroupPanelCollapsing(object sender, DevExpress.XtraEditors.SplitGroupPanelCollapsingEventArgs e)
         {
+            ShowFunctionalGroupSignals(ipeSplitContainerFunctionalGroups.Collapsed ? ipeTreeListFunctionalGroups.FocusedNode : null);
         }
 
         private void ipeTreeListFunctionalGroups_FocusedNodeChanged(object sender, DevExpress.XtraTreeList.FocusedNodeChangedEventArgs e)
         {
+            ShowFunctionalGroupSignals(e.Node);
         }
 
+        // The menu is IPETreeList's own column menu; the dialog has no entries (nor texts) of its own for the groups.
         private void ipeTreeListFunctionalGroups_PopupMenuShowing(object sender, DevExpress.XtraTreeList.PopupMenuShowingEventArgs e)
         {
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using CALVETIX.Shared.Base;
 
 namespace CALVETIX.Shared.SensorDatabase
@@ -8,7 +9,8 @@ namespace CALVETIX.Shared.SensorDatabase
     /// TEDS parser on project level; its tables (manufacturers, templates) lie in the given
     /// application data folder. It decodes the basic TEDS (IEEE 1451.4): the first 64 bits, with
     /// manufacturer id (14 bits), model number (15), version letter (5, Chr5), version number (6)
-    /// and serial number (24), least significant bit first.
+    /// and serial number (24), least significant bit first. Of the standard templates that follow,
+    /// it decodes the fields of templates 30 and 36 that the TEDS editor changes.
     /// </summary>
     public class TedsParser : ITedsParser
     {
@@ -84,7 +86,144 @@ namespace CALVETIX.Shared.SensorDatabase
                 SensorPhysicalRange = new RangeWithUnit(defaultRange),
                 SensorPhysicalUnit = defaultRange.MinValue.UnitString
             };
+            ReadTemplate(length, data, sensor);
             return sensor;
+        }
+
+        /// <summary>
+        /// Physical units of template 30 by their measurand code.
+        /// </summary>
+        private static readonly string[] MeasurandUnits = { "K", "°C", "Pa", "N", "m", "m/s²", "V", "A", "Hz", "rad" };
+
+        /// <summary>
+        /// Thermocouple types of template 36 by their codes 0 to 7.
+        /// </summary>
+        private static readonly ThermocoupleType[] ThermocoupleCodes = { ThermocoupleType.B, ThermocoupleType.E, ThermocoupleType.J, ThermocoupleType.K, ThermocoupleType.N, ThermocoupleType.R, ThermocoupleType.S, ThermocoupleType.T };
+
+        /// <summary>
+        /// The fields of the standard templates after the template id, in their order. Fields of
+        /// an encoding this parser does not edit (ConRelRes) stand as Invalid, for their width.
+        /// </summary>
+        private static EditableTedsProperty[] TemplateFields(uint templateId)
+        {
+            switch (templateId)
+            {
+                case 30: // High level voltage output sensor
+                    return new[]
+                    {
+                        new EditableTedsProperty(TedsEditableProperty.PhysicalMeasurementUnit, TedsDataTypes.BINARYINTEGER, 6),
+                        new EditableTedsProperty(TedsEditableProperty.SensorPhysicalMin, TedsDataTypes.FLOAT, 32),
+                        new EditableTedsProperty(TedsEditableProperty.SensorPhysicalMax, TedsDataTypes.FLOAT, 32),
+                        new EditableTedsProperty(TedsEditableProperty.SensorOutputMin, TedsDataTypes.BINARY, 16, "V", -100, 100),
+                        new EditableTedsProperty(TedsEditableProperty.SensorOutputMax, TedsDataTypes.BINARY, 16, "V", -100, 100),
+                        new EditableTedsProperty(TedsEditableProperty.CouplingACDC, TedsDataTypes.BINARYINTEGER, 1),
+                        new EditableTedsProperty(TedsEditableProperty.InputResistance, TedsDataTypes.BINARY, 16, "Ohm", 0, 6553.5),
+                        new EditableTedsProperty(TedsEditableProperty.Invalid, TedsDataTypes.BINARY, 6), // response time
+                        new EditableTedsProperty(TedsEditableProperty.ReferenceSensorSupply, TedsDataTypes.BINARY, 8, "V", 0, 25.5),
+                        new EditableTedsProperty(TedsEditableProperty.SensorSupplyMin, TedsDataTypes.BINARY, 8, "V", 0, 25.5),
+                        new EditableTedsProperty(TedsEditableProperty.SensorSupplyMax, TedsDataTypes.BINARY, 8, "V", 0, 25.5),
+                        new EditableTedsProperty(TedsEditableProperty.Invalid, TedsDataTypes.BINARY, 6), // supply current draw
+                        new EditableTedsProperty(TedsEditableProperty.Calendar, TedsDataTypes.BINARYINTEGER, 16, "d"),
+                        new EditableTedsProperty(TedsEditableProperty.CalibrationInitials, TedsDataTypes.ASCII, 15),
+                        new EditableTedsProperty(TedsEditableProperty.CalibrationPeriod, TedsDataTypes.BINARYINTEGER, 12, "d"),
+                        new EditableTedsProperty(TedsEditableProperty.Invalid, TedsDataTypes.BINARYINTEGER, 11) // measurement location id
+                    };
+                case 36: // Thermocouple
+                    return new[]
+                    {
+                        new EditableTedsProperty(TedsEditableProperty.SensorPhysicalMin, TedsDataTypes.BINARY, 11, "°C", -273, 1774),
+                        new EditableTedsProperty(TedsEditableProperty.SensorPhysicalMax, TedsDataTypes.BINARY, 11, "°C", -273, 1774),
+                        new EditableTedsProperty(TedsEditableProperty.SensorOutputMin, TedsDataTypes.BINARY, 7, "V", -0.025, 0.102),
+                        new EditableTedsProperty(TedsEditableProperty.SensorOutputMax, TedsDataTypes.BINARY, 7, "V", -0.025, 0.102),
+                        new EditableTedsProperty(TedsEditableProperty.ThermocoupleType, TedsDataTypes.BINARYINTEGER, 4),
+                        new EditableTedsProperty(TedsEditableProperty.ColdJunctionCompensationType, TedsDataTypes.BINARYINTEGER, 1),
+                        new EditableTedsProperty(TedsEditableProperty.Invalid, TedsDataTypes.BINARY, 6), // sensor impedance
+                        new EditableTedsProperty(TedsEditableProperty.Invalid, TedsDataTypes.BINARY, 6), // response time
+                        new EditableTedsProperty(TedsEditableProperty.Calendar, TedsDataTypes.BINARYINTEGER, 16, "d"),
+                        new EditableTedsProperty(TedsEditableProperty.CalibrationInitials, TedsDataTypes.ASCII, 15),
+                        new EditableTedsProperty(TedsEditableProperty.CalibrationPeriod, TedsDataTypes.BINARYINTEGER, 12, "d"),
+                        new EditableTedsProperty(TedsEditableProperty.Invalid, TedsDataTypes.BINARYINTEGER, 11) // measurement location id
+                    };
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>
+        /// Decodes the template after the basic TEDS: a 2-bit selector (0 for a standard template),
+        /// the 8-bit template id and the template's fields. Data without a known template keep
+        /// only the basic TEDS.
+        /// </summary>
+        private static void ReadTemplate(ushort length, byte[] data, SpecificTedsSensorDataBaseEntry sensor)
+        {
+            var header = new EditableTedsProperty(TedsEditableProperty.Invalid, TedsDataTypes.BINARYINTEGER, 10) { StartBit = 64 };
+            if (length * 8 < 74 || (header.GetBits(data) & 3) != 0)
+                return;
+            uint templateId = (uint)(header.GetBits(data) >> 2);
+            var fields = TemplateFields(templateId);
+            if (fields == null || length * 8 < 74 + fields.Sum(f => f.BitCount))
+                return;
+            sensor.TemplateID = templateId;
+            // A template without excitation fields gives a sensor without supply: 0 V.
+            sensor.SensorSupply = new RangeWithUnit(0, 0, "V");
+            sensor.SensorOutputUnit = "V";
+            if (templateId == 30)
+                for (uint i = 0; i < MeasurandUnits.Length; i++)
+                    sensor.SupportedTedsUnits[i] = MeasurandUnits[i];
+            else
+                sensor.SensorPhysicalUnit = "°C";
+            var values = new Dictionary<TedsEditableProperty, double>();
+            uint start = 74;
+            foreach (var f in fields)
+            {
+                f.StartBit = start;
+                start += f.BitCount;
+                if (f.Property == TedsEditableProperty.Invalid)
+                    continue;
+                sensor.EditableTedsProperties[f.Property] = f;
+                double value = f.DataType == TedsDataTypes.ASCII ? 0 : f.GetValue(data);
+                values[f.Property] = value;
+                switch (f.Property)
+                {
+                    case TedsEditableProperty.PhysicalMeasurementUnit:
+                        sensor.SensorPhysicalUnit = value < MeasurandUnits.Length ? MeasurandUnits[(int)value] : string.Empty;
+                        break;
+                    case TedsEditableProperty.SensorPhysicalMax:
+                        sensor.SensorPhysicalRange = new RangeWithUnit(values[TedsEditableProperty.SensorPhysicalMin], value, sensor.SensorPhysicalUnit);
+                        break;
+                    case TedsEditableProperty.SensorOutputMax:
+                        sensor.SensorOutputRange = new RangeWithUnit(values[TedsEditableProperty.SensorOutputMin], value, "V");
+                        break;
+                    case TedsEditableProperty.CouplingACDC:
+                        sensor.UserProperties["AC or DC Coupling"] = value == 0 ? "DC" : "AC";
+                        break;
+                    case TedsEditableProperty.InputResistance:
+                        sensor.Resistance = value;
+                        break;
+                    case TedsEditableProperty.ReferenceSensorSupply:
+                        sensor.ReferenceSensorSupply = new ValueWithUnit(value, "V");
+                        break;
+                    case TedsEditableProperty.SensorSupplyMax:
+                        sensor.SensorSupply = new RangeWithUnit(values[TedsEditableProperty.SensorSupplyMin], value, "V");
+                        break;
+                    case TedsEditableProperty.ThermocoupleType:
+                        // Codes 0 to 7 are the letter types, 8 none of them, 9 user defined.
+                        sensor.ThermocoupleType = value < 8 ? ThermocoupleCodes[(int)value] : value == 8 ? ThermocoupleType.None : value == 9 ? ThermocoupleType.CustomUserDefined : ThermocoupleType.Invalid;
+                        break;
+                    case TedsEditableProperty.ColdJunctionCompensationType:
+                        sensor.ColdJunctionCompensation = value == 0;
+                        break;
+                    case TedsEditableProperty.Calendar:
+                        sensor.CalibrationDate = new DateTime(1998, 1, 1).AddDays(value);
+                        break;
+                    case TedsEditableProperty.CalibrationInitials:
+                        sensor.CalibrationInitials = f.GetText(data);
+                        break;
+                    case TedsEditableProperty.CalibrationPeriod:
+                        sensor.CalibrationExpirationDate = sensor.CalibrationDate.AddDays(value);
+                        break;
+                }
+            }
         }
     }
 }

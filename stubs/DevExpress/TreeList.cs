@@ -274,6 +274,7 @@ namespace DevExpress.XtraTreeList
 
         public void DeleteNode(TreeListNode node) { (node?.ParentNode?.Nodes ?? Nodes).Remove(node); }
         public TreeListNode FindNodeByID(int id) { return AllNodes().FirstOrDefault(n => n.Id == id); }
+        public object GetDataRecordByNode(TreeListNode node) { return node?.DataObject; }
         public IEnumerable<TreeListNode> AllNodes() { return Nodes.SelectMany(n => n.SelfAndDescendants()); }
 
         public TreeListHitInfo CalcHitInfo(Point point)

@@ -70,6 +70,78 @@ namespace CALVETIX.Tests.Dialogs
             }
         }
 
+        // Template 30 (high level voltage output): unit code 3 (N), 0 to 100 N,
+        // supply 1 to 10 V (5 V nominal), calibrated on day 9000 by "ABC" for 365 days.
+        private static byte[] Template30Teds()
+        {
+            var data = new byte[36];
+            Action<int, int, ulong> put = (start, bits, value) =>
+            {
+                for (int i = 0; i < bits; i++)
+                    data[(start + i) / 8] |= (byte)(((value >> i) & 1) << ((start + i) % 8));
+            };
+            put(0, 64, 43 | 1234ul << 14 | 2ul << 29 | 3ul << 34 | 98765ul << 40);
+            put(64, 10, 30 << 2);
+            put(74, 6, 3);
+            put(112, 32, BitConverter.ToUInt32(BitConverter.GetBytes(100f), 0));
+            put(144, 16, 30000);
+            put(160, 16, 36000);
+            put(199, 8, 50);
+            put(207, 8, 10);
+            put(215, 8, 100);
+            put(229, 16, 9000);
+            put(245, 15, 1 | 2 << 5 | 3 << 10);
+            put(260, 12, 365);
+            return data;
+        }
+
+        private static void EditInitials(byte[] data, string initials, Action<TEDSPropertiesEdit, bool> check)
+        {
+            UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
+            using (var form = new Form())
+            {
+                var editor = new TEDSPropertiesEdit { AllEditable = true, Editable = true, Dock = DockStyle.Fill };
+                form.Controls.Add(editor);
+                editor.Init(data, Path.GetTempPath());
+                bool refused = false;
+                Ui.ShowDialog(form, () =>
+                {
+                    var grid = Ui.All<DevExpress.XtraVerticalGrid.VGridControl>(editor).First(g => g.Name == "ipevGridSensorProperties");
+                    grid.InvalidValueException += (s, e) => refused = true;
+                    grid.FocusedRow = grid.Rows.GetRowByFieldName("CalibrationInitials");
+                    grid.SetCellValue(grid.FocusedRow, 0, initials);
+                    form.Close();
+                });
+                check(editor, refused);
+            }
+        }
+
+        [Fact]
+        public void TedsEditorWritesEditedInitialsBackIntoTheTemplate()
+        {
+            var data = Template30Teds();
+            byte[] written = null;
+            EditInitials(data, "xy", (editor, refused) => written = editor.GetModifiedTedsData());
+            var sensor = new TedsParser(Path.GetTempPath()).GetSensorDescriptionFromTedsData((ushort)written.Length, written, new RangeWithUnit(-10, 10, "V"));
+
+            Assert.Equal("XY ", sensor.CalibrationInitials);
+            Assert.Equal(30u, sensor.TemplateID);
+            Assert.Equal(new DateTime(1998, 1, 1).AddDays(9000), sensor.CalibrationDate);
+            Assert.Equal(100, sensor.SensorPhysicalRange.MaxValue.Value);
+            Assert.Equal("N", sensor.SensorPhysicalUnit);
+        }
+
+        [Fact]
+        public void TedsEditorRefusesInitialsLongerThanTheirField()
+        {
+            var data = Template30Teds();
+            EditInitials(data, "ABCD", (editor, refused) =>
+            {
+                Assert.True(refused);
+                Assert.Equal(Template30Teds(), editor.GetModifiedTedsData());
+            });
+        }
+
         [Fact]
         public void TedsCompareShowsBothSensorsAndMarksWhatDiffers()
         {

@@ -30,6 +30,20 @@ namespace CALVETIX.Tests.ImportDialog
                 IEcu ecu = factory.CreateEcu(selectedProto);
                 ecu.Name = "Body";
                 ecu.A2LFile = SourceFileName;
+                ImportedEcuList.Add(ecu);
+                if (selectedProto == ProtocolTypes.XCPonUDP)
+                {
+                    IXcpProtocol xcp = factory.CreateXcpProtocol(ecu, factory.CreateXcpProtocolUdp(ecu));
+                    ecu.AddProtocol(xcp);
+                    xcp.AddDaqList(DaqList = factory.CreateXcpDaqList(null));
+                    DaqList.Name = "DAQ1";
+                    DaqList.MaxOdt = 4;
+                    DaqList.DaqType = DaqType.TimeSync;
+                    IXcpSignal rpm = factory.CreateXcpSignal();
+                    ((IImportedSignal)rpm).SignalKey = rpm.Name = "Rpm";
+                    DaqList.AddSignal(rpm, false);
+                    return;
+                }
                 IFreeRunningProtocol can = factory.CreateFreeRunningProtocol(ecu);
                 can.AddCanMsgList(factory.CreateCanMessageList());
                 ecu.AddProtocol(can);
@@ -45,8 +59,8 @@ namespace CALVETIX.Tests.ImportDialog
                     signal.BitCount = 16;
                     message.AddSignal(signal);
                 }
-                ImportedEcuList.Add(ecu);
             }
+            public IXcpDaqList DaqList;
             public Dictionary<string, IVTabImporter> VerbalTables { get; } = new Dictionary<string, IVTabImporter>();
             public bool SetOnlyVTabIdentifier { get; }
             public ProtocolTypes AvailableProtocols => ProtocolTypes.FreeRunning;
@@ -65,17 +79,29 @@ namespace CALVETIX.Tests.ImportDialog
         /// <summary>The dialog's handler after the file was read: it shows the import dialog on what was found.</summary>
         private sealed class Handler : CALVETIX.Import.Dialog.ImportHandler
         {
-            public DialogResult Show(Form owner, IBusConnectorImporter connector)
+            public DialogResult Show(Form owner, IBusConnectorImporter connector, ProtocolTypes protocol = ProtocolTypes.FreeRunning)
             {
                 BusConnector = connector;
                 signalList = new ImportedSignalList(connector, false);
-                Factory = new ImportedSignalList(connector, false);
+                Factory = new EditableDaqListFactory(connector);
                 Importer = new TestImporter();
                 Importer.Init("Body.dbc", connector, signalList);
-                Importer.Import(ProtocolTypes.FreeRunning);
-                SelectedProtocol = ProtocolTypes.FreeRunning;
+                Importer.Import(protocol);
+                SelectedProtocol = protocol;
                 return ReOpenImportDialog(owner, "Body.dbc", false, out _);
             }
+        }
+
+        /// <summary>A destination whose XCP DAQ lists let MaxOdt and MaxOdtEntries be edited.</summary>
+        private sealed class EditableDaqListFactory : ImportedSignalList, IAcquisitionFactory
+        {
+            public EditableDaqListFactory(IBusConnectorImporter connector) : base(connector, false) { }
+            IXcpDaqList IAcquisitionFactory.CreateXcpDaqList(IXcpDaqTransLayer daqTransLayer) => new EditableDaqList();
+        }
+
+        private sealed class EditableDaqList : ImportedXcpDaqList, ISynchronizableImporterObject
+        {
+            public bool IsPropertyEditable(string propertyName) => true;
         }
 
         private sealed class EcuList : ImportedParamObjectList, IEcuList
@@ -128,6 +154,51 @@ namespace CALVETIX.Tests.ImportDialog
             IEcu ecu = connector.EcuList.Cast<IEcu>().Single();
             var created = ((IFreeRunningProtocol)ecu.Protocols[0]).CanMessageList.Cast<ICanMessage>().SelectMany(m => m.GetSignalList());
             Assert.Equal(new[] { "Rpm" }, created.Select(signal => signal.Name));
+        }
+
+        [Fact]
+        public void AMaxOdtEditedInThePropertyGridReachesTheDaqListAndABadOneIsRefused()
+        {
+            TestWorkspace.Open();
+            CALVETIX.Shared.Base.UnitConverter.Init(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "no-such-units-file.xml"));
+            var connector = Fake.Of<IBusConnectorImporter>("SupportedProtocols", ProtocolTypes.XCPonUDP, "EcuList", new EcuList(),
+                "GetSupportedDataTypes", Enum.GetValues(typeof(DataType)).Cast<DataType>().ToList(), "GetDefaultSampleRate", 100.0);
+            var handler = new Handler();
+            byte afterBadValue = 0;
+            bool editable = false;
+            var answer = new Timer { Interval = 200 };
+            answer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<CALVETIX.Import.Dialog.ImportDialog>().FirstOrDefault();
+                if (dialog == null || !dialog.Visible)
+                    return;
+                answer.Stop();
+                var grid = Ui.All<IPEVGrid>(dialog).First();
+                var maxOdt = grid.Rows[4].ChildRows.OfType<DevExpress.XtraVerticalGrid.Rows.CategoryRow>().First().ChildRows["IMPORT_PROPERTY_XCP_DAQ_LIST_MAX_ODT"];
+                editable = !maxOdt.Properties.ReadOnly;
+                grid.SetCellValue(maxOdt, 0, "300");
+                afterBadValue = ((TestImporter)handler.Importer).DaqList.MaxOdt;
+                grid.SetCellValue(maxOdt, 0, "9");
+                dialog.Close();
+            };
+            answer.Start();
+            using (var owner = new Form())
+            {
+                try
+                {
+                    handler.Show(owner, connector, ProtocolTypes.XCPonUDP);
+                }
+                finally
+                {
+                    answer.Dispose();
+                    // The dialog set these program-wide flags from the test factory's lists.
+                    DaqListFillLevelInfo.XcpDaqPropertyMaxDtoEditable = DaqListFillLevelInfo.XcpDaqPropertyMaxDtoEntriesEditable = false;
+                }
+            }
+
+            Assert.True(editable);
+            Assert.Equal(4, afterBadValue);
+            Assert.Equal(9, ((TestImporter)handler.Importer).DaqList.MaxOdt);
         }
 
         [Fact]
