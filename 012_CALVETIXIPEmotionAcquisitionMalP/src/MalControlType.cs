@@ -23,5 +23,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         PICTURE_EDIT,
         PASSWORD_EDIT,
         CAN_ID_EDIT,
+        COLOR,
+        CHANNEL,
     }
 }

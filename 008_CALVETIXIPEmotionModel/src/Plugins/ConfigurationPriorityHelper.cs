@@ -2,7 +2,7 @@ using System;
 using CALVETIX.IPEmotion.Model.Properties;
 
 // ReSharper disable once CheckNamespace
-namespace CALVETIX.IPEmotion.Model.Plugins
+namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
     ///  Defines the priority of configuration calls

@@ -1,9 +1,9 @@
-namespace CALVETIX.IPEmotion.Model.Plugins
+namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
     /// Member value type.
     /// </summary>
-    public enum PluginMemberValueType
+    public enum MalMemberValueType
     {
         ///<summary>
         /// Unknown member value type.

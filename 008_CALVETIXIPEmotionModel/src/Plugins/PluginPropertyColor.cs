@@ -1,22 +1,22 @@
 using System;
 using System.Drawing;
-using CALVETIX.IPEmotion.Model.Properties;
+using CALVETIX.IPEmotion.Acquisition.MalPool.Properties;
 
-namespace CALVETIX.IPEmotion.Model.Plugins
+namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
     /// Colour setting stored as Color; Int32 input is read as ARGB.
     /// </summary>
-    public class PluginPropertyColor : PluginPropertyInt32
+    public class MalPropertyColor : MalPropertyInt32
     {
         /// <summary>
         /// Returned when the stored init value is neither Color nor Int32.
         /// </summary>
         static Color FallbackColor = Color.Pink;
 
-        public override PluginMemberValueType MemberValueType
+        public MalMemberValueType MemberValueType
         {
-            get { return PluginMemberValueType.COLOR; }
+            get { return MalMemberValueType.COLOR; }
         }
 
         /// <summary>
@@ -47,12 +47,12 @@ namespace CALVETIX.IPEmotion.Model.Plugins
         /// <summary>
         /// Range and list narrowing of the Int32 base is done by the base call only.
         /// </summary>
-        public override bool Harmonize(PluginMember PluginMember, IPluginNodeIPEmotion malNode)
+        public override bool Harmonize(MalMember PluginMember, IMalNodeIPEmotion malNode)
         {
             if (!base.Harmonize(PluginMember, malNode))
                 return false;
 
-            PluginPropertyColor targetPluginMember = (PluginPropertyColor)PluginMember;
+            MalPropertyColor targetPluginMember = (MalPropertyColor)PluginMember;
             return true;
         }
         public override object GetCheckedValue(object value, ref string errorDescription)
@@ -70,7 +70,7 @@ namespace CALVETIX.IPEmotion.Model.Plugins
             }
             if (this.ValueList != null)
             {
-                foreach (PluginValue pValue in this.ValueList)
+                foreach (MalValue pValue in this.ValueList)
                 {
                     // Color equality also compares name state, so equal ARGB values may not match.
                     if (readValue == (Color)pValue.Value)

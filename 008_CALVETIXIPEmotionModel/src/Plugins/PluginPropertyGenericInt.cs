@@ -1,9 +1,9 @@
-namespace CALVETIX.IPEmotion.Model.Plugins
+namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
   /// <summary>
   /// Shared key names for range limits of integer properties.
   /// </summary>
-  public abstract class PluginPropertyGenericInt : PluginProperty
+  public abstract class MalPropertyGenericInt : MalProperty
   {
     // Constants :
     //============

@@ -1,22 +1,21 @@
-using CALVETIX.IPEmotion.Model.Plugins;
 using CALVETIX.Shared.Base.ErrorHandling;
 
-namespace CALVETIX.IPEmotion.Model.Plugins
+namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
     /// Represents a plugin user ui control integer edit.
     /// </summary>
-    public class PluginUiControlColorEdit : PluginUiControlDynamic
+    public class MalUiControlColorEdit : MalUiControlDynamic
     {
         #region constructor
         /// <summary>
         /// Initializes a new instance of this class.
         /// </summary>
-        public PluginUiControlColorEdit()
+        public MalUiControlColorEdit()
             : base()
         {
             // Uses all dynamic defaults; only the control type differs.
-            controlType = PluginControlType.COLOR;
+            controlType = MalControlType.COLOR;
         }
         #endregion
     }
