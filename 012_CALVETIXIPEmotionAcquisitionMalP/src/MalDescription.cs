@@ -2836,10 +2836,9 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             // the round trip.
             zipOutStr.AlternateEncodingUsage = ZipOption.Always;
             zipOutStr.EnableZip64 = Zip64Option.Never;
-            // The archive password is derived from the manufacturer code only, so any description
-            // with the same first four manufacturer characters gets the same password; the loader
-            // has to derive it the same way.
-            zipOutStr.Password = CalcPasswordFromCode(this.ManufacturerCode);
+            // The archive password is derived from the first four characters of the type id, the
+            // same way the loader derives it.
+            zipOutStr.Password = CalcPasswordFromCode(this.TypeId.Substring(0, 4));
 
             zipOutStr.PutNextEntry("MAL.IMD");
             zipOutStr.WriteFile(newPathName + "MAL.IMD");

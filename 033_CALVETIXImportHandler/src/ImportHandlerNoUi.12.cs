@@ -896,6 +896,13 @@ namespace CALVETIX.Import.Handler
 
                 foreach (IProtocol proto in importedEcu.Protocols)
                 {
+                    // What the connector supports for this protocol, read by the transfers below.
+                    ProtocolTypes protoType = ProtocolInterface2ProtocolType(proto);
+                    supportedSampleRates[protoType] = BusConnector.GetSupportedSampleRates(protoType);
+                    supportsEventSignals = BusConnector.SupportsEventTriggeredSignals(protoType);
+                    supportsPackedDaqLists = BusConnector.SupportsPackedDaqLists(protoType);
+                    supportsMultipleMultiplexerValuesPerSignal = BusConnector.SupportsMultipleMultiplexerValuesPerSignal(protoType);
+                    protocolSupportsOutputMeasurements = BusConnector.SupportsOutputSignals(protoType, ImportedSignalType.Measurement);
                     if (proto is ICcpProtocol ccp) TransferCcpProtocolToModel(ccp, ecu, removeUnselectedSignals, configViaDaqList, sync);
                     else if (proto is IXcpProtocol xcp) TransferXcpProtocolToModel(xcp, ecu, removeUnselectedSignals, configViaDaqList, sync);
                     else if (proto is IGmLanProtocol gmLan) TransferGmLanProtocolToModel(gmLan, ecu, removeUnselectedSignals, configViaDaqList, sync);

@@ -262,15 +262,15 @@ namespace CALVETIX.Import.Handler
                         if (!CompuTabMixed && optScalingComuTab != null)
                         {
                             // A null and an empty default text are treated as equal. Any other
-                            // difference in the default text marks the range as mixed.
+                            // difference in the default text marks the table as mixed.
                             if (string.IsNullOrEmpty(sigComuTab.DefaultText) != string.IsNullOrEmpty(optScalingComuTab.DefaultText) ||
                                 (optScalingComuTab.DefaultText != null && !optScalingComuTab.DefaultText.Equals(sigComuTab.DefaultText)))
                             {
-                                CompuVTabRangeMixed = true;
+                                CompuTabMixed = true;
                             }
                             else if (optScalingComuTab.Count != sigComuTab.Count)
                             {
-                                CompuVTabRangeMixed = true;
+                                CompuTabMixed = true;
                             }
                             else
                             {
@@ -281,12 +281,12 @@ namespace CALVETIX.Import.Handler
                                 {
                                     if (!sigComuTab.ContainsKey(key))
                                     {
-                                        CompuVTabRangeMixed = true;
+                                        CompuTabMixed = true;
                                         break;
                                     }
                                     if (optScalingComuTab[key] != sigComuTab[key])
                                     {
-                                        CompuVTabRangeMixed = true;
+                                        CompuTabMixed = true;
                                         break;
                                     }
                                 }

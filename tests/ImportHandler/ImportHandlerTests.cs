@@ -19,6 +19,7 @@ namespace CALVETIX.Tests.ImportHandler
         {
             private IAcquisitionFactory factory;
             public string[] Signals = { "Engine.Rpm", "Engine.Temp" };
+            public bool Cyclic = true;
 
             public void Init(string fileName, IBusConnectorImporter connector, IAcquisitionFactory inFactory) { SourceFileName = fileName; factory = inFactory; }
             public void PrescanFile() { }
@@ -44,6 +45,7 @@ namespace CALVETIX.Tests.ImportHandler
                     ((IImportedSignal)signal).SignalKey = names[1];
                     signal.Name = names[1];
                     signal.BitCount = 16;
+                    ((IImportedSignal)signal).Cyclic = Cyclic;
                     message.AddSignal(signal);
                 }
             }
@@ -112,6 +114,18 @@ namespace CALVETIX.Tests.ImportHandler
             Assert.Equal(new[] { "Rpm" }, Signals(ecu).Select(s => s.Name));
         }
 
+        [Theory]
+        [InlineData(false, true)]
+        [InlineData(true, false)]
+        public void AnEventSignalIsCreatedNonCyclicOnlyWhereTheConnectorSupportsEventSignals(bool supported, bool cyclic)
+        {
+            TestWorkspace.Open();
+            var connector = Fake.Of<IBusConnectorImporter>("SupportedProtocols", ProtocolTypes.FreeRunning, "EcuList", new EcuList(), "SupportsEventTriggeredSignals", supported);
+            new Handler().Import(new TestImporter { Cyclic = false }, connector, "Rpm");
+
+            Assert.Equal(cyclic, ((IImportedSignal)Signals(connector.EcuList.Cast<IEcu>().Single()).Single()).Cyclic);
+        }
+
         [Fact]
         public void ImportOfTheSameFileAgainAddsToTheEcuAndNothingSelectedCreatesNoEcu()
         {
@@ -149,6 +163,13 @@ namespace CALVETIX.Tests.ImportHandler
         {
             var a = new ImportedCanDbSignal(false, "Rpm", "Rpm", "Rpm") { BitCount = 16, StartBit = 0 };
             var b = new ImportedCanDbSignal(false, "Rpm", "Rpm", "Rpm") { BitCount = 12, StartBit = 0 };
+            var tables = new ImportedSignalList(Fake.Of<IBusConnectorImporter>(), false);
+            foreach (var signal in new[] { a, b })
+            {
+                ICompuTabScaling table = tables.CreateCompuTabScaling(signal);
+                table[1] = signal.BitCount;
+                signal.OptScaling = table;
+            }
 
             var merged = new ImportedMergedCanDbSignal(a);
             merged.CompareSignalProperties(b);
@@ -156,6 +177,8 @@ namespace CALVETIX.Tests.ImportHandler
             Assert.True(merged.BitCountMixed);
             Assert.False(merged.StartBitMixed);
             Assert.False(merged.NameMixed);
+            Assert.True(merged.CompuTabMixed);
+            Assert.False(merged.CompuVTabRangeMixed);
         }
 
         [Theory]

@@ -47,6 +47,18 @@ namespace CALVETIX.Tests.MalPool
         }
 
         [Fact]
+        public void DescriptionSavedZippedLoadsWithTheLoadersPassword()
+        {
+            TestWorkspace.Open();
+            string folder = NewFolder();
+            string typeId = PlugInFiles.Write(folder, "8DTA", "LOGGER02", true);
+
+            MalDescription loaded;
+            Assert.True(new MalSetup().LoadMalDescription(new DirectoryInfo(folder), folder, MalDescription.CalcPasswordFromCode(typeId.Substring(0, 4)), new List<MalUiTab>(), true, out loaded, true));
+            Assert.Equal(typeId, loaded.TypeId);
+        }
+
+        [Fact]
         public void FileParameterIsWrittenAndReadWithItsFilter()
         {
             string folder = NewFolder();

@@ -10,7 +10,7 @@ namespace CALVETIX.Tests.MalPool
     /// </summary>
     internal static class PlugInFiles
     {
-        public static string Write(string folder, string maker, string product)
+        public static string Write(string folder, string maker, string product, bool zip = false)
         {
             Directory.CreateDirectory(folder);
             MalDescription description = new MalDescription();
@@ -28,7 +28,7 @@ namespace CALVETIX.Tests.MalPool
             template.AddChild(functions);
 
             description.Init(new List<MalTemplate> { template }, false);
-            description.SaveAll(folder, false);
+            description.SaveAll(folder, zip);
             return description.TypeId;
         }
     }
