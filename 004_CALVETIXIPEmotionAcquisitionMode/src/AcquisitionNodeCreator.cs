@@ -303,7 +303,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			// A message-based CCP signal comes from the calibration template. All other types,
 			// including unknown values, come from the CCP DAQ list template. The signal template
 			// is then searched beneath the chosen parent.
-			if (signalType == ImportedSignalType.Measurement)
+			if (signalType == ImportedSignalType.Characteristic)
                 parentTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalCalibrationCcp, true);
 			else
 				parentTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalDaqListCcp, true);

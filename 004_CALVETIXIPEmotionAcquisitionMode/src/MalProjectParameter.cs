@@ -350,7 +350,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             // The two dyno types are hidden unless they carry an error or warning, so problems on
             // them stay visible.
-            return  (ParameterType != ProjectParameterType.NoEdit && ParameterType != ProjectParameterType.NoEdit)
+            return  (ParameterType != ProjectParameterType.DYNO_POS && ParameterType != ProjectParameterType.DYNO_RPM_UNIT)
                     || 
                     (ConfigurationStatusType == StatusType.STATUS_ERROR || ConfigurationStatusType == StatusType.STATUS_WARNING);
         }

@@ -38,6 +38,12 @@ namespace CALVETIX.IPEmotion.Acquisition.MalApi
         /// <summary>
         /// Parameter is set explicitely by the user
         /// </summary>
-        User
+        User,
+
+        /// <summary>
+        /// Dyno parameters (position, rpm unit), which the acquisition model hides
+        /// </summary>
+        DYNO_POS,
+        DYNO_RPM_UNIT
     }
 }
