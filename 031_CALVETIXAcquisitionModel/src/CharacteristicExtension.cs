@@ -1529,11 +1529,16 @@ namespace CALVETIX.Acquisition.Model
 		{
 			for (int i = 0; i < unscaledValues.Count; i++)
 			{
-				// The bytes are in machine order and are written without any byte-order swap.
+				// The bytes are swapped for Motorola byte order, as GetUnscaledValue reads them.
 				// Conversion throws on values out of range for the type.
 				var rawValue = ValueToRawBytes(unscaledValues[i], dataType);
 				if (rawValue != null)
 				{
+					if (sig.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_FORW || sig.ByteOrder == CALVETIX.Shared.Types.ByteOrder.MOTOROLA_BACK)
+					{
+						Array.Reverse(rawValue);
+					}
+
 					// The flat index is split into row and column. For example, with arraySizeX 3,
 					// i = 4 gives y 1 and x 1.
 					int yIndex = (int)(i / arraySizeX);

@@ -35,10 +35,12 @@ namespace CALVETIX.Tests.AcquisitionModel
             Assert.Equal(60.0, CharacteristicExtension.GetScaledValue(curve, raw, 1));
         }
 
-        [Fact]
-        public void ParFileWrittenIsReadBack()
+        [Theory]
+        [InlineData(ByteOrder.INTEL)]
+        [InlineData(ByteOrder.MOTOROLA_FORW)]
+        public void ParFileWrittenIsReadBack(ByteOrder byteOrder)
         {
-            IXcpSignal curve = Curve(ByteOrder.INTEL);
+            IXcpSignal curve = Curve(byteOrder);
             byte[] raw = { 1, 0, 2, 1, 3, 0, 10, 20, 30 };
             string file = Path.GetTempFileName();
             File.WriteAllText(file, CharacteristicExtension.CreateParFileHeader("ecu.a2l", "name", "dept", "project", "object", "comment")
