@@ -147,9 +147,9 @@ namespace CALVETIX.Shared.CompactFramework
             {
                 this.xData.Clear();
                 this.yData.Clear();
-                // The handler is a Dictionary, so this removes every registered requester, not
-                // just their indices. Viewers must register again.
-                this.requesterDataHandler.Clear();
+                // Registered requesters stay; only their indices, segment ranges and the x maximum
+                // are reset.
+                this.requesterDataHandler.Reset();
                 this.trackingMinX = 0; //Porting to Castellum in case of RingBufferType.TRACKING_X_AXIS
                 this.lastSampleTime = double.NaN;
             }

@@ -125,7 +125,8 @@ namespace CALVETIX.Shared.Base
             typeNode.Value = "UnsignedShort";
             newUnitNode.InnerText = userUnit.ToString();
 
-            // The caption is not written, so a dimension written then read back loses its Name.
+            node.AppendChild(node.OwnerDocument.CreateElement(NODE_NAME_CAPTION)).InnerText = Name;
+
             typeNode = node.OwnerDocument.CreateElement(NODE_NAME_UNIT_LIST);
             XmlNode newListNode = node.AppendChild(typeNode);
             foreach (UnitDefinition unit in units)

@@ -32,6 +32,20 @@ namespace CALVETIX.Tests.CompactFramework
         }
 
         [Fact]
+        public void ClearedBufferKeepsItsReaders()
+        {
+            var buffer = new HistoryBuffer(100, RingBufferType.NONE, CompressorType.NONE);
+            object reader = new object();
+            buffer.RegisterRequester(reader);
+            buffer.AddPoint(0, 1);
+            buffer.Clear();
+            buffer.AddPoint(5, 2);
+            Range x = Range.Empty, y = Range.Empty;
+            buffer.GetNewSegmentRanges(reader, ref x, ref y);
+            Assert.Equal(5, x.Max);
+        }
+
+        [Fact]
         public void RelativeTimeLabelSplitsIntoUnits()
         {
             string unit;

@@ -29,6 +29,16 @@ namespace CALVETIX.Tests.SharedBase
         }
 
         [Fact]
+        public void SavedUnitsReadBackWithDimensionNames()
+        {
+            string file = Path.GetTempFileName();
+            UnitConverter.Save(file);
+            UnitConverter.Init(file);
+            File.Delete(file);
+            Assert.Equal(PhysicalDimensionTypes.Length, UnitConverter.PhysicalDimensionType("Length"));
+        }
+
+        [Fact]
         public void UnknownUnitOrDimensionNameIsReported()
         {
             Assert.Equal(0xFFFF0000u, UnitConverter.UnitTag("furlong"));
