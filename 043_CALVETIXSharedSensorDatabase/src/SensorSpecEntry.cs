@@ -127,7 +127,9 @@ namespace CALVETIX.Shared.SensorDatabase
                 new XAttribute("LateralStrainFactor", LateralStrainFactor),
                 new XAttribute("KFactor", KFactor),
                 new XAttribute("EpsilonMax", EpsilonMax),
-                new XAttribute("Resistance", Resistance));
+                new XAttribute("Resistance", Resistance),
+                new XAttribute("ThermocoupleType", ThermocoupleType),
+                new XAttribute("ColdJunctionCompensation", ColdJunctionCompensation));
             WriteRange(element, "Output", SensorOutputRange, SensorOutputUnit);
             WriteRange(element, "Physical", SensorPhysicalRange, SensorPhysicalUnit);
             WriteRange(element, "Supply", SensorSupply, "V");
@@ -154,14 +156,16 @@ namespace CALVETIX.Shared.SensorDatabase
             KFactor = (double?)element.Attribute("KFactor") ?? 2.0;
             EpsilonMax = (double?)element.Attribute("EpsilonMax") ?? 0.0;
             Resistance = (double?)element.Attribute("Resistance") ?? 0.0;
-            // An instance without its own ranges keeps those of its type.
+            ThermocoupleType = ReadEnum(element, "ThermocoupleType", ThermocoupleType);
+            ColdJunctionCompensation = (bool?)element.Attribute("ColdJunctionCompensation") ?? ColdJunctionCompensation;
+            // An instance without its own ranges or supply values keeps those of its type.
             SensorOutputRange = ReadRange(element, "Output", SensorOutputUnit) ?? SensorOutputRange;
             SensorPhysicalRange = ReadRange(element, "Physical", SensorPhysicalUnit) ?? SensorPhysicalRange;
             SensorSupply = ReadRange(element, "Supply", "V") ?? SensorSupply;
             double? value = (double?)element.Attribute("ReferenceSupply");
-            ReferenceSensorSupply = value.HasValue ? new ValueWithUnit(value.Value, "V") : null;
+            ReferenceSensorSupply = value.HasValue ? new ValueWithUnit(value.Value, "V") : ReferenceSensorSupply;
             value = (double?)element.Attribute("SupplyCurrentMax");
-            SensorSupplyCurrentMax = value.HasValue ? new ValueWithUnit(value.Value, "A") : null;
+            SensorSupplyCurrentMax = value.HasValue ? new ValueWithUnit(value.Value, "A") : SensorSupplyCurrentMax;
             UserProperties = new Dictionary<string, string>();
             foreach (var property in element.Elements("Property"))
                 UserProperties[(string)property.Attribute("Key")] = (string)property.Attribute("Value");

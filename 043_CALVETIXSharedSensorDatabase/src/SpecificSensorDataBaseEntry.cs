@@ -79,7 +79,8 @@ namespace CALVETIX.Shared.SensorDatabase
             element.Add(new XAttribute("SerialNumber", SensorSerialNumber ?? string.Empty),
                 new XAttribute("TedsId", TedsId),
                 new XAttribute("CalibrationDate", CalibrationDate),
-                new XAttribute("CalibrationExpirationDate", CalibrationExpirationDate));
+                new XAttribute("CalibrationExpirationDate", CalibrationExpirationDate),
+                new XAttribute("CalibrationInitials", CalibrationInitials ?? string.Empty));
         }
 
         internal override void ReadXml(XElement element)
@@ -89,6 +90,7 @@ namespace CALVETIX.Shared.SensorDatabase
             TedsId = (ulong?)element.Attribute("TedsId") ?? 0;
             CalibrationDate = (DateTime?)element.Attribute("CalibrationDate") ?? DateTime.MinValue;
             CalibrationExpirationDate = (DateTime?)element.Attribute("CalibrationExpirationDate") ?? DateTime.MinValue;
+            CalibrationInitials = (string)element.Attribute("CalibrationInitials") ?? string.Empty;
         }
     }
 }

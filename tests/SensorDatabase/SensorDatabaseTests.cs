@@ -35,7 +35,8 @@ namespace CALVETIX.Tests.SensorDatabase
             IBaseSensor loadCell = database.SensorList.Single();
             var user = NewSensor(loadCell, "1", 0);
             var teds = NewSensor(new SensorDataBaseEntry { SensorName = "P-10", Manufacturer = "Acme", SensorTypeId = SensorType.PressureTransmitter,
-                SensorSupply = new RangeWithUnit(5, 30, "V"), Resistance = 120 }, "77", 0x1234);
+                SensorSupply = new RangeWithUnit(5, 30, "V"), Resistance = 120, ThermocoupleType = ThermocoupleType.K }, "77", 0x1234);
+            ((SpecificSensorDataBaseEntry)teds).CalibrationInitials = "ABC";
             database.AddSensor(ref user);
             database.AddSensor(ref teds);
             var favorites = new SensorDatabaseWithFavoriteList(database, new SensorDatabaseXMLFavorites(TempFile()));
@@ -48,11 +49,13 @@ namespace CALVETIX.Tests.SensorDatabase
 
             Assert.Equal("2", user.SensorSerialNumber);
             Assert.Equal(new[] { "1", "2" }, loaded[0].SpecificSensors.Select(o => o.SensorSerialNumber));
-            Assert.Equal(5.0, loaded[0].ReferenceSensorSupply.Value);
+            Assert.Equal(5.0, loaded[0].SpecificSensors[0].ReferenceSensorSupply.Value);
             var pressure = (ISpecificSensor)loaded[1].SpecificSensors.Single();
             Assert.Equal(0x1234UL, pressure.TedsId);
             Assert.Equal(30.0, pressure.SensorSupply.MaxValue.Value);
             Assert.Equal(120.0, ((IDMSSensorProperties)pressure).Resistance);
+            Assert.Equal("ABC", pressure.CalibrationInitials);
+            Assert.Equal(ThermocoupleType.K, ((IThermocoulpeSensorProperties)pressure).ThermocoupleType);
             Assert.DoesNotContain("P-10", File.ReadAllText(userFile));
         }
 
