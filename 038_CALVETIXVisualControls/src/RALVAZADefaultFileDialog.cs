@@ -199,6 +199,7 @@ namespace CALVETIX.Visual.Controls
                }
                saveRALVAZADialog.ApplicationName = appName;
                saveRALVAZADialog.InitialDirectory = initalDirectory;
+               saveRALVAZADialog.InitialFileName = initialFileName;
                saveRALVAZADialog.Filter = filter;
                saveRALVAZADialog.FilterIndex = filterIndex;
                saveRALVAZADialog.CheckFileExists = checkFileExists;

@@ -190,7 +190,7 @@ namespace CALVETIX.Visual.Dialogs
                 //if base sensor ist gefunden, Sensortyp überprüfen
                 else if (baseSensor.SensorTypeName != SensorTypeName)
                 {
-                    ipeComboBoxEditSensorType.ErrorText = string.Format(Resources.ERROR_SENSOR_TYPE_MISMATCH, baseSensor.SensorTypeName);
+                    ipeComboBoxEditSensorType.ErrorText = string.Format(Resources.ERROR_SENSOR_TYPE_MISMATCH, baseSensor.SensorTypeName, SensorTypeName);
                     DialogResult = DialogResult.None;
                 }
                 //if serial number is entered, check more

@@ -50,6 +50,32 @@ namespace CALVETIX.Tests.Dialogs
         }
 
         /// <summary>
+        /// A known sensor with a serial number but another sensor type is refused, naming both types.
+        /// </summary>
+        [Fact]
+        public void SensorNameDialogRefusesOtherSensorType()
+        {
+            var db = new SensorDatabaseXML(DataFile());
+            using (var dialog = new SensorNameDialog(db, new[] { "Acme" }, new[] { "Load cell", "Pressure" }))
+            {
+                string error = null;
+                var result = Ui.ShowDialog(dialog, () =>
+                {
+                    var edits = Ui.All<BaseEdit>(dialog).ToDictionary(o => o.Name);
+                    edits["ipeComboBoxEditManufacturer"].Text = "Acme";
+                    edits["ipeTextEditSensorName"].Text = "K-450";
+                    edits["ipeTextEditSerialNumber"].Text = "1";
+                    edits["ipeComboBoxEditSensorType"].Text = "Pressure";
+                    Ui.All<IPEButton>(dialog).Single(o => o.Name == "ipeButtonOk").PerformClick();
+                    error = edits["ipeComboBoxEditSensorType"].ErrorText;
+                    dialog.Close();
+                });
+                Assert.Equal(DialogResult.Cancel, result);
+                Assert.Equal("Sensor type mismatch 'Load cell' != 'Pressure'", error);
+            }
+        }
+
+        /// <summary>
         /// The sensor database dialog lists the database's sensors and returns the one chosen.
         /// </summary>
         [Fact]

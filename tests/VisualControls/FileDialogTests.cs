@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using CALVETIX.Visual.Controls;
 using Xunit;
@@ -79,6 +80,36 @@ namespace CALVETIX.Tests.VisualControls
                 Assert.Equal(DialogResult.OK, result);
                 Assert.Equal(Path.Combine(folder, "new.dat"), dialog.FileName);
             }
+        }
+
+        [Fact]
+        public void DefaultSaveDialogPresetsSuggestedName()
+        {
+            // The program's own save dialog (not the Windows one) gets the suggested name, with the filter's extension.
+            string shown = null;
+            var answer = new Timer { Interval = 200 };
+            answer.Tick += (s, e) =>
+            {
+                var box = Application.OpenForms.OfType<RALVAZAFileSaveDialog>().FirstOrDefault();
+                if (box == null || !box.Visible)
+                    return;
+                answer.Stop();
+                shown = box.Controls.Find("textEditOpenFileName", true).Single().Text;
+                ((IPEButton)box.Controls.Find("simpleButtonOpenFileCancel", true).Single()).PerformClick();
+            };
+            RALVAZADefaultFileSaveDialog.UseStandardDialog = false;
+            answer.Start();
+            try
+            {
+                int index = 1;
+                RALVAZADefaultFileSaveDialog.ShowFileSaveDialog(null, "Test", null, folder, "report", false, "Data files|*.dat", ref index, out string chosen, null);
+            }
+            finally
+            {
+                answer.Dispose();
+                RALVAZADefaultFileSaveDialog.UseStandardDialog = true;
+            }
+            Assert.Equal("report.dat", shown);
         }
     }
 }
