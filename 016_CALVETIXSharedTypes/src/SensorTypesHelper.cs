@@ -35,11 +35,14 @@ namespace CALVETIX.Shared.Types
             Resources.SENSORTYPE_LVDT, 
             Resources.SENSORTYPE_STRAIN_GAUGE_BRIDGE, 
             Resources.SENSORTYPE_TEMPERATURE_SENSOR, 
+            Resources.SENSORTYPE_SMART_4_TO_20MA,
+            Resources.SENSORTYPE_FREQUENCY_OUTPUT,
+            Resources.SENSORTYPE_HALF_BRIDGE,
         };
 
         public static string GetSensorTypeName(SensorType type)
         {
-            // Out-of-range values such as -1 or 23 return an empty string instead of throwing.
+            // Out-of-range values such as -1 or 26 return an empty string instead of throwing.
             if ((int)type < 0 || (int)type >= SensorTypeNames.Length)
                 return string.Empty;
 

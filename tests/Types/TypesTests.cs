@@ -14,6 +14,8 @@ namespace CALVETIX.Tests.Types
             Assert.False(string.IsNullOrEmpty(name));
             Assert.Equal(BridgeType.HalfBridge, BridgeTypeExtension.GetBridgeType(name));
             Assert.Equal(DltMessageLogLevelType.DLT_LOG_WARN, DltMessageLogLevelExtension.GetMode(DltMessageLogLevelExtension.GetModeName(DltMessageLogLevelType.DLT_LOG_WARN)));
+            Assert.Equal(BridgeType.QuarterBridge120Ohm, BridgeTypeExtension.GetBridgeType(BridgeType.QuarterBridge120Ohm.GetBridgeTypeName()));
+            Assert.Equal(SensorType.HalfBridge, SensorTypesHelper.FindSensorTypeByName(SensorTypesHelper.GetSensorTypeName(SensorType.HalfBridge)));
         }
 
         [Fact]

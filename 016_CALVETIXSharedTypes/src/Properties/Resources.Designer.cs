@@ -915,6 +915,33 @@ namespace CALVETIX.Shared.Types.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Smart 4-20 mA Sensor.
+        /// </summary>
+        internal static string SENSORTYPE_SMART_4_TO_20MA {
+            get {
+                return ResourceManager.GetString("SENSORTYPE_SMART_4_TO_20MA", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Frequency Output Sensor.
+        /// </summary>
+        internal static string SENSORTYPE_FREQUENCY_OUTPUT {
+            get {
+                return ResourceManager.GetString("SENSORTYPE_FREQUENCY_OUTPUT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Half Bridge.
+        /// </summary>
+        internal static string SENSORTYPE_HALF_BRIDGE {
+            get {
+                return ResourceManager.GetString("SENSORTYPE_HALF_BRIDGE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Torque Meter.
         /// </summary>
         internal static string SENSORTYPE_TORQUE_METER {
