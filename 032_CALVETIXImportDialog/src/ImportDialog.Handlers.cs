@@ -103,7 +103,7 @@ namespace CALVETIX.Import.Dialog
         }
 
         /// <summary>
-        /// Selects the signals whose names a CSV or LAB file lists (one name first in each line);
+        /// Selects the signals whose names a CSV filter or LAB file lists;
         /// unchecking shows the button's first caption again.
         /// </summary>
         private void ipeCheckButtonSelectByCsv_CheckedChanged(object sender, EventArgs e)
@@ -122,13 +122,26 @@ namespace CALVETIX.Import.Dialog
                 return;
             }
             lastCsvDir = Path.GetDirectoryName(fileNames[0]);
-            HashSet<string> names = new HashSet<string>(File.ReadAllLines(fileNames[0])
-                .Select(line => line.Split(';', ',', '\t')[0].Trim().Trim('"')).Where(name => name.Length > 0));
+            HashSet<string> names = new HashSet<string>(ReadCsvOrLabFile(fileNames[0]).Select(csvSignal => csvSignal.SignalName));
             foreach (IImportDialogSignal signal in GridSignals)
                 signal.Selected = names.Contains(signal.Name);
             ipeCheckButtonSelectByCsv.Text = Resources.BUTTON_TITLE_SELECT_BY_CSV_DISABLE;
             ipeGridViewSignals.RefreshData();
             SetSelectedSignalCount();
+        }
+
+        /// <summary>
+        /// The signals a LAB file or a CSV filter file names, read by the import handler's readers.
+        /// </summary>
+        private List<ImportHandlerNoUi.CsvSelectedSignal> ReadCsvOrLabFile(string fileName)
+        {
+            using (StreamReader reader = new StreamReader(fileName, Encoding.Default, true))
+            {
+                if (string.Equals(Path.GetExtension(fileName), ".lab", StringComparison.OrdinalIgnoreCase))
+                    return ImportHandlerNoUi.ReadLabFile(reader);
+                bool hasCsvHeader = ImportHandlerNoUi.CheckForCsvHeaderInFile(File.OpenRead(fileName));
+                return ImportHandlerNoUi.ReadCsvFile(reader, null, handler.SelectedProtocol, new List<string>(), hasCsvHeader);
+            }
         }
 
         /// <summary>

@@ -156,10 +156,12 @@ namespace CALVETIX.Shared.SensorDatabase
         /// </summary>
         private static void ReadTemplate(ushort length, byte[] data, SpecificTedsSensorDataBaseEntry sensor)
         {
-            var header = new EditableTedsProperty(TedsEditableProperty.Invalid, TedsDataTypes.BINARYINTEGER, 10) { StartBit = 64 };
-            if (length * 8 < 74 || (header.GetBits(data) & 3) != 0)
+            if (length * 8 < 74)
                 return;
-            uint templateId = (uint)(header.GetBits(data) >> 2);
+            ulong header = new EditableTedsProperty(TedsEditableProperty.Invalid, TedsDataTypes.BINARYINTEGER, 10) { StartBit = 64 }.GetBits(data);
+            if ((header & 3) != 0)
+                return;
+            uint templateId = (uint)(header >> 2);
             var fields = TemplateFields(templateId);
             if (fields == null || length * 8 < 74 + fields.Sum(f => f.BitCount))
                 return;
