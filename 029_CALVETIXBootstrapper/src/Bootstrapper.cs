@@ -4,6 +4,9 @@
 namespace CALVETIX.Bootstrapper
 {
     using System;
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Input;
     using System.Windows.Navigation;
     using System.Windows.Threading;
     using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
@@ -17,6 +20,33 @@ namespace CALVETIX.Bootstrapper
         public static BootstrapperApplicationModel Model { get; private set; }
 
         public static RootViewModel RootModel { get; private set; }
+
+        /// <summary>
+        /// Next of every page (its parameter): shows the page that the root model's flow names, or
+        /// closes the window when the setup ends there.
+        /// </summary>
+        public static ICommand NextCommand { get; } = new RelayCommand(p => Show((Page)p, RootModel.NextPage((SetupPage)Enum.Parse(typeof(SetupPage), p.GetType().Name))));
+
+        public static ICommand BackCommand { get; } = new RelayCommand(p => ((Page)p).NavigationService.GoBack(), p => p != null && ((Page)p).NavigationService != null && ((Page)p).NavigationService.CanGoBack);
+
+        /// <summary>
+        /// Cancel of the progress page: the engine's next callback is answered with Cancel.
+        /// </summary>
+        public static ICommand CancelCommand { get; } = new RelayCommand(p => RootModel.Canceled = true);
+
+        public static ICommand ExitCommand { get; } = new RelayCommand(p => Show((Page)p, null));
+
+        private static void Show(Page page, SetupPage? next)
+        {
+            if (next == null)
+            {
+                Window.GetWindow(page).Close();
+            }
+            else
+            {
+                page.NavigationService.Navigate(Activator.CreateInstance(Type.GetType(typeof(Bootstrapper).Namespace + "." + next)));
+            }
+        }
 
         /// <summary>
         /// Detects, then either shows the pages (full UI) or plans and applies the command line's

@@ -31,4 +31,17 @@ namespace CALVETIX.Bootstrapper
         Applied,
         Failed
     }
+
+    /// <summary>
+    /// The pages of the full UI, named like their classes.
+    /// </summary>
+    public enum SetupPage
+    {
+        LanguageSelection,
+        LicenceInstall,
+        InstallationType,
+        InstallPaths,
+        RepairUninstall,
+        ProgressWithText
+    }
 }

@@ -21,7 +21,11 @@ namespace CALVETIX.Bootstrapper
         public bool AcceptLicense
         {
             get { return this.acceptLicense; }
-            set { this.acceptLicense = value; }
+            set
+            {
+                this.acceptLicense = value;
+                this.OnPropertyChanged("NavigateNextEnabled");
+            }
         }
 
         public string NextButtonContent

@@ -191,6 +191,61 @@ namespace CALVETIX.Bootstrapper
         }
 
         /// <summary>
+        /// The action that the plan is made for: Install until the bundle is installed, then the
+        /// chosen maintenance action.
+        /// </summary>
+        public LaunchAction PlannedAction
+        {
+            get
+            {
+                return this.IsInstallSequence ? LaunchAction.Install :
+                    this.UninstallAction == UninstallationTypeEnum.Repair ? LaunchAction.Repair :
+                    this.UninstallAction == UninstallationTypeEnum.Remove ? LaunchAction.Uninstall : LaunchAction.Modify;
+            }
+        }
+
+        /// <summary>
+        /// The page that Next leads to from the given one. Where no choice is left (the page's Next
+        /// reads "Install", or a maintenance action is chosen), the plan for PlannedAction is made
+        /// and the progress page follows; Exit ends the setup (null).
+        /// </summary>
+        public SetupPage? NextPage(SetupPage page)
+        {
+            switch (page)
+            {
+                case SetupPage.LanguageSelection:
+                    return SetupPage.LicenceInstall;
+                case SetupPage.LicenceInstall:
+                    if (this.LicenseInstallViewModel.NextButtonContent != CALVETIX.Bootstrapper.Resources.Strings.Install_Content)
+                    {
+                        return SetupPage.InstallationType;
+                    }
+                    break;
+                case SetupPage.InstallationType:
+                    if (this.InstallationType == InstallationTypeEnum.Custom && !this.InstallationViewModel.DisplayMainInstallationPathOnOptioinsPage)
+                    {
+                        return SetupPage.InstallPaths;
+                    }
+                    break;
+                case SetupPage.RepairUninstall:
+                    if (this.UninstallAction == UninstallationTypeEnum.Exit)
+                    {
+                        return null;
+                    }
+                    if (this.UninstallAction == UninstallationTypeEnum.Modify)
+                    {
+                        return SetupPage.InstallationType;
+                    }
+                    break;
+                case SetupPage.ProgressWithText:
+                    return null;
+            }
+
+            Model.Engine.Plan(this.PlannedAction);
+            return SetupPage.ProgressWithText;
+        }
+
+        /// <summary>
         /// Takes the feature names and help pages from the chosen culture's BootstrapperConfig.xml.
         /// </summary>
         public void UpdateDefaultLanguages()
