@@ -1,0 +1,99 @@
+// A stand-in for the program's data-file import plug-in of the format "IPEMOTION" (maker id 0), which was not
+// shipped: the data manager (015) loads it from Import.IPEmotion.dll beside itself. It reads the plain text layout
+// that the export stand-in (../Export/ExportPlugin.cs, which describes it) writes: groups with their parameters,
+// channels with name, unit, data type and comment, their time axis and values. A file is known by its first line,
+// whatever its extension.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using CALVETIX.IPEmotion.DataPool;
+using CALVETIX.IPEmotion.ImportPluginInterface;
+using CALVETIX.Shared.Types;
+
+namespace CALVETIX.IPEmotion.DataFilePlugins
+{
+    public class IPEmotionImportPlugin : IImportPlugin
+    {
+        public const string Header = "IPEMOTION DATA 1";
+
+        public string ImportID => "IPEMOTION";
+        public string ImportTypeName => "IPEmotion data";
+        public bool IsFileBased => true;
+        public string[] FileExtensions => new[] { ".iad", ".xra" };
+        public string OptionsDeclarationFilename => string.Empty;
+        public string OptionConfigurationFilename => string.Empty;
+        public List<string> OptionProfiles => new List<string> { "Default" };
+        public bool HasConfigurationWizard => false;
+        public uint ManufacturerId => 0;
+
+        public event StateChangedEventHandler StateChanged;
+
+        public ushort CalculateRatingLevel(string filename)
+        {
+            return (ushort)(File.Exists(filename) && File.ReadLines(filename).FirstOrDefault() == Header ? 100 : 0);
+        }
+
+        public void Import(string sourceInfo, CALVETIX.IPEmotion.DataPool.DataPool dataPool, bool tryMerge, bool tryContinuousTimeChannel, string optionProfile, bool lastFileOfGroup)
+        {
+            string[] lines = File.ReadAllLines(sourceInfo);
+            if (lines.FirstOrDefault() != Header)
+            {
+                throw new InvalidDataException(string.Format("The file {0} holds no IPEmotion data.", sourceInfo));
+            }
+            DataGroup group = null;
+            string[] channel = null, time = null;
+            foreach (string[] record in lines.Skip(1).Select(line => line.Split('\t')))
+            {
+                switch (record[0])
+                {
+                    case "GROUP":
+                        group = dataPool.CreateGroup(record[1]);
+                        break;
+                    case "PARAMETER":
+                        group.UserPropertyList.Add(record[1], record[2]);
+                        break;
+                    case "CHANNEL":
+                        channel = record;
+                        time = null;
+                        break;
+                    case "TIME":
+                        time = record;
+                        break;
+                    case "VALUES":
+                        DataObject dataObject;
+                        DataType dataType = (DataType)Enum.Parse(typeof(DataType), channel[3]);
+                        if (time != null)
+                        {
+                            Signal signal = group.AddSignal(channel[1], (DataType)Enum.Parse(typeof(DataType), time[2]), dataType);
+                            signal.X.Unit = time[1];
+                            Fill(signal.X, time.Skip(3));
+                            Fill(signal.Y, record.Skip(1));
+                            dataObject = signal;
+                        }
+                        else
+                        {
+                            NumericVector vector = group.AddVector(channel[1], dataType);
+                            Fill(vector, record.Skip(1));
+                            dataObject = vector;
+                        }
+                        dataObject.Unit = channel[2];
+                        dataObject.Comment = channel[4];
+                        break;
+                    default:
+                        throw new InvalidDataException(string.Format("{0}: unknown record {1}.", sourceInfo, record[0]));
+                }
+            }
+            StateChanged?.Invoke(this, new StateChangedEventArgs(sourceInfo, 100));
+        }
+
+        private static void Fill(NumericVector vector, IEnumerable<string> values)
+        {
+            foreach (string value in values)
+            {
+                vector.Add(double.Parse(value, CultureInfo.InvariantCulture));
+            }
+        }
+    }
+}
