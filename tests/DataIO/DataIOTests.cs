@@ -83,8 +83,9 @@ namespace CALVETIX.Tests.DataIO
         {
             List<FileFilter> filters = new DataIOManager().GetDataFileExtensionFilters(FileFilter.Type.LOAD);
 
-            Assert.Equal(new[] { "*.tv;*.tv2", "*.tv;*.tv2", "*.tv;*.tv2" }, filters.Select(f => f.Extension));
-            Assert.Equal(new[] { "Test values", "Short" }, filters.Skip(1).Select(f => f.OptionProfileOrName));
+            // The program's own data-file plug-in (stubs/DataFilePlugins) stands beside it too.
+            Assert.Equal(new[] { "*.iad;*.xra;*.tv;*.tv2", "*.iad;*.xra", "*.tv;*.tv2", "*.tv;*.tv2" }, filters.Select(f => f.Extension));
+            Assert.Equal(new[] { "IPEmotion data", "Test values", "Short" }, filters.Skip(1).Select(f => f.OptionProfileOrName));
         }
 
         [Fact]

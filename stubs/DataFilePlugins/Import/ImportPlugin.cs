@@ -63,20 +63,18 @@ namespace CALVETIX.IPEmotion.DataFilePlugins
                         break;
                     case "VALUES":
                         DataObject dataObject;
-                        DataType dataType = (DataType)Enum.Parse(typeof(DataType), channel[3]);
                         if (time != null)
                         {
-                            Signal signal = group.AddSignal(channel[1], (DataType)Enum.Parse(typeof(DataType), time[2]), dataType);
-                            signal.X.Unit = time[1];
-                            Fill(signal.X, time.Skip(3));
-                            Fill(signal.Y, record.Skip(1));
-                            dataObject = signal;
+                            // A signal's time axis and values are filled first: the signal keeps the two the same length.
+                            NumericVector axis = Fill(new NumericVector(Type(time[2])), time.Skip(3));
+                            axis.Unit = time[1];
+                            NumericVector values = Fill(new NumericVector(Type(channel[3])), record.Skip(1));
+                            values.Name = channel[1];
+                            dataObject = group.AddSignal(axis, values);
                         }
                         else
                         {
-                            NumericVector vector = group.AddVector(channel[1], dataType);
-                            Fill(vector, record.Skip(1));
-                            dataObject = vector;
+                            dataObject = Fill(group.AddVector(channel[1], Type(channel[3])), record.Skip(1));
                         }
                         dataObject.Unit = channel[2];
                         dataObject.Comment = channel[4];
@@ -88,12 +86,18 @@ namespace CALVETIX.IPEmotion.DataFilePlugins
             StateChanged?.Invoke(this, new StateChangedEventArgs(sourceInfo, 100));
         }
 
-        private static void Fill(NumericVector vector, IEnumerable<string> values)
+        private static DataType Type(string name)
+        {
+            return (DataType)Enum.Parse(typeof(DataType), name);
+        }
+
+        private static NumericVector Fill(NumericVector vector, IEnumerable<string> values)
         {
             foreach (string value in values)
             {
                 vector.Add(double.Parse(value, CultureInfo.InvariantCulture));
             }
+            return vector;
         }
     }
 }

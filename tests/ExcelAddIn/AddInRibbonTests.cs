@@ -1,0 +1,86 @@
+namespace CALVETIX.Tests.ExcelAddIn
+{
+    using System;
+    using System.Linq;
+    using System.IO;
+    using System.Reflection;
+    using System.Windows.Forms;
+    using CALVETIX.IPEmotion.DataIO;
+    using CALVETIX.Shared;
+    using CALVETIX.Tests.DataIO;
+    using CALVETIX.Tests.Shared;
+    using Extensibility;
+    using IPEmotionImportExcelAddIn;
+    using Microsoft.Office.Core;
+    using Microsoft.Office.Interop.Excel;
+    using Xunit;
+
+    /// <summary>
+    /// The spreadsheet add-in (part 028) as its host starts it: the host creates Connect, connects it and calls the
+    /// ribbon button's LoadFiles; the user picks a program data file in the open dialog.
+    /// </summary>
+    [Collection("WinForms")]
+    public class AddInRibbonTests
+    {
+        private class RibbonButton : IRibbonControl
+        {
+            public string Id => Connect.IPE_LOAD_BUTTON;
+        }
+
+        /// <summary>Picks the file in the open dialog once it shows (the dialog of WinForms under Mono).</summary>
+        private static Timer AnswerOpenDialog(string file)
+        {
+            var answer = new Timer { Interval = 200 };
+            answer.Tick += (s, e) =>
+            {
+                var form = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
+                if (form == null)
+                    return;
+                answer.Stop();
+                object Field(object owner, string name) => owner.GetType().BaseType.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+                object dialog = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                ((ComboBox)Field(dialog, "fileNameComboBox")).Text = file;
+                ((Button)Field(dialog, "openSaveButton")).PerformClick();
+            };
+            answer.Start();
+            return answer;
+        }
+
+        [Fact]
+        public void LoadFilesFillsAWorkbookWithTheFileChannels()
+        {
+            var pool = IPEmotionDataFileTests.MakePool(withParameter: false);
+            string file = Path.Combine(Path.GetTempPath(), "addin-run.xra");
+            new DataIOManager().ExportData("IPEMOTION", file, pool, pool.GetGroupList(), true, "Default");
+            var excel = new _Application();
+            // The add-in is installed beside the program and opens the program's workspace file.
+            string folder = TestWorkspace.Open();
+            string installed = Path.Combine(Path.GetDirectoryName(typeof(ApplicationSettings).Assembly.Location), "Workspace.bin");
+            File.Copy(folder + "Workspace.bin", installed, true);
+            try
+            {
+                var addIn = new Connect();
+                Array custom = new object[0];
+                addIn.OnConnection(excel, ext_ConnectMode.ext_cm_Startup, null, ref custom);
+                using (AnswerOpenDialog(file))
+                {
+                    addIn.LoadFiles(new RibbonButton());
+                }
+                addIn.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+            }
+            finally
+            {
+                File.Delete(installed);
+                ApplicationSettings.SetWorkspaceFile(folder, "Workspace.bin");
+                ApplicationSettings.Init();
+            }
+
+            object Cell(int sheet, int row, int column) => ((Worksheet)excel.Sheets[sheet]).Cells[row, column].Value2;
+            Assert.Equal(new[] { "Brake", "Engine" }, new[] { 1, 2 }.Select(i => ((Worksheet)excel.Sheets[i]).Name));
+            Assert.Equal(new object[] { "pressure.X", "pressure", "s", "bar", 0.0, 1.5 },
+                         new[] { Cell(1, 1, 1), Cell(1, 1, 2), Cell(1, 2, 1), Cell(1, 2, 2), Cell(1, 4, 1), Cell(1, 4, 2) });
+            Assert.Equal(new object[] { "speed", "gear", "km/h", "-", 15.0, null, 2.0 },
+                         new[] { Cell(2, 1, 2), Cell(2, 1, 3), Cell(2, 2, 2), Cell(2, 2, 3), Cell(2, 6, 2), Cell(2, 6, 3), Cell(2, 5, 3) });
+        }
+    }
+}
