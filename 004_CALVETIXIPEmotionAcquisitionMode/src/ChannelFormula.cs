@@ -333,8 +333,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         {
                             nameStart = formula.IndexOf('"', index) + 1;
                             // When no further quote exists, IndexOf returns -1 and nameStart
-                            // becomes 0. The loop ends here once that value is below index.
-                            if (nameStart < index)
+                            // becomes 0, which ends the loop.
+                            if (nameStart == 0)
                             {
                                 break;
                             }

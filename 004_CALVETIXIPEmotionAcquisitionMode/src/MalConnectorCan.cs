@@ -202,8 +202,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         if (this is IMalConnectorCanFd)
           canDb.IsFd = ((IMalConnectorCanFd) this).UseFd;
         canDb.AddNode(this.Name, (System.Collections.Generic.IEnumerable<CanMessage>) list);
-        // FileMode.Create truncates an existing file, so a failed write can leave a partial file
-        // behind.
+        // FileMode.Create truncates an existing file; a failed write deletes the file.
         FileStream fileStream = File.Open(fileName, FileMode.Create);
         try
         {
@@ -219,16 +218,19 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             canDbWriter.Write(canDb, true);
           }
         }
-        finally
+        catch
         {
           fileStream.Close();
+          File.Delete(fileName);
+          throw;
         }
+        fileStream.Close();
         // Null means success; callers receive a message string only on failure.
         return (string) null;
       }
       catch (Exception)
       {
-        return CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.ERROR_EXPORT_FORMAT_NOT_SUPPORTED;
+        return string.Format(CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.ERROR_EXPORT_FORMAT_NOT_SUPPORTED, System.IO.Path.GetExtension(fileName));
       }
     }
 

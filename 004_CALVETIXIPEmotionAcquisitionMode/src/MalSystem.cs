@@ -477,8 +477,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       // The temp file names are fixed, so two exports running at the same time would write over
       // each other's files.
       WriteToFile(ipeMalFileName);
-      // create zip and add isf System
-      Ionic.Zip.ZipFile exportFile = new Ionic.Zip.ZipFile(targetFileName);
+      // create zip and add isf System; a new archive, which Save writes over an existing file
+      Ionic.Zip.ZipFile exportFile = new Ionic.Zip.ZipFile();
       if (protect == true)
       {
         exportFile.Password = "<ZIP_PASSWORD>";

@@ -301,7 +301,7 @@ namespace CALVETIX.IPEmotion.Model
                 {
                     DateTime time = reader.GetDateTime(0);
                     string data = reader.GetString(1);
-                    string source = reader.GetString(2);
+                    string source = reader.IsDBNull(2) ? null : reader.GetString(2);
                     // Type is read as a 32-bit integer and narrowed through UInt16 to MessageType.
                     int value = reader.GetInt32(3);
 

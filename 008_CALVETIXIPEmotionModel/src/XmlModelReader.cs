@@ -17,14 +17,18 @@ namespace CALVETIX.IPEmotion.Model
 	{
 		private readonly string fileName;
 		private readonly Stream stream;
+		private readonly XmlDocument document = new XmlDocument { PreserveWhitespace = true };
 
 		/// <summary>
-		/// Reader of a file; fileVersion is the newest version the caller's model knows.
+		/// Reader of a file; fileVersion is the newest version the caller's model knows. The file
+		/// is loaded here, since callers delete a temporary file right after creating its reader.
 		/// </summary>
 		public XmlModelReader(string fileName, Int32 fileVersion)
 			: base(fileVersion)
 		{
 			this.fileName = fileName;
+			if (File.Exists(fileName))
+				document.Load(fileName);
 		}
 
 		/// <summary>
@@ -61,13 +65,9 @@ namespace CALVETIX.IPEmotion.Model
 			Reading();
 			factory = relatedFactory as IPEmotionFactory;
 
-			XmlDocument document = new XmlDocument();
-			document.PreserveWhitespace = true;
 			if (stream != null)
 				document.Load(stream);
-			else if (File.Exists(fileName))
-				document.Load(fileName);
-			else
+			else if (document.DocumentElement == null)
 				throw new FileNotFoundException(Resources.FILE_NOT_FOUND, fileName);
 
 			XmlElement root = document.DocumentElement;

@@ -35,7 +35,9 @@ namespace CALVETIX.IPEmotion.Model
 		{
 			XmlElement xmlNode = parentNode.OwnerDocument.CreateElement(item.Key.ToString());
 			xmlNode.SetAttribute(Const.TypeAttributeName, GetType().Name.Substring(typeof(XmlParameterType).Name.Length));
-			xmlNode.InnerText = text;
+			// An empty text gets no text node, which an indented save would fill with a line break.
+			if (!string.IsNullOrEmpty(text))
+				xmlNode.InnerText = text;
 			parentNode.AppendChild(xmlNode);
 		}
 	}

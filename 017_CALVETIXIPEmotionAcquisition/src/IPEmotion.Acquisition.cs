@@ -25,9 +25,10 @@ namespace CALVETIX.IPEmotion.Acquisition
         //==================================================
         public AcquisitionRawFileChannel(Model.Channel channel) : base()
         {
-            // Shares the parameter list of the model channel; changes made through this object are
-            // made to that list.
+            // Shares the parameter list of the model channel and takes its id; changes made through
+            // this object are made to that list.
             ParamList = channel.ParamList;
+            id = channel.ID;
         }
 
         #endregion
@@ -55,7 +56,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         //==================================================
         public uint Id
         {
-            get => (uint)GetValue(PARAMETER_ID);
+            get => (uint)GetValue(PARAMETER_ID, (uint)ID);
             set => SetOrAddValue(PARAMETER_ID, value);
         }
 

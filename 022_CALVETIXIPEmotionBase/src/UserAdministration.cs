@@ -138,7 +138,7 @@ namespace CALVETIX.IPEmotion.Base
 			}
 			else
 			{
-				reason = Resources.USER_ADMINISTRATION_USER_NOT_FOUND;
+				reason = String.Format(Resources.USER_ADMINISTRATION_USER_NOT_FOUND, username);
 			}
 
 			if (String.IsNullOrEmpty(reason))

@@ -3,7 +3,7 @@ using System;
 namespace CALVETIX.Shared.Base.ErrorHandling
 {
     /// <summary>Thrown by a property setter when the given value is not valid for it.</summary>
-    public class ParameterValueInvalidException : Exception
+    public class ParameterValueInvalidException : ApplicationException
     {
         public ParameterValueInvalidException()
         {

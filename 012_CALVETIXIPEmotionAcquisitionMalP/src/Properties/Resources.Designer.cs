@@ -1130,7 +1130,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to but expected: {0} out of range [{1}] ([{2}|{3}]).
+        ///   Looks up a localized string similar to Value out of range, expected: [{0}|{1}].
         /// </summary>
         internal static string VALUE_OUT_OF_RANGE {
             get {

@@ -1,0 +1,52 @@
+using CALVETIX.IPEmotion.Acquisition.MalPool;
+using CALVETIX.IPEmotion.Acquisition.Model;
+using CALVETIX.Shared.Base.ErrorHandling;
+using CALVETIX.Tests.Shared;
+using Xunit;
+
+namespace CALVETIX.Tests.AcquisitionModel
+{
+    /// <summary>A value outside the range of a plug-in parameter or property is refused with the range.</summary>
+    [Collection("ApplicationSettings")]
+    public class PlugInValueRangeTests
+    {
+        public PlugInValueRangeTests()
+        {
+            TestWorkspace.Open();
+        }
+
+        [Fact]
+        public void ComPortOutOfRangeIsRefusedWithTheRange()
+        {
+            PlugIn plugIn = new PlugIn();
+            MalTemplate system = plugIn.Add(MalClassType.MalSystem, "SerialSystem", "SystemSerial");
+            PlugIn.AddParameter(system, new MalParameterInt32 { Name = "comPort", InitValue = 1, MinValue = 1, MaxValue = 255 });
+            PlugIn.AddParameter(system, new MalParameterString { Name = "ExtensionLibrary" });
+            plugIn.Add(MalClassType.MalConfiguration, "Main", "ConfigurationSerial", 0);
+            MalConfiguration configuration = plugIn.Join("Serial.dll", "Serial");
+            MalNode serial = configuration.AddSystem(plugIn.Loaded(configuration, 0));
+
+            string message = Assert.Throws<ParameterValueInvalidException>(() => serial.SetParameterValue("comPort", 300)).Message;
+
+            Assert.Contains("[1|255]", message);
+            Assert.Equal(1, serial.GetParameter("comPort"));
+        }
+
+        [Fact]
+        public void SampleRateOutOfRangeIsRefusedWithTheRange()
+        {
+            PlugIn plugIn = new PlugIn();
+            MalTemplate module = plugIn.Add(MalClassType.MalModule, "ProcessModule", "ProcessModuleConfig");
+            PlugIn.AddProperty(module, new MalPropertyDouble { Name = "SampleRate", MaxValue = 1000 });
+            plugIn.Add(MalClassType.MalSystem, "StatusSystem", "CStatusSystemConfig", 0);
+            plugIn.Add(MalClassType.MalConfiguration, "Main", "GeneralModuleConfig", 1);
+            MalConfiguration configuration = plugIn.Join("Status.dll", "Status");
+            MalNode system = configuration.AddSystem(plugIn.Loaded(configuration, 1));
+            MalNode processModule = system.CreateSubSystem(plugIn.Loaded(system, 0), -1, false, true);
+
+            string message = Assert.Throws<ParameterValueInvalidException>(() => processModule.SampleRate = 5000).Message;
+
+            Assert.Contains("1000]", message);
+        }
+    }
+}
