@@ -33,6 +33,22 @@ namespace CALVETIX.Tests.AcquisitionModel
         }
 
         [Fact]
+        public void ValueOffTheResolutionIsRefusedWithTheResolution()
+        {
+            PlugIn plugIn = new PlugIn();
+            MalTemplate system = plugIn.Add(MalClassType.MalSystem, "SerialSystem", "SystemSerial");
+            PlugIn.AddParameter(system, new MalParameterDouble { Name = "timeout", InitValue = 1, MinValue = 0, MaxValue = 10, Resolution = 0.25 });
+            PlugIn.AddParameter(system, new MalParameterString { Name = "ExtensionLibrary" });
+            plugIn.Add(MalClassType.MalConfiguration, "Main", "ConfigurationSerial", 0);
+            MalConfiguration configuration = plugIn.Join("Serial.dll", "Serial");
+            MalNode serial = configuration.AddSystem(plugIn.Loaded(configuration, 0));
+
+            string message = Assert.Throws<ParameterValueInvalidException>(() => serial.SetParameterValue("timeout", 1.8)).Message;
+
+            Assert.Contains("[0.25]", message);
+        }
+
+        [Fact]
         public void SampleRateOutOfRangeIsRefusedWithTheRange()
         {
             PlugIn plugIn = new PlugIn();

@@ -1139,7 +1139,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to but expected: {0} is not on the desired value resolution [{1}] ([{2}|{3}]).
+        ///   Looks up a localized string similar to but expected: a value on the resolution [{0}].
         /// </summary>
         internal static string VALUE_RESOLUTION {
             get {
