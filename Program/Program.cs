@@ -4,13 +4,16 @@ using System.Windows.Forms;
 using CALVETIX.IPEmotion.Acquisition;
 using CALVETIX.IPEmotion.Base;
 using CALVETIX.Shared;
+using CALVETIX.Shared.Base;
+using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Base.UndoRedo;
 
 namespace CALVETIX.IPEmotion
 {
     /// <summary>
-    /// The program's start: opens the settings from the workspace file beside the program, stops
-    /// an expired beta or release candidate, sets up the acquisition (plug-ins, documents, device
+    /// The program's start: opens the settings from the workspace file beside the program (a
+    /// missing one is told to the user), loads the unit list, stops an expired beta or release
+    /// candidate, sets up the acquisition (plug-ins of the database folder, documents, device
     /// kernel) and shuts it down, and closes the settings again on exit.
     /// </summary>
     internal static class Program
@@ -20,9 +23,19 @@ namespace CALVETIX.IPEmotion
         [STAThread]
         private static int Main()
         {
-            ApplicationSettings.SetWorkspaceFile(WORKSPACE_FILE);
+            try
+            {
+                ApplicationSettings.SetWorkspaceFile(WORKSPACE_FILE);
+            }
+            catch (RuntimeException ex)
+            {
+                MessageBox.Show(ex.Message, ApplicationSettings.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return 1;
+            }
             // Open runs ApplicationSettings.Init: settings file, culture, trace and message log.
             Settings.Open();
+            // The built-in unit list: no unit file is named anywhere.
+            UnitConverter.Init(string.Empty);
             try
             {
                 int daysUsed, daysTotal;
@@ -34,10 +47,11 @@ namespace CALVETIX.IPEmotion
                                     ApplicationSettings.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     return 1;
                 }
-                // The acquisition: the plug-ins of the database, the documents, the device kernel.
+                // The acquisition: the plug-ins of the database folder, the documents, the device kernel.
                 AcquisitionWorkspace acquisition = new AcquisitionWorkspace();
-                acquisition.InitMalSetup(true);
+                acquisition.InitMalSetup(true, true);
                 acquisition.Init(new UndoManager());
+                acquisition.NewOnlineViewConfiguration();
                 acquisition.InitDriver();
                 acquisition.ExitDriver();
                 return 0;

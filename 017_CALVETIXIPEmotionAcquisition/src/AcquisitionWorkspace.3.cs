@@ -173,9 +173,28 @@ namespace CALVETIX.IPEmotion.Acquisition
             }
         }
 
+        /// <summary>
+        /// Hands the configuration to the kernel in a temporary file, as a node's commands do; the
+        /// kernel's result goes to the caller in Result. True when the kernel succeeded.
+        /// </summary>
+        private bool CallKernel(object args, Func<string, StringBuilder, ushort, uint> kernelEntry)
+        {
+            string fileName = Path.GetTempFileName();
+            try
+            {
+                acquisitionDocument.Save(fileName, true, false);
+                ((ThreadExchangeData)args).Result = kernelEntry(fileName, errorMessage, 500);
+            }
+            finally
+            {
+                File.Delete(fileName);
+            }
+            return ((ThreadExchangeData)args).Result == 0;
+        }
+
         private void DetectHardwareThread(object args)
         {
-            RunWorkerStep(args, Resources.HARDWARE_DETECTION, () => AcquisitionConfiguration.PostDetectHardware(cancelOperationHandle));
+            RunWorkerStep(args, Resources.HARDWARE_DETECTION, () => CallKernel(args, RtDetectHardware) && AcquisitionConfiguration.PostDetectHardware(cancelOperationHandle));
         }
 
         private void InitHardwareThread(object args)
@@ -187,18 +206,18 @@ namespace CALVETIX.IPEmotion.Acquisition
                 onlineDataMmfSize = 16;
                 AcquisitionConfiguration.InitAcquisition(onlineDataMmf, ref onlineDataMmfSize);
                 onlineDataMmf.Open(string.Format("Mmf_Online_{0}", System.Diagnostics.Process.GetCurrentProcess().Id), onlineDataMmfSize);
-                return AcquisitionConfiguration.PreInitHardware(cancelOperationHandle) || AcquisitionConfiguration.PostInitHardware(cancelOperationHandle);
+                return AcquisitionConfiguration.PreInitHardware(cancelOperationHandle) || (CallKernel(args, RtInitHardware) && AcquisitionConfiguration.PostInitHardware(cancelOperationHandle));
             });
         }
 
         private void ResetHardwareThread(object args)
         {
-            RunWorkerStep(args, Resources.HARDWARE_RESET, () => AcquisitionConfiguration.PostResetHardware(cancelOperationHandle));
+            RunWorkerStep(args, Resources.HARDWARE_RESET, () => CallKernel(args, RtResetHardware) && AcquisitionConfiguration.PostResetHardware(cancelOperationHandle));
         }
 
         private void SyncConfigurationThread(object args)
         {
-            RunWorkerStep(args, Resources.HARDWARE_SYNC, () => AcquisitionConfiguration.PostSyncHardware(cancelOperationHandle));
+            RunWorkerStep(args, Resources.HARDWARE_SYNC, () => CallKernel(args, RtSyncHardware) && AcquisitionConfiguration.PostSyncHardware(cancelOperationHandle));
         }
 
         private void MapHardwareThread(object args)

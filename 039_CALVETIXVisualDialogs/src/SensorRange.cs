@@ -41,6 +41,11 @@ namespace CALVETIX.Visual.Dialogs
         private SensorRange(string deviceMode, PhysicalDimensionTypes unitType, string sensorUnit, bool isBipolarFixed)
         {
             mode = deviceMode;
+            bipolarFixed = isBipolarFixed;
+            // A range of any dimension has no unit of its own.
+            dimension = unitType;
+            if (unitType == PhysicalDimensionTypes.DT_ALL_PHYSICALS && string.IsNullOrEmpty(sensorUnit))
+                return;
             // A non-empty custom unit string takes precedence over unitType, and the dimension is
             // then taken from the parsed unit.
             ValueWithUnit vu = string.IsNullOrEmpty(sensorUnit) ?
@@ -48,7 +53,6 @@ namespace CALVETIX.Visual.Dialogs
                 new ValueWithUnit(1, sensorUnit);
             dimension = vu.UnitType;
             this.unit = vu.UnitString;
-            bipolarFixed = isBipolarFixed;
         }
 
         /// <summary>

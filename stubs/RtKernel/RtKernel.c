@@ -1,12 +1,14 @@
 /* A stand-in for the device kernel RtKernel.dll, written from the project's DllImport declarations
    (MalNode, Channel, StorageGroup, MalServiceXcpOnEthernet in part 004; AcquisitionWorkspace and
    Scope in part 017). Mono loads it as libRtKernel.so. It is a kernel with no device connected:
-   the driver starts, detection finds nothing, every call on the configuration succeeds (0), no
-   callback is ever raised and no measured data is produced. A remote kernel is never reachable,
+   the driver starts, detection finds nothing, every call on the configuration succeeds (0) once
+   the configuration file it is given can be read, no callback is ever raised and no measured data
+   is produced. A remote kernel is never reachable,
    so the remote clients fail (E_FAIL) and the callers start the local one.
    Strings: CharSet.Unicode strings are UTF-16 (char16_t); a StringBuilder marshalled as LPTStr is
    UTF-8 on Mono (char). */
 #include <stdint.h>
+#include <stdio.h>
 #include <uchar.h>
 
 #define EC_OK 0u
@@ -59,30 +61,79 @@ uint32_t RtExitDriver(char *errorMessage, uint16_t maxErrorMessageLength)
     return NoText(errorMessage, maxErrorMessageLength);
 }
 
-/* Part 017: hardware operations; there is no hardware, so detection finds none. */
+/* Part 017: hardware operations read the configuration file they are given; with no hardware
+   there is nothing more to do, and detection finds none. A file that can't be read is the
+   kernel's error, told in errorMessage. */
+static uint32_t ReadConfiguration(const char16_t *fileName, char *errorMessage, uint16_t maxErrorMessageLength)
+{
+    char path[4096];
+    size_t length = 0;
+    /* UTF-16 to UTF-8 */
+    for (; *fileName != 0 && length + 4 < sizeof path; fileName++)
+    {
+        uint32_t c = *fileName;
+        if (c >= 0xD800 && c < 0xDC00 && fileName[1] >= 0xDC00 && fileName[1] < 0xE000)
+            c = 0x10000 + ((c - 0xD800) << 10) + (*++fileName - 0xDC00);
+        if (c < 0x80)
+            path[length++] = (char)c;
+        else if (c < 0x800)
+        {
+            path[length++] = (char)(0xC0 | c >> 6);
+            path[length++] = (char)(0x80 | (c & 0x3F));
+        }
+        else if (c < 0x10000)
+        {
+            path[length++] = (char)(0xE0 | c >> 12);
+            path[length++] = (char)(0x80 | ((c >> 6) & 0x3F));
+            path[length++] = (char)(0x80 | (c & 0x3F));
+        }
+        else
+        {
+            path[length++] = (char)(0xF0 | c >> 18);
+            path[length++] = (char)(0x80 | ((c >> 12) & 0x3F));
+            path[length++] = (char)(0x80 | ((c >> 6) & 0x3F));
+            path[length++] = (char)(0x80 | (c & 0x3F));
+        }
+    }
+    path[length] = 0;
+
+    FILE *file = fopen(path, "rb");
+    if (file == 0)
+    {
+        if (errorMessage != 0 && maxErrorMessageLength > 0)
+            snprintf(errorMessage, maxErrorMessageLength, "The configuration file %s can't be read.", path);
+        return E_FAIL;
+    }
+    char buffer[4096];
+    while (fread(buffer, 1, sizeof buffer, file) > 0)
+        ;
+    fclose(file);
+    return NoText(errorMessage, maxErrorMessageLength);
+}
+
 uint32_t RtDetectHardware(const char16_t *fileName, char *errorMessage, uint16_t maxErrorMessageLength)
 {
-    return NoText(errorMessage, maxErrorMessageLength);
+    return ReadConfiguration(fileName, errorMessage, maxErrorMessageLength);
 }
 
 uint32_t RtUpdateConfiguration(uint32_t reason, const char16_t *fileName, char *errorMessage, uint16_t maxErrorMessageLength)
 {
-    return NoText(errorMessage, maxErrorMessageLength);
+    return ReadConfiguration(fileName, errorMessage, maxErrorMessageLength);
 }
 
 uint32_t RtInitHardware(const char16_t *fileName, char *errorMessage, uint16_t maxErrorMessageLength)
 {
-    return NoText(errorMessage, maxErrorMessageLength);
+    return ReadConfiguration(fileName, errorMessage, maxErrorMessageLength);
 }
 
 uint32_t RtResetHardware(const char16_t *fileName, char *errorMessage, uint16_t maxErrorMessageLength)
 {
-    return NoText(errorMessage, maxErrorMessageLength);
+    return ReadConfiguration(fileName, errorMessage, maxErrorMessageLength);
 }
 
 uint32_t RtSyncHardware(const char16_t *fileName, char *errorMessage, uint16_t maxErrorMessageLength)
 {
-    return NoText(errorMessage, maxErrorMessageLength);
+    return ReadConfiguration(fileName, errorMessage, maxErrorMessageLength);
 }
 
 uint32_t RtExitConfiguration(char *errorMessage, uint16_t maxErrorMessageLength)
