@@ -1,0 +1,105 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using CALVETIX.IPEmotion.Acquisition;
+using CALVETIX.IPEmotion.Acquisition.Model;
+using CALVETIX.IPEmotion.Model;
+using CALVETIX.Shared.Base.UndoRedo;
+using CALVETIX.Tests.Shared;
+using Xunit;
+
+namespace CALVETIX.Tests.Acquisition
+{
+    /// <summary>
+    /// The program's start, run as a user runs it from a copy of its build folder, and the
+    /// hardware steps of the acquisition workspace that the start creates.
+    /// </summary>
+    [Collection("ApplicationSettings")]
+    public class StartTests
+    {
+        private static string ProgramCopy()
+        {
+            string tests = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+            string build = Path.Combine(tests, "..", "..", "..", "Program", "bin", Path.GetFileName(tests));
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
+            foreach (string file in Directory.GetFiles(build, "*", SearchOption.AllDirectories))
+            {
+                string target = folder + file.Substring(build.Length + 1);
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            return folder;
+        }
+
+        /// <summary>Runs the program; a message box it shows is confirmed with the Return key.</summary>
+        private static int Run(string folder, out string errors)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("mono", "CALVETIX.IPEmotion.exe")
+            {
+                WorkingDirectory = folder,
+                UseShellExecute = false,
+                RedirectStandardError = true
+            };
+            start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process program = Process.Start(start))
+            {
+                for (int second = 0; !program.WaitForExit(1000); second++)
+                {
+                    if (second == 60)
+                        program.Kill();
+                    Process.Start("xdotool", "key Return").WaitForExit();
+                }
+                errors = program.StandardError.ReadToEnd();
+                return program.ExitCode;
+            }
+        }
+
+        [Fact]
+        public void StartLoadsTheExtensionPlugInsOfTheDatabaseFolder()
+        {
+            string folder = ProgramCopy();
+            string errors;
+
+            Assert.Equal(0, Run(folder, out errors));
+
+            var connections = XDocument.Load(folder + "MAL.xml").Descendants("MalConnection").Select(c => c.Element("ParameterList")).ToList();
+            Assert.Equal(new[] { "Optris", "Serial", "Status" }, connections.Select(c => c.Element("name").Value));
+            // The Lite edition keeps one plug-in active.
+            Assert.Single(connections, c => c.Element("active").Value == "true");
+        }
+
+        [Fact]
+        public void StartWithoutWorkspaceFileTellsTheUserAndEndsWithAnError()
+        {
+            string folder = ProgramCopy();
+            File.Delete(folder + "Workspace.bin");
+            string errors;
+
+            Assert.Equal(1, Run(folder, out errors));
+            Assert.DoesNotContain("Unhandled", errors);
+        }
+
+        [Fact]
+        public void HardwareIsInitializedResetAndSynchronizedThroughTheKernel()
+        {
+            TestWorkspace.Open();
+            AcquisitionConfiguration saved = new AcquisitionConfiguration();
+            saved.Initialize();
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            XmlModelWriter writer = new XmlModelWriter(file, DocumentType.AcquisitionConfiguration, 393728);
+            writer.Write(saved);
+            writer.Close();
+            AcquisitionWorkspace workspace = new AcquisitionWorkspace();
+            workspace.Init(new UndoManager());
+            workspace.NewOnlineViewConfiguration();
+            workspace.LoadAcquisitionConfiguration(file, false, false);
+            File.Delete(file);
+
+            Assert.True(workspace.InitHardware(false));
+            workspace.ResetHardware();
+            workspace.SyncHardware();
+        }
+    }
+}
