@@ -33,25 +33,24 @@ namespace CALVETIX.Tests.Acquisition
             return folder;
         }
 
-        /// <summary>Runs the program; a message box it shows is confirmed with the Return key.</summary>
-        private static int Run(string folder, out string errors)
+        /// <summary>Runs the program; a message box it shows is confirmed with its OK button.</summary>
+        private static int Run(string folder, out bool confirmed)
         {
-            ProcessStartInfo start = new ProcessStartInfo("mono", "CALVETIX.IPEmotion.exe")
-            {
-                WorkingDirectory = folder,
-                UseShellExecute = false,
-                RedirectStandardError = true
-            };
+            ProcessStartInfo start = new ProcessStartInfo("mono", "CALVETIX.IPEmotion.exe") { WorkingDirectory = folder, UseShellExecute = false };
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
+            confirmed = false;
             using (Process program = Process.Start(start))
             {
                 for (int second = 0; !program.WaitForExit(1000); second++)
                 {
                     if (second == 60)
                         program.Kill();
-                    Process.Start("xdotool", "key Return").WaitForExit();
+                    using (Process click = Process.Start("xdotool", "search --onlyvisible --name ^OK$ mousemove --window %1 5 5 click 1"))
+                    {
+                        click.WaitForExit();
+                        confirmed |= click.ExitCode == 0;
+                    }
                 }
-                errors = program.StandardError.ReadToEnd();
                 return program.ExitCode;
             }
         }
@@ -60,9 +59,9 @@ namespace CALVETIX.Tests.Acquisition
         public void StartLoadsTheExtensionPlugInsOfTheDatabaseFolder()
         {
             string folder = ProgramCopy();
-            string errors;
+            bool confirmed;
 
-            Assert.Equal(0, Run(folder, out errors));
+            Assert.Equal(0, Run(folder, out confirmed));
 
             var connections = XDocument.Load(folder + "MAL.xml").Descendants("MalConnection").Select(c => c.Element("ParameterList")).ToList();
             Assert.Equal(new[] { "Optris", "Serial", "Status" }, connections.Select(c => c.Element("name").Value));
@@ -75,10 +74,10 @@ namespace CALVETIX.Tests.Acquisition
         {
             string folder = ProgramCopy();
             File.Delete(folder + "Workspace.bin");
-            string errors;
+            bool confirmed;
 
-            Assert.Equal(1, Run(folder, out errors));
-            Assert.DoesNotContain("Unhandled", errors);
+            Assert.Equal(1, Run(folder, out confirmed));
+            Assert.True(confirmed);
         }
 
         [Fact]
