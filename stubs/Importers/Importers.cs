@@ -71,8 +71,6 @@ namespace CALVETIX.Import.ASAP2Importer
 
 namespace CALVETIX.Import.CanDbImporter
 {
-    public class CanDbImporter : UnavailableImporter { }
-
     public class CanDbXmlImporter : UnavailableImporter { }
 }
 
