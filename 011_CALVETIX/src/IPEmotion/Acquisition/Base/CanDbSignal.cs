@@ -47,6 +47,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         public void AddDataFilter(IDataFilter dataFilter)
         {
             AddChild(dataFilter);
+            dataFilterList = null;
         }
 
         public IGenericParamObjectCollection<IDataFilter> DataFilters
@@ -65,11 +66,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         public void RemoveDataFilter(IDataFilter dataFilter)
         {
             RemoveChild(dataFilter);
+            dataFilterList = null;
         }
 
         /// <summary>
-        /// Built once from the child objects; filters added or removed afterwards through
-        /// AddDataFilter or RemoveDataFilter are not reflected in this cached list.
+        /// Built from the child objects and kept until AddDataFilter or RemoveDataFilter changes
+        /// them.
         /// </summary>
         public List<CanDbDataFilter> DataFilterList
         {
