@@ -389,7 +389,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		{
 			get
 			{
-				return null;
+				return MultiplexerValues.Count > 0 ? MultiplexerValues[0] : (ulong?)null;
 			}
 		}
 

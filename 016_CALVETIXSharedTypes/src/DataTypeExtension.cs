@@ -222,9 +222,12 @@ namespace CALVETIX.Shared.Types
         /// <summary>
         /// The no-value value of a data type as text: from a no-value kind, or a number given as
         /// text, which must be written with the characters of a number and lie in the type's range.
+        /// A channel without a no-value value (empty text) keeps it empty.
         /// </summary>
         public static string GetNoValueValueAsString(string value, DataType dataType)
         {
+            if (string.IsNullOrEmpty(value))
+                return string.Empty;
             NoValueType noValueType;
             if (Enum.TryParse(value, out noValueType) && Enum.IsDefined(typeof(NoValueType), noValueType))
             {

@@ -4,10 +4,14 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using CALVETIX.Acquisition.Model;
+using CALVETIX.Import.CanDbImporter;
 using CALVETIX.Import.Handler;
+using CALVETIX.IPEmotion.Acquisition.Model;
 using CALVETIX.IPEmotion.Acquisition.Base;
 using CALVETIX.Shared.Base.ErrorHandling;
+using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
+using CALVETIX.Tests.AcquisitionModelNodes;
 using CALVETIX.Tests.Shared;
 using Xunit;
 
@@ -76,6 +80,69 @@ namespace CALVETIX.Tests.CanDb
             Assert.Throws<ApplicationException>(() => handler.ImportCompleteProtocolsFromFile(file, ProtocolTypes.FreeRunning, connector, connector.Factory, true));
 
             Assert.Contains(errors, text => text.StartsWith(file + "(6):"));
+        }
+    
+        [Fact]
+        public void ACanConnectorExportedAsDbcIsReadBackWithItsMessagesAndSignals()
+        {
+            IDServer ids = new IDServer();
+            SignalCanDb speed = ConfigurationTreeTests.BuildHardwareTree(new AcquisitionConfiguration(), ids);
+            MessageCanDb engine = (MessageCanDb)speed.Parent;
+            engine.Dlc = 8;
+            engine.Active = true;
+            speed.Active = true;
+            speed.CanID = 0x100;
+            speed.BitCount = 16;
+            speed.ByteOrder = ByteOrder.INTEL;
+            SignalCanDb torque = AddSignal(engine, ids, "Torque", DataType.U_INT16, ByteOrder.MOTOROLA, 32, 16);
+            SignalCanDb mode = AddSignal(engine, ids, "Mode", DataType.U_INT8, ByteOrder.INTEL, 48, 4);
+            mode.MultiplexerType = MultiplexerType.Multiplexer;
+            SignalCanDb gear = AddSignal(engine, ids, "Gear", DataType.U_INT8, ByteOrder.INTEL, 56, 8);
+            gear.MultiplexerType = MultiplexerType.MultiplexedSignal;
+            gear.AddMultiplexerValue(2);
+            gear.TransformationMode = TransformationMode.VerbalTable;
+            gear.VerbalTable = new VerbalTable();
+            IVTabRangeEntry park = gear.VerbalTable.CreateNewEntry();
+            park.SensorMin = 3;
+            park.SensorMax = 4;
+            park.DisplayText = "Park";
+            string file = Path.Combine(TestWorkspace.Open(), "Export.dbc");
+
+            Assert.Null(((MalConnectorCan)engine.Parent).ExportToCanDb(file));
+
+            CanDbConnector connector = new CanDbConnector();
+            CanDbImporter importer = new CanDbImporter();
+            importer.Init(file, connector, connector.Factory);
+            importer.PrescanFile();
+            importer.Import(ProtocolTypes.FreeRunning);
+            IEcu ecu = importer.ImportedEcuList.Single();
+            Assert.Equal("CAN1", ecu.Name);
+            Assert.Equal(new[] { "Engine" }, Messages(ecu).Select(m => m.Name));
+            ICanDBSignal readSpeed = Signal(new[] { ecu }, "Speed");
+            Assert.Equal(0.01, ((IFactorOffsetScaling)readSpeed.OptScaling).Factor, 9);
+            Assert.Equal(-100, ((IFactorOffsetScaling)readSpeed.OptScaling).Offset, 9);
+            ICanDBSignal readTorque = Signal(new[] { ecu }, "Torque");
+            Assert.Equal(new object[] { ByteOrder.MOTOROLA, 32, 16 }, new object[] { readTorque.ByteOrder, readTorque.StartBit, readTorque.BitCount });
+            ICanDBSignal readGear = Signal(new[] { ecu }, "Gear");
+            Assert.Equal(new uint[] { 2 }, readGear.MultiplexerValues);
+            Assert.Equal("Park", ((IVTabScaling)readGear.OptScaling).GetEntry(0).DisplayText);
+            Assert.Equal(3, ((IVTabScaling)readGear.OptScaling).GetEntry(0).SensorMin);
+        }
+
+        private static SignalCanDb AddSignal(MessageCanDb message, IDServer ids, string name, DataType type, ByteOrder byteOrder, int startBit, int bitCount)
+        {
+            SignalCanDb signal = new SignalCanDb(ids) { Name = name };
+            message.AddChild(signal);
+            signal.Active = true;
+            signal.CanID = 0x100;
+            signal.DataType = type;
+            signal.SensorMin = 0;
+            signal.SensorMax = type == DataType.U_INT8 ? 255 : 65535;
+            signal.SetPhysicalRange(0, signal.SensorMax);
+            signal.ByteOrder = byteOrder;
+            signal.StartBit = startBit;
+            signal.BitCount = bitCount;
+            return signal;
         }
     }
 }
