@@ -7,6 +7,7 @@ using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.CanDbImporter;
 using CALVETIX.Import.Handler;
 using CALVETIX.IPEmotion.Acquisition.Model;
+using CALVETIX.IPEmotion.DataPool;
 using CALVETIX.IPEmotion.Acquisition.Base;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Model;
@@ -64,6 +65,38 @@ namespace CALVETIX.Tests.CanDb
             IDataFilter filter = wheelSpeed.DataFilters.Cast<IDataFilter>().Single();
             Assert.Equal(new byte[] { 0, 0x0F, 1 }, new[] { filter.FilterIndex, filter.FilterMask, filter.FilterValue });
             Assert.Equal("Engine speed", Signal(ecus, "Rpm").Comment);
+        }
+
+        [Fact]
+        public void TrafficIsConvertedToTheSignalsOfTheCanDatabaseWithTheirPhysicalValuesAndTexts()
+        {
+            TestWorkspace.Open();
+            CALVETIX.IPEmotion.DataPool.DataPool pool = new CALVETIX.IPEmotion.DataPool.DataPool();
+            BlockSignal traffic = pool.CreateGroup("Traffic").AddBlockSignal("CAN 1", 4, 0.0, 0.001, DataType.CAN_TRAFFIC);
+            traffic[0] = Frame(0x100, 0xA0, 0x0F, 0xF6, 0x03);
+            traffic[1] = Frame(0x98FF0001, 0x17, 0x70, 0, 0, 0, 0x3F);
+            traffic[2] = Frame(0x200, 0x01, 0xD2, 0x04);
+            traffic[3] = Frame(0x200, 0x00, 0x88, 0x13);
+            DataGroup signals = pool.CreateGroup("Signals");
+            TrafficDescriptionFileMapping mapping = new TrafficDescriptionFileMapping { DescriptionFile = DataFile("Vehicle.dbc"), TrafficType = TrafficType.Can, InterfaceIndex = -1 };
+
+            Assert.True(new TrafficToSignalConverter(traffic, signals, new List<TrafficDescriptionFileMapping> { mapping }).Convert());
+
+            Func<string, CALVETIX.IPEmotion.DataPool.Signal> channel = name => (CALVETIX.IPEmotion.DataPool.Signal)signals.GetChannel(name);
+            Assert.Equal(new[] { 1000.0, -50, 100, 0.5, 123.4, 50 }, new[] { "Rpm", "Temp", "Torque", "Efficiency", "WheelSpeed", "Pressure" }.Select(n => Math.Round(channel(n)[0], 6)));
+            Assert.Equal(new[] { 1, 1 }, new[] { channel("WheelSpeed").Count, channel("Pressure").Count });
+            Assert.Equal("Drive", channel("Gear").Y.Transformation.GetDisplayValue(channel("Gear")[0]));
+        }
+
+        /// <summary>A received CAN frame record: type 1, payload length, payload from byte 2, id at byte 12.</summary>
+        private static byte[] Frame(uint id, params byte[] payload)
+        {
+            byte[] record = new byte[16];
+            record[0] = 1;
+            record[1] = 8;
+            payload.CopyTo(record, 2);
+            BitConverter.GetBytes(id).CopyTo(record, 12);
+            return record;
         }
 
         [Fact]
