@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Windows.Forms;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.CanDbImporter;
 using CALVETIX.Import.Handler;
+using CALVETIX.Import.Interfaces;
 using CALVETIX.IPEmotion.Acquisition.Model;
 using CALVETIX.IPEmotion.DataPool;
 using CALVETIX.IPEmotion.Acquisition.Base;
@@ -14,6 +16,8 @@ using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 using CALVETIX.Tests.AcquisitionModelNodes;
 using CALVETIX.Tests.Shared;
+using CALVETIX.Tests.VisualControls;
+using CALVETIX.Visual.Controls;
 using Xunit;
 
 namespace CALVETIX.Tests.CanDb
@@ -25,12 +29,12 @@ namespace CALVETIX.Tests.CanDb
     /// </summary>
     public class CanDbTests
     {
-        private static string DataFile(string name, [CallerFilePath] string here = "")
+        internal static string DataFile(string name, [CallerFilePath] string here = "")
         {
             return Path.Combine(Path.GetDirectoryName(here), name);
         }
 
-        private static IEnumerable<ICanMessage> Messages(IEcu ecu)
+        internal static IEnumerable<ICanMessage> Messages(IEcu ecu)
         {
             return ((IFreeRunningProtocol)ecu.Protocols[0]).CanMessageList.Cast<ICanMessage>();
         }
@@ -176,6 +180,54 @@ namespace CALVETIX.Tests.CanDb
             signal.StartBit = startBit;
             signal.BitCount = bitCount;
             return signal;
+        }
+    }
+
+    [Collection("WinForms")]
+    public class CanDbImportDialogTests
+    {
+        [Fact]
+        public void ImportDialogListsTheSignalsOfTheDbcFileAndCreatesTheChosenOnes()
+        {
+            TestWorkspace.Open();
+            CALVETIX.Shared.Base.UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
+            CanDbConnector connector = new CanDbConnector();
+            string[] listed = null;
+            Timer answer = new Timer { Interval = 200 };
+            answer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<CALVETIX.Import.Dialog.ImportDialog>().FirstOrDefault();
+                if (dialog == null || !dialog.Visible)
+                    return;
+                answer.Stop();
+                var signals = (IList<IImportDialogSignal>)Ui.All<IPEGrid>(dialog).First().DataSource;
+                listed = signals.Select(signal => signal.Name).ToArray();
+                foreach (IImportDialogSignal signal in signals.Where(signal => signal.Name == "Torque" || signal.Name == "WheelSpeed"))
+                    signal.Selected = true;
+                Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick();
+            };
+            answer.Start();
+            DialogResult result;
+            string errorText;
+            using (Form owner = new Form())
+            {
+                try
+                {
+                    result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, CanDbTests.DataFile("Vehicle.dbc"), ProtocolTypes.FreeRunning, null, null,
+                        connector, connector.Factory, false, out errorText);
+                }
+                finally
+                {
+                    answer.Dispose();
+                }
+            }
+
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(new[] { "Efficiency", "Gear", "Mode", "Pressure", "Rpm", "Temp", "Torque", "WheelSpeed" }, listed.OrderBy(n => n));
+            IEcu ecu = connector.EcuList.Cast<IEcu>().Single();
+            Assert.Equal("Vehicle", ecu.Name);
+            Assert.Equal(new[] { "EngineTorque.Torque", "BrakeStatus.WheelSpeed" },
+                CanDbTests.Messages(ecu).SelectMany(m => m.GetSignalList().Cast<CALVETIX.Acquisition.Model.ISignal>().Select(signal => m.Name + "." + signal.Name)));
         }
     }
 }
