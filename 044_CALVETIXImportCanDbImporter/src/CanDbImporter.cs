@@ -58,6 +58,10 @@ namespace CALVETIX.Import.CanDbImporter
             }
             ProjectVersion = database.Version;
             AvailableProtocols = ProtocolTypes.FreeRunning;
+            if (string.Equals(database.GetAttribute(database.Attributes, "ProtocolType"), "J1939", StringComparison.OrdinalIgnoreCase))
+            {
+                AvailableProtocols |= ProtocolTypes.J1939;
+            }
             VerbalTables.Clear();
             foreach (KeyValuePair<string, List<KeyValuePair<long, string>>> table in database.ValueTables)
             {
@@ -83,25 +87,43 @@ namespace CALVETIX.Import.CanDbImporter
             uint baudrate;
             uint.TryParse(database.GetAttribute(database.Attributes, "Baudrate"), NumberStyles.Integer, CultureInfo.InvariantCulture, out baudrate);
             bool canFd = string.Equals(database.GetAttribute(database.Attributes, "BusType"), "CAN FD", StringComparison.OrdinalIgnoreCase);
-            bool j1939 = string.Equals(database.GetAttribute(database.Attributes, "ProtocolType"), "J1939", StringComparison.OrdinalIgnoreCase);
+            bool j1939 = (AvailableProtocols & ProtocolTypes.J1939) != 0;
 
-            IEcu ecu = factory.CreateEcu(ProtocolTypes.FreeRunning);
+            IEcu ecu = factory.CreateEcu(selectedProto == ProtocolTypes.None ? ProtocolTypes.FreeRunning : selectedProto);
             ecu.Name = database.GetAttribute(database.Attributes, "DBName") ?? Path.GetFileNameWithoutExtension(SourceFileName);
             ecu.A2LFile = Path.GetFileName(SourceFileName);
             ecu.SourcePath = Path.GetDirectoryName(Path.GetFullPath(SourceFileName));
-            IFreeRunningProtocol protocol = factory.CreateFreeRunningProtocol(ecu);
-            if (baudrate > 0)
+            if (selectedProto == ProtocolTypes.None || (selectedProto & ProtocolTypes.FreeRunning) != 0)
             {
-                protocol.Baudrate = baudrate;
+                // The free-running protocol of a J1939 file is marked as J1939.
+                IFreeRunningProtocol protocol = factory.CreateFreeRunningProtocol(ecu);
+                if (baudrate > 0)
+                {
+                    protocol.Baudrate = baudrate;
+                }
+                protocol.UseFd = canFd;
+                protocol.IsJ1939 = j1939;
+                protocol.AddCanMsgList(factory.CreateCanMessageList());
+                ecu.AddProtocol(protocol);
+                foreach (DbcMessage message in Messages())
+                {
+                    ImportMessage(protocol.CanMessageList, message, canFd);
+                    OnProgress();
+                }
             }
-            protocol.UseFd = canFd;
-            protocol.IsJ1939 = j1939;
-            protocol.AddCanMsgList(factory.CreateCanMessageList());
-            ecu.AddProtocol(protocol);
-            foreach (DbcMessage message in Messages())
+            if ((selectedProto & AvailableProtocols & ProtocolTypes.J1939) != 0)
             {
-                ImportMessage(protocol.CanMessageList, message, canFd);
-                OnProgress();
+                IJ1939Protocol protocol = factory.CreateJ1939Protocol(ecu);
+                if (baudrate > 0)
+                {
+                    protocol.Baudrate = baudrate;
+                }
+                ecu.AddProtocol(protocol);
+                foreach (DbcMessage message in Messages())
+                {
+                    ImportJ1939Message(protocol, message);
+                    OnProgress();
+                }
             }
             ImportedEcuList.Add(ecu);
         }
@@ -160,12 +182,7 @@ namespace CALVETIX.Import.CanDbImporter
 
         private void ImportMessage(ICanMessageList messageList, DbcMessage dbcMessage, bool canFd)
         {
-            double cycleTime;
-            double.TryParse(database.GetAttribute(dbcMessage.Attributes, "GenMsgCycleTime"), NumberStyles.Float, CultureInfo.InvariantCulture, out cycleTime);
-            string sendType = database.GetAttribute(dbcMessage.Attributes, "GenMsgSendType");
-            bool cyclic = sendType == null ? cycleTime > 0 : sendType.IndexOf("cyclic", StringComparison.OrdinalIgnoreCase) >= 0;
             string frameFormat = database.GetAttribute(dbcMessage.Attributes, "VFrameFormat");
-
             ICanMessage message = factory.CreateCanMessage();
             message.Name = dbcMessage.Name;
             message.CanID = dbcMessage.Id;
@@ -176,15 +193,81 @@ namespace CALVETIX.Import.CanDbImporter
             if (importerMessage != null)
             {
                 importerMessage.Comment = dbcMessage.Comment;
-                importerMessage.CycleTime = cycleTime;
-                importerMessage.Cyclic = cyclic;
+                importerMessage.CycleTime = CycleTime(dbcMessage);
+                importerMessage.Cyclic = IsCyclic(dbcMessage);
             }
             messageList.AddCanMsg(message);
+            ImportSignals(dbcMessage, () =>
+            {
+                ICanDBSignal signal = factory.CreateCanDBSignal();
+                signal.CanID = dbcMessage.Id;
+                signal.SendConditions = database.GetAttribute(dbcMessage.Attributes, "GenMsgSendType");
+                return signal;
+            }, signal => message.AddSignal((ICanDBSignal)signal), (signal, filter) => ((ICanDBSignal)signal).AddDataFilter(filter));
+        }
 
+        /// <summary>
+        /// A message of a J1939 protocol: its 29-bit id without the extended-id flag; a signal's
+        /// SPN comes from its SPN attribute.
+        /// </summary>
+        private void ImportJ1939Message(IJ1939Protocol protocol, DbcMessage dbcMessage)
+        {
+            IJ1939Message message = factory.CreateJ1939Message();
+            message.Name = dbcMessage.Name;
+            message.CanID = dbcMessage.Id & 0x1FFFFFFF;
+            message.Length = (ushort)dbcMessage.Dlc;
+            message.Sender = dbcMessage.Sender;
+            IJ1939MessageImporter importerMessage = message as IJ1939MessageImporter;
+            if (importerMessage != null)
+            {
+                importerMessage.Comment = dbcMessage.Comment;
+                importerMessage.CycleTime = CycleTime(dbcMessage);
+                importerMessage.Cyclic = IsCyclic(dbcMessage);
+            }
+            protocol.AddJ1939Message(message);
+            ImportSignals(dbcMessage, () => factory.CreateJ1939Signal(), signal =>
+            {
+                int spn;
+                IJ1939Signal j1939Signal = (IJ1939Signal)signal;
+                DbcSignal dbcSignal = dbcMessage.Signals.First(s => s.Name == signal.Name);
+                if (int.TryParse(database.GetAttribute(dbcSignal.Attributes, "SPN"), NumberStyles.Integer, CultureInfo.InvariantCulture, out spn))
+                {
+                    j1939Signal.SPN = spn;
+                }
+                message.AddSignal(j1939Signal);
+            }, (signal, filter) => ((IJ1939Signal)signal).AddDataFilter(filter));
+        }
+
+        private double CycleTime(DbcMessage dbcMessage)
+        {
+            double cycleTime;
+            double.TryParse(database.GetAttribute(dbcMessage.Attributes, "GenMsgCycleTime"), NumberStyles.Float, CultureInfo.InvariantCulture, out cycleTime);
+            return cycleTime;
+        }
+
+        /// <summary>
+        /// Cyclic by the send type (GenMsgSendType) where the file gives one, else by a cycle time.
+        /// </summary>
+        private bool IsCyclic(DbcMessage dbcMessage)
+        {
+            string sendType = database.GetAttribute(dbcMessage.Attributes, "GenMsgSendType");
+            return sendType == null ? CycleTime(dbcMessage) > 0 : sendType.IndexOf("cyclic", StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        /// <summary>
+        /// Creates the message's signals: create makes one of the protocol's kind, add puts it in
+        /// its message (which sets the signal's protocol), addFilter gives a multiplexed signal the
+        /// data filters of its multiplexer value.
+        /// </summary>
+        private void ImportSignals(DbcMessage dbcMessage, Func<IImportedMultiplexedSignal> create, Action<IImportedMultiplexedSignal> add,
+            Action<IImportedMultiplexedSignal, IDataFilter> addFilter)
+        {
+            double cycleTime = CycleTime(dbcMessage);
             DbcSignal multiplexer = dbcMessage.Signals.FirstOrDefault(s => s.Multiplexing == "M");
             foreach (DbcSignal dbcSignal in dbcMessage.Signals)
             {
-                ICanDBSignal signal = CreateSignal(dbcMessage, dbcSignal, cyclic, cycleTime, sendType);
+                IImportedMultiplexedSignal signal = create();
+                FillSignal(signal, dbcMessage, dbcSignal, IsCyclic(dbcMessage), cycleTime);
                 uint muxValue = 0;
                 bool multiplexed = dbcSignal.Multiplexing != null && dbcSignal.Multiplexing.StartsWith("m")
                     && uint.TryParse(dbcSignal.Multiplexing.Substring(1).TrimEnd('M'), NumberStyles.Integer, CultureInfo.InvariantCulture, out muxValue);
@@ -209,24 +292,22 @@ namespace CALVETIX.Import.CanDbImporter
                     signal.MultiplexerStartBit = multiplexer.StartBit;
                     signal.AddMultiplexerValue(muxValue);
                 }
-                message.AddSignal(signal);
+                add(signal);
                 if (multiplexed)
                 {
                     foreach (IDataFilter filter in MultiplexedSignalHelper.CreateDataFilterForMultiplexedSignal(factory, signal, muxValue))
                     {
-                        signal.AddDataFilter(filter);
+                        addFilter(signal, filter);
                     }
                 }
             }
         }
 
-        private ICanDBSignal CreateSignal(DbcMessage dbcMessage, DbcSignal dbcSignal, bool cyclic, double cycleTime, string sendType)
+        private void FillSignal(IImportedMultiplexedSignal signal, DbcMessage dbcMessage, DbcSignal dbcSignal, bool cyclic, double cycleTime)
         {
-            ICanDBSignal signal = factory.CreateCanDBSignal();
             signal.Name = dbcSignal.Name;
             signal.SignalKey = dbcSignal.Name;
             signal.DisplayIdentifier = dbcSignal.Name;
-            signal.CanID = dbcMessage.Id;
             signal.BitCount = dbcSignal.Length;
             signal.BitMask = dbcSignal.Length >= 64 ? ulong.MaxValue : (1UL << dbcSignal.Length) - 1;
             signal.ByteOrder = dbcSignal.Motorola ? ByteOrder.MOTOROLA : ByteOrder.INTEL;
@@ -239,7 +320,6 @@ namespace CALVETIX.Import.CanDbImporter
             signal.PhysMax = dbcSignal.Max;
             signal.Cyclic = cyclic;
             signal.SamplingRate = cycleTime > 0 ? 1000.0 / cycleTime : 0;
-            signal.SendConditions = sendType;
 
             if (dbcSignal.Values != null && dbcSignal.Values.Count > 0)
             {
@@ -256,7 +336,6 @@ namespace CALVETIX.Import.CanDbImporter
                 scaling.Offset = dbcSignal.Offset;
                 signal.OptScaling = scaling;
             }
-            return signal;
         }
 
         /// <summary>

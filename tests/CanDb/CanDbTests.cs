@@ -104,6 +104,25 @@ namespace CALVETIX.Tests.CanDb
         }
 
         [Fact]
+        public void AJ1939FileImportedAsJ1939GivesMessagesWithTheirParameterGroupAndSignalsWithTheirSpn()
+        {
+            string file = Path.Combine(TestWorkspace.Open(), "Truck.dbc");
+            File.WriteAllText(file, "BU_: Engine\nBO_ 2364539904 EEC1: 8 Engine\n SG_ EngineSpeed : 24|16@1+ (0.125,0) [0|8031.875] \"rpm\" Vector__XXX\n"
+                + "BA_DEF_ \"ProtocolType\" STRING ;\nBA_DEF_ SG_ \"SPN\" INT 0 524287;\nBA_ \"ProtocolType\" \"J1939\";\nBA_ \"SPN\" SG_ 2364539904 EngineSpeed 190;\n");
+            CanDbImporter importer = new CanDbImporter();
+            importer.Init(file, null, new ImportedSignalList(new CanDbConnector(), false));
+            importer.PrescanFile();
+
+            importer.Import(ProtocolTypes.J1939);
+
+            Assert.Equal(ProtocolTypes.FreeRunning | ProtocolTypes.J1939, importer.AvailableProtocols);
+            IJ1939Protocol protocol = (IJ1939Protocol)importer.ImportedEcuList.Single().Protocols.Cast<object>().Single();
+            IJ1939Message message = protocol.J1939MessageList.Cast<IJ1939Message>().Single();
+            Assert.Equal(0xF004, message.ParameterGroupNumber);
+            Assert.Equal(190, message.GetSignalList().Cast<IJ1939Signal>().Single().SPN);
+        }
+
+        [Fact]
         public void ASyntaxErrorIsReportedWithTheFileAndItsLine()
         {
             TestWorkspace.Open();
