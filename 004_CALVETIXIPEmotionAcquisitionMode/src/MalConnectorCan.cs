@@ -228,7 +228,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       catch (Exception)
       {
-        return CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.ERROR_EXPORT_FORMAT_NOT_SUPPORTED;
+        return string.Format(CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.ERROR_EXPORT_FORMAT_NOT_SUPPORTED, fileName);
       }
     }
 

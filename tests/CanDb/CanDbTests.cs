@@ -139,7 +139,7 @@ namespace CALVETIX.Tests.CanDb
         }
     
         [Fact]
-        public void ACanConnectorExportedAsDbcIsReadBackWithItsMessagesAndSignals()
+        public void ACanConnectorExportedAsDbcIsReadBackWithItsMessagesAndSignalsAndItsXmlExportRefusesNamingTheFile()
         {
             IDServer ids = new IDServer();
             SignalCanDb speed = ConfigurationTreeTests.BuildHardwareTree(new AcquisitionConfiguration(), ids);
@@ -183,6 +183,8 @@ namespace CALVETIX.Tests.CanDb
             Assert.Equal(new uint[] { 2 }, readGear.MultiplexerValues);
             Assert.Equal("Park", ((IVTabScaling)readGear.OptScaling).GetEntry(0).DisplayText);
             Assert.Equal(3, ((IVTabScaling)readGear.OptScaling).GetEntry(0).SensorMin);
+            string xmlFile = Path.ChangeExtension(file, ".xml");
+            Assert.Equal("Error export format not supported: " + xmlFile, ((MalConnectorCan)engine.Parent).ExportToXMLCanDb(xmlFile));
         }
 
         private static SignalCanDb AddSignal(MessageCanDb message, IDServer ids, string name, DataType type, ByteOrder byteOrder, int startBit, int bitCount)
