@@ -1,6 +1,6 @@
 // A plain WinForms stand-in for the DevExpress layout control (DevExpress.XtraLayout), written from the
 // project's callers. The layout control places its items plainly where the designer put them: each item's
-// control in the item's bounds (less its padding and caption), with the caption as a label; a tabbed group
+// control in the item's bounds (less its spacing, padding and caption), with the caption as a label; a tabbed group
 // shows a TabControl header and only the items of its selected page; hidden items hide their controls.
 using System;
 using System.Collections;
@@ -101,7 +101,7 @@ namespace DevExpress.XtraLayout
         public Rectangle Bounds { get { return new Rectangle(location, size); } }
         public Size MinSize { get; set; }
         public Size MaxSize { get; set; }
-        public Utils.Padding Padding { get; set; } = new Utils.Padding(5, 5, 5, 5);
+        public Utils.Padding Padding { get; set; } = new Utils.Padding(2, 2, 2, 2);
         public Utils.Padding Spacing { get; set; }
         public LayoutVisibility Visibility { get { return visibility; } set { visibility = value; Changed(); } }
         public bool Visible { get { return visibility != LayoutVisibility.Never && visibility != LayoutVisibility.OnlyInCustomization; } }
@@ -292,7 +292,7 @@ namespace DevExpress.XtraLayout
             var bounds = new Rectangle(new Point(origin.X + item.Location.X, origin.Y + item.Location.Y), item.Size);
             if (item is LayoutControlItem ci)
             {
-                Rectangle r = Rectangle.FromLTRB(bounds.Left + item.Padding.Left, bounds.Top + item.Padding.Top, bounds.Right - item.Padding.Right, bounds.Bottom - item.Padding.Bottom);
+                Rectangle r = Rectangle.FromLTRB(bounds.Left + item.Spacing.Left + item.Padding.Left, bounds.Top + item.Spacing.Top + item.Padding.Top, bounds.Right - item.Spacing.Right - item.Padding.Right, bounds.Bottom - item.Spacing.Bottom - item.Padding.Bottom);
                 Label label = Caption(item, visible && item.TextVisible && !string.IsNullOrEmpty(item.Text));
                 if (label != null && label.Visible)
                 {

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CALVETIX.Import.Dialog;
+using CALVETIX.Import.Handler;
+using CALVETIX.Import.Interfaces;
+using CALVETIX.Shared.Types;
+using CALVETIX.Tests.AcquisitionModel;
+using CALVETIX.Tests.Shared;
+using CALVETIX.Tests.VisualControls;
+using CALVETIX.Visual.Controls;
+using Xunit;
+
+namespace CALVETIX.Tests.ImportDialog
+{
+    /// <summary>The import dialogs that open from their own resources: the protocol choice and the missing signals.</summary>
+    [Collection("WinForms")]
+    public class DialogResourcesTests
+    {
+        /// <summary>The handler after a file offering CAN and XCP on UDP was read.</summary>
+        private sealed class Handler : CALVETIX.Import.Dialog.ImportHandler
+        {
+            public Handler() { Importer = Fake.Of<IImporterInterface>("ProtocolSignalCount", 3); }
+
+            /// <summary>The handler's own protocol choice, as its import makes it.</summary>
+            public ProtocolTypes SelectProtocol(Form owner)
+            {
+                MethodInfo select = typeof(CALVETIX.Import.Dialog.ImportHandler).GetMethod("SelectProtocol", BindingFlags.NonPublic | BindingFlags.Instance);
+                return (ProtocolTypes)select.Invoke(this, new object[] { ProtocolTypes.FreeRunning | ProtocolTypes.XCPonUDP, owner, new List<ProtocolTypes>() });
+            }
+        }
+
+        /// <summary>Answers the next dialog of the given kind once it shows.</summary>
+        private static Timer Answer<T>(Action<T> act) where T : Form
+        {
+            var answer = new Timer { Interval = 200 };
+            answer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (dialog == null || !dialog.Visible)
+                    return;
+                answer.Stop();
+                act(dialog);
+            };
+            answer.Start();
+            return answer;
+        }
+
+        [Fact]
+        public void ProtocolChoiceGivesTheListedProtocolPickedWithOkAndNoneOnCancel()
+        {
+            TestWorkspace.Open();
+            // Holding the progress dialog keeps the handler from starting its own after the choice.
+            IProgress progress = IPEThreadedProgressDialog.AcquireInstance();
+            string[] listed = null;
+            try
+            {
+                using (var owner = new Form())
+                {
+                    ProtocolTypes cancelled, chosen;
+                    using (Answer<ProtocolSelect>(d => Ui.All<IPEButton>(d).Single(b => b.Name == "ipeButtonCancel").PerformClick()))
+                        cancelled = new Handler().SelectProtocol(owner);
+                    using (Answer<ProtocolSelect>(d =>
+                    {
+                        var list = Ui.All<IPEListBox>(d).Single();
+                        listed = list.Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                        list.SelectedIndex = 1;
+                        Ui.All<IPEButton>(d).Single(b => b.Name == "ipeButtonOK").PerformClick();
+                    }))
+                        chosen = new Handler().SelectProtocol(owner);
+
+                    Assert.Equal(ProtocolTypes.None, cancelled);
+                    Assert.Equal(ProtocolTypes.XCPonUDP, chosen);
+                }
+            }
+            finally
+            {
+                progress?.ReleaseInstance();
+            }
+            Assert.Equal(2, listed.Length);
+            Assert.Contains("3", listed[1]);
+        }
+
+        [Fact]
+        public void MissingSignalsAreListedAndSavedAsCsvFileThroughTheProgramsSaveDialog()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "missing-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                var signals = new List<ImportHandlerNoUi.CsvSelectedSignal>
+                {
+                    new ImportHandlerNoUi.CsvSelectedSignal("Rpm", "Engine", "Body", 10),
+                    new ImportHandlerNoUi.CsvSelectedSignal("Temp", null, "Body", 10),
+                };
+                using (var dialog = new MissingSignalsDialog(folder, "signals.csv", false))
+                {
+                    dialog.SetMissingSignalsList(signals, true, true);
+                    string[] shown = null;
+                    var result = Ui.ShowDialog(dialog, () =>
+                    {
+                        shown = Ui.All<IPEMemoEdit>(dialog).Single().Lines;
+                        using (Answer<RALVAZAFileSaveDialog>(save =>
+                        {
+                            save.Controls.Find("textEditOpenFileName", true).Single().Text = "missing.csv";
+                            ((IPEButton)save.Controls.Find("simpleButtonOpenFile", true).Single()).PerformClick();
+                        }))
+                            Ui.All<IPEButton>(dialog).Single(b => b.Name == "ipeButtonSaveAsCsv").PerformClick();
+                        dialog.Close();
+                    });
+
+                    Assert.Equal(DialogResult.Cancel, result);
+                    Assert.Equal(new[] { "Rpm;Engine", "Temp;" }, shown);
+                }
+                Assert.Equal(new[] { "IPEmotionCSVFilter", "SignalName;MessageName", "Rpm;Engine", "Temp" }, File.ReadAllLines(Path.Combine(folder, "missing.csv")));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+    }
+}
