@@ -9,6 +9,7 @@ using System.Linq;
 
 using CALVETIX.Acquisition.Model;
 using CALVETIX.IPEmotion.Acquisition.Base;
+using CALVETIX.Import.FibexImporter;
 using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
 using CALVETIX.IPEmotion.Model;

@@ -1,5 +1,5 @@
-// A stand-in for the FlexRay cluster and controller settings that the AUTOSAR and FIBEX importers read from
-// a file, written from the import handler's (033) callers; the importers stand in without a parser, so
+// A stand-in for the FlexRay cluster and controller settings that the AUTOSAR importer reads from
+// a file, written from the import handler's (033) callers; the importer stands in without a parser, so
 // nothing fills them.
 using System.Collections.Generic;
 using CALVETIX.Shared.Types;
@@ -72,79 +72,5 @@ namespace CALVETIX.Import.AutosarImporter
         public ushort MaxDrift { get; set; }
         public double MicrotickDuration { get; set; }
         public double MicroPerMacroNom { get; set; }
-    }}
-
-namespace CALVETIX.Import.FibexImporter
-{
-    public class FlexRayCluster
-    {
-        public string Name { get; set; }
-        public List<FlexRayChannel> ChannelList { get; } = new List<FlexRayChannel>();
-        public double Speed { get; set; }
-        public byte ColdStartAttempts { get; set; }
-        public byte ListenNoise { get; set; }
-        public ushort MacroPerCycle { get; set; }
-        public byte MaxWithoutClockCorrectionFatal { get; set; }
-        public byte MaxWithoutClockCorrectionPassive { get; set; }
-        public byte NetworkManagementVectorLength { get; set; }
-        public ushort NumberOfMinislots { get; set; }
-        public ushort NumberOfStaticSlots { get; set; }
-        public ushort OffsetCorrectionStart { get; set; }
-        public byte PayloadLengthStatic { get; set; }
-        public byte SyncNodeMax { get; set; }
-        public byte ActionPointOffset { get; set; }
-        public byte CasRxLowMax { get; set; }
-        public byte DynamicSlotIdlePhase { get; set; }
-        public double Macrotick { get; set; }
-        public byte Minislot { get; set; }
-        public byte MinislotActionPointOffset { get; set; }
-        public ushort Nit { get; set; }
-        public ushort StaticSlot { get; set; }
-        public byte SymbolWindow { get; set; }
-        public byte TssTransmitter { get; set; }
-        public byte WakeupSymbolRxIdle { get; set; }
-        public byte WakeupSymbolRxLow { get; set; }
-        public ushort WakeupSymbolRxWindow { get; set; }
-        public byte WakeupSymbolTxIdle { get; set; }
-        public byte WakeupSymbolTxLow { get; set; }
-        public ushort Cycle { get; set; }
-        public double MaxInitializationError { get; set; }
-        public double SampleClockPeriod { get; set; }
-    }
-
-    public class FlexRayController : FibexController
-    {
-        public bool AllowHaltDueToClock { get; set; }
-        public byte AllowPassiveToActive { get; set; }
-        public byte ClusterDriftDamping { get; set; }
-        public byte DecodingCorrection { get; set; }
-        public byte DelayCompensationA { get; set; }
-        public byte DelayCompensationB { get; set; }
-        public byte ExternOffsetCorrection { get; set; }
-        public byte ExternRateCorrection { get; set; }
-        public ushort KeySlotId { get; set; }
-        public bool KeySlotUsedForStartup { get; set; }
-        public bool KeySlotUsedForSync { get; set; }
-        public ushort LatestTx { get; set; }
-        public byte MacroInitialOffsetA { get; set; }
-        public byte MacroInitialOffsetB { get; set; }
-        public byte MicroInitialOffsetA { get; set; }
-        public byte MicroInitialOffsetB { get; set; }
-        public byte MaxPayloadLengthDynamic { get; set; }
-        public uint MicroPerCycle { get; set; }
-        public ushort OffsetCorrectionOut { get; set; }
-        public ushort RateCorrectionOut { get; set; }
-        public byte SamplesPerMicrotick { get; set; }
-        public bool SingleSlotEnabled { get; set; }
-        public byte WakeupPattern { get; set; }
-        public ushort AcceptedStartupRange { get; set; }
-        public uint ListenTimeout { get; set; }
-        public ushort MaxDrift { get; set; }
-        public double Microtick { get; set; }
-        public double MicroPerMacroNom { get; set; }
-    }
-    public class FlexRayChannel
-    {
-        public string FlexRayChannelName { get; set; }
     }
 }

@@ -76,11 +76,6 @@ namespace CALVETIX.Import.CanDbImporter
     public class CanDbXmlImporter : UnavailableImporter { }
 }
 
-namespace CALVETIX.Import.LdfImporter
-{
-    public class LdfImporter : UnavailableImporter, IImporterInterfaceMultipleElements { }
-}
-
 namespace CALVETIX.Import.AutosarImporter
 {
     public class AutosarImporter : UnavailableImporter, IImporterInterfaceMultipleElements
@@ -104,25 +99,6 @@ namespace CALVETIX.Import.AutosarImporter
     {
         public string ShortName { get; set; }
         public List<ArFlexRayCommunicationController> FlexRayCommunicationControllers { get; } = new List<ArFlexRayCommunicationController>();
-    }
-}
-
-namespace CALVETIX.Import.FibexImporter
-{
-    public class FibexImporter : UnavailableImporter, IImporterInterfaceMultipleElements
-    {
-        public int MaxImportableArraySize { get; set; }
-        public List<FlexRayCluster> FlexRayClusters { get; } = new List<FlexRayCluster>();
-        public List<FibexObject> Ecus { get; } = new List<FibexObject>();
-        public List<FibexController> Controllers { get; } = new List<FibexController>();
-    }
-
-    /// <summary>A controller of a FIBEX file (CAN or FlexRay).</summary>
-    public class FibexController { }
-
-    public class FibexObject
-    {
-        public string ShortName { get; set; }
     }
 }
 

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using CALVETIX.Import.FibexImporter;
 using CALVETIX.IPEmotion.Acquisition.Base;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Base.ErrorHandling;

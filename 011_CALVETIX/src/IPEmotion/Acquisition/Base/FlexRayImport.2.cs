@@ -37,15 +37,6 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
     }
 
     /// <summary>
-    /// Fibex aggregation
-    /// </summary>
-    public class AdditionalNamespace
-    {
-        public string Name { get; set; }  //Aggregate name attribute, Namespace: http://www.asam.net/xml/fbx/aggr
-        public string Uri { get; set; }   //Aggregate documentRef attribute, Namespace: http://www.asam.net/xml/fbx/aggr
-    }
-
-    /// <summary>
     /// Wrapper-Class for the FlexRay Connector
     /// </summary>
     public class FlexRayConnector : ImporterConnector, IBusConnectorImporter

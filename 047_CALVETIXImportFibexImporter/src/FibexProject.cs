@@ -1,0 +1,9 @@
+namespace CALVETIX.Import.FibexImporter
+{
+    /// <summary>
+    /// Carries only the common ID and name properties.
+    /// </summary>
+    public class FibexProject : FibexObject
+    {
+    }
+}

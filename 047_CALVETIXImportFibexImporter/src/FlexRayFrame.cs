@@ -1,0 +1,9 @@
+namespace CALVETIX.Import.FibexImporter
+{
+    /// <summary>
+    /// FlexRay frame element.
+    /// </summary>
+    public class FlexRayFrame : FibexFrame
+    {
+    }
+}

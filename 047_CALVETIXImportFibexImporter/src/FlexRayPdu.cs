@@ -1,0 +1,9 @@
+namespace CALVETIX.Import.FibexImporter
+{
+    /// <summary>
+    /// FlexRay pdu element.
+    /// </summary>
+    public class FlexRayPdu : FibexPdu
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace CALVETIX.Import.FibexImporter
+{
+    /// <summary>
+    /// FlexRay pdu triggering element.
+    /// </summary>
+    public class FlexRayPduTriggering : FibexPduTriggering
+    {
+    }
+}
