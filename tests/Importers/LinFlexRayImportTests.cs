@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using CALVETIX.Acquisition.Model;
+using CALVETIX.Import.Dialog;
+using CALVETIX.Import.Handler;
+using CALVETIX.IPEmotion.Acquisition.Base;
+using CALVETIX.Shared.Types;
+using CALVETIX.Tests.AcquisitionModel;
+using CALVETIX.Tests.Shared;
+using CALVETIX.Tests.VisualControls;
+using CALVETIX.Visual.Controls;
+using Xunit;
+
+namespace CALVETIX.Tests.Importers
+{
+    /// <summary>The LIN description file (Body.ldf) and FIBEX file (Chassis.xml) importers, run by the import engine and dialog.</summary>
+    [Collection("WinForms")]
+    public class LinFlexRayImportTests
+    {
+        private static string DataFile(string name, [CallerFilePath] string here = "") => Path.Combine(Path.GetDirectoryName(here), name);
+
+        private sealed class EcuList : ImportedParamObjectList, IEcuList
+        {
+            public void AddEcu(IEcu ecuToAdd) => Add(ecuToAdd);
+            public void RemoveEcu(IEcu ecuToRemove) => Remove(ecuToRemove);
+            public ISignalArray GetSignalList() => null;
+            public ISignalArray GetActiveSignalList() => null;
+        }
+
+        private static IBusConnectorImporter Connector(ProtocolTypes protocols)
+        {
+            TestWorkspace.Open();
+            return Fake.Of<IBusConnectorImporter>("SupportedProtocols", protocols, "EcuList", new EcuList(), "MaxEcuCount", -1,
+                "GetSupportedDataTypes", Enum.GetValues(typeof(DataType)).Cast<DataType>().ToList(), "GetDefaultSampleRate", 100.0,
+                "IsProtocolCombinationAllowed", true);
+        }
+
+        private static IEnumerable<ICanMessage> Messages(IEcu ecu) => ((ILinProtocol)ecu.Protocols[0]).CanMessageList.Cast<ICanMessage>();
+
+        private static IEnumerable<IFlexRayFrame> Frames(IEcu ecu) => ((IFlexRayProtocol)ecu.Protocols[0]).FrameList.Cast<IFlexRayFrame>();
+
+        [Fact]
+        public void AnLdfScheduleTableImportsWithoutUiAsLinProtocolWithItsFramesAndScaledSignals()
+        {
+            var connector = Connector(ProtocolTypes.LIN);
+            new ImportHandlerNoUi().ImportLinSignalsFromFile(DataFile("Body.ldf"), null, "Normal", new List<string>(), 0, connector,
+                new ImportedSignalList(connector, false), false, false);
+
+            IEcu ecu = connector.EcuList.Cast<IEcu>().Single();
+            var lin = (ILinProtocol)ecu.Protocols[0];
+            Assert.Equal(2.1, lin.Version);
+            Assert.Equal(19200u, lin.Baudrate);
+            Assert.Equal("Normal", lin.ScheduleTableName);
+            Assert.Equal(new[] { "BCM_Command:16:2", "DoorLeft_Status:32:1", "DoorRight_Status:33:3" }, Messages(ecu).Select(m => m.Name + ":" + m.CanID + ":" + m.Length));
+            var signals = Messages(ecu).SelectMany(m => m.GetSignalList().Cast<ISignal>()).ToDictionary(s => s.Name);
+            Assert.Equal(new object[] { 16, 16, ByteOrder.INTEL }, new object[] { signals["Temperature"].StartBit, signals["MirrorState"].BitCount, signals["Temperature"].ByteOrder });
+            var temperature = (IFactorOffsetScaling)signals["Temperature"].OptScaling;
+            Assert.Equal(new[] { 0.5, -40 }, new[] { temperature.Factor, temperature.Offset });
+            var light = (IVTabScaling)signals["LightRequest"].OptScaling;
+            Assert.Equal(new[] { "0=off", "1=dimmed", "2=on" }, Enumerable.Range(0, light.GetEntryCount()).Select(i => light.GetEntry(i).SensorMin + "=" + light.GetEntry(i).DisplayText));
+        }
+
+        [Fact]
+        public void AFibexClusterImportsWithoutUiAsFlexRayProtocolWithTheFramesOfBothChannels()
+        {
+            var connector = Connector(ProtocolTypes.FlexRay);
+            new ImportHandlerNoUi().ImportCompleteProtocolsFromFile(DataFile("Chassis.xml"), ProtocolTypes.FlexRay, connector, new ImportedSignalList(connector, false), false);
+
+            IEcu ecu = connector.EcuList.Cast<IEcu>().Single();
+            var flexRay = (IFlexRayProtocol)ecu.Protocols[0];
+            Assert.Equal(new object[] { 10000000u, FlexRayChannelRef.ChannelAB, (byte)8, (ushort)60 },
+                new object[] { flexRay.Baudrate, flexRay.ChannelRef, flexRay.ColdStartAttempts, flexRay.NumberOfStaticSlots });
+            Assert.Equal(new[] { "Wheel:5:ChannelA", "Steering:9:ChannelA", "Brake:7:ChannelB" }, Frames(ecu).Select(f => f.Name + ":" + f.FrameID + ":" + f.ChannelRef));
+            ISignal speed = Frames(ecu).First().GetSignalList().Cast<ISignal>().Single();
+            var scaling = (IFactorOffsetScaling)speed.OptScaling;
+            Assert.Equal(new object[] { "Speed", 8, 16, 0.5, -10.0 }, new object[] { speed.Name, speed.StartBit, speed.BitCount, scaling.Factor, scaling.Offset });
+        }
+
+        [Fact]
+        public void TrafficAnalysisReadsTheFramesOfAFibexFile()
+        {
+            TestWorkspace.Open();
+            var importer = new FlexRayImporter();
+
+            Assert.True(importer.Import(DataFile("Chassis.xml")));
+            Assert.Equal(new uint[] { 5, 7, 9 }, importer.FramesMap.Keys.OrderBy(k => k));
+            Assert.Equal("Brake", importer.FramesMap[7].GetFrame(4).Name);
+        }
+
+        [Theory]
+        [InlineData("Body.ldf", "    Brightness, 8;", "    Brightness, 8;\n    Unknown, 12;", "line 25: frame BCM_Command holds the unknown signal Unknown")]
+        [InlineData("Chassis.xml", "</fx:FIBEX>", "", "cannot be read as a FIBEX file")]
+        public void ABrokenFileIsReported(string name, string good, string broken, string reported)
+        {
+            string file = Path.Combine(TestWorkspace.Open(), "Broken" + Path.GetExtension(name));
+            File.WriteAllText(file, File.ReadAllText(DataFile(name)).Replace(good, broken));
+            var connector = Connector(ProtocolTypes.LIN | ProtocolTypes.FlexRay);
+            var handler = new ImportHandlerNoUi();
+
+            var error = Assert.Throws<ApplicationException>(() => handler.ImportCompleteProtocolsFromFile(file, name.EndsWith(".ldf") ? ProtocolTypes.LIN : ProtocolTypes.FlexRay,
+                connector, new ImportedSignalList(connector, false), false));
+            Assert.Contains(reported, error.Message);
+            Assert.Empty(connector.EcuList.Cast<IEcu>());
+        }
+    }
+}
