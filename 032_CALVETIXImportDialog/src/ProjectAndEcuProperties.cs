@@ -43,9 +43,9 @@ namespace CALVETIX.Import.Dialog
 
                 foreach (IImportDialogSignal sig in signals)
                 {
-                    // Every signal of a UDS protocol is cast to IJ1939Message through its parent
-                    // here, so a parent of another type throws instead of being kept.
-                    if (!((IJ1939Message)sig.Parent).OnRequestOnly)
+                    // Only a J1939 message can be request-only; the signals of other messages
+                    // (a LIN frame, for instance) are kept.
+                    if (!(sig.Parent is IJ1939Message message && message.OnRequestOnly))
                         filteredList.Add(sig);
                 }
                 signalList = filteredList;

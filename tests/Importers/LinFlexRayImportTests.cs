@@ -8,6 +8,7 @@ using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.Dialog;
 using CALVETIX.Import.Handler;
 using CALVETIX.IPEmotion.Acquisition.Base;
+using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 using CALVETIX.Tests.AcquisitionModel;
 using CALVETIX.Tests.Shared;
@@ -29,6 +30,14 @@ namespace CALVETIX.Tests.Importers
             public void RemoveEcu(IEcu ecuToRemove) => Remove(ecuToRemove);
             public ISignalArray GetSignalList() => null;
             public ISignalArray GetActiveSignalList() => null;
+            // the dialog's handler counts the ECUs that the connector already has
+            IParamObjectList IParamObject.GetChildListWithType(Type type, bool recursive)
+            {
+                var ecus = new ImportedParamObjectList();
+                foreach (IParamObject ecu in this)
+                    ecus.Add(ecu);
+                return ecus;
+            }
         }
 
         private static IBusConnectorImporter Connector(ProtocolTypes protocols)
@@ -78,6 +87,55 @@ namespace CALVETIX.Tests.Importers
             ISignal speed = Frames(ecu).First().GetSignalList().Cast<ISignal>().Single();
             var scaling = (IFactorOffsetScaling)speed.OptScaling;
             Assert.Equal(new object[] { "Speed", 8, 16, 0.5, -10.0 }, new object[] { speed.Name, speed.StartBit, speed.BitCount, scaling.Factor, scaling.Offset });
+        }
+
+        [Theory]
+        [InlineData("Body.ldf", ProtocolTypes.LIN, "Normal,Service", "Service", "BCM_Command,BCM_Service")]
+        [InlineData("Chassis.xml", ProtocolTypes.FlexRay, null, null, "Wheel,Steering,Brake")]
+        public void TheImportDialogOffersTheElementsOfTheFileAndImportsTheChosenOne(string name, ProtocolTypes protocol, string offered, string chosen, string imported)
+        {
+            var connector = Connector(protocol);
+            CALVETIX.Shared.Base.UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
+            string listed = null;
+            var answer = new Timer { Interval = 200 };
+            answer.Tick += (s, e) =>
+            {
+                var selection = Application.OpenForms.OfType<ElementSelectionDlg>().FirstOrDefault(f => f.Visible);
+                if (selection != null)
+                {
+                    var list = Ui.All<IPEListBox>(selection).First();
+                    listed = string.Join(",", list.Items.Cast<string>());
+                    list.SelectedItem = chosen;
+                    Ui.All<IPEButton>(selection).First(b => b.Name == "ipeButtonOk").PerformClick();
+                    return;
+                }
+                var dialog = Application.OpenForms.OfType<CALVETIX.Import.Dialog.ImportDialog>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                answer.Stop();
+                foreach (var signal in (IList<IImportDialogSignal>)Ui.All<IPEGrid>(dialog).First().DataSource)
+                    signal.Selected = true;
+                Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick();
+            };
+            answer.Start();
+            DialogResult result;
+            using (var owner = new Form())
+            {
+                try
+                {
+                    result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, DataFile(name), ProtocolTypes.None, null, null, connector,
+                        new ImportedSignalList(connector, false), false, out _);
+                }
+                finally
+                {
+                    answer.Dispose();
+                }
+            }
+
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(offered, listed);
+            IEcu ecu = connector.EcuList.Cast<IEcu>().Single();
+            Assert.Equal(imported, string.Join(",", protocol == ProtocolTypes.LIN ? Messages(ecu).Select(m => m.Name) : Frames(ecu).Select(f => f.Name)));
         }
 
         [Fact]
