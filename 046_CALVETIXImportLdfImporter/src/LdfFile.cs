@@ -10,7 +10,7 @@ namespace CALVETIX.Import.LdfImporter
     /// ("Frames { ... }", "Frame1: 0x10, Master, 2 { ... }"). A value list inside a statement
     /// ("{0, 0}" of an initial value, the block of a schedule command) stays a token of its own.
     /// </summary>
-    public class LdfStatement
+    internal class LdfStatement
     {
         public List<string> Tokens { get; } = new List<string>();
 
@@ -46,7 +46,7 @@ namespace CALVETIX.Import.LdfImporter
         }
     }
 
-    public class LdfFormatException : ApplicationException
+    internal class LdfFormatException : ApplicationException
     {
         public LdfFormatException(int line, string text) : base(string.Format("line {0}: {1}", line, text)) { }
     }
@@ -54,7 +54,7 @@ namespace CALVETIX.Import.LdfImporter
     /// <summary>
     /// Splits the text of a LIN description file into statements and blocks.
     /// </summary>
-    public class LdfReader
+    internal class LdfReader
     {
         private readonly List<KeyValuePair<string, int>> tokens = new List<KeyValuePair<string, int>>();
         private int position;

@@ -56,7 +56,8 @@ namespace CALVETIX.Import.FibexImporter
             Controllers.Clear();
             foreach (FibexCluster cluster in import.Clusters)
             {
-                if (cluster is FlexRayCluster flexRayCluster)
+                // the reader reads every cluster as a FlexRay one; a cluster of another bus is left out
+                if (cluster is FlexRayCluster flexRayCluster && (cluster.Protocol.Length == 0 || cluster.Protocol.Equals("FlexRay", StringComparison.OrdinalIgnoreCase)))
                 {
                     FlexRayClusters.Add(flexRayCluster);
                 }

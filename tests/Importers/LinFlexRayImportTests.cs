@@ -81,7 +81,7 @@ namespace CALVETIX.Tests.Importers
 
             IEcu ecu = connector.EcuList.Cast<IEcu>().Single();
             var flexRay = (IFlexRayProtocol)ecu.Protocols[0];
-            Assert.Equal(new object[] { 10000000u, FlexRayChannelRef.ChannelAB, (byte)8, (ushort)60 },
+            Assert.Equal(new object[] { 5000000u, FlexRayChannelRef.ChannelAB, (byte)8, (ushort)60 },
                 new object[] { flexRay.Baudrate, flexRay.ChannelRef, flexRay.ColdStartAttempts, flexRay.NumberOfStaticSlots });
             Assert.Equal(new[] { "Wheel:5:ChannelA", "Steering:9:ChannelA", "Brake:7:ChannelB" }, Frames(ecu).Select(f => f.Name + ":" + f.FrameID + ":" + f.ChannelRef));
             ISignal speed = Frames(ecu).First().GetSignalList().Cast<ISignal>().Single();
