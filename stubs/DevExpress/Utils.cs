@@ -195,7 +195,14 @@ namespace DevExpress.Utils
         public Size ImageSize { get { return list.ImageSize; } set { list.ImageSize = value; } }
         public ImageList.ImageCollection Images { get { return list.Images; } }
         public ImageList ImageList { get { return list; } }
-        public ImageCollectionStreamer ImageStream { get; set; }
+        private ImageCollectionStreamer stream;
+
+        /// <summary>The images as the forms' resources store them; setting it puts them into the collection.</summary>
+        public ImageCollectionStreamer ImageStream
+        {
+            get { return stream; }
+            set { stream = value; list.Images.Clear(); if (value != null) foreach (Image i in value.Images) list.Images.Add(i); }
+        }
         public Color TransparentColor { get { return list.TransparentColor; } set { list.TransparentColor = value; } }
         public void AddImage(Image image) { list.Images.Add(image); }
         public void BeginInit() { }
@@ -206,7 +213,9 @@ namespace DevExpress.Utils
     [Serializable]
     public class ImageCollectionStreamer
     {
-        public ImageCollectionStreamer(ImageCollection collection) { }
+        private readonly List<Image> images = new List<Image>();
+        public ImageCollectionStreamer(ImageCollection collection) { if (collection != null) foreach (Image i in collection.Images) images.Add(i); }
+        internal List<Image> Images { get { return images; } }
     }
 
     public class ToolTipItemBase

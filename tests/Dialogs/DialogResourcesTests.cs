@@ -1,0 +1,76 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using CALVETIX.Acquisition.Model;
+using CALVETIX.Import.Handler;
+using CALVETIX.Shared.SensorDatabase;
+using CALVETIX.Shared.Types;
+using CALVETIX.Tests.VisualControls;
+using CALVETIX.Visual.Controls;
+using CALVETIX.Visual.Dialogs;
+using CALVETIX.Visual.Types;
+using Xunit;
+
+namespace CALVETIX.Tests.Dialogs
+{
+    /// <summary>The dialogs of 039 whose resources were missing open from their callers' call and close by OK or Cancel.</summary>
+    [Collection("WinForms")]
+    public class DialogResourcesTests
+    {
+        private sealed class OffsetAdjust : IOffsetAdjust, IShuntCheck
+        {
+            public List<IOffsetAdjustGroup> Groups { get; } = new List<IOffsetAdjustGroup>();
+            public IOffsetAdjustGroup CreateGroup(string groupName, string comment, int groupNum) => null;
+            public void StartOffsetAdjust(IList<IOffsetAdjustChannel> channelList) { }
+            public void StartShuntCheck(IList<IShuntCheckChannel> channelList) { }
+            public EMode Mode => EMode.Config;
+            public string PathToLayoutFile => System.IO.Path.GetTempPath();
+        }
+
+        private sealed class Connector : ISignalList
+        {
+            public ISignalArray GetSignalList() => new CALVETIX.Tests.AcquisitionModel.SignalArray();
+            public ISignalArray GetActiveSignalList() => GetSignalList();
+        }
+
+        internal static IEnumerable<Func<Form>> Dialogs()
+        {
+            var daqList = new ImportedCcpDaqList("DAQ1", 1, 0, DaqType.TimeSync) { ListLength = 3 };
+            var signals = new ISignal[] { new ImportedXcpSignal(true, "Rpm", "Rpm", "engine speed"), new ImportedXcpSignal(true, "Rpm", "Rpm2", "engine speed") };
+            yield return () => new IpAddressRangeDialog();
+            yield return () => new FormLoggerWakeupConfigDialog(new LoggerWakeupConfiguration());
+            yield return () => new OffsetAdjustDialog(new BindingList<IOffsetAdjustChannel>(), new OffsetAdjust());
+            yield return () => new IPEForumlaEditor(new List<FormulaElement>(), new List<FormulaOperand>(), new FormulaPoolElement[0], null);
+            yield return () => new DaqListFillForm(new List<IDaqList> { daqList });
+            yield return () => new DuplicateSignalNamesDialog(new Connector(), signals, null, new List<DuplicateSignalNamesDialog.ResolutionStrategy> { DuplicateSignalNamesDialog.ResolutionStrategy.NoSignalNameChange });
+            yield return () => new ShuntCheckDialog(new List<IShuntCheckChannel>(), new OffsetAdjust());
+        }
+
+        [Fact]
+        public void DialogsOpenWithTheirTextsAndCloseByOkOrCancel()
+        {
+            foreach (var create in Dialogs())
+            {
+                using (Form form = create())
+                {
+                    string[] texts = null;
+                    DialogResult result = Ui.ShowDialog(form, () =>
+                    {
+                        var buttons = Ui.All<DevExpress.XtraEditors.SimpleButton>(form).Where(b => b.Visible).ToArray();
+                        texts = buttons.Select(b => b.Text).ToArray();
+                        var button = buttons.FirstOrDefault(b => b.DialogResult == DialogResult.Cancel || b.Text == "Cancel" || b.Text == "Close")
+                            ?? buttons.First(b => b.Text == "OK");
+                        button.PerformClick();
+                        if (form.Visible) form.Close();
+                    });
+                    Assert.True(texts != null, form.GetType().Name);
+                    Assert.NotEqual(DialogResult.Abort, result);
+                    Assert.NotEmpty(form.Text);
+                    Assert.All(texts, t => Assert.False(string.IsNullOrEmpty(t)));
+                }
+            }
+        }
+    }
+}
