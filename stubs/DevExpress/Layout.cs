@@ -130,6 +130,8 @@ namespace DevExpress.XtraLayout
     public class LayoutControlItem : BaseLayoutItem
     {
         private Control control;
+        /// <summary>An item's control keeps 2 pixels to each side, as the designer's item sizes count (a 22-pixel button in a 26-pixel item).</summary>
+        public LayoutControlItem() { Padding = new Utils.Padding(2); }
         public Control Control { get { return control; } set { control = value; Changed(); } }
         public ContentAlignment ControlAlignment { get; set; } = ContentAlignment.MiddleCenter;
         public bool FillControlToClientArea { get; set; } = true;
@@ -292,7 +294,8 @@ namespace DevExpress.XtraLayout
             var bounds = new Rectangle(new Point(origin.X + item.Location.X, origin.Y + item.Location.Y), item.Size);
             if (item is LayoutControlItem ci)
             {
-                Rectangle r = Rectangle.FromLTRB(bounds.Left + item.Padding.Left, bounds.Top + item.Padding.Top, bounds.Right - item.Padding.Right, bounds.Bottom - item.Padding.Bottom);
+                Utils.Padding space = new Utils.Padding(item.Padding.Left + item.Spacing.Left, item.Padding.Right + item.Spacing.Right, item.Padding.Top + item.Spacing.Top, item.Padding.Bottom + item.Spacing.Bottom);
+                Rectangle r = Rectangle.FromLTRB(bounds.Left + space.Left, bounds.Top + space.Top, bounds.Right - space.Right, bounds.Bottom - space.Bottom);
                 Label label = Caption(item, visible && item.TextVisible && !string.IsNullOrEmpty(item.Text));
                 if (label != null && label.Visible)
                 {
