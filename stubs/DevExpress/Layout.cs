@@ -99,7 +99,9 @@ namespace DevExpress.XtraLayout
         public int X { get { return location.X; } }
         public int Y { get { return location.Y; } }
         public Rectangle Bounds { get { return new Rectangle(location, size); } }
-        public Size MinSize { get; set; }
+        private Size minSize;
+        /// <summary>The item never gets smaller than the designer drew it, unless the code sets a minimum of its own.</summary>
+        public Size MinSize { get { return minSize.IsEmpty ? size : minSize; } set { minSize = value; } }
         public Size MaxSize { get; set; }
         public Utils.Padding Padding { get; set; } = new Utils.Padding(5, 5, 5, 5);
         public Utils.Padding Spacing { get; set; }
