@@ -99,7 +99,9 @@ namespace DevExpress.XtraLayout
         public int X { get { return location.X; } }
         public int Y { get { return location.Y; } }
         public Rectangle Bounds { get { return new Rectangle(location, size); } }
-        public Size MinSize { get; set; }
+        private Size minSize;
+        /// <summary>The item never gets smaller than the designer drew it, unless the code sets a minimum of its own.</summary>
+        public Size MinSize { get { return minSize.IsEmpty ? size : minSize; } set { minSize = value; } }
         public Size MaxSize { get; set; }
         public Utils.Padding Padding { get; set; } = new Utils.Padding(2, 2, 2, 2);
         public Utils.Padding Spacing { get; set; }
@@ -130,6 +132,8 @@ namespace DevExpress.XtraLayout
     public class LayoutControlItem : BaseLayoutItem
     {
         private Control control;
+        /// <summary>An item's control keeps 2 pixels to each side, as the designer's item sizes count (a 22-pixel button in a 26-pixel item).</summary>
+        public LayoutControlItem() { Padding = new Utils.Padding(2); }
         public Control Control { get { return control; } set { control = value; Changed(); } }
         public ContentAlignment ControlAlignment { get; set; } = ContentAlignment.MiddleCenter;
         public bool FillControlToClientArea { get; set; } = true;
