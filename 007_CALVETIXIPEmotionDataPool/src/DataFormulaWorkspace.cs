@@ -345,16 +345,10 @@ namespace CALVETIX.IPEmotion.DataPool
 				{
 					characterPosition = charPosOfFirstError;
 				}
-				errorDescription = CALVETIX.GarleVia.Wrapper.Formula.GetErrorDescriptionForParseResult(parseResult);
+				errorDescription = CALVETIX.GarleVia.Wrapper.Formula.GetErrorDescriptionForParseResult(parseResult, formulaText, characterPosition);
 				if (extendedErrorDescription)
 				{
-					// UInt16.MaxValue is excluded as a position, so such a result gets no position
-					// text.
-					if (characterPosition >= 0 && characterPosition < UInt16.MaxValue)
-					{
-						errorDescription += String.Format(" ({0}: {1})",Properties.Resources.ERROR_POSITION, characterPosition);
-					}
-					else if (characterPosition == -2)
+					if (characterPosition == -2)
 					{
 						// Scans quoted names pair by pair, e.g. in "a" + "b" it checks a, then b,
 						// and appends the first name that is not registered.

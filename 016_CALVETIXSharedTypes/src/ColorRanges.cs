@@ -121,7 +121,7 @@ namespace CALVETIX.Shared.Types
 
         void IColorRanges.Sort()
         {
-            this.Sort();
+            this.Sort((x, y) => x.RangeStart.CompareTo(y.RangeStart));
         }
 
         #endregion

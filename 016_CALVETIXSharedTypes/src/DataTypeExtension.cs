@@ -164,7 +164,8 @@ namespace CALVETIX.Shared.Types
         {
             foreach (DataType dataType in Enum.GetValues(typeof(DataType)))
             {
-                if (dataType.GetDataTypeName() == dataTypeName)
+                // The types without a name of their own share the undefined text, which stands for UNDEFINED.
+                if (dataType.GetDataTypeName() == dataTypeName && dataTypeName != Properties.Resources.DATA_TYPE_UNDEFINED)
                     return dataType;
             }
             return DataType.UNDEFINED;

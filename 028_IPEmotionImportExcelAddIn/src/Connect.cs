@@ -174,12 +174,12 @@ namespace IPEmotionImportExcelAddIn
                     // ExcelApplication.Sheets, which follows the workbook that has just become
                     // active.
                     this.ExcelApplication.Workbooks.Add(System.Reflection.Missing.Value);
-                    // Deleting inside a forward loop while Count shrinks skips every other sheet;
-                    // with three sheets only sheets 1 and 3 are removed. Whatever sheets survive
-                    // stay in the new workbook ahead of the imported ones.
-                    for (int i = 0; i < this.ExcelApplication.Sheets.Count; i++)
+                    // All sheets but the first are deleted, from the last one down: the host
+                    // refuses to delete a workbook's last sheet, and the first one takes the
+                    // project parameters.
+                    for (int i = this.ExcelApplication.Sheets.Count; i > 1; i--)
                     {
-                        Worksheet currentSheet = (Worksheet)this.ExcelApplication.Sheets[i + 1];
+                        Worksheet currentSheet = (Worksheet)this.ExcelApplication.Sheets[i];
                         currentSheet.Delete();
                     }
 

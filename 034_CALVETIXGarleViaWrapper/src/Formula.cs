@@ -833,5 +833,31 @@ namespace CALVETIX.GarleVia.Wrapper
             }
             return errorDescription;
         }
+
+        /// <summary>
+        /// The description of a parse result with its place holders filled from the formula text
+        /// at the error position: the position, the element found there and, in the texts that
+        /// name three values, the operator before it ({0}) and the element ({1}) at position {2}.
+        /// </summary>
+        public static string GetErrorDescriptionForParseResult(uint result, string formulaText, int position)
+        {
+            string description = GetErrorDescriptionForParseResult(result);
+            if (formulaText == null || position < 0 || position > formulaText.Length)
+            {
+                return description;
+            }
+            string rest = formulaText.Substring(position).TrimStart();
+            string before = formulaText.Substring(0, position).TrimEnd();
+            if (result == E_COMMENT_START_WITHOUT_END)
+            {
+                return description.Replace("{0}", "*/");
+            }
+            if (description.Contains("{2}"))
+            {
+                return description.Replace("{0}", before.Length > 0 ? before.Substring(before.Length - 1) : string.Empty)
+                    .Replace("{1}", rest.Length > 0 ? rest.Substring(0, 1) : string.Empty).Replace("{2}", position.ToString());
+            }
+            return description.Replace("{0}", position.ToString()).Replace("{1}", rest.Split(' ')[0]);
+        }
     }
 }

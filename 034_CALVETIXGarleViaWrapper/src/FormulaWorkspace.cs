@@ -1440,7 +1440,7 @@ namespace CALVETIX.GarleVia.Wrapper
 			uint result = ParseFormulaOfWorkspace(this.id, formula, ref errorPosition);
 			if (result != 0)
 			{
-				errorDescription = Formula.GetErrorDescriptionForParseResult(result);
+				errorDescription = Formula.GetErrorDescriptionForParseResult(result, formula, errorPosition);
 				if (result == (uint)Formula.PARSE_FORMULA_RESULT.PARSE_FORMULA_ERROR_USER_FUNCTION_NOT_FOUND)
 					return -2;
 				else
@@ -1461,7 +1461,7 @@ namespace CALVETIX.GarleVia.Wrapper
 			uint result = ParseFormulaOfWorkspaceEx(this.id, formula, ref errorPosition, ref variableCount, ref variableIndexes);
 			if (result != 0)
 			{
-				errorDescription = Formula.GetErrorDescriptionForParseResult(result);
+				errorDescription = Formula.GetErrorDescriptionForParseResult(result, formula, errorPosition);
 				if (result == (uint)Formula.PARSE_FORMULA_RESULT.PARSE_FORMULA_ERROR_USER_FUNCTION_NOT_FOUND)
 					return -2;
 				else
@@ -1481,7 +1481,7 @@ namespace CALVETIX.GarleVia.Wrapper
 			uint result = ParseFormulaOfWorkspaceCheckConstant(this.id, formula, ref errorPosition, ref variableCount, ref variableIndexes, ref isConstant);
 			if (result != 0)
 			{
-				errorDescription = Formula.GetErrorDescriptionForParseResult(result);
+				errorDescription = Formula.GetErrorDescriptionForParseResult(result, formula, errorPosition);
 				if (result == (uint)Formula.PARSE_FORMULA_RESULT.PARSE_FORMULA_ERROR_USER_FUNCTION_NOT_FOUND)
 					return -2;
 				else

@@ -197,19 +197,9 @@ namespace CALVETIX.Shared.Base
 				throw new System.NotSupportedException();
 			}
 			this.filterRanges.Add(rangeToAdd);
-			if(rangeToAdd.Accept)
-			{
-				// Accept entries fold each ID into value and mask at once; a wide extended range
-				// loops once per ID. Deny entries only mark the mask for recalculation.
-				for (uint i = rangeToAdd.StartCanId; i <= rangeToAdd.EndCanId; i++)
-				{
-					this.UpdateValueAndMask(i);
-				}
-			}
-			else
-			{
-				this.maskAndValueRecalcNeeded = true;
-			}
+			// Value and mask are recalculated in full on the next read: folding in one ID at a time
+			// cannot clear the mask bits the value loses (0x100 then 0x200 must give mask 0x4FF).
+			this.maskAndValueRecalcNeeded = true;
 			this.recalcNeeded = true;
 			this.FilterUsed = true;
 		}
@@ -629,7 +619,7 @@ namespace CALVETIX.Shared.Base
         private readonly System.Collections.Generic.List<ICanIdFilterRange> optimizedRanges = new System.Collections.Generic.List<ICanIdFilterRange>();
 		private bool recalcNeeded = false;
 		/// <summary>
-		/// Deny entries set only maskAndValueRecalcNeeded, and the accessors recheck the flag on
+		/// Every added entry sets maskAndValueRecalcNeeded, and the accessors recheck the flag on
 		/// each read.
 		/// </summary>
 		private bool maskAndValueRecalcNeeded = false;

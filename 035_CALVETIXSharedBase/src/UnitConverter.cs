@@ -28,9 +28,9 @@ namespace CALVETIX.Shared.Base
 		{
 			if(File.Exists(fileName))
 			{
-				// Init reads the file as base definitions; AddUnits sets this flag to true so the
-				// reading code can tell user additions from the base file.
-				readingUserUnits = false;
+				// The file is the one Save writes, which holds only user-defined units, so its
+				// units are read as user-defined again.
+				readingUserUnits = true;
 				XmlDocument doc = new XmlDocument();
 				doc.XmlResolver = null;
 	            doc.Load(fileName);
@@ -368,6 +368,7 @@ namespace CALVETIX.Shared.Base
                  return null;
 			
 			UnitDefinition unitDef = new UnitDefinition(dimensionType, subType, unitScalingFactor, unitScalingOffset, unitName, inverse, metric);
+			unitDef.UserDefined = true;
              
              if(unitList == null)
              {

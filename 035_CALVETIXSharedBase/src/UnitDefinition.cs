@@ -202,6 +202,10 @@ namespace CALVETIX.Shared.Base
             {
                 return userDefined;
             }
+            set
+            {
+                userDefined = value;
+            }
         }
 
         /// <summary>

@@ -396,7 +396,8 @@ namespace CALVETIX.Visual.Controls
       // through unchanged, so typing does not reset the buttons.
       string stringVal = e.Value as string;
       if (stringVal == null) {
-        uint? val = ConvertObject2CanId (e.Value);
+        // The stored value's own flags are shown, not the current buttons' flags.
+        uint? val = (uint) e.Value;
         if (val.HasValue) {
           uint i = val.Value;
           DisplayExtendedCanId = ((i & ExtendedCanIdFlag) != 0);

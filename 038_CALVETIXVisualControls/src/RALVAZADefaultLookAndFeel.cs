@@ -207,18 +207,20 @@ namespace CALVETIX.Visual.Controls
 
             if (!registered)
             {
-                var oldSkins = SupportedSkins;
+                // The skin manager's own list, built-in skins included: only the names it newly
+                // reports after registering are credited to this assembly.
+                var oldSkins = new List<string>();
+                foreach (SkinContainer skin in SkinManager.Default.Skins)
+                {
+                    oldSkins.Add(skin.SkinName);
+                }
 
-                // Registration is global to SkinManager.Default, so any skin name it newly reports
-                // is credited to this assembly; oldSkins must be captured before this call or
-                // every skin would look old and none would be attributed.
                 SkinManager.Default.RegisterAssembly(skinAssembly);
 
                 var skins = new List<string>();
 
-                // Only names not already owned by a registered assembly are kept, so a skin also
-                // present in a built-in or earlier assembly is never attributed to this one, and
-                // the new entry may have an empty list.
+                // A skin also present in a built-in or earlier assembly is never attributed to
+                // this one, and the new entry may have an empty list.
                 foreach (SkinContainer skin in SkinManager.Default.Skins)
                 {
                     if (!oldSkins.Contains(skin.SkinName))

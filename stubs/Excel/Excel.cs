@@ -40,8 +40,9 @@ namespace Microsoft.Office.Interop.Excel
         internal Workbook Active { get { return Items[Items.Count - 1]; } }
         public Workbook Add(object template)
         {
+            // A new workbook holds three sheets, as the host makes it by default.
             var book = new Workbook();
-            book.Sheets.Add(null, null, null, null);
+            for (int i = 0; i < 3; i++) book.Sheets.Add(null, null, null, null);
             Items.Add(book);
             return book;
         }
@@ -78,7 +79,12 @@ namespace Microsoft.Office.Interop.Excel
         public string Name { get; set; }
         public Range Cells { get; }
         public Range Range { get; }
-        public void Delete() { sheets.Items.Remove(this); }
+        /// <summary>Like the host, refuses to delete the last sheet of a workbook.</summary>
+        public void Delete()
+        {
+            if (sheets.Items.Count == 1) throw new System.Runtime.InteropServices.COMException("A workbook must contain at least one visible worksheet.");
+            sheets.Items.Remove(this);
+        }
     }
 
     public class Font { public object Bold { get; set; } }

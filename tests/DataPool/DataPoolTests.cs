@@ -94,7 +94,7 @@ namespace CALVETIX.Tests.DataPool
 
             var error = Assert.Throws<ParameterValueInvalidException>(() => group.AddFormula("bad", "(\"speed\" + 1"));
 
-            Assert.Contains("Position not available within this measurment: 12", error.Message);
+            Assert.Contains("There are too many opening brackets (. At closed end: position 12", error.Message);
             Assert.Equal(1, group.ChannelCount);
         }
 

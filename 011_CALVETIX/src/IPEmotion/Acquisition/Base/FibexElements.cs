@@ -50,6 +50,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         /// </summary>
         public FibexElements()
         {
+            this.Clusters = new List<FibexCluster>();
+            this.Channels = new List<FibexChannel>();
             this.Gateways = new List<FibexGateway>();
             this.Signals = new List<FibexSignal>();
             this.Functions = new List<FibexFunction>();
