@@ -266,6 +266,10 @@ int vw_av_write_frame(char *fc, AVPacket *pkt)
 {
     AVFormatContext *s = AT(fc, FC_REAL, AVFormatContext *);
     char *cc = AT(STREAM(fc, pkt->stream_index), ST_CODEC, char *);
+    /* the encoder's pts step one frame per tick of the codec time base; a packet without a
+       duration would leave the last frame out of an .mp4's sample table */
+    if (!pkt->duration)
+        pkt->duration = 1;
     av_packet_rescale_ts(pkt, AT(cc, CC_TIMEBASE, AVRational), s->streams[pkt->stream_index]->time_base);
     return av_write_frame(s, pkt);
 }

@@ -27,6 +27,8 @@ namespace CALVETIX.Shared.VideoWrapper
 					break;
 				case MotionCodecId.H264: av_id = AVCodecID.AV_CODEC_ID_H264;
 					break;
+				case MotionCodecId.RAWVIDEO: av_id = AVCodecID.AV_CODEC_ID_RAWVIDEO;
+					break;
 				default: av_id = AVCodecID.AV_CODEC_ID_NONE;
 					break;
 			}

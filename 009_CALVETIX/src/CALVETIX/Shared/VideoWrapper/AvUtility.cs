@@ -71,7 +71,7 @@ namespace CALVETIX.Shared.VideoWrapper
 		}
 
 		/// <summary>
-		/// Only these four codec ids are known; any other id maps to AV_CODEC_ID_NONE, for which no
+		/// Only these five codec ids are known; any other id maps to AV_CODEC_ID_NONE, for which no
 		/// codec will be found.
 		/// </summary>
 		public static AVCodecID MotionToAVCodecId(MotionCodecId id)
@@ -86,6 +86,8 @@ namespace CALVETIX.Shared.VideoWrapper
 					return AVCodecID.AV_CODEC_ID_MPEG4;
 				case MotionCodecId.H264:
 					return AVCodecID.AV_CODEC_ID_H264;
+				case MotionCodecId.RAWVIDEO:
+					return AVCodecID.AV_CODEC_ID_RAWVIDEO;
 			}
 			return AVCodecID.AV_CODEC_ID_NONE;
 		}
@@ -105,6 +107,8 @@ namespace CALVETIX.Shared.VideoWrapper
 					return MotionCodecId.MPEG4;
 				case AVCodecID.AV_CODEC_ID_H264:
 					return MotionCodecId.H264;
+				case AVCodecID.AV_CODEC_ID_RAWVIDEO:
+					return MotionCodecId.RAWVIDEO;
 			}
 			return MotionCodecId.NONE;
 		}

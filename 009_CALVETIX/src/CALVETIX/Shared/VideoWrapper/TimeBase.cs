@@ -233,7 +233,7 @@ namespace CALVETIX.Shared.VideoWrapper
 		}
 
 		/// <summary>
-		/// Only MJPEG, MPEG4 and H264 are mapped; None and any other value are stored as
+		/// Only MJPEG, MPEG4, H264 and RAWVIDEO are mapped; None and any other value are stored as
 		/// AV_CODEC_ID_NONE, and other library ids read back as None.
 		/// </summary>
 		public unsafe MotionCodecId Id
@@ -251,7 +251,7 @@ namespace CALVETIX.Shared.VideoWrapper
 					{
 						if (value != MotionCodecId.MPEG4)
 						{
-							avcodecID = ((value == MotionCodecId.H264) ? AVCodecID.AV_CODEC_ID_H264 : AVCodecID.AV_CODEC_ID_NONE);
+							avcodecID = ((value == MotionCodecId.H264) ? AVCodecID.AV_CODEC_ID_H264 : (value == MotionCodecId.RAWVIDEO) ? AVCodecID.AV_CODEC_ID_RAWVIDEO : AVCodecID.AV_CODEC_ID_NONE);
 						}
 						else
 						{
