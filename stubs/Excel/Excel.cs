@@ -40,9 +40,9 @@ namespace Microsoft.Office.Interop.Excel
         internal Workbook Active { get { return Items[Items.Count - 1]; } }
         public Workbook Add(object template)
         {
-            // A new workbook holds three sheets, as the host makes it by default.
+            // A new workbook holds three sheets, Sheet1 to Sheet3, as the host makes it by default.
             var book = new Workbook();
-            for (int i = 0; i < 3; i++) book.Sheets.Add(null, null, null, null);
+            for (int i = 1; i <= 3; i++) book.Sheets.Items.Add(new Worksheet(book.Sheets) { Name = "Sheet" + i });
             Items.Add(book);
             return book;
         }
