@@ -317,11 +317,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         this.invalidVariable = true;
                         configuration.AddInvalidVariableFormula(this);
                     }
-                    if ((parseResult >= 0) && (parseResult < 0xffff))
-                    {
-                        erroneousParameter = erroneousParameter + string.Format(" ({0}: {1})", Resources.ERROR_POSITION, parseResult);
-                    }
-                    else if (parseResult == -2)
+                    if (parseResult == -2)
                     {
                         // Scans the quoted names in pairs and links every one that resolves to a
                         // numeric channel. Names that do not resolve are added once each to the
