@@ -50,6 +50,8 @@ namespace CALVETIX.Import.FibexImporter
         /// </summary>
         public FibexElements()
         {
+            this.Clusters = new List<FibexCluster>();
+            this.Channels = new List<FibexChannel>();
             this.Gateways = new List<FibexGateway>();
             this.Signals = new List<FibexSignal>();
             this.Functions = new List<FibexFunction>();
