@@ -1,5 +1,5 @@
 using System.IO;
-using CALVETIX.IPEmotion.Acquisition.Base;
+using CALVETIX.Import.FibexImporter;
 using Xunit;
 
 namespace CALVETIX.Tests.AcquisitionBase

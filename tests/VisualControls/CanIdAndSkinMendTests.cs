@@ -32,14 +32,15 @@ namespace CALVETIX.Tests.VisualControls
         }
 
         [Fact]
-        public void BuiltInSkinIsNotCreditedToTheFirstSkinAssemblyAdded()
+        public void EachSkinAssemblyIsCreditedWithItsOwnSkinsOnly()
         {
             // The skin manager is global to a domain: a domain of its own gives this case a fresh one.
             AppDomain domain = AppDomain.CreateDomain("skins", null, AppDomain.CurrentDomain.SetupInformation);
             try
             {
                 domain.DoCallBack(AddDarkBlueSkins);
-                Assert.Equal(new[] { "CALVETIX-DarkBlue-Skin" }, (string[])domain.GetData("supported"));
+                Assert.Equal(new[] { "CALVETIX-DarkBlue-Skin", "QUANONIA", "CALVETIX-Bright-Skin", "CALVETIX-Grey-Skin", "CALVETIX-Black-Skin", "CALVETIX-LightBlue-Skin" },
+                    (string[])domain.GetData("supported"));
                 Assert.Null(domain.GetData("assembly"));
             }
             finally
@@ -51,7 +52,11 @@ namespace CALVETIX.Tests.VisualControls
         private static void AddDarkBlueSkins()
         {
             var lookAndFeel = new RALVAZADefaultLookAndFeel();
-            lookAndFeel.AddSkinAssembly(typeof(CALVETIXDarkBlue).Assembly);
+            foreach (var assembly in new[] { typeof(CALVETIXDarkBlue).Assembly, typeof(QUANONIA).Assembly, typeof(CALVETIXBright).Assembly,
+                typeof(CALVETIXGrey).Assembly, typeof(CALVETIXBlack).Assembly, typeof(CALVETIXLightBlue).Assembly, typeof(CALVETIXGrey).Assembly })
+            {
+                lookAndFeel.AddSkinAssembly(assembly);
+            }
             AppDomain.CurrentDomain.SetData("supported", lookAndFeel.SupportedSkins.ToArray());
             AppDomain.CurrentDomain.SetData("assembly", lookAndFeel.CurrentSkinAssembly?.FullName);
         }

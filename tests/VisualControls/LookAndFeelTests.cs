@@ -28,12 +28,9 @@ namespace CALVETIX.Tests.VisualControls
             // A second registration changes nothing.
             lookAndFeel.AddSkinAssembly(typeof(CALVETIXGrey).Assembly);
 
+            // The skins each assembly brings are checked in a domain of their own (CanIdAndSkinMendTests): the
+            // skin manager is global, and dialogs register skin assemblies too.
             Assert.Equal(SkinAssemblies, lookAndFeel.SkinAssemblies);
-            foreach (var name in new[] { "CALVETIX-DarkBlue-Skin", "QUANONIA", "CALVETIX-Bright-Skin", "CALVETIX-Grey-Skin", "CALVETIX-Black-Skin", "CALVETIX-LightBlue-Skin" })
-            {
-                Assert.Contains(name, lookAndFeel.SupportedSkins);
-            }
-            Assert.Equal(lookAndFeel.SupportedSkins.Count, lookAndFeel.SupportedSkins.Distinct().Count());
 
             int changes = 0;
             UserLookAndFeel.Default.StyleChanged += (s, e) => changes++;
