@@ -158,5 +158,41 @@ namespace CALVETIX.Tests.Dialogs
                 Assert.False(marked("ipeTextEditManufacturer2"));
             }
         }
+
+        private class WritableTedsEditor : TedsEditorForm
+        {
+            public WritableTedsEditor() : base(Path.GetTempPath(), Path.GetTempPath()) { }
+
+            public void PressWrite() { this.ipeButtonWriteTeds_Click(this, EventArgs.Empty); }
+        }
+
+        [Fact]
+        public void TedsEditorAsksBeforeWritingTheTedsAndWritesNothingOnNo()
+        {
+            using (var editor = new WritableTedsEditor())
+            {
+                bool written = false;
+                editor.WriteTedsData += (s, e) => written = true;
+                string asked = null;
+                var answer = new Timer { Interval = 200 };
+                answer.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.OfType<CALVETIX.Visual.Controls.RALVAZAExtendedMessageBox>().FirstOrDefault(f => f.Visible);
+                    if (box != null)
+                    {
+                        answer.Stop();
+                        asked = string.Join("|", Ui.All<Control>(box).Select(c => c.Text));
+                        box.DialogResult = DialogResult.No;
+                    }
+                };
+                answer.Start();
+                editor.PressWrite();
+                answer.Dispose();
+
+                Assert.Contains("write the changed TEDS data to the sensor", asked);
+                Assert.DoesNotContain("{0}", asked);
+                Assert.False(written);
+            }
+        }
     }
 }

@@ -125,7 +125,7 @@ namespace CALVETIX.Visual.Dialogs.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Automatically assigned channels and name templates depend on their order in the list below. Do you wish to write the default TEDS Template File to the device &apos;{0}&apos;?.
+        ///   Looks up a localized string similar to Do you wish to write the changed TEDS data to the sensor?.
         /// </summary>
         internal static string ASK_WRITE_TEDS_DATA {
             get {
