@@ -1,5 +1,6 @@
 // A stand-in for the spreadsheet host (Excel) and its add-in interop types, written from the add-in's callers:
 // only the members they call, over an in-memory workbook.
+using System;
 using System.Collections.Generic;
 
 namespace Extensibility
@@ -104,7 +105,7 @@ namespace Microsoft.Office.Interop.Excel
             {
                 if (a is Range from && b is Range to)
                     return new Range(Sheet, from.Row, from.Column, to.Row, to.Column);
-                return new Range(Sheet, (int)a, (int)b, (int)a, (int)b);
+                return new Range(Sheet, Convert.ToInt32(a), Convert.ToInt32(b), Convert.ToInt32(a), Convert.ToInt32(b));
             }
         }
         public Font Font { get; } = new Font();

@@ -49,7 +49,7 @@ namespace CALVETIX.Tests.ExcelAddIn
         [Fact]
         public void LoadFilesFillsAWorkbookWithTheFileChannels()
         {
-            var pool = IPEmotionDataFileTests.MakePool(withParameter: false);
+            var pool = IPEmotionDataFileTests.MakePool(withParameter: true);
             string file = Path.Combine(Path.GetTempPath(), "addin-run.xra");
             new DataIOManager().ExportData("IPEMOTION", file, pool, pool.GetGroupList(), true, "Default");
             var excel = new _Application();
@@ -76,7 +76,9 @@ namespace CALVETIX.Tests.ExcelAddIn
             }
 
             object Cell(int sheet, int row, int column) => ((Worksheet)excel.Sheets[sheet]).Cells[row, column].Value2;
-            Assert.Equal(new[] { "Brake", "Engine" }, new[] { 1, 2 }.Select(i => ((Worksheet)excel.Sheets[i]).Name));
+            // The new workbook keeps only its first sheet, which takes the group parameters; each group adds a sheet.
+            Assert.Equal(new[] { "Brake", "Engine", "Project parameter" }, Enumerable.Range(1, excel.Sheets.Count).Select(i => ((Worksheet)excel.Sheets[i]).Name));
+            Assert.Equal(new object[] { "Engine", "Driver", "Anna" }, new[] { Cell(3, 1, 1), Cell(3, 2, 1), Cell(3, 2, 2) });
             Assert.Equal(new object[] { "pressure.X", "pressure", "s", "bar", 0.0, 1.5 },
                          new[] { Cell(1, 1, 1), Cell(1, 1, 2), Cell(1, 2, 1), Cell(1, 2, 2), Cell(1, 4, 1), Cell(1, 4, 2) });
             Assert.Equal(new object[] { "speed", "gear", "km/h", "-", 15.0, null, 2.0 },
