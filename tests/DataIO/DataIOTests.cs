@@ -13,14 +13,6 @@ namespace CALVETIX.Tests.DataIO
     /// </summary>
     public class DataIOTests
     {
-        static DataIOTests()
-        {
-            // The manager loads plug-ins from Import.*.dll and Export.*.dll beside its own assembly.
-            string folder = Path.GetDirectoryName(typeof(DataIOManager).Assembly.Location);
-            File.Copy(typeof(TestImportPlugin).Assembly.Location, Path.Combine(folder, "Import.TestValues.dll"), true);
-            File.Copy(typeof(TestImportPlugin).Assembly.Location, Path.Combine(folder, "Export.TestValues.dll"), true);
-        }
-
         private static string WriteFile(string name, params string[] lines)
         {
             string file = Path.Combine(Path.GetTempPath(), name);

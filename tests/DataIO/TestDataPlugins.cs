@@ -14,7 +14,7 @@ namespace CALVETIX.Tests.DataIO
     /// <summary>
     /// A small data plug-in for the tests: a file holds one channel a line, "name;value;value...".
     /// The data manager finds it in an Import.*.dll and an Export.*.dll beside it, copies of the
-    /// test assembly (see DataIOTests).
+    /// test assembly that the test project places there after its build.
     /// </summary>
     public class TestImportPlugin : IImportPlugin
     {
