@@ -1,4 +1,4 @@
-// A stand-in for the missing file importer assemblies (ASAP2, CanDB, LDF, AUTOSAR, FIBEX, PDX, ODX,
+// A stand-in for the missing file importer assemblies (CanDB, LDF, AUTOSAR, FIBEX, PDX, ODX,
 // diagnostic and UDS acquisition importers), written from the import handler's (033) and dialog's (032) callers: only
 // the classes and members it uses. It parses nothing: every importer refuses to read a file.
 using System;
@@ -38,35 +38,6 @@ namespace CALVETIX.Import
         public string SelectDialogDescriptionText { get; } = string.Empty;
         public ProtocolTypes ProtocolToImport { get; set; }
     }
-}
-
-namespace CALVETIX.Import.ASAP2Importer
-{
-    public class ASAP2Importer : UnavailableImporter
-    {
-        public EcuNameFormatType EcuNameFormat { get; set; }
-        public bool DontMapCharacteristics { get; set; }
-        public bool ImportFakeXcpProtokoll { get; set; }
-        public List<string> GetImportableElements(ProtocolTypes proto) { return new List<string>(); }
-        public void CollectTransportLayerInstanceNames(ProtocolTypes proto) { }
-        public void ClearSelectedLayerNames() { }
-        public void SetSelectedLayerName(ProtocolTypes proto, string layerName) { }
-        public void UseXcpOnCanTransportLayerInstancesForXcpOnCanFd() { }
-        public void UseXcpOnTcpTransportLayerInstancesForXcpOnUdp() { }
-        public void UseXcpOnUdpTransportLayerInstancesForXcpOnTcp() { }
-        public string ProjectName { get; } = string.Empty;
-        public string ModuleIdentifier { get; } = string.Empty;
-        public ModCommon ModCommon { get; } = new ModCommon();
-        public List<FunctionalGroup> FunctionalGroups { get; } = new List<FunctionalGroup>();
-        public List<GroupGroup> GroupGroups { get; } = new List<GroupGroup>();
-        public void SetXcpOnFlexRayFallbackProperties(IXcpProtocolFlexRay proto) { }
-    }
-
-    public class ModCommon { public ByteOrder ByteOrder { get; set; } }
-
-    public class FunctionalGroup { }
-
-    public class GroupGroup { }
 }
 
 namespace CALVETIX.Import.CanDbImporter
