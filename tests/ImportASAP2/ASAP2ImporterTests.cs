@@ -39,14 +39,17 @@ namespace CALVETIX.Tests.ImportASAP2
 
         private static IEnumerable<IXcpSignal> Signals(ISignalList list) => list.GetSignalList().Cast<IXcpSignal>();
 
+        private static IEcu Import(string file)
+        {
+            IBusConnectorImporter connector = Connector(ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonUDP);
+            new ImportHandlerNoUi().ImportCompleteProtocolsFromFile(file, ProtocolTypes.XCPonCAN, connector, new ImportedSignalList(connector, false), false);
+            return connector.EcuList.Cast<IEcu>().Single();
+        }
+
         [Fact]
         public void AnA2lFileImportsThroughTheEngineWithoutUi()
         {
-            IBusConnectorImporter connector = Connector(ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonUDP);
-
-            new ImportHandlerNoUi().ImportCompleteProtocolsFromFile(DataFile("Engine.a2l"), ProtocolTypes.XCPonCAN, connector, new ImportedSignalList(connector, false), false);
-
-            IEcu ecu = connector.EcuList.Cast<IEcu>().Single();
+            IEcu ecu = Import(DataFile("Engine.a2l"));
             Assert.Equal("EMS", ecu.Name);
             Assert.Equal("Engine.a2l", ecu.A2LFile);
             IXcpProtocol xcp = (IXcpProtocol)ecu.Protocols.Cast<IProtocol>().Single();
@@ -75,6 +78,59 @@ namespace CALVETIX.Tests.ImportASAP2
             var characteristics = xcp.CalibrationPages.Cast<IXcpCalibrationPage>().SelectMany(Signals).ToDictionary(s => s.SignalKey);
             Assert.Equal(new[] { "IdleCurve", "MaxSpeed", "ModeMap" }, characteristics.Keys.OrderBy(n => n));
             Assert.Equal(0x00D00000u, characteristics["IdleCurve"].Address);
+        }
+    
+        [Fact]
+        public void ImportedCurveAndMapAreWrittenToAParFileAndReadBack()
+        {
+            var xcp = (IXcpProtocol)Import(DataFile("Engine.a2l")).Protocols.Cast<IProtocol>().Single();
+            var characteristics = xcp.CalibrationPages.Cast<IXcpCalibrationPage>().SelectMany(Signals).ToDictionary(s => s.SignalKey);
+            IXcpSignal curve = characteristics["IdleCurve"], map = characteristics["ModeMap"];
+            // The curve's record: three UWORD values, then three UBYTE axis points; the map's: 3 x 2 UBYTE values on fixed axes.
+            Assert.Equal(new[] { 9u, 6u }, new[] { curve.CharacteristicDescription.DataSize, map.CharacteristicDescription.DataSize });
+            byte[] curveData = new byte[9], mapData = new byte[6];
+            for (int i = 0; i < 3; i++)
+            {
+                CharacteristicExtension.SetScaledValue(curve, curveData, i, 700 + 100 * i);
+                CharacteristicExtension.SetXAxisPointValue(curve.CharacteristicDescription, curveData, i, -40 + i);
+                CharacteristicExtension.SetScaledValue(map, mapData, i, 0, i);
+                CharacteristicExtension.SetScaledValue(map, mapData, i, 1, 3 - i);
+            }
+            Assert.Equal(new byte[] { 0x78, 0x05, 0x40, 0x06, 0x08, 0x07 }, curveData.Take(6));
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, CharacteristicExtension.CreateParFileHeader("Engine.a2l", "test", "bench", "TestBench", "EMS", "")
+                + CharacteristicExtension.GetParDescriptions(new Dictionary<IXcpSignal, byte[]> { { curve, curveData }, { map, mapData } }));
+
+            byte[] curveRead = new byte[9], mapRead = new byte[6];
+            bool read = CharacteristicExtension.ReadParFile(file, new Dictionary<IXcpSignal, byte[]> { { curve, curveRead }, { map, mapRead } });
+            File.Delete(file);
+
+            Assert.True(read);
+            Assert.Equal(curveData.Take(6), curveRead.Take(6));
+            Assert.Equal(mapData, mapRead);
+            Assert.Equal(1000.0, CharacteristicExtension.GetXAxisPointValue(map.CharacteristicDescription, mapRead, 2));
+            Assert.Equal(2.0, CharacteristicExtension.GetYAxisPointValue(map.CharacteristicDescription, mapRead, 1));
+        }
+
+        [Theory]
+        [InlineData("/begin MEASUREMENT A \"\" UBYTE NO_COMPU_METHOD 1 0 0 1\n/end MODULE", 4, "/end MODULE does not close /begin MEASUREMENT of line 3")]
+        [InlineData("\n/begin MEASUREMENT A \"x UBYTE\n/end MODULE", 4, "string is not closed")]
+        [InlineData("/begin MEASUREMENT A \"\" UBYTE NO_COMPU_METHOD 1 0 0 1 /end MEASUREMENT\n/begin MEASUREMENT B \"\" UBIT NO_COMPU_METHOD 1 0 0 1 /end MEASUREMENT\n/end MODULE", 4, "MEASUREMENT B: data type UBIT is unknown")]
+        public void ABrokenFileIsReportedWithItsLine(string module, int line, string fault)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".a2l");
+            File.WriteAllText(file, "/begin PROJECT P \"\"\n/begin MODULE M \"\" /begin IF_DATA XCP /begin XCP_ON_CAN 0x0100 /end XCP_ON_CAN /end IF_DATA\n" + module + "\n/end PROJECT\n");
+            Exception error;
+            try
+            {
+                error = Record.Exception(() => Import(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+
+            Assert.Equal(string.Format("Line {0}: {1}", line, fault), error.Message);
         }
     }
 }
