@@ -405,7 +405,7 @@ namespace CALVETIX.Import.Dialog
                                 sig.DaqList = new ImportedXcpDaqList(stimDaq.Name, stimImp.ListKey, (uint)((IXcpDaqList)stimDaq).EventNo, (uint)((IXcpDaqList)stimDaq).ListNo, DaqType.STIM, ((IXcpDaqList)stimDaq).DaqConsistency);
                             }
                         }
-                        else if (((IDaqList)(IXcpDaqList)sig.Parent).DaqType != DaqType.NotAssigned)
+                        else if (sig.Parent is IXcpDaqList && ((IDaqList)sig.Parent).DaqType != DaqType.NotAssigned)
                         {
                             String chosenDaqName = DaqToChoose.Name;
 

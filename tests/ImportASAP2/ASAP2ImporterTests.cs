@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.Handler;
 using CALVETIX.Shared.Base;
+using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 using CALVETIX.Tests.AcquisitionModel;
 using CALVETIX.Tests.Shared;
@@ -26,13 +27,14 @@ namespace CALVETIX.Tests.ImportASAP2
             public void RemoveEcu(IEcu ecuToRemove) => Remove(ecuToRemove);
             public ISignalArray GetSignalList() => null;
             public ISignalArray GetActiveSignalList() => null;
+            public new IParamObjectList GetChildListWithType(Type type, bool recursive) => this;
         }
 
         internal static IBusConnectorImporter Connector(ProtocolTypes protocols)
         {
             TestWorkspace.Open();
             // A connector that supports every data type, curves and maps included.
-            return Fake.Of<IBusConnectorImporter>("SupportedProtocols", protocols, "EcuList", new EcuList(),
+            return Fake.Of<IBusConnectorImporter>("SupportedProtocols", protocols, "EcuList", new EcuList(), "MaxEcuCount", 8,
                 "GetSupportedDataTypes", Enum.GetValues(typeof(DataType)).Cast<DataType>().ToList(), "GetDefaultSampleRate", 100.0,
                 "GetSupportedSampleRates", (IList<DoubleValueRange>)new List<DoubleValueRange> { new DoubleValueRange(0.001, 100000) });
         }
@@ -131,6 +133,80 @@ namespace CALVETIX.Tests.ImportASAP2
             }
 
             Assert.Equal(string.Format("Line {0}: {1}", line, fault), error.Message);
+        }
+    }
+}
+
+namespace CALVETIX.Tests.ImportASAP2
+{
+    using System.Windows.Forms;
+    using CALVETIX.Tests.VisualControls;
+    using CALVETIX.Visual.Controls;
+    using DevExpress.XtraVerticalGrid.Rows;
+
+    [Collection("WinForms")]
+    public class ASAP2ImportDialogTests
+    {
+        private static IEnumerable<BaseRow> Flatten(BaseRow row) => new[] { row }.Concat(row.ChildRows.Cast<BaseRow>().SelectMany(Flatten));
+
+        [Fact]
+        public void TheImportDialogOffersTheTransportLayersAndShowsTheDaqListsWithTheirFillLevel()
+        {
+            IBusConnectorImporter connector = ASAP2ImporterTests.Connector(ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonUDP);
+            CALVETIX.Shared.Base.UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
+            string[] layers = null, daqLists = null, fillLevels = null;
+            var answer = new Timer { Interval = 200 };
+            answer.Tick += (s, e) =>
+            {
+                var selection = Application.OpenForms.OfType<CALVETIX.Import.Dialog.ElementSelectionDlg>().FirstOrDefault(f => f.Visible);
+                if (selection != null && layers == null)
+                {
+                    var list = Ui.All<IPEListBox>(selection).First();
+                    layers = list.Items.Cast<string>().ToArray();
+                    list.SelectedItem = "Diagnostic CAN";
+                    Ui.All<IPEButton>(selection).First(b => b.Name == "ipeButtonOk").PerformClick();
+                    return;
+                }
+                var dialog = Application.OpenForms.OfType<CALVETIX.Import.Dialog.ImportDialog>().FirstOrDefault(f => f.Visible);
+                if (dialog == null)
+                    return;
+                answer.Stop();
+                var signals = (IList<CALVETIX.Import.Handler.IImportDialogSignal>)Ui.All<IPEGrid>(dialog).First().DataSource;
+                signals.First(signal => signal.Name == "EngineSpeed").Selected = true;
+                // The user shows the DAQ-list column: the signals are configured by DAQ list, with fill levels.
+                var view = (DevExpress.XtraGrid.Views.Grid.GridView)Ui.All<IPEGrid>(dialog).First().MainView;
+                view.Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().First(c => c.FieldName == "DaqList").Visible = true;
+                var grid = Ui.All<IPEVGrid>(dialog).First();
+                var rows = grid.Rows[4].ChildRows.OfType<CategoryRow>().ToList();
+                daqLists = rows.Select(r => r.Properties.Caption + " event " + r.ChildRows["IMPORT_PROPERTY_DAQ_LIST_EVENT_NUMBER"].Properties.Value).ToArray();
+                fillLevels = rows.SelectMany(Flatten).Where(r => r.Name == "IMPORT_PROPERTY_DAQ_LIST_FILL_LEVEL").Select(r => (string)r.Properties.Value).ToArray();
+                Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick();
+            };
+            answer.Start();
+            DialogResult result;
+            string error;
+            using (var owner = new Form())
+            {
+                try
+                {
+                    result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, ASAP2ImporterTests.DataFile("Engine.a2l"), ProtocolTypes.XCPonCAN,
+                        null, null, connector, new ImportedSignalList(connector, false), false, out error);
+                }
+                finally
+                {
+                    answer.Dispose();
+                }
+            }
+
+            Assert.Equal("", error);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Equal(new[] { "Powertrain CAN", "Diagnostic CAN" }, layers);
+            Assert.Equal(new[] { "DAQ 0 (10 ms) event 0", "DAQ 1 (100 ms) event 1" }, daqLists);
+            // EngineSpeed's 2 bytes in list 0's two ODTs of 7 data bytes each, the first one holding the 4-byte timestamp.
+            Assert.Equal(new[] { string.Format("{0:F2}%", 200.0 / 10), string.Format("{0:F2}%", 0.0) }, fillLevels);
+            var xcp = (IXcpProtocol)connector.EcuList.Cast<IEcu>().Single().Protocols.Cast<IProtocol>().Single();
+            Assert.Equal(new[] { 0x600u, 0x601u }, new[] { ((IXcpProtocolCan)xcp.TransportLayer).CanIDMaster, ((IXcpProtocolCan)xcp.TransportLayer).CanIDSlave });
+            Assert.Equal(new[] { "EngineSpeed" }, xcp.DaqListList.Cast<IXcpDaqList>().SelectMany(l => l.GetSignalList()).Select(s => s.Name));
         }
     }
 }
