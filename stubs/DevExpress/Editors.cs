@@ -1029,7 +1029,9 @@ namespace DevExpress.XtraEditors
         public bool Horizontal { get { return Orientation == Orientation.Vertical; } set { Orientation = value ? Orientation.Vertical : Orientation.Horizontal; } }
         public int SplitterPosition { get { return SplitterDistance; } set { if (value > 0) SplitterDistance = value; } }
         public new SplitFixedPanel FixedPanel { get { return (SplitFixedPanel)(int)base.FixedPanel; } set { base.FixedPanel = (FixedPanel)(int)value; } }
-        public SplitCollapsePanel CollapsePanel { get { return collapsePanel; } set { collapsePanel = value; } }
+        // A Collapsed set before CollapsePanel (the designer's order) takes effect once the panel is known.
+        private bool collapsedPending;
+        public SplitCollapsePanel CollapsePanel { get { return collapsePanel; } set { collapsePanel = value; if (collapsedPending) { collapsedPending = false; Collapsed = true; } } }
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel(null);
 
         public bool Collapsed
@@ -1038,7 +1040,7 @@ namespace DevExpress.XtraEditors
             set
             {
                 SplitterPanel panel = collapsePanel == SplitCollapsePanel.Panel1 ? base.Panel1 : collapsePanel == SplitCollapsePanel.Panel2 ? base.Panel2 : null;
-                if (panel == null) return;
+                if (panel == null) { collapsedPending = value; return; }
                 var e = new SplitGroupPanelCollapsingEventArgs(panel);
                 SplitGroupPanelCollapsing?.Invoke(this, e);
                 if (e.Cancel) return;
