@@ -57,22 +57,26 @@ namespace CALVETIX.Import.ASAP2Importer
             return methods.TryGetValue(method, out block) ? block.Text(4) : string.Empty;
         }
 
-        /// <summary>The scaling of the named conversion for the signal, or null for NO_COMPU_METHOD and IDENTICAL.</summary>
+        /// <summary>The scaling of the named conversion for the signal; NO_COMPU_METHOD and IDENTICAL give factor 1 and offset 0.</summary>
         public IScaling Create(string method, ISignal signal, IAcquisitionFactory factory, double physMin, double physMax)
         {
             A2lBlock block;
             if (string.IsNullOrEmpty(method) || method == "NO_COMPU_METHOD" || !methods.TryGetValue(method, out block))
             {
-                return null;
+                return FactorOffset(factory, 1, 0);
             }
             switch (block.Text(2))
             {
                 case "IDENTICAL":
-                    return null;
+                    return FactorOffset(factory, 1, 0);
                 case "LINEAR":
                     {
                         A2lWord a = block.After("COEFFS_LINEAR");
-                        return a == null ? null : FactorOffset(factory, a.Number, block.After("COEFFS_LINEAR", 2).Number);
+                        if (a == null)
+                        {
+                            throw new A2lFormatException(string.Format("COMPU_METHOD {0}: COEFFS_LINEAR missing", method), block.Line);
+                        }
+                        return FactorOffset(factory, a.Number, block.After("COEFFS_LINEAR", 2).Number);
                     }
                 case "RAT_FUNC":
                     {

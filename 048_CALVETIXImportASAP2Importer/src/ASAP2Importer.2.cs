@@ -267,7 +267,7 @@ namespace CALVETIX.Import.ASAP2Importer
                     daqList.FirstPid = (byte)list.NumberAfter("FIRST_PID", 0);
                     daqList.IsFixedEventNumber = fixedEvent != null;
                     daqList.IsPredefined = predefined != null;
-                    SetEvent(daqList, evt, list.TextAfter("DAQ_LIST_TYPE", "DAQ") == "STIM");
+                    SetEvent(daqList, evt, list.TextAfter("DAQ_LIST_TYPE", "DAQ"));
                     if (predefined != null)
                     {
                         AddOdts((IXcpPredefinedDaqList)daqList, predefined);
@@ -290,7 +290,7 @@ namespace CALVETIX.Import.ASAP2Importer
                     daqList.IsDynamic = true;
                     daqList.MaxOdt = 0xFC;
                     daqList.MaxOdtEntries = 0xFF;
-                    SetEvent(daqList, evt, false);
+                    SetEvent(daqList, evt, evt.Text(3));
                     xcp.AddDaqList(daqList);
                     byEvent[daqList.EventNo] = daqList;
                 }
@@ -302,6 +302,7 @@ namespace CALVETIX.Import.ASAP2Importer
                     daqList.MaxOdt = 0xFC;
                     daqList.MaxOdtEntries = 0xFF;
                     daqList.DaqType = DaqType.TimeSync;
+                    daqList.ListType = 1;
                     xcp.AddDaqList(daqList);
                 }
             }
@@ -313,10 +314,12 @@ namespace CALVETIX.Import.ASAP2Importer
             return channel == null ? events.FirstOrDefault() : events.Find(e => e.Number(2) == channel.Number);
         }
 
-        /// <summary>Event channel, priority, consistency and cycle (ms) of the DAQ list.</summary>
-        private static void SetEvent(IXcpDaqList daqList, A2lBlock evt, bool stim)
+        /// <summary>List type, event channel, priority, consistency and cycle (ms) of the DAQ list.</summary>
+        private static void SetEvent(IXcpDaqList daqList, A2lBlock evt, string listType)
         {
-            daqList.DaqType = stim ? DaqType.STIM : DaqType.TimeSync;
+            // ListType bit 0: DAQ, bit 1: STIM.
+            daqList.ListType = (byte)(listType == "STIM" ? 2 : listType == "DAQ_STIM" ? 3 : 1);
+            daqList.DaqType = listType == "STIM" ? DaqType.STIM : DaqType.TimeSync;
             daqList.DaqConsistency = DaqConsistency.ODT;
             if (evt == null)
             {

@@ -19,27 +19,16 @@ namespace CALVETIX.Import.ASAP2Importer
             foreach (A2lBlock block in module.All("MEASUREMENT"))
             {
                 IXcpSignal signal = factory.CreateXcpSignal(ImportedSignalType.Measurement);
-                SetDataType(signal, block.Text(2), block);
-                SetCommon(signal, block, block.Text(3), block.Number(6), block.Number(7));
+                signal.ShiftCount = SetMeasurement(signal, block);
                 signal.Address = (uint)block.NumberAfter("ECU_ADDRESS", 0);
-                ulong mask = (ulong)block.NumberAfter("BIT_MASK", 0);
-                if (mask != 0)
-                {
-                    signal.BitMask = mask;
-                    uint shift = 0;
-                    while ((mask & 1) == 0)
-                    {
-                        mask >>= 1;
-                        shift++;
-                    }
-                    signal.ShiftCount = shift;
-                }
+                signal.AddressExt = (int)block.NumberAfter("ECU_ADDRESS_EXTENSION", 0);
 
                 List<uint> events = EventsOf(block, false);
                 List<uint> defaults = EventsOf(block, true);
                 signal.AssignableEventNumbers = events;
                 signal.EventNumberFixed = IsFixed(block);
-                signal.PreferedEventNumber = defaults.Count > 0 ? defaults[0] : events.FirstOrDefault();
+                // uint.MaxValue is "no preferred event" to the import dialog.
+                signal.PreferedEventNumber = defaults.Concat(events).DefaultIfEmpty(uint.MaxValue).First();
                 IXcpDaqList daqList = events.Count + defaults.Count == 0 ? null
                     : defaults.Concat(events).Where(e => byEvent.ContainsKey((ushort)e)).Select(e => byEvent[(ushort)e]).FirstOrDefault();
                 if (daqList == null)
@@ -107,15 +96,33 @@ namespace CALVETIX.Import.ASAP2Importer
             return measurement.All("IF_DATA").Select(b => b.Block("DAQ_EVENT")).Any(b => b != null && (b.Has("FIXED_EVENT_LIST") || b.Block("FIXED_EVENT_LIST") != null));
         }
 
-        /// <summary>Name, comment, byte order, address extension, unit, limits and conversion of a measurement or characteristic.</summary>
-        private void SetCommon(IXcpSignal signal, A2lBlock block, string conversion, double lower, double upper)
+        /// <summary>Data type, bit mask and the common values of a MEASUREMENT; returns the shift of its mask.</summary>
+        private uint SetMeasurement(IImportedSignal signal, A2lBlock block)
+        {
+            SetDataType(signal, block.Text(2), block);
+            SetCommon(signal, block, block.Text(3), block.Number(6), block.Number(7));
+            ulong mask = (ulong)block.NumberAfter("BIT_MASK", 0);
+            uint shift = 0;
+            if (mask != 0)
+            {
+                signal.BitMask = mask;
+                while ((mask & 1) == 0)
+                {
+                    mask >>= 1;
+                    shift++;
+                }
+            }
+            return shift;
+        }
+
+        /// <summary>Name, comment, byte order, unit, limits and conversion of a measurement or characteristic.</summary>
+        private void SetCommon(IImportedSignal signal, A2lBlock block, string conversion, double lower, double upper)
         {
             signal.SignalKey = block.Text(0);
             signal.Name = block.Text(0);
             signal.DisplayIdentifier = block.TextAfter("DISPLAY_IDENTIFIER", block.Text(0));
             signal.Comment = block.Text(1);
             signal.ByteOrder = ByteOrderOf(block, ModCommon.ByteOrder);
-            signal.AddressExt = (int)block.NumberAfter("ECU_ADDRESS_EXTENSION", 0);
             signal.CompuMethod = conversion;
             signal.Unit = block.TextAfter("PHYS_UNIT", conversions.Unit(conversion));
             signal.SetPhysicalRange(lower, upper);
@@ -139,6 +146,7 @@ namespace CALVETIX.Import.ASAP2Importer
                 SetCommon(signal, block, block.Text(6), block.Number(7), block.Number(8));
                 A2lBlock segment;
                 signal.Address = MappedAddress((uint)block.Number(3), out segment);
+                signal.AddressExt = (int)block.NumberAfter("ECU_ADDRESS_EXTENSION", 0);
 
                 CharacteristicDescription description = new CharacteristicDescription
                 {

@@ -11,7 +11,7 @@ namespace CALVETIX.Import.ASAP2Importer
 {
     /// <summary>
     /// Importer of ASAP2 (A2L) ECU descriptions. PrescanFile reads the file into its block tree and finds the module, its
-    /// protocols (the transport layers of the XCP IF_DATA: XCP on CAN, CAN FD, UDP, TCP and FlexRay) and its groups;
+    /// protocols (the transport layers of the XCP IF_DATA: XCP on CAN, CAN FD, UDP, TCP and FlexRay; CCP) and its groups;
     /// Import builds the ECU with the chosen protocols, their DAQ lists, measurements and characteristics through the
     /// engine's factory. A file may describe several instances of one transport layer: the caller collects their names,
     /// offers them and selects one (the first one is imported when none is selected).
@@ -98,14 +98,14 @@ namespace CALVETIX.Import.ASAP2Importer
                     }
                 }
             }
-            AvailableProtocols = layers.Aggregate(ProtocolTypes.None, (all, l) => all | l.Protocol);
+            AvailableProtocols = layers.Aggregate(CcpData() != null ? ProtocolTypes.CCP : ProtocolTypes.None, (all, l) => all | l.Protocol);
             if (ImportFakeXcpProtokoll && (AvailableProtocols & ProtocolTypes.XCPonCAN) == 0)
             {
                 AvailableProtocols |= ProtocolTypes.XCPonCAN;
             }
             if (AvailableProtocols == ProtocolTypes.None)
             {
-                FireMessage(string.Format("{0}: no XCP transport layer found.", Path.GetFileName(SourceFileName)), MessageType.Warning);
+                FireMessage(string.Format("{0}: no XCP transport layer and no CCP found.", Path.GetFileName(SourceFileName)), MessageType.Warning);
             }
         }
 
@@ -130,6 +130,10 @@ namespace CALVETIX.Import.ASAP2Importer
                     ProgressHandler(this, EventArgs.Empty);
                 }
             }
+            if ((toImport & ProtocolTypes.CCP) != 0 && CcpData() != null)
+            {
+                ImportCcp(ecu ?? CreateEcu(ProtocolTypes.CCP));
+            }
         }
 
         public Dictionary<string, IVTabImporter> VerbalTables { get; private set; } = new Dictionary<string, IVTabImporter>();
@@ -145,7 +149,8 @@ namespace CALVETIX.Import.ASAP2Importer
             {
                 return 0;
             }
-            int count = module.All("MEASUREMENT").Count() + module.All("CHARACTERISTIC").Count();
+            // CCP takes the measurements only.
+            int count = module.All("MEASUREMENT").Count() + (proto == ProtocolTypes.CCP ? 0 : module.All("CHARACTERISTIC").Count());
             return LayersOf(proto).Count == 0 && ImportFakeXcpProtokoll && proto == ProtocolTypes.XCPonCAN ? -count : count;
         }
 
@@ -158,6 +163,12 @@ namespace CALVETIX.Import.ASAP2Importer
         public List<uint> CanIdsToCheck(ProtocolTypes proto)
         {
             List<uint> ids = new List<uint>();
+            A2lBlock ccp = proto == ProtocolTypes.CCP && module != null ? CcpData() : null;
+            if (ccp != null)
+            {
+                ids.Add((uint)ccp.Block("TP_BLOB").Number(2));
+                ids.Add((uint)ccp.Block("TP_BLOB").Number(3));
+            }
             TransportLayerInstance layer = proto == ProtocolTypes.XCPonCAN || proto == ProtocolTypes.XCPonCANFD ? SelectedLayer(proto) : null;
             if (layer != null)
             {

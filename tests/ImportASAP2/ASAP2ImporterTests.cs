@@ -41,10 +41,10 @@ namespace CALVETIX.Tests.ImportASAP2
 
         private static IEnumerable<IXcpSignal> Signals(ISignalList list) => list.GetSignalList().Cast<IXcpSignal>();
 
-        private static IEcu Import(string file)
+        private static IEcu Import(string file, ProtocolTypes protocol = ProtocolTypes.XCPonCAN)
         {
-            IBusConnectorImporter connector = Connector(ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonUDP);
-            new ImportHandlerNoUi().ImportCompleteProtocolsFromFile(file, ProtocolTypes.XCPonCAN, connector, new ImportedSignalList(connector, false), false);
+            IBusConnectorImporter connector = Connector(ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonUDP | ProtocolTypes.CCP);
+            new ImportHandlerNoUi().ImportCompleteProtocolsFromFile(file, protocol, connector, new ImportedSignalList(connector, false), false);
             return connector.EcuList.Cast<IEcu>().Single();
         }
 
@@ -82,6 +82,19 @@ namespace CALVETIX.Tests.ImportASAP2
             Assert.Equal(0x00D00000u, characteristics["IdleCurve"].Address);
         }
     
+        [Fact]
+        public void ACcpDescriptionImportsWithItsDaqListsThroughTheEngine()
+        {
+            var ccp = (ICcpProtocol)Import(DataFile("Ccp.a2l"), ProtocolTypes.CCP).Protocols.Cast<IProtocol>().Single();
+
+            Assert.Equal(new object[] { 0x700u, 0x701u, 0x39u, 500000u, ByteOrder.INTEL }, new object[] { ccp.CRO, ccp.DTO, ccp.StationID, ccp.Baudrate, ccp.ByteOrder });
+            Assert.Equal(new byte[] { 0x0C, 0x19 }, ccp.OptionalCmdList);
+            var lists = ccp.DaqLists.Cast<ICcpDaqList>().Select(l => l).ToList();
+            Assert.Equal(new[] { "10ms:10:0x320:ShaftSpeed", "100ms:100:0x321:OilTemp" },
+                lists.Select(l => string.Format("{0}:{1}:0x{2:X}:{3}", l.Name, l.SampleInterval, l.CanId, string.Join(",", l.GetSignalList().Select(s => s.Name)))));
+            Assert.Equal(0x2000u, ((ICcpSignal)lists[1].GetSignalList().Single()).Address);
+        }
+
         [Fact]
         public void ImportedCurveAndMapAreWrittenToAParFileAndReadBack()
         {
