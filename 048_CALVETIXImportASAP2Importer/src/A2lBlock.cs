@@ -41,6 +41,12 @@ namespace CALVETIX.Import.ASAP2Importer
             return Blocks.FindAll(b => b.Name == name);
         }
 
+        /// <summary>The inner IF_DATA blocks of XCP (IF_DATA XCP or XCPplus).</summary>
+        public IEnumerable<A2lBlock> XcpData()
+        {
+            return Blocks.FindAll(b => b.Name == "IF_DATA" && (b.Text(0) == "XCP" || b.Text(0) == "XCPplus"));
+        }
+
         /// <summary>Positional word i, read as text.</summary>
         public string Text(int index)
         {

@@ -165,7 +165,7 @@ namespace CALVETIX.Import.ASAP2Importer
         private A2lBlock Find(TransportLayerInstance layer, string name)
         {
             A2lBlock found = layer == null ? null : (layer.Block.Block(name) ?? layer.IfData.Block(name));
-            return found ?? module.All("IF_DATA").Where(b => b.Text(0) == "XCP" || b.Text(0) == "XCPplus").Select(b => b.Block(name)).FirstOrDefault(b => b != null);
+            return found ?? module.XcpData().Select(b => b.Block(name)).FirstOrDefault(b => b != null);
         }
 
         private void SetProtocolLayer(IXcpProtocol xcp, A2lBlock block)

@@ -65,7 +65,7 @@ namespace CALVETIX.Import.ASAP2Importer
         private static List<uint> EventsOf(A2lBlock measurement, bool defaultsOnly)
         {
             List<uint> events = new List<uint>();
-            foreach (A2lBlock daqEvent in measurement.All("IF_DATA").Where(b => b.Text(0) == "XCP").Select(b => b.Block("DAQ_EVENT")).Where(b => b != null))
+            foreach (A2lBlock daqEvent in measurement.XcpData().Select(b => b.Block("DAQ_EVENT")).Where(b => b != null))
             {
                 List<A2lBlock> lists = new List<A2lBlock>();
                 if (!defaultsOnly)
@@ -93,7 +93,7 @@ namespace CALVETIX.Import.ASAP2Importer
 
         private static bool IsFixed(A2lBlock measurement)
         {
-            return measurement.All("IF_DATA").Select(b => b.Block("DAQ_EVENT")).Any(b => b != null && (b.Has("FIXED_EVENT_LIST") || b.Block("FIXED_EVENT_LIST") != null));
+            return measurement.XcpData().Select(b => b.Block("DAQ_EVENT")).Any(b => b != null && (b.Has("FIXED_EVENT_LIST") || b.Block("FIXED_EVENT_LIST") != null));
         }
 
         /// <summary>Data type, bit mask and the common values of a MEASUREMENT; returns the shift of its mask.</summary>
@@ -229,7 +229,7 @@ namespace CALVETIX.Import.ASAP2Importer
 
         private static A2lBlock XcpSegment(A2lBlock memorySegment)
         {
-            return memorySegment.All("IF_DATA").Where(b => b.Text(0) == "XCP").Select(b => b.Block("SEGMENT")).FirstOrDefault(b => b != null);
+            return memorySegment.XcpData().Select(b => b.Block("SEGMENT")).FirstOrDefault(b => b != null);
         }
 
         /// <summary>

@@ -85,7 +85,7 @@ namespace CALVETIX.Import.ASAP2Importer
             collectedNames.Clear();
             borrowedLayers.Clear();
             selectedNames.Clear();
-            foreach (A2lBlock ifData in module.All("IF_DATA").Where(b => b.Text(0) == "XCP" || b.Text(0) == "XCPplus"))
+            foreach (A2lBlock ifData in module.XcpData())
             {
                 foreach (A2lBlock block in ifData.Blocks)
                 {

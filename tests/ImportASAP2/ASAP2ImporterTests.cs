@@ -95,6 +95,32 @@ namespace CALVETIX.Tests.ImportASAP2
             Assert.Equal(0x2000u, ((ICcpSignal)lists[1].GetSignalList().Single()).Address);
         }
 
+        [Theory]
+        [InlineData(ProtocolTypes.XCPonCANFD, "/begin XCP_ON_CAN 0x0100 CAN_ID_MASTER 0x10 CAN_ID_SLAVE 0x11 BAUDRATE 500000 /begin CAN_FD MAX_DLC 64 CAN_FD_DATA_TRANSFER_BAUDRATE 2000000 /end CAN_FD /end XCP_ON_CAN", "64 2000000 17")]
+        [InlineData(ProtocolTypes.XCPonTCP, "/begin XCP_ON_TCP_IP 0x0100 5556 HOST_NAME \"ecu.local\" /end XCP_ON_TCP_IP", "5556 ecu.local")]
+        [InlineData(ProtocolTypes.XCPonFlexRay, "/begin XCP_ON_FLX 0x0100 \"bus.xml\" \"Cluster1\" 0x05 HEADER_NAX_CTR PACKET_ALIGNMENT_16 /end XCP_ON_FLX", "5 HEADER_NAX_CTR Cluster1")]
+        public void TheOtherXcpTransportLayersImportWithTheirParameters(ProtocolTypes protocol, string layer, string parameters)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".a2l");
+            File.WriteAllText(file, "/begin PROJECT P \"\" /begin MODULE M \"\" /begin IF_DATA XCP " + layer + " /end IF_DATA\n"
+                + "/begin MEASUREMENT A \"\" UBYTE NO_COMPU_METHOD 1 0 0 1 ECU_ADDRESS 0x10 /end MEASUREMENT /end MODULE /end PROJECT");
+            var importer = new CALVETIX.Import.ASAP2Importer.ASAP2Importer();
+            var factory = new ImportedSignalList(Connector(protocol), false);
+            importer.Init(file, null, factory);
+            importer.PrescanFile();
+            importer.Import(protocol);
+            File.Delete(file);
+
+            Assert.Equal(protocol, importer.AvailableProtocols);
+            var xcp = (IXcpProtocol)importer.ImportedEcuList.Single().Protocols.Cast<IProtocol>().Single();
+            var canFd = xcp.TransportLayer as IXcpProtocolCanFd;
+            var tcp = xcp.TransportLayer as IXcpProtocolTcp;
+            var flexRay = xcp.TransportLayer as IXcpProtocolFlexRay;
+            Assert.Equal(parameters, canFd != null ? string.Join(" ", canFd.FdMaxDlc, canFd.FdTransferBaudrate, canFd.CanIDSlave)
+                : tcp != null ? string.Join(" ", tcp.DestPort, tcp.HostName) : string.Join(" ", flexRay.Nax, flexRay.HeaderFormat, flexRay.ClusterId));
+            Assert.Equal("A", xcp.DaqListList.Cast<IXcpDaqList>().Single().GetSignalList().Single().Name);
+        }
+
         [Fact]
         public void ImportedCurveAndMapAreWrittenToAParFileAndReadBack()
         {
