@@ -98,8 +98,9 @@ namespace CALVETIX.Tests.ImportASAP2
         [Theory]
         [InlineData(ProtocolTypes.XCPonCANFD, "/begin XCP_ON_CAN 0x0100 CAN_ID_MASTER 0x10 CAN_ID_SLAVE 0x11 BAUDRATE 500000 /begin CAN_FD MAX_DLC 64 CAN_FD_DATA_TRANSFER_BAUDRATE 2000000 /end CAN_FD /end XCP_ON_CAN", "64 2000000 17")]
         [InlineData(ProtocolTypes.XCPonTCP, "/begin XCP_ON_TCP_IP 0x0100 5556 HOST_NAME \"ecu.local\" /end XCP_ON_TCP_IP", "5556 ecu.local")]
+        [InlineData(ProtocolTypes.XCPonUDP, "/begin XCP_ON_UDP_IP 0x0100 5555 ADDRESS \"192.0.2.17\" /end XCP_ON_UDP_IP", "5555 192.0.2.17")]
         [InlineData(ProtocolTypes.XCPonFlexRay, "/begin XCP_ON_FLX 0x0100 \"bus.xml\" \"Cluster1\" 0x05 HEADER_NAX_CTR PACKET_ALIGNMENT_16 /end XCP_ON_FLX", "5 HEADER_NAX_CTR Cluster1")]
-        public void TheOtherXcpTransportLayersImportWithTheirParameters(ProtocolTypes protocol, string layer, string parameters)
+        public void TheXcpTransportLayersImportWithTheirParameters(ProtocolTypes protocol, string layer, string parameters)
         {
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".a2l");
             File.WriteAllText(file, "/begin PROJECT P \"\" /begin MODULE M \"\" /begin IF_DATA XCP " + layer + " /end IF_DATA\n"
@@ -114,10 +115,10 @@ namespace CALVETIX.Tests.ImportASAP2
             Assert.Equal(protocol, importer.AvailableProtocols);
             var xcp = (IXcpProtocol)importer.ImportedEcuList.Single().Protocols.Cast<IProtocol>().Single();
             var canFd = xcp.TransportLayer as IXcpProtocolCanFd;
-            var tcp = xcp.TransportLayer as IXcpProtocolTcp;
+            var ip = xcp.TransportLayer as IXcpProtocolEthernet;
             var flexRay = xcp.TransportLayer as IXcpProtocolFlexRay;
             Assert.Equal(parameters, canFd != null ? string.Join(" ", canFd.FdMaxDlc, canFd.FdTransferBaudrate, canFd.CanIDSlave)
-                : tcp != null ? string.Join(" ", tcp.DestPort, tcp.HostName) : string.Join(" ", flexRay.Nax, flexRay.HeaderFormat, flexRay.ClusterId));
+                : ip != null ? string.Join(" ", ip.DestPort, ip.HostName + ip.DestIpAddress) : string.Join(" ", flexRay.Nax, flexRay.HeaderFormat, flexRay.ClusterId));
             Assert.Equal("A", xcp.DaqListList.Cast<IXcpDaqList>().Single().GetSignalList().Single().Name);
         }
 
