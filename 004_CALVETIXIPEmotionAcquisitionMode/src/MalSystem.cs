@@ -588,8 +588,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       cfg.HardwareConfiguration.ChildList = oldMalList;
       // reload original online rate from configuration
       cfg.HardwareConfiguration.OnlineRate = oldOnlineRate;
-      // create zip and add isf System and ifg Configuration
-      Ionic.Zip.ZipFile exportFile = new Ionic.Zip.ZipFile(targetFileName);
+      // create zip and add isf System and ifg Configuration; a new archive, which Save writes over an existing file
+      Ionic.Zip.ZipFile exportFile = new Ionic.Zip.ZipFile();
       exportFile.AddFile(ipeMalFileName, string.Empty);
       exportFile.AddFile(ipeConfigFileName, string.Empty);
       // update the list of action param files and add possible missing files
