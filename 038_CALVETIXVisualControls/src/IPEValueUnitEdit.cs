@@ -57,13 +57,18 @@ namespace CALVETIX.Visual.Controls
             set { displayFormat = string.IsNullOrEmpty(value) ? "{0:G}" : value; ShowValue(); }
         }
 
-        /// <summary>Takes the value converted into this editor's unit (or the value's own unit when none is set).</summary>
+        /// <summary>
+        /// Takes the value converted into this editor's unit (or the value's own unit when none is set)
+        /// and validates it, so the Validated handlers see the value.
+        /// </summary>
         public void SetValueWithUnit(ValueWithUnit valueWithUnit)
         {
             if (unit.Length == 0)
                 unit = valueWithUnit.UnitString ?? string.Empty;
             double converted = valueWithUnit.ValueAs(unit);
             Value = double.IsNaN(converted) ? valueWithUnit.Value : converted;
+            if (Validate())
+                OnValidated(EventArgs.Empty);
         }
 
         /// <summary>Runs the control's validation; true when no handler cancelled it.</summary>

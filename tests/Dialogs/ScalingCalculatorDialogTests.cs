@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using CALVETIX.Acquisition.Model;
+using CALVETIX.Shared.Base;
+using CALVETIX.Shared.SensorDatabase;
+using CALVETIX.Shared.Types;
+using CALVETIX.Tests.VisualControls;
+using CALVETIX.Visual.Controls;
+using CALVETIX.Visual.Dialogs;
+using Xunit;
+
+namespace CALVETIX.Tests.Dialogs
+{
+    [Collection("WinForms")]
+    public class ScalingCalculatorDialogTests
+    {
+        /// <summary>A ±10 V input channel scaled to bar.</summary>
+        private sealed class PressureChannel : IScalableChannel
+        {
+            public string ChannelName { get; set; }
+            public string ChannelReference => ChannelName;
+            public PhysicalDimensionTypes PhysicalUnits => PhysicalDimensionTypes.Pressure;
+            public List<ISensorRange> MeasurementRanges { get; } = new List<ISensorRange> { new SensorRange("Voltage", PhysicalDimensionTypes.Voltage, "V", 10) };
+            public bool SupportsPolynomCoefficients => true;
+            public bool SupportsMultipointLinearization => true;
+            public bool SupportsVerbalTable => false;
+            public bool SupportsIntegerVerbalTable => false;
+            public bool CanAcquireData => false;
+            public double SampleRate => 0;
+            public double[] AcquireValues(int dataCount, string deviceMode, double sensorRangeMin, double sensorRangeMax) => null;
+            public string DeviceMode => "Voltage";
+            public double SensorRangeMinValue => -10;
+            public double SensorRangeMaxValue => 10;
+            public string SensorRangeUnit => "V";
+            public PhysicalDimensionTypes SensorRangeUnitType => PhysicalDimensionTypes.Voltage;
+            public string PhysicalUnit => "bar";
+            public double ScalingFactor { get; set; }
+            public double ScalingOffset => 1;
+            public double FreeSensorMin => 0;
+            public double FreeSensorMax => 0;
+            public double[,] LinearizationValues { get; set; }
+            public double[] PolynomCoefficients { get; set; }
+            public IVTabRangeEntry[] VerbalTable { get; set; }
+            public string DefaultText { get; set; }
+        }
+
+        /// <summary>
+        /// The scaling calculator opens with two channels, shows the second channel's physical range
+        /// (±10 V with factor 4, offset 1: -39..41 bar), takes a new physical maximum as a new factor
+        /// and offset, and hands them back on OK.
+        /// </summary>
+        [Fact]
+        public void ScalingCalculatorComputesTheScalingOfTheChosenChannel()
+        {
+            UnitConverter.Init(string.Empty);
+            var channels = new List<IScalableChannel> { new PressureChannel { ChannelName = "P1", ScalingFactor = 2 }, new PressureChannel { ChannelName = "P2", ScalingFactor = 4 } };
+            using (var form = new ScalingCalculator(channels, 0, null))
+            {
+                string[] shown = null;
+                var result = Ui.ShowDialog(form, () =>
+                {
+                    Ui.All<IPENavigatableComboBoxEdit>(form).Single().SelectedIndex = 1;
+                    var texts = Ui.All<IPETextEdit>(form).Where(t => !(t is IPEValueUnitEdit));
+                    shown = texts.Select(t => t.Text).ToArray();
+                    texts.First(t => t.Text == "41 bar").Text = "81 bar";
+                    Ui.All<DevExpress.XtraEditors.SimpleButton>(form).First(b => b.DialogResult == DialogResult.OK).PerformClick();
+                });
+
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Contains("-39 bar", shown);
+                var second = (ScalingChannelSettings)form.ChannelSettings[1];
+                Assert.Equal(6, second.ScalingFactor, 9);
+                Assert.Equal(21, second.ScalingOffset, 9);
+            }
+        }
+    }
+}
