@@ -75,8 +75,8 @@ namespace CALVETIX.Shared.Base
         }
         /// <summary>
         /// Takes a value in the unit given by type and sub type and stores it in the base unit.
-        /// Unknown and Undefined keep the value unchanged. Any other type must resolve to a known
-        /// unit, or an ApplicationException is thrown.
+        /// Unknown, Undefined and NONE (no unit, as a value parsed without unit gets) keep the value
+        /// unchanged. Any other type must resolve to a known unit, or an ApplicationException is thrown.
         /// </summary>
         public ValueWithUnit(double val, PhysicalDimensionTypes unitType, ushort unitSubType)
         {
@@ -97,7 +97,8 @@ namespace CALVETIX.Shared.Base
             this.zeroFormatPrefix = String.Empty;
             this.normalizedValue = val;
             if (unitType == Types.PhysicalDimensionTypes.UNKNOWN
-            || unitType == Types.PhysicalDimensionTypes.Undefined)
+            || unitType == Types.PhysicalDimensionTypes.Undefined
+            || unitType == Types.PhysicalDimensionTypes.NONE)
             {
                 this.type = unitType;
                 this.subType = unitSubType;
@@ -155,7 +156,7 @@ namespace CALVETIX.Shared.Base
             }
         }
         /// <summary>
-        /// Parses text such as "12.5 mV" for an expected dimension. Undefined accepts only a bare
+        /// Parses text such as "12.5 mV" for an expected dimension. Undefined and NONE accept only a bare
         /// number. Unknown looks the unit up across all dimensions. Any other type requires the
         /// unit to belong to that dimension and throws if it does not.
         /// </summary>
@@ -169,8 +170,8 @@ namespace CALVETIX.Shared.Base
                 throw new System.ApplicationException(
                 Resources.ERROR_UNITCONVERSION_NUMERIC_VALUE_INVALID);
             }
-            // A dimensionless value must not carry a unit suffix.
-            if (dimType == Types.PhysicalDimensionTypes.Undefined)
+            // A dimensionless value or one without unit must not carry a unit suffix.
+            if (dimType == Types.PhysicalDimensionTypes.Undefined || dimType == Types.PhysicalDimensionTypes.NONE)
             {
                 if (this.unitString != string.Empty)
                 {

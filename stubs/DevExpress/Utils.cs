@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils.Drawing;
 using DevExpress.Utils.ToolTip.ViewInfo;
@@ -682,9 +683,13 @@ namespace DevExpress.Utils.Serializing
             foreach (XtraObjectInfo info in objects)
             {
                 var e = new System.Xml.Linq.XElement("object", new System.Xml.Linq.XAttribute("name", info.Name));
-                foreach (var p in info.Instance.GetType().GetProperties())
-                    if (p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType))
-                        e.Add(new System.Xml.Linq.XElement("property", new System.Xml.Linq.XAttribute("name", p.Name), TypeDescriptor.GetConverter(p.PropertyType).ConvertToInvariantString(p.GetValue(info.Instance, null))));
+                var stored = info.Instance.GetType().GetProperties().Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType)).ToList();
+                // As the library does, a type that marks the properties it stores keeps only those (a form
+                // keeps its layout, not its Visible state); the stand-in's own types mark none and keep all.
+                if (stored.Exists(p => p.IsDefined(typeof(XtraSerializableProperty), true)))
+                    stored = stored.FindAll(p => p.IsDefined(typeof(XtraSerializableProperty), true));
+                foreach (var p in stored)
+                    e.Add(new System.Xml.Linq.XElement("property", new System.Xml.Linq.XAttribute("name", p.Name), TypeDescriptor.GetConverter(p.PropertyType).ConvertToInvariantString(p.GetValue(info.Instance, null))));
                 root.Add(e);
             }
             new System.Xml.Linq.XDocument(root).Save(stream);
