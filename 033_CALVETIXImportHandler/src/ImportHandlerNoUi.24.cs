@@ -288,9 +288,8 @@ namespace CALVETIX.Import.Handler
 
         private void TransferMultiplexerValues(IImportedMultiplexedSignal destSignal, IList<uint> newValues)
         {
-            // This loop removes entries from the same MultiplexerValues collection it enumerates.
-            // That works only if that collection is a snapshot.
-            foreach (uint existingValue in destSignal.MultiplexerValues)
+            // The loop removes entries from MultiplexerValues, so it enumerates a copy of it.
+            foreach (uint existingValue in new List<uint>(destSignal.MultiplexerValues))
             {
                 destSignal.RemoveMultiplexerValue(existingValue);
             }
