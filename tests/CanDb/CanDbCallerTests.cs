@@ -60,12 +60,12 @@ namespace CALVETIX.Tests.CanDb
         }
 
         [Fact]
-        public void SelectByDbcInTheAcceptanceFilterDialogAddsTheIdsOfTheMessagesWithChosenSignals()
+        public void SelectByDbcInTheAcceptanceFilterDialogAddsTheIdsOfTheMessagesWithChosenSignalsAndTheirFilters()
         {
             TestWorkspace.Open();
             UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
             string file = CanDbTests.DataFile("Vehicle.dbc");
-            List<string> ranges = null;
+            List<string> ranges = null, filters = null;
             using (Form owner = new Form { Text = "CALVETIX" })
             using (RALVAZAAcceptanceFilterDialog dialog = new RALVAZAAcceptanceFilterDialog(owner, null, (string)null, new CanDbConnector()))
             {
@@ -77,11 +77,13 @@ namespace CALVETIX.Tests.CanDb
                         Ui.All<IPEButton>(dialog).First(b => b.Name == "ralvazaButtonSelectByDbc").PerformClick();
                     }
                     ranges = dialog.CanIdRanges.Select(r => string.Format("{0:X}-{1:X} {2} {3} {4}", r.StartCanId, r.EndCanId, r.MessageName, string.Join(",", r.SignalNames), r.Accept)).ToList();
+                    filters = dialog.Filters.Where(f => f.FilterUsed).Select(f => string.Format("{0} {1:X}/{2:X}", f.FilterType, f.Value, f.Mask)).ToList();
                     dialog.DialogResult = DialogResult.Cancel;
                 });
             }
 
             Assert.Equal(new[] { "100-100 EngineData Rpm True", "98FF0001-98FF0001 EngineTorque Torque True" }, ranges);
+            Assert.Equal(new[] { "Standard 100/7FF", "Extended 18FF0001/1FFFFFFF" }, filters);
         }
 
         [Fact]
