@@ -2,6 +2,8 @@
 // project's callers. The layout control places its items plainly where the designer put them: each item's
 // control in the item's bounds (less its spacing, padding and caption), with the caption as a label; a tabbed group
 // shows a TabControl header and only the items of its selected page; hidden items hide their controls.
+// An item never gets smaller than its control's MinimumSize: it grows, the items of its group below it (or right of
+// it in its rows) move by as much, its groups grow with it, and the layout control's PreferredSize is the grown root.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -269,6 +271,8 @@ namespace DevExpress.XtraLayout
             PerformLayoutItems();
         }
 
+        public override Size GetPreferredSize(Size proposedSize) { return root == null ? base.GetPreferredSize(proposedSize) : Grown(root); }
+
         protected override void OnControlAdded(ControlEventArgs e) { base.OnControlAdded(e); if (e.Control is BaseEdit be && be.StyleController == null) be.StyleController = this; }
 
         private static IEnumerable<BaseLayoutItem> AllItems(BaseLayoutItem item)
@@ -286,32 +290,25 @@ namespace DevExpress.XtraLayout
         {
             if (updateCount > 0 || root == null || !IsHandleCreated && Controls.Count == 0) return;
             SuspendLayout();
-            try { Arrange(root, Point.Empty, true); }
+            try { Arrange(root, new Rectangle(root.Location, Grown(root)), true); }
             finally { ResumeLayout(false); }
         }
 
-        private void Arrange(BaseLayoutItem item, Point origin, bool shown)
+        private void Arrange(BaseLayoutItem item, Rectangle bounds, bool shown)
         {
             bool visible = shown && item.Visible;
-            var bounds = new Rectangle(new Point(origin.X + item.Location.X, origin.Y + item.Location.Y), item.Size);
             if (item is LayoutControlItem ci)
             {
                 Rectangle r = Rectangle.FromLTRB(bounds.Left + item.Spacing.Left + item.Padding.Left, bounds.Top + item.Spacing.Top + item.Padding.Top, bounds.Right - item.Spacing.Right - item.Padding.Right, bounds.Bottom - item.Spacing.Bottom - item.Padding.Bottom);
                 Label label = Caption(item, visible && item.TextVisible && !string.IsNullOrEmpty(item.Text));
                 if (label != null && label.Visible)
                 {
-                    int textWidth = item.TextSize.Width > 0 ? item.TextSize.Width : TextRenderer.MeasureText(item.Text, Font).Width;
+                    Size room = CaptionRoom(item);
                     if (item.TextLocation == Locations.Top)
-                    {
-                        int h = item.TextSize.Height > 0 ? item.TextSize.Height : Font.Height;
-                        label.Bounds = new Rectangle(r.Left, r.Top, r.Width, h);
-                        r = Rectangle.FromLTRB(r.Left, r.Top + h + item.TextToControlDistance, r.Right, r.Bottom);
-                    }
+                        label.Bounds = new Rectangle(r.Left, r.Top, r.Width, room.Height - item.TextToControlDistance);
                     else
-                    {
-                        label.Bounds = new Rectangle(r.Left, r.Top, textWidth, r.Height);
-                        r = Rectangle.FromLTRB(r.Left + textWidth + item.TextToControlDistance, r.Top, r.Right, r.Bottom);
-                    }
+                        label.Bounds = new Rectangle(r.Left, r.Top, room.Width - item.TextToControlDistance, r.Height);
+                    r = Rectangle.FromLTRB(r.Left + room.Width, r.Top + room.Height, r.Right, r.Bottom);
                 }
                 if (ci.Control != null)
                 {
@@ -327,7 +324,7 @@ namespace DevExpress.XtraLayout
                 if (visible) { header.Bounds = bounds; header.SendToBack(); }
                 Rectangle display = visible ? header.DisplayRectangle : Rectangle.Empty;
                 for (int i = 0; i < tabbed.TabPages.Count; i++)
-                    Arrange(tabbed.TabPages[i], new Point(bounds.X + display.X - tabbed.TabPages[i].Location.X, bounds.Y + display.Y - tabbed.TabPages[i].Location.Y), visible && i == tabbed.SelectedTabPageIndex);
+                    Arrange(tabbed.TabPages[i], new Rectangle(new Point(bounds.X + display.X, bounds.Y + display.Y), Grown(tabbed.TabPages[i])), visible && i == tabbed.SelectedTabPageIndex);
                 return;
             }
             if (item is LayoutGroup group)
@@ -336,9 +333,41 @@ namespace DevExpress.XtraLayout
                 int top = group.GroupBordersVisible && group.TextVisible ? Font.Height + 6 : 0;
                 var inner = new Point(bounds.X + (group.GroupBordersVisible ? group.Padding.Left : 0), bounds.Y + top + (group.GroupBordersVisible ? group.Padding.Top : 0));
                 if (captions.TryGetValue(item, out Control c) && c.Visible) c.Bounds = new Rectangle(bounds.X, bounds.Y, bounds.Width, Font.Height + 4);
-                foreach (BaseLayoutItem child in group.Items) Arrange(child, inner, visible);
+                foreach (KeyValuePair<BaseLayoutItem, Rectangle> p in Placed(group)) Arrange(p.Key, new Rectangle(inner + (Size)p.Value.Location, p.Value.Size), visible);
             }
         }
+
+        /// <summary>The room a caption takes beside (left) or above (top) its item's control.</summary>
+        private Size CaptionRoom(BaseLayoutItem item)
+        {
+            if (item.TextLocation == Locations.Top) return new Size(0, (item.TextSize.Height > 0 ? item.TextSize.Height : Font.Height) + item.TextToControlDistance);
+            return new Size((item.TextSize.Width > 0 ? item.TextSize.Width : TextRenderer.MeasureText(item.Text, Font).Width) + item.TextToControlDistance, 0);
+        }
+
+        /// <summary>The item's size, grown where its control (or a control of its group) needs more than the designer gave.</summary>
+        private Size Grown(BaseLayoutItem item)
+        {
+            var grow = Size.Empty;
+            if (!item.Visible) return item.Size;
+            if (item is LayoutControlItem ci && ci.Control != null)
+                grow = ci.Control.MinimumSize + item.Spacing.Size + item.Padding.Size + (item.TextVisible && !string.IsNullOrEmpty(item.Text) ? CaptionRoom(item) : Size.Empty) - item.Size;
+            foreach (BaseLayoutItem p in (item as TabbedGroup)?.TabPages ?? Enumerable.Empty<BaseLayoutItem>()) grow = Max(grow, Grown(p) - p.Size);
+            if (item is LayoutGroup group) foreach (KeyValuePair<BaseLayoutItem, Rectangle> p in Placed(group)) grow = Max(grow, new Size(p.Value.Right - p.Key.Bounds.Right, p.Value.Bottom - p.Key.Bounds.Bottom));
+            return item.Size + Max(grow, Size.Empty);
+        }
+
+        /// <summary>Each item of the group, grown and moved by the growth (and moves) of the items that end above it or left of it in its rows.</summary>
+        private Dictionary<BaseLayoutItem, Rectangle> Placed(LayoutGroup group)
+        {
+            var grow = group.Items.ToDictionary(i => i, i => Grown(i) - i.Size);
+            var dx = new Dictionary<BaseLayoutItem, int>();
+            var dy = new Dictionary<BaseLayoutItem, int>();
+            foreach (BaseLayoutItem c in group.Items.OrderBy(i => i.X)) dx[c] = dx.Keys.Where(d => d.Bounds.Right <= c.X && d.Y < c.Bounds.Bottom && c.Y < d.Bounds.Bottom).Select(d => dx[d] + grow[d].Width).DefaultIfEmpty(0).Max();
+            foreach (BaseLayoutItem c in group.Items.OrderBy(i => i.Y)) dy[c] = dy.Keys.Where(d => d.Bounds.Bottom <= c.Y).Select(d => dy[d] + grow[d].Height).DefaultIfEmpty(0).Max();
+            return group.Items.ToDictionary(i => i, i => new Rectangle(i.X + dx[i], i.Y + dy[i], i.Width + grow[i].Width, i.Height + grow[i].Height));
+        }
+
+        private static Size Max(Size a, Size b) { return new Size(Math.Max(a.Width, b.Width), Math.Max(a.Height, b.Height)); }
 
         private Label Caption(BaseLayoutItem item, bool visible)
         {

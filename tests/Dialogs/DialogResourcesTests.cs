@@ -55,11 +55,12 @@ namespace CALVETIX.Tests.Dialogs
             {
                 using (Form form = create())
                 {
-                    string[] texts = null;
+                    string[] texts = null, covered = null;
                     DialogResult result = Ui.ShowDialog(form, () =>
                     {
                         var buttons = Ui.All<DevExpress.XtraEditors.SimpleButton>(form).Where(b => b.Visible).ToArray();
                         texts = buttons.Select(b => b.Text).ToArray();
+                        covered = buttons.Where(b => Ui.All<IPEGrid>(form).Any(g => g.Visible && g.Parent.RectangleToScreen(g.Bounds).IntersectsWith(b.Parent.RectangleToScreen(b.Bounds)))).Select(b => b.Text).ToArray();
                         var button = buttons.FirstOrDefault(b => b.DialogResult == DialogResult.Cancel || b.Text == "Cancel" || b.Text == "Close")
                             ?? buttons.First(b => b.Text == "OK");
                         button.PerformClick();
@@ -69,6 +70,7 @@ namespace CALVETIX.Tests.Dialogs
                     Assert.NotEqual(DialogResult.Abort, result);
                     Assert.NotEmpty(form.Text);
                     Assert.All(texts, t => Assert.False(string.IsNullOrEmpty(t)));
+                    Assert.Empty(covered);
                 }
             }
         }
