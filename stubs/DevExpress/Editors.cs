@@ -245,6 +245,8 @@ namespace DevExpress.XtraEditors
         public TextEdit OwnerEdit { get; private set; }
         public object EditValue { get { return OwnerEdit.EditValue; } }
         public string MaskBoxText { get { return Text; } set { Text = value; } }
+        // Mono gives a multiline box the height last asked for when its handle is made; the owner's layout fits it again.
+        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); if (Multiline) OwnerEdit.PerformLayout(); }
     }
 
     /// <summary>A text editor; its MaskBox is a WinForms TextBox.</summary>

@@ -494,8 +494,9 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public GridGroupPanelInfo GroupPanel { get; private set; }
         public GridViewAppearances PaintAppearance { get { return View.PaintAppearance; } }
         public GridPainter Painter { get { return View.Painter; } }
-        public GridViewRects ViewRects { get; } = new GridViewRects();
-        public int MinRowHeight { get { return (View.GridControl?.Font ?? SystemFonts.DefaultFont).Height + 4; } }
+        /// <summary>The column header row and the row height are those the grid control's DataGridView draws.</summary>
+        public GridViewRects ViewRects { get { DataGridView grid = View.GridControl?.GridView; return new GridViewRects { ColumnPanel = grid == null ? Rectangle.Empty : new Rectangle(0, 0, grid.Width, grid.ColumnHeadersHeight) }; } }
+        public int MinRowHeight { get { return View.GridControl?.GridView.RowTemplate.Height ?? SystemFonts.DefaultFont.Height + 9; } }
 
         public GridColumnsInfo ColumnsInfo
         {
