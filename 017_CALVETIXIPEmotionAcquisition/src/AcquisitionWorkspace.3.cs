@@ -182,7 +182,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             string fileName = Path.GetTempFileName();
             try
             {
-                acquisitionDocument.Save(fileName, true, false);
+                SaveAcquisitionConfiguration(fileName, true, false);
                 ((ThreadExchangeData)args).Result = kernelEntry(fileName, errorMessage, 500);
             }
             finally

@@ -28,18 +28,29 @@ namespace CALVETIX.Bootstrapper
             }
         }
 
+        /// <summary>
+        /// True when no type, scope or bundle-update step can follow and the install type is not
+        /// Custom: Next then installs.
+        /// </summary>
+        public bool InstallFollows
+        {
+            get
+            {
+                return !this.root.InstallationTypeViewModel.IsSelectionVisible
+                    && this.root.InstallationType != InstallationTypeEnum.Custom
+                    && !this.root.InstallationScopeViewModel.IsSelectionVisible
+                    && !this.root.InstallationViewModel.DoBundleUpdateVisible;
+            }
+        }
+
         public string NextButtonContent
         {
             get 
             {
                 var content = string.Format(CALVETIX.Bootstrapper.Resources.Strings.Next);
 
-                // The button reads "Install" only when no type, scope or bundle-update step can
-                // follow and the install type is not Custom.
-                if (!this.root.InstallationTypeViewModel.IsSelectionVisible
-                    && this.root.InstallationType != InstallationTypeEnum.Custom
-                    && !this.root.InstallationScopeViewModel.IsSelectionVisible
-                    && !this.root.InstallationViewModel.DoBundleUpdateVisible)
+                // The button reads "Install" only when the installation follows.
+                if (this.InstallFollows)
                 {
                     content = string.Format(CALVETIX.Bootstrapper.Resources.Strings.Install_Content);
                 }

@@ -216,7 +216,7 @@ namespace CALVETIX.Bootstrapper
                 case SetupPage.LanguageSelection:
                     return SetupPage.LicenceInstall;
                 case SetupPage.LicenceInstall:
-                    if (this.LicenseInstallViewModel.NextButtonContent != CALVETIX.Bootstrapper.Resources.Strings.Install_Content)
+                    if (!this.LicenseInstallViewModel.InstallFollows)
                     {
                         return SetupPage.InstallationType;
                     }
