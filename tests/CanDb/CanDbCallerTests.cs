@@ -26,37 +26,12 @@ namespace CALVETIX.Tests.CanDb
     [Collection("WinForms")]
     public class CanDbCallerTests
     {
-        /// <summary>Calls the action once a visible form of the given type is open (the dialogs the callers show).</summary>
-        private static Timer Answer<T>(Action<T> act, string typeName = null) where T : Form
-        {
-            Timer answer = new Timer { Interval = 200 };
-            answer.Tick += (s, e) =>
-            {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (typeName == null || f.GetType().Name == typeName));
-                if (form == null)
-                    return;
-                answer.Stop();
-                act(form);
-            };
-            answer.Start();
-            return answer;
-        }
-
         /// <summary>Chooses the signals in the import dialog and confirms it.</summary>
         private static void ChooseSignals(CALVETIX.Import.Dialog.ImportDialog dialog, params string[] names)
         {
             foreach (IImportDialogSignal signal in ((IList<IImportDialogSignal>)Ui.All<IPEGrid>(dialog).First().DataSource).Where(signal => names.Contains(signal.Name)))
                 signal.Selected = true;
             Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick();
-        }
-
-        /// <summary>Picks the file in the open dialog (the dialog of WinForms under Mono).</summary>
-        private static void PickFile(Form form, string file)
-        {
-            object Field(object owner, string name) => owner.GetType().BaseType.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-            object dialog = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-            ((ComboBox)Field(dialog, "fileNameComboBox")).Text = file;
-            ((Button)Field(dialog, "openSaveButton")).PerformClick();
         }
 
         [Fact]
@@ -71,8 +46,8 @@ namespace CALVETIX.Tests.CanDb
             {
                 Ui.ShowDialog(dialog, () =>
                 {
-                    using (Answer<Form>(form => PickFile(form, file), "DialogForm"))
-                    using (Answer<CALVETIX.Import.Dialog.ImportDialog>(import => ChooseSignals(import, "Rpm", "Torque")))
+                    using (Ui.Answer<Form>(form => Ui.PickFile(form, file), "DialogForm"))
+                    using (Ui.Answer<CALVETIX.Import.Dialog.ImportDialog>(import => ChooseSignals(import, "Rpm", "Torque")))
                     {
                         Ui.All<IPEButton>(dialog).First(b => b.Name == "ralvazaButtonSelectByDbc").PerformClick();
                     }
@@ -101,7 +76,7 @@ namespace CALVETIX.Tests.CanDb
             List<ISignal> missing;
             DialogResult result;
             using (Form owner = new Form())
-            using (Answer<SynchronizationDialog>(dialog => Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick()))
+            using (Ui.Answer<SynchronizationDialog>(dialog => Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick()))
             {
                 result = new CALVETIX.Import.Dialog.ImportHandler().SynchronizeSignalsFromFileWithDialog(owner, null, oldFile, newFile, connector, connector.Factory,
                     SyncDialogMode.AllChanges, MissingSignalHandling.KeepSignals, out missing, new List<string>(), false);

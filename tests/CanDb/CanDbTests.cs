@@ -215,20 +215,14 @@ namespace CALVETIX.Tests.CanDb
             CALVETIX.Shared.Base.UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
             CanDbConnector connector = new CanDbConnector();
             string[] listed = null;
-            Timer answer = new Timer { Interval = 200 };
-            answer.Tick += (s, e) =>
+            Timer answer = Ui.Answer<CALVETIX.Import.Dialog.ImportDialog>(dialog =>
             {
-                var dialog = Application.OpenForms.OfType<CALVETIX.Import.Dialog.ImportDialog>().FirstOrDefault();
-                if (dialog == null || !dialog.Visible)
-                    return;
-                answer.Stop();
                 var signals = (IList<IImportDialogSignal>)Ui.All<IPEGrid>(dialog).First().DataSource;
                 listed = signals.Select(signal => signal.Name).ToArray();
                 foreach (IImportDialogSignal signal in signals.Where(signal => signal.Name == "Torque" || signal.Name == "WheelSpeed"))
                     signal.Selected = true;
                 Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick();
-            };
-            answer.Start();
+            });
             DialogResult result;
             string errorText;
             using (Form owner = new Form())

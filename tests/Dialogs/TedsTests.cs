@@ -174,20 +174,14 @@ namespace CALVETIX.Tests.Dialogs
                 bool written = false;
                 editor.WriteTedsData += (s, e) => written = true;
                 string asked = null;
-                var answer = new Timer { Interval = 200 };
-                answer.Tick += (s, e) =>
+                using (Ui.Answer<CALVETIX.Visual.Controls.RALVAZAExtendedMessageBox>(box =>
                 {
-                    var box = Application.OpenForms.OfType<CALVETIX.Visual.Controls.RALVAZAExtendedMessageBox>().FirstOrDefault(f => f.Visible);
-                    if (box != null)
-                    {
-                        answer.Stop();
-                        asked = string.Join("|", Ui.All<Control>(box).Select(c => c.Text));
-                        box.DialogResult = DialogResult.No;
-                    }
-                };
-                answer.Start();
-                editor.PressWrite();
-                answer.Dispose();
+                    asked = string.Join("|", Ui.All<Control>(box).Select(c => c.Text));
+                    box.DialogResult = DialogResult.No;
+                }))
+                {
+                    editor.PressWrite();
+                }
 
                 Assert.Contains("write the changed TEDS data to the sensor", asked);
                 Assert.DoesNotContain("{0}", asked);

@@ -9,6 +9,7 @@ namespace CALVETIX.Tests.ExcelAddIn
     using CALVETIX.Shared;
     using CALVETIX.Tests.DataIO;
     using CALVETIX.Tests.Shared;
+    using CALVETIX.Tests.VisualControls;
     using Extensibility;
     using IPEmotionImportExcelAddIn;
     using Microsoft.Office.Core;
@@ -27,25 +28,6 @@ namespace CALVETIX.Tests.ExcelAddIn
             public string Id => Connect.IPE_LOAD_BUTTON;
         }
 
-        /// <summary>Picks the file in the open dialog once it shows (the dialog of WinForms under Mono).</summary>
-        private static Timer AnswerOpenDialog(string file)
-        {
-            var answer = new Timer { Interval = 200 };
-            answer.Tick += (s, e) =>
-            {
-                var form = System.Windows.Forms.Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
-                if (form == null)
-                    return;
-                answer.Stop();
-                object Field(object owner, string name) => owner.GetType().BaseType.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-                object dialog = form.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-                ((ComboBox)Field(dialog, "fileNameComboBox")).Text = file;
-                ((Button)Field(dialog, "openSaveButton")).PerformClick();
-            };
-            answer.Start();
-            return answer;
-        }
-
         [Fact]
         public void LoadFilesFillsAWorkbookWithTheFileChannels()
         {
@@ -62,7 +44,7 @@ namespace CALVETIX.Tests.ExcelAddIn
                 var addIn = new Connect();
                 Array custom = new object[0];
                 addIn.OnConnection(excel, ext_ConnectMode.ext_cm_Startup, null, ref custom);
-                using (AnswerOpenDialog(file))
+                using (Ui.Answer<Form>(form => Ui.PickFile(form, file), "DialogForm"))
                 {
                     addIn.LoadFiles(new RibbonButton());
                 }

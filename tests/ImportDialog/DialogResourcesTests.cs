@@ -33,22 +33,6 @@ namespace CALVETIX.Tests.ImportDialog
             }
         }
 
-        /// <summary>Answers the next dialog of the given kind once it shows.</summary>
-        private static Timer Answer<T>(Action<T> act) where T : Form
-        {
-            var answer = new Timer { Interval = 200 };
-            answer.Tick += (s, e) =>
-            {
-                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault();
-                if (dialog == null || !dialog.Visible)
-                    return;
-                answer.Stop();
-                act(dialog);
-            };
-            answer.Start();
-            return answer;
-        }
-
         [Fact]
         public void ProtocolChoiceGivesTheListedProtocolPickedWithOkAndNoneOnCancel()
         {
@@ -61,9 +45,9 @@ namespace CALVETIX.Tests.ImportDialog
                 using (var owner = new Form())
                 {
                     ProtocolTypes cancelled, chosen;
-                    using (Answer<ProtocolSelect>(d => Ui.All<IPEButton>(d).Single(b => b.Name == "ipeButtonCancel").PerformClick()))
+                    using (Ui.Answer<ProtocolSelect>(d => Ui.All<IPEButton>(d).Single(b => b.Name == "ipeButtonCancel").PerformClick()))
                         cancelled = new Handler().SelectProtocol(owner);
-                    using (Answer<ProtocolSelect>(d =>
+                    using (Ui.Answer<ProtocolSelect>(d =>
                     {
                         var list = Ui.All<IPEListBox>(d).Single();
                         listed = list.Items.Cast<object>().Select(i => i.ToString()).ToArray();
@@ -103,7 +87,7 @@ namespace CALVETIX.Tests.ImportDialog
                     var result = Ui.ShowDialog(dialog, () =>
                     {
                         shown = Ui.All<IPEMemoEdit>(dialog).Single().Lines;
-                        using (Answer<RALVAZAFileSaveDialog>(save =>
+                        using (Ui.Answer<RALVAZAFileSaveDialog>(save =>
                         {
                             save.Controls.Find("textEditOpenFileName", true).Single().Text = "missing.csv";
                             ((IPEButton)save.Controls.Find("simpleButtonOpenFile", true).Single()).PerformClick();
