@@ -13,8 +13,8 @@ namespace CALVETIX.IPEmotion
     /// <summary>
     /// The program's start: opens the settings from the workspace file beside the program (a
     /// missing one is told to the user), loads the unit list, stops an expired beta or release
-    /// candidate, sets up the acquisition (plug-ins of the database folder, documents, device
-    /// kernel) and shuts it down, and closes the settings again on exit.
+    /// candidate, sets up the acquisition (its application object, plug-ins of the database
+    /// folder, documents, device kernel) and shuts it down, and closes the settings again on exit.
     /// </summary>
     internal static class Program
     {
@@ -47,8 +47,10 @@ namespace CALVETIX.IPEmotion
                                     ApplicationSettings.ApplicationTitle, MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     return 1;
                 }
-                // The acquisition: the plug-ins of the database folder, the documents, the device kernel.
+                // The acquisition: its application object, the plug-ins of the database folder, the documents,
+                // the device kernel.
                 AcquisitionWorkspace acquisition = new AcquisitionWorkspace();
+                acquisition.ApplicationData = new ApplicationData(acquisition);
                 acquisition.InitMalSetup(true, true);
                 acquisition.Init(new UndoManager());
                 acquisition.NewOnlineViewConfiguration();
