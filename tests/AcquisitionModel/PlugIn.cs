@@ -60,10 +60,13 @@ namespace CALVETIX.Tests.AcquisitionModel
             properties.AddChild(property);
         }
 
-        /// <summary>Writes and loads the plug-in; returns the configuration node of the new configuration.</summary>
-        public MalConfiguration Join(string extensionFile, string extensionNamespace)
+        /// <summary>
+        /// Writes (to the given folder, or a new one) and loads the plug-in; returns the
+        /// configuration node of the new configuration.
+        /// </summary>
+        public MalConfiguration Join(string extensionFile, string extensionNamespace, string folder = null)
         {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
+            folder = folder ?? Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(folder);
             MalDescription description = new MalDescription();
             description.TypeId = typeId;
