@@ -2,6 +2,8 @@
 // the project's callers. The grid control shows its main view in a read-only DataGridView (virtual mode):
 // the view's visible columns, its rows (filtered and sorted by the view), the focused row and the selection;
 // clicks, keys and the context menu go to the view, and cells are edited by the view's in-place editors.
+// Each cell it paints goes to the view's CustomDrawCell first: a handler draws the cell itself (Handled) or
+// changes the appearance and text that the grid then paints.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -113,6 +115,7 @@ namespace DevExpress.XtraGrid
                 SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, StandardTab = true,
             };
             Controls.Add(grid);
+            grid.CellPainting += (s, e) => OnGridCellPainting(e);
             grid.CellValueNeeded += (s, e) => { if (MainView is ColumnView v && e.RowIndex < v.RowCount) e.Value = v.GetRowCellDisplayText(e.RowIndex, (GridColumn)grid.Columns[e.ColumnIndex].Tag); };
             grid.CurrentCellChanged += (s, e) => OnGridCurrentCellChanged();
             grid.SelectionChanged += (s, e) => OnGridSelectionChanged();
@@ -236,6 +239,33 @@ namespace DevExpress.XtraGrid
 
         internal DataGridView.HitTestInfo HitTest(Point p) { return grid.HitTest(p.X, p.Y); }
         internal GridColumn ColumnAt(int index) { return index >= 0 && index < grid.Columns.Count ? (GridColumn)grid.Columns[index].Tag : null; }
+
+        /// <summary>Raises the view's CustomDrawCell for a data cell; the cell is left to the handler when it drew it.</summary>
+        private void OnGridCellPainting(DataGridViewCellPaintingEventArgs e)
+        {
+            if (e.RowIndex < 0 || e.ColumnIndex < 0 || !(MainView is DevExpress.XtraGrid.Views.Grid.GridView view) || e.RowIndex >= view.RowCount) return;
+            var column = (GridColumn)grid.Columns[e.ColumnIndex].Tag;
+            bool selected = (e.State & DataGridViewElementStates.Selected) != 0, changed = false;
+            var appearance = new AppearanceObject { Font = e.CellStyle.Font, ForeColor = selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor, BackColor = selected ? e.CellStyle.SelectionBackColor : e.CellStyle.BackColor };
+            appearance.Changed += (s, a) => changed = true;
+            string text = Convert.ToString(e.FormattedValue);
+            var args = new RowCellCustomDrawEventArgs(new DevExpress.Utils.Drawing.GraphicsCache(e.Graphics), e.CellBounds, appearance, e.RowIndex, column, view.GetRowCellValue(e.RowIndex, column), text);
+            // A handler draws over the view's background, as the view's rows are drawn before their cells.
+            using (var brush = new SolidBrush(e.CellStyle.BackColor)) e.Graphics.FillRectangle(brush, e.CellBounds);
+            view.RaiseCustomDrawCell(args);
+            e.Handled = args.Handled;
+            if (e.Handled) return;
+            if (changed)
+            {
+                e.CellStyle.Font = appearance.Font;
+                if (selected) { e.CellStyle.SelectionForeColor = appearance.ForeColor; e.CellStyle.SelectionBackColor = appearance.BackColor; }
+                else { e.CellStyle.ForeColor = appearance.ForeColor; e.CellStyle.BackColor = appearance.BackColor; }
+            }
+            if (args.DisplayText == text) return;
+            e.Paint(e.ClipBounds, DataGridViewPaintParts.All & ~DataGridViewPaintParts.ContentForeground);
+            TextRenderer.DrawText(e.Graphics, args.DisplayText, e.CellStyle.Font, e.CellBounds, appearance.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+            e.Handled = true;
+        }
 
         private void OnGridCurrentCellChanged()
         {
