@@ -223,7 +223,8 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         }
 
         /// <summary>
-        /// Treats each subfolder of malPath as one plug-in, read without a password. Any exception
+        /// Treats each subfolder of malPath as one plug-in, read without a password, in name order
+        /// (as Windows lists folders), so the same plug-ins come first on every machine. Any exception
         /// is traced and ends the scan; plug-ins already added stay in the list.
         /// </summary>
         private void ReadMalDatabaseFromMalPath(IList malList, string malPath, bool includeTemplates = false)
@@ -235,6 +236,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
                 DirectoryInfo dirInfo = new DirectoryInfo(malPath);
                 DirectoryInfo[] malDirs = dirInfo.GetDirectories();
+                Array.Sort(malDirs, (a, b) => string.Compare(a.Name, b.Name, StringComparison.OrdinalIgnoreCase));
                 foreach (DirectoryInfo malDir in malDirs)
                 {
                     malPath = malDir.FullName;
