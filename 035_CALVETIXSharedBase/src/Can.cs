@@ -13,18 +13,18 @@ namespace CALVETIX.Shared.Base
 
 		protected CanBaseFrame(byte[] buffer, int offset, CALVETIX.Shared.Types.DataType dataType) : base(dataType)
 		{
-			// The first byte of the buffer is read as flags; the bitrate-switch bit decides
-			// whether a control-data frame counts as CAN FD.
-			int receivedFlags = buffer[offset];
+			// The first byte of the buffer is the frame type; its FD bit decides whether a
+			// control-data frame counts as CAN FD.
+			int receivedType = buffer[offset];
 
 			this.IsCanFd = (dataType == CALVETIX.Shared.Types.DataType.CanIfCtrlRx || dataType == Types.DataType.CanIfCtrlTx);
 			// The interface byte is zero-based on the wire and one-based in InterfaceNo.
 			this.InterfaceNo = buffer[offset + this.PosInterface] + 1;
 			this.SetIdentifier(BitConverter.ToUInt32(buffer, offset + this.PosId));
 
-			// A CanIfCtrl frame without the bitrate-switch bit is reported as classic CAN, even
-			// though its data type is FD-capable.
-			if ((receivedFlags & (int)CanMessageType.BitrateSwitch) == 0)
+			// A CanIfCtrl frame without the FD bit is reported as classic CAN, even though its
+			// data type is FD-capable.
+			if ((receivedType & (int)CanMessageType.FDFrame) == 0)
 			{
 				if (dataType == CALVETIX.Shared.Types.DataType.CanIfCtrlRx || dataType == CALVETIX.Shared.Types.DataType.CanIfCtrlTx)
 				{

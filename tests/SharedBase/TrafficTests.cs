@@ -34,12 +34,23 @@ namespace CALVETIX.Tests.SharedBase
         {
             var data = new byte[12];
             for (byte i = 0; i < data.Length; i++) data[i] = i;
-            // Receive frame with FD and bitrate-switch bits; DLC 9 stands for 12 bytes.
-            var buffer = Record(72, 0xC1, 9, 0x123, data);
+            // Receive frame with the FD bit in its type and the bitrate switch in its flags; DLC 9 stands for 12 bytes.
+            var buffer = Record(72, 0x41, 9, 0x123, data);
             buffer[66] = 0x80;
             var frame = TrafficInterpretationHelper.InterpreteCanFromBuffer(buffer, 0, DataType.CanIfCtrlRx);
             Assert.True(frame.IsCanFd);
             Assert.Equal("CANFD Rx 123 1 0 9 12 00 01 02 03 04 05 06 07 08 09 0A 0B", frame.ToTrafficAsciiString());
+        }
+
+        [Fact]
+        public void CanFdFrameIsReadBackAsItWasMade()
+        {
+            var data = new byte[16];
+            for (byte i = 0; i < data.Length; i++) data[i] = i;
+            var made = TrafficInterpretationHelper.CreateCanFdDataFrame(1, 0x123, 10, 16, true, false, true, data);
+            var frame = TrafficInterpretationHelper.InterpreteCanFromBuffer(made.FrameDataBytes, 0, DataType.CanIfCtrlTx);
+            Assert.True(frame.IsCanFd);
+            Assert.Equal("CANFD 1 Tx 123 1 0 A 16 00 01 02 03 04 05 06 07 08 09 0A 0B 0C 0D 0E 0F", frame.ToTrafficAsciiString());
         }
 
         [Fact]
