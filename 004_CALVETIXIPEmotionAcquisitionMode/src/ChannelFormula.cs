@@ -335,7 +335,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                                 break;
                             }
                             index = formula.IndexOf('"', nameStart);
-                            // When there is no closing quote, the key is empty.
+                            // A quote without a closing one starts no name and ends the scan.
+                            if (index < 0)
+                            {
+                                break;
+                            }
                             string key = (index > nameStart) ? formula.Substring(nameStart, index - nameStart) : string.Empty;
                             Channel channelByIdAndName = configuration.GetChannelByIdAndName(-1, key, null);
                             if ((channelByIdAndName != null) && channelByIdAndName.IsNumber())
@@ -356,7 +360,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             index++;
                         }
                         while (nameStart != -1);
-                        erroneousParameter = erroneousParameter + ")";
+                        if (dictionary2.Count > 0)
+                        {
+                            erroneousParameter = erroneousParameter + ")";
+                        }
                     }
                     if (string.Compare(this.errorDescriptionLast, erroneousParameter) != 0)
                     {

@@ -9,15 +9,20 @@ namespace CALVETIX.Tests.AcquisitionModelNodes
 {
     public class FormulaVariableTests
     {
-        [Fact]
-        public void ScopeTriggerWithUnknownUnquotedVariableGetsAnError()
+        [Theory]
+        [InlineData("Speed > 10", "")]
+        [InlineData("\"Rpm\" + 1 /* 5\" screen */", " (\"Rpm\")")]
+        public void ScopeTriggerWithUnknownVariableGetsAnErrorNamingItsUnknownQuotedNames(string trigger, string names)
         {
             AcquisitionConfiguration configuration = new AcquisitionConfiguration();
             Scope scope = new Scope();
             configuration.AddExternalFormula(scope.TriggerFormulaChannel);
 
-            Assert.True(Task.Run(() => scope.TriggerFormula = "Speed > 10").Wait(10000));
-            Assert.Equal(StatusType.STATUS_ERROR, scope.TriggerFormulaChannel.ConfigurationStatus.StatusList.Single().StatusType);
+            // the name scan runs apart, so a scan that never ends fails the test instead of hanging the suite
+            Assert.True(Task.Run(() => scope.TriggerFormula = trigger).Wait(10000));
+            var status = scope.TriggerFormulaChannel.ConfigurationStatus.StatusList.Single();
+            Assert.Equal(StatusType.STATUS_ERROR, status.StatusType);
+            Assert.Equal("There is an operand in the formula that is variable and referenced to an unknown variable to resolve" + names, status.StateInformation);
         }
     }
 }
