@@ -237,12 +237,12 @@ namespace CALVETIX.Import.Handler
         {
             if (signalCount > 0)
             {
-                return string.Format(Resources.MESSAGE_PROTOCOL_SIGNAL_COUNT, ProtocolName, signalCount) + (conflicted ? "  (" + Resources.WARNING_PROTOCOL_CONFLICT_DETECTED + ")" : "");
+                return string.Format(Resources.MESSAGE_PROTOCOL_SIGNAL_COUNT, ProtocolName, signalCount) + (conflicted ? "  (" + string.Format(Resources.WARNING_PROTOCOL_CONFLICT_DETECTED, ProtocolName) + ")" : "");
             }
 
             if (signalCount < 0)
             {
-                return string.Format(Resources.MESSAGE_PROTOCOL_SIGNAL_COUNT, ProtocolName, -signalCount) + "  (" + Resources.WARNING_FAKE_PROTOCOL + ")";
+                return string.Format(Resources.MESSAGE_PROTOCOL_SIGNAL_COUNT, ProtocolName, -signalCount) + "  (" + string.Format(Resources.WARNING_FAKE_PROTOCOL, ProtocolName) + ")";
             }
 
 

@@ -20,33 +20,37 @@ namespace CALVETIX.Tests.ImportDialog
     [Collection("WinForms")]
     public class DialogResourcesTests
     {
-        /// <summary>The handler after a file offering CAN and XCP on UDP was read.</summary>
+        /// <summary>The handler after a file offering CAN and XCP on UDP, with the given signal count each, was read.</summary>
         private sealed class Handler : CALVETIX.Import.Dialog.ImportHandler
         {
-            public Handler() { Importer = Fake.Of<IImporterInterface>("ProtocolSignalCount", 3); }
+            public Handler(int signals) { Importer = Fake.Of<IImporterInterface>("ProtocolSignalCount", signals); }
 
             /// <summary>The handler's own protocol choice, as its import makes it.</summary>
-            public ProtocolTypes SelectProtocol(Form owner)
+            public ProtocolTypes SelectProtocol(Form owner, params ProtocolTypes[] conflicted)
             {
                 MethodInfo select = typeof(CALVETIX.Import.Dialog.ImportHandler).GetMethod("SelectProtocol", BindingFlags.NonPublic | BindingFlags.Instance);
-                return (ProtocolTypes)select.Invoke(this, new object[] { ProtocolTypes.FreeRunning | ProtocolTypes.XCPonUDP, owner, new List<ProtocolTypes>() });
+                return (ProtocolTypes)select.Invoke(this, new object[] { ProtocolTypes.FreeRunning | ProtocolTypes.XCPonUDP, owner, conflicted.ToList() });
             }
         }
 
         [Fact]
-        public void ProtocolChoiceGivesTheListedProtocolPickedWithOkAndNoneOnCancel()
+        public void ProtocolChoiceListsTheProtocolsWithTheirWarningsAndGivesTheOnePickedWithOkAndNoneOnCancel()
         {
             TestWorkspace.Open();
             // Holding the progress dialog keeps the handler from starting its own after the choice.
             IProgress progress = IPEThreadedProgressDialog.AcquireInstance();
-            string[] listed = null;
+            string[] listed = null, faked = null;
             try
             {
                 using (var owner = new Form())
                 {
                     ProtocolTypes cancelled, chosen;
-                    using (Ui.Answer<ProtocolSelect>(d => Ui.All<IPEButton>(d).Single(b => b.Name == "ipeButtonCancel").PerformClick()))
-                        cancelled = new Handler().SelectProtocol(owner);
+                    using (Ui.Answer<ProtocolSelect>(d =>
+                    {
+                        faked = Ui.All<IPEListBox>(d).Single().Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                        Ui.All<IPEButton>(d).Single(b => b.Name == "ipeButtonCancel").PerformClick();
+                    }))
+                        cancelled = new Handler(-3).SelectProtocol(owner);
                     using (Ui.Answer<ProtocolSelect>(d =>
                     {
                         var list = Ui.All<IPEListBox>(d).Single();
@@ -54,7 +58,7 @@ namespace CALVETIX.Tests.ImportDialog
                         list.SelectedIndex = 1;
                         Ui.All<IPEButton>(d).Single(b => b.Name == "ipeButtonOK").PerformClick();
                     }))
-                        chosen = new Handler().SelectProtocol(owner);
+                        chosen = new Handler(3).SelectProtocol(owner, ProtocolTypes.XCPonUDP);
 
                     Assert.Equal(ProtocolTypes.None, cancelled);
                     Assert.Equal(ProtocolTypes.XCPonUDP, chosen);
@@ -64,8 +68,9 @@ namespace CALVETIX.Tests.ImportDialog
             {
                 progress?.ReleaseInstance();
             }
-            Assert.Equal(2, listed.Length);
-            Assert.Contains("3", listed[1]);
+            Assert.Equal(new[] { "Protocol [Free Running] contained 3 signals.",
+                "Protocol [XCP on UDP] contained 3 signals.  (Protocol [XCP on UDP] already exists on the selected ECU and/or connection of the target project.)" }, listed);
+            Assert.Equal("Protocol [XCP on UDP] contained 3 signals.  (Protocol [XCP on UDP] contains only invalid signals and is therefore replaced with an empty CAN message protocol.)", faked[1]);
         }
 
         [Fact]
