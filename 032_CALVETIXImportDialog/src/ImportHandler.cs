@@ -1420,7 +1420,7 @@ namespace CALVETIX.Import.Dialog {
                         }
                     } else if (multiImporter is LdfImporter.LdfImporter) {
                         if (ecuKey != null && scheduleTableName != null) {
-                            multiImporter.ElementToImport = ecuKey;
+                            multiImporter.ElementToImport = scheduleTableName;
                             errorText = string.Empty;
                             return DialogResult.OK;
                         }

@@ -90,9 +90,10 @@ namespace CALVETIX.Tests.Importers
         }
 
         [Theory]
-        [InlineData("Body.ldf", ProtocolTypes.LIN, "Normal,Service", "Service", "BCM_Command,BCM_Service")]
-        [InlineData("Chassis.xml", ProtocolTypes.FlexRay, null, null, "Wheel,Steering,Brake")]
-        public void TheImportDialogOffersTheElementsOfTheFileAndImportsTheChosenOne(string name, ProtocolTypes protocol, string offered, string chosen, string imported)
+        [InlineData("Body.ldf", ProtocolTypes.LIN, null, "Normal,Service", "Service", "BCM_Command,BCM_Service")]
+        [InlineData("Body.ldf", ProtocolTypes.LIN, "Service", null, null, "BCM_Command,BCM_Service")] // the caller names the schedule table
+        [InlineData("Chassis.xml", ProtocolTypes.FlexRay, null, null, null, "Wheel,Steering,Brake")]
+        public void TheImportDialogOffersTheElementsOfTheFileAndImportsTheChosenOne(string name, ProtocolTypes protocol, string scheduleTable, string offered, string chosen, string imported)
         {
             var connector = Connector(protocol);
             CALVETIX.Shared.Base.UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
@@ -123,7 +124,7 @@ namespace CALVETIX.Tests.Importers
             {
                 try
                 {
-                    result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, DataFile(name), ProtocolTypes.None, null, null, connector,
+                    result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, DataFile(name), ProtocolTypes.None, scheduleTable == null ? null : string.Empty, scheduleTable, connector,
                         new ImportedSignalList(connector, false), false, out _);
                 }
                 finally
