@@ -194,6 +194,7 @@ namespace IPEmotionImportExcelAddIn
                         ipeMotionImportExcelAddIn.WriteProjectParameterSheet(ExcelApplication);
                         ipeMotionImportExcelAddIn.WriteData(ExcelApplication);
                     }
+                    this.ipeMotionImportExcelAddIn.Close();
                 }
 
             }
