@@ -748,11 +748,11 @@ namespace CALVETIX.Visual.Dialogs
                 case ScalingMode.TedsSensor:
                 case ScalingMode.ScalingVerbalTable:
                 case ScalingMode.ScalingIntVerbalTable:
-                    // The same factor rule as in UpdateChannelSettings applies. Text-table modes
-                    // also run form validation.
+                    // The same factor rule as in UpdateChannelSettings applies, to the factor the
+                    // panel shows. Text-table modes also run form validation.
                     if (double.IsNaN(channel.SourceChannel.ScalingFactor))
                         return true;
-                    if (channel.ScalingFactor == 0 || double.IsInfinity(channel.ScalingFactor) || double.IsNaN(channel.ScalingFactor))
+                    if (scalingSettingsTab.ScalingFactor == 0 || double.IsInfinity(scalingSettingsTab.ScalingFactor) || double.IsNaN(scalingSettingsTab.ScalingFactor))
                         return false;
 
                     if (channel.SelectedMode == ScalingMode.ScalingVerbalTable || channel.SelectedMode == ScalingMode.ScalingIntVerbalTable)

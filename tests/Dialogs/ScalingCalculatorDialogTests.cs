@@ -74,5 +74,33 @@ namespace CALVETIX.Tests.Dialogs
                 Assert.Equal(21, second.ScalingOffset, 9);
             }
         }
+
+        /// <summary>
+        /// An OK with physical maximum = minimum (factor 0) is refused; once the maximum is corrected
+        /// (-19..41 bar: factor 3, offset 11), OK is taken.
+        /// </summary>
+        [Fact]
+        public void ScalingCalculatorTakesOkAgainOnceARefusedValueIsCorrected()
+        {
+            UnitConverter.Init(string.Empty);
+            using (var form = new ScalingCalculator(new List<IScalableChannel> { new PressureChannel { ChannelName = "P1", ScalingFactor = 2 } }, 0, null))
+            {
+                DialogResult refused = DialogResult.OK;
+                var result = Ui.ShowDialog(form, () =>
+                {
+                    var max = Ui.All<IPETextEdit>(form).First(t => !(t is IPEValueUnitEdit) && t.Text == "21 bar");
+                    var ok = Ui.All<DevExpress.XtraEditors.SimpleButton>(form).First(b => b.DialogResult == DialogResult.OK);
+                    max.Text = "-19 bar";
+                    ok.PerformClick();
+                    refused = form.DialogResult;
+                    max.Text = "41 bar";
+                    ok.PerformClick();
+                }, 5000);
+
+                Assert.Equal(new[] { DialogResult.None, DialogResult.OK }, new[] { refused, result });
+                var channel = (ScalingChannelSettings)form.ChannelSettings[0];
+                Assert.Equal(new[] { 3.0, 11.0 }, new[] { channel.ScalingFactor, channel.ScalingOffset });
+            }
+        }
     }
 }
