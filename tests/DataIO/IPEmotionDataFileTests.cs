@@ -61,6 +61,8 @@ namespace CALVETIX.Tests.DataIO
         {
             var manager = new DataIOManager();
             Pool pool = MakePool();
+            DataObject speed = pool.GetGroupList()[0].GetChannel("speed");
+            speed.Comment = "front\taxle\r\nC:\\new";
             string file = Path.Combine(Path.GetTempPath(), "roundtrip.iad");
 
             manager.ExportData("IPEMOTION", file, pool, pool.GetGroupList(), true, "Default");
@@ -76,6 +78,7 @@ namespace CALVETIX.Tests.DataIO
                 "pressure|bar|FLOAT32|s 0|1.5",
             }, Describe(read));
             Assert.Equal(Describe(pool), Describe(read));
+            Assert.Equal(speed.Comment, read.GetGroupList()[0].GetChannel("speed").Comment);
             Assert.Contains(manager.GetDataFileExtensionFilters(FileFilter.Type.LOAD), f => f.Name == "IPEmotion data" && f.Extension == "*.iad;*.xra");
             Assert.Contains(manager.GetDataFileExtensionFilters(FileFilter.Type.SAVE), f => f.Name == "IPEmotion data" && f.Extension == "*.iad;*.xra");
         }

@@ -9,6 +9,7 @@
 //   TIME       unit  data type  t0  t1 ...           the channel's time axis (only for a channel with one)
 //   VALUES     v0  v1 ...                            the channel's values; ends the channel
 // Numeric channels (vectors, and signals with their time axis) are written; other kinds of channel are left out.
+// In a field, a backslash, tab, carriage return and line feed are written as \\, \t, \r and \n.
 // No caller in the tree sets the time or index ranges, so every channel is written whole.
 using System;
 using System.Collections.Generic;
@@ -92,7 +93,7 @@ namespace CALVETIX.IPEmotion.DataFilePlugins
 
         private static string Record(params string[] fields)
         {
-            return string.Join("\t", fields.Select(field => field ?? string.Empty));
+            return string.Join("\t", fields.Select(field => (field ?? string.Empty).Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\r", "\\r").Replace("\n", "\\n")));
         }
     }
 }

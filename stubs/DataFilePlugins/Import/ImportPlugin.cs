@@ -8,6 +8,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using CALVETIX.IPEmotion.DataPool;
 using CALVETIX.IPEmotion.ImportPluginInterface;
 using CALVETIX.Shared.Types;
@@ -44,7 +45,8 @@ namespace CALVETIX.IPEmotion.DataFilePlugins
             }
             DataGroup group = null;
             string[] channel = null, time = null;
-            foreach (string[] record in lines.Skip(1).Select(line => line.Split('\t')))
+            // The export's escapes (\\, \t, \r, \n) are undone field by field.
+            foreach (string[] record in lines.Skip(1).Select(line => line.Split('\t').Select(Regex.Unescape).ToArray()))
             {
                 switch (record[0])
                 {
