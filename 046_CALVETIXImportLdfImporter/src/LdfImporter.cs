@@ -116,6 +116,10 @@ namespace CALVETIX.Import.LdfImporter
                             {
                                 throw signal.Error("frame {0} holds the unknown signal {1}", frame.Name, signal.Name);
                             }
+                            if (signal.Values.Count > 1)
+                            {
+                                throw signal.Error("';' is missing after signal {0} of frame {1}", signal.Name, frame.Name);
+                            }
                             frame.Signals.Add(new KeyValuePair<string, int>(signal.Name, (int)LdfReader.Number(signal, signal.Values.FirstOrDefault() ?? string.Empty)));
                         }
                         frame.Length = values.Count > 2

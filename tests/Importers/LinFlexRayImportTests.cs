@@ -151,6 +151,7 @@ namespace CALVETIX.Tests.Importers
 
         [Theory]
         [InlineData("Body.ldf", "    Brightness, 8;", "    Brightness, 8;\n    Unknown, 12;", "line 25: frame BCM_Command holds the unknown signal Unknown")]
+        [InlineData("Body.ldf", "    LightRequest, 0;", "    LightRequest, 0", "line 23: ';' is missing after signal LightRequest of frame BCM_Command")]
         [InlineData("Chassis.xml", "</fx:FIBEX>", "", "cannot be read as a FIBEX file")]
         public void ABrokenFileIsReported(string name, string good, string broken, string reported)
         {
