@@ -350,7 +350,8 @@ namespace DevExpress.XtraEditors
         protected internal override void OnPropertiesChanged()
         {
             base.OnPropertiesChanged();
-            MaskBox.Visible = Properties.TextEditStyle != TextEditStyles.HideTextEditor;
+            // Only picked, not typed (DisableTextEditor, HideTextEditor): the text shows on the field's own white.
+            MaskBox.BackColor = IsTextReadOnly && !Properties.ReadOnly ? SystemColors.Window : Color.Empty;
             foreach (Button b in buttons) { Controls.Remove(b); b.Dispose(); }
             buttons.Clear();
             foreach (EditorButton eb in Properties.Buttons)

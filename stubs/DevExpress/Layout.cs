@@ -1,9 +1,11 @@
 // A plain WinForms stand-in for the DevExpress layout control (DevExpress.XtraLayout), written from the
 // project's callers. The layout control places its items plainly where the designer put them: each item's
-// control in the item's bounds (less its spacing, padding and caption), with the caption as a label; a tabbed group
-// shows a TabControl header and only the items of its selected page; hidden items hide their controls.
-// An item never gets smaller than its control's MinimumSize: it grows, the items of its group below it (or right of
-// it in its rows) move by as much, its groups grow with it, and the layout control's PreferredSize is the grown root.
+// control in the item's bounds (less its spacing, padding and caption), with the caption as a label as wide as its
+// text (the widest caption of its column in its group, unless the item sets a CustomSize); a group without a text shows
+// no caption; a tabbed group shows a TabControl header and only the items of its selected page; hidden items hide
+// their controls. An item never gets smaller than its caption and its control's MinimumSize (an editor keeps its
+// buttons and a text field of eight digits): it grows, the items of its group below it (or right of it in its rows)
+// move by as much, its groups grow with it, and an item's MinSize and the layout control's PreferredSize are the grown sizes.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -92,7 +94,7 @@ namespace DevExpress.XtraLayout
 
         public event EventHandler Click;
         public string Name { get; set; } = string.Empty;
-        public string Text { get { return text ?? Name; } set { text = value; Changed(); } }
+        public string Text { get { return text ?? string.Empty; } set { text = value; Changed(); } }
         public string CustomizationFormText { get; set; } = string.Empty;
         public Point Location { get { return location; } set { location = value; Changed(); } }
         public Size Size { get { return size; } set { size = value; Changed(); } }
@@ -102,15 +104,17 @@ namespace DevExpress.XtraLayout
         public int Y { get { return location.Y; } }
         public Rectangle Bounds { get { return new Rectangle(location, size); } }
         private Size minSize;
-        /// <summary>The item never gets smaller than the designer drew it, unless the code sets a minimum of its own.</summary>
-        public Size MinSize { get { return minSize.IsEmpty ? size : minSize; } set { minSize = value; } }
+        /// <summary>The item never gets smaller than the designer drew it, unless the code sets a minimum of its own; in a layout it is as large as its content needs.</summary>
+        public Size MinSize { get { return !minSize.IsEmpty ? minSize : Owner?.Grown(this) ?? size; } set { minSize = value; } }
         public Size MaxSize { get; set; }
         public Utils.Padding Padding { get; set; } = new Utils.Padding(2, 2, 2, 2);
         public Utils.Padding Spacing { get; set; }
         public LayoutVisibility Visibility { get { return visibility; } set { visibility = value; Changed(); } }
         public bool Visible { get { return visibility != LayoutVisibility.Never && visibility != LayoutVisibility.OnlyInCustomization; } }
         public bool TextVisible { get; set; } = true;
-        public Size TextSize { get; set; }
+        private Size textSize;
+        /// <summary>The caption's size: as set where the item's TextAlignMode is CustomSize, else as its layout measures it.</summary>
+        public Size TextSize { get { return TextAlignMode == TextAlignModeItem.CustomSize || Owner == null ? textSize : Owner.TextSizeOf(this); } set { textSize = value; } }
         public Locations TextLocation { get; set; }
         public TextAlignModeItem TextAlignMode { get; set; }
         public int TextToControlDistance { get; set; } = 5;
@@ -307,7 +311,7 @@ namespace DevExpress.XtraLayout
                     if (item.TextLocation == Locations.Top)
                         label.Bounds = new Rectangle(r.Left, r.Top, r.Width, room.Height - item.TextToControlDistance);
                     else
-                        label.Bounds = new Rectangle(r.Left, r.Top, room.Width - item.TextToControlDistance, r.Height);
+                        label.Bounds = new Rectangle(r.Left, r.Top + Math.Min(0, r.Height - label.PreferredHeight) / 2, room.Width - item.TextToControlDistance, Math.Max(r.Height, label.PreferredHeight));
                     r = Rectangle.FromLTRB(r.Left + room.Width, r.Top + room.Height, r.Right, r.Bottom);
                 }
                 if (ci.Control != null)
@@ -329,7 +333,7 @@ namespace DevExpress.XtraLayout
             }
             if (item is LayoutGroup group)
             {
-                Caption(item, visible && group.GroupBordersVisible && group.TextVisible);
+                Caption(item, visible && group.GroupBordersVisible && group.TextVisible && !string.IsNullOrEmpty(group.Text));
                 int top = group.GroupBordersVisible && group.TextVisible ? Font.Height + 6 : 0;
                 var inner = new Point(bounds.X + (group.GroupBordersVisible ? group.Padding.Left : 0), bounds.Y + top + (group.GroupBordersVisible ? group.Padding.Top : 0));
                 if (captions.TryGetValue(item, out Control c) && c.Visible) c.Bounds = new Rectangle(bounds.X, bounds.Y, bounds.Width, Font.Height + 4);
@@ -344,13 +348,32 @@ namespace DevExpress.XtraLayout
             return new Size((item.TextSize.Width > 0 ? item.TextSize.Width : TextRenderer.MeasureText(item.Text, Font).Width) + item.TextToControlDistance, 0);
         }
 
+        /// <summary>A caption is as wide as its text, widened to the widest caption left of a control in its column of its group, so that their controls line up.</summary>
+        internal Size TextSizeOf(BaseLayoutItem item)
+        {
+            int width = TextRenderer.MeasureText(item.Text, Font).Width;
+            if (item.TextLocation != Locations.Top && item.Parent != null)
+                width = item.Parent.Items.OfType<LayoutControlItem>().Where(i => i.X == item.X && i.Visible && i.TextVisible && i.TextLocation != Locations.Top && i.TextAlignMode != TextAlignModeItem.CustomSize)
+                    .Select(i => TextRenderer.MeasureText(i.Text, Font).Width).DefaultIfEmpty(0).Max();
+            return new Size(width, Font.Height);
+        }
+
+        /// <summary>The least size of an item's control: its MinimumSize, for an editor room for its buttons and a text field of a few characters, for a check editor its box.</summary>
+        private Size MinSizeOf(Control control)
+        {
+            int least = control is CheckEdit ? control.Font.Height : 0;
+            if (control is TextEdit)
+                least = TextRenderer.MeasureText("00000000", control.Font).Width + ((control as ButtonEdit)?.Properties.Buttons.Cast<DevExpress.XtraEditors.Controls.EditorButton>().Where(b => b.Visible).Sum(b => b.Width > 0 ? b.Width : 20) ?? 0);
+            return Max(control.MinimumSize, new Size(least, 0));
+        }
+
         /// <summary>The item's size, grown where its control (or a control of its group) needs more than the designer gave.</summary>
-        private Size Grown(BaseLayoutItem item)
+        internal Size Grown(BaseLayoutItem item)
         {
             var grow = Size.Empty;
             if (!item.Visible) return item.Size;
             if (item is LayoutControlItem ci && ci.Control != null)
-                grow = ci.Control.MinimumSize + item.Spacing.Size + item.Padding.Size + (item.TextVisible && !string.IsNullOrEmpty(item.Text) ? CaptionRoom(item) : Size.Empty) - item.Size;
+                grow = MinSizeOf(ci.Control) + item.Spacing.Size + item.Padding.Size + (item.TextVisible && !string.IsNullOrEmpty(item.Text) ? CaptionRoom(item) : Size.Empty) - item.Size;
             foreach (BaseLayoutItem p in (item as TabbedGroup)?.TabPages ?? Enumerable.Empty<BaseLayoutItem>()) grow = Max(grow, Grown(p) - p.Size);
             if (item is LayoutGroup group) foreach (KeyValuePair<BaseLayoutItem, Rectangle> p in Placed(group)) grow = Max(grow, new Size(p.Value.Right - p.Key.Bounds.Right, p.Value.Bottom - p.Key.Bounds.Bottom));
             return item.Size + Max(grow, Size.Empty);
