@@ -823,6 +823,9 @@ namespace DevExpress.XtraEditors
         private DialogResult dialogResult;
         public override DialogResult DialogResult { get { return dialogResult; } set { dialogResult = value; } }
 
+        /// <summary>The size its text (and image) needs, as callers that fit buttons to their texts expect, not its current size as a Mono button reports.</summary>
+        public override Size GetPreferredSize(Size proposedSize) { Size text = TextRenderer.MeasureText(Text, Font); return new Size(text.Width + 16 + (Image?.Width ?? 0), Math.Max(text.Height, Image?.Height ?? 0) + 8); }
+
         protected override void OnClick(EventArgs e)
         {
             Form form = FindForm();

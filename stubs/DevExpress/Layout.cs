@@ -6,6 +6,10 @@
 // their controls. An item never gets smaller than its caption and its control's MinimumSize (an editor keeps its
 // buttons and a text field of eight digits): it grows, the items of its group below it (or right of it in its rows)
 // move by as much, its groups grow with it, and an item's MinSize and the layout control's PreferredSize are the grown sizes.
+// A layout control larger than its grown root shares the extra room out, in each group, to the spans between the items'
+// edges that only items able to grow cover (not those whose control or item sets a maximum, nor the height of a button
+// or a one-line editor); tab pages fill their tabbed group; a control kept smaller by its MaximumSize is placed by its
+// item's ControlAlignment.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -294,7 +298,7 @@ namespace DevExpress.XtraLayout
         {
             if (updateCount > 0 || root == null || !IsHandleCreated && Controls.Count == 0) return;
             SuspendLayout();
-            try { Arrange(root, new Rectangle(root.Location, Grown(root)), true); }
+            try { Arrange(root, new Rectangle(root.Location, Max(Grown(root), ClientSize - (Size)root.Location)), true); }
             finally { ResumeLayout(false); }
         }
 
@@ -317,7 +321,9 @@ namespace DevExpress.XtraLayout
                 if (ci.Control != null)
                 {
                     if (ci.Control.Parent != this) Controls.Add(ci.Control);
-                    ci.Control.Bounds = r;
+                    Size max = ci.Control.MaximumSize, size = new Size(max.Width > 0 ? Math.Min(max.Width, r.Width) : r.Width, max.Height > 0 ? Math.Min(max.Height, r.Height) : r.Height);
+                    int align = (int)ci.ControlAlignment, column = (align & 0x111) != 0 ? 0 : (align & 0x222) != 0 ? 1 : 2, row = align < 0x10 ? 0 : align < 0x100 ? 1 : 2;
+                    ci.Control.Bounds = new Rectangle(r.X + (r.Width - size.Width) * column / 2, r.Y + (r.Height - size.Height) * row / 2, size.Width, size.Height);
                     ci.Control.Visible = visible && ci.ContentVisible;
                 }
                 return;
@@ -328,16 +334,17 @@ namespace DevExpress.XtraLayout
                 if (visible) { header.Bounds = bounds; header.SendToBack(); }
                 Rectangle display = visible ? header.DisplayRectangle : Rectangle.Empty;
                 for (int i = 0; i < tabbed.TabPages.Count; i++)
-                    Arrange(tabbed.TabPages[i], new Rectangle(new Point(bounds.X + display.X, bounds.Y + display.Y), Grown(tabbed.TabPages[i])), visible && i == tabbed.SelectedTabPageIndex);
+                    Arrange(tabbed.TabPages[i], new Rectangle(new Point(bounds.X + display.X, bounds.Y + display.Y), bounds.Size - tabbed.Size + tabbed.TabPages[i].Size), visible && i == tabbed.SelectedTabPageIndex);
                 return;
             }
             if (item is LayoutGroup group)
             {
-                Caption(item, visible && group.GroupBordersVisible && group.TextVisible && !string.IsNullOrEmpty(group.Text));
-                int top = group.GroupBordersVisible && group.TextVisible ? Font.Height + 6 : 0;
+                bool page = group.Parent == null && group != root; // a tab page shows its text on its tab only
+                Caption(item, visible && !page && group.GroupBordersVisible && group.TextVisible && !string.IsNullOrEmpty(group.Text));
+                int top = !page && group.GroupBordersVisible && group.TextVisible ? Font.Height + 6 : 0;
                 var inner = new Point(bounds.X + (group.GroupBordersVisible ? group.Padding.Left : 0), bounds.Y + top + (group.GroupBordersVisible ? group.Padding.Top : 0));
                 if (captions.TryGetValue(item, out Control c) && c.Visible) c.Bounds = new Rectangle(bounds.X, bounds.Y, bounds.Width, Font.Height + 4);
-                foreach (KeyValuePair<BaseLayoutItem, Rectangle> p in Placed(group)) Arrange(p.Key, new Rectangle(inner + (Size)p.Value.Location, p.Value.Size), visible);
+                foreach (KeyValuePair<BaseLayoutItem, Rectangle> p in Stretched(group, bounds.Size - Grown(group))) Arrange(p.Key, new Rectangle(inner + (Size)p.Value.Location, p.Value.Size), visible);
             }
         }
 
@@ -388,6 +395,38 @@ namespace DevExpress.XtraLayout
             foreach (BaseLayoutItem c in group.Items.OrderBy(i => i.X)) dx[c] = dx.Keys.Where(d => d.Bounds.Right <= c.X && d.Y < c.Bounds.Bottom && c.Y < d.Bounds.Bottom).Select(d => dx[d] + grow[d].Width).DefaultIfEmpty(0).Max();
             foreach (BaseLayoutItem c in group.Items.OrderBy(i => i.Y)) dy[c] = dy.Keys.Where(d => d.Bounds.Bottom <= c.Y).Select(d => dy[d] + grow[d].Height).DefaultIfEmpty(0).Max();
             return group.Items.ToDictionary(i => i, i => new Rectangle(i.X + dx[i], i.Y + dy[i], i.Width + grow[i].Width, i.Height + grow[i].Height));
+        }
+
+        /// <summary>The placed items of the group, with the extra room shared out to the spans (between the items' edges) that take it, in proportion to their lengths.</summary>
+        private Dictionary<BaseLayoutItem, Rectangle> Stretched(LayoutGroup group, Size extra)
+        {
+            Dictionary<BaseLayoutItem, Rectangle> placed = Placed(group);
+            List<(int a, int b)> xs = extra.Width > 0 ? Spans(placed, true) : new List<(int, int)>(), ys = extra.Height > 0 ? Spans(placed, false) : new List<(int, int)>();
+            Func<List<(int a, int b)>, int, int, int> moved = (spans, room, edge) => spans.Count == 0 ? edge : edge + room * spans.Where(s => s.b <= edge).Sum(s => s.b - s.a) / spans.Sum(s => s.b - s.a);
+            return placed.ToDictionary(p => p.Key, p => Rectangle.FromLTRB(moved(xs, extra.Width, p.Value.Left), moved(ys, extra.Height, p.Value.Top), moved(xs, extra.Width, p.Value.Right), moved(ys, extra.Height, p.Value.Bottom)));
+        }
+
+        /// <summary>The spans between the items' edges, across the group, that take extra room: those that visible items cover, all of which can grow.</summary>
+        private List<(int a, int b)> Spans(Dictionary<BaseLayoutItem, Rectangle> placed, bool across)
+        {
+            Func<Rectangle, int> start = r => across ? r.Left : r.Top, end = r => across ? r.Right : r.Bottom;
+            var shown = placed.Where(p => p.Key.Visible).ToList();
+            int[] edges = shown.SelectMany(p => new[] { start(p.Value), end(p.Value) }).Distinct().OrderBy(e => e).ToArray();
+            return edges.Zip(edges.Skip(1), (a, b) => (a, b)).Where(s =>
+            {
+                var over = shown.Where(p => start(p.Value) <= s.a && end(p.Value) >= s.b).ToList();
+                return over.Count > 0 && over.All(p => CanGrow(p.Key, across));
+            }).ToList();
+        }
+
+        /// <summary>An item can grow across (or down) unless it or its control has a maximum that way, or it is a button or an editor of one line's height; a group can where some span of it can.</summary>
+        private bool CanGrow(BaseLayoutItem item, bool across)
+        {
+            Func<Size, int> way = s => across ? s.Width : s.Height;
+            if (way(item.MaxSize) > 0) return false;
+            if (item is LayoutControlItem ci && ci.Control != null) return way(ci.Control.MaximumSize) == 0 && (across || !(ci.Control is ButtonBase || ci.Control is BaseEdit edit && !(edit is MemoEdit) && edit.Properties.AutoHeight));
+            if (item is TabbedGroup tabbed) return tabbed.TabPages.Any(p => CanGrow(p, across));
+            return !(item is LayoutGroup group) || Spans(Placed(group), across).Count > 0;
         }
 
         private static Size Max(Size a, Size b) { return new Size(Math.Max(a.Width, b.Width), Math.Max(a.Height, b.Height)); }
