@@ -51,31 +51,21 @@ namespace CALVETIX.IPEmotion
 
         public void SaveWorkspace(string fileName)
         {
-            string folder = NewTempFolder();
-            try
+            SaveZip(fileName, folder =>
             {
-                using (ZipFile workspace = new ZipFile())
+                if (acquisition.AcquisitionConfiguration != null)
                 {
-                    if (acquisition.AcquisitionConfiguration != null)
-                    {
-                        acquisition.SaveAcquisitionConfiguration(folder + ACQUISITION_ENTRY, true, false);
-                    }
-                    if (acquisition.ProjectConfiguration != null)
-                    {
-                        acquisition.SaveProjectConfiguration(folder + PROJECT_ENTRY, true, false);
-                    }
-                    if (acquisition.OnlineViewConfiguration != null)
-                    {
-                        acquisition.SaveOnlineViewConfiguration(folder + ONLINE_VIEW_ENTRY, true, false);
-                    }
-                    workspace.AddDirectory(folder, string.Empty);
-                    workspace.Save(fileName);
+                    acquisition.SaveAcquisitionConfiguration(folder + ACQUISITION_ENTRY, true, false);
                 }
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+                if (acquisition.ProjectConfiguration != null)
+                {
+                    acquisition.SaveProjectConfiguration(folder + PROJECT_ENTRY, true, false);
+                }
+                if (acquisition.OnlineViewConfiguration != null)
+                {
+                    acquisition.SaveOnlineViewConfiguration(folder + ONLINE_VIEW_ENTRY, true, false);
+                }
+            });
         }
 
         public void OpenWorkspaceFromIbf(string fileName)
@@ -116,21 +106,11 @@ namespace CALVETIX.IPEmotion
             {
                 fileName += ".zip";
             }
-            string folder = NewTempFolder();
-            try
+            SaveZip(fileName, folder =>
             {
                 service.ExportServiceConfiguration(folder + "IPEmotion.xcpvt");
                 SaveWorkspace(folder + "IPEmotion.ibf");
-                using (ZipFile export = new ZipFile())
-                {
-                    export.AddDirectory(folder, string.Empty);
-                    export.Save(fileName);
-                }
-            }
-            finally
-            {
-                Directory.Delete(folder, true);
-            }
+            });
             return fileName;
         }
 
@@ -214,11 +194,26 @@ namespace CALVETIX.IPEmotion
                 string.Format("The script {0} was not run: its host, the Windows Script Host, is not on this machine.", name), name);
         }
 
-        private static string NewTempFolder()
+        /// <summary>
+        /// Saves a zip of the files that <paramref name="write"/> writes into a temporary folder.
+        /// </summary>
+        private static void SaveZip(string fileName, Action<string> write)
         {
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
             Directory.CreateDirectory(folder);
-            return folder;
+            try
+            {
+                write(folder);
+                using (ZipFile zip = new ZipFile())
+                {
+                    zip.AddDirectory(folder, string.Empty);
+                    zip.Save(fileName);
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
     }
 }
