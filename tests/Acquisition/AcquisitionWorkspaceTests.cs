@@ -4,7 +4,6 @@ using CALVETIX.IPEmotion.Acquisition;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
 using CALVETIX.IPEmotion.Acquisition.Model;
 using CALVETIX.IPEmotion.Base;
-using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Base.UndoRedo;
 using CALVETIX.Shared.Model;
 using CALVETIX.Tests.MalPool;
@@ -43,10 +42,7 @@ namespace CALVETIX.Tests.Acquisition
             ChannelVariableDouble setpoint = new ChannelVariableDouble(new IDServer()) { Name = "Setpoint", PhysicalUnit = "bar" };
             setpoint.DigitsAfterDecimalPoint = 2;
             saved.VariableConfiguration.AddChild(setpoint);
-            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            XmlModelWriter writer = new XmlModelWriter(file, DocumentType.AcquisitionConfiguration, 393728);
-            writer.Write(saved);
-            writer.Close();
+            string file = TestWorkspace.SaveConfiguration(saved);
 
             AcquisitionWorkspace workspace = new AcquisitionWorkspace();
             workspace.Init(new UndoManager());

@@ -4,7 +4,6 @@ using CALVETIX.IPEmotion.Acquisition;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
 using CALVETIX.IPEmotion.Acquisition.Model;
 using CALVETIX.IPEmotion.Base;
-using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Base.UndoRedo;
 using CALVETIX.Tests.Shared;
@@ -49,12 +48,9 @@ namespace CALVETIX.Tests.Acquisition
                 connection.Active = connection.Name == "Serial";
             setup.Save();
             AcquisitionWorkspace workspace = Start();
-            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             AcquisitionConfiguration empty = new AcquisitionConfiguration();
             empty.Initialize();
-            XmlModelWriter writer = new XmlModelWriter(file, DocumentType.AcquisitionConfiguration, 393728);
-            writer.Write(empty);
-            writer.Close();
+            string file = TestWorkspace.SaveConfiguration(empty);
             workspace.LoadAcquisitionConfiguration(file, false, false);
             MalConfiguration serial = (MalConfiguration)workspace.AcquisitionConfiguration.HardwareConfiguration.MalConfigurationArray[0];
 

@@ -5,7 +5,6 @@ using CALVETIX.IPEmotion.Acquisition;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
 using CALVETIX.IPEmotion.Acquisition.Model;
 using CALVETIX.IPEmotion.Base;
-using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared.Base.UndoRedo;
 using CALVETIX.Shared.Model;
 using CALVETIX.Tests.AcquisitionModel;
@@ -31,12 +30,9 @@ namespace CALVETIX.Tests.Program
             plugIn.Add(MalClassType.MalSystem, "Logger", string.Empty, 0);
             plugIn.Add(MalClassType.MalConfiguration, "Main", string.Empty, 1);
             plugIn.Join("Status.dll", "Status", pool + "Logger" + Path.DirectorySeparatorChar);
-            string empty = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             AcquisitionConfiguration saved = new AcquisitionConfiguration();
             saved.Initialize();
-            XmlModelWriter writer = new XmlModelWriter(empty, DocumentType.AcquisitionConfiguration, 393728);
-            writer.Write(saved);
-            writer.Close();
+            string empty = TestWorkspace.SaveConfiguration(saved);
 
             AcquisitionWorkspace workspace = new AcquisitionWorkspace();
             workspace.ApplicationData = new ApplicationData(workspace);

@@ -1,4 +1,6 @@
 using System.IO;
+using CALVETIX.IPEmotion.Acquisition.Model;
+using CALVETIX.IPEmotion.Model;
 using CALVETIX.Shared;
 
 namespace CALVETIX.Tests.Shared
@@ -23,6 +25,16 @@ namespace CALVETIX.Tests.Shared
                 ApplicationSettings.Init();
             }
             return folder;
+        }
+
+        /// <summary>Saves the acquisition configuration to a new temp file, as the program writes it, and returns the file.</summary>
+        public static string SaveConfiguration(AcquisitionConfiguration configuration)
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            XmlModelWriter writer = new XmlModelWriter(file, DocumentType.AcquisitionConfiguration, 393728);
+            writer.Write(configuration);
+            writer.Close();
+            return file;
         }
     }
 }
