@@ -823,6 +823,9 @@ namespace DevExpress.XtraEditors
         private DialogResult dialogResult;
         public override DialogResult DialogResult { get { return dialogResult; } set { dialogResult = value; } }
 
+        /// <summary>Only kept: a button's layout item keeps its designer's size and cuts a longer text, so Mono's bounds are not held to it.</summary>
+        public override Size MinimumSize { get; set; }
+
         /// <summary>The size its text (and image) needs, as callers that fit buttons to their texts expect, not its current size as a Mono button reports.</summary>
         public override Size GetPreferredSize(Size proposedSize) { Size text = TextRenderer.MeasureText(Text, Font); return new Size(text.Width + 16 + (Image?.Width ?? 0), Math.Max(text.Height, Image?.Height ?? 0) + 8); }
 

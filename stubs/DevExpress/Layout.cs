@@ -3,8 +3,9 @@
 // control in the item's bounds (less its spacing, padding and caption), with the caption as a label as wide as its
 // text (the widest caption of its column in its group, unless the item sets a CustomSize); a group without a text shows
 // no caption; a tabbed group shows a TabControl header and only the items of its selected page; hidden items hide
-// their controls. An item never gets smaller than its caption and its control's MinimumSize (an editor keeps its
-// buttons and a text field of eight digits): it grows, the items of its group below it (or right of it in its rows)
+// their controls. An item holding a button keeps its designer's size (a longer text is cut in the button); any other
+// item never gets smaller than its caption and its control's MinimumSize (an editor keeps its buttons and a text
+// field of eight digits): it grows, the items of its group below it (or right of it in its rows)
 // move by as much, its groups grow with it, and an item's MinSize and the layout control's PreferredSize are the grown sizes.
 // A layout control larger than its grown root shares the extra room out, in each group, to the spans between the items'
 // edges that only items able to grow cover (not those whose control or item sets a maximum, nor the height of a button
@@ -379,7 +380,7 @@ namespace DevExpress.XtraLayout
         {
             var grow = Size.Empty;
             if (!item.Visible) return item.Size;
-            if (item is LayoutControlItem ci && ci.Control != null)
+            if (item is LayoutControlItem ci && ci.Control != null && !(ci.Control is SimpleButton))
                 grow = MinSizeOf(ci.Control) + item.Spacing.Size + item.Padding.Size + (item.TextVisible && !string.IsNullOrEmpty(item.Text) ? CaptionRoom(item) : Size.Empty) - item.Size;
             foreach (BaseLayoutItem p in (item as TabbedGroup)?.TabPages ?? Enumerable.Empty<BaseLayoutItem>()) grow = Max(grow, Grown(p) - p.Size);
             if (item is LayoutGroup group) foreach (KeyValuePair<BaseLayoutItem, Rectangle> p in Placed(group)) grow = Max(grow, new Size(p.Value.Right - p.Key.Bounds.Right, p.Value.Bottom - p.Key.Bounds.Bottom));

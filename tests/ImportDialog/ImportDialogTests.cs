@@ -123,6 +123,7 @@ namespace CALVETIX.Tests.ImportDialog
                 "GetSupportedDataTypes", Enum.GetValues(typeof(DataType)).Cast<DataType>().ToList(),
                 "GetDefaultSampleRate", 100.0);
             string[] listed = null;
+            bool buttonsInside = false;
             var answer = new Timer { Interval = 200 };
             answer.Tick += (s, e) =>
             {
@@ -133,6 +134,8 @@ namespace CALVETIX.Tests.ImportDialog
                 var signals = (IList<IImportDialogSignal>)Ui.All<IPEGrid>(dialog).First().DataSource;
                 listed = signals.Select(signal => signal.Name).ToArray();
                 signals.First(signal => signal.Name == "Rpm").Selected = true;
+                buttonsInside = Ui.All<IPEButton>(dialog).Where(b => b.Name == "ipeButtonOK" || b.Name == "ipeButtonCancel")
+                    .All(b => dialog.ClientRectangle.Contains(dialog.RectangleToClient(b.RectangleToScreen(b.ClientRectangle))));
                 Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick();
             };
             answer.Start();
@@ -150,6 +153,7 @@ namespace CALVETIX.Tests.ImportDialog
             }
 
             Assert.Equal(DialogResult.OK, result);
+            Assert.True(buttonsInside, "OK and Cancel lie inside the dialog's client area");
             Assert.Equal(new[] { "Rpm", "Temp" }, listed.OrderBy(n => n));
             IEcu ecu = connector.EcuList.Cast<IEcu>().Single();
             var created = ((IFreeRunningProtocol)ecu.Protocols[0]).CanMessageList.Cast<ICanMessage>().SelectMany(m => m.GetSignalList());
