@@ -357,13 +357,16 @@ namespace DevExpress.XtraEditors
             foreach (EditorButton eb in Properties.Buttons)
             {
                 if (!eb.Visible) continue;
-                var b = new Button { Text = ButtonText(eb), Image = eb.Image, Width = eb.Width > 0 ? eb.Width : 20, Dock = eb.IsLeft ? DockStyle.Left : DockStyle.Right, Enabled = eb.Enabled && Properties.Enabled, Tag = eb, TabStop = false, FlatStyle = FlatStyle.Flat };
+                var b = new Button { Text = ButtonText(eb), Image = eb.Image, Width = ShownWidth(eb), Dock = eb.IsLeft ? DockStyle.Left : DockStyle.Right, Enabled = eb.Enabled && Properties.Enabled, Tag = eb, TabStop = false, FlatStyle = FlatStyle.Flat };
                 b.Click += (s, e) => OnClickButton((EditorButton)((Button)s).Tag);
                 buttons.Add(b);
                 Controls.Add(b);
             }
             MaskBox.BringToFront();
         }
+
+        /// <summary>The width an editor button is shown with (and the layout leaves room for).</summary>
+        internal static int ShownWidth(EditorButton eb) { return eb.Width > 0 ? eb.Width : 20; }
 
         private static string ButtonText(EditorButton eb)
         {

@@ -243,7 +243,7 @@ namespace DevExpress.XtraGrid
         /// <summary>Raises the view's CustomDrawCell for a data cell; the cell is left to the handler when it drew it.</summary>
         private void OnGridCellPainting(DataGridViewCellPaintingEventArgs e)
         {
-            if (e.RowIndex < 0 || e.ColumnIndex < 0 || !(MainView is DevExpress.XtraGrid.Views.Grid.GridView view) || e.RowIndex >= view.RowCount) return;
+            if (e.RowIndex < 0 || e.ColumnIndex < 0 || !(MainView is DevExpress.XtraGrid.Views.Grid.GridView view) || e.RowIndex >= view.RowCount || !view.HasCustomDrawCell) return;
             var column = (GridColumn)grid.Columns[e.ColumnIndex].Tag;
             bool selected = (e.State & DataGridViewElementStates.Selected) != 0, changed = false;
             var appearance = new AppearanceObject { Font = e.CellStyle.Font, ForeColor = selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor, BackColor = selected ? e.CellStyle.SelectionBackColor : e.CellStyle.BackColor };

@@ -424,6 +424,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         protected internal void RaiseCustomFilterDialog(CustomFilterDialogEventArgs e) { CustomFilterDialog?.Invoke(this, e); }
         protected internal void RaiseShowFilterPopupListBox(FilterPopupListBoxEventArgs e) { ShowFilterPopupListBox?.Invoke(this, e); }
         protected internal void RaiseCustomDrawCell(RowCellCustomDrawEventArgs e) { CustomDrawCell?.Invoke(this, e); }
+        internal bool HasCustomDrawCell { get { return CustomDrawCell != null; } }
         protected internal void RaiseCustomDrawGroupRow(RowObjectCustomDrawEventArgs e) { CustomDrawGroupRow?.Invoke(this, e); }
         protected internal void RaiseRowStyle(RowStyleEventArgs e) { RowStyle?.Invoke(this, e); }
         protected internal void RaiseRowCellStyle(RowCellStyleEventArgs e) { RowCellStyle?.Invoke(this, e); }

@@ -112,6 +112,7 @@ namespace DevExpress.XtraLayout
         /// <summary>The item never gets smaller than the designer drew it, unless the code sets a minimum of its own; in a layout it is as large as its content needs.</summary>
         public Size MinSize { get { return !minSize.IsEmpty ? minSize : Owner?.Grown(this) ?? size; } set { minSize = value; } }
         public Size MaxSize { get; set; }
+        /// <summary>An item's control keeps 2 pixels to each side, as the designer's item sizes count (a 22-pixel button in a 26-pixel item).</summary>
         public Utils.Padding Padding { get; set; } = new Utils.Padding(2, 2, 2, 2);
         public Utils.Padding Spacing { get; set; }
         public LayoutVisibility Visibility { get { return visibility; } set { visibility = value; Changed(); } }
@@ -143,8 +144,6 @@ namespace DevExpress.XtraLayout
     public class LayoutControlItem : BaseLayoutItem
     {
         private Control control;
-        /// <summary>An item's control keeps 2 pixels to each side, as the designer's item sizes count (a 22-pixel button in a 26-pixel item).</summary>
-        public LayoutControlItem() { Padding = new Utils.Padding(2); }
         public Control Control { get { return control; } set { control = value; Changed(); } }
         public ContentAlignment ControlAlignment { get; set; } = ContentAlignment.MiddleCenter;
         public bool FillControlToClientArea { get; set; } = true;
@@ -371,7 +370,7 @@ namespace DevExpress.XtraLayout
         {
             int least = control is CheckEdit ? control.Font.Height : 0;
             if (control is TextEdit)
-                least = TextRenderer.MeasureText("00000000", control.Font).Width + ((control as ButtonEdit)?.Properties.Buttons.Cast<DevExpress.XtraEditors.Controls.EditorButton>().Where(b => b.Visible).Sum(b => b.Width > 0 ? b.Width : 20) ?? 0);
+                least = TextRenderer.MeasureText("00000000", control.Font).Width + ((control as ButtonEdit)?.Properties.Buttons.Cast<DevExpress.XtraEditors.Controls.EditorButton>().Where(b => b.Visible).Sum(ButtonEdit.ShownWidth) ?? 0);
             return Max(control.MinimumSize, new Size(least, 0));
         }
 

@@ -104,9 +104,6 @@ static uint32_t ReadConfiguration(const char16_t *fileName, char *errorMessage, 
             snprintf(errorMessage, maxErrorMessageLength, "The configuration file %s can't be read.", path);
         return E_FAIL;
     }
-    char buffer[4096];
-    while (fread(buffer, 1, sizeof buffer, file) > 0)
-        ;
     fclose(file);
     return NoText(errorMessage, maxErrorMessageLength);
 }
