@@ -17,21 +17,7 @@ namespace CALVETIX.Shared.VideoWrapper
 			// Find encoder
 			AVCodec* mpegaCodec;
 			AVCodecID av_id;
-			switch (id)
-			{
-				case MotionCodecId.NONE: av_id = AVCodecID.AV_CODEC_ID_NONE;
-					break;
-				case MotionCodecId.MJPEG: av_id = AVCodecID.AV_CODEC_ID_MJPEG;
-					break;
-				case MotionCodecId.MPEG4: av_id = AVCodecID.AV_CODEC_ID_MPEG4;
-					break;
-				case MotionCodecId.H264: av_id = AVCodecID.AV_CODEC_ID_H264;
-					break;
-				case MotionCodecId.RAWVIDEO: av_id = AVCodecID.AV_CODEC_ID_RAWVIDEO;
-					break;
-				default: av_id = AVCodecID.AV_CODEC_ID_NONE;
-					break;
-			}
+			av_id = AvUtility.MotionToAVCodecId(id);
 			mpegaCodec = ffmpeg.avcodec_find_encoder(av_id);
 			if (mpegaCodec == null)
 			{

@@ -64,21 +64,7 @@ namespace CALVETIX.Shared.VideoWrapper
 			set
 			{
 				AVCodecID av_id;
-				switch (value)
-				{
-					case MotionCodecId.NONE: av_id = AVCodecID.AV_CODEC_ID_NONE;
-						break;
-					case MotionCodecId.MJPEG: av_id = AVCodecID.AV_CODEC_ID_MJPEG;
-						break;
-					case MotionCodecId.MPEG4: av_id = AVCodecID.AV_CODEC_ID_MPEG4;
-						break;
-					case MotionCodecId.H264: av_id = AVCodecID.AV_CODEC_ID_H264;
-						break;
-					case MotionCodecId.RAWVIDEO: av_id = AVCodecID.AV_CODEC_ID_RAWVIDEO;
-						break;
-					default: av_id = AVCodecID.AV_CODEC_ID_NONE;
-						break;
-				}
+				av_id = AvUtility.MotionToAVCodecId(value);
 				this.Handle->video_codec = av_id;
 			}
 		}

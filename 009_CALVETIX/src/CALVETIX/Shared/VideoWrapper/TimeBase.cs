@@ -244,29 +244,7 @@ namespace CALVETIX.Shared.VideoWrapper
 			}
 			set
 			{
-				AVCodecID avcodecID;
-				if (value != MotionCodecId.NONE)
-				{
-					if (value != MotionCodecId.MJPEG)
-					{
-						if (value != MotionCodecId.MPEG4)
-						{
-							avcodecID = ((value == MotionCodecId.H264) ? AVCodecID.AV_CODEC_ID_H264 : (value == MotionCodecId.RAWVIDEO) ? AVCodecID.AV_CODEC_ID_RAWVIDEO : AVCodecID.AV_CODEC_ID_NONE);
-						}
-						else
-						{
-							avcodecID = AVCodecID.AV_CODEC_ID_MPEG4;
-						}
-					}
-					else
-					{
-						avcodecID = AVCodecID.AV_CODEC_ID_MJPEG;
-					}
-				}
-				else
-				{
-					avcodecID = AVCodecID.AV_CODEC_ID_NONE;
-				}
+				AVCodecID avcodecID = AvUtility.MotionToAVCodecId(value);
 				*(int*)((byte*)this.Handle + 48) = (int)avcodecID;
 			}
 		}
