@@ -81,6 +81,18 @@ namespace CALVETIX.Import.ASAP2Importer
             return i >= 0 && i + offset < Words.Count ? Words[i + offset] : null;
         }
 
+        /// <summary>The word after each occurrence of the keyword, in file order; unlike <see cref="After"/> quoted words count as the keyword too.</summary>
+        public IEnumerable<A2lWord> WordsAfter(string keyword)
+        {
+            for (int i = 0; i + 1 < Words.Count; i++)
+            {
+                if (Words[i].Text == keyword)
+                {
+                    yield return Words[i + 1];
+                }
+            }
+        }
+
         public double NumberAfter(string keyword, double fallback)
         {
             A2lWord word = After(keyword);

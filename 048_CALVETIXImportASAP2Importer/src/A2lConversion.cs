@@ -111,7 +111,7 @@ namespace CALVETIX.Import.ASAP2Importer
                             return FactorOffset(factory, f1 - f0, f0);
                         }
                         // The formula's input is the raw value: an integer's whole range, a float's range between the limits.
-                        bool isFloat = signal.DataType == DataType.FLOAT32 || signal.DataType == DataType.FLOAT64;
+                        bool isFloat = signal.DataType.IsFloat();
                         return Sampled(factory, signal, isFloat ? physMin : RawMin(signal), isFloat ? physMax : RawMax(signal), false, f.Evaluate);
                     }
                 case "TAB_INTP":

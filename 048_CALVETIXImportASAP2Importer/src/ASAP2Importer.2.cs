@@ -119,12 +119,18 @@ namespace CALVETIX.Import.ASAP2Importer
             }
             can.CanIDMaster = (uint)block.NumberAfter("CAN_ID_MASTER", 0);
             can.CanIDSlave = (uint)block.NumberAfter("CAN_ID_SLAVE", 0);
+            SetBusTiming(can, block);
+            can.MaxDlcRequired = block.Has("MAX_DLC_REQUIRED");
+            can.MaxBusLoad = block.NumberAfter("MAX_BUS_LOAD", 90);
+        }
+
+        /// <summary>The CAN bus timing of an XCP_ON_CAN or a CCP TP_BLOB: BAUDRATE, SAMPLE_POINT, BTL_CYCLES and SJW, each 0 when absent.</summary>
+        private static void SetBusTiming(ICanBasedProtocol can, A2lBlock block)
+        {
             can.Baudrate = (uint)block.NumberAfter("BAUDRATE", 0);
             can.SamplePoint = block.NumberAfter("SAMPLE_POINT", 0);
             can.BtlCycles = (byte)block.NumberAfter("BTL_CYCLES", 0);
             can.Sjw = (byte)block.NumberAfter("SJW", 0);
-            can.MaxDlcRequired = block.Has("MAX_DLC_REQUIRED");
-            can.MaxBusLoad = block.NumberAfter("MAX_BUS_LOAD", 90);
         }
 
         private static void SetFlexRay(IXcpProtocolFlexRay flexRay, A2lBlock block)
@@ -197,9 +203,9 @@ namespace CALVETIX.Import.ASAP2Importer
         private static byte[] Commands(A2lBlock block, string keyword)
         {
             List<byte> codes = new List<byte>();
-            for (int i = 0; i + 1 < block.Words.Count; i++)
+            foreach (A2lWord command in block.WordsAfter(keyword))
             {
-                int index = block.Words[i].Text == keyword ? Array.IndexOf(XcpCommands, block.Words[i + 1].Text) : -1;
+                int index = Array.IndexOf(XcpCommands, command.Text);
                 if (index >= 0)
                 {
                     codes.Add((byte)(0xFF - index));

@@ -79,13 +79,7 @@ namespace CALVETIX.Import.ASAP2Importer
                 }
                 foreach (A2lBlock list in lists)
                 {
-                    for (int i = 0; i + 1 < list.Words.Count; i++)
-                    {
-                        if (list.Words[i].Text == "EVENT")
-                        {
-                            events.Add((uint)list.Words[i + 1].Number);
-                        }
-                    }
+                    events.AddRange(list.WordsAfter("EVENT").Select(w => (uint)w.Number));
                 }
             }
             return events;
@@ -133,6 +127,15 @@ namespace CALVETIX.Import.ASAP2Importer
         {
             Dictionary<string, IXcpCalibrationPage> pages = new Dictionary<string, IXcpCalibrationPage>();
             Dictionary<string, RecordLayout> layouts = new Dictionary<string, RecordLayout>();
+            // The first AXIS_PTS of each name, as the COM, RES and CURVE axes refer to it.
+            Dictionary<string, A2lBlock> axisPts = new Dictionary<string, A2lBlock>();
+            foreach (A2lBlock block in module.All("AXIS_PTS"))
+            {
+                if (!axisPts.ContainsKey(block.Text(0)))
+                {
+                    axisPts[block.Text(0)] = block;
+                }
+            }
             foreach (A2lBlock block in module.All("CHARACTERISTIC"))
             {
                 string type = block.Text(2);
@@ -171,15 +174,15 @@ namespace CALVETIX.Import.ASAP2Importer
                         throw new A2lFormatException(string.Format("CHARACTERISTIC {0}: AXIS_DESCR missing", signal.SignalKey), block.Line);
                     }
                     signal.DataType = type == "CURVE" ? DataType.CURVE : DataType.MAP;
-                    description.AxisDescriptionX = Axis(axes[0], signal, measurements, layouts);
+                    description.AxisDescriptionX = Axis(axes[0], signal, measurements, layouts, axisPts);
                     description.ArraySizeX = description.AxisDescriptionX.AxisPoints;
-                    description.XAxisDataAddress = AxisAddress(description.AxisDescriptionX, out uint xSize);
+                    description.XAxisDataAddress = AxisAddress(description, false, out uint xSize);
                     description.XAxisDataSize = xSize;
                     if (type == "MAP")
                     {
-                        description.AxisDescriptionY = Axis(axes[1], signal, measurements, layouts);
+                        description.AxisDescriptionY = Axis(axes[1], signal, measurements, layouts, axisPts);
                         description.ArraySizeY = description.AxisDescriptionY.AxisPoints;
-                        description.YAxisDataAddress = AxisAddress(description.AxisDescriptionY, out uint ySize);
+                        description.YAxisDataAddress = AxisAddress(description, true, out uint ySize);
                         description.YAxisDataSize = ySize;
                     }
                 }
@@ -255,7 +258,8 @@ namespace CALVETIX.Import.ASAP2Importer
             return address;
         }
 
-        private AxisDescription Axis(A2lBlock block, IXcpSignal characteristic, Dictionary<string, IXcpSignal> measurements, Dictionary<string, RecordLayout> layouts)
+        private AxisDescription Axis(A2lBlock block, IXcpSignal characteristic, Dictionary<string, IXcpSignal> measurements, Dictionary<string, RecordLayout> layouts,
+            Dictionary<string, A2lBlock> axisPtsByName)
         {
             AxisType axisType;
             switch (block.Text(0))
@@ -297,8 +301,8 @@ namespace CALVETIX.Import.ASAP2Importer
             else if (axisType == AxisType.ComAxis || axisType == AxisType.CurveAxis || axisType == AxisType.ResAxis)
             {
                 string reference = block.TextAfter(axisType == AxisType.CurveAxis ? "CURVE_AXIS_REF" : "AXIS_PTS_REF", null);
-                A2lBlock axisPts = module.All("AXIS_PTS").FirstOrDefault(b => b.Text(0) == reference);
-                if (axisPts == null)
+                A2lBlock axisPts;
+                if (reference == null || !axisPtsByName.TryGetValue(reference, out axisPts))
                 {
                     throw new A2lFormatException(string.Format("AXIS_DESCR: AXIS_PTS {0} not found", reference), block.Line);
                 }
@@ -329,14 +333,15 @@ namespace CALVETIX.Import.ASAP2Importer
             return axis;
         }
 
-        private static uint AxisAddress(IAxisDescription axis, out uint size)
+        private static uint AxisAddress(ICharacteristicDescription description, bool y, out uint size)
         {
+            IAxisDescription axis = y ? description.AxisDescriptionY : description.AxisDescriptionX;
             size = 0;
             if (axis.ComAxisDescription == null || axis.ComAxisRecordLayout == null || axis.ComAxisRecordLayout.AxisPtsX == null)
             {
                 return 0;
             }
-            size = (uint)(axis.AxisPoints * axis.ComAxisRecordLayout.AxisPtsX.DataType.GetDataSize());
+            size = y ? CharacteristicExtension.GetComYAxisDataSizeInBytes(description) : CharacteristicExtension.GetComXAxisDataSizeInBytes(description);
             return axis.ComAxisDescription.Address;
         }
 
@@ -476,10 +481,10 @@ namespace CALVETIX.Import.ASAP2Importer
 
         private static void SetDataType(ISignal signal, string name, A2lBlock block)
         {
-            int i = Array.IndexOf(DataTypeNames, name);
-            signal.DataType = DataTypeOf(name, block);
-            signal.BitCount = new[] { 8, 8, 16, 16, 32, 32, 64, 64, 32, 64 }[i];
-            signal.IsSigned = name.StartsWith("S") || name == "A_INT64" || name.StartsWith("FLOAT");
+            DataType t = DataTypeOf(name, block);
+            signal.DataType = t;
+            signal.BitCount = t.GetDataSize() * 8;
+            signal.IsSigned = t.IsNumberSigned() || t.IsFloat();
         }
     }
 }

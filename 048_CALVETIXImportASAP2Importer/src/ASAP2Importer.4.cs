@@ -28,13 +28,9 @@ namespace CALVETIX.Import.ASAP2Importer
             ccp.StationID = (uint)tp.Number(4);
             // TP_BLOB byte order: 1 Intel, 2 Motorola.
             ccp.ByteOrder = tp.Number(5) == 2 ? ByteOrder.MOTOROLA_FORW : ByteOrder.INTEL;
-            ccp.Baudrate = (uint)tp.NumberAfter("BAUDRATE", 0);
-            ccp.SamplePoint = tp.NumberAfter("SAMPLE_POINT", 0);
-            ccp.BtlCycles = (byte)tp.NumberAfter("BTL_CYCLES", 0);
-            ccp.Sjw = (byte)tp.NumberAfter("SJW", 0);
+            SetBusTiming(ccp, tp);
             ccp.BytesOnly = tp.Has("BYTES_ONLY");
-            ccp.OptionalCmdList = data.Words.Select((w, i) => w.Text == "OPTIONAL_CMD" && i + 1 < data.Words.Count ? (int)data.Words[i + 1].Number : -1)
-                .Where(c => c >= 0).Select(c => (byte)c).ToArray();
+            ccp.OptionalCmdList = data.WordsAfter("OPTIONAL_CMD").Select(w => (int)w.Number).Where(c => c >= 0).Select(c => (byte)c).ToArray();
             ccp.UseOptionalCmds = ccp.OptionalCmdList.Length > 0;
             ecu.AddProtocol(ccp);
 
