@@ -176,13 +176,13 @@ namespace CALVETIX.Import.ASAP2Importer
                     signal.DataType = type == "CURVE" ? DataType.CURVE : DataType.MAP;
                     description.AxisDescriptionX = Axis(axes[0], signal, measurements, layouts, axisPts);
                     description.ArraySizeX = description.AxisDescriptionX.AxisPoints;
-                    description.XAxisDataAddress = AxisAddress(description, false, out uint xSize);
+                    description.XAxisDataAddress = AxisAddress(description.AxisDescriptionX, out uint xSize);
                     description.XAxisDataSize = xSize;
                     if (type == "MAP")
                     {
                         description.AxisDescriptionY = Axis(axes[1], signal, measurements, layouts, axisPts);
                         description.ArraySizeY = description.AxisDescriptionY.AxisPoints;
-                        description.YAxisDataAddress = AxisAddress(description, true, out uint ySize);
+                        description.YAxisDataAddress = AxisAddress(description.AxisDescriptionY, out uint ySize);
                         description.YAxisDataSize = ySize;
                     }
                 }
@@ -333,15 +333,14 @@ namespace CALVETIX.Import.ASAP2Importer
             return axis;
         }
 
-        private static uint AxisAddress(ICharacteristicDescription description, bool y, out uint size)
+        private static uint AxisAddress(IAxisDescription axis, out uint size)
         {
-            IAxisDescription axis = y ? description.AxisDescriptionY : description.AxisDescriptionX;
             size = 0;
             if (axis.ComAxisDescription == null || axis.ComAxisRecordLayout == null || axis.ComAxisRecordLayout.AxisPtsX == null)
             {
                 return 0;
             }
-            size = y ? CharacteristicExtension.GetComYAxisDataSizeInBytes(description) : CharacteristicExtension.GetComXAxisDataSizeInBytes(description);
+            size = (uint)(axis.AxisPoints * axis.ComAxisRecordLayout.AxisPtsX.DataType.GetDataSize());
             return axis.ComAxisDescription.Address;
         }
 
@@ -481,10 +480,10 @@ namespace CALVETIX.Import.ASAP2Importer
 
         private static void SetDataType(ISignal signal, string name, A2lBlock block)
         {
-            DataType t = DataTypeOf(name, block);
-            signal.DataType = t;
-            signal.BitCount = t.GetDataSize() * 8;
-            signal.IsSigned = t.IsNumberSigned() || t.IsFloat();
+            DataType dataType = DataTypeOf(name, block);
+            signal.DataType = dataType;
+            signal.BitCount = dataType.GetDataSize() * 8;
+            signal.IsSigned = dataType.IsNumberSigned() || dataType.IsFloat();
         }
     }
 }
