@@ -483,35 +483,7 @@ namespace CALVETIX.Import.Handler
             // Convert.ToUInt32 throws on a negative or too large speed, which is different from
             // the plain assignment in the AUTOSAR overload.
             fr.Baudrate = Convert.ToUInt32(cluster.Speed);
-            var flexRayChannelList = cluster.ChannelList;
-            bool channelA = false;
-            bool channelB = false;
-            // The names are compared exactly, so "a" or "A " do not count. Having A and B gives
-            // AB, having only B gives B, and anything else, including an empty channel list, gives
-            // A.
-            foreach (FlexRayChannel channel in flexRayChannelList)
-            {
-                if (channel.FlexRayChannelName == "A")
-                {
-                    channelA = true;
-                }
-                else if (channel.FlexRayChannelName == "B")
-                {
-                    channelB = true;
-                }
-            }
-            if (channelA && channelB)
-            {
-                fr.ChannelRef = FlexRayChannelRef.ChannelAB;
-            }
-            else if (channelB)
-            {
-                fr.ChannelRef = FlexRayChannelRef.ChannelB;
-            }
-            else
-            {
-                fr.ChannelRef = FlexRayChannelRef.ChannelA;
-            }
+            fr.ChannelRef = FibexImporter.FibexImporter.ChannelsOf(cluster);
             fr.ColdStartAttempts = cluster.ColdStartAttempts;
             fr.ListenNoise = cluster.ListenNoise;
             fr.MacroPerCycle = cluster.MacroPerCycle;

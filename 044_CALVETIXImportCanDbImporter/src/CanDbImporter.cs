@@ -263,11 +263,12 @@ namespace CALVETIX.Import.CanDbImporter
             Action<IImportedMultiplexedSignal, IDataFilter> addFilter)
         {
             double cycleTime = CycleTime(dbcMessage);
+            bool cyclic = IsCyclic(dbcMessage);
             DbcSignal multiplexer = dbcMessage.Signals.FirstOrDefault(s => s.Multiplexing == "M");
             foreach (DbcSignal dbcSignal in dbcMessage.Signals)
             {
                 IImportedMultiplexedSignal signal = create();
-                FillSignal(signal, dbcMessage, dbcSignal, IsCyclic(dbcMessage), cycleTime);
+                FillSignal(signal, dbcMessage, dbcSignal, cyclic, cycleTime);
                 uint muxValue = 0;
                 bool multiplexed = dbcSignal.Multiplexing != null && dbcSignal.Multiplexing.StartsWith("m")
                     && uint.TryParse(dbcSignal.Multiplexing.Substring(1).TrimEnd('M'), NumberStyles.Integer, CultureInfo.InvariantCulture, out muxValue);

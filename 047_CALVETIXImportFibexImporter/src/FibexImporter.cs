@@ -256,9 +256,10 @@ namespace CALVETIX.Import.FibexImporter
         }
 
         /// <summary>
-        /// Channels A and B give AB, B alone gives B, anything else A.
+        /// Channels A and B give AB, B alone gives B, anything else (an empty channel list too) A.
+        /// The names are compared exactly, so "a" or "A " do not count.
         /// </summary>
-        private static FlexRayChannelRef ChannelsOf(FlexRayCluster cluster)
+        public static FlexRayChannelRef ChannelsOf(FlexRayCluster cluster)
         {
             bool channelA = false;
             bool channelB = false;
