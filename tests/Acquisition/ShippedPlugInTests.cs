@@ -30,17 +30,10 @@ namespace CALVETIX.Tests.Acquisition
         public void SerialSystemAddedFromItsShippedTemplateRunsThePlugInsComPortHooks()
         {
             TestWorkspace.Open();
-            string tests = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
-            string shipped = Path.Combine(tests, "..", "..", "..", "Program", "bin", Path.GetFileName(tests), "MAL");
             string pool = Settings.MalDatabasePath;
             if (Directory.Exists(pool))
                 Directory.Delete(pool, true);
-            foreach (string shippedFile in Directory.GetFiles(shipped, "*", SearchOption.AllDirectories))
-            {
-                string target = pool + shippedFile.Substring(shipped.Length + 1);
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(shippedFile, target);
-            }
+            ProgramBuild.CopyTree(Path.Combine(ProgramBuild.Folder, "MAL"), pool);
             File.Delete(Settings.MalFileName);
             // The user makes Serial the active plug-in in place of the first one.
             MalSetup setup = Start().MalSetup;

@@ -11,6 +11,31 @@ using Xunit;
 
 namespace CALVETIX.Tests.Acquisition
 {
+    /// <summary>The program's build folder beside the tests' (same configuration), and copies of folders from it.</summary>
+    internal static class ProgramBuild
+    {
+        /// <summary>tests/bin/&lt;configuration&gt;/../../../Program/bin/&lt;configuration&gt;</summary>
+        public static string Folder
+        {
+            get
+            {
+                string tests = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
+                return Path.Combine(tests, "..", "..", "..", "Program", "bin", Path.GetFileName(tests));
+            }
+        }
+
+        /// <summary>Copies every file below the folder, keeping its subfolders, into the target folder (which ends with a separator).</summary>
+        public static void CopyTree(string from, string to)
+        {
+            foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
+            {
+                string target = to + file.Substring(from.Length + 1);
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+        }
+    }
+
     /// <summary>
     /// The program's start, run as a user runs it from a copy of its build folder, and the
     /// hardware steps of the acquisition workspace that the start creates.
@@ -20,15 +45,8 @@ namespace CALVETIX.Tests.Acquisition
     {
         private static string ProgramCopy()
         {
-            string tests = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
-            string build = Path.Combine(tests, "..", "..", "..", "Program", "bin", Path.GetFileName(tests));
             string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + Path.DirectorySeparatorChar;
-            foreach (string file in Directory.GetFiles(build, "*", SearchOption.AllDirectories))
-            {
-                string target = folder + file.Substring(build.Length + 1);
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
+            ProgramBuild.CopyTree(ProgramBuild.Folder, folder);
             return folder;
         }
 

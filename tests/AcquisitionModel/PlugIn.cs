@@ -93,5 +93,20 @@ namespace CALVETIX.Tests.AcquisitionModel
         {
             return parent.MalTemplate.FindChild(templates[index].TypeId, false);
         }
+
+        /// <summary>
+        /// The Serial plug-in (Serial.dll): a system template (SystemSerial) with the given parameter and
+        /// ExtensionLibrary, held by the configuration template; joined, with one system added to the
+        /// configuration. Returns the system.
+        /// </summary>
+        public MalNode JoinSerialWithOneSystem(MalParameter parameter, out MalConfiguration configuration)
+        {
+            MalTemplate system = Add(MalClassType.MalSystem, "SerialSystem", "SystemSerial");
+            AddParameter(system, parameter);
+            AddParameter(system, new MalParameterString { Name = "ExtensionLibrary" });
+            Add(MalClassType.MalConfiguration, "Main", "ConfigurationSerial", 0);
+            configuration = Join("Serial.dll", "Serial");
+            return configuration.AddSystem(Loaded(configuration, 0));
+        }
     }
 }

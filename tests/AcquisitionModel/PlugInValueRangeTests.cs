@@ -18,13 +18,7 @@ namespace CALVETIX.Tests.AcquisitionModel
         [Fact]
         public void ComPortOutOfRangeIsRefusedWithTheRange()
         {
-            PlugIn plugIn = new PlugIn();
-            MalTemplate system = plugIn.Add(MalClassType.MalSystem, "SerialSystem", "SystemSerial");
-            PlugIn.AddParameter(system, new MalParameterInt32 { Name = "comPort", InitValue = 1, MinValue = 1, MaxValue = 255 });
-            PlugIn.AddParameter(system, new MalParameterString { Name = "ExtensionLibrary" });
-            plugIn.Add(MalClassType.MalConfiguration, "Main", "ConfigurationSerial", 0);
-            MalConfiguration configuration = plugIn.Join("Serial.dll", "Serial");
-            MalNode serial = configuration.AddSystem(plugIn.Loaded(configuration, 0));
+            MalNode serial = new PlugIn().JoinSerialWithOneSystem(new MalParameterInt32 { Name = "comPort", InitValue = 1, MinValue = 1, MaxValue = 255 }, out _);
 
             string message = Assert.Throws<ParameterValueInvalidException>(() => serial.SetParameterValue("comPort", 300)).Message;
 
@@ -35,13 +29,7 @@ namespace CALVETIX.Tests.AcquisitionModel
         [Fact]
         public void ValueOffTheResolutionIsRefusedWithTheResolution()
         {
-            PlugIn plugIn = new PlugIn();
-            MalTemplate system = plugIn.Add(MalClassType.MalSystem, "SerialSystem", "SystemSerial");
-            PlugIn.AddParameter(system, new MalParameterDouble { Name = "timeout", InitValue = 1, MinValue = 0, MaxValue = 10, Resolution = 0.25 });
-            PlugIn.AddParameter(system, new MalParameterString { Name = "ExtensionLibrary" });
-            plugIn.Add(MalClassType.MalConfiguration, "Main", "ConfigurationSerial", 0);
-            MalConfiguration configuration = plugIn.Join("Serial.dll", "Serial");
-            MalNode serial = configuration.AddSystem(plugIn.Loaded(configuration, 0));
+            MalNode serial = new PlugIn().JoinSerialWithOneSystem(new MalParameterDouble { Name = "timeout", InitValue = 1, MinValue = 0, MaxValue = 10, Resolution = 0.25 }, out _);
 
             string message = Assert.Throws<ParameterValueInvalidException>(() => serial.SetParameterValue("timeout", 1.8)).Message;
 

@@ -20,12 +20,7 @@ namespace CALVETIX.Tests.AcquisitionModel
         public void SystemExportedTwiceToOneFileIsImportedBack()
         {
             PlugIn plugIn = new PlugIn();
-            MalTemplate template = plugIn.Add(MalClassType.MalSystem, "SerialSystem", "SystemSerial");
-            PlugIn.AddParameter(template, new MalParameterInt32 { Name = "comPort", InitValue = 1, MinValue = 1, MaxValue = 255 });
-            PlugIn.AddParameter(template, new MalParameterString { Name = "ExtensionLibrary" });
-            plugIn.Add(MalClassType.MalConfiguration, "Main", "ConfigurationSerial", 0);
-            MalConfiguration configuration = plugIn.Join("Serial.dll", "Serial");
-            MalSystem system = (MalSystem)configuration.AddSystem(plugIn.Loaded(configuration, 0));
+            MalSystem system = (MalSystem)plugIn.JoinSerialWithOneSystem(new MalParameterInt32 { Name = "comPort", InitValue = 1, MinValue = 1, MaxValue = 255 }, out MalConfiguration configuration);
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".isf");
             system.ExportSystem(file, false, false);
             system.SetParameterValue("comPort", 7);

@@ -195,22 +195,18 @@ namespace CALVETIX.Tests.ImportASAP2
             IBusConnectorImporter connector = ASAP2ImporterTests.Connector(ProtocolTypes.XCPonCAN | ProtocolTypes.XCPonUDP);
             CALVETIX.Shared.Base.UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
             string[] layers = null, daqLists = null, fillLevels = null;
-            var answer = new Timer { Interval = 200 };
-            answer.Tick += (s, e) =>
+            DialogResult result;
+            string error;
+            using (var owner = new Form())
+            using (Ui.Answer<CALVETIX.Import.Dialog.ElementSelectionDlg>(selection =>
             {
-                var selection = Application.OpenForms.OfType<CALVETIX.Import.Dialog.ElementSelectionDlg>().FirstOrDefault(f => f.Visible);
-                if (selection != null && layers == null)
-                {
-                    var list = Ui.All<IPEListBox>(selection).First();
-                    layers = list.Items.Cast<string>().ToArray();
-                    list.SelectedItem = "Diagnostic CAN";
-                    Ui.All<IPEButton>(selection).First(b => b.Name == "ipeButtonOk").PerformClick();
-                    return;
-                }
-                var dialog = Application.OpenForms.OfType<CALVETIX.Import.Dialog.ImportDialog>().FirstOrDefault(f => f.Visible);
-                if (dialog == null)
-                    return;
-                answer.Stop();
+                var list = Ui.All<IPEListBox>(selection).First();
+                layers = list.Items.Cast<string>().ToArray();
+                list.SelectedItem = "Diagnostic CAN";
+                Ui.All<IPEButton>(selection).First(b => b.Name == "ipeButtonOk").PerformClick();
+            }))
+            using (Ui.Answer<CALVETIX.Import.Dialog.ImportDialog>(dialog =>
+            {
                 var signals = (IList<CALVETIX.Import.Handler.IImportDialogSignal>)Ui.All<IPEGrid>(dialog).First().DataSource;
                 signals.First(signal => signal.Name == "EngineSpeed").Selected = true;
                 // The user shows the DAQ-list column: the signals are configured by DAQ list, with fill levels.
@@ -221,21 +217,10 @@ namespace CALVETIX.Tests.ImportASAP2
                 daqLists = rows.Select(r => r.Properties.Caption + " event " + r.ChildRows["IMPORT_PROPERTY_DAQ_LIST_EVENT_NUMBER"].Properties.Value).ToArray();
                 fillLevels = rows.SelectMany(Flatten).Where(r => r.Name == "IMPORT_PROPERTY_DAQ_LIST_FILL_LEVEL").Select(r => (string)r.Properties.Value).ToArray();
                 Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick();
-            };
-            answer.Start();
-            DialogResult result;
-            string error;
-            using (var owner = new Form())
+            }))
             {
-                try
-                {
-                    result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, ASAP2ImporterTests.DataFile("Engine.a2l"), ProtocolTypes.XCPonCAN,
-                        null, null, connector, new ImportedSignalList(connector, false), false, out error);
-                }
-                finally
-                {
-                    answer.Dispose();
-                }
+                result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, ASAP2ImporterTests.DataFile("Engine.a2l"), ProtocolTypes.XCPonCAN,
+                    null, null, connector, new ImportedSignalList(connector, false), false, out error);
             }
 
             Assert.Equal("", error);

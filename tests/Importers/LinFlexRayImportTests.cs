@@ -98,39 +98,24 @@ namespace CALVETIX.Tests.Importers
             var connector = Connector(protocol);
             CALVETIX.Shared.Base.UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
             string listed = null;
-            var answer = new Timer { Interval = 200 };
-            answer.Tick += (s, e) =>
+            DialogResult result;
+            using (var owner = new Form())
+            using (Ui.Answer<ElementSelectionDlg>(selection =>
             {
-                var selection = Application.OpenForms.OfType<ElementSelectionDlg>().FirstOrDefault(f => f.Visible);
-                if (selection != null)
-                {
-                    var list = Ui.All<IPEListBox>(selection).First();
-                    listed = string.Join(",", list.Items.Cast<string>());
-                    list.SelectedItem = chosen;
-                    Ui.All<IPEButton>(selection).First(b => b.Name == "ipeButtonOk").PerformClick();
-                    return;
-                }
-                var dialog = Application.OpenForms.OfType<CALVETIX.Import.Dialog.ImportDialog>().FirstOrDefault(f => f.Visible);
-                if (dialog == null)
-                    return;
-                answer.Stop();
+                var list = Ui.All<IPEListBox>(selection).First();
+                listed = string.Join(",", list.Items.Cast<string>());
+                list.SelectedItem = chosen;
+                Ui.All<IPEButton>(selection).First(b => b.Name == "ipeButtonOk").PerformClick();
+            }))
+            using (Ui.Answer<CALVETIX.Import.Dialog.ImportDialog>(dialog =>
+            {
                 foreach (var signal in (IList<IImportDialogSignal>)Ui.All<IPEGrid>(dialog).First().DataSource)
                     signal.Selected = true;
                 Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick();
-            };
-            answer.Start();
-            DialogResult result;
-            using (var owner = new Form())
+            }))
             {
-                try
-                {
-                    result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, DataFile(name), ProtocolTypes.None, scheduleTable == null ? null : string.Empty, scheduleTable, connector,
-                        new ImportedSignalList(connector, false), false, out _);
-                }
-                finally
-                {
-                    answer.Dispose();
-                }
+                result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, DataFile(name), ProtocolTypes.None, scheduleTable == null ? null : string.Empty, scheduleTable, connector,
+                    new ImportedSignalList(connector, false), false, out _);
             }
 
             Assert.Equal(DialogResult.OK, result);
