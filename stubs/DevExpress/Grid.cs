@@ -482,8 +482,11 @@ namespace DevExpress.XtraGrid.Columns
 
         protected virtual void UpdateIndexes()
         {
+            // A column given an index goes there among the others, which keep their order, as the library moves it.
+            List<GridColumn> shown = this.Where(c => c.Visible && c != moved).OrderBy(c => c.VisibleIndex).ToList();
+            if (moved != null && moved.Visible) shown.Insert(Math.Min(moved.VisibleIndex, shown.Count), moved);
             int i = 0;
-            foreach (GridColumn c in this.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList()) c.VisibleIndexCore(i++);
+            foreach (GridColumn c in shown) c.VisibleIndexCore(i++);
         }
 
         protected virtual void RaiseCollectionChanged(CollectionChangeEventArgs e)
@@ -493,7 +496,8 @@ namespace DevExpress.XtraGrid.Columns
             View?.OnColumnsCollectionChanged(e);
         }
 
-        internal void UpdateIndexesInternal() { UpdateIndexes(); }
+        private GridColumn moved;
+        internal void UpdateIndexesInternal(GridColumn changed) { moved = changed; try { UpdateIndexes(); } finally { moved = null; } }
 
         protected override void OnInsertComplete(int index, object value)
         {

@@ -618,7 +618,7 @@ namespace DevExpress.XtraGrid.Views.Base
         }
 
         internal void OnColumnsCollectionChanged(CollectionChangeEventArgs e) { if (!populating) LayoutChanged(); }
-        internal void UpdateVisibleIndexes(GridColumn changed) { Columns.UpdateIndexesInternal(); ColumnPositionChanged?.Invoke(changed, EventArgs.Empty); }
+        internal void UpdateVisibleIndexes(GridColumn changed) { Columns.UpdateIndexesInternal(changed); ColumnPositionChanged?.Invoke(changed, EventArgs.Empty); }
         public event EventHandler ColumnPositionChanged;
 
         /// <summary>Writes the visible columns and rows as CSV (the options' separator) or as an HTML table.</summary>

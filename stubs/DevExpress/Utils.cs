@@ -674,22 +674,29 @@ namespace DevExpress.Utils.Serializing
         public void DeserializeObjects(XtraObjectInfo[] objects, string path, string appName, OptionsLayoutBase options) { DeserializeObjects(objects, path, appName); }
     }
 
-    /// <summary>Writes and reads the simple public read/write properties of objects as XML.</summary>
+    /// <summary>
+    /// Writes and reads the simple public read/write properties of objects as XML, and a column view's columns
+    /// (width, sort order, group index, visible index), found again by name.
+    /// </summary>
     public class XmlXtraSerializer : XtraSerializer
     {
+        private static readonly string[] ColumnProperties = { "Width", "SortOrder", "GroupIndex", "VisibleIndex" };
+
         public override void SerializeObjects(XtraObjectInfo[] objects, System.IO.Stream stream, string appName)
         {
             var root = new System.Xml.Linq.XElement("XtraSerializer", new System.Xml.Linq.XAttribute("application", appName ?? string.Empty));
             foreach (XtraObjectInfo info in objects)
             {
                 var e = new System.Xml.Linq.XElement("object", new System.Xml.Linq.XAttribute("name", info.Name));
-                var stored = info.Instance.GetType().GetProperties().Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType)).ToList();
-                // As the library does, a type that marks the properties it stores keeps only those (a form
-                // keeps its layout, not its Visible state); the stand-in's own types mark none and keep all.
-                if (stored.Exists(p => p.IsDefined(typeof(XtraSerializableProperty), true)))
-                    stored = stored.FindAll(p => p.IsDefined(typeof(XtraSerializableProperty), true));
-                foreach (var p in stored)
-                    e.Add(new System.Xml.Linq.XElement("property", new System.Xml.Linq.XAttribute("name", p.Name), TypeDescriptor.GetConverter(p.PropertyType).ConvertToInvariantString(p.GetValue(info.Instance, null))));
+                Write(e, info.Instance, Stored(info.Instance.GetType()));
+                // Left to right, so that each column read back goes to its index among those already placed.
+                if (info.Instance is DevExpress.XtraGrid.Views.Base.ColumnView view)
+                    foreach (var column in view.Columns.OrderBy(c => c.VisibleIndex))
+                    {
+                        var c = new System.Xml.Linq.XElement("column", new System.Xml.Linq.XAttribute("name", column.Name));
+                        Write(c, column, Stored(column.GetType()).FindAll(p => ColumnProperties.Contains(p.Name)));
+                        e.Add(c);
+                    }
                 root.Add(e);
             }
             new System.Xml.Linq.XDocument(root).Save(stream);
@@ -701,11 +708,45 @@ namespace DevExpress.Utils.Serializing
             foreach (XtraObjectInfo info in objects)
                 foreach (var e in doc.Root.Elements("object"))
                     if ((string)e.Attribute("name") == info.Name)
-                        foreach (var pe in e.Elements("property"))
-                        {
-                            var p = info.Instance.GetType().GetProperty((string)pe.Attribute("name"));
-                            if (p != null && p.CanWrite) p.SetValue(info.Instance, TypeDescriptor.GetConverter(p.PropertyType).ConvertFromInvariantString(pe.Value), null);
-                        }
+                    {
+                        Read(e, info.Instance);
+                        if (info.Instance is DevExpress.XtraGrid.Views.Base.ColumnView view)
+                            foreach (var c in e.Elements("column"))
+                            {
+                                var column = view.Columns.FirstOrDefault(col => col.Name == (string)c.Attribute("name"));
+                                if (column != null) Read(c, column);
+                            }
+                    }
+        }
+
+        /// <summary>
+        /// The properties stored of a type; a property that a derived type hides is stored once, the most derived one.
+        /// As the library does, a type that marks the properties it stores keeps only those (a form keeps its layout,
+        /// not its Visible state); the stand-in's own types mark none and keep all.
+        /// </summary>
+        private static List<System.Reflection.PropertyInfo> Stored(Type type)
+        {
+            var stored = type.GetProperties().GroupBy(p => p.Name).Select(g => g.Aggregate((a, b) => b.DeclaringType.IsSubclassOf(a.DeclaringType) ? b : a))
+                .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && IsSimple(p.PropertyType)).ToList();
+            if (stored.Exists(p => p.IsDefined(typeof(XtraSerializableProperty), true)))
+                stored = stored.FindAll(p => p.IsDefined(typeof(XtraSerializableProperty), true));
+            return stored;
+        }
+
+        private static void Write(System.Xml.Linq.XElement e, object instance, List<System.Reflection.PropertyInfo> properties)
+        {
+            foreach (var p in properties)
+                e.Add(new System.Xml.Linq.XElement("property", new System.Xml.Linq.XAttribute("name", p.Name), TypeDescriptor.GetConverter(p.PropertyType).ConvertToInvariantString(p.GetValue(instance, null))));
+        }
+
+        private static void Read(System.Xml.Linq.XElement e, object instance)
+        {
+            List<System.Reflection.PropertyInfo> stored = Stored(instance.GetType());
+            foreach (var pe in e.Elements("property"))
+            {
+                var p = stored.Find(s => s.Name == (string)pe.Attribute("name"));
+                if (p != null) p.SetValue(instance, TypeDescriptor.GetConverter(p.PropertyType).ConvertFromInvariantString(pe.Value), null);
+            }
         }
 
         private static bool IsSimple(Type t) { return t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal) || t == typeof(DateTime) || t == typeof(Color) || t == typeof(Size) || t == typeof(Point); }

@@ -112,16 +112,21 @@ namespace CALVETIX.Tests.ImportDialog
             public ISignalArray GetActiveSignalList() => null;
         }
 
+        private static IBusConnectorImporter FreeRunningConnector()
+        {
+            return Fake.Of<IBusConnectorImporter>(
+                "SupportedProtocols", ProtocolTypes.FreeRunning,
+                "EcuList", new EcuList(),
+                "GetSupportedDataTypes", Enum.GetValues(typeof(DataType)).Cast<DataType>().ToList(),
+                "GetDefaultSampleRate", 100.0);
+        }
+
         [Fact]
         public void ImportDialogListsTheFoundSignalsAndHandsOnTheChosenOnes()
         {
             TestWorkspace.Open();
             CALVETIX.Shared.Base.UnitConverter.Init(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "no-such-units-file.xml"));
-            var connector = Fake.Of<IBusConnectorImporter>(
-                "SupportedProtocols", ProtocolTypes.FreeRunning,
-                "EcuList", new EcuList(),
-                "GetSupportedDataTypes", Enum.GetValues(typeof(DataType)).Cast<DataType>().ToList(),
-                "GetDefaultSampleRate", 100.0);
+            var connector = FreeRunningConnector();
             string[] listed = null;
             bool buttonsInside = false;
             var answer = new Timer { Interval = 200 };
@@ -158,6 +163,40 @@ namespace CALVETIX.Tests.ImportDialog
             IEcu ecu = connector.EcuList.Cast<IEcu>().Single();
             var created = ((IFreeRunningProtocol)ecu.Protocols[0]).CanMessageList.Cast<ICanMessage>().SelectMany(m => m.GetSignalList());
             Assert.Equal(new[] { "Rpm" }, created.Select(signal => signal.Name));
+        }
+
+        [Fact]
+        public void TheDialogsSizeAndAColumnsWidthSetByTheUserComeBackAtTheNextOpenings()
+        {
+            TestWorkspace.Open();
+            CALVETIX.Shared.Base.UnitConverter.Init(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "no-such-units-file.xml"));
+            var sizes = new System.Drawing.Size[3];
+            var widths = new int[3];
+            for (int opening = 0; opening < 3; opening++)
+            {
+                int i = opening;
+                using (Ui.Answer<CALVETIX.Import.Dialog.ImportDialog>(dialog =>
+                {
+                    IPEGrid grid = Ui.All<IPEGrid>(dialog).First();
+                    var column = ((DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView).VisibleColumns[0];
+                    sizes[i] = dialog.Size;
+                    widths[i] = column.Width;
+                    if (i == 0)
+                    {
+                        dialog.Size = new System.Drawing.Size(1000, 600);
+                        column.Width = 150;
+                    }
+                    ((IList<IImportDialogSignal>)grid.DataSource).First().Selected = true;
+                    Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick();
+                }))
+                using (var owner = new Form())
+                {
+                    Assert.Equal(DialogResult.OK, new Handler().Show(owner, FreeRunningConnector()));
+                }
+            }
+
+            Assert.Equal(new[] { new System.Drawing.Size(1000, 600), new System.Drawing.Size(1000, 600) }, sizes.Skip(1));
+            Assert.Equal(new[] { 150, 150 }, widths.Skip(1));
         }
 
         [Fact]
