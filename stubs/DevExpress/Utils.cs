@@ -680,7 +680,8 @@ namespace DevExpress.Utils.Serializing
     /// </summary>
     public class XmlXtraSerializer : XtraSerializer
     {
-        private static readonly string[] ColumnProperties = { "Width", "SortOrder", "GroupIndex", "VisibleIndex" };
+        private static readonly List<System.Reflection.PropertyInfo> ColumnProperties =
+            new[] { "Width", "SortOrder", "GroupIndex", "VisibleIndex" }.Select(typeof(DevExpress.XtraGrid.Columns.GridColumn).GetProperty).ToList();
 
         public override void SerializeObjects(XtraObjectInfo[] objects, System.IO.Stream stream, string appName)
         {
@@ -694,7 +695,7 @@ namespace DevExpress.Utils.Serializing
                     foreach (var column in view.Columns.OrderBy(c => c.VisibleIndex))
                     {
                         var c = new System.Xml.Linq.XElement("column", new System.Xml.Linq.XAttribute("name", column.Name));
-                        Write(c, column, Stored(column.GetType()).FindAll(p => ColumnProperties.Contains(p.Name)));
+                        Write(c, column, ColumnProperties);
                         e.Add(c);
                     }
                 root.Add(e);
@@ -709,12 +710,12 @@ namespace DevExpress.Utils.Serializing
                 foreach (var e in doc.Root.Elements("object"))
                     if ((string)e.Attribute("name") == info.Name)
                     {
-                        Read(e, info.Instance);
+                        Read(e, info.Instance, Stored(info.Instance.GetType()));
                         if (info.Instance is DevExpress.XtraGrid.Views.Base.ColumnView view)
                             foreach (var c in e.Elements("column"))
                             {
                                 var column = view.Columns.FirstOrDefault(col => col.Name == (string)c.Attribute("name"));
-                                if (column != null) Read(c, column);
+                                if (column != null) Read(c, column, ColumnProperties);
                             }
                     }
         }
@@ -739,9 +740,8 @@ namespace DevExpress.Utils.Serializing
                 e.Add(new System.Xml.Linq.XElement("property", new System.Xml.Linq.XAttribute("name", p.Name), TypeDescriptor.GetConverter(p.PropertyType).ConvertToInvariantString(p.GetValue(instance, null))));
         }
 
-        private static void Read(System.Xml.Linq.XElement e, object instance)
+        private static void Read(System.Xml.Linq.XElement e, object instance, List<System.Reflection.PropertyInfo> stored)
         {
-            List<System.Reflection.PropertyInfo> stored = Stored(instance.GetType());
             foreach (var pe in e.Elements("property"))
             {
                 var p = stored.Find(s => s.Name == (string)pe.Attribute("name"));
