@@ -189,21 +189,23 @@ namespace CALVETIX.Import.CanDbImporter
             message.Length = (ushort)dbcMessage.Dlc;
             message.Sender = dbcMessage.Sender;
             message.IsFd = frameFormat == null ? canFd && dbcMessage.Dlc > 8 : frameFormat.EndsWith("_FD", StringComparison.OrdinalIgnoreCase);
+            double cycleTime = CycleTime(dbcMessage);
+            bool cyclic = IsCyclic(dbcMessage, cycleTime);
             ICanMessageImporter importerMessage = message as ICanMessageImporter;
             if (importerMessage != null)
             {
                 importerMessage.Comment = dbcMessage.Comment;
-                importerMessage.CycleTime = CycleTime(dbcMessage);
-                importerMessage.Cyclic = IsCyclic(dbcMessage);
+                importerMessage.CycleTime = cycleTime;
+                importerMessage.Cyclic = cyclic;
             }
             messageList.AddCanMsg(message);
-            ImportSignals(dbcMessage, () =>
+            ImportSignals(dbcMessage, cyclic, cycleTime, () =>
             {
                 ICanDBSignal signal = factory.CreateCanDBSignal();
                 signal.CanID = dbcMessage.Id;
                 signal.SendConditions = database.GetAttribute(dbcMessage.Attributes, "GenMsgSendType");
                 return signal;
-            }, signal => message.AddSignal((ICanDBSignal)signal), (signal, filter) => ((ICanDBSignal)signal).AddDataFilter(filter));
+            }, (signal, dbcSignal) => message.AddSignal((ICanDBSignal)signal), (signal, filter) => ((ICanDBSignal)signal).AddDataFilter(filter));
         }
 
         /// <summary>
@@ -217,19 +219,20 @@ namespace CALVETIX.Import.CanDbImporter
             message.CanID = dbcMessage.Id & 0x1FFFFFFF;
             message.Length = (ushort)dbcMessage.Dlc;
             message.Sender = dbcMessage.Sender;
+            double cycleTime = CycleTime(dbcMessage);
+            bool cyclic = IsCyclic(dbcMessage, cycleTime);
             IJ1939MessageImporter importerMessage = message as IJ1939MessageImporter;
             if (importerMessage != null)
             {
                 importerMessage.Comment = dbcMessage.Comment;
-                importerMessage.CycleTime = CycleTime(dbcMessage);
-                importerMessage.Cyclic = IsCyclic(dbcMessage);
+                importerMessage.CycleTime = cycleTime;
+                importerMessage.Cyclic = cyclic;
             }
             protocol.AddJ1939Message(message);
-            ImportSignals(dbcMessage, () => factory.CreateJ1939Signal(), signal =>
+            ImportSignals(dbcMessage, cyclic, cycleTime, () => factory.CreateJ1939Signal(), (signal, dbcSignal) =>
             {
                 int spn;
                 IJ1939Signal j1939Signal = (IJ1939Signal)signal;
-                DbcSignal dbcSignal = dbcMessage.Signals.First(s => s.Name == signal.Name);
                 if (int.TryParse(database.GetAttribute(dbcSignal.Attributes, "SPN"), NumberStyles.Integer, CultureInfo.InvariantCulture, out spn))
                 {
                     j1939Signal.SPN = spn;
@@ -246,24 +249,24 @@ namespace CALVETIX.Import.CanDbImporter
         }
 
         /// <summary>
-        /// Cyclic by the send type (GenMsgSendType) where the file gives one, else by a cycle time.
+        /// Cyclic by the send type (GenMsgSendType) where the file gives one, else by a cycle time
+        /// (the message's CycleTime).
         /// </summary>
-        private bool IsCyclic(DbcMessage dbcMessage)
+        private bool IsCyclic(DbcMessage dbcMessage, double cycleTime)
         {
             string sendType = database.GetAttribute(dbcMessage.Attributes, "GenMsgSendType");
-            return sendType == null ? CycleTime(dbcMessage) > 0 : sendType.IndexOf("cyclic", StringComparison.OrdinalIgnoreCase) >= 0;
+            return sendType == null ? cycleTime > 0 : sendType.IndexOf("cyclic", StringComparison.OrdinalIgnoreCase) >= 0;
         }
 
         /// <summary>
-        /// Creates the message's signals: create makes one of the protocol's kind, add puts it in
-        /// its message (which sets the signal's protocol), addFilter gives a multiplexed signal the
-        /// data filters of its multiplexer value.
+        /// Creates the message's signals, with the message's cyclic flag and cycle time: create makes
+        /// one of the protocol's kind, add puts it (read from the given file signal) in its message
+        /// (which sets the signal's protocol), addFilter gives a multiplexed signal the data filters
+        /// of its multiplexer value.
         /// </summary>
-        private void ImportSignals(DbcMessage dbcMessage, Func<IImportedMultiplexedSignal> create, Action<IImportedMultiplexedSignal> add,
-            Action<IImportedMultiplexedSignal, IDataFilter> addFilter)
+        private void ImportSignals(DbcMessage dbcMessage, bool cyclic, double cycleTime, Func<IImportedMultiplexedSignal> create,
+            Action<IImportedMultiplexedSignal, DbcSignal> add, Action<IImportedMultiplexedSignal, IDataFilter> addFilter)
         {
-            double cycleTime = CycleTime(dbcMessage);
-            bool cyclic = IsCyclic(dbcMessage);
             DbcSignal multiplexer = dbcMessage.Signals.FirstOrDefault(s => s.Multiplexing == "M");
             foreach (DbcSignal dbcSignal in dbcMessage.Signals)
             {
@@ -293,7 +296,7 @@ namespace CALVETIX.Import.CanDbImporter
                     signal.MultiplexerStartBit = multiplexer.StartBit;
                     signal.AddMultiplexerValue(muxValue);
                 }
-                add(signal);
+                add(signal, dbcSignal);
                 if (multiplexed)
                 {
                     foreach (IDataFilter filter in MultiplexedSignalHelper.CreateDataFilterForMultiplexedSignal(factory, signal, muxValue))
