@@ -78,6 +78,8 @@ namespace CALVETIX.Import.CanDbImporter
         private readonly Dictionary<string, string[]> enumDefinitions = new Dictionary<string, string[]>();
         private readonly Dictionary<string, string> attributeDefaults = new Dictionary<string, string>();
         private readonly Dictionary<string, string> attributeObjects = new Dictionary<string, string>();
+        /// <summary>The messages by id; of messages with the same id the first one.</summary>
+        private readonly Dictionary<uint, DbcMessage> messagesById = new Dictionary<uint, DbcMessage>();
 
         private const string Name = @"([A-Za-z_][A-Za-z0-9_]*)";
         private const string Number = @"([-+]?(?:\d+\.?\d*|\.\d+)(?:[eE][-+]?\d+)?)";
@@ -175,6 +177,10 @@ namespace CALVETIX.Import.CanDbImporter
                             Sender = m.Groups[4].Value
                         };
                         Messages.Add(currentMessage);
+                        if (!messagesById.ContainsKey(currentMessage.Id))
+                        {
+                            messagesById[currentMessage.Id] = currentMessage;
+                        }
                         break;
                     case "SG_":
                         if (currentMessage == null)
@@ -323,8 +329,8 @@ namespace CALVETIX.Import.CanDbImporter
 
         private DbcMessage FindMessage(string id)
         {
-            uint canId = uint.Parse(id, CultureInfo.InvariantCulture);
-            return Messages.FirstOrDefault(m => m.Id == canId);
+            DbcMessage m;
+            return messagesById.TryGetValue(uint.Parse(id, CultureInfo.InvariantCulture), out m) ? m : null;
         }
 
         private DbcSignal FindSignal(string id, string name)
