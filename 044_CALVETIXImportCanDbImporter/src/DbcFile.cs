@@ -39,7 +39,6 @@ namespace CALVETIX.Import.CanDbImporter
         public double Min;
         public double Max;
         public string Unit = string.Empty;
-        public List<string> Receivers = new List<string>();
         public string Comment = string.Empty;
         /// <summary>SIG_VALTYPE_: 0 integer, 1 float, 2 double.</summary>
         public int ValueType;
@@ -62,14 +61,13 @@ namespace CALVETIX.Import.CanDbImporter
     }
 
     /// <summary>
-    /// A CAN database file (DBC) as read: nodes, messages with their signals, value tables,
-    /// comments and attributes. Attribute values of ENUM attributes are given as their texts.
+    /// A CAN database file (DBC) as read: messages with their signals, value tables, comments and
+    /// attributes (nodes, their comments and signal receivers are read and not kept). Attribute
+    /// values of ENUM attributes are given as their texts.
     /// </summary>
     public class DbcFile
     {
         public string Version = string.Empty;
-        public List<string> Nodes = new List<string>();
-        public Dictionary<string, string> NodeComments = new Dictionary<string, string>();
         public List<DbcMessage> Messages = new List<DbcMessage>();
         public Dictionary<string, List<KeyValuePair<long, string>>> ValueTables = new Dictionary<string, List<KeyValuePair<long, string>>>();
         public Dictionary<string, string> Attributes = new Dictionary<string, string>();
@@ -77,7 +75,6 @@ namespace CALVETIX.Import.CanDbImporter
 
         private readonly Dictionary<string, string[]> enumDefinitions = new Dictionary<string, string[]>();
         private readonly Dictionary<string, string> attributeDefaults = new Dictionary<string, string>();
-        private readonly Dictionary<string, string> attributeObjects = new Dictionary<string, string>();
         /// <summary>The messages by id; of messages with the same id the first one.</summary>
         private readonly Dictionary<uint, DbcMessage> messagesById = new Dictionary<uint, DbcMessage>();
 
@@ -161,7 +158,7 @@ namespace CALVETIX.Import.CanDbImporter
                         Expect(restOfLine, key);
                         break;
                     case "BU_":
-                        Nodes.AddRange(Expect(nodes, key).Groups[1].Value.Split(new[] { ' ', '\t', ',', '\r' }, StringSplitOptions.RemoveEmptyEntries));
+                        Expect(nodes, key);
                         break;
                     case "VAL_TABLE_":
                         Match table = Expect(valueTable, key);
@@ -195,7 +192,6 @@ namespace CALVETIX.Import.CanDbImporter
                         break;
                     case "BA_DEF_":
                         Match definition = Expect(attributeDefinition, key);
-                        attributeObjects[definition.Groups[2].Value] = definition.Groups[1].Value;
                         if (definition.Groups[3].Value == "ENUM")
                         {
                             enumDefinitions[definition.Groups[2].Value] = Regex.Matches(definition.Groups[4].Value, Text).Cast<Match>().Select(e => e.Groups[1].Value).ToArray();
@@ -303,7 +299,7 @@ namespace CALVETIX.Import.CanDbImporter
 
         private static DbcSignal ReadSignal(Match s)
         {
-            DbcSignal signal = new DbcSignal
+            return new DbcSignal
             {
                 Name = s.Groups[1].Value,
                 Multiplexing = s.Groups[2].Success ? s.Groups[2].Value : null,
@@ -317,8 +313,6 @@ namespace CALVETIX.Import.CanDbImporter
                 Max = ParseNumber(s.Groups[10].Value),
                 Unit = Unescape(s.Groups[11].Value)
             };
-            signal.Receivers.AddRange(s.Groups[12].Value.Split(new[] { ' ', '\t', ',', '\r' }, StringSplitOptions.RemoveEmptyEntries));
-            return signal;
         }
 
         private static List<KeyValuePair<long, string>> ReadValues(string text)
@@ -344,7 +338,7 @@ namespace CALVETIX.Import.CanDbImporter
             string text = Unescape(c.Groups[10].Value);
             if (c.Groups[1].Success)
             {
-                NodeComments[c.Groups[2].Value] = text;
+                // A node's comment is not kept, and is not the file's comment.
             }
             else if (c.Groups[3].Success)
             {
