@@ -27,7 +27,7 @@ namespace CALVETIX.Tests.CanDb
     public class CanDbCallerTests
     {
         /// <summary>Chooses the signals in the import dialog and confirms it.</summary>
-        private static void ChooseSignals(CALVETIX.Import.Dialog.ImportDialog dialog, params string[] names)
+        internal static void ChooseSignals(CALVETIX.Import.Dialog.ImportDialog dialog, params string[] names)
         {
             foreach (IImportDialogSignal signal in ((IList<IImportDialogSignal>)Ui.All<IPEGrid>(dialog).First().DataSource).Where(signal => names.Contains(signal.Name)))
                 signal.Selected = true;

@@ -125,7 +125,6 @@ namespace CALVETIX.Tests.CanDb
         [Fact]
         public void ASyntaxErrorIsReportedWithTheFileAndItsLine()
         {
-            TestWorkspace.Open();
             string file = Path.Combine(TestWorkspace.Open(), "Broken.dbc");
             File.WriteAllText(file, "VERSION \"\"\n\nBU_: Engine\n\nBO_ 256 EngineData: 8 Engine\n SG_ Rpm : 0|16@1+ (0.25,0) [0|16383.75 \"rpm\" Dash\n");
             CanDbConnector connector = new CanDbConnector();
@@ -217,11 +216,8 @@ namespace CALVETIX.Tests.CanDb
             string[] listed = null;
             Timer answer = Ui.Answer<CALVETIX.Import.Dialog.ImportDialog>(dialog =>
             {
-                var signals = (IList<IImportDialogSignal>)Ui.All<IPEGrid>(dialog).First().DataSource;
-                listed = signals.Select(signal => signal.Name).ToArray();
-                foreach (IImportDialogSignal signal in signals.Where(signal => signal.Name == "Torque" || signal.Name == "WheelSpeed"))
-                    signal.Selected = true;
-                Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick();
+                listed = ((IList<IImportDialogSignal>)Ui.All<IPEGrid>(dialog).First().DataSource).Select(signal => signal.Name).ToArray();
+                CanDbCallerTests.ChooseSignals(dialog, "Torque", "WheelSpeed");
             });
             DialogResult result;
             string errorText;
