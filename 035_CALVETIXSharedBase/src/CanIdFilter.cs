@@ -297,19 +297,6 @@ namespace CALVETIX.Shared.Base
 			}
 		}
 
-        /// <summary>
-        /// Updates the value and mask.
-        /// </summary>
-        /// <param name="canId">The CAN identifier.</param>
-        internal void UpdateValueAndMask(uint canId)
-		{
-			// Value keeps only the bits set in every accepted ID so far; mask clears each bit
-			// where an ID differs from the value. Example: IDs 0x100 and 0x101 give value 0x100
-			// and mask 0x7FE.
-			this.filterValue &= canId;
-			this.filterMask &= ~(this.filterValue ^ canId);
-		}
-
 		/// <summary>
 		/// Gets a value indicating whether this instance is empty.
 		/// </summary>

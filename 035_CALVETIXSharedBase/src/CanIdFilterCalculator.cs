@@ -417,7 +417,6 @@ namespace CALVETIX.Shared.Base
 									int index = GetOptimalFilterIndex(filterList, i);
 									var newEntry = new CanIdFilterEntry(entry.ConnectorIndex, i);
 									((CanIdFilter)filterList[index]).AddFilterEntry(newEntry);
-									((CanIdFilter)filterList[index]).UpdateValueAndMask(i);
 								}
 							}
 							else
