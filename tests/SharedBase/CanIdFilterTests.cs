@@ -20,6 +20,22 @@ namespace CALVETIX.Tests.SharedBase
             calculator.AddCanId(-1, 0x102, true);
             Assert.False(calculator.FilterWithoutLeaks);
             Assert.Equal(0x7FCu, calculator.Filters[0].Mask);
+
+            // 0x100 and 0x200 alone share no bit: value 0 and mask 0x4FF pass both, and the mask
+            // reads the same before and after the statistics are worked out.
+            calculator.Clear();
+            calculator.AddCanId(-1, 0x100, true);
+            calculator.AddCanId(-1, 0x200, true);
+            calculator.Update();
+            ICanIdFilter filter = calculator.Filters[0];
+
+            uint mask = filter.Mask;
+            Assert.Equal(0u, filter.Value);
+            Assert.Equal(0x4FFu, mask);
+            Assert.Equal(filter.Value, 0x100u & mask);
+            Assert.Equal(filter.Value, 0x200u & mask);
+            Assert.True(filter.Efficiency > 0.99);
+            Assert.Equal(mask, filter.Mask);
         }
     }
 }

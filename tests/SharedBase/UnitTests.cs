@@ -47,5 +47,27 @@ namespace CALVETIX.Tests.SharedBase
             var e = Assert.Throws<ApplicationException>(() => new ValueWithUnit("5 s", PhysicalDimensionTypes.Voltage));
             Assert.Contains("Voltage", e.Message);
         }
+
+        [Fact]
+        public void UserUnitSurvivesTwoSavesAndReloads()
+        {
+            Assert.NotNull(UnitConverter.AddUnit("fur", PhysicalDimensionTypes.Length, 77, 201.168, 0, false, false));
+            string file = Path.GetTempFileName();
+            try
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    UnitConverter.Save(file);
+                    UnitConverter.Init(file);
+                    Assert.Equal(((uint)PhysicalDimensionTypes.Length << 16) + 77, UnitConverter.UnitTag("fur"));
+                }
+                Assert.Equal(402.336, new ValueWithUnit("2 fur", PhysicalDimensionTypes.Length).Value, 9);
+            }
+            finally
+            {
+                File.Delete(file);
+                UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
+            }
+        }
     }
 }
