@@ -140,6 +140,19 @@ namespace CALVETIX.Tests.Model
             Assert.Equal("File is not an IPEmotion configuration file.",
                          Assert.Throws<ApplicationException>(() => new XmlModelReader(file, Version).Read(factory)).Message);
         }
+
+        [Fact]
+        public void EmptyStringOfAConfigurationFileIsReadBackEmpty()
+        {
+            TestNode root = new TestNode(new IDServer());
+            root.SetOrAddValue("comment", string.Empty);
+            using (XmlModelWriter writer = new XmlModelWriter(file, DocumentType.AcquisitionConfiguration, Version))
+                writer.Write(root);
+
+            TestNode read = (TestNode)new XmlModelReader(file, Version).Read(factory);
+
+            Assert.Equal(string.Empty, read.GetValue("comment"));
+        }
     }
 
     [Collection("ApplicationSettings")]
@@ -165,6 +178,24 @@ namespace CALVETIX.Tests.Model
             Assert.Equal("source", messages[4].Source);
             // The third newest message gives the limit; the older ones go.
             Assert.Equal(new[] { "text2", "text3", "text4" }, kept.Select(m => m.Text));
+        }
+
+        [Fact]
+        public void MessageWithoutSourceIsReadWithTheMessagesAfterIt()
+        {
+            DateTime start = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            LogDatabaseHandler.Delete();
+            LogDatabaseHandler.Insert(new List<LogMessage>
+            {
+                new LogMessage(start, MessageType.Warning, "no source", null),
+                new LogMessage(start.AddMinutes(1), MessageType.Warning, "later", "source"),
+            });
+            List<LogMessage> messages = new List<LogMessage>();
+            LogDatabaseHandler.ReadAll(messages);
+            LogDatabaseHandler.Delete();
+
+            Assert.Equal(new[] { "no source", "later" }, messages.ConvertAll(m => m.Text));
+            Assert.Null(messages[0].Source);
         }
     }
 }
