@@ -52,11 +52,11 @@ namespace CALVETIX.Tests.VisualControls
         private static void AddDarkBlueSkins()
         {
             var lookAndFeel = new RALVAZADefaultLookAndFeel();
-            foreach (var assembly in new[] { typeof(CALVETIXDarkBlue).Assembly, typeof(QUANONIA).Assembly, typeof(CALVETIXBright).Assembly,
-                typeof(CALVETIXGrey).Assembly, typeof(CALVETIXBlack).Assembly, typeof(CALVETIXLightBlue).Assembly, typeof(CALVETIXGrey).Assembly })
+            foreach (var assembly in LookAndFeelTests.SkinAssemblies)
             {
                 lookAndFeel.AddSkinAssembly(assembly);
             }
+            lookAndFeel.AddSkinAssembly(typeof(CALVETIXGrey).Assembly);
             AppDomain.CurrentDomain.SetData("supported", lookAndFeel.SupportedSkins.ToArray());
             AppDomain.CurrentDomain.SetData("assembly", lookAndFeel.CurrentSkinAssembly?.FullName);
         }

@@ -11,7 +11,7 @@ namespace CALVETIX.Tests.VisualControls
     [Collection("WinForms")]
     public class LookAndFeelTests
     {
-        private static readonly Assembly[] SkinAssemblies =
+        internal static readonly Assembly[] SkinAssemblies =
         {
             typeof(CALVETIXDarkBlue).Assembly, typeof(QUANONIA).Assembly, typeof(CALVETIXBright).Assembly,
             typeof(CALVETIXGrey).Assembly, typeof(CALVETIXBlack).Assembly, typeof(CALVETIXLightBlue).Assembly,
