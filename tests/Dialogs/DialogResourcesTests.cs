@@ -7,6 +7,7 @@ using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.Handler;
 using CALVETIX.Shared.SensorDatabase;
 using CALVETIX.Shared.Types;
+using CALVETIX.Tests.AcquisitionModel;
 using CALVETIX.Tests.VisualControls;
 using CALVETIX.Visual.Controls;
 using CALVETIX.Visual.Dialogs;
@@ -19,33 +20,18 @@ namespace CALVETIX.Tests.Dialogs
     [Collection("WinForms")]
     public class DialogResourcesTests
     {
-        private sealed class OffsetAdjust : IOffsetAdjust, IShuntCheck
-        {
-            public List<IOffsetAdjustGroup> Groups { get; } = new List<IOffsetAdjustGroup>();
-            public IOffsetAdjustGroup CreateGroup(string groupName, string comment, int groupNum) => null;
-            public void StartOffsetAdjust(IList<IOffsetAdjustChannel> channelList) { }
-            public void StartShuntCheck(IList<IShuntCheckChannel> channelList) { }
-            public EMode Mode => EMode.Config;
-            public string PathToLayoutFile => System.IO.Path.GetTempPath();
-        }
-
-        private sealed class Connector : ISignalList
-        {
-            public ISignalArray GetSignalList() => new CALVETIX.Tests.AcquisitionModel.SignalArray();
-            public ISignalArray GetActiveSignalList() => GetSignalList();
-        }
-
         internal static IEnumerable<Func<Form>> Dialogs()
         {
             var daqList = new ImportedCcpDaqList("DAQ1", 1, 0, DaqType.TimeSync) { ListLength = 3 };
             var signals = new ISignal[] { new ImportedXcpSignal(true, "Rpm", "Rpm", "engine speed"), new ImportedXcpSignal(true, "Rpm", "Rpm2", "engine speed") };
             yield return () => new IpAddressRangeDialog();
             yield return () => new FormLoggerWakeupConfigDialog(new LoggerWakeupConfiguration());
-            yield return () => new OffsetAdjustDialog(new BindingList<IOffsetAdjustChannel>(), new OffsetAdjust());
+            yield return () => new OffsetAdjustDialog(new BindingList<IOffsetAdjustChannel>(),
+                Fake.Of<IOffsetAdjust>("Groups", new List<IOffsetAdjustGroup>(), "Mode", EMode.Config, "PathToLayoutFile", System.IO.Path.GetTempPath()));
             yield return () => new IPEForumlaEditor(new List<FormulaElement>(), new List<FormulaOperand>(), new FormulaPoolElement[0], null);
             yield return () => new DaqListFillForm(new List<IDaqList> { daqList });
-            yield return () => new DuplicateSignalNamesDialog(new Connector(), signals, null, new List<DuplicateSignalNamesDialog.ResolutionStrategy> { DuplicateSignalNamesDialog.ResolutionStrategy.NoSignalNameChange });
-            yield return () => new ShuntCheckDialog(new List<IShuntCheckChannel>(), new OffsetAdjust());
+            yield return () => new DuplicateSignalNamesDialog(Fake.Of<ISignalList>("GetSignalList", new CALVETIX.Tests.AcquisitionModel.SignalArray(), "GetActiveSignalList", new CALVETIX.Tests.AcquisitionModel.SignalArray()), signals, null, new List<DuplicateSignalNamesDialog.ResolutionStrategy> { DuplicateSignalNamesDialog.ResolutionStrategy.NoSignalNameChange });
+            yield return () => new ShuntCheckDialog(new List<IShuntCheckChannel>(), Fake.Of<IShuntCheck>("Mode", EMode.Config, "PathToLayoutFile", System.IO.Path.GetTempPath()));
         }
 
         [Fact]
