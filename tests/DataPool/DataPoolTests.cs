@@ -96,6 +96,10 @@ namespace CALVETIX.Tests.DataPool
 
             Assert.Contains("There are too many opening brackets (. At closed end: position 12", error.Message);
             Assert.Equal(1, group.ChannelCount);
+
+            error = Assert.Throws<ParameterValueInvalidException>(() => group.AddFormula("bad", "\"speed\" * )"));
+
+            Assert.Contains("The bracket ) directly after the operator * at position 10 is no valid formula element", error.Message);
         }
 
         [Fact]
