@@ -27,10 +27,10 @@ namespace CALVETIX.Import.ASAP2Importer
                 List<uint> defaults = EventsOf(block, true);
                 signal.AssignableEventNumbers = events;
                 signal.EventNumberFixed = IsFixed(block);
+                IEnumerable<uint> candidates = defaults.Concat(events);
                 // uint.MaxValue is "no preferred event" to the import dialog.
-                signal.PreferedEventNumber = defaults.Concat(events).DefaultIfEmpty(uint.MaxValue).First();
-                IXcpDaqList daqList = events.Count + defaults.Count == 0 ? null
-                    : defaults.Concat(events).Where(e => byEvent.ContainsKey((ushort)e)).Select(e => byEvent[(ushort)e]).FirstOrDefault();
+                signal.PreferedEventNumber = candidates.DefaultIfEmpty(uint.MaxValue).First();
+                IXcpDaqList daqList = candidates.Where(e => byEvent.ContainsKey((ushort)e)).Select(e => byEvent[(ushort)e]).FirstOrDefault();
                 if (daqList == null)
                 {
                     daqList = UseNotAssignedDaqList ? NotAssigned(xcp) : first;
