@@ -130,7 +130,7 @@ namespace CALVETIX.Import.ASAP2Importer
                     ProgressHandler(this, EventArgs.Empty);
                 }
             }
-            if ((toImport & ProtocolTypes.CCP) != 0 && CcpData() != null)
+            if ((toImport & ProtocolTypes.CCP) != 0)
             {
                 ImportCcp(ecu ?? CreateEcu(ProtocolTypes.CCP));
             }
