@@ -379,16 +379,8 @@ namespace CALVETIX.Import.ASAP2Importer
             {
                 throw new A2lFormatException(string.Format("{0} {1}: RECORD_LAYOUT {2} not found", user.Name, user.Text(0), name), user.Line);
             }
-            layout = new RecordLayout
-            {
-                Name = name,
-                AlignmentByte = (ushort)block.NumberAfter("ALIGNMENT_BYTE", ModCommon.AlignmentByte),
-                AlignmentWord = (ushort)block.NumberAfter("ALIGNMENT_WORD", ModCommon.AlignmentWord),
-                AlignmentLong = (ushort)block.NumberAfter("ALIGNMENT_LONG", ModCommon.AlignmentLong),
-                AlignmentInt64 = (ushort)block.NumberAfter("ALIGNMENT_INT64", ModCommon.AlignmentInt64),
-                AlignmentFloat32 = (ushort)block.NumberAfter("ALIGNMENT_FLOAT32_IEEE", ModCommon.AlignmentFloat32),
-                AlignmentFloat64 = (ushort)block.NumberAfter("ALIGNMENT_FLOAT64_IEEE", ModCommon.AlignmentFloat64)
-            };
+            layout = Aligned(block, moduleAlignments);
+            layout.Name = name;
             int i = block.IndexOf("FNC_VALUES");
             if (i >= 0)
             {
@@ -410,6 +402,20 @@ namespace CALVETIX.Import.ASAP2Importer
             layout.AxisPtsY = AxisPointsOf(block, "AXIS_PTS_Y");
             layouts[name] = layout;
             return layout;
+        }
+
+        /// <summary>A record layout with the ALIGNMENT_xxx of the block (MOD_COMMON or RECORD_LAYOUT); those the block lacks come from the fallback.</summary>
+        private static RecordLayout Aligned(A2lBlock block, RecordLayout fallback)
+        {
+            return new RecordLayout
+            {
+                AlignmentByte = (ushort)block.NumberAfter("ALIGNMENT_BYTE", fallback.AlignmentByte),
+                AlignmentWord = (ushort)block.NumberAfter("ALIGNMENT_WORD", fallback.AlignmentWord),
+                AlignmentLong = (ushort)block.NumberAfter("ALIGNMENT_LONG", fallback.AlignmentLong),
+                AlignmentInt64 = (ushort)block.NumberAfter("ALIGNMENT_INT64", fallback.AlignmentInt64),
+                AlignmentFloat32 = (ushort)block.NumberAfter("ALIGNMENT_FLOAT32_IEEE", fallback.AlignmentFloat32),
+                AlignmentFloat64 = (ushort)block.NumberAfter("ALIGNMENT_FLOAT64_IEEE", fallback.AlignmentFloat64)
+            };
         }
 
         private static AxisPoints AxisPointsOf(A2lBlock layout, string keyword)

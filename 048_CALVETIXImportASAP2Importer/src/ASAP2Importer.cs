@@ -26,6 +26,8 @@ namespace CALVETIX.Import.ASAP2Importer
         private IAcquisitionFactory factory;
         private A2lBlock module;
         private A2lConversion conversions;
+        /// <summary>The alignments of MOD_COMMON, which a record layout inherits.</summary>
+        private RecordLayout moduleAlignments = new RecordLayout();
         private readonly List<TransportLayerInstance> layers = new List<TransportLayerInstance>();
         private readonly Dictionary<ProtocolTypes, List<string>> collectedNames = new Dictionary<ProtocolTypes, List<string>>();
         private readonly Dictionary<ProtocolTypes, ProtocolTypes> borrowedLayers = new Dictionary<ProtocolTypes, ProtocolTypes>();
@@ -310,17 +312,13 @@ namespace CALVETIX.Import.ASAP2Importer
         private void ReadModCommon(A2lBlock block)
         {
             ModCommon = new ModCommon();
+            moduleAlignments = new RecordLayout();
             if (block == null)
             {
                 return;
             }
             ModCommon.ByteOrder = ByteOrderOf(block, ByteOrder.INTEL);
-            ModCommon.AlignmentByte = (ushort)block.NumberAfter("ALIGNMENT_BYTE", ModCommon.AlignmentByte);
-            ModCommon.AlignmentWord = (ushort)block.NumberAfter("ALIGNMENT_WORD", ModCommon.AlignmentWord);
-            ModCommon.AlignmentLong = (ushort)block.NumberAfter("ALIGNMENT_LONG", ModCommon.AlignmentLong);
-            ModCommon.AlignmentInt64 = (ushort)block.NumberAfter("ALIGNMENT_INT64", ModCommon.AlignmentInt64);
-            ModCommon.AlignmentFloat32 = (ushort)block.NumberAfter("ALIGNMENT_FLOAT32_IEEE", ModCommon.AlignmentFloat32);
-            ModCommon.AlignmentFloat64 = (ushort)block.NumberAfter("ALIGNMENT_FLOAT64_IEEE", ModCommon.AlignmentFloat64);
+            moduleAlignments = Aligned(block, moduleAlignments);
         }
 
         private void ReadGroups()

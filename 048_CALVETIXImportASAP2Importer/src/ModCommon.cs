@@ -3,16 +3,10 @@ using CALVETIX.Shared.Types;
 
 namespace CALVETIX.Import.ASAP2Importer
 {
-    /// <summary>MOD_COMMON of the module: the byte order and the alignments that a record layout inherits.</summary>
+    /// <summary>MOD_COMMON of the module: the byte order (its alignments, which a record layout inherits, the importer keeps as a RecordLayout).</summary>
     public class ModCommon
     {
         public ByteOrder ByteOrder { get; set; } = ByteOrder.INTEL;
-        public ushort AlignmentByte { get; set; } = 1;
-        public ushort AlignmentWord { get; set; } = 2;
-        public ushort AlignmentLong { get; set; } = 4;
-        public ushort AlignmentInt64 { get; set; } = 8;
-        public ushort AlignmentFloat32 { get; set; } = 4;
-        public ushort AlignmentFloat64 { get; set; } = 8;
     }
 
     /// <summary>A FUNCTION or GROUP that names measurements and characteristics (DEF_/REF_/IN_/OUT_/LOC_MEASUREMENT, DEF_/REF_CHARACTERISTIC).</summary>
