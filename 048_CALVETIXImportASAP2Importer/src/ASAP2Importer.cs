@@ -327,7 +327,7 @@ namespace CALVETIX.Import.ASAP2Importer
             GroupGroups.Clear();
             foreach (A2lBlock block in module.Blocks.Where(b => b.Name == "GROUP" || b.Name == "FUNCTION"))
             {
-                FunctionalGroup group = new FunctionalGroup { Name = block.Text(0), Comment = block.Text(1), IsFunction = block.Name == "FUNCTION" };
+                FunctionalGroup group = new FunctionalGroup { Name = block.Text(0) };
                 foreach (A2lBlock list in block.Blocks.Where(b => b.Name.EndsWith("_MEASUREMENT") || b.Name.EndsWith("_CHARACTERISTIC")))
                 {
                     group.Signals.AddRange(list.Words.Select(w => w.Text));
@@ -339,9 +339,7 @@ namespace CALVETIX.Import.ASAP2Importer
                 A2lBlock subs = block.Block(block.Name == "GROUP" ? "SUB_GROUP" : "SUB_FUNCTION");
                 if (subs != null)
                 {
-                    GroupGroup parent = new GroupGroup { Name = group.Name, Comment = group.Comment, IsRoot = block.Has("ROOT") };
-                    parent.SubGroups.AddRange(subs.Words.Select(w => w.Text));
-                    GroupGroups.Add(parent);
+                    GroupGroups.Add(new GroupGroup { Name = group.Name });
                 }
             }
         }

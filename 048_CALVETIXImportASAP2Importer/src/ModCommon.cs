@@ -13,8 +13,6 @@ namespace CALVETIX.Import.ASAP2Importer
     public class FunctionalGroup
     {
         public string Name { get; set; }
-        public string Comment { get; set; }
-        public bool IsFunction { get; set; }
         public List<string> Signals { get; } = new List<string>();
     }
 
@@ -22,8 +20,5 @@ namespace CALVETIX.Import.ASAP2Importer
     public class GroupGroup
     {
         public string Name { get; set; }
-        public string Comment { get; set; }
-        public bool IsRoot { get; set; }
-        public List<string> SubGroups { get; } = new List<string>();
     }
 }
