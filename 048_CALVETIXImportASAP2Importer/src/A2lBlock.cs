@@ -237,10 +237,7 @@ namespace CALVETIX.Import.ASAP2Importer
         public A2lFormatException(string message, int line)
             : base(string.Format("Line {0}: {1}", line, message))
         {
-            LineNumber = line;
         }
-
-        public int LineNumber { get; private set; }
     }
 
     /// <summary>Splits ASAP2 text into words: white space separates, "..." is a string (\" and "" escape a quote), /* */ and // are comments.</summary>

@@ -59,6 +59,7 @@ namespace CALVETIX.Tests.ImportASAP2
             Assert.Equal(new object[] { 0x7E0u, 0x7E1u, 500000u, "Powertrain CAN" }, new object[] { can.CanIDMaster, can.CanIDSlave, can.Baudrate, can.TransportLayerName });
             Assert.Equal(new object[] { (ushort)0x0104, (byte)8, "SeedKey.dll", (ushort)2 }, new object[] { xcp.Version, xcp.MaxCto, xcp.SeedAndKeyFilename, xcp.MaxEventChannel });
 
+            // Not a no-op: Cast returns the typed list itself, and ToList would call its CopyTo, which is not implemented.
             var lists = xcp.DaqListList.Cast<IXcpDaqList>().Select(l => l).ToList();
             Assert.Equal(new[] { "DAQ 0 (10 ms)", "DAQ 1 (100 ms)" }, lists.Select(l => l.Name));
             Assert.Equal(new[] { 10.0, 100.0 }, lists.Select(l => l.SampleInterval));
@@ -89,7 +90,7 @@ namespace CALVETIX.Tests.ImportASAP2
 
             Assert.Equal(new object[] { 0x700u, 0x701u, 0x39u, 500000u, ByteOrder.INTEL }, new object[] { ccp.CRO, ccp.DTO, ccp.StationID, ccp.Baudrate, ccp.ByteOrder });
             Assert.Equal(new byte[] { 0x0C, 0x19 }, ccp.OptionalCmdList);
-            var lists = ccp.DaqLists.Cast<ICcpDaqList>().Select(l => l).ToList();
+            var lists = ccp.DaqLists.Cast<ICcpDaqList>().ToList();
             Assert.Equal(new[] { "10ms:10:0x320:ShaftSpeed", "100ms:100:0x321:OilTemp" },
                 lists.Select(l => string.Format("{0}:{1}:0x{2:X}:{3}", l.Name, l.SampleInterval, l.CanId, string.Join(",", l.GetSignalList().Select(s => s.Name)))));
             Assert.Equal(0x2000u, ((ICcpSignal)lists[1].GetSignalList().Single()).Address);
