@@ -26,6 +26,8 @@ namespace CALVETIX.Import.ASAP2Importer
         private IAcquisitionFactory factory;
         private A2lBlock module;
         private A2lConversion conversions;
+        /// <summary>The alignments of MOD_COMMON, which a record layout inherits.</summary>
+        private RecordLayout moduleAlignments = new RecordLayout();
         private readonly List<TransportLayerInstance> layers = new List<TransportLayerInstance>();
         private readonly Dictionary<ProtocolTypes, List<string>> collectedNames = new Dictionary<ProtocolTypes, List<string>>();
         private readonly Dictionary<ProtocolTypes, ProtocolTypes> borrowedLayers = new Dictionary<ProtocolTypes, ProtocolTypes>();
@@ -130,7 +132,7 @@ namespace CALVETIX.Import.ASAP2Importer
                     ProgressHandler(this, EventArgs.Empty);
                 }
             }
-            if ((toImport & ProtocolTypes.CCP) != 0 && CcpData() != null)
+            if ((toImport & ProtocolTypes.CCP) != 0)
             {
                 ImportCcp(ecu ?? CreateEcu(ProtocolTypes.CCP));
             }
@@ -310,17 +312,13 @@ namespace CALVETIX.Import.ASAP2Importer
         private void ReadModCommon(A2lBlock block)
         {
             ModCommon = new ModCommon();
+            moduleAlignments = new RecordLayout();
             if (block == null)
             {
                 return;
             }
             ModCommon.ByteOrder = ByteOrderOf(block, ByteOrder.INTEL);
-            ModCommon.AlignmentByte = (ushort)block.NumberAfter("ALIGNMENT_BYTE", ModCommon.AlignmentByte);
-            ModCommon.AlignmentWord = (ushort)block.NumberAfter("ALIGNMENT_WORD", ModCommon.AlignmentWord);
-            ModCommon.AlignmentLong = (ushort)block.NumberAfter("ALIGNMENT_LONG", ModCommon.AlignmentLong);
-            ModCommon.AlignmentInt64 = (ushort)block.NumberAfter("ALIGNMENT_INT64", ModCommon.AlignmentInt64);
-            ModCommon.AlignmentFloat32 = (ushort)block.NumberAfter("ALIGNMENT_FLOAT32_IEEE", ModCommon.AlignmentFloat32);
-            ModCommon.AlignmentFloat64 = (ushort)block.NumberAfter("ALIGNMENT_FLOAT64_IEEE", ModCommon.AlignmentFloat64);
+            moduleAlignments = Aligned(block, moduleAlignments);
         }
 
         private void ReadGroups()
@@ -329,7 +327,7 @@ namespace CALVETIX.Import.ASAP2Importer
             GroupGroups.Clear();
             foreach (A2lBlock block in module.Blocks.Where(b => b.Name == "GROUP" || b.Name == "FUNCTION"))
             {
-                FunctionalGroup group = new FunctionalGroup { Name = block.Text(0), Comment = block.Text(1), IsFunction = block.Name == "FUNCTION" };
+                FunctionalGroup group = new FunctionalGroup { Name = block.Text(0) };
                 foreach (A2lBlock list in block.Blocks.Where(b => b.Name.EndsWith("_MEASUREMENT") || b.Name.EndsWith("_CHARACTERISTIC")))
                 {
                     group.Signals.AddRange(list.Words.Select(w => w.Text));
@@ -341,9 +339,7 @@ namespace CALVETIX.Import.ASAP2Importer
                 A2lBlock subs = block.Block(block.Name == "GROUP" ? "SUB_GROUP" : "SUB_FUNCTION");
                 if (subs != null)
                 {
-                    GroupGroup parent = new GroupGroup { Name = group.Name, Comment = group.Comment, IsRoot = block.Has("ROOT") };
-                    parent.SubGroups.AddRange(subs.Words.Select(w => w.Text));
-                    GroupGroups.Add(parent);
+                    GroupGroups.Add(new GroupGroup { Name = group.Name });
                 }
             }
         }
