@@ -58,7 +58,6 @@ namespace CALVETIX.Import.LdfImporter
     {
         private readonly List<KeyValuePair<string, int>> tokens = new List<KeyValuePair<string, int>>();
         private int position;
-        private int depth;
 
         private LdfReader(string text)
         {
@@ -149,11 +148,8 @@ namespace CALVETIX.Import.LdfImporter
                 }
                 if (token == "}")
                 {
-                    if (depth == 0)
-                    {
-                        throw new LdfFormatException(tokens[position - 1].Value, "'}' without '{'");
-                    }
-                    // the last entry of a value list has no ';'
+                    // the last entry of a value list has no ';'; a '}' outside any block stops the
+                    // top-level ReadBlock as well, and Read reports it
                     position--;
                     return statement;
                 }
@@ -165,9 +161,7 @@ namespace CALVETIX.Import.LdfImporter
 
                 int open = tokens[position - 1].Value;
                 int start = position;
-                depth++;
                 List<LdfStatement> block = ReadBlock();
-                depth--;
                 if (position >= tokens.Count)
                 {
                     throw new LdfFormatException(open, "'{' is not closed");
