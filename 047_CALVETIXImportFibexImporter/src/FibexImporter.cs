@@ -157,7 +157,8 @@ namespace CALVETIX.Import.FibexImporter
         private void AddSignal(IFlexRayFrame frame, FibexSignal original, int startBit, bool highLowByteOrder, int updateBitPosition)
         {
             FibexCoding coding = original.Coding;
-            if (coding == null || coding.DataType == DataType.UNDEFINED)
+            DataType dataType = coding.DataType;
+            if (dataType == DataType.UNDEFINED)
             {
                 ErrorMessageHandler?.Invoke(this, new MessageEventArgs(new LogMessage(DateTime.Now, MessageType.Warning,
                     string.Format("Signal {0} not imported: its coding gives no data type.", original.ShortName), SourceFileName)));
@@ -168,7 +169,7 @@ namespace CALVETIX.Import.FibexImporter
             signal.Name = original.ShortName;
             signal.SignalKey = original.ShortName;
             signal.Comment = original.Description;
-            signal.DataType = coding.DataType;
+            signal.DataType = dataType;
             signal.BitCount = coding.BitLength;
             signal.StartBit = startBit;
             signal.ByteOrder = highLowByteOrder ? ByteOrder.MOTOROLA : ByteOrder.INTEL;
