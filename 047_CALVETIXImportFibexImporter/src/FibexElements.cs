@@ -45,13 +45,17 @@ namespace CALVETIX.Import.FibexImporter
         public List<FibexFunction> Functions { get; private set; }
 
         /// <summary>
-        /// Gateways and Functions are created here and never filled by ReadObject, so their SetRefs
-        /// loops run over empty lists.
+        /// Every list is created here, so a file without an ELEMENTS section leaves them empty;
+        /// ReadObject replaces the ones it reads with new lists. Gateways and Functions are never
+        /// filled by ReadObject, so their SetRefs loops run over empty lists.
         /// </summary>
         public FibexElements()
         {
             this.Clusters = new List<FibexCluster>();
             this.Channels = new List<FibexChannel>();
+            this.Ecus = new List<FibexEcu>();
+            this.Pdus = new List<FibexPdu>();
+            this.Frames = new List<FibexFrame>();
             this.Gateways = new List<FibexGateway>();
             this.Signals = new List<FibexSignal>();
             this.Functions = new List<FibexFunction>();

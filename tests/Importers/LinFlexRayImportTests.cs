@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.Dialog;
@@ -149,6 +150,17 @@ namespace CALVETIX.Tests.Importers
             var error = Assert.Throws<ApplicationException>(() => handler.ImportCompleteProtocolsFromFile(file, name.EndsWith(".ldf") ? ProtocolTypes.LIN : ProtocolTypes.FlexRay,
                 connector, new ImportedSignalList(connector, false), false));
             Assert.Contains(reported, error.Message);
+            Assert.Empty(connector.EcuList.Cast<IEcu>());
+        }
+
+        [Fact]
+        public void AFibexFileWithAProjectButNoElementsImportsNothing()
+        {
+            string file = Path.Combine(TestWorkspace.Open(), "NoElements.xml");
+            File.WriteAllText(file, Regex.Replace(File.ReadAllText(DataFile("Chassis.xml")), "<fx:ELEMENTS>.*</fx:ELEMENTS>", string.Empty, RegexOptions.Singleline));
+            var connector = Connector(ProtocolTypes.FlexRay);
+
+            new ImportHandlerNoUi().ImportCompleteProtocolsFromFile(file, ProtocolTypes.FlexRay, connector, new ImportedSignalList(connector, false), false);
             Assert.Empty(connector.EcuList.Cast<IEcu>());
         }
     }
