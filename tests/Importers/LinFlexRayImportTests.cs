@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using CALVETIX.Acquisition.Model;
@@ -12,6 +11,7 @@ using CALVETIX.IPEmotion.Acquisition.Base;
 using CALVETIX.Shared.Model;
 using CALVETIX.Shared.Types;
 using CALVETIX.Tests.AcquisitionModel;
+using CALVETIX.Tests.ImportASAP2;
 using CALVETIX.Tests.Shared;
 using CALVETIX.Tests.VisualControls;
 using CALVETIX.Visual.Controls;
@@ -23,28 +23,10 @@ namespace CALVETIX.Tests.Importers
     [Collection("WinForms")]
     public class LinFlexRayImportTests
     {
-        private static string DataFile(string name, [CallerFilePath] string here = "") => Path.Combine(Path.GetDirectoryName(here), name);
-
-        private sealed class EcuList : ImportedParamObjectList, IEcuList
-        {
-            public void AddEcu(IEcu ecuToAdd) => Add(ecuToAdd);
-            public void RemoveEcu(IEcu ecuToRemove) => Remove(ecuToRemove);
-            public ISignalArray GetSignalList() => null;
-            public ISignalArray GetActiveSignalList() => null;
-            // the dialog's handler counts the ECUs that the connector already has
-            IParamObjectList IParamObject.GetChildListWithType(Type type, bool recursive)
-            {
-                var ecus = new ImportedParamObjectList();
-                foreach (IParamObject ecu in this)
-                    ecus.Add(ecu);
-                return ecus;
-            }
-        }
-
         private static IBusConnectorImporter Connector(ProtocolTypes protocols)
         {
             TestWorkspace.Open();
-            return Fake.Of<IBusConnectorImporter>("SupportedProtocols", protocols, "EcuList", new EcuList(), "MaxEcuCount", -1,
+            return Fake.Of<IBusConnectorImporter>("SupportedProtocols", protocols, "EcuList", new ASAP2ImporterTests.EcuList(), "MaxEcuCount", -1,
                 "GetSupportedDataTypes", Enum.GetValues(typeof(DataType)).Cast<DataType>().ToList(), "GetDefaultSampleRate", 100.0,
                 "IsProtocolCombinationAllowed", true);
         }
@@ -57,7 +39,7 @@ namespace CALVETIX.Tests.Importers
         public void AnLdfScheduleTableImportsWithoutUiAsLinProtocolWithItsFramesAndScaledSignals()
         {
             var connector = Connector(ProtocolTypes.LIN);
-            new ImportHandlerNoUi().ImportLinSignalsFromFile(DataFile("Body.ldf"), null, "Normal", new List<string>(), 0, connector,
+            new ImportHandlerNoUi().ImportLinSignalsFromFile(ASAP2ImporterTests.DataFile("Body.ldf"), null, "Normal", new List<string>(), 0, connector,
                 new ImportedSignalList(connector, false), false, false);
 
             IEcu ecu = connector.EcuList.Cast<IEcu>().Single();
@@ -78,7 +60,7 @@ namespace CALVETIX.Tests.Importers
         public void AFibexClusterImportsWithoutUiAsFlexRayProtocolWithTheFramesOfBothChannels()
         {
             var connector = Connector(ProtocolTypes.FlexRay);
-            new ImportHandlerNoUi().ImportCompleteProtocolsFromFile(DataFile("Chassis.xml"), ProtocolTypes.FlexRay, connector, new ImportedSignalList(connector, false), false);
+            new ImportHandlerNoUi().ImportCompleteProtocolsFromFile(ASAP2ImporterTests.DataFile("Chassis.xml"), ProtocolTypes.FlexRay, connector, new ImportedSignalList(connector, false), false);
 
             IEcu ecu = connector.EcuList.Cast<IEcu>().Single();
             var flexRay = (IFlexRayProtocol)ecu.Protocols[0];
@@ -115,7 +97,7 @@ namespace CALVETIX.Tests.Importers
                 Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick();
             }))
             {
-                result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, DataFile(name), ProtocolTypes.None, scheduleTable == null ? null : string.Empty, scheduleTable, connector,
+                result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, ASAP2ImporterTests.DataFile(name), ProtocolTypes.None, scheduleTable == null ? null : string.Empty, scheduleTable, connector,
                     new ImportedSignalList(connector, false), false, out _);
             }
 
@@ -131,7 +113,7 @@ namespace CALVETIX.Tests.Importers
             TestWorkspace.Open();
             var importer = new FlexRayImporter();
 
-            Assert.True(importer.Import(DataFile("Chassis.xml")));
+            Assert.True(importer.Import(ASAP2ImporterTests.DataFile("Chassis.xml")));
             Assert.Equal(new uint[] { 5, 7, 9 }, importer.FramesMap.Keys.OrderBy(k => k));
             Assert.Equal("Brake", importer.FramesMap[7].GetFrame(4).Name);
         }
@@ -143,7 +125,7 @@ namespace CALVETIX.Tests.Importers
         public void ABrokenFileIsReported(string name, string good, string broken, string reported)
         {
             string file = Path.Combine(TestWorkspace.Open(), "Broken" + Path.GetExtension(name));
-            File.WriteAllText(file, File.ReadAllText(DataFile(name)).Replace(good, broken));
+            File.WriteAllText(file, File.ReadAllText(ASAP2ImporterTests.DataFile(name)).Replace(good, broken));
             var connector = Connector(ProtocolTypes.LIN | ProtocolTypes.FlexRay);
             var handler = new ImportHandlerNoUi();
 
@@ -157,7 +139,7 @@ namespace CALVETIX.Tests.Importers
         public void AFibexFileWithAProjectButNoElementsImportsNothing()
         {
             string file = Path.Combine(TestWorkspace.Open(), "NoElements.xml");
-            File.WriteAllText(file, Regex.Replace(File.ReadAllText(DataFile("Chassis.xml")), "<fx:ELEMENTS>.*</fx:ELEMENTS>", string.Empty, RegexOptions.Singleline));
+            File.WriteAllText(file, Regex.Replace(File.ReadAllText(ASAP2ImporterTests.DataFile("Chassis.xml")), "<fx:ELEMENTS>.*</fx:ELEMENTS>", string.Empty, RegexOptions.Singleline));
             var connector = Connector(ProtocolTypes.FlexRay);
 
             new ImportHandlerNoUi().ImportCompleteProtocolsFromFile(file, ProtocolTypes.FlexRay, connector, new ImportedSignalList(connector, false), false);
