@@ -2,29 +2,24 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using CALVETIX.Import.FibexImporter;
 using CALVETIX.IPEmotion.Acquisition.Base;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Types;
+using CALVETIX.Tests.Shared;
 using Xunit;
 
 namespace CALVETIX.Tests.AcquisitionBase
 {
     public class AcquisitionBaseTests
     {
-        private static string DataFile(string name, [CallerFilePath] string here = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(here), name);
-        }
-
         [Fact]
         public void FibexFileIsReadIntoItsModel()
         {
             var import = new FlexRayImport();
-            import.ReadFromFile(DataFile("FlexRay.xml"));
+            import.ReadFromFile(TestWorkspace.DataFile("FlexRay.xml"));
 
             Assert.Equal("Demo", import.Project.ShortName);
             Assert.Equal("Body", import.Cluster.ShortName);

@@ -1,22 +1,17 @@
 using System.IO;
-using System.Runtime.CompilerServices;
 using CALVETIX.Bootstrapper;
+using CALVETIX.Tests.Shared;
 using Xunit;
 
 namespace CALVETIX.Tests.Bootstrapper
 {
     public class FeatureSelectionTests
     {
-        private static string DataFile(string name, [CallerFilePath] string here = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(here), name);
-        }
-
         // Custom installation: the feature tree of the setup description, checked as the user picks.
         [Fact]
         public void CustomFeatureTreeFollowsTheUsersChecks()
         {
-            BootstrapperConfig config = BootstrapperConfig.LoadFromFile(DataFile("BootstrapperConfig.xml"));
+            BootstrapperConfig config = BootstrapperConfig.LoadFromFile(TestWorkspace.DataFile("BootstrapperConfig.xml"));
             config.Product.Initialize();
             FeatureType tools = config.GetFeatureById("Tools");
             FeatureType core = config.GetFeatureById("Core");

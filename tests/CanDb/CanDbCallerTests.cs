@@ -39,7 +39,7 @@ namespace CALVETIX.Tests.CanDb
         {
             TestWorkspace.Open();
             UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
-            string file = CanDbTests.DataFile("Vehicle.dbc");
+            string file = TestWorkspace.DataFile("Vehicle.dbc");
             List<string> ranges = null, filters = null;
             using (Form owner = new Form { Text = "CALVETIX" })
             using (RALVAZAAcceptanceFilterDialog dialog = new RALVAZAAcceptanceFilterDialog(owner, null, (string)null, new CanDbConnector()))
@@ -68,7 +68,7 @@ namespace CALVETIX.Tests.CanDb
             UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
             string oldFile = Path.Combine(folder, "Vehicle.dbc");
             string newFile = Path.Combine(folder, "Vehicle2.dbc");
-            string text = File.ReadAllText(CanDbTests.DataFile("Vehicle.dbc"));
+            string text = File.ReadAllText(TestWorkspace.DataFile("Vehicle.dbc"));
             File.WriteAllText(oldFile, text);
             File.WriteAllText(newFile, text.Replace("(0.25,0) [0|16383.75]", "(0.5,0) [0|32767.5]").Replace(" SG_ Temp : 16|8@1- (1,-40) [-168|87] \"degC\" Dash\n", ""));
             CanDbConnector connector = new CanDbConnector();
@@ -94,7 +94,7 @@ namespace CALVETIX.Tests.CanDb
             TestWorkspace.Open();
             MalNodeCanDb node = new MalNodeCanDb();
 
-            Assert.True(node.ImportCanDb(CanDbTests.DataFile("Vehicle.dbc")));
+            Assert.True(node.ImportCanDb(TestWorkspace.DataFile("Vehicle.dbc")));
 
             List<ChannelCanDb> channels = node.GetChildList().Cast<ChannelCanDb>().ToList();
             Assert.Equal("CANdb: Vehicle", node.Name);

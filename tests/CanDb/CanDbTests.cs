@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.CanDbImporter;
@@ -29,11 +28,6 @@ namespace CALVETIX.Tests.CanDb
     /// </summary>
     public class CanDbTests
     {
-        internal static string DataFile(string name, [CallerFilePath] string here = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(here), name);
-        }
-
         internal static IEnumerable<ICanMessage> Messages(IEcu ecu)
         {
             return ((IFreeRunningProtocol)ecu.Protocols[0]).CanMessageList.Cast<ICanMessage>();
@@ -50,7 +44,7 @@ namespace CALVETIX.Tests.CanDb
             TestWorkspace.Open();
             CanDbConnector connector = new CanDbConnector();
 
-            new ImportHandlerNoUi().ImportCompleteProtocolsFromFile(DataFile("Vehicle.dbc"), ProtocolTypes.FreeRunning, connector, connector.Factory, false);
+            new ImportHandlerNoUi().ImportCompleteProtocolsFromFile(TestWorkspace.DataFile("Vehicle.dbc"), ProtocolTypes.FreeRunning, connector, connector.Factory, false);
 
             List<IEcu> ecus = connector.EcuList.Cast<IEcu>().ToList();
             Assert.Equal("Vehicle", ecus.Single().Name);
@@ -82,7 +76,7 @@ namespace CALVETIX.Tests.CanDb
             traffic[2] = Frame(0x200, 0x01, 0xD2, 0x04);
             traffic[3] = Frame(0x200, 0x00, 0x88, 0x13);
             DataGroup signals = pool.CreateGroup("Signals");
-            TrafficDescriptionFileMapping mapping = new TrafficDescriptionFileMapping { DescriptionFile = DataFile("Vehicle.dbc"), TrafficType = TrafficType.Can, InterfaceIndex = -1 };
+            TrafficDescriptionFileMapping mapping = new TrafficDescriptionFileMapping { DescriptionFile = TestWorkspace.DataFile("Vehicle.dbc"), TrafficType = TrafficType.Can, InterfaceIndex = -1 };
 
             Assert.True(new TrafficToSignalConverter(traffic, signals, new List<TrafficDescriptionFileMapping> { mapping }).Convert());
 
@@ -225,7 +219,7 @@ namespace CALVETIX.Tests.CanDb
             {
                 try
                 {
-                    result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, CanDbTests.DataFile("Vehicle.dbc"), ProtocolTypes.FreeRunning, null, null,
+                    result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, TestWorkspace.DataFile("Vehicle.dbc"), ProtocolTypes.FreeRunning, null, null,
                         connector, connector.Factory, false, out errorText);
                 }
                 finally

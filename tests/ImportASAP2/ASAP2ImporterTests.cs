@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using CALVETIX.Acquisition.Model;
 using CALVETIX.Import.Handler;
 using CALVETIX.Shared.Base;
@@ -16,11 +15,6 @@ namespace CALVETIX.Tests.ImportASAP2
 {
     public class ASAP2ImporterTests
     {
-        internal static string DataFile(string name, [CallerFilePath] string here = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(here), name);
-        }
-
         internal sealed class EcuList : ImportedParamObjectList, IEcuList
         {
             public void AddEcu(IEcu ecuToAdd) => Add(ecuToAdd);
@@ -51,7 +45,7 @@ namespace CALVETIX.Tests.ImportASAP2
         [Fact]
         public void AnA2lFileImportsThroughTheEngineWithoutUi()
         {
-            IEcu ecu = Import(DataFile("Engine.a2l"));
+            IEcu ecu = Import(TestWorkspace.DataFile("Engine.a2l"));
             Assert.Equal("EMS", ecu.Name);
             Assert.Equal("Engine.a2l", ecu.A2LFile);
             IXcpProtocol xcp = (IXcpProtocol)ecu.Protocols.Cast<IProtocol>().Single();
@@ -86,7 +80,7 @@ namespace CALVETIX.Tests.ImportASAP2
         [Fact]
         public void ACcpDescriptionImportsWithItsDaqListsThroughTheEngine()
         {
-            var ccp = (ICcpProtocol)Import(DataFile("Ccp.a2l"), ProtocolTypes.CCP).Protocols.Cast<IProtocol>().Single();
+            var ccp = (ICcpProtocol)Import(TestWorkspace.DataFile("Ccp.a2l"), ProtocolTypes.CCP).Protocols.Cast<IProtocol>().Single();
 
             Assert.Equal(new object[] { 0x700u, 0x701u, 0x39u, 500000u, ByteOrder.INTEL }, new object[] { ccp.CRO, ccp.DTO, ccp.StationID, ccp.Baudrate, ccp.ByteOrder });
             Assert.Equal(new byte[] { 0x0C, 0x19 }, ccp.OptionalCmdList);
@@ -126,7 +120,7 @@ namespace CALVETIX.Tests.ImportASAP2
         [Fact]
         public void ImportedCurveAndMapAreWrittenToAParFileAndReadBack()
         {
-            var xcp = (IXcpProtocol)Import(DataFile("Engine.a2l")).Protocols.Cast<IProtocol>().Single();
+            var xcp = (IXcpProtocol)Import(TestWorkspace.DataFile("Engine.a2l")).Protocols.Cast<IProtocol>().Single();
             var characteristics = xcp.CalibrationPages.Cast<IXcpCalibrationPage>().SelectMany(Signals).ToDictionary(s => s.SignalKey);
             IXcpSignal curve = characteristics["IdleCurve"], map = characteristics["ModeMap"];
             // The curve's record: three UWORD values, then three UBYTE axis points; the map's: 3 x 2 UBYTE values on fixed axes.
@@ -220,7 +214,7 @@ namespace CALVETIX.Tests.ImportASAP2
                 Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick();
             }))
             {
-                result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, ASAP2ImporterTests.DataFile("Engine.a2l"), ProtocolTypes.XCPonCAN,
+                result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, TestWorkspace.DataFile("Engine.a2l"), ProtocolTypes.XCPonCAN,
                     null, null, connector, new ImportedSignalList(connector, false), false, out error);
             }
 

@@ -39,7 +39,7 @@ namespace CALVETIX.Tests.Importers
         public void AnLdfScheduleTableImportsWithoutUiAsLinProtocolWithItsFramesAndScaledSignals()
         {
             var connector = Connector(ProtocolTypes.LIN);
-            new ImportHandlerNoUi().ImportLinSignalsFromFile(ASAP2ImporterTests.DataFile("Body.ldf"), null, "Normal", new List<string>(), 0, connector,
+            new ImportHandlerNoUi().ImportLinSignalsFromFile(TestWorkspace.DataFile("Body.ldf"), null, "Normal", new List<string>(), 0, connector,
                 new ImportedSignalList(connector, false), false, false);
 
             IEcu ecu = connector.EcuList.Cast<IEcu>().Single();
@@ -60,7 +60,7 @@ namespace CALVETIX.Tests.Importers
         public void AFibexClusterImportsWithoutUiAsFlexRayProtocolWithTheFramesOfBothChannels()
         {
             var connector = Connector(ProtocolTypes.FlexRay);
-            new ImportHandlerNoUi().ImportCompleteProtocolsFromFile(ASAP2ImporterTests.DataFile("Chassis.xml"), ProtocolTypes.FlexRay, connector, new ImportedSignalList(connector, false), false);
+            new ImportHandlerNoUi().ImportCompleteProtocolsFromFile(TestWorkspace.DataFile("Chassis.xml"), ProtocolTypes.FlexRay, connector, new ImportedSignalList(connector, false), false);
 
             IEcu ecu = connector.EcuList.Cast<IEcu>().Single();
             var flexRay = (IFlexRayProtocol)ecu.Protocols[0];
@@ -97,7 +97,7 @@ namespace CALVETIX.Tests.Importers
                 Ui.All<IPEButton>(dialog).First(b => b.Name == "ipeButtonOK").PerformClick();
             }))
             {
-                result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, ASAP2ImporterTests.DataFile(name), ProtocolTypes.None, scheduleTable == null ? null : string.Empty, scheduleTable, connector,
+                result = new CALVETIX.Import.Dialog.ImportHandler().ImportViaDialog(owner, null, TestWorkspace.DataFile(name), ProtocolTypes.None, scheduleTable == null ? null : string.Empty, scheduleTable, connector,
                     new ImportedSignalList(connector, false), false, out _);
             }
 
@@ -113,7 +113,7 @@ namespace CALVETIX.Tests.Importers
             TestWorkspace.Open();
             var importer = new FlexRayImporter();
 
-            Assert.True(importer.Import(ASAP2ImporterTests.DataFile("Chassis.xml")));
+            Assert.True(importer.Import(TestWorkspace.DataFile("Chassis.xml")));
             Assert.Equal(new uint[] { 5, 7, 9 }, importer.FramesMap.Keys.OrderBy(k => k));
             Assert.Equal("Brake", importer.FramesMap[7].GetFrame(4).Name);
         }
@@ -125,7 +125,7 @@ namespace CALVETIX.Tests.Importers
         public void ABrokenFileIsReported(string name, string good, string broken, string reported)
         {
             string file = Path.Combine(TestWorkspace.Open(), "Broken" + Path.GetExtension(name));
-            File.WriteAllText(file, File.ReadAllText(ASAP2ImporterTests.DataFile(name)).Replace(good, broken));
+            File.WriteAllText(file, File.ReadAllText(TestWorkspace.DataFile(name)).Replace(good, broken));
             var connector = Connector(ProtocolTypes.LIN | ProtocolTypes.FlexRay);
             var handler = new ImportHandlerNoUi();
 
@@ -139,7 +139,7 @@ namespace CALVETIX.Tests.Importers
         public void AFibexFileWithAProjectButNoElementsImportsNothing()
         {
             string file = Path.Combine(TestWorkspace.Open(), "NoElements.xml");
-            File.WriteAllText(file, Regex.Replace(File.ReadAllText(ASAP2ImporterTests.DataFile("Chassis.xml")), "<fx:ELEMENTS>.*</fx:ELEMENTS>", string.Empty, RegexOptions.Singleline));
+            File.WriteAllText(file, Regex.Replace(File.ReadAllText(TestWorkspace.DataFile("Chassis.xml")), "<fx:ELEMENTS>.*</fx:ELEMENTS>", string.Empty, RegexOptions.Singleline));
             var connector = Connector(ProtocolTypes.FlexRay);
 
             new ImportHandlerNoUi().ImportCompleteProtocolsFromFile(file, ProtocolTypes.FlexRay, connector, new ImportedSignalList(connector, false), false);

@@ -2,21 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.SensorDatabase;
 using CALVETIX.Shared.Types;
+using CALVETIX.Tests.Shared;
 using Xunit;
 
 namespace CALVETIX.Tests.SensorDatabase
 {
     public class SensorDatabaseTests
     {
-        private static string DataFile(string name, [CallerFilePath] string here = "")
-        {
-            return Path.Combine(Path.GetDirectoryName(here), name);
-        }
-
         private static string TempFile()
         {
             return Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
@@ -31,7 +26,7 @@ namespace CALVETIX.Tests.SensorDatabase
         public void UserAndTedsSensorsAreSavedToTheirFilesAndLoadedBack()
         {
             string userFile = TempFile(), tedsFile = TempFile();
-            var database = new SensorDatabaseXML(DataFile("IPESensorDatabase.xml"));
+            var database = new SensorDatabaseXML(TestWorkspace.DataFile("IPESensorDatabase.xml"));
             IBaseSensor loadCell = database.SensorList.Single();
             var user = NewSensor(loadCell, "1", 0);
             var teds = NewSensor(new SensorDataBaseEntry { SensorName = "P-10", Manufacturer = "Acme", SensorTypeId = SensorType.PressureTransmitter,
@@ -43,7 +38,7 @@ namespace CALVETIX.Tests.SensorDatabase
             favorites.SaveUserSensorsToFile(userFile);
             favorites.SaveTedsSensorsToFile(tedsFile);
 
-            var loaded = new SensorDatabaseXML(DataFile("IPESensorDatabase.xml"));
+            var loaded = new SensorDatabaseXML(TestWorkspace.DataFile("IPESensorDatabase.xml"));
             loaded.ReadUserSensorsFromFile(tedsFile);
             loaded.ReadUserSensorsFromFile(userFile);
 
@@ -63,7 +58,7 @@ namespace CALVETIX.Tests.SensorDatabase
         public void FavoritesAreWrittenAndReadBack()
         {
             string file = TempFile();
-            var database = new SensorDatabaseXML(DataFile("IPESensorDatabase.xml"));
+            var database = new SensorDatabaseXML(TestWorkspace.DataFile("IPESensorDatabase.xml"));
             var sensor = database[0].SpecificSensors[0];
             var favorites = new SensorDatabaseWithFavoriteList(database, new SensorDatabaseXMLFavorites(file));
             favorites.AddToFavoriteList(sensor);

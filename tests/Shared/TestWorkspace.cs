@@ -27,6 +27,12 @@ namespace CALVETIX.Tests.Shared
             return folder;
         }
 
+        /// <summary>A data file in the folder of the calling test's source file.</summary>
+        public static string DataFile(string name, [System.Runtime.CompilerServices.CallerFilePath] string here = "")
+        {
+            return Path.Combine(Path.GetDirectoryName(here), name);
+        }
+
         /// <summary>Saves the acquisition configuration to a new temp file, as the program writes it, and returns the file.</summary>
         public static string SaveConfiguration(AcquisitionConfiguration configuration)
         {
