@@ -247,6 +247,7 @@ namespace DevExpress.XtraLayout
         private LayoutControlGroup root;
         private int updateCount;
         private readonly Dictionary<BaseLayoutItem, Control> captions = new Dictionary<BaseLayoutItem, Control>();
+        private Dictionary<BaseLayoutItem, Size> grown; // the items' grown sizes, worked out once in a layout pass (nothing they depend on changes in it)
 
         public LayoutControl() { Root = new LayoutControlGroup { Name = "Root", TextVisible = false, GroupBordersVisible = false }; }
 
@@ -298,8 +299,9 @@ namespace DevExpress.XtraLayout
         {
             if (updateCount > 0 || root == null || !IsHandleCreated && Controls.Count == 0) return;
             SuspendLayout();
+            grown = new Dictionary<BaseLayoutItem, Size>();
             try { Arrange(root, new Rectangle(root.Location, Max(Grown(root), ClientSize - (Size)root.Location)), true); }
-            finally { ResumeLayout(false); }
+            finally { grown = null; ResumeLayout(false); }
         }
 
         private void Arrange(BaseLayoutItem item, Rectangle bounds, bool shown)
@@ -351,17 +353,20 @@ namespace DevExpress.XtraLayout
         /// <summary>The room a caption takes beside (left) or above (top) its item's control.</summary>
         private Size CaptionRoom(BaseLayoutItem item)
         {
-            if (item.TextLocation == Locations.Top) return new Size(0, (item.TextSize.Height > 0 ? item.TextSize.Height : Font.Height) + item.TextToControlDistance);
-            return new Size((item.TextSize.Width > 0 ? item.TextSize.Width : TextRenderer.MeasureText(item.Text, Font).Width) + item.TextToControlDistance, 0);
+            Size text = item.TextSize;
+            if (item.TextLocation == Locations.Top) return new Size(0, (text.Height > 0 ? text.Height : Font.Height) + item.TextToControlDistance);
+            return new Size((text.Width > 0 ? text.Width : TextRenderer.MeasureText(item.Text, Font).Width) + item.TextToControlDistance, 0);
         }
 
         /// <summary>A caption is as wide as its text, widened to the widest caption left of a control in its column of its group, so that their controls line up.</summary>
         internal Size TextSizeOf(BaseLayoutItem item)
         {
-            int width = TextRenderer.MeasureText(item.Text, Font).Width;
+            int width;
             if (item.TextLocation != Locations.Top && item.Parent != null)
                 width = item.Parent.Items.OfType<LayoutControlItem>().Where(i => i.X == item.X && i.Visible && i.TextVisible && i.TextLocation != Locations.Top && i.TextAlignMode != TextAlignModeItem.CustomSize)
                     .Select(i => TextRenderer.MeasureText(i.Text, Font).Width).DefaultIfEmpty(0).Max();
+            else
+                width = TextRenderer.MeasureText(item.Text, Font).Width;
             return new Size(width, Font.Height);
         }
 
@@ -377,13 +382,17 @@ namespace DevExpress.XtraLayout
         /// <summary>The item's size, grown where its control (or a control of its group) needs more than the designer gave.</summary>
         internal Size Grown(BaseLayoutItem item)
         {
+            Size size;
+            if (grown != null && grown.TryGetValue(item, out size)) return size;
             var grow = Size.Empty;
             if (!item.Visible) return item.Size;
             if (item is LayoutControlItem ci && ci.Control != null && !(ci.Control is SimpleButton))
                 grow = MinSizeOf(ci.Control) + item.Spacing.Size + item.Padding.Size + (item.TextVisible && !string.IsNullOrEmpty(item.Text) ? CaptionRoom(item) : Size.Empty) - item.Size;
             foreach (BaseLayoutItem p in (item as TabbedGroup)?.TabPages ?? Enumerable.Empty<BaseLayoutItem>()) grow = Max(grow, Grown(p) - p.Size);
             if (item is LayoutGroup group) foreach (KeyValuePair<BaseLayoutItem, Rectangle> p in Placed(group)) grow = Max(grow, new Size(p.Value.Right - p.Key.Bounds.Right, p.Value.Bottom - p.Key.Bounds.Bottom));
-            return item.Size + Max(grow, Size.Empty);
+            size = item.Size + Max(grow, Size.Empty);
+            if (grown != null) grown[item] = size;
+            return size;
         }
 
         /// <summary>Each item of the group, grown and moved by the growth (and moves) of the items that end above it or left of it in its rows.</summary>
@@ -411,11 +420,12 @@ namespace DevExpress.XtraLayout
         {
             Func<Rectangle, int> start = r => across ? r.Left : r.Top, end = r => across ? r.Right : r.Bottom;
             var shown = placed.Where(p => p.Key.Visible).ToList();
+            var growable = new HashSet<BaseLayoutItem>(shown.Select(p => p.Key).Where(i => CanGrow(i, across)));
             int[] edges = shown.SelectMany(p => new[] { start(p.Value), end(p.Value) }).Distinct().OrderBy(e => e).ToArray();
             return edges.Zip(edges.Skip(1), (a, b) => (a, b)).Where(s =>
             {
                 var over = shown.Where(p => start(p.Value) <= s.a && end(p.Value) >= s.b).ToList();
-                return over.Count > 0 && over.All(p => CanGrow(p.Key, across));
+                return over.Count > 0 && over.All(p => growable.Contains(p.Key));
             }).ToList();
         }
 
