@@ -397,16 +397,13 @@ namespace CALVETIX.Visual.Controls
       string stringVal = e.Value as string;
       if (stringVal == null) {
         // The stored value's own flags are shown, not the current buttons' flags.
-        uint? val = (uint) e.Value;
-        if (val.HasValue) {
-          uint i = val.Value;
-          DisplayExtendedCanId = ((i & ExtendedCanIdFlag) != 0);
-          IsCanFd = ((i & CanFdFlag) != 0);
-          // The buttons may not exist yet during construction. This guard keeps the three-button
-          // indexing below in range.
-          if (Buttons.Count > 1)
-            UpdateButtons (Buttons[NumButtonIndex], Buttons[ExtButtonIndex], Buttons[FdButtonIndex]);
-        }
+        uint i = (uint) e.Value;
+        DisplayExtendedCanId = ((i & ExtendedCanIdFlag) != 0);
+        IsCanFd = ((i & CanFdFlag) != 0);
+        // The buttons may not exist yet during construction. This guard keeps the three-button
+        // indexing below in range.
+        if (Buttons.Count > 1)
+          UpdateButtons (Buttons[NumButtonIndex], Buttons[ExtButtonIndex], Buttons[FdButtonIndex]);
       }
 
       e.Value = stringVal ?? ValueToString (e.Value);
