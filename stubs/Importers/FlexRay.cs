@@ -1,7 +1,6 @@
 // A stand-in for the FlexRay cluster and controller settings that the AUTOSAR importer reads from
 // a file, written from the import handler's (033) callers; the importer stands in without a parser, so
 // nothing fills them.
-using System.Collections.Generic;
 using CALVETIX.Shared.Types;
 
 namespace CALVETIX.Import.AutosarImporter

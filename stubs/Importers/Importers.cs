@@ -1,4 +1,4 @@
-// A stand-in for the missing file importer assemblies (CanDB, LDF, AUTOSAR, FIBEX, PDX, ODX,
+// A stand-in for the missing file importer assemblies (CanDB, AUTOSAR, PDX, ODX,
 // diagnostic and UDS acquisition importers), written from the import handler's (033) and dialog's (032) callers: only
 // the classes and members it uses. It parses nothing: every importer refuses to read a file.
 using System;
