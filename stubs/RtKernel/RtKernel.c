@@ -10,6 +10,7 @@
 #include <stdint.h>
 #include <stdio.h>
 #include <uchar.h>
+#include "../Utf16.h"
 
 #define EC_OK 0u
 #define E_FAIL 0x80004005u
@@ -67,35 +68,7 @@ uint32_t RtExitDriver(char *errorMessage, uint16_t maxErrorMessageLength)
 static uint32_t ReadConfiguration(const char16_t *fileName, char *errorMessage, uint16_t maxErrorMessageLength)
 {
     char path[4096];
-    size_t length = 0;
-    /* UTF-16 to UTF-8 */
-    for (; *fileName != 0 && length + 4 < sizeof path; fileName++)
-    {
-        uint32_t c = *fileName;
-        if (c >= 0xD800 && c < 0xDC00 && fileName[1] >= 0xDC00 && fileName[1] < 0xE000)
-            c = 0x10000 + ((c - 0xD800) << 10) + (*++fileName - 0xDC00);
-        if (c < 0x80)
-            path[length++] = (char)c;
-        else if (c < 0x800)
-        {
-            path[length++] = (char)(0xC0 | c >> 6);
-            path[length++] = (char)(0x80 | (c & 0x3F));
-        }
-        else if (c < 0x10000)
-        {
-            path[length++] = (char)(0xE0 | c >> 12);
-            path[length++] = (char)(0x80 | ((c >> 6) & 0x3F));
-            path[length++] = (char)(0x80 | (c & 0x3F));
-        }
-        else
-        {
-            path[length++] = (char)(0xF0 | c >> 18);
-            path[length++] = (char)(0x80 | ((c >> 12) & 0x3F));
-            path[length++] = (char)(0x80 | ((c >> 6) & 0x3F));
-            path[length++] = (char)(0x80 | (c & 0x3F));
-        }
-    }
-    path[length] = 0;
+    seg(fileName, -1, path, sizeof path);
 
     FILE *file = fopen(path, "rb");
     if (file == 0)
