@@ -200,11 +200,12 @@ namespace DevExpress.XtraGrid
                 {
                     grid.Columns.Clear();
                     foreach (GridColumn c in columns)
-                        grid.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = c.GetCaption(), Tag = c, Width = Math.Max(c.MinWidth, c.Width > 0 ? c.Width : 75), SortMode = DataGridViewColumnSortMode.Programmatic });
+                        grid.Columns.Add(new DataGridViewTextBoxColumn { Tag = c, SortMode = DataGridViewColumnSortMode.Programmatic });
                 }
                 for (int i = 0; i < columns.Count; i++)
                 {
                     grid.Columns[i].HeaderText = columns[i].GetCaption();
+                    grid.Columns[i].Width = Math.Max(columns[i].MinWidth, columns[i].Width > 0 ? columns[i].Width : 75);
                     grid.Columns[i].HeaderCell.SortGlyphDirection = columns[i].SortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending : columns[i].SortOrder == ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.None;
                 }
                 var gv = view as DevExpress.XtraGrid.Views.Grid.GridView;

@@ -9,8 +9,9 @@
 // move by as much, its groups grow with it, and an item's MinSize and the layout control's PreferredSize are the grown sizes.
 // A layout control larger than its grown root shares the extra room out, in each group, to the spans between the items'
 // edges that only items able to grow cover (not those whose control or item sets a maximum, nor the height of a button
-// or a one-line editor); tab pages fill their tabbed group; a control kept smaller by its MaximumSize is placed by its
-// item's ControlAlignment.
+// or a one-line editor); one smaller than its grown root takes the missing room from the same spans, no more than they
+// hold (past that it cuts its right and bottom off); tab pages fill their tabbed group; a control kept smaller by its
+// MaximumSize is placed by its item's ControlAlignment.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -300,7 +301,7 @@ namespace DevExpress.XtraLayout
             if (updateCount > 0 || root == null || !IsHandleCreated && Controls.Count == 0) return;
             SuspendLayout();
             grown = new Dictionary<BaseLayoutItem, Size>();
-            try { Arrange(root, new Rectangle(root.Location, Max(Grown(root), ClientSize - (Size)root.Location)), true); }
+            try { Arrange(root, new Rectangle(root.Location, ClientSize - (Size)root.Location), true); }
             finally { grown = null; ResumeLayout(false); }
         }
 
@@ -406,12 +407,12 @@ namespace DevExpress.XtraLayout
             return group.Items.ToDictionary(i => i, i => new Rectangle(i.X + dx[i], i.Y + dy[i], i.Width + grow[i].Width, i.Height + grow[i].Height));
         }
 
-        /// <summary>The placed items of the group, with the extra room shared out to the spans (between the items' edges) that take it, in proportion to their lengths.</summary>
+        /// <summary>The placed items of the group, with the extra room shared out to the spans (between the items' edges) that take it, in proportion to their lengths; missing room (a negative extra) is taken from the same spans, no more than they hold.</summary>
         private Dictionary<BaseLayoutItem, Rectangle> Stretched(LayoutGroup group, Size extra)
         {
             Dictionary<BaseLayoutItem, Rectangle> placed = Placed(group);
-            List<(int a, int b)> xs = extra.Width > 0 ? Spans(placed, true) : new List<(int, int)>(), ys = extra.Height > 0 ? Spans(placed, false) : new List<(int, int)>();
-            Func<List<(int a, int b)>, int, int, int> moved = (spans, room, edge) => spans.Count == 0 ? edge : edge + room * spans.Where(s => s.b <= edge).Sum(s => s.b - s.a) / spans.Sum(s => s.b - s.a);
+            List<(int a, int b)> xs = extra.Width != 0 ? Spans(placed, true) : new List<(int, int)>(), ys = extra.Height != 0 ? Spans(placed, false) : new List<(int, int)>();
+            Func<List<(int a, int b)>, int, int, int> moved = (spans, room, edge) => spans.Count == 0 ? edge : edge + Math.Max(room, -spans.Sum(s => s.b - s.a)) * spans.Where(s => s.b <= edge).Sum(s => s.b - s.a) / spans.Sum(s => s.b - s.a);
             return placed.ToDictionary(p => p.Key, p => Rectangle.FromLTRB(moved(xs, extra.Width, p.Value.Left), moved(ys, extra.Height, p.Value.Top), moved(xs, extra.Width, p.Value.Right), moved(ys, extra.Height, p.Value.Bottom)));
         }
 

@@ -60,5 +60,44 @@ namespace CALVETIX.Tests.Dialogs
                 }
             }
         }
+
+        [Fact]
+        public void AReopenedDialogShowsItsRestoredColumnWidthAndItsBottomRowInASmallerClientArea()
+        {
+            string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "offset-layout-" + Guid.NewGuid());
+            System.IO.Directory.CreateDirectory(folder);
+            var channels = new BindingList<IOffsetAdjustChannel> { Fake.Of<IOffsetAdjustChannel>(), Fake.Of<IOffsetAdjustChannel>() };
+            var offsetAdjust = Fake.Of<IOffsetAdjust>("Groups", new List<IOffsetAdjustGroup>(), "Mode", EMode.Config, "PathToLayoutFile", folder);
+            int shownWidth = 0;
+            var closeBounds = System.Drawing.Rectangle.Empty;
+            var client = System.Drawing.Rectangle.Empty;
+            for (int opening = 0; opening < 2; opening++)
+            {
+                using (var form = new OffsetAdjustDialog(channels, offsetAdjust))
+                {
+                    bool first = opening == 0;
+                    Ui.ShowDialog(form, () =>
+                    {
+                        var column = ((DevExpress.XtraGrid.Views.Grid.GridView)Ui.All<IPEGrid>(form).First(g => g.Name == "ipeGridOffsetAdjust").MainView).Columns.First(c => c.Name == "gridColumnChannel");
+                        var close = Ui.All<DevExpress.XtraEditors.SimpleButton>(form).First(b => b.Text == "Close");
+                        if (first)
+                        {
+                            column.Width = 210;
+                            form.ClientSize = new System.Drawing.Size(900, 640);
+                        }
+                        else
+                        {
+                            shownWidth = Ui.All<DataGridView>(form).SelectMany(g => g.Columns.Cast<DataGridViewColumn>()).First(c => c.Tag == column).Width;
+                            closeBounds = form.RectangleToClient(close.Parent.RectangleToScreen(close.Bounds));
+                            client = form.ClientRectangle;
+                        }
+                        close.PerformClick();
+                    });
+                }
+            }
+            Assert.Equal(210, shownWidth);
+            Assert.Equal(new System.Drawing.Size(900, 640), client.Size);
+            Assert.True(client.Contains(closeBounds), closeBounds.ToString());
+        }
     }
 }
