@@ -412,7 +412,8 @@ namespace DevExpress.XtraLayout
         {
             Dictionary<BaseLayoutItem, Rectangle> placed = Placed(group);
             List<(int a, int b)> xs = extra.Width != 0 ? Spans(placed, true) : new List<(int, int)>(), ys = extra.Height != 0 ? Spans(placed, false) : new List<(int, int)>();
-            Func<List<(int a, int b)>, int, int, int> moved = (spans, room, edge) => spans.Count == 0 ? edge : edge + Math.Max(room, -spans.Sum(s => s.b - s.a)) * spans.Where(s => s.b <= edge).Sum(s => s.b - s.a) / spans.Sum(s => s.b - s.a);
+            extra = new Size(Math.Max(extra.Width, -xs.Sum(s => s.b - s.a)), Math.Max(extra.Height, -ys.Sum(s => s.b - s.a)));
+            Func<List<(int a, int b)>, int, int, int> moved = (spans, room, edge) => spans.Count == 0 ? edge : edge + room * spans.Where(s => s.b <= edge).Sum(s => s.b - s.a) / spans.Sum(s => s.b - s.a);
             return placed.ToDictionary(p => p.Key, p => Rectangle.FromLTRB(moved(xs, extra.Width, p.Value.Left), moved(ys, extra.Height, p.Value.Top), moved(xs, extra.Width, p.Value.Right), moved(ys, extra.Height, p.Value.Bottom)));
         }
 
