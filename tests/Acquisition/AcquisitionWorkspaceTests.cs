@@ -3,7 +3,6 @@ using System.Linq;
 using CALVETIX.IPEmotion.Acquisition;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
 using CALVETIX.IPEmotion.Acquisition.Model;
-using CALVETIX.IPEmotion.Base;
 using CALVETIX.Shared.Base.UndoRedo;
 using CALVETIX.Shared.Model;
 using CALVETIX.Tests.MalPool;
@@ -18,10 +17,7 @@ namespace CALVETIX.Tests.Acquisition
         [Fact]
         public void SetUpFindsThePlugInsOfTheDatabaseFolder()
         {
-            TestWorkspace.Open();
-            string pool = Settings.MalDatabasePath;
-            if (Directory.Exists(pool))
-                Directory.Delete(pool, true);
+            string pool = TestWorkspace.OpenWithoutPlugIns();
             string typeId = PlugInFiles.Write(pool + "A" + Path.DirectorySeparatorChar, "8DTA", "LOGGER01");
 
             AcquisitionWorkspace workspace = new AcquisitionWorkspace();

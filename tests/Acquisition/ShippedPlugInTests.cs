@@ -29,10 +29,7 @@ namespace CALVETIX.Tests.Acquisition
         [Fact]
         public void SerialSystemAddedFromItsShippedTemplateRunsThePlugInsComPortHooks()
         {
-            TestWorkspace.Open();
-            string pool = Settings.MalDatabasePath;
-            if (Directory.Exists(pool))
-                Directory.Delete(pool, true);
+            string pool = TestWorkspace.OpenWithoutPlugIns();
             ProgramBuild.CopyTree(Path.Combine(ProgramBuild.Folder, "MAL"), pool);
             File.Delete(Settings.MalFileName);
             // The user makes Serial the active plug-in in place of the first one.

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
-using CALVETIX.IPEmotion.Base;
 using CALVETIX.IPEmotion.License;
 using CALVETIX.Tests.MalPool;
 using CALVETIX.Tests.Shared;
@@ -15,10 +14,7 @@ namespace CALVETIX.Tests.License
         [Fact]
         public void WithoutLicenceTheLiteEditionActivatesOnePlugIn()
         {
-            TestWorkspace.Open();
-            string pool = Settings.MalDatabasePath;
-            if (Directory.Exists(pool))
-                Directory.Delete(pool, true);
+            string pool = TestWorkspace.OpenWithoutPlugIns();
             PlugInFiles.Write(pool + "A" + Path.DirectorySeparatorChar, "8DTA", "LOGGER01");
             PlugInFiles.Write(pool + "B" + Path.DirectorySeparatorChar, "8DTA", "LOGGER02");
 

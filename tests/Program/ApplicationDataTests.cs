@@ -4,7 +4,6 @@ using CALVETIX.IPEmotion;
 using CALVETIX.IPEmotion.Acquisition;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
 using CALVETIX.IPEmotion.Acquisition.Model;
-using CALVETIX.IPEmotion.Base;
 using CALVETIX.Shared.Base.UndoRedo;
 using CALVETIX.Shared.Model;
 using CALVETIX.Tests.AcquisitionModel;
@@ -21,10 +20,7 @@ namespace CALVETIX.Tests.Program
         [Fact]
         public void CompleteSystemExportIsImportedBackWithTheWorkspace()
         {
-            TestWorkspace.Open();
-            string pool = Settings.MalDatabasePath;
-            if (Directory.Exists(pool))
-                Directory.Delete(pool, true);
+            string pool = TestWorkspace.OpenWithoutPlugIns();
             PlugIn plugIn = new PlugIn();
             plugIn.Add(MalClassType.MalPacket, "Channel", string.Empty);
             plugIn.Add(MalClassType.MalSystem, "Logger", string.Empty, 0);

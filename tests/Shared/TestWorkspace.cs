@@ -27,6 +27,16 @@ namespace CALVETIX.Tests.Shared
             return folder;
         }
 
+        /// <summary>Opens the workspace without its plug-in database folder (removed if there) and returns that folder.</summary>
+        public static string OpenWithoutPlugIns()
+        {
+            Open();
+            string pool = CALVETIX.IPEmotion.Base.Settings.MalDatabasePath;
+            if (Directory.Exists(pool))
+                Directory.Delete(pool, true);
+            return pool;
+        }
+
         /// <summary>A data file in the folder of the calling test's source file.</summary>
         public static string DataFile(string name, [System.Runtime.CompilerServices.CallerFilePath] string here = "")
         {
