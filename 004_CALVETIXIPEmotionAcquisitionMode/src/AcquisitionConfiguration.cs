@@ -1314,6 +1314,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         IParamObjectList paramObjectList = HardwareConfiguration.GetChildListWithType(typeof(MalNode), true);
                         foreach (MalNode node in paramObjectList)
                         {
+                            if (selectedChannel != null)
+                                break;
+
                             if (node.MalTemplate == nodeTemplate)
                             {
                                 // we found a system which template is in the selected targetpath
@@ -1322,8 +1325,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                                 if (node.CanAddVisibleSubSystem(subsystemTemplate) > 0)
                                 {
                                     // subsystem with correct template missing, so we create it (trigger system new added code)
-                                    node.CreateSubSystem(parentnodeTemplate, -1, false, false);
-                                    paramObjectList = GetChildListWithType(typeof(Channel), true);
+                                    MalNode foundNode = node.CreateSubSystem(parentnodeTemplate, -1, false, false);
+                                    paramObjectList = foundNode.GetChildListWithType(typeof(Channel), true);
                                     foreach (Channel checkedChannel in paramObjectList)
                                     {
                                         if (checkedChannel.MalTemplate == channelTemplate && !checkedChannel.Active)
