@@ -104,12 +104,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         for (int i = 0; i < values.Count; i++)
                         {
                             double input = values[i];
-                            short output;
+                            sbyte output;
                             if (double.IsNaN(input))
                             {
                                 // NaN samples are written as the channel's no-value pattern
                                 // instead of a scaled number.
-                                output = outputChannel.NoValueValue[0];
+                                output = unchecked((sbyte)outputChannel.NoValueValue[0]);
                             }
                             else
                             {
@@ -120,8 +120,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                                 double computed = GetFormattedValue(outputChannel.DataType, (input - outputChannel.ScalingOffset) / outputChannel.ScalingFactor);
                                 output = Convert.ToSByte(computed);
                             }
-                            // output is declared short, so each sample is written as 2 bytes even
-                            // though it holds an sbyte value.
+                            // output is declared sbyte, so each sample is written as 1 byte.
                             binaryFileWriter.Write(output);
                         }
                         break;
@@ -129,10 +128,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         for (int i = 0; i < values.Count; i++)
                         {
                             double input = values[i];
-                            short output;
+                            sbyte output;
                             if (double.IsNaN(input))
                             {
-                                output = outputChannel.NoValueValue[0];
+                                output = unchecked((sbyte)outputChannel.NoValueValue[0]);
                             }
                             else
                             {
