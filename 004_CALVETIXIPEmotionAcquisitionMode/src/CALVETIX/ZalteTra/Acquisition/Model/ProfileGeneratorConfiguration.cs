@@ -114,6 +114,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                     Model.ProfileGeneratorBase newToolSetup;
                     newToolSetup = InsertNewProfileGenerator(insertIndex, toolSetup.ProfileType);
+                    if (newToolSetup == null)
+                        return;
                     // A fresh generator of the same type is built from the template first, then
                     // the source's settings are pasted into it.
                     newToolSetup.EditPaste(sourceNode, -1);
