@@ -71,7 +71,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 ChannelScaling scaling = InsertNewScaling(insertIndex);
                 // -1 is passed as the index for the copy into the new scaling.
-                scaling.EditPaste(sourceNode, -1);
+                if (scaling != null)
+                    scaling.EditPaste(sourceNode, -1);
             }
         }
 
