@@ -39,9 +39,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             globalHandles = 0;
             // The hold trigger starts in manual mode (state 0) until a trigger is assigned.
             defaultState = false; // force to 0=manual modus if not trigger is asigned
-            // A new hold trigger takes the generic formula name; DefaultName supplies the
-            // hold-trigger caption instead.
-            Name = Properties.Resources.FORMULA;
+            // A new hold trigger takes the hold-trigger caption that DefaultName supplies.
+            Name = DefaultName;
         }
 
         public override string DefaultName
