@@ -122,7 +122,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		public override void Optimize()
 		{
 			// Never runs slower than the source channel. For example, SampleRate 100 with a source
-			// at 1000 sets 1000. A null source would throw here.
+			// at 1000 sets 1000. Without a source there is nothing to adapt.
+			if (sourceChannel == null)
+			{
+				return;
+			}
 			double sampleRateValue = Math.Max(SampleRate, sourceChannel.SampleRateValue);
 			if (sampleRateValue != SampleRateValue)
 			{
@@ -149,7 +153,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					}
 					else
 					{
-						sourceChannel = null;
+						UnregisterEvents();
 					}
 
 					if (ScriptRecorder.RecorderActive)
