@@ -416,6 +416,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 				// The cache is set before the id. The id setter then compares, resubscribes and
 				// refreshes it from the configuration.
+				if(sourceChannel != null)
+				{
+					sourceChannel.NodeChanged -= OnSourceChannelChanged;
+				}
 				sourceChannel = newSourceChannel;
 
 				// get the changes
@@ -480,6 +484,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 						Resources.CHANNEL_DOES_NOT_EXIST);
 				}
 
+				if (sourceChannelCompound != null)
+				{
+					sourceChannelCompound.NodeChanged -= OnSourceChannelCompoundChanged;
+				}
 				sourceChannelCompound = newSourceChannel;
 
 				// get the changes
@@ -1155,9 +1163,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 						{
 							if (((ClassificationChannelArray) Parent).ChannelList.Count == 1)
 							{
-								// This cast throws if the classification exists but is not a
-								// compound. The null check only covers a missing classification.
-								ClassificationCompound cc = (ClassificationCompound) Classification;
+								// The null check covers both a missing classification and one
+								// that is not a compound.
+								ClassificationCompound cc = Classification as ClassificationCompound;
 								if (cc != null)
 								{
 									cc.LimitLowerCompound = sourceChannelCompound.DisplayMin;
