@@ -375,14 +375,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			get
 			{
 				// Without an explicit value, the output channel's sample rate is used if it is at
-				// most 1000 Hz. If the channel rate is higher, the method falls through to
-				// GetValue with no stored value.
+				// most 1000 Hz. If the channel rate is higher, the default below applies.
 				if (!HasValue(PARAMETER_WORKING_FREQUENCY) && outputChannel != null && outputChannel.SampleRateValue <= maxWorkingFrequency)
 				{
 					return outputChannel.SampleRateValue;
 				}
-				// Only a node with no cached output channel gets the 200 Hz default.
-				if (!HasValue(PARAMETER_WORKING_FREQUENCY) && outputChannel == null)
+				// A node without a stored value and without a usable channel rate gets the 200 Hz default.
+				if (!HasValue(PARAMETER_WORKING_FREQUENCY))
 				{
 					return 200.0;
 				}
@@ -852,6 +851,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					{
                         throw new ParameterValueInvalidException(Properties.Resources.EXCEPTION_OUTPUT_CHANNEL_NOT_AVAILABLE);
 					}
+					if (outputChannel != null)
+						outputChannel.NodeChanged -= OnOutputChannelChanged;
 					outputChannel = newOut;
 					if (newOut != null)
 						OutputChannelId = newOut.ID;
