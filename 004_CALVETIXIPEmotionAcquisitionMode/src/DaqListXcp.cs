@@ -560,9 +560,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public double CpuLoadOdtFactorQueue
         {
-            // The stored value is read back as UInt16 and then widened to double, so the getter
+            // The stored value is converted to double, so the getter
             // yields 0 until a value has been set.
-            get { return (UInt16)GetValue(PARAMETER_ODT_FACTOR_QUEUE, 0); }
+            get { return Convert.ToDouble(GetValue(PARAMETER_ODT_FACTOR_QUEUE, 0)); }
             set
             {
                 // An unchanged value is not written again. Unlike the list settings, this setter
@@ -576,9 +576,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public double CpuLoadOdtElementLoad
         {
-            // The stored value is read back as UInt16 and then widened to double, so the getter
+            // The stored value is converted to double, so the getter
             // yields 0 until a value has been set.
-            get { return (UInt16)GetValue(PARAMETER_ODT_ELEMEMT_LOAD, 0); }
+            get { return Convert.ToDouble(GetValue(PARAMETER_ODT_ELEMEMT_LOAD, 0)); }
             set
             {
                 // An unchanged value is not written again. Unlike the list settings, this setter
