@@ -152,8 +152,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // handler cannot stall shutdown.
                 if (!dataReceiveThreadHandles[1].Set()) IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "ACQUISITION", "FFT handle not set");
                 int delay = 0;
-                // If the thread aborts before it clears its slots, the handles stay open and
-                // stored, so a later call will still find the second slot set.
+                // If the thread aborts before it clears its slots, the handles are closed and
+                // the slots cleared once the thread has ended.
                 while (dataReceiveThread.IsAlive)
                 {
                     Thread.Sleep(100);
@@ -165,6 +165,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     }
                 }
                 dataReceiveThread = null;
+                for (int h = 0; h < dataReceiveThreadHandles.Length; h++)
+                {
+                    if (dataReceiveThreadHandles[h] != null) dataReceiveThreadHandles[h].Close();
+                    dataReceiveThreadHandles[h] = null;
+                }
             }
         }
 
@@ -348,6 +353,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     SetConfigurationStatusInfo(null);
                     if (value == string.Empty)
                     {
+                        if (channel != null) channel.NodeChanged -= OnChannelNodeChanged;
                         channel = null;
                         RemoveValue(PARAMETER_CHANNEL_NAME);
                     }
