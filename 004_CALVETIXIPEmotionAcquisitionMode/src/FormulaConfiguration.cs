@@ -69,6 +69,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // If CreateFromTemplate yields null, InsertNewFormula returns null, and subFormula
             // would then be null here.
             ChannelFormula subFormula = InsertNewFormula(insertIndex);
+            if (subFormula == null)
+            {
+                return;
+            }
+
             subFormula.EditPaste(sourceNode, -1);
         }
 
