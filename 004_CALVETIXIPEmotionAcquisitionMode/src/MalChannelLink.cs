@@ -345,8 +345,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (linkedChannel != null)
             {
                 // Unsubscribes first so the old channel stops notifying this link. A global handle
-                // taken on the old channel is not released here.
+                // taken on the old channel is released here.
                 linkedChannel.NodeChanged -= OnChannelChanged;
+
+                if (serviceLink)
+                {
+                    linkedChannel.DecGlobalHandles(true, this);
+                    serviceLink = false;
+                }
             }
 
             // fill in new data from linked node
