@@ -218,8 +218,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         // make crossreference for this measure task/profile generator and add to channel
                         newCR = new CrossReference();
                         newCR.TargetNode = this as MalNode;
-                        // Throws if this container has no template.
-                        newCR.Type = malTemplate.CreationCaption;
+                        // Type is left unset if this container has no template.
+                        if (malTemplate != null)
+                            newCR.Type = malTemplate.CreationCaption;
                         newCR.Task = link.MalTemplate.Description;
                         newCR.AdditionalInformation = link.MalTemplate.CreationCaption;
 
