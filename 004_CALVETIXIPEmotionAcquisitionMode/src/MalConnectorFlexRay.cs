@@ -354,7 +354,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             try
             {
                 // The starting event fires before the file is read. Any exception from here on,
-                // including a failed read, reaches the empty catch, leaves no trace entry, and
+                // including a failed read, reaches the catch, is traced as an error, and
                 // still reaches the finishing event.
                 FireImportStartingEvent( new CALVETIX.IPEmotion.Acquisition.MalApi.ImportStartingEventArgs() );
 
@@ -523,8 +523,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     this.ChannelRef = FlexRayChannelRef.ChannelA;
 
             }
-            catch ( Exception )
+            catch ( Exception ex )
             {
+                IpeTrace.Trace( IpeTrace.Severity.Error, IpeTrace.Filter.Base, "CONFIGURATION", "DoImportFibex {0}: {1}", fileName, ex.ToString() );
             }
             finally
             {
