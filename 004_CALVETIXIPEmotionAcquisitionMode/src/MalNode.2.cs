@@ -608,7 +608,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					if (!updateConfiguration && resultCode == 0x6001000b)
 					{
 						// Start a second atempt during start with saved configuration parameters
-						ExecuteCommandEx(commandId, dataSize, data, true);
+						WriteToFile(fileName);
+						resultCode = RtExecuteCommandEx(malTemplate.MalDescription.TypeId, (uint)ID, commandId, dataSize, data, fileName);
+						if (resultCode != 0)
+							IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Communication, "MAL-POOL", "{0}-Command: {1} Result: {2}", Name, commandId, resultCode);
 					}
 					else
 					{
@@ -704,6 +707,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				default:
 					return false;
 			}
+
+			if (malTemplate == null)
+				return false;
 
 			return (malTemplate.FindTemplateChildFromClass(classType, false) != null);
 		}
