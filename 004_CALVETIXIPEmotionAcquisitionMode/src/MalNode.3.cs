@@ -217,8 +217,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
               if (sourceChild is MalNode)
               {
-                // Throws if malTemplate is null, because the -3 branch does not check it.
-                MalTemplateChild templateChild = malTemplate.FindTemplateChild(((MalNode)sourceChild).TypeId);
+                // Without a template no child can be created, so the source child is skipped.
+                MalTemplateChild templateChild = (malTemplate != null) ? malTemplate.FindTemplateChild(((MalNode)sourceChild).TypeId) : null;
                 if (templateChild != null)
                 {
                   if (CanAddSubSystem(templateChild) > 0)
@@ -256,7 +256,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-No MalNode {0}: {1}", sourceChild.Name, sourceChild.GetType().ToString());
               continue;
             }
-            MalNode child = GetPasteMalNode(sourceMalNode);
+            MalNode child = (malTemplate != null) ? GetPasteMalNode(sourceMalNode) : null;
             if (child == null)
             {
               // If the extension supplies no target, the first unused child with the same type ID
