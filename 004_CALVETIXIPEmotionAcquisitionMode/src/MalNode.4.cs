@@ -930,6 +930,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				{
 					IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "MAL", "{0}: DoImport {1} -> {2}: {3}",
 						Name, importFormat.Name, fileName, e.Message);
+					errorMessage = e.Message;
+					if (operationPostImport != null)
+					{
+						operationPostImport();
+					}
 				}
 				#endregion
             }
