@@ -37,10 +37,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             DeleteChildNode(oldChildNode, false);
             MalNode newChildNode = CreateSubSystem(newTemplate, index, true, true);
-            // If creation fails, this returns without RestoreBrokenLinkList, and the old child has
-            // already been deleted.
+            // If creation fails, the broken links are restored and null is returned; the old child
+            // has already been deleted.
             if (newChildNode == null)
             {
+                IpeMotionNode.RestoreBrokenLinkList();
                 return null;
             }
 
