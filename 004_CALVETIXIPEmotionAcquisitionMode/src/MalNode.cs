@@ -931,9 +931,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			{
 				return parValueExc.Message;
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
-				return string.Empty;
+				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL-POOL", "{0}-Function {1} exception: {2}", Name, functionName, ex.ToString());
+				return String.IsNullOrEmpty(ex.Message) ? ex.GetType().Name : ex.Message;
 			}
 		}
 
