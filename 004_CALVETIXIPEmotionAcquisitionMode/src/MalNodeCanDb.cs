@@ -117,7 +117,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
 
         /// <summary>
-        /// Always returns an empty string. Signals are grouped into messages by CAN ID, so the
+        /// Returns an empty string on success, or the error message if the file could not be
+        /// opened or written. Signals are grouped into messages by CAN ID, so the
         /// first active channel seen for an ID sets that message's name, length, sampling rate and
         /// comment for all its signals.
         /// </summary>
@@ -218,8 +219,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // FileMode.Create truncates an existing file of the same name before writing.
                 fileStream = File.Open(fileName, FileMode.Create);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                return ex.Message;
             }
             if (fileStream != null)
             {
@@ -235,8 +237,16 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         fileStream.Close();
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    try
+                    {
+                        File.Delete(fileName);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    return ex.Message;
                 }
             }
             return string.Empty;
