@@ -17,11 +17,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         List<CALVETIX.IPEmotion.Acquisition.Model.MalService> serviceArray;
 
         /// <summary>
-        /// This constructor leaves the list null; DoAutoAdministration then throws until AddService
+        /// This constructor starts with an empty list; DoAutoAdministration does nothing until AddService
         /// has run once.
         /// </summary>
         public MalServiceAutoAdministration()
         {
+            this.serviceArray = new List<MalService>();
         }
 
         public MalServiceAutoAdministration(MalService service)
