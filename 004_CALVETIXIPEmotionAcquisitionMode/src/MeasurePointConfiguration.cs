@@ -151,11 +151,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         return false;
       }
 
-      // Channel names are searched among this configuration's local channels, not only those of
-      // the found point, so a name used under another point also counts.
-      IList channelList = new ChannelList();
-      GetLocalChannels(channelList);
-      foreach (Channel channel in channelList)
+      // Channel names are searched among the local channels of the found point only.
+      foreach (Channel channel in point.LocalChannelArray)
       {
         if (string.Compare(channel.Name, signal.Name) == 0)
         {
