@@ -52,8 +52,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         {
                             scanTarget = this[innerIndex];
 
-                            // current has lower priority
-                            if (newTarget.PriorityMean < scanTarget.PriorityMean)
+                            // current has larger range or lower priority
+                            if (newTarget.SensorDiff < scanTarget.SensorDiff ||
+                                newTarget.PriorityMean < scanTarget.PriorityMean)
                             {
                                 Insert(innerIndex, newTarget);
                                 return;
@@ -98,8 +99,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             {
                                 scanTarget = this[innerIndex];
 
-                                // current has lower priority
-                                if (newTarget.PriorityMean < scanTarget.PriorityMean)
+                                // current has larger range or lower priority
+                                if (newTarget.SensorDiff < scanTarget.SensorDiff ||
+                                    newTarget.PriorityMean < scanTarget.PriorityMean)
                                 {
                                     Insert(innerIndex, newTarget);
                                     return;
