@@ -88,6 +88,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         // The error is only traced.
         this.Length = canMsgToPaste.Length;
         this.CanID = canMsgToPaste.CanID;
+        this.CanMask = canMsgToPaste.CanMask;
+        this.IsFd = canMsgToPaste.IsFd;
         this.Sender = canMsgToPaste.Sender;
         this.Cyclic = canMsgToPaste.Cyclic;
         this.CycleTime = canMsgToPaste.CycleTime;
