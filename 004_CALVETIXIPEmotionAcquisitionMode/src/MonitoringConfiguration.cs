@@ -24,8 +24,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     public LimitConfiguration LimitConfiguration
     {
-      // Assumes the limit configuration is the first child. Any other first child gives null.
-      get { return this.childList[0] as LimitConfiguration; }
+      // Finds the limit configuration among the children. Gives null when there is none.
+      get { return this.GetChildWithType(typeof(LimitConfiguration)) as LimitConfiguration; }
     }
 
     public RangeConfiguration RangeConfiguration
