@@ -958,8 +958,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     // anything changes.
                     if (inputChannel == null && value != string.Empty)
                         throw new ParameterValueInvalidException(Resources.EXCEPTION_CHANNEL_NOT_AVAILABLE);
-                    // The cache is set before the ID, so the ID setter detaches the handler from
-                    // this new channel rather than the old one.
+                    // The cache is set before the ID, so the ID setter cannot reach the old channel;
+                    // its handler is detached here first.
+                    if (this.inputChannel != null && this.inputChannel != inputChannel)
+                        this.inputChannel.NodeChanged -= new AcquisitionNodeChangedEventHandler(OnInputChannelChanged);
                     this.inputChannel = inputChannel;
                     if (inputChannel != null)
                     {
@@ -1008,8 +1010,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     // anything changes.
                     if (referenceChannel == null && value != string.Empty)
                         throw new ParameterValueInvalidException(Resources.EXCEPTION_CHANNEL_NOT_AVAILABLE);
-                    // The cache is set before the ID, so the ID setter detaches the handler from
-                    // this new channel rather than the old one.
+                    // The cache is set before the ID, so the ID setter cannot reach the old channel;
+                    // its handler is detached here first.
+                    if (this.referenceChannel != null && this.referenceChannel != referenceChannel)
+                        this.referenceChannel.NodeChanged -= new AcquisitionNodeChangedEventHandler(OnReferenceChannelChanged);
                     this.referenceChannel = referenceChannel;
                     if (referenceChannel != null)
                     {
