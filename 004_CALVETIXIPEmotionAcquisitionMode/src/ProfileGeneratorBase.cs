@@ -859,7 +859,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				// Example: samples at 1.0 s and 1.5 s with status set add 0.5 s.
 				var violationTimeFormula =
 					string.Format(
-						@"IF(TIME(""{0}""); VALID(""{1}"";0) + TIME(""{0}"") - PREV(TIME(""{0}"")); VALID(""{1}"";0))",
+						@"IF(""{0}""; VALID(""{1}"";0) + TIME(""{0}"") - PREV(TIME(""{0}"")); VALID(""{1}"";0))",
 						ViolationStatusChannel.Name,
 						ViolationTimeFormula.Name);
 
@@ -1235,6 +1235,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					throw new ParameterValueInvalidException(Properties.Resources.EXCEPTION_CHANNEL_NOT_AVAILABLE);
 				}
 
+				if (_sourceChannel != null && _sourceChannel != pin) _sourceChannel.NodeChanged -= OnInputChannelChanged;
 				_sourceChannel = pin;
 				if (pin != null)
 				{
