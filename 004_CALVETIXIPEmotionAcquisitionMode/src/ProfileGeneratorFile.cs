@@ -252,13 +252,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // nothing has been loaded yet.
                 if (_referenceValues.Count == 0 || _timeValues.Count == 0)
                 {
-                    // GetFilesReferenceValues appends the tolerance bands itself, so on this path
-                    // the loop below would add a second band per value. That loop also runs after
-                    // a fresh load.
+                    // GetFilesReferenceValues appends the tolerance bands itself, so they are
+                    // cleared here and the loop below builds one band per value. That loop also
+                    // runs after a fresh load.
                     if (!GetFilesReferenceValues())
                     {
                         return;
                     }
+                    _lowerToleranceValues.Clear();
+                    _upperToleranceValues.Clear();
                 }
 
                 foreach (double referenceValue in _referenceValues)
