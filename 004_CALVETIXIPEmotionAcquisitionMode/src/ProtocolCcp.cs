@@ -591,9 +591,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 	            return;
 	        }
 
-	        // This .dlm path is built from the configured name alone, not joined to the ECU
-	        // folder, so it resolves against the current directory.
-	        path = Path.ChangeExtension(SeedAndKeyFilename, ".dlm");
+	        // This .dlm path is the file path in the ECU folder above with the extension
+	        // changed.
+	        path = Path.ChangeExtension(path, ".dlm");
 	        if (File.Exists(path))
 	        {
 	            string destinationsPath = "Custom" + Path.DirectorySeparatorChar + "SeedAndKey";
