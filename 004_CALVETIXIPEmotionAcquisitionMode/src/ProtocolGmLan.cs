@@ -257,7 +257,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     // An empty parent path yields an empty result, so no child accessor is
                     // appended to a path that cannot be resolved.
                     if (result.Length > 0)
-                        result = result + ".ProtocolKWPonCAN";
+                        result = result + ".ProtocolGmLan";
                 }
             }
             return result;
