@@ -1128,8 +1128,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       set
       {
         // Same range rule as TesterTxCanIDUi: bit 31 selects a 29-bit identifier, and without it
-        // the value must fit in 11 bits. Unlike the Tx setter, this setter does not run the bus
-        // conflict check afterwards.
+        // the value must fit in 11 bits. Like the Tx setter, this setter runs the bus conflict
+        // check afterwards.
         if ((value & 0x80000000) != 0)
         {
           if ((value & 0x7FFFFFFF) >= 0x20000000)
@@ -1141,6 +1141,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             throw new ParameterValueInvalidException(Properties.Resources.VALUE_NOT_AVAILABLE);
         }
         TesterRxCanID = value;
+
+        MalConnectorBus bus = (MalConnectorBus)GetAncestorWithType(typeof(MalConnectorBus));
+        if (bus != null)
+          bus.CheckForConflicts();
       }
     }
 
