@@ -1571,9 +1571,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 return;
             }
 
-            // The dlm path is derived from the bare file name, not from the ECU source path used
-            // for the dll, so File.Exists resolves it against the current working directory.
-            string dlm = Path.ChangeExtension(this.SeedAndKeyFilename, ".dlm");
+            // The dlm path is derived from the dll path, so it lies in the ECU source folder.
+            string dlm = Path.ChangeExtension(dll, ".dlm");
 
             if (File.Exists(dlm))
             {
