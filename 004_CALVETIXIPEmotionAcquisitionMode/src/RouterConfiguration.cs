@@ -129,6 +129,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // Create new router
             Router newRouter = InsertNewRouter(insertIndex);
 
+            if (newRouter == null)
+                return;
+
             // Copy router
             newRouter.EditPaste(sourceNode, -1);
 
