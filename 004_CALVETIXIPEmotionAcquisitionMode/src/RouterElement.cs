@@ -152,7 +152,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // must be resolved before an end value is assigned; the value may be shorter than
                 // the channel's DataSize but not longer, for example 2 bytes fit a DataSize of 4
                 // while 5 do not.
-                if (value == null || (value.Length > sourceChannel.DataSize))
+                if (value == null || sourceChannel == null || (value.Length > sourceChannel.DataSize))
                 {
                     throw new ParameterValueInvalidException(Resources.INVALID_FORMAT);
                 }
@@ -569,7 +569,6 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     {
                         throw new ParameterValueInvalidException(Resources.EXCEPTION_CHANNEL_NOT_AVAILABLE);
                     }
-                    sourceChannel = channel;
                     if (channel != null)
                     {
                         SourceChannelId = channel.ID;
@@ -579,6 +578,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         SourceChannelId = 0;
                         RemoveValue(PARAMETER_SOURCE_CHANNEL_NAME);
                     }
+                    sourceChannel = channel;
                     SetStatus();
                 }
             }
@@ -610,7 +610,6 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     {
                         throw new ParameterValueInvalidException(Resources.EXCEPTION_CHANNEL_NOT_AVAILABLE);
                     }
-                    targetChannel = channel;
                     if (channel != null)
                     {
                         TargetChannelId = channel.ID;
@@ -620,6 +619,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         TargetChannelId = 0;
                         RemoveValue(PARAMETER_TARGET_CHANNEL_NAME);
                     }
+                    targetChannel = channel;
                     SetStatus();
                 }
             }
