@@ -647,7 +647,18 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (parentConfiguration != null)
             {
                 // get the hirarchie of the parent
-                int index = ((SequenceControlStepArray)parentConfiguration).StepList.IndexOf(this);
+                SequenceControlStepArray parentStepArray = parentConfiguration as SequenceControlStepArray;
+                IList stepList = parentStepArray != null ? parentStepArray.StepList : null;
+                if (parentConfiguration is SequenceControlBlock)
+                {
+                    stepList = ((SequenceControlBlock)parentConfiguration).StepList;
+                }
+                if (stepList == null)
+                {
+                    return string.Empty;
+                }
+
+                int index = stepList.IndexOf(this);
                 if (index < 0)
                 {
                     return string.Empty;
