@@ -87,10 +87,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                 if (value != null)
                 {
+                    // The double is converted from the new value, filled up to the channel's data
+                    // size, through the channel's string form and stored before the bytes.
+                    byte[] fullValue = new byte[Profile.SourceChannel.DataSize];
+                    Array.Copy(value, fullValue, value.Length);
+                    SetOrAddValue(PARAMETER_REFERENCE_VALUE_DOUBLE, Convert.ToDouble(Profile.SourceChannel.GetStringFromOutputValue(fullValue)));
                     SetOrAddRecordableValue(PARAMETER_REFERENCE_VALUE, value);
-                    // Reads ReferenceValueDouble after the bytes are stored, so the double is
-                    // converted from the new value through the channel's string form.
-                    SetOrAddValue(PARAMETER_REFERENCE_VALUE_DOUBLE, ReferenceValueDouble);
                 }
                 else
                 {
