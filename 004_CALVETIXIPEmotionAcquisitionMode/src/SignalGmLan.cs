@@ -304,13 +304,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     if (vbHierarchie.Length > 0)
                     {
                         // The index in the script path counts only the preceding siblings of type
-                        // SignalKwpOnCan, not every child before this node. For example, children
-                        // [SignalKwpOnCan, other, SignalKwpOnCan, this] give Item(2).
+                        // SignalGmLan, not every child before this node. For example, children
+                        // [SignalGmLan, other, SignalGmLan, this] give Item(2).
                         int index = Parent.GetChildIndex(this);
                         int arrayIndex = 0;
                         for (int counter = 0; counter < index; counter++)
                         {
-                            SignalKwpOnCan signalKwp = Parent.GetChildAt(counter) as SignalKwpOnCan;
+                            SignalGmLan signalKwp = Parent.GetChildAt(counter) as SignalGmLan;
                             if (signalKwp != null)
                                 arrayIndex++;
                         }
