@@ -54,11 +54,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 					throw new ParameterValueInvalidException(Properties.Resources.STORAGE_RATE_INVALID);
 				}
 				Double compression = SampleRate / value;
-				// IEEERemainder yields a value in [-0.5, 0.5], so a positive result of 0.5 or more
-				// only occurs at exactly 0.5, and other fractions round to nearest. Example: 100
+				// A fractional part of 0.5 or more takes Ceiling, any smaller one takes Floor, so
+				// the compression rounds to nearest. Example: 100
 				// Hz sample rate at 30 Hz gives 3.33, the remainder 0.33 takes Floor, compression
 				// 3, stored rate 33.3 Hz.
-				if (Math.IEEERemainder(compression,1) >= 0.5)
+				if (compression - Math.Floor(compression) >= 0.5)
 				{
 					Compression = Math.Ceiling(compression);
 				}
@@ -272,9 +272,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			set
 			{
 				Double temp = UnitConverter.ScanUnitString(value, PhysicalDimensionTypes.Frequency);
-                // NaN never compares equal to itself, so this test is always false and a NaN
-                // result falls through to the StorageRate range check.
-                if (temp == Double.NaN)
+                // A NaN result means the text could not be scanned, so it is rejected here.
+                if (Double.IsNaN(temp))
                 {
                     throw new ParameterValueInvalidException();
                 }
