@@ -148,6 +148,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // The paste always creates a fresh simulation from the template and then copies the
             // source values into it, so new IDs and a unique name are kept.
             TrafficSimulation element = InsertNewSequenceControl(insertIndex);
+            if (element == null)
+                return;
 
             // Position in BaumUnterstruktur bestimmen
             element.EditPaste(sourceNode, -1);
