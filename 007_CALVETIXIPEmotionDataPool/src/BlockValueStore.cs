@@ -644,7 +644,7 @@ namespace CALVETIX.IPEmotion.DataPool
             }
 
             this.InitFromStream();
-            this.actualPosition.Set(0, this.offsetFirstElement);
+            this.actualPosition.Set(0, this.keyIndexPositions.Count > 0 ? this.keyIndexPositions[0].position : this.offsetFirstElement);
         }
 
         protected virtual void InitFromStream()
@@ -1253,7 +1253,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 }
                 actualPosition += 4; // length field
                 // check that the block is not corrupted and exceeds the bounds
-                if (actualPosition + length <= eof)
+                if (length >= 4 && actualPosition + length <= eof)
                 { 
                     var block = new byte[length];
                     dataStream.Seek(actualPosition, SeekOrigin.Begin);
