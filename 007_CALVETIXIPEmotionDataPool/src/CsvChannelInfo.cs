@@ -47,9 +47,8 @@ namespace CALVETIX.IPEmotion.DataPool
             Minimum = double.MinValue;
             Maximum = double.MaxValue;
             ValueCount = 0;
-            // -1 means no empty cell has been counted yet. GetFileData relies on this offset when
-            // it subtracts trailing empties.
-            CountEmptyCellsEof = -1;
+            // GetFileData counts every trailing empty cell from here and subtracts the count.
+            CountEmptyCellsEof = 0;
             // NaN, DateTime.MinValue and TimeSpan.MinValue below mean that no start or step has
             // been found yet. The CheckImplicit methods test for exactly these values.
             IsImplicit = false;

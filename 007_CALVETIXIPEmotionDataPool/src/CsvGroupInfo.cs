@@ -175,14 +175,13 @@ namespace CALVETIX.IPEmotion.DataPool
                                     channelInfo.Values.Add(frac);
                                 }
                                 // Trailing empty cells are counted. Example: "1","2","","",""
-                                // leaves the counter at 2, because the first empty cell after a
-                                // value is not counted. The final pass then subtracts 2+1 from 5
+                                // leaves the counter at 3. The final pass then subtracts 3 from 5
                                 // values, giving 2.
                                 if (!string.IsNullOrEmpty(frac))
                                 {
                                     channelInfo.CountEmptyCellsEof = 0;
                                 }
-                                else if (string.IsNullOrEmpty(channelInfo.LastValue))
+                                else
                                 {
                                     channelInfo.CountEmptyCellsEof++;
                                 }
@@ -227,7 +226,7 @@ namespace CALVETIX.IPEmotion.DataPool
                     }
                     else
                     {
-                        channel.ValueCount -= channel.CountEmptyCellsEof + 1;
+                        channel.ValueCount -= channel.CountEmptyCellsEof;
                     }
                 }
             }
