@@ -130,9 +130,9 @@ namespace CALVETIX.IPEmotion.DataPool
                 // This clears any pending suspension count and flushes pending notifications, so a
                 // reset never leaves the pool stuck in a suspended state.
                 ForceConfigurationChange();
-                // The next ids restart just above the pool's own id, so new groups are numbered as
+                // The next ids restart just above the operation results group's id, so new groups are numbered as
                 // in a fresh pool.
-                this.idServer.SetStartId(this.Id + 1);
+                this.idServer.SetStartId(this.groupOperationsResults.Id + 1);
             }
             finally
             {
@@ -166,6 +166,7 @@ namespace CALVETIX.IPEmotion.DataPool
 		public static DataPool CreateVirtualDataPool(DataPool dataPool, double virtualStorageRate, ProcessingType processingType,
 			double? startRelativeTime, double? endRelativeTime, DateTime? startAbsoluteTime, DateTime? endAbsoluteTime)
 		{
+			var requestedStartAbsoluteTime = startAbsoluteTime;
 			if (!DataProcessingExtension.IsStorageRateValid(virtualStorageRate))
 			{
 				return dataPool;
@@ -193,6 +194,7 @@ namespace CALVETIX.IPEmotion.DataPool
 					virtualGroup.StopTime = dataGroup.StopTime;
 					virtualGroup.UserPropertyList = dataGroup.UserPropertyList;
 					int portion;
+					startAbsoluteTime = requestedStartAbsoluteTime;
 				    try
 				    {
 				        double tmpCount;
