@@ -657,12 +657,16 @@ namespace CALVETIX.IPEmotion.DataPool
         public void CheckExportChannelList()
         {
             // When every channel is selected, the list is set to null, which stands for the
-            // complete data pool. If the selection later changes, ChannelIdentifierList is null
-            // and Clear throws.
+            // complete data pool. If the selection later changes, a new list is created.
             if (this.ExportCompleteDataPool)
             {
                 ChannelIdentifierList = null;
                 return;
+            }
+
+            if (this.ChannelIdentifierList == null)
+            {
+                this.ChannelIdentifierList = new ChannelIdentifierList();
             }
 
             this.ChannelIdentifierList.Clear();
