@@ -91,8 +91,8 @@ for (int i = 0; i < algorithmWindowSize; i += 2){var value = 2.0 / algorithmWind
 /// The phase spectrum.
 /// </returns>
 public virtual Signal GetPhaseSpectrum(){var phase = new Signal(0, this.deltaFrequency, (int)(this.algorithmWindowSize / 2), DataType.FLOAT32);
-// Atan2 receives the real part as its first argument and the imaginary part as its second.
-for (int i = 0; i < algorithmWindowSize; i += 2){var value = System.Math.Atan2(buffer[i], buffer[i + 1]);phase[i / 2] = value;}phase.X.Unit = "Hz";phase.ExtendedPhysicalDimension = ExtendedPhysicalDimension.Fft;return phase;}/// Calculates the effect of the correction of the weighting mode to the given amplitude value.
+// Atan2 receives the imaginary part as its first argument and the real part as its second.
+for (int i = 0; i < algorithmWindowSize; i += 2){var value = System.Math.Atan2(buffer[i + 1], buffer[i]);phase[i / 2] = value;}phase.X.Unit = "Hz";phase.ExtendedPhysicalDimension = ExtendedPhysicalDimension.Fft;return phase;}/// Calculates the effect of the correction of the weighting mode to the given amplitude value.
 /// <param name="value">
 /// The origin value.
 /// </param>

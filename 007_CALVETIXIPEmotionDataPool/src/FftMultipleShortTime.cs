@@ -166,9 +166,8 @@ namespace CALVETIX.IPEmotion.DataPool
     {
       for (int i = 0; i < algorithmWindowSize; i += 2)
       {
-        // Atan2 takes the pair as (buffer[i], buffer[i + 1]), so the first element of each pair is
-        // passed as the y argument.
-        float value = (float)Math.Atan2(buffer[i], buffer[i + 1]);
+        // Atan2 takes the imaginary part (buffer[i + 1]) as y and the real part (buffer[i]) as x.
+        float value = (float)Math.Atan2(buffer[i + 1], buffer[i]);
 
         if (i == 0 && float.IsNaN(value))
         {
