@@ -395,7 +395,8 @@ namespace CALVETIX.IPEmotion.DataPool
                     int xStoreSize = DataTypeExtension.GetDataSize(DataType.FLOAT64);
                     X = new NumericVector(count, DataType.FLOAT64, xDataFileMapStream, (ushort)xStoreSize, 0, xStoreSize, 0, 0);
                     // Unit and display settings come from the driving signal's time base.
-                    X.CopyScalingAndDisplayProperties(timeBase);
+                    if (timeBase != null)
+                        X.CopyScalingAndDisplayProperties(timeBase);
                     if (oldYVector != null)
                         X.DataGroup = oldYVector.DataGroup;
                 }
