@@ -40,8 +40,8 @@ namespace CALVETIX.IPEmotion.DataPool
             currentValue += iteratorIncrementValue;
 
             // The end value itself is still returned; iteration stops only once the value passes
-            // it. A negative increment never goes past the end this way.
-            if (currentValue > iteratorEndValue)
+            // it in the direction of the increment.
+            if (iteratorIncrementValue >= 0 ? currentValue > iteratorEndValue : currentValue < iteratorEndValue)
                 return false;
 
             return true;

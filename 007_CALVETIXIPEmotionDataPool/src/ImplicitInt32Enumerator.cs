@@ -38,8 +38,9 @@ namespace CALVETIX.IPEmotion.DataPool
             // never returned unless it already sits one step back.
             currentValue += iteratorIncrementValue;
 
-            // The end value is included, since iteration stops only once the value passes it.
-            if (currentValue > iteratorEndValue)
+            // The end value is included, since iteration stops only once the value passes it in the
+            // direction of the increment.
+            if (iteratorIncrementValue >= 0 ? currentValue > iteratorEndValue : currentValue < iteratorEndValue)
                 return false;
 
             return true;

@@ -39,8 +39,9 @@ namespace CALVETIX.IPEmotion.DataPool
             // the start value the base set up.
             currentValue += iteratorIncrementValue;
 
-            // The end value is included; iteration stops only after the value passes it.
-            if (currentValue > iteratorEndValue)
+            // The end value is included; iteration stops only after the value passes it in the
+            // direction of the increment.
+            if (iteratorIncrementValue >= 0 ? currentValue > iteratorEndValue : currentValue < iteratorEndValue)
                 return false;
 
             return true;
