@@ -73,7 +73,7 @@ namespace CALVETIX.IPEmotion.DataPool
             // Result is not in this signal
             if (value < valueRangeMin)
             {
-                if (borderSearch == SearchType.CrossingPrevious)
+                if (borderSearch == SearchType.CrossingPrevious || borderSearch == SearchType.Equals)
                 {
                     return IndexFinder.InvalidIndex;
                 }
@@ -82,7 +82,7 @@ namespace CALVETIX.IPEmotion.DataPool
             
             if (value > source[iRangeMax])
             {
-                if (borderSearch == SearchType.CrossingNext)
+                if (borderSearch == SearchType.CrossingNext || borderSearch == SearchType.Equals)
                 {
                     return IndexFinder.InvalidIndex;
                 }
@@ -631,18 +631,18 @@ namespace CALVETIX.IPEmotion.DataPool
             // Search initial settings
             int iMin = 0;
             int iMax = xSource.Count - 1;
-            // An index equal to Count passes this check, so the iMax used by the loops can be one
-            // past the last element.
+            // A first index equal to Count passes its check; the last index must lie inside the
+            // vector, so the iMax used by the loops is never past the last element.
             if (firstIndex >= 0 && firstIndex <= xSource.Count)
             {
                 iMin = firstIndex;
             }
-            if (lastIndex >= 0 && lastIndex <= xSource.Count)
+            if (lastIndex >= 0 && lastIndex < xSource.Count)
             {
                 iMax = lastIndex;
             }
 
-            int result = 0;
+            int result = iMin <= iMax ? iMin : 0;
 
             switch (geometricSearch)
             {
