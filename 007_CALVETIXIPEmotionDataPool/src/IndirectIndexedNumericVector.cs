@@ -794,7 +794,16 @@ namespace CALVETIX.IPEmotion.DataPool
         /// </summary>
         public override void SetValueObject(int index, object value)
         {
-            InnerNumericVector.SetValueObject(index, value);
+            // get the relative time (in seconds) of the indexed value
+            double relativeTimeOfIndexedValue = X.GetValueAsRelativeSeconds(index);
+
+            // determine the inner time-index
+            int innerIndex = relativeTimeChannel.IndexOf(relativeTimeOfIndexedValue, roundMode);
+
+            if (innerIndex >= 0 && innerIndex < InnerNumericVector.Count)
+            {
+                InnerNumericVector.SetValueObject(innerIndex, value);
+            }
         }
 
         /// <summary>
