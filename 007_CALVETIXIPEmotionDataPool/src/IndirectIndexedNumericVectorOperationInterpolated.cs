@@ -50,10 +50,10 @@ namespace CALVETIX.IPEmotion.DataPool
                 return base.GetCurrentValueOfInnerNumericVector(index, innerIndex);
             }
 
-            // The slope is the value step between two neighbouring samples; it is not divided by
-            // their time gap, so it counts as a slope per second only when the samples are one
-            // second apart.
-            double valueDelta = this.InnerNumericVector[innerIndex + 1] - this.InnerNumericVector[innerIndex];
+            // The slope is the value step between two neighbouring samples divided by their time
+            // gap, so it counts as a slope per second for any sample spacing.
+            double valueDelta = (this.InnerNumericVector[innerIndex + 1] - this.InnerNumericVector[innerIndex])
+                / this.GetTimeGap(innerIndex);
             double valueOrigin = this.InnerNumericVector[innerIndex];
             // Offset in relative seconds from the source sample to the target time point. Example:
             // source samples 10 at 2.0 s and 14 at 3.0 s, target at 2.25 s, gives 4 * 0.25 + 10 =
@@ -62,6 +62,17 @@ namespace CALVETIX.IPEmotion.DataPool
             // Nothing clamps the offset, so a target time lying beyond the following sample
             // extrapolates past it.
             return (valueDelta * timeDelta) + valueOrigin;
+        }
+
+        /// <summary>
+        /// Time gap in relative seconds from the inner sample to the next one. Two samples at the
+        /// same time give 1, so the value step is used undivided, as in
+        /// IndirectIndexedSignalOperationInterpolated.
+        /// </summary>
+        private double GetTimeGap(int innerIndex)
+        {
+            double timeGap = this.relativeTimeChannel[innerIndex + 1] - this.relativeTimeChannel[innerIndex];
+            return timeGap > 0 ? timeGap : 1;
         }
 
         /// <summary>
@@ -95,7 +106,8 @@ namespace CALVETIX.IPEmotion.DataPool
 
             // Interpolates between scaled neighbours, so scaling happens before interpolation; for
             // a linear scaling this gives the same result as scaling afterwards.
-            double valueDelta = this.InnerNumericVector.GetScaledValue(innerIndex + 1) - this.InnerNumericVector.GetScaledValue(innerIndex);
+            double valueDelta = (this.InnerNumericVector.GetScaledValue(innerIndex + 1) - this.InnerNumericVector.GetScaledValue(innerIndex))
+                / this.GetTimeGap(innerIndex);
             double valueOrigin = this.InnerNumericVector.GetScaledValue(innerIndex);
             double timeDelta = this.X.GetValueAsRelativeSeconds(index) - this.relativeTimeChannel[innerIndex];
             return (valueDelta * timeDelta) + valueOrigin;
@@ -117,7 +129,8 @@ namespace CALVETIX.IPEmotion.DataPool
 
             // Interpolates raw neighbours directly, so the result may lie between two values the
             // raw type can represent.
-            double valueDelta = this.InnerNumericVector.GetUnscaledValue(innerIndex + 1) - this.InnerNumericVector.GetUnscaledValue(innerIndex);
+            double valueDelta = (this.InnerNumericVector.GetUnscaledValue(innerIndex + 1) - this.InnerNumericVector.GetUnscaledValue(innerIndex))
+                / this.GetTimeGap(innerIndex);
             double valueOrigin = this.InnerNumericVector.GetUnscaledValue(innerIndex);
             double timeDelta = this.X.GetValueAsRelativeSeconds(index) - this.relativeTimeChannel[innerIndex];
             return (valueDelta * timeDelta) + valueOrigin;
