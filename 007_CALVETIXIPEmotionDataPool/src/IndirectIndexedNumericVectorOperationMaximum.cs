@@ -204,6 +204,11 @@ namespace CALVETIX.IPEmotion.DataPool
 
             // Calculate the max value.
             double value = ((INumericVector)this.InnerNumericVector).Maximum(endIndex, innerIndex);
+            if (double.IsNaN(value))
+            {
+                return base.GetBinaryElementOfInnerNumericVector(index, innerIndex);
+            }
+
             // Converts the scaled maximum back to the raw binary layout of the inner vector.
             return this.InnerNumericVector.ConvertScaledValueToBinaryElement(value);
         }

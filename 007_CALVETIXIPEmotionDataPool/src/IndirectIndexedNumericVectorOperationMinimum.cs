@@ -202,6 +202,11 @@ namespace CALVETIX.IPEmotion.DataPool
 
             // Calculate the min value.
             double value = ((INumericVector)this.InnerNumericVector).Minimum(endIndex, innerIndex);
+            if (double.IsNaN(value))
+            {
+                return base.GetBinaryElementOfInnerNumericVector(index, innerIndex);
+            }
+
             // Converts the scaled minimum back to the raw binary layout of the inner vector.
             return this.InnerNumericVector.ConvertScaledValueToBinaryElement(value);
         }

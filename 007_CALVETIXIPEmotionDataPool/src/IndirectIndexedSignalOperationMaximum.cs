@@ -154,6 +154,10 @@ namespace CALVETIX.IPEmotion.DataPool
       {
         // Uses the overload without an index and converts the scaled maximum back to binary.
         double value = CALVETIX.IPEmotion.DataPool.OperationExtensionMethods.Maximum(InnerSignal.Y, innerCrossingIndex, innerIndex);
+        if (Double.IsNaN(value))
+        {
+          return base.GetBinaryElementOfInnerSignal(index, innerIndex);
+        }
         // convert scaled value to binary element
         return InnerSignal.Y.ConvertScaledValueToBinaryElement(value);
       }

@@ -154,6 +154,10 @@ namespace CALVETIX.IPEmotion.DataPool
       {
         // The scaled minimum is converted into the inner binary format.
         double value = CALVETIX.IPEmotion.DataPool.OperationExtensionMethods.Minimum(InnerSignal.Y, innerCrossingIndex, innerIndex);
+        if (Double.IsNaN(value))
+        {
+          return base.GetBinaryElementOfInnerSignal(index, innerIndex);
+        }
         // convert scaled value to binary element
         return InnerSignal.Y.ConvertScaledValueToBinaryElement(value);
       }
