@@ -142,7 +142,7 @@ namespace CALVETIX.IPEmotion.DataPool
       if(x.ImplicitDeltaValue < signal.X.ImplicitDeltaValue)
       {
         // no processing on upsampling supported
-        return new IndirectIndexedSignal(x, signal);
+        return new IndirectIndexedSignal(x, signal, round);
       }
       switch(type)
       {
