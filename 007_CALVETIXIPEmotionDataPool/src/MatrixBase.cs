@@ -48,6 +48,11 @@ namespace CALVETIX.IPEmotion.DataPool
         /// </summary>
         protected int digitsAfterDecimalPoint = -1;
 
+        /// <summary>
+        /// True when X was created here on its own mapping of the X file, so the matrix disposes it.
+        /// </summary>
+        private readonly bool isXMappedHere;
+
         #endregion
 
         #region constructors
@@ -152,6 +157,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 // mappings.
                 X = new NumericVector(valueCountX, dataFormatTypeX, (Stream)stream,
                                       elementSizeX, offsetFirstElementX, offsetDeltaNextElementX, 0, 0);
+                isXMappedHere = true;
             }
         }
 
@@ -431,6 +437,10 @@ namespace CALVETIX.IPEmotion.DataPool
                 // Clearing drops references to the disposed vectors so the enumerator yields
                 // nothing afterwards.
                 Columns.Clear();
+                if (isXMappedHere)
+                {
+                    X.Dispose();
+                }
                 disposed = true;
             }
 
@@ -449,6 +459,10 @@ namespace CALVETIX.IPEmotion.DataPool
                 vector.DisposeWithStore();
             }
             Columns.Clear();
+            if (isXMappedHere)
+            {
+                X.DisposeWithStore();
+            }
         }
 
         /// <summary>
