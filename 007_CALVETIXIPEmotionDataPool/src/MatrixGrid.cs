@@ -199,6 +199,26 @@ namespace CALVETIX.IPEmotion.DataPool
 		/// The Y end value of the last X range request.
 		/// </summary>
         private double _rangeRequestYmax;
+
+		/// <summary>
+		/// The target row count given with the last calculated request.
+		/// </summary>
+        private int _requestedRowCount = -1;
+
+		/// <summary>
+		/// The target column count given with the last calculated request.
+		/// </summary>
+        private int _requestedColumnCount = -1;
+
+		/// <summary>
+		/// Whether the X range of the last calculated request was flipped.
+		/// </summary>
+        private bool _xRangeFlipped;
+
+		/// <summary>
+		/// Whether the Y range of the last calculated request was flipped.
+		/// </summary>
+        private bool _yRangeFlipped;
 		#endregion
 
 		#region Initialization
@@ -284,6 +304,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
             if (!ReferenceEquals(_data, sourceData))
             {
+				InvalidateCache();
 				Init(sourceData);
 			}
 
@@ -342,12 +363,16 @@ namespace CALVETIX.IPEmotion.DataPool
 			// so we don't need to re-decimate this data again
             if (indexXmin == this._startIndexX && indexXmax == this._endIndexX
                 && indexYmin == this._startIndexY && indexYmax == this._endIndexY
+                && targetRowCount == this._requestedRowCount && targetColumnCount == this._requestedColumnCount
+                && hasXReferenceRangeBeenFlipped == this._xRangeFlipped && hasYReferenceRangeBeenFlipped == this._yRangeFlipped
 				)
 			{
                 rangeRequestXmin = this._rangeRequestXmin;
                 rangeRequestXmax = this._rangeRequestXmax;
                 rangeRequestYmin = this._rangeRequestYmin;
                 rangeRequestYmax = this._rangeRequestYmax;
+                targetColumnCount = matrixData.Length;
+                targetRowCount = matrixData.Length > 0 ? matrixData[0].Length : 0;
 				return matrixData;
 			}
 
@@ -370,6 +395,8 @@ namespace CALVETIX.IPEmotion.DataPool
             int sampleX = (int)Math.Max(1, Math.Floor((double)(indexXmax - indexXmin + 1) / (double)targetColumnCount));
             int sampleY = (int)Math.Max(1, Math.Floor((double)(indexYmax - indexYmin + 1) / (double)targetRowCount));
 			
+            this._requestedRowCount = targetRowCount;
+            this._requestedColumnCount = targetColumnCount;
 			// set the sample rate based on how far we have to cover
 			targetColumnCount = (int)Math.Ceiling(((double)(indexXmax - indexXmin + 1) / sampleX));
 			targetRowCount = (int)Math.Ceiling(((double)(indexYmax - indexYmin + 1) / sampleY));
@@ -441,6 +468,8 @@ namespace CALVETIX.IPEmotion.DataPool
             this._rangeRequestXmax = rangeRequestXmax;
             this._rangeRequestYmin = rangeRequestYmin;
             this._rangeRequestYmax = rangeRequestYmax;
+            this._xRangeFlipped = hasXReferenceRangeBeenFlipped;
+            this._yRangeFlipped = hasYReferenceRangeBeenFlipped;
             return matrixData;
 		}
 		#endregion
