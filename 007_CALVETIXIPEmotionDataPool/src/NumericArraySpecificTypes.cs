@@ -211,6 +211,9 @@ namespace CALVETIX.IPEmotion.DataPool
         /// </summary>
         public ArrayFloatValueStore(float[] values) : base(values) 
         {
+            noValueValue = Single.NaN;
+            binaryNoValueValue = BitConverter.GetBytes(Single.NaN);
+            isNoValueUsed = true;
         }
 
         public override void SetNoValue(int index)
