@@ -1295,9 +1295,9 @@ namespace CALVETIX.IPEmotion.DataPool
                     return accessTransformation.PhysicalFactor * value;
                 }
 
-                // Unlike ImplicitDeltaValue, this adds numericValueToTicksBase to the segment
-                // delta.
-                double result = this.numericValueToTicksFactor * accessTransformation.PhysicalFactor * value + this.numericValueToTicksBase;
+                // Like ImplicitDeltaValue, the segment delta is scaled to ticks without the tick
+                // base.
+                double result = this.numericValueToTicksFactor * accessTransformation.PhysicalFactor * value;
                 if (this.IsRelativeTime)
                 {
                     result = result / DateTimeFormatManager.RELATIVE_FORMAT_DIVIDER;
@@ -1622,14 +1622,17 @@ namespace CALVETIX.IPEmotion.DataPool
                 var copy = this.numericValueStore.CreateWritableInsertableCopy();
                 if (copy != null)
                 {
-                    // The reference counter is decremented before switching to the private copy,
-                    // and the old store is disposed once the counter is at most 1. A store shared
-                    // through the copy constructor therefore keeps its other users as long as the
-                    // counter is greater than 1.
-                    this.numericValueStore.ReferenceCounter--;
+                    // The old store is disposed only when this vector is its last user (counter
+                    // 1, the stores never count below 1). A store shared through the copy
+                    // constructor has a counter above 1, so it is only decremented and keeps its
+                    // other users.
                     if (this.numericValueStore.ReferenceCounter <= 1)
                     {
                         this.numericValueStore.Dispose();
+                    }
+                    else
+                    {
+                        this.numericValueStore.ReferenceCounter--;
                     }
 
                     this.numericValueStore = copy;
@@ -2085,7 +2088,7 @@ namespace CALVETIX.IPEmotion.DataPool
             long internalTime = TimeTool.DateTimeToInternalTime(value);
             if (this.isTimeFormat)
             {
-                ((IValueStore<double>)this.numericValueStore)[index] = this.TimeToNumeric(this.transformation.GetRawValue(internalTime), false);
+                ((IValueStore<double>)this.numericValueStore)[index] = this.transformation.GetRawValue(this.TimeToNumeric(internalTime, false));
             }
         }
 
@@ -2926,19 +2929,26 @@ namespace CALVETIX.IPEmotion.DataPool
                     else if (vector is BlockSignal)
                     {
                         var block = (BlockSignal)vector;
+                        var textSignal = block.Y as TextVector;
+                        if (textSignal != null)
+                        {
+                            indexText++;
+                        }
+                        else
+                        {
+                            indexBlock++;
+                        }
+
                         if (block.X == this)
                         {
-                            var textSignal = block.Y as TextVector;
                             // Block signals with a text Y vector are addressed through
                             // TextSignals, and all other block signals through BlockSignals.
                             if (textSignal != null)
                             {
-                                indexText++;
                                 return docApi + ".TextSignals.Item(" + indexText + ").XVector";
                             }
                             else
                             {
-                                indexBlock++;
                                 return docApi + ".BlockSignals.Item(" + indexBlock + ").XVector";
                             }
                         }
