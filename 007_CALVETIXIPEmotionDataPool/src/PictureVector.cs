@@ -46,9 +46,16 @@ namespace CALVETIX.IPEmotion.DataPool
                         // The stream is left open because a GDI+ Bitmap needs its source stream
                         // for as long as the image lives.
                         MemoryStream pictureStream = new MemoryStream(binaryElement);
-                        Bitmap bitmap = new Bitmap(pictureStream);
-                        firstValidImage = bitmap;
-                        return;
+                        try
+                        {
+                            Bitmap bitmap = new Bitmap(pictureStream);
+                            firstValidImage = bitmap;
+                            return;
+                        }
+                        catch (ArgumentException)
+                        {
+                            pictureStream.Dispose();
+                        }
                     }
                 }
             }
