@@ -38,7 +38,6 @@ namespace CALVETIX.IPEmotion.DataPool
 			}
 			public void Dispose()
 			{
-				throw new InvalidOperationException();
 			}
 			object IEnumerator.Current
 			{
@@ -84,7 +83,7 @@ namespace CALVETIX.IPEmotion.DataPool
 				}
 				// If the inner start is below the inner end, the range does not cross the inner
 				// end, so one enumerator is enough.
-				if (startIndex < num)
+				if (startIndex <= num)
 				{
 					this.currentEnumerator = (this.store.internalStore.GetEnumerator(startIndex, num, this.increment) as IEnumerator<double>);
 					this.secondEnumerator = null;
@@ -332,12 +331,12 @@ namespace CALVETIX.IPEmotion.DataPool
 			return null;
 		}
 		/// <summary>
-		/// The inner store is cleared only on the first call. Later calls and the finalizer do
+		/// The inner store is cleared only on the first explicit call. Later calls and the finalizer do
 		/// nothing further.
 		/// </summary>
 		protected void Dispose(bool disposing)
 		{
-			if (!this.disposed)
+			if (!this.disposed && disposing)
 			{
 				this.Clear();
 			}
