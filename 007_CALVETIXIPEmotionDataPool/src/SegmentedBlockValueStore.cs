@@ -101,7 +101,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// </summary>
         ~SegmentedBlockValueStore()
         {
-            // Finalizer path. Dispose(false) still clears the segment stores.
+            // Finalizer path. Dispose(false) leaves the segment stores untouched.
             this.Dispose(false);
         }
 
@@ -121,6 +121,8 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             // Inserting shifts the global indices of every later segment.
             this.segmentList.Insert(index, new SegmentedBlockValueStore.Segment(store));
+            this.lastSegment = null;
+            this.lastStartIndex = null;
         }
 
         /// <summary>
@@ -251,6 +253,11 @@ namespace CALVETIX.IPEmotion.DataPool
                 // Worked numbers for counts 4 and 2: with gaps, 4 + 2 + 1 = 7. Overlapping, 4 + 2
                 // - 1 = 5.
                 int count = 0;
+                if (this.segmentList.Count == 0)
+                {
+                    return count;
+                }
+
                 foreach (Segment segment in this.segmentList)
                 {
                     count += segment.Store.Count;
@@ -518,7 +525,7 @@ namespace CALVETIX.IPEmotion.DataPool
         protected void Dispose(bool disposing)
         {
             // The flag makes repeated calls clear only once.
-            if (!this.disposed)
+            if (!this.disposed && disposing)
             {
                 this.Clear();
             }
