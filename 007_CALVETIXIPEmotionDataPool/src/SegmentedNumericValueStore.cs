@@ -280,9 +280,9 @@ namespace CALVETIX.IPEmotion.DataPool
         /// <param name="source">source of segmented numeric value store.</param>
         public SegmentedNumericValueStore(SegmentedNumericValueStore source)
         {
-            // HasNoValueGap is set to true here, not taken from source. The lookup cache starts
+            // HasNoValueGap is taken from source. The lookup cache starts
             // empty.
-            this.HasNoValueGap = true;
+            this.HasNoValueGap = source.HasNoValueGap;
             foreach (var segment in source.segmentList)
             {
                 // Each segment is cloned, store included, so the copy shares no Segment object
@@ -296,7 +296,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// </summary>
         ~SegmentedNumericValueStore()
         {
-            // Finalizer path. Dispose(false) still clears the segment stores.
+            // Finalizer path. Dispose(false) leaves the segment stores untouched.
             this.Dispose(false);
         }
 
@@ -327,6 +327,7 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             // Inserting shifts the global indices of every later segment.
             this.segmentList.Insert(index, new SegmentedNumericValueStore.Segment(store, offsetValue));
+            this.lastSegment = null;
         }
 
         /// <summary>
@@ -409,7 +410,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 if (index + 1 < this.segmentList.Count)
                 {
                     Segment nextSegment = this.segmentList[index + 1];
-                    if (offsetValue > currentSegment.OffsetValue && offsetValue < nextSegment.OffsetValue)
+                    if (offsetValue > currentSegment.OffsetValue && offsetValue < nextSegment.OffsetValue && Math.Abs(nextSegment.OffsetValue - offsetValue) >= 1e-2)
                     {
                         return index + 1;
                     }
@@ -604,11 +605,11 @@ namespace CALVETIX.IPEmotion.DataPool
 
                 if (this.HasNoValueGap)
                 {
-                    count += (this.segmentList.Count - 1);
+                    count += Math.Max(this.segmentList.Count - 1, 0);
                 }
                 else
                 {
-                    count -= (this.segmentList.Count - 1);
+                    count -= Math.Max(this.segmentList.Count - 1, 0);
                 }
 
                 return count;
@@ -1129,7 +1130,7 @@ namespace CALVETIX.IPEmotion.DataPool
         protected void Dispose(bool disposing)
         {
             // The flag makes repeated calls clear only once.
-            if (!this.disposed)
+            if (!this.disposed && disposing)
             {
                 this.Clear();
             }
