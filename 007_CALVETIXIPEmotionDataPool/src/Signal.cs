@@ -243,14 +243,14 @@ namespace CALVETIX.IPEmotion.DataPool
                         {
                             if (dataModificationsDetails.Category == DataModificationCategory.Deletion)
                             {
-                                // Each removal runs at the index the loop has reached on a vector
-                                // that already shrank. Start 3 and end 5 remove the elements that
-                                // sat at 3, 5 and 7, not 3, 4 and 5.
+                                // Each removal runs at the start index on a vector that already
+                                // shrank. Start 3 and end 5 remove the elements that sat at 3, 4
+                                // and 5.
                                 for (int i=dataModificationsDetails.StartIndex; i<=dataModificationsDetails.EndIndex; i++)
                                 {
                                     // InternalRemoveAt is used for the other vector. The removal
                                     // was already announced by the vector that changed.
-                                    synchronizedSlaveVector.InternalRemoveAt(i);
+                                    synchronizedSlaveVector.InternalRemoveAt(dataModificationsDetails.StartIndex);
                                 }
                             }
                         }
