@@ -128,8 +128,8 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// Fills the buffer with count / bytesPerSample samples, written from the start of buffer.
-        /// The offset argument is not applied. The WaveFormat property must have been read first,
+        /// Fills the buffer with count / bytesPerSample samples, written starting at offset in buffer.
+        /// The WaveFormat property must have been read first,
         /// because waveFormat is created there and is null until then.
         /// </summary>
         public int Read(byte[] buffer, int offset, int count)
@@ -162,7 +162,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 }
                 // Writes bytesPerSample bytes per sample, which matches the format only because
                 // the channel count is always 1.
-                sampleBytes.CopyTo(buffer, i * bytesPerSample);
+                sampleBytes.CopyTo(buffer, offset + i * bytesPerSample);
                 if (index >= 0 && index < this.audioSignal.Count)
                 {
                     this.ActualIndex++;
