@@ -19,13 +19,13 @@ namespace CALVETIX.IPEmotion.DataPool
 
       // Change filename, e.g. append a number until there is no file conflict...
       int index = 2;
-      string directory = Path.GetDirectoryName(filename) + Path.DirectorySeparatorChar;
+      string directory = Path.GetDirectoryName(filename) ?? string.Empty;
       string fnameFormat;
       do
       {
         // Example: C:\d\a.dat exists, so C:\d\a_2.dat is tried, then a_3.dat, and so on. The name
         // is always built from the original filename, so suffixes do not pile up.
-        fnameFormat = string.Format("{3}{0}_{1}{2}", Path.GetFileNameWithoutExtension(filename), index, Path.GetExtension(filename), directory);
+        fnameFormat = Path.Combine(directory, string.Format("{0}_{1}{2}", Path.GetFileNameWithoutExtension(filename), index, Path.GetExtension(filename)));
         index++;
       }while(File.Exists(fnameFormat));
 
