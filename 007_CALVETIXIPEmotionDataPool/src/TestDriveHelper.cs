@@ -366,7 +366,7 @@ namespace CALVETIX.IPEmotion.DataPool
         if (!Char.IsNumber(filename[i]) &&
             ((filename[i] == 'O' && filename[i - 1] == 'D') ||
             (filename[i] == 'S' && filename[i - 1] == 'T') ||
-            (filename[i] == 'M' && filename[i - 1] == 'P')))
+            (filename[i] == 'P' && filename[i - 1] == 'M')))
         {
           // The returned index points at the first letter of the two-letter pair ("DO", "TS" or
           // "MP").
