@@ -463,10 +463,10 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             RefreshActualMessage(messageIndex);
 
-            // The length comes from the DLC channel. A value above 8 makes GetMessageByte read
-            // past the eight data vectors.
-            byte[] retVal = new byte[actualMessageLength];
-            for (int i = 0; i < actualMessageLength; i++)
+            // The length comes from the DLC channel and is limited to the eight data vectors.
+            int byteCount = Math.Min(actualMessageLength, 8);
+            byte[] retVal = new byte[byteCount];
+            for (int i = 0; i < byteCount; i++)
             {
                 retVal[i] = GetMessageByte(messageIndex, i);
             }
