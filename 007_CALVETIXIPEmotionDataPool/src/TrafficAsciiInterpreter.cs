@@ -120,8 +120,12 @@ namespace CALVETIX.IPEmotion.DataPool
                     }
 
                     TrafficAsciiInterpreterObject interpreterObject = null;
-                    // Index 1 is read without a length check, so a line that holds only a time
-                    // stamp throws and ends the whole conversion.
+                    // A line that holds only a time stamp is skipped.
+                    if (lineValues.Length < 2)
+                    {
+                        continue;
+                    }
+
                     switch (lineValues[1].ToLowerInvariant())
                     {
                         case "fr":
@@ -801,7 +805,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// <summary>
         /// Snaps the elapsed time onto a grid of working cycles. Example: cycle 0.01, previous base
         /// 0, timeNow 0.034: the remainder is 0.004, the result is 0.03 and the new base becomes
-        /// 0.03. The next result is measured from that base, not from the raw time.
+        /// 0.03. The next step is measured from that base, not from the raw time.
         /// </summary>
         private static double UpdateTimeRelative(double workingTime, double timeNow, ref double timeBefore)
         {
@@ -816,7 +820,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
             difference -= rest;
             timeBefore = timeNow - rest;
-            return difference;
+            return timeBefore;
         }
 
         private static bool CheckAndGetInterfaceId(string lineValue, byte[] messageData, DataType dataType,
