@@ -32,9 +32,8 @@ namespace CALVETIX.IPEmotion.DataPool
             FixedType |= TypeMask;
 
             this.targetFilename = targetFilename;
-            // OpenOrCreate keeps existing bytes, so shorter new data leaves old content behind its
-            // end.
-            this.targetFileStream = new System.IO.FileStream(targetFilename, System.IO.FileMode.OpenOrCreate);
+            // Create truncates any existing file, so no old content remains behind the new data.
+            this.targetFileStream = new System.IO.FileStream(targetFilename, System.IO.FileMode.Create);
             this.targetBinaryWriter = new System.IO.BinaryWriter(this.targetFileStream);
 
             // MaxDataLength is 8 for UART, SPI and any other type; the buffer adds 8 fixed bytes
