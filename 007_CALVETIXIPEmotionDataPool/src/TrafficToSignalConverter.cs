@@ -100,9 +100,9 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Release, "DATA_POOL", "TrafficToSignalConverter::Convert() Start");
                 // State from an earlier run is reset so Convert can be called again.
-                // trafficImports is not cleared here, so a second call appends after the old
-                // entries.
+                // trafficImports is cleared too, so it stays index-aligned with trafficMappings.
                 trafficInterpreter = null;
+                trafficImports.Clear();
                 signalInfos.Clear();
                 insertedSignals.Clear();
 
