@@ -2,6 +2,8 @@ namespace CALVETIX.IPEmotion.DataPool
 {
     internal class ValueStoreHelper
     {
+        [System.ThreadStatic]
+        private static unsafe ulong* s_result;
         /// <summary>
         /// Reads 8 bytes from pbSource. It masks when mask is nonzero, then shifts, then
         /// sign-extends when the sign bit in signBitAndMask is set.
@@ -24,7 +26,11 @@ namespace CALVETIX.IPEmotion.DataPool
                 longV |= signBitOrMask;
             }
 
-            return &longV;
+            if (s_result == null)
+                s_result = (ulong*) System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(ulong)).ToPointer();
+
+            *s_result = longV;
+            return s_result;
         }
     }
 }
