@@ -54,6 +54,7 @@ namespace CALVETIX.IPEmotion.DataPool
         private AvFrameWrite avFrame;
         private AvStream videoStream;
         private readonly VideoChannelInfo videoChannelInfo;
+        private bool headerWritten;
         #endregion
 
         /// <summary>
@@ -90,6 +91,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 }
 
                 formatContext.WriteHeader();
+                headerWritten = true;
             }
             catch (Exception ex)
             {
@@ -267,7 +269,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// </summary>
         public void Close()
         {
-            if (formatContext != null)
+            if (formatContext != null && headerWritten)
             {
                 // The trailer must be written before the context is disposed, or the file is left
                 // incomplete.
