@@ -64,10 +64,12 @@ namespace CALVETIX.IPEmotion.DataPool
                     return null;
 
                 stream = new MemoryStream(imageBytes);
-                var image = Image.FromStream(stream);
-                // The copy is needed because an image made with FromStream needs its stream kept
-                // open; once copied, the stream can be closed.
-                return new Bitmap(image);
+                using (var image = Image.FromStream(stream))
+                {
+                    // The copy is needed because an image made with FromStream needs its stream kept
+                    // open; once copied, the stream can be closed.
+                    return new Bitmap(image);
+                }
             }
             finally
             {
@@ -89,9 +91,9 @@ namespace CALVETIX.IPEmotion.DataPool
 
             for (var i = 0; i < blockSignal.Count - 1; i++)
             {
-                // Skipped only when both stamps are invalid; one invalid stamp still counts and
-                // can give a bad interval.
-                if (blockSignal.X.IsNoValue(i) && blockSignal.X.IsNoValue(i + 1))
+                // Skipped when either stamp is invalid, so only a pair of valid stamps gives the
+                // interval.
+                if (blockSignal.X.IsNoValue(i) || blockSignal.X.IsNoValue(i + 1))
                     continue;
 
                 firstTime = blockSignal.X.GetValueAsDisplayDateTime(i);
@@ -118,12 +120,13 @@ namespace CALVETIX.IPEmotion.DataPool
                 return null;
 
             // The same instance is returned when the size already fits; otherwise a scaled copy is
-            // made and the input is left undisposed.
+            // made and the input is disposed.
             if (bitmap.Height == heigth && bitmap.Width == width)
                 return bitmap;
 
-            bitmap = new Bitmap(bitmap, width, heigth);
-            return bitmap;
+            var scaled = new Bitmap(bitmap, width, heigth);
+            bitmap.Dispose();
+            return scaled;
         }
     }
 }
