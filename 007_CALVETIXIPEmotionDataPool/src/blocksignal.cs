@@ -358,9 +358,9 @@ namespace CALVETIX.IPEmotion.DataPool
                         }
                         else if (details.Category == DataNode.DataModificationCategory.Deletion)
                         {
-                            // Each index from StartIndex to EndIndex is removed in turn, so the
+                            // Each index from EndIndex down to StartIndex is removed in turn, so the
                             // receiver must hold every index in that range when the loop runs.
-                            for (int i = details.StartIndex; i <= details.EndIndex; i++)
+                            for (int i = details.EndIndex; i >= details.StartIndex; i--)
                             {
                                 if (receiver as BlockVector != null)
                                 {
