@@ -544,7 +544,7 @@ namespace CALVETIX.IPEmotion.DataPool
 						code = "CreateByteArray(\"" + hex + "\")";
 						break;
 					case "System.DateTime":
-						code = "CDate(\"" + ((DateTime)obj).ToString("yyyy-MM-dd HH:mm:ss") + "\")";
+						code = "CDate(\"" + ((DateTime)obj).ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture) + "\")";
 						break;
 				}
 			}
