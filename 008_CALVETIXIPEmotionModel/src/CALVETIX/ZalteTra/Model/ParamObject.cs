@@ -191,8 +191,9 @@ namespace CALVETIX.IPEmotion.Model
 
 		public bool HasAttribute(object key)
 		{
-			// Unlike the other attribute accessors, this does not convert enum keys, so an enum
-			// key only matches if it was stored as the enum itself.
+			// Like the other attribute accessors, this converts enum keys to their name string.
+			if(key.GetType().IsEnum)
+				key = key.ToString();
 			return attributeList.ContainsKey(key);
 		}
 
