@@ -157,7 +157,7 @@ namespace CALVETIX.IPEmotion.Model
                     {
                         settings.MakeEntry(property.Name,
                                            "readOnly",
-                                           true);
+                                           !property.Setable);
                     }
 
                     // Schreiben der Beschreibung
