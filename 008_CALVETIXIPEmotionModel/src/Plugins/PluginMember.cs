@@ -260,7 +260,8 @@ namespace CALVETIX.IPEmotion.Model.Plugins
       string errorDescription = string.Empty;
       // A null result from the type check always means the value is rejected, independent of any
       // validation string.
-      if (GetCheckedValue(value, ref errorDescription) == null)
+      object checkedValue = GetCheckedValue(value, ref errorDescription);
+      if (checkedValue == null)
       {
         throw new ParameterValueInvalidException(errorDescription);
       }
@@ -269,10 +270,26 @@ namespace CALVETIX.IPEmotion.Model.Plugins
       {
         return;
       }
+      if (ipeNode == null || ipeNode.NodeExtension == null)
+      {
+        return;
+      }
 
-      // Reached only when a validation is set and the type check left an error text behind while
-      // still returning a value.
-      if (errorDescription != string.Empty)
+      try
+      {
+        // Calls the method named by Validation on the node extension by reflection with the
+        // checked value; it returns the error text, empty when the value is accepted.
+        errorDescription = (string)ipeNode.NodeExtension.GetType().InvokeMember(Validation, BindingFlags.InvokeMethod, null, ipeNode.NodeExtension, new object[] { checkedValue });
+      }
+      catch (System.Exception e)
+      {
+        // A failing call counts as a rejection.
+        errorDescription = Resources.ERROR_CALLING_PLUGIN_FUNCTION;
+        IpeTrace.Trace(IpeTrace.Severity.ERROR, IpeTrace.Filter.ALL, "MAL", "{0}: Name-Validation: {1}", Name, e.Message);
+      }
+
+      // Reached only when a validation is set; an error text returned rejects the value.
+      if (!string.IsNullOrEmpty(errorDescription))
       {
         throw new ParameterValueInvalidException(errorDescription);
       }
