@@ -37,7 +37,7 @@ namespace CALVETIX.IPEmotion.Model.Plugins
       bool newValue;
       if (!bool.TryParse(value.ToString(), out newValue))
       {
-        errorDescription = "Properties.Resources.VALUE_INVALID_FORMAT";
+        errorDescription = Properties.Resources.VALUE_INVALID_FORMAT;
         return null;
       }
       return newValue;

@@ -116,16 +116,16 @@ namespace CALVETIX.IPEmotion.Model.Plugins
         {
           if (ValueList != null)
           {
-            errorDescription = string.Format("Properties.Resources.VALUE_NOT_AVAILABLE");
+            errorDescription = string.Format(Properties.Resources.VALUE_NOT_AVAILABLE);
           }
           else
           {
-            errorDescription = string.Format("Properties.Resources.VALUE_OUT_OF_RANGE", MinValue, MaxValue);
+            errorDescription = string.Format(Properties.Resources.VALUE_OUT_OF_RANGE, MinValue, MaxValue);
           }
         }
         else
         {
-          errorDescription = "Properties.Resources.VALUE_INVALID_FORMAT";
+          errorDescription = Properties.Resources.VALUE_INVALID_FORMAT;
         }
 
         return null;
@@ -141,14 +141,14 @@ namespace CALVETIX.IPEmotion.Model.Plugins
             return typedValue;
           }
         }
-        errorDescription = string.Format("Properties.Resources.VALUE_NOT_AVAILABLE");
+        errorDescription = string.Format(Properties.Resources.VALUE_NOT_AVAILABLE);
         return null;
       }
       else
       {
         if ((typedValue < MinValue) || (typedValue > MaxValue))
         {
-          errorDescription = string.Format("Properties.Resources.VALUE_OUT_OF_RANGE", MinValue, MaxValue);
+          errorDescription = string.Format(Properties.Resources.VALUE_OUT_OF_RANGE, MinValue, MaxValue);
           return null;
         }
       }
