@@ -1219,9 +1219,10 @@ namespace CALVETIX.IPEmotion.Model.Plugins
             XmlModelWriter writer = new XmlModelWriter(fileName,
                                                        DocumentType.MalTemplateSettings,
                                                        ModelVersion);
-            // The writer is left open because the settings object belongs to the plugin.
+            // The writer is closed once the settings object has been written.
             writer.Write(settings);
-            // do not close the file, because this object is part of Plugin
+            // close the file; the settings object itself stays part of Plugin
+            writer.Close();
         }
 
         //
