@@ -153,9 +153,8 @@ namespace CALVETIX.IPEmotion.Model.Plugins
 
             foreach (PluginTemplateChild childNode in childList)
             {
-                // Every child must already have a template; a child whose Init failed leaves
-                // Template null, and this call then throws.
-                if (childNode.Template.IsChannelLink())
+                // A child whose Init failed leaves Template null; such a child is skipped.
+                if (childNode.Template != null && childNode.Template.IsChannelLink())
                 {
                     // The first child in list order that has a channel link template is returned.
                     return childNode.Template;
