@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using CALVETIX.Shared.Base.ErrorHandling;
 
 namespace CALVETIX.IPEmotion.Acquisition.MalPool
@@ -82,9 +83,9 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         public override object CreateValue(string valueAsString)
         {
             double retVal;
-            // Double.TryParse uses the current culture here, so the decimal separator accepted
-            // depends on the machine settings. Unparsable input returns null.
-            if (Double.TryParse(valueAsString, out retVal))
+            // Double.TryParse uses the invariant culture, so the decimal separator is a point.
+            // Unparsable input returns null.
+            if (Double.TryParse(valueAsString, NumberStyles.Float, CultureInfo.InvariantCulture, out retVal))
             {
                 return retVal;
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace CALVETIX.IPEmotion.Model.Plugins
 {
@@ -14,10 +15,10 @@ namespace CALVETIX.IPEmotion.Model.Plugins
 		/// <returns>The generated condition property value.</returns>
         public override Object CreateValue(String valueAsString)
 		{
-			// TryParse uses the current culture, so a decimal separator that differs from the
-			// culture's fails the parse and yields null.
+			// TryParse uses the invariant culture, so the decimal separator is a point; text
+			// that does not parse yields null.
 			double retVal = 0;
-			if (Double.TryParse(valueAsString, out retVal) == true)
+			if (Double.TryParse(valueAsString, NumberStyles.Float, CultureInfo.InvariantCulture, out retVal) == true)
 			{
 				return retVal;
 			}
