@@ -21,19 +21,23 @@ namespace CALVETIX.GarleVia.Wrapper
             this.functionName = functionName;
             this.dllName = dllName;
             this.elementType = elementType;
-            // May yield null when no matching function is found; the name properties and
-            // GetResultDataType guard against that, but GetElementType and the parameter methods
+            // May yield null when no matching function is found; the name properties,
+            // GetResultDataType and GetElementType guard against that, but the parameter methods
             // do not.
             userFunction = FormulaWorkspace.UserFunctionList.FindFunction(this.functionName, this.dllName);
             initParameterList = new List<FormulaElement>();
         }
 
         /// <summary>
-        /// Reports the user function's element type rather than Operator, and the elementType
-        /// passed to the constructor is not used here.
+        /// Reports the user function's element type rather than Operator; the elementType
+        /// passed to the constructor is used only when no user function was found.
         /// </summary>
         public override ElementType GetElementType()
         {
+            if (userFunction == null)
+            {
+                return elementType;
+            }
             return userFunction.GetElementType();
         }
 
