@@ -25,6 +25,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                 return false;
             }
 
+            messageMap = null;
             connector = new CanDbConnector();
             ((CanDbConnector)connector).CanFdSupported = canFdSupported;
 
@@ -52,7 +53,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         }
 
         /// <summary>
-        /// Built once and cached; when CAN IDs repeat, the first message wins because Add throws
+        /// Built once per import and cached; when CAN IDs repeat, the first message wins because Add throws
         /// and the exception is swallowed.
         /// </summary>
         public Dictionary<UInt32, CanDbMessage> MessageMap
