@@ -172,18 +172,19 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                 // reverse array for shift and filter
                 Array.Reverse(messageData);
 
-                // After reversal the last 8 bytes of a 64-byte frame sit at offset 56; other
-                // lengths use offset 0, so only 8 bytes are read.
-                UInt64 messageState = BitConverter.ToUInt64(messageData, messageData.Length == 64 ? 56 : 0);
+                // After reversal the first 8 bytes of the frame sit at the end of the array, so
+                // only those 8 bytes are read.
+                UInt64 messageState = BitConverter.ToUInt64(messageData, messageData.Length - 8);
 
-                // manipulate data with filter and shiftval
+                // manipulate data with filter and shiftval; the shift is taken modulo 64, which for
+                // CAN FD is the place within these 8 bytes
                 messageState = messageState & dataFilterNot;
                 messageState |= (signalRawValue << this.Shift) & dataFilterAnd;
 
                 // set data in byte array
-                messageData = BitConverter.GetBytes(messageState);
-                // Reversing back restores the Motorola byte order; the returned array is always 8
-                // bytes long, whatever length came in.
+                Array.Copy(BitConverter.GetBytes(messageState), 0, messageData, messageData.Length - 8, 8);
+                // Reversing back restores the Motorola byte order; the returned array keeps the
+                // length that came in.
                 Array.Reverse(messageData);
             }
             else
@@ -195,7 +196,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                 messageState |= (signalRawValue << this.Shift) & dataFilterAnd;
 
                 // set data in byte array
-                messageData = BitConverter.GetBytes(messageState);
+                Array.Copy(BitConverter.GetBytes(messageState), 0, messageData, 0, 8);
             }
         }
 

@@ -167,12 +167,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             // method.
             isPreparedForInterpreter = true;
 
+            // For Motorola the filters cover the first 8 bytes of the frame, which sit at the top
+            // of the reversed maxByteCount bytes, e.g. from bit 448 for CAN FD.
+            int firstBit = isMotorola ? 8 * (maxByteCount - 8) : 0;
             ulong bitValue = 1;
             dataFilterAnd = 0;
             dataFilterNot = 0;
             for (byte bit = 0; bit < 64; bit++)
             {
-                if (!IsBitIncluded(bit))
+                if (!IsBitIncluded(firstBit + bit))
                 {
                     dataFilterNot |= bitValue;
                 }
@@ -187,7 +190,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         /// <summary>
         /// True for bits in [Shift, Shift + BitCount).
         /// </summary>
-        private bool IsBitIncluded(byte bit)
+        private bool IsBitIncluded(int bit)
         {
             return bit >= Shift && bit < Shift + BitCount;
         }
