@@ -325,7 +325,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                                     (this.FrameType == 0x08)) ? this.Identifier : 0;
 
                 // key must be FrameType + Identifier + ChannelNo
-                ulong key = (identifier << 2) | this.FrameType;
+                ulong key = (identifier << 8) | this.FrameType;
                 // The low 8 bits hold the interface number. Interfaces above 255 wrap, e.g. 257
                 // and 1 give the same key.
                 return (key << 8) | (byte)this.InterfaceNo;
