@@ -40,29 +40,27 @@ namespace CALVETIX.Import.FibexImporter
 
             this.frameTriggeringList = new List<FibexFrameTriggering>();
             var frameTriggeringsNode = GetFxNode(frameTriggeringsNodeName);
-            if (frameTriggeringsNode == null)
+            if (frameTriggeringsNode != null)
             {
-                return;
-            }
-
-            var frameTriggeringNodes = GetFxNodeList(frameTriggeringsNode, frameTriggeringNodeName);
-            if (frameTriggeringNodes == null)
-            {
-                return;
-            }
-
-            foreach (XmlNode node in frameTriggeringNodes)
-            {
-                var frameTriggering = fibexFactory.CreateFrameTriggering();
-                if (frameTriggering == null)
+                var frameTriggeringNodes = GetFxNodeList(frameTriggeringsNode, frameTriggeringNodeName);
+                if (frameTriggeringNodes == null)
                 {
                     return;
                 }
-                frameTriggering.ReadObject(node, namespaceManager, fibexFactory);
-                this.frameTriggeringList.Add(frameTriggering);
+
+                foreach (XmlNode node in frameTriggeringNodes)
+                {
+                    var frameTriggering = fibexFactory.CreateFrameTriggering();
+                    if (frameTriggering == null)
+                    {
+                        return;
+                    }
+                    frameTriggering.ReadObject(node, namespaceManager, fibexFactory);
+                    this.frameTriggeringList.Add(frameTriggering);
+                }
             }
 
-            // This is reached only when the frame-triggering section was read completely, so
+            // This is reached only when the frame-triggering section is absent or was read completely, so
             // PduTriggeringList can stay null. SetRefs checks both lists for null.
             this.pduTriggeringList = new List<FibexPduTriggering>();
             var pduTriggeringsNode = GetFxNode(pduTriggeringsNodeName);
