@@ -88,6 +88,10 @@ namespace CALVETIX.Import.FibexImporter
         public override void SetRefs(FibexElements elements, FibexProcessingInformation processingInformation, FibexRequirements requirements)
         {
             this.channelList = new List<FibexChannel>();
+            if (this.channelRefIdList == null)
+            {
+                return;
+            }
 
             // Only the first channel with a matching ID is taken. References with no match are
             // silently dropped, so ChannelList can be shorter than the ref list.
