@@ -296,8 +296,8 @@ namespace CALVETIX.Import.FibexImporter
         {
         private const string unitRefNodeName = "UNIT-REF";
         private const string categoryNodeName = "CATEGORY";
-        private const string limitLowNodeName = "PHYS-CONSTRS/ho:SCALE-CONSTR VALIDITY/ho:LOWER-LIMIT";
-        private const string limitHighNodeName = "PHYS-CONSTRS/ho:SCALE-CONSTR VALIDITY/ho:UPPER-LIMIT";
+        private const string limitLowNodeName = "PHYS-CONSTRS/ho:SCALE-CONSTR/ho:LOWER-LIMIT";
+        private const string limitHighNodeName = "PHYS-CONSTRS/ho:SCALE-CONSTR/ho:UPPER-LIMIT";
         private const string coeffNodeName = "ho:COMPU-INTERNAL-TO-PHYS/ho:COMPU-SCALES/ho:COMPU-SCALE/ho:COMPU-RATIONAL-COEFFS/ho:COMPU-NUMERATOR/ho:V";
 
 		private const string internalNodeName = "ho:INTERNAL-CONSTRS";
