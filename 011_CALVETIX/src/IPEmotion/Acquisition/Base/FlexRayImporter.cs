@@ -28,10 +28,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             {
                 return false;
             }
-            // A new connector replaces the previous one on each import, but a frameMap built
-            // earlier is not reset, so FramesMap can still return frames from the file that was
-            // imported before.
+            // A new connector replaces the previous one on each import, and a frameMap built
+            // earlier is reset, so FramesMap is rebuilt from the newly imported file.
             connector = new FlexRayConnector();
+            frameMap = null;
             ProtocolTypes protocolTypes = ProtocolTypes.FlexRay;
            return ImportFile(fileName, protocolTypes);
         }
@@ -89,7 +89,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         {
             get
             {
-                // The map is built only once, and later imports do not rebuild it.
+                // The map is built once per import.
                 if (frameMap != null)
                 {
                     return frameMap;
