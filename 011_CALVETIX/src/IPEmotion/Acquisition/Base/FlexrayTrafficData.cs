@@ -92,6 +92,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             cloneObject.Dlc = this.Dlc;
             cloneObject.Identifier = this.Identifier;
             cloneObject.Timestamp = this.Timestamp;
+            cloneObject.TimestampAbsolute = this.TimestampAbsolute;
+            cloneObject.TimeDiff = this.TimeDiff;
+            cloneObject.Cycle = this.Cycle;
+            cloneObject.name = this.name;
             cloneObject.MessageCount = this.MessageCount;
             cloneObject.InterfaceNo = this.InterfaceNo;
             cloneObject.Description = this.Description;
@@ -220,7 +224,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             {
                 // key must be FrameType + Identifier + ChannelNo
                 ulong key = (((this.FrameType == 0x01) || (this.FrameType == 0x02) || (this.FrameType == 0x08)) ? this.Identifier : (uint)0);
-                key = (key << 2) | this.FrameType;
+                key = (key << 8) | this.FrameType;
 
                 // when TTCF-Transmit channel > 64 only the lower byte is assigned as channel no
                 // the higher byte is the Channel pair. The following shift operation doesn't change
