@@ -182,9 +182,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             {
                 double timestamp = (double)(BitConverter.ToInt64(dataBuffer, offset) - startTime) / (double)Stopwatch.Frequency * 1000.0;
                 offset += sizeof(long);
-                // Compares noValueValue against the start of the buffer, not against the current
-                // record.
-                if (!IsNoValueValue(dataBuffer, noValueValue))
+                // Compares noValueValue against the current record.
+                if (!IsNoValueValue(dataBuffer, offset, noValueValue))
                 {
                     byte frameType = dataBuffer[offset];
                     offset += sizeof(byte);
@@ -217,9 +216,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                 }
                 else
                 {
-                    // Advances only 16 bytes past the timestamp, which matches neither record size
-                    // used above.
-                    offset += 16; //skipping the remainder of the data
+                    // Advances past the 272 payload bytes that follow the timestamp.
+                    offset += 272; //skipping the remainder of the data
                 }
             }
         }
@@ -240,7 +238,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                 // CAN FD.
                 double timestamp = (double)(BitConverter.ToInt64(dataBuffer, offset) - startTime) / (double)Stopwatch.Frequency * 1000.0;
                 offset += sizeof(long);
-                if (!IsNoValueValue(dataBuffer, noValueValue))
+                if (!IsNoValueValue(dataBuffer, offset, noValueValue))
                 {
                     byte frameType = dataBuffer[offset];
                     offset += sizeof(byte);
@@ -299,19 +297,19 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                 }
                 else
                 {
-                    offset += 16; //skipping the remainder of the data
+                    offset += (channelDataType == DataType.CanFdExt || channelDataType == DataType.CanFDXMessages) ? 72 : 16; //skipping the remainder of the data
                 }
             }
         }
         /// <summary>
-        /// Returns true only if the buffer starts with noValueValue. An empty pattern always
-        /// matches.
+        /// Returns true only if the buffer holds noValueValue starting at offset. An empty pattern
+        /// always matches.
         /// </summary>
-        private static bool IsNoValueValue(byte[] buffer, byte[] noValueValue)
+        private static bool IsNoValueValue(byte[] buffer, int offset, byte[] noValueValue)
         {
             for (int i = 0; i < noValueValue.Length; ++i)
             {
-                if (buffer[i] != noValueValue[i])
+                if (buffer[offset + i] != noValueValue[i])
                 {
                     return false;
                 }
