@@ -232,7 +232,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
           // separator must equal descriptionFile exactly, case included.
           foreach (var ecu in this.connector.EcuList.OfType<ImporterEcu>())
           {
-            descriptionNotSame = !this.descriptionFile.Equals(ecu.SourcePath + Path.DirectorySeparatorChar + ecu.A2LFile);
+            descriptionNotSame = !string.Equals(this.descriptionFile, ecu.SourcePath + Path.DirectorySeparatorChar + ecu.A2LFile);
             break;
           }
         }
