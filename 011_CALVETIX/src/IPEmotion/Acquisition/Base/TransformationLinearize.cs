@@ -222,7 +222,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         {
             if (formatWithUnit)
             {
-                return string.Format("{0}{1}", base.GetDisplayValue(rawValueBuffer, true), displayUnit);
+                return string.Format("{0}{1}", base.GetDisplayValue(rawValueBuffer, false), displayUnit);
             }
 
             return base.GetDisplayValue(rawValueBuffer, false);
