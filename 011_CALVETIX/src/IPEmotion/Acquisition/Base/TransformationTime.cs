@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using CALVETIX.Shared.Types;
 
 namespace CALVETIX.IPEmotion.Acquisition.Base
@@ -59,19 +60,18 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         }
 
         /// <summary>
-        /// Returns a FILETIME (100 ns ticks since 1601 in UTC) and not seconds since 2000, so the
-        /// result does not use the same scale as GetDisplayValue. Parsing uses local time and the
-        /// current culture.
+        /// Returns seconds since 2000-01-01 UTC, the same scale as GetDisplayValue. Parsing treats
+        /// the text as UTC and uses the current culture.
         /// </summary>
         public override double GetPhysicalValue(string displayValue)
         {
             DateTime physicalTimestamp;
-            if (!DateTime.TryParse(displayValue, out physicalTimestamp))
+            if (!DateTime.TryParse(displayValue, CultureInfo.CurrentCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out physicalTimestamp))
             {
                 return (double)Double.NaN;
             }
 
-            return physicalTimestamp.ToFileTime();
+            return (physicalTimestamp - new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
         }
 
         public override double GetRawValue(byte[] rawValueBuffer)
