@@ -195,9 +195,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
     /// </returns>
     public override int GetHashCode()
     {
-      // The hash comes from the base implementation, so two instances that are equal here can
-      // still have different hash codes.
-      return base.GetHashCode();
+      // The hash comes from the factor and offset, the same fields compared by Equals; zero is
+      // normalised so that 0.0 and -0.0, which compare equal, hash alike.
+      unchecked
+      {
+        return ((this.physicalFactor == 0.0 ? 0.0 : this.physicalFactor).GetHashCode() * 397)
+          ^ (this.physicalOffset == 0.0 ? 0.0 : this.physicalOffset).GetHashCode();
+      }
     }
     #endregion
   }
