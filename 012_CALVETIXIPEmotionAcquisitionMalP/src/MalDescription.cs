@@ -1240,6 +1240,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 XmlModelWriter xmlWriter = new XmlModelWriter(fileName, DocumentType.MalOptionSettings, ModelVersion);
 
                 xmlWriter.Write(optionsSettings);
+                xmlWriter.Close();
             }
 
             foreach (MalTemplate malTemplate in malTemplateList)
@@ -3089,12 +3090,13 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// <param name="usedTemplateList"></param>
         private void AddUsedTemplates(MalTemplate parentTemplate, List<MalTemplate> usedTemplateList)
         {
-            // Templates are added before recursing, but recursion is not stopped for templates
-            // already seen, so cyclic child links are not guarded here.
-            if (!usedTemplateList.Contains(parentTemplate))
+            // Templates are added before recursing, and recursion stops for templates already
+            // seen, so cyclic child links end here.
+            if (usedTemplateList.Contains(parentTemplate))
             {
-                usedTemplateList.Add(parentTemplate);
+                return;
             }
+            usedTemplateList.Add(parentTemplate);
 
             MalTemplate baseTemplate;
             MalTemplate currentTemplate = parentTemplate;
@@ -3104,10 +3106,9 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 if (!usedTemplateList.Contains(baseTemplate))
                 {
-                    usedTemplateList.Add(baseTemplate);
+                    AddUsedTemplates(baseTemplate, usedTemplateList);
                 }
 
-                AddUsedTemplates(baseTemplate, usedTemplateList);
                 currentTemplate = baseTemplate;
             }
 
