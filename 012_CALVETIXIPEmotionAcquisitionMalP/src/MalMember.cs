@@ -207,7 +207,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         errorDescription = Resources.ERROR_CALLING_MAL;
         IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL", "{0}: Fehler beim Aufruf der Validierungsfunktion: {1}", Name, e.Message);
       }
-      if (errorDescription != string.Empty)
+      if (!string.IsNullOrEmpty(errorDescription))
         throw new ParameterValueInvalidException(errorDescription);
     }
 
