@@ -43,7 +43,8 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 string caption = value as string;
 
                 // A string is first matched against captions, so a caption returns the stored
-                // value directly. This loop requires a non-null ValueList.
+                // value directly. This loop runs only when a ValueList exists.
+                if (ValueList != null)
                 foreach (MalValue valueListValue in ValueList)
                 {
                     if (caption == valueListValue.Caption)
