@@ -42,7 +42,8 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 string caption = value as string;
 
-                // Captions are matched first; this requires a non-null ValueList.
+                // Captions are matched first when a ValueList is present.
+                if (null != ValueList)
                 foreach (MalValue valueListValue in ValueList)
                 {
                     if (caption == valueListValue.Caption)

@@ -44,10 +44,11 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             else if (value is string)
             {
                 string stringValue = value as string;
+                if (this.ValueList != null)
                 foreach (MalValue nextValue in this.ValueList)
                 {
                     // A caption match returns the stored Value directly, without the membership
-                    // check below. This branch assumes ValueList is not null.
+                    // check below.
                     if (stringValue == nextValue.Caption)
                         // all tests done
                         return nextValue.Value;

@@ -42,8 +42,8 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 string caption = value as string;
 
-                // A string is matched against captions first; this loop requires a non-null
-                // ValueList.
+                // Captions are matched first when a ValueList is present.
+                if (null != ValueList)
                 foreach (MalValue valueListValue in ValueList)
                 {
                     if (caption == valueListValue.Caption)

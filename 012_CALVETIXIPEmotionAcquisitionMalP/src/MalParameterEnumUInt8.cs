@@ -42,10 +42,10 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             else if (value is string)
             {
                 string stringValue = value as string;
+                if (this.ValueList != null)
                 foreach (MalValue nextValue in this.ValueList)
                 {
-                    // A caption match returns the stored Value without a further check; this
-                    // branch assumes ValueList is not null.
+                    // A caption match returns the stored Value without a further check.
                     if (stringValue == nextValue.Caption)
                         // all tests done
                         return nextValue.Value;
