@@ -80,14 +80,14 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 if (ValueList == null)
                 {
-                    // The other member's range is narrowed to the intersection of both ranges,
+                    // This member's range is narrowed to the intersection of both ranges,
                     // e.g. [0,100] with [10,50] gives [10,50].
-                    if (doubleMember.MinValue < MinValue)
-                        doubleMember.MinValue = MinValue;
-                    if (doubleMember.MaxValue > MaxValue)
-                        doubleMember.MaxValue = MaxValue;
+                    if (MinValue < doubleMember.MinValue)
+                        MinValue = doubleMember.MinValue;
+                    if (MaxValue > doubleMember.MaxValue)
+                        MaxValue = doubleMember.MaxValue;
                     // An empty intersection makes Min greater than Max, and harmonisation fails.
-                    return doubleMember.MinValue <= doubleMember.MaxValue;
+                    return MinValue <= MaxValue;
                 }
                 else
                 {

@@ -81,15 +81,15 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 if (ValueList == null)
                 {
-                    // Both are ranges: the other member's range is narrowed to the intersection,
+                    // Both are ranges: this member's range is narrowed to the intersection,
                     // e.g. [0,100] against [10,50] becomes [10,50].
-                    if (floatMember.MinValue < MinValue)
-                        floatMember.MinValue = MinValue;
-                    if (floatMember.MaxValue > MaxValue)
-                        floatMember.MaxValue = MaxValue;
+                    if (MinValue < floatMember.MinValue)
+                        MinValue = floatMember.MinValue;
+                    if (MaxValue > floatMember.MaxValue)
+                        MaxValue = floatMember.MaxValue;
                     // An empty intersection, e.g. [0,5] against [10,50], gives Min 10 > Max 5 and
                     // fails harmonisation.
-                    return floatMember.MinValue <= floatMember.MaxValue;
+                    return MinValue <= MaxValue;
                 }
                 else
                 {

@@ -73,24 +73,24 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             //if this parameter has no value list, shrink the range
             if (parameter.ValueList == null)
             {
-                // Both sides are plain ranges, so the incoming parameter is clamped to the
+                // Both sides are plain ranges, so this parameter is clamped to the
                 // intersection of the two ranges. Example: incoming -100..500 and this -50..1000
                 // give -50..500.
                 if (ValueList == null)
                 {
-                    if (parameter.MinValue < this.MinValue)
+                    if (this.MinValue < parameter.MinValue)
                     {
-                        parameter.MinValue = this.MinValue;
+                        this.MinValue = parameter.MinValue;
                     }
 
-                    if (parameter.MaxValue > this.MaxValue)
+                    if (this.MaxValue > parameter.MaxValue)
                     {
-                        parameter.MaxValue = this.MaxValue;
+                        this.MaxValue = parameter.MaxValue;
                     }
 
                     // An empty intersection (for example 10..20 against 30..40 gives 30..20) means
                     // no common range, so the member is not supported.
-                    return parameter.MinValue <= parameter.MaxValue;
+                    return this.MinValue <= this.MaxValue;
                 }
                 else
                 {

@@ -70,22 +70,22 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             //if this parameter has no value list, shrink the range
             if (parameter.ValueList == null)
             {
-                // Both sides are plain ranges, so the incoming parameter is clamped to the
+                // Both sides are plain ranges, so this parameter is clamped to the
                 // intersection. Example: incoming -1000..5000 and this 0..10000 give 0..5000.
                 if (ValueList == null)
                 {
-                    if (parameter.MinValue < this.MinValue)
+                    if (this.MinValue < parameter.MinValue)
                     {
-                        parameter.MinValue = this.MinValue;
+                        this.MinValue = parameter.MinValue;
                     }
 
-                    if (parameter.MaxValue > this.MaxValue)
+                    if (this.MaxValue > parameter.MaxValue)
                     {
-                        parameter.MaxValue = this.MaxValue;
+                        this.MaxValue = parameter.MaxValue;
                     }
 
                     // An empty intersection means no common range, so the member is not supported.
-                    return parameter.MinValue <= parameter.MaxValue;
+                    return this.MinValue <= this.MaxValue;
                 }
                 else
                 {

@@ -79,13 +79,13 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 if (this.ValueList == null)
                 {
                     // here we have no value range, so normalize range to min between plugin and configuration
-                    if (parameterInt8.MinValue < this.MinValue)
-                        parameterInt8.MinValue = this.MinValue;
-                    if (parameterInt8.MaxValue > this.MaxValue)
-                        parameterInt8.MaxValue = this.MaxValue;
+                    if (this.MinValue < parameterInt8.MinValue)
+                        this.MinValue = parameterInt8.MinValue;
+                    if (this.MaxValue > parameterInt8.MaxValue)
+                        this.MaxValue = parameterInt8.MaxValue;
                     // Fails when the clipped range is empty, for example other 10..20 against this
                     // 30..40 gives 30..20.
-                    return (parameterInt8.MinValue <= parameterInt8.MaxValue);
+                    return (this.MinValue <= this.MaxValue);
                 }
                 // first erase all elements from configuration list which are unknown by current plugin version
                 for (int i = this.ValueList.ChildList.Count - 1; i >= 0; i--)

@@ -192,17 +192,17 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 if (this.ValueList == null)
                 {
-                    if (malProperty.MinValue < this.MinValue)
+                    if (this.MinValue < malProperty.MinValue)
                     {
-                        malProperty.MinValue = this.MinValue;
+                        this.MinValue = malProperty.MinValue;
                     }
 
-                    if (malProperty.MaxValue > this.MaxValue)
+                    if (this.MaxValue > malProperty.MaxValue)
                     {
-                        malProperty.MaxValue = this.MaxValue;
+                        this.MaxValue = malProperty.MaxValue;
                     }
 
-                    return (malProperty.MinValue <= malProperty.MaxValue);
+                    return (this.MinValue <= this.MaxValue);
                 }
 
                 // Iterate backwards so RemoveAt does not shift the entries still to be visited.
@@ -353,17 +353,17 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 if (this.ValueList == null)
                 {
-                    if (malProperty.MinValue < this.MinValue)
+                    if (this.MinValue < malProperty.MinValue)
                     {
-                        malProperty.MinValue = this.MinValue;
+                        this.MinValue = malProperty.MinValue;
                     }
 
-                    if (malProperty.MaxValue > this.MaxValue)
+                    if (this.MaxValue > malProperty.MaxValue)
                     {
-                        malProperty.MaxValue = this.MaxValue;
+                        this.MaxValue = malProperty.MaxValue;
                     }
 
-                    return (malProperty.MinValue <= malProperty.MaxValue);
+                    return (this.MinValue <= this.MaxValue);
                 }
 
                 for (int valuesIndex = this.ValueList.ChildList.Count - 1; valuesIndex >= 0; valuesIndex--)
@@ -508,17 +508,17 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 if (this.ValueList == null)
                 {
-                    if (malProperty.MinValue < this.MinValue)
+                    if (this.MinValue < malProperty.MinValue)
                     {
-                        malProperty.MinValue = this.MinValue;
+                        this.MinValue = malProperty.MinValue;
                     }
 
-                    if (malProperty.MaxValue > this.MaxValue)
+                    if (this.MaxValue > malProperty.MaxValue)
                     {
-                        malProperty.MaxValue = this.MaxValue;
+                        this.MaxValue = malProperty.MaxValue;
                     }
 
-                    return (malProperty.MinValue <= malProperty.MaxValue);
+                    return (this.MinValue <= this.MaxValue);
                 }
 
                 for (int i = this.ValueList.ChildList.Count - 1; i >= 0; i--)
@@ -666,17 +666,17 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 if (this.ValueList == null)
                 {
-                    if (malProperty.MinValue < this.MinValue)
+                    if (this.MinValue < malProperty.MinValue)
                     {
-                        malProperty.MinValue = this.MinValue;
+                        this.MinValue = malProperty.MinValue;
                     }
 
-                    if (malProperty.MaxValue > this.MaxValue)
+                    if (this.MaxValue > malProperty.MaxValue)
                     {
-                        malProperty.MaxValue = this.MaxValue;
+                        this.MaxValue = malProperty.MaxValue;
                     }
 
-                    return (malProperty.MinValue <= malProperty.MaxValue);
+                    return (this.MinValue <= this.MaxValue);
                 }
 
                 for (int i = this.ValueList.ChildList.Count - 1; i >= 0; i--)
@@ -821,17 +821,17 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 if (this.ValueList == null)
                 {
-                    if (malProperty.MinValue < this.MinValue)
+                    if (this.MinValue < malProperty.MinValue)
                     {
-                        malProperty.MinValue = this.MinValue;
+                        this.MinValue = malProperty.MinValue;
                     }
 
-                    if (malProperty.MaxValue > this.MaxValue)
+                    if (this.MaxValue > malProperty.MaxValue)
                     {
-                        malProperty.MaxValue = this.MaxValue;
+                        this.MaxValue = malProperty.MaxValue;
                     }
 
-                    return (malProperty.MinValue <= malProperty.MaxValue);
+                    return (this.MinValue <= this.MaxValue);
                 }
 
                 for (int i = this.ValueList.ChildList.Count - 1; i >= 0; i--)
