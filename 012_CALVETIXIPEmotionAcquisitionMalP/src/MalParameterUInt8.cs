@@ -71,11 +71,11 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 if (this.ValueList == null)
                 {
                     // here we have no value range, so normalize range to min between plugin and configuration
-                    if (parameterUInt8.MinValue < this.MinValue)
-                        parameterUInt8.MinValue = this.MinValue;
-                    if (parameterUInt8.MaxValue > this.MaxValue)
-                        parameterUInt8.MaxValue = this.MaxValue;
-                    return (parameterUInt8.MinValue <= parameterUInt8.MaxValue);
+                    if (this.MinValue < parameterUInt8.MinValue)
+                        this.MinValue = parameterUInt8.MinValue;
+                    if (this.MaxValue > parameterUInt8.MaxValue)
+                        this.MaxValue = parameterUInt8.MaxValue;
+                    return (this.MinValue <= this.MaxValue);
                 }
                 // first erase all elements from configuration list which are unknown by current plugin version
                 for (int i = this.ValueList.ChildList.Count - 1; i >= 0; i--)
