@@ -98,14 +98,18 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             else if (value is string)
             {
                 // A caption match returns the stored value without the range check; an unmatched
-                // caption returns null and leaves errorDescription unchanged.
+                // caption is parsed as a number and checked below.
                 string valueString = value as string;
                 foreach (MalValue mi in this.ValueList)
                 {
                     if (valueString == mi.Caption)
                         return mi.Value;
                 }
-                return null;
+                if (!Int32.TryParse(valueString, out dataType))
+                {
+                    errorDescription = Properties.Resources.VALUE_INVALID_FORMAT;
+                    return null;
+                }
             }
             else if (!Int32.TryParse(value.ToString(), out dataType))
             {
