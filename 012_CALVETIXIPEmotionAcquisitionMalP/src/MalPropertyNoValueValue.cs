@@ -48,6 +48,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 ValueList = new MalValueList();
                 malMemberClone.AddChild(ValueList);
             }
+            ValueList.ChildList.Clear();
 
             // UNKNOWN is skipped and every other kind is added only when the data type supports
             // it.
@@ -120,9 +121,9 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             }
             catch (ApplicationException e)
             {
-                // On failure the exception message is returned in place of a checked value, and
-                // errorDescription stays unchanged.
-                return e.Message;
+                // On failure the exception message is passed back in errorDescription.
+                errorDescription = e.Message;
+                return null;
             }
 
             return value;
