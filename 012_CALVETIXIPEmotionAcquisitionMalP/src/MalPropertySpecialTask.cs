@@ -44,13 +44,18 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
 
         /// <summary>
-        /// String comparison lets int and enum values match, because the list stores ints.
+        /// Enum values are converted to ints before the string comparison, because the list stores ints.
         /// </summary>
         public override string GetDisplayValue(object value)
         {
             if (this.ValueList == null)
             {
                 return String.Empty;
+            }
+
+            if (value is SpecialTask)
+            {
+                value = (int)(SpecialTask)value;
             }
 
             foreach (MalValue mi in this.ValueList)
