@@ -21,7 +21,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 // is read as 1.5 even where the comma is the decimal separator.
                 NumberFormatInfo formatProvider = new NumberFormatInfo();
                 formatProvider.NumberDecimalSeparator = ".";
-                if (!(Double.TryParse(value.ToString(), NumberStyles.Any, formatProvider, out version)))
+                if (!(Double.TryParse(value.ToString(), NumberStyles.Any & ~NumberStyles.AllowThousands, formatProvider, out version)))
                 {
                     errorDescription = Properties.Resources.VALUE_INVALID_FORMAT;
                     return null;
