@@ -728,6 +728,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             // Starting at 0..0 means a range must overlap by more than zero width to be chosen; a
             // list whose ranges do not overlap the request yields 0..0.
             newMinValue = newMaxValue = 0.0;
+            double maxOverlap = 0.0;
 
             foreach (MalSensorRange sensorRange in SensorRangeList)
             {
@@ -736,16 +737,18 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
                 // The overlap width is negative when a range misses the request entirely, so such
                 // ranges never win over the initial 0..0.
-                if ((maxSensorValue - minSensorValue) > (newMaxValue - newMinValue))
+                if ((maxSensorValue - minSensorValue) > maxOverlap)
                 {
                     newMinValue = sensorRange.MinValue;
                     newMaxValue = sensorRange.MaxValue;
+                    maxOverlap = maxSensorValue - minSensorValue;
                 }
-                else if ((maxSensorValue - minSensorValue) == (newMaxValue - newMinValue) &&
+                else if ((maxSensorValue - minSensorValue) == maxOverlap &&
                          (sensorRange.MaxValue - sensorRange.MinValue) < (newMaxValue - newMinValue))
                 {
                     newMinValue = sensorRange.MinValue;
                     newMaxValue = sensorRange.MaxValue;
+                    maxOverlap = maxSensorValue - minSensorValue;
                 }
             }
 
