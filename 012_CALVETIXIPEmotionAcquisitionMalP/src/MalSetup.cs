@@ -513,8 +513,9 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 if (!includeTemplates)
                     return result;
 
-                // This result replaces the one from the earlier checks.
-                result = malDescription.ReadTemplates(buildRuntimeData);
+                // This result is combined with the one from the earlier checks.
+                if (!malDescription.ReadTemplates(buildRuntimeData))
+                    result = false;
             }
             catch (Exception ex)
             {
