@@ -429,15 +429,21 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         }
 
         /// <summary>
-        /// The result compares value1 and ConditionValue with the reference operator on object, not
-        /// by their string form.
+        /// The result compares value1 and ConditionValue by their string form; null on either side
+        /// gives false.
         /// </summary>
         public override bool IsTrue(IMalNodeUiCondition ipeNode)
         {
-            Type typeNode = ipeNode.ParentSystem.GetType();
-            Object value1 = typeNode.InvokeMember(PropertyName, System.Reflection.BindingFlags.GetProperty, null, ipeNode, null);
+            if (ipeNode.ParentNode == null)
+            {
+                return false;
+            }
 
-            return (value1 == ConditionValue);
+            Type typeNode = ipeNode.ParentNode.GetType();
+            Object value1 = typeNode.InvokeMember(PropertyName, System.Reflection.BindingFlags.GetProperty, null, ipeNode.ParentNode, null);
+            Object value2 = ConditionValue;
+
+            return ((value1 != null) && (value2 != null) && ((value1.ToString() == value2.ToString())));
         }
     }
 
@@ -456,14 +462,20 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         }
 
         /// <summary>
-        /// The result compares value1 and ConditionValue with the reference operator on object, not
-        /// by their string form.
+        /// The result compares value1 and ConditionValue by their string form; null on either side
+        /// gives false.
         /// </summary>
         public override bool IsTrue(IMalNodeUiCondition ipeNode)
         {
-            Type typeNode = ipeNode.ParentSystem.GetType();
-            Object value1 = typeNode.InvokeMember(PropertyName, System.Reflection.BindingFlags.GetProperty, null, ipeNode, null);
-            return (value1 != ConditionValue);
+            if (ipeNode.ParentNode == null)
+            {
+                return false;
+            }
+
+            Type typeNode = ipeNode.ParentNode.GetType();
+            Object value1 = typeNode.InvokeMember(PropertyName, System.Reflection.BindingFlags.GetProperty, null, ipeNode.ParentNode, null);
+            Object value2 = ConditionValue;
+            return ((value1 != null) && (value2 != null) && ((value1.ToString() != value2.ToString())));
         }
     }
 
