@@ -220,10 +220,11 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
             if (type == MalControlType.LABEL)
             {
-                foreach (MalUiControlDynamic malUiControlDynamic in UiControlList)
+                foreach (object uiObject in UiControlList)
                 {
+                    MalUiControlDynamic malUiControlDynamic = uiObject as MalUiControlDynamic;
                     // must be a dynamic control (to avoid buttons etc.)
-                    if (malUiControlDynamic.ControlType == MalControlType.LABEL)
+                    if (malUiControlDynamic != null && malUiControlDynamic.ControlType == MalControlType.LABEL)
                     {
                         // look for next free location
                         nextLocationY = System.Math.Max(nextLocationY, malUiControlDynamic.LocationY + malUiControlDynamic.SizeY + 6);
@@ -232,10 +233,12 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             }
             else
             {
-                foreach (MalUiControlDynamic malUiControlDynamic in UiControlList)
+                foreach (object uiObject in UiControlList)
                 {
+                    MalUiControlDynamic malUiControlDynamic = uiObject as MalUiControlDynamic;
                     // must be a dynamic control (to avoid buttons etc.)
-                    if (malUiControlDynamic.ControlType != MalControlType.LABEL &&
+                    if (malUiControlDynamic != null &&
+                        malUiControlDynamic.ControlType != MalControlType.LABEL &&
                         malUiControlDynamic.ControlType != MalControlType.GROUP)
                     {
                         // look for next free location
