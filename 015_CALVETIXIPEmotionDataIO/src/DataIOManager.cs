@@ -72,9 +72,9 @@ namespace CALVETIX.IPEmotion.DataIO
                 var importFiles = Directory.GetFiles(exeLocation, "Import.*.dll", SearchOption.TopDirectoryOnly);
                 foreach (var importFile in importFiles)
                 {
-                    // A failing LoadFrom is outside the try, so an unloadable Import.*.dll makes
-                    // the constructor throw.
-                    var importAssembly = Assembly.LoadFrom(importFile);
+                    // An Import.*.dll that cannot be loaded is skipped.
+                    Assembly importAssembly;
+                    try { importAssembly = Assembly.LoadFrom(importFile); } catch { continue; }
                     if (importAssembly != null)
                     {
                         try
@@ -137,8 +137,9 @@ namespace CALVETIX.IPEmotion.DataIO
                 var exportFiles = Directory.GetFiles(exeLocation, "Export.*.dll", SearchOption.TopDirectoryOnly);
                 foreach (var exportFile in exportFiles)
                 {
-                    // As with imports, a load failure here is not caught.
-                    var exportAssembly = Assembly.LoadFrom(exportFile);
+                    // As with imports, an Export.*.dll that cannot be loaded is skipped.
+                    Assembly exportAssembly;
+                    try { exportAssembly = Assembly.LoadFrom(exportFile); } catch { continue; }
                     if (exportAssembly != null)
                     {
                         try
@@ -699,10 +700,11 @@ namespace CALVETIX.IPEmotion.DataIO
                     }
 
                     // add the ALL SUPPORTED FORMATS at the beginning
-                    fileFilters.Insert(0, new FileFilter(Properties.Resources.ALL_SUPPORTED_FORMATS, allSupportedFormatsFilter.Substring(0, allSupportedFormatsFilter.Length - 1)));
+                    if (allSupportedFormatsFilter.Length > 0)
+                        fileFilters.Insert(0, new FileFilter(Properties.Resources.ALL_SUPPORTED_FORMATS, allSupportedFormatsFilter.Substring(0, allSupportedFormatsFilter.Length - 1)));
 
                     // If no format added an extension, allSupportedFormatsFilter is empty and
-                    // Substring(0, -1) throws.
+                    // no ALL SUPPORTED FORMATS entry is added.
                     break;
                 }
                 case FileFilter.Type.SAVE:
