@@ -269,7 +269,10 @@ namespace CALVETIX.IPEmotion.DataIO
                     break;
                 case OPTION_TYPE_DECIMAL:
                     double doubleValue = 0;
-                    double.TryParse(valueText, out doubleValue);
+                    if (!double.TryParse(valueText, NumberStyles.Float, CultureInfo.InvariantCulture, out doubleValue))
+                    {
+                        double.TryParse(valueText, out doubleValue);
+                    }
                     parsedValue = doubleValue;
                     break;
                 case OPTION_TYPE_CULTURE:
