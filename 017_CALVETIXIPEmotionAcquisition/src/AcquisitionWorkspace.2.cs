@@ -214,6 +214,7 @@ namespace CALVETIX.IPEmotion.Acquisition
               {
                 LogMessageHandler.AddMessage(MsgSink.All, DateTime.Now, MessageType.Error, Properties.Resources.REMOTE_CONNECTION_ERROR, ApplicationSettings.ApplicationName, new Guid("13DBA88F-7528-4440-B4EE-050585E5635D"));
                 // try local runtime mode
+                StorageGroup.rawDataPath = ApplicationSettings.GetUserDataDirectory("RawData");
                 retval = RtInitDriver(filename, initFlags, errorMessage, 500);
               }
               break;
