@@ -490,12 +490,14 @@ namespace CALVETIX.IPEmotion.Acquisition
                         if (this.InitHardware(false) == false)
                         {
                             this.FireAcquisitionModeChanged(this, modeChangedArgs);
+                            AcquisitionWorkspace.HardwareChangeCallbackState = false;
                             return;
                         }
                     }
                     catch (RuntimeException ex)
                     {
                         this.FireAcquisitionModeChanged(this, modeChangedArgs);
+                        AcquisitionWorkspace.HardwareChangeCallbackState = false;
                         // Both the old and new mode in these args are still the current mode, so
                         // listeners see that nothing changed before the exception propagates.
                         throw ex;
