@@ -266,6 +266,10 @@ namespace CALVETIX.IPEmotion.Acquisition
                 ExitConfiguration();
                 acquisitionDocument.New();
                 this.acquisitionDocument.Sync(this.malSetup);
+                if (acquisitionConfigurationChangedEvent != null)
+                {
+                    acquisitionDocument.Configuration.ConfigurationChanged += acquisitionConfigurationChangedEvent;
+                }
                 // The stale workspace file is deleted before detection so that only a file written
                 // during this run can be reopened in the finally block.
                 if (System.IO.File.Exists(applicationDataPath))
