@@ -16,6 +16,9 @@ namespace CALVETIX.IPEmotion.Acquisition
             mappingList = new List<Mapping>(targetConfiguration.MalConfigurationArray.Count);
 
             Model.MalConfiguration sourceMalConfiguration;
+            int selectedTargetIndex = targetConfiguration.GetIndexSelectedMalConfiguration();
+            int targetIndex = 0;
+            SelectedIndex = 0;
             foreach (Model.MalConfiguration targetMalConfiguration in targetConfiguration.MalConfigurationArray)
             {
                 // check if physical available
@@ -32,15 +35,19 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                 if (sourceMalConfiguration != null)
                 {
+                    if (targetIndex == selectedTargetIndex)
+                    {
+                        SelectedIndex = mappingList.Count;
+                    }
                     // add mapping pair
                     mappingList.Add(new Mapping(sourceMalConfiguration, targetMalConfiguration));
                 }
+                targetIndex++;
             }
 
             // Selected index
-            SelectedIndex = targetConfiguration.GetIndexSelectedMalConfiguration();
-            // The selected index refers to the target's configuration list, which can be longer
-            // than the filtered mapping list, so an out-of-range value falls back to 0.
+            // The selected index refers to the target's configuration list and is translated to
+            // the filtered mapping list; a target without a mapping falls back to 0.
             if (SelectedIndex >= mappingList.Count)
             {
                 SelectedIndex = 0;
