@@ -85,16 +85,18 @@ namespace CALVETIX.IPEmotion.Acquisition
             // read xml file
             XmlModelReader modelReader = new XmlModelReader(fileName, 262656);
 
-            // The old configuration is disposed only after the reader has been created and before
-            // the new one is read.
+            // The new configuration is read first; the old one is disposed only after reading
+            // has succeeded.
+            OnlineViewConfiguration newConfiguration = (OnlineViewConfiguration)modelReader.Read(OnlineViewConfiguration.Factory);
+
             if (configuration != null)
             {
                 configuration.Dispose();
             }
 
-            // If reading throws, the field still refers to the configuration that was just
-            // disposed.
-            configuration = (OnlineViewConfiguration)modelReader.Read(OnlineViewConfiguration.Factory);
+            // If reading throws, the field still refers to the previous, undisposed
+            // configuration.
+            configuration = newConfiguration;
 
             // set serverId
             idServer.SetStartId(modelReader.MaxID + 1);
