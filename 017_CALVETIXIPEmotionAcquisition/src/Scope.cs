@@ -80,7 +80,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                 }
 
                 // The field is updated before the handle check, so a value set before Transfer is
-                // stored here but is not sent when the scope is created.
+                // stored here and sent when the scope is created.
                 this.active = value;
                 if (this.scopeHandle < 0)
                 {
@@ -289,6 +289,16 @@ namespace CALVETIX.IPEmotion.Acquisition
                 Priority = ThreadPriority.BelowNormal
             };
             this.dataReceiveThread.Start();
+
+            // A stored Active state is sent to the newly created scope.
+            if (this.active)
+            {
+                ret = Scope.RtSetScopeState(this.scopeHandle, Scope.stateActive);
+                if (ret != 0)
+                {
+                    throw new RuntimeException();
+                }
+            }
         }
 
 
