@@ -113,9 +113,8 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(time);
                         time += tInterval;
-                        // IsNoValueValue compares the start of the buffer, not the sample at pos,
-                        // so the result is the same for every sample in this read.
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        // IsNoValueValue compares the sample at pos with the no-value pattern.
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -136,7 +135,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(time);
                         time += tInterval;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -155,7 +154,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(time);
                         time += tInterval;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -174,7 +173,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(time);
                         time += tInterval;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -193,7 +192,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(time);
                         time += tInterval;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -212,7 +211,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(time);
                         time += tInterval;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -231,7 +230,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(time);
                         time += tInterval;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -250,7 +249,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(time);
                         time += tInterval;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -269,7 +268,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(time);
                         time += tInterval;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -288,7 +287,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(time);
                         time += tInterval;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -352,7 +351,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
                         pos += 8;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -371,7 +370,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
                         pos += 8;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -390,7 +389,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
                         pos += 8;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -409,7 +408,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
                         pos += 8;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -428,7 +427,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
                         pos += 8;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -447,7 +446,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
                         pos += 8;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -466,7 +465,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
                         pos += 8;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -485,7 +484,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
                         pos += 8;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -504,7 +503,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
                         pos += 8;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -523,7 +522,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         xdata.Add(((double)(BitConverter.ToInt64(this.dataBuffer, pos) - referenceStamp) / Stopwatch.Frequency) * 1000);
                         pos += 8;
-                        if (this.IsNoValueValue(this.dataBuffer))
+                        if (this.IsNoValueValue(this.dataBuffer, pos))
                         {
                             ydata.Add(double.NaN);
                         }
@@ -646,14 +645,13 @@ namespace CALVETIX.IPEmotion.Acquisition
         }
 
         /// <summary>
-        /// Compares only the first noValueValue.Length bytes of the buffer; an empty pattern always
-        /// matches.
+        /// Compares the noValueValue.Length bytes of the buffer starting at pos.
         /// </summary>
-        private bool IsNoValueValue(byte[] buffer)
+        private bool IsNoValueValue(byte[] buffer, int pos)
         {
             for (int i = 0; i < this.noValueValue.Length; i++)
             {
-                if (buffer[i] != this.noValueValue[i])
+                if (buffer[pos + i] != this.noValueValue[i])
                 {
                     return false;
                 }
