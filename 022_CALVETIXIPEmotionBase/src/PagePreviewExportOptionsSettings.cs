@@ -116,6 +116,11 @@ namespace CALVETIX.IPEmotion.Base
             // The code page attribute, not the web name in the node text, is what gets parsed back
             // into an Encoding.
             XmlAttribute codePage = node.Attributes[CodePageAttributeName];
+            if (codePage == null)
+            {
+                return defaultValue;
+            }
+
             int iCodePage = Convert.ToInt32(codePage.InnerText);
             return Encoding.GetEncoding(iCodePage);
         }
