@@ -28,8 +28,15 @@ namespace CALVETIX.IPEmotion.Base
         DirectoryInfo dirInfo = new DirectoryInfo(Path.GetDirectoryName(irdFile));
         keyFileInfo = new FileInfo(irdFile);
         // The pattern "name*.*" also matches other key files whose names begin with this name,
-        // e.g. "A.IRD" also catches "AB.IRD" and its files.
-        dependantFileInfos = dirInfo.GetFiles(System.IO.Path.GetFileNameWithoutExtension(irdFile) + "*.*");
+        // e.g. "A.IRD" also catches "AB.IRD" and its files; those are left out below.
+        string baseName = System.IO.Path.GetFileNameWithoutExtension(irdFile);
+        string[] otherBaseNames = dirInfo.GetFiles(baseName + "*.IRD")
+                                         .Select(k => System.IO.Path.GetFileNameWithoutExtension(k.Name))
+                                         .Where(n => n.Length > baseName.Length)
+                                         .ToArray();
+        dependantFileInfos = dirInfo.GetFiles(baseName + "*.*")
+                                    .Where(f => !otherBaseNames.Any(n => f.Name.StartsWith(n, StringComparison.OrdinalIgnoreCase)))
+                                    .ToArray();
       }
       catch(Exception ex)
       {
