@@ -109,13 +109,13 @@ namespace CALVETIX.IPEmotion.Base
                         Directory.CreateDirectory(path);
                     }
 
-                    // The tag path and the parent's initial path are added together; if either key
+                    // The tag path is added and the parent's initial path is set; if the tag key
                     // already exists, Add throws, the catch runs, and the parent folder is
                     // returned.
                     sessionPathList.Add(tag, path);
                     // Records which parent folder the tag path was built from, to detect a later
                     // change.
-                    sessionPathList.Add(parentFolderTag + "_INITIAL_PATH", initialPath);
+                    sessionPathList[parentFolderTag + "_INITIAL_PATH"] = initialPath;
                 }
                 catch (Exception)
                 {
