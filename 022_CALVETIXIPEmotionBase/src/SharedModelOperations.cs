@@ -93,6 +93,11 @@ namespace CALVETIX.IPEmotion.Base
 			if (startIndex < endIndex)
 			{
 				length = sourceString.IndexOf(referencePartSeparator);
+
+				if (length < 0)
+				{
+					length = sourceString.Length;
+				}
 			}
 			else
 			{
