@@ -339,10 +339,13 @@ namespace CALVETIX.IPEmotion.Base
 		{
 			CommonSettings _settings = null;
 			ZipFile zip = null;
+			bool locked = false;
+			bool failed = false;
 
 			try
 			{
-				if (SafeAccess.Lock(DEFAULT_WAITTIME) && !IsFileLocked(zipPath))
+				locked = SafeAccess.Lock(DEFAULT_WAITTIME);
+				if (locked && !IsFileLocked(zipPath))
 				{
 					_settings = new CommonSettings();
 					zip = new ZipFile(zipPath);
@@ -361,13 +364,19 @@ namespace CALVETIX.IPEmotion.Base
 			}
 			catch (System.Exception)
 			{
-
+				failed = true;
 			}
 			finally
 			{
-				SafeAccess.Unlock();
+				if (locked)
+					SafeAccess.Unlock();
 
-				if (_settings == null)
+				if (!locked || failed)
+				{
+					// loading failed, keep the current user administration
+					_settings = null;
+				}
+				else if (_settings == null)
 				{
 					// Default user administration
 					_settings = SetDefaultUsers();
@@ -404,6 +413,12 @@ namespace CALVETIX.IPEmotion.Base
 		{
 			CommonSettings _settings = LoadFile();
 			User user;
+
+			// keep the current user list if the file could not be loaded
+			if (_settings == null)
+			{
+				return;
+			}
 
 			// revice all user
 			userList.Clear();
@@ -490,10 +505,21 @@ namespace CALVETIX.IPEmotion.Base
 							Resources.UserAdministration);
 					LogMessageHandler.AddMessage(MsgSink.MsgSinkOutputWindow, message);
 					isChanged = true;
+					Backup();
 					return;
 				}
 				catch (Exception)
 				{
+					LogMessage message
+						= new LogMessage(
+							DateTime.Now,
+							MessageType.MessageWithImpactOnMeasurement,
+							Resources.USER_ADMINISTRATION_CANT_SAVED,
+							Resources.UserAdministration);
+					LogMessageHandler.AddMessage(MsgSink.MsgSinkOutputWindow, message);
+					isChanged = true;
+					Backup();
+					return;
 				}
 				finally
 				{
@@ -552,6 +578,7 @@ namespace CALVETIX.IPEmotion.Base
 			try
 			{
 				ZipFile _zip = null;
+				bool locked = false;
 				tempFile = System.IO.Path.GetTempFileName();
 
 				// gen tmp xml file
@@ -560,7 +587,8 @@ namespace CALVETIX.IPEmotion.Base
 
 				try
 				{
-					if (SafeAccess.Lock(DEFAULT_WAITTIME))
+					locked = SafeAccess.Lock(DEFAULT_WAITTIME);
+					if (locked)
 					{
 						if (File.Exists(zipPath))
 						{
@@ -592,7 +620,8 @@ namespace CALVETIX.IPEmotion.Base
 				}
 				finally
 				{
-					SafeAccess.Unlock();
+					if (locked)
+						SafeAccess.Unlock();
 
 					if (_zip != null)
 						_zip.Dispose();
