@@ -195,7 +195,16 @@ namespace IPEmotionImportExcelAddIn
                 // groups whose names share those first 31 characters give the same sheet name.
                 if (worksheetName.Length > 31)
                     worksheetName = worksheetName.Substring(0, 31);
-                activeWorksheet.Name = worksheetName;
+                try
+                {
+                    activeWorksheet.Name = worksheetName;
+                }
+                catch (System.Runtime.InteropServices.COMException exc)
+                {
+                    // Excel rejected the name; the sheet keeps its default name.
+                    IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "WARNING",
+                                    "IPEmotionImportExcelAddIn::WriteData(): Sheet name not set: {0}", exc.Message);
+                }
                 List<Vector> vectors = new List<Vector>();
                 GetVectors(dataCollection, vectors);
 
@@ -316,13 +325,13 @@ namespace IPEmotionImportExcelAddIn
                     {
                         ShowMessagebox(Properties.Resources.ERROR_IMPORT_LESS_MEMORY_AVAILABLE, IpeTrace.Severity.Exception);
                         // After a memory failure the active window is closed without saving, and
-                        // the loop stops for this group only; later groups still get a new sheet.
+                        // WriteData returns without writing further groups.
                         excelApplication.ActiveWindow.Close(false); // Discard existing data.
                         IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.Base, "EXCEPTION",
                                         "IPEmotionImportExcelAddIn::WriteData(): OutOfMemoryException: {0}", oem.Message);
                         IpeTrace.Trace(IpeTrace.Severity.Exception, IpeTrace.Filter.Base, "EXCEPTION",
                                         "IPEmotionImportExcelAddIn::WriteData(): OutOfMemoryException: {0}", oem.ToString());
-                        break; // leave the loop, we have no data now
+                        return; // leave WriteData, we have no data now
                     }
                     catch (Exception exc)
                     {
@@ -332,10 +341,13 @@ namespace IPEmotionImportExcelAddIn
                                 "IPEmotionImportExcelAddIn::WriteData(): Exception: {0}", exc.ToString());
                     }
                 }
-                // AutoFit is measured on the name row only; when the group has no vectors, count
-                // is 0 and the range reaches back to column A.
-                Excel.Range formatRange = GetRows(1, 1, 1, count, activeWorksheet);
-                formatRange.Columns.AutoFit();
+                // AutoFit is measured on the name row only and is skipped when the group has no
+                // vectors.
+                if (count > 0)
+                {
+                    Excel.Range formatRange = GetRows(1, 1, 1, count, activeWorksheet);
+                    formatRange.Columns.AutoFit();
+                }
             }
         }
 
@@ -382,6 +394,8 @@ namespace IPEmotionImportExcelAddIn
 
             // The header is written for every vector, including any beyond the column limit that
             // the data loop stops at.
+            if (vectorCt == 0)
+                return;
             Excel.Range currRange = GetRows(1, 3, 1, vectorCt, activeWorksheet);
             currRange.Value2 = vectorInfo;
             Excel.Range tmpRange = GetRows(1, 1, 1, vectorCt, activeWorksheet);
