@@ -92,11 +92,7 @@ namespace CALVETIX.Import.Dialog
 
     public int MultiplexerStartBit { get; set; }
 
-    /// <summary>
-    /// Never assigned in this class, so it stays null. Adding or removing a multiplexer value
-    /// throws unless it is set somewhere else.
-    /// </summary>
-    public IList<uint> MultiplexerValues { get; private set; }
+    public IList<uint> MultiplexerValues { get; private set; } = new List<uint>();
 
     public void AddMultiplexerValue(uint value)
     {
