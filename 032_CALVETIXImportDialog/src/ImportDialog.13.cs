@@ -439,7 +439,7 @@ namespace CALVETIX.Import.Dialog {
                                     if (sig.CsvArrayIndexList != null && sig.CsvArrayIndexList.Count > 0 && !sig.CsvArrayIndexList.Keys.Contains(arrayIndex)) {
                                         continue;
                                     }
-                                    if (sig.CsvArrayIndexList != null && sig.CsvArrayIndexList.Count > 0 && !string.IsNullOrEmpty(sig.CsvArrayIndexList[arrayIndex]) && sig.CsvArrayIndexList[arrayIndex] != ccpDaqList.Name) {
+                                    if (sig.CsvArrayIndexList != null && sig.CsvArrayIndexList.Count > 0 && (string.IsNullOrEmpty(sig.CsvArrayIndexList[arrayIndex]) ? actualDaqList != FindAssignedCcpDaqList(sig) : sig.CsvArrayIndexList[arrayIndex] != ccpDaqList.Name)) {
                                         continue;
                                     }
                                     string sigName = sig.Name + '[' + arrayIndex + ']';

@@ -254,9 +254,9 @@ namespace CALVETIX.Import.Dialog
 
                             // An element whose CSV entry names a different list is skipped, so
                             // each element is added only to the list the CSV assigns it to. An
-                            // element with an empty name goes to every target list.
-                            if (signal.CsvArrayIndexList is { Count: > 0 } && !string.IsNullOrEmpty(signal.CsvArrayIndexList[i]) &&
-                                signal.CsvArrayIndexList[i] != destDaqListProto.Name)
+                            // element with an empty name goes only to the signal's own list.
+                            if (signal.CsvArrayIndexList is { Count: > 0 } && (string.IsNullOrEmpty(signal.CsvArrayIndexList[i]) ?
+                                importedDaqList != FindAssignedXcpDaqList(signal, combinedMode) : signal.CsvArrayIndexList[i] != destDaqListProto.Name))
                                 continue;
 
                             // This name is the key into oldSignalList, so it must match the format
