@@ -370,13 +370,13 @@ namespace CALVETIX.Import.Dialog
                 ccpRow.Visible = false;
                 ImportedProtocolUdsOnCan ourCanProtocol = udsSig.Protocol as ImportedProtocolUdsOnCan;
                 ImportedProtocolUdsEth ourEthProtocol = udsSig.Protocol as ImportedProtocolUdsEth;
-                // The Ethernet setup is only reached when the displayed protocol already equals
-                // the CAN cast, which is the case when both are null.
-                if (displayedProtocol != ourCanProtocol)
+                // A UDS signal can belong to a CAN or an Ethernet protocol, and each is set up
+                // when it differs from the displayed one.
+                if (ourCanProtocol != null && displayedProtocol != ourCanProtocol)
                 {
                     SetupUdsProtocolProperties(ourCanProtocol);
                 }
-                else if (ourEthProtocol != null)
+                else if (ourEthProtocol != null && displayedProtocol != ourEthProtocol)
                 {
                     SetupUdsProtocolProperties(ourEthProtocol);
                 }
