@@ -491,6 +491,8 @@ namespace CALVETIX.Import.Dialog
 			for (int i = 0; i < selectedRows.Length; i++)
 			{
 				int dataSourceIndex = ipeGridViewSignals.GetDataSourceRowIndex(selectedRows[i]);
+				if (dataSourceIndex < 0)
+					continue;
 				var signal = (IImportDialogSignal)((IList)ipeGridSignals.DataSource)[dataSourceIndex];
 
 				ImportHandlerNoUi.SignalRejectReason rejectReason;

@@ -81,6 +81,8 @@ namespace CALVETIX.Import.Dialog
                 for (var index = 0; index < selectedRows.Length; index++)
                 {
                     var row = ipeGridViewSignals.GetDataSourceRowIndex(selectedRows[index]);
+                    if (row < 0)
+                        continue;
                     if ((IImportDialogSignal) ((IList) ipeGridSignals.DataSource)[row] is IXcpSignal sig)
                         switch (sig.DataType)
                         {
