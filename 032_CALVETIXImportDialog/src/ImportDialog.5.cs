@@ -69,8 +69,8 @@ namespace CALVETIX.Import.Dialog
                 SetupPropertyRow( IMPORT_PROPERTY_GMLAN_UUDT_RESPONSE_CAN_ID, Resources.PROPERTY_GRID_PROTO_PROP_GMLAN_UUDT_RESPONSE_CAN_ID, gmLanProto.UudtResponseCanId ),
                 SetupPropertyRow( IMPORT_PROPERTY_GMLAN_FREE_PID_RANGE_MIN, Resources.PROPERTY_GRID_PROTO_PROP_GMLAN_FREE_PID_RANGE_MIN, gmLanProto.FreePidRangeMin ),
                 SetupPropertyRow( IMPORT_PROPERTY_GMLAN_FREE_PID_RANGE_MAX, Resources.PROPERTY_GRID_PROTO_PROP_GMLAN_FREE_PID_RANGE_MAX, gmLanProto.FreePidRangeMax ),
-                SetupPropertyRow( IMPORT_PROPERTY_GMLAN_FREE_DPID_RANGE_MIN, Resources.PROPERTY_GRID_PROTO_PROP_GMLAN_FREE_DPID_RANGE_MIN, gmLanProto.FreePidRangeMin ),
-                SetupPropertyRow( IMPORT_PROPERTY_GMLAN_FREE_DPID_RANGE_MAX, Resources.PROPERTY_GRID_PROTO_PROP_GMLAN_FREE_DPID_RANGE_MAX, gmLanProto.FreePidRangeMax ),
+                SetupPropertyRow( IMPORT_PROPERTY_GMLAN_FREE_DPID_RANGE_MIN, Resources.PROPERTY_GRID_PROTO_PROP_GMLAN_FREE_DPID_RANGE_MIN, gmLanProto.FreeDpidRangeMin ),
+                SetupPropertyRow( IMPORT_PROPERTY_GMLAN_FREE_DPID_RANGE_MAX, Resources.PROPERTY_GRID_PROTO_PROP_GMLAN_FREE_DPID_RANGE_MAX, gmLanProto.FreeDpidRangeMax ),
             });
 
             // This fills a separate category row at index +2, so it runs after the protocol row is
