@@ -225,10 +225,13 @@ namespace CALVETIX.Import.Dialog
                         axisRow.Properties.Caption = Resources.PROPERTY_GRID_CAPTION_CALIBRATION_X_AXIS;
                         break;
                 }
-                // The X axis rows are filled even when the axis category is hidden.
-                // SetupAxisProperties dereferences axisDesc, so the X axis description has to be
-                // non-null whenever the characteristic is shown.
-                SetupAxisProperties(axisDesc, axisRow);
+                // The X axis rows are filled only when the axis category is shown.
+                // SetupAxisProperties dereferences axisDesc, so it runs only when the X axis
+                // description is non-null.
+                if (axisRow.Visible)
+                {
+                    SetupAxisProperties(axisDesc, axisRow);
+                }
                 if (axisRowY.Visible)
                 {
                     SetupAxisProperties(axisDescY, axisRowY);
