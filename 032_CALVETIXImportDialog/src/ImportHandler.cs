@@ -533,6 +533,11 @@ namespace CALVETIX.Import.Dialog {
                     }
 
                     foreach (IDiagnosticJobSequence seq in oldDiagnosticUnit.JobSequenceList) {
+                        if (seq == oldDiagnosticUnit.InitSequence ||
+                            seq == oldDiagnosticUnit.DeinitSequence ||
+                            seq == oldDiagnosticUnit.SignOfLifeSequence) {
+                            continue;
+                        }
                         ImportedDiagnosticJobSequence newSeq = ImportHandlerNoUi.CloneExistingJobSequence(seq, usedJobs);
                         sequences.Add(newSeq);
                     }
@@ -729,10 +734,16 @@ namespace CALVETIX.Import.Dialog {
 
                     // Fibex file can contain CAN and FlexRay controllers - we need it here.
                     FibexImporter.FibexController fibexCtrl;
-                    // Both branches take the first controller. If that one is not a FlexRay
-                    // controller, the method returns without a transfer or message.
+                    // With several controllers the first FlexRay controller is taken. If none is a
+                    // FlexRay controller, the method returns without a transfer or message.
                     if (fibexImporter.Controllers.Count > 1) {
                         fibexCtrl = fibexImporter.Controllers[0];
+                        foreach (FibexImporter.FibexController ctrl in fibexImporter.Controllers) {
+                            if (ctrl is FibexImporter.FlexRayController) {
+                                fibexCtrl = ctrl;
+                                break;
+                            }
+                        }
                     } else {
                         fibexCtrl = fibexImporter.Controllers[0];
                     }
