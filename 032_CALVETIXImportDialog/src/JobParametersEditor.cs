@@ -267,7 +267,7 @@ namespace CALVETIX.Import.Dialog
                                 parameter.Value = new byte[] { (byte)value};
                             }
                             else {
-                                parameter.Value = new byte[] { (byte)(((long)value) & 0xFF) };
+                                parameter.Value = new byte[] { (byte)(((ulong)value) & 0xFF) };
                             }
                             break;
                         case DataType.INT16:
@@ -778,16 +778,16 @@ namespace CALVETIX.Import.Dialog
                                 typeMax = int.MaxValue;
                                 break;
                             case 5:
-                                typeMin = byte.MaxValue;
-                                typeMax = -1;
+                                typeMin = -0x8000000000;
+                                typeMax = 0x7fffffffff;
                                 break;
                             case 6:
-                                typeMin = ushort.MaxValue;
-                                typeMax = -1;
+                                typeMin = -0x800000000000;
+                                typeMax = 0x7fffffffffff;
                                 break;
                             case 7:
-                                typeMin = 0x00ffffff;
-                                typeMax = -1;
+                                typeMin = -0x80000000000000;
+                                typeMax = 0x7fffffffffffff;
                                 break;
                             default:
                                 typeMin = long.MinValue;
