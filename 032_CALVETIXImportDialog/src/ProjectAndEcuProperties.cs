@@ -245,7 +245,7 @@ namespace CALVETIX.Import.Dialog
                                     // Match is by address plus address extension, so the same
                                     // address in another extension does not count as the same
                                     // signal.
-                                    if (oe.Address == xcpSig.Address && oe.AddressExt == xcpSig.AddressExt)
+                                    if (xcpSig != null && oe.Address == xcpSig.Address && oe.AddressExt == xcpSig.AddressExt)
                                     {
                                         // A signal whose event is not fixed takes the first
                                         // predefined list that contains it; a fixed-event signal
