@@ -98,12 +98,11 @@ namespace CALVETIX.Import.Dialog
          this.layoutControlItemIpAddressType.Visibility = SupportsIPv6 ? DevExpress.XtraLayout.Utils.LayoutVisibility.Always : DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
          this.layoutControlItemIPv6.Visibility = SupportsIPv6 ? DevExpress.XtraLayout.Utils.LayoutVisibility.Always : DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
 
-         // When IPv6 is supported, the dialog still opens in IPv4 mode with the IPv6 row hidden.
-         // This overrides the address type that the constructor loaded.
+         // When IPv6 is supported, the dialog opens with the address type that the constructor
+         // loaded, showing the matching address row.
          if (SupportsIPv6)
          {
-            layoutControlItemIPv6.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
-            this.IpAddressType = IPAddressType.IPv4;
+            ipeCheckEditUsesIPv6_SelectedIndexChanged(this, EventArgs.Empty);
          }
       }
 
