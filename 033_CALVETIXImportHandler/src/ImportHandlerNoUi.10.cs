@@ -482,7 +482,7 @@ namespace CALVETIX.Import.Handler
                         if (importerHelper is PDXImporter.PDXImporter)
                             throw new ApplicationException(string.Format(Properties.Resources.ERROR_ECU_VARIANT_NOT_SPECIFIED, fileName, availableVariants));
 
-                        if (importerHelper is FibexImporter.FibexImporter)
+                        if (importerHelper is FibexImporter.FibexImporter || importerHelper is LdfImporter.LdfImporter)
                             throw new ApplicationException(
                                     string.Format(Properties.Resources.ERROR_CLUSTER_NOT_SPECIFIED.Replace("AUTOSAR", "FIBEX"),
                                                   fileName, availableVariants));
@@ -512,7 +512,7 @@ namespace CALVETIX.Import.Handler
                     if (importerHelper is PDXImporter.PDXImporter)
                         throw new ApplicationException(string.Format(Properties.Resources.ERROR_ECU_VARIANT_NOT_FOUND, fileName, variantName));
 
-                    if (importerHelper is FibexImporter.FibexImporter)
+                    if (importerHelper is FibexImporter.FibexImporter || importerHelper is LdfImporter.LdfImporter)
                         throw new ApplicationException(string.Format(Properties.Resources.
                                                         ERROR_CLUSTER_NOT_FOUND.Replace("AUTOSAR", "FIBEX"), fileName, variantName));
                 }
