@@ -744,7 +744,7 @@ namespace CALVETIX.Import.Handler
                      * if they are missing. The old one have to be deleted, if
                      * there are no signals left in the PDU. */
                     Acquisition.Model.IPdu destinationMovePdu = null;
-                    foreach(Shared.Model.IParamObject pdu in parentImporter.GetChildList())
+                    foreach(Shared.Model.IParamObject pdu in destinationMessage.GetChildList())
                     {
                         Acquisition.Model.IImportedPdu importedPdu = pdu as Acquisition.Model.IImportedPdu;
                         if (importedPdu != null && importedPdu.PduKey.Equals(pduKey))
