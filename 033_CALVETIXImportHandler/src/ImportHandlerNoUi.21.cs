@@ -160,7 +160,7 @@ namespace CALVETIX.Import.Handler
                 {
                     // A matched signal takes the frame's cyclic flag; new signals get theirs in
                     // TransferFlexRaySignalToModel.
-                    matchedSignal.Cyclic = ((ICanMessageImporter)flexrayFrame).Cyclic;
+                    matchedSignal.Cyclic = ((IFlexRayFrameImporter)flexrayFrame).Cyclic;
                 }
 
                 TransferFlexRaySignalToModel(importSignal, flexrayFrame, matchedSignal, sync);
@@ -186,6 +186,7 @@ namespace CALVETIX.Import.Handler
         {
             foreach (IImportedPdu importPdu in pdus)
             {
+                bool pduSync = sync;
                 //create/get all activ signals in PDU
                 List<IFlexRaySignal> signalsInPdu = new List<IFlexRaySignal>();
                 foreach (IFlexRaySignal signal in importPdu.GetActiveSignalList())
@@ -236,9 +237,9 @@ namespace CALVETIX.Import.Handler
                     flexrayFrame.AddPdu(matchedPdu);
                     // A newly created PDU has no parameters or signals yet, so a full sync is
                     // forced for it and its signals.
-                    sync = true;
+                    pduSync = true;
                 }
-                if (sync)
+                if (pduSync)
                 {
                     //synchronize PDU-Parameters
                     matchedPdu.ByteOrder = importPdu.ByteOrder;
@@ -259,7 +260,7 @@ namespace CALVETIX.Import.Handler
                     continue; //!!! Skip Signal creation !!!
                 }
                 CreatePduSignals(flexrayFrame, matchedPdu, currentSignalsInPdu, signalStatesInPdus,
-                        removeUnselectedSignals, transferSignalCyclicFlag, sync, ref signalsUpdated);
+                        removeUnselectedSignals, transferSignalCyclicFlag, pduSync, ref signalsUpdated);
             }
         }
 
