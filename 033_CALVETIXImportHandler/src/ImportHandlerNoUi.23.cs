@@ -550,6 +550,7 @@ namespace CALVETIX.Import.Handler {
         {
             foreach (IImportedPdu pdu in pdus)
             {
+                bool syncPdu = sync;
                 List<ICanDBSignal> activeSignalsInPdu = new List<ICanDBSignal>();
                 foreach (ICanDBSignal signal in pdu.GetActiveSignalList())
                 {
@@ -585,10 +586,10 @@ namespace CALVETIX.Import.Handler {
                         return;
                     oldCanMessage.AddPdu(oldPdu);
                     // A new PDU always gets its properties and signals synchronised.
-                    sync = true;
+                    syncPdu = true;
                 }
 
-                if (sync)
+                if (syncPdu)
                 {
                     oldPdu.ByteOrder = pdu.ByteOrder;
                     oldPdu.HeaderType = pdu.HeaderType;
@@ -602,7 +603,7 @@ namespace CALVETIX.Import.Handler {
                 if (signalsInPdu.Count < 1)
                     continue;
                 CreatePduSignals(oldCanMessage, oldPdu, signalsInPdu, signalStatesInPdus,
-                    removeUnselectedSignals, transferSignalCyclicFlag, sync, ref signalsUpdated);
+                    removeUnselectedSignals, transferSignalCyclicFlag, syncPdu, ref signalsUpdated);
             }
         }
 
