@@ -157,9 +157,10 @@ namespace CALVETIX.Import.Handler
 							columnNames.Add(columnName);
 							break;
 						default:
-							// Unknown names are not added to columnNames, so any column after an
-							// unknown one shifts left by one position relative to the CSV line.
+							// Unknown names are kept in columnNames so later columns keep their
+							// positions in the CSV line; their values match no known column.
 							unknownColumnNames.Add(columnName);
+							columnNames.Add(columnName);
 							break;
 					}
 				}
@@ -527,7 +528,7 @@ namespace CALVETIX.Import.Handler
 						{
 							signals = FindSignalsBySignalKeyOrName(signalList, curSigName);
 							signals = signals.Where(o => o.Message.Equals(csvSig.DaqListOrMessageName, StringComparison.InvariantCultureIgnoreCase) &&
-															o is ImportedArraySignal && ((ImportedArraySignal)o).ArrayIndex >= curArrayIndexX);
+															o is ImportedArraySignal && ((ImportedArraySignal)o).ArrayIndex >= curArrayIndexX).ToList();
 						}
 						else
 						{
