@@ -279,17 +279,21 @@ namespace CALVETIX.Import.Handler
 
             else
             {
-                // A null IPv6 address on layer1 equals only a null address on layer2, and the
-                // protocol and ECU comparison is then skipped. When layer1 has an address, all 16
+                // A null IPv6 address on one layer equals only a null address on the other, and the
+                // protocol and ECU comparison still follows. When both layers have an address, all 16
                 // bytes are compared.
-                if (((ISomeIpV6TransportLayer) layer1).Ip6Address == null)
+                if (((ISomeIpV6TransportLayer) layer1).Ip6Address == null || ((ISomeIpV6TransportLayer) layer2).Ip6Address == null)
                 {
-                    return ((ISomeIpV6TransportLayer) layer2).Ip6Address == null;
-                }
-                for (var i = 0; i < 16; i++)
-                {
-                    if (((ISomeIpV6TransportLayer)layer1).Ip6Address[i] != ((ISomeIpV6TransportLayer)layer2).Ip6Address[i])
+                    if (((ISomeIpV6TransportLayer) layer1).Ip6Address != null || ((ISomeIpV6TransportLayer) layer2).Ip6Address != null)
                         return false;
+                }
+                else
+                {
+                    for (var i = 0; i < 16; i++)
+                    {
+                        if (((ISomeIpV6TransportLayer)layer1).Ip6Address[i] != ((ISomeIpV6TransportLayer)layer2).Ip6Address[i])
+                            return false;
+                    }
                 }
             }
 
