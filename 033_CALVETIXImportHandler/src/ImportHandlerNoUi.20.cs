@@ -383,8 +383,8 @@ namespace CALVETIX.Import.Handler
                 {
                     destSignal.Name = sigName;
                     // Unless the display identifier is to be used as the name, the plain imported
-                    // name overwrites the indexed one. Array elements may then share one name.
-                    if (!importedSignal.UseDisplayIdentifierAsName && !String.IsNullOrEmpty(importedSignal.Name))
+                    // name overwrites the indexed one of a signal that is not split into elements.
+                    if (importedSignal.SplitArray != true && !importedSignal.UseDisplayIdentifierAsName && !String.IsNullOrEmpty(importedSignal.Name))
                     {
                         destSignal.Name = importedSignal.Name;
                     }

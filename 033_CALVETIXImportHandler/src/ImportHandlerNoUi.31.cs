@@ -227,9 +227,17 @@ namespace CALVETIX.Import.Handler
                     default:
                         break;
                 }
-                // Keys already handled as missing are taken out of arraySignalsDict, so the pass
+                // Signals already handled as missing are taken out of arraySignalsDict, so the pass
                 // after the transfer does not apply the rule to them a second time.
-                arraySignalsDict.Remove(d.Key);
+                List<IArraySignal> remainingSignals;
+                if (arraySignalsDict.TryGetValue(d.Key, out remainingSignals))
+                {
+                    remainingSignals.RemoveAll(o => signalsToHandle.Contains(o as IUdsSignal));
+                    if (remainingSignals.Count < 1)
+                    {
+                        arraySignalsDict.Remove(d.Key);
+                    }
+                }
             }
 
             var protocolType = ProtocolInterface2ProtocolType(udsProto);
@@ -389,9 +397,9 @@ namespace CALVETIX.Import.Handler
                     try
                     {
                         destSignal.Name = signalName;
-                        // Unless UseDisplayIdentifierAsName is set or Name is empty, the name is
-                        // set again to the plain imported Name, without the index suffix.
-                        if (!importedSignal.UseDisplayIdentifierAsName && !string.IsNullOrEmpty(importedSignal.Name))
+                        // For a signal that is not split into elements, unless UseDisplayIdentifierAsName
+                        // is set or Name is empty, the name is set again to the plain imported Name.
+                        if (importedSignal.SplitArray != true && !importedSignal.UseDisplayIdentifierAsName && !string.IsNullOrEmpty(importedSignal.Name))
                         {
                             destSignal.Name = importedSignal.Name;
                         }
