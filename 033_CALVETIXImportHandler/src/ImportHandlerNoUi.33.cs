@@ -176,7 +176,7 @@ namespace CALVETIX.Import.Handler
                 {
                     // otherwise first RX list gets CAN ID 1 and second RX list get the same ID but since it is already in use
                     // it gets the PID value as CAN ID, so we neede to copy the CAN ID explicitly
-                    daqCanImporter.CanID = ((IXcpDaqCan)importedDaqList).CanID;
+                    daqCanImporter.CanID = ((IXcpDaqCan)importedDaqList.TransportLayer).CanID;
                 }
                 // notify user if sample rate cannot be set
                 if (!sampleRateSet)
