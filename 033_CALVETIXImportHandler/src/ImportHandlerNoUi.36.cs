@@ -138,7 +138,11 @@ namespace CALVETIX.Import.Handler
                         // Old signals of another protocol family share the key but belong
                         // elsewhere; leave them and do not treat this one as present.
                         if (!protoTypesIsEqual)
+                        {
+                            if (signal.Selected)
+                                signalsToImport.Add(signal);
                             continue;
+                        }
 
                         // The signal now exists in the selection, so it is no longer reported as
                         // missing.
@@ -167,9 +171,9 @@ namespace CALVETIX.Import.Handler
                         {
                             if (removeUnselectedSignals)
                                 if (((IImportedSignal)sig).SignalType == ImportedSignalType.Measurement)
-                                    ((IXcpCalibrationPage)((CALVETIX.Shared.Model.IParamObject)sig).Parent).RemoveSignal(sig, false);
-                                else
                                     ((IXcpDaqList)((CALVETIX.Shared.Model.IParamObject)sig).Parent).RemoveSignal(sig, false);
+                                else
+                                    ((IXcpCalibrationPage)((CALVETIX.Shared.Model.IParamObject)sig).Parent).RemoveSignal(sig, false);
                             value.Remove((IArraySignal)sig);
                         }
                         // An emptied key is removed so later lookups do not find an empty list.
