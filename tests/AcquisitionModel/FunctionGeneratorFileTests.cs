@@ -4,6 +4,8 @@ using CALVETIX.IPEmotion.DataIO;
 using Pool = CALVETIX.IPEmotion.DataPool.DataPool;
 using Signal = CALVETIX.IPEmotion.DataPool.Signal;
 using CALVETIX.Shared.Base;
+using CALVETIX.Shared.Model;
+using CALVETIX.Shared.Types;
 using CALVETIX.Tests.DataIO;
 using CALVETIX.Tests.Shared;
 using Xunit;
@@ -35,6 +37,22 @@ namespace CALVETIX.Tests.AcquisitionModel
             var pressure = (Signal)read.GetNumericDataObject(2);
             Assert.Equal("pressure", pressure.Name);
             Assert.Equal(1.5, pressure[0]);
+        }
+
+        /// <summary>
+        /// An 8 bit output gets one byte a value in the generator's stream file.
+        /// </summary>
+        [Fact]
+        public void StreamFileOfAnInt8OutputHasOneByteAValue()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "fgen-int8.iff");
+            File.Delete(file);
+            SignalCanDb output = new SignalCanDb(new IDServer()) { DataType = DataType.INT8 };
+
+            BinaryFileWriter.WriteBinaryData(file, new[] { 1.0, -2.0, 3.0 }, output);
+
+            Assert.Equal(new byte[] { 0x01, 0xFE, 0x03 }, File.ReadAllBytes(file));
+            File.Delete(file);
         }
     }
 }

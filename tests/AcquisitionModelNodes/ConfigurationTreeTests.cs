@@ -69,5 +69,18 @@ namespace CALVETIX.Tests.AcquisitionModelNodes
 
             Assert.Throws<ParameterValueInvalidException>(() => signal.GetOutputValueFromString(text));
         }
+
+        [Fact]
+        public void XcpDaqListTakesItsCpuLoadFactors()
+        {
+            DaqListXcp daqList = new DaqListXcp(new IDServer());
+
+            Assert.Equal(0.0, daqList.CpuLoadOdtFactorQueue);
+            daqList.CpuLoadOdtFactorQueue = 1.5;
+            daqList.CpuLoadOdtElementLoad = 0.25;
+
+            Assert.Equal(1.5, daqList.CpuLoadOdtFactorQueue);
+            Assert.Equal(0.25, daqList.CpuLoadOdtElementLoad);
+        }
     }
 }
