@@ -82,5 +82,25 @@ namespace CALVETIX.Tests.AcquisitionModelNodes
             Assert.Equal(1.5, daqList.CpuLoadOdtFactorQueue);
             Assert.Equal(0.25, daqList.CpuLoadOdtElementLoad);
         }
+
+        [Fact]
+        public void SignalOfAnotherMeasurePointIsNotConfigured()
+        {
+            IDServer ids = new IDServer();
+            AcquisitionConfiguration configuration = new AcquisitionConfiguration();
+            SignalCanDb speed = BuildHardwareTree(configuration, ids);
+            speed.MeasurePointGroup = "Engine";
+            speed.MeasurePoint = "Front";
+            MeasurePointGroup group = new MeasurePointGroup { Name = "Engine" };
+            configuration.MeasurePointConfiguration.AddGroup(group);
+            group.AddPoint(new MeasurePoint { Name = "Front" });
+            group.AddPoint(new MeasurePoint { Name = "Rear" });
+            MeasurePointPlanSignal signal = new MeasurePointPlanSignal();
+            signal.SetOrAddValue("name", "Speed");
+            signal.SetOrAddValue(MeasurePointPlanSignal.PARAMETER_GROUP, "Engine");
+            signal.SetOrAddValue(MeasurePointPlanSignal.PARAMETER_POINT, "Rear");
+
+            Assert.False(configuration.MeasurePointConfiguration.HasSignal(signal));
+        }
     }
 }
