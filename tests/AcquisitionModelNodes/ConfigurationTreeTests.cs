@@ -102,5 +102,25 @@ namespace CALVETIX.Tests.AcquisitionModelNodes
 
             Assert.False(configuration.MeasurePointConfiguration.HasSignal(signal));
         }
+
+        [Fact]
+        public void ShortReferenceValueIsKeptAndFilledUp()
+        {
+            CALVETIX.Shared.Base.UnitConverter.Init(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "no-such-units-file.xml"));
+            IDServer ids = new IDServer();
+            AcquisitionConfiguration configuration = new AcquisitionConfiguration();
+            SignalCanDb speed = BuildHardwareTree(configuration, ids);
+            configuration.SetVariable(speed);
+            ProfileGenerator profile = new ProfileGenerator { SourceChannelId = speed.ID };
+            configuration.AddChild(profile);
+            SequenceControlStepArray steps = new SequenceControlStepArray(ids);
+            profile.AddChild(steps);
+            SequenceControlStepReferenceValue step = new SequenceControlStepReferenceValue();
+            steps.AddChild(step);
+
+            step.ReferenceValue = new byte[] { 0xE8 };
+
+            Assert.Equal(new byte[] { 0xE8, 0x00 }, step.ReferenceValue);
+        }
     }
 }
