@@ -151,6 +151,48 @@ namespace CALVETIX.Tests.DataPool
         }
 
         [Fact]
+        public void PhaseSpectrumShowsCosineAtZeroAndSineAtMinusHalfPi()
+        {
+            var signal = new Signal(0.0, 1.0 / 64, 64, DataType.FLOAT64);
+            for (int i = 0; i < 64; i++)
+            {
+                signal.Y[i] = Math.Cos(2 * Math.PI * 8 * i / 64.0) + Math.Sin(2 * Math.PI * 4 * i / 64.0);
+            }
+
+            var fft = new Fft(64);
+            fft.SetTimeData(signal, 0);
+            fft.Calculate();
+            var phase = fft.GetPhaseSpectrum();
+
+            Assert.Equal(0, phase[8], 3);
+            Assert.Equal(-Math.PI / 2, phase[4], 3);
+        }
+
+        [Fact]
+        public void GroupCreatedAfterResetIsNumberedAsInAFreshPool()
+        {
+            var pool = new Pool();
+            int freshId = pool.CreateGroup("Test").Id;
+            pool.Reset();
+            var group = pool.CreateGroup("Test");
+
+            Assert.Equal(freshId, group.Id);
+            Assert.NotEqual(pool.OperationResultsGroup.Id, group.Id);
+        }
+
+        [Fact]
+        public void WritingToASharingCopyLeavesTheOriginalValues()
+        {
+            string file = WriteFile(1, 2, 3);
+            var vector = new Pool().CreateGroup("Test").AddVector("level", 3, DataType.INT16, file, 2, 0, 2, 0ul, 0, 0ul);
+            var copy = new NumericVector(vector, false);
+            copy[0] = 7;
+
+            Assert.Equal(new[] { 7.0, 2, 3 }, Values(i => copy[i], copy.Count));
+            Assert.Equal(new[] { 1.0, 2, 3 }, Values(i => vector[i], vector.Count));
+        }
+
+        [Fact]
         public void CanTrafficMessagesAreDecodedWithClassicLengthCap()
         {
             var group = new Pool().CreateGroup("Test");
