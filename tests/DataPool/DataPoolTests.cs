@@ -193,6 +193,48 @@ namespace CALVETIX.Tests.DataPool
         }
 
         [Fact]
+        public void RingStoreIsWalkedOnceFromItsStart()
+        {
+            var inner = new ListDoubleValueStore();
+            foreach (double value in new[] { 1.0, 2, 3, 4 })
+            {
+                inner.Add(value);
+            }
+            var ring = new RingedNumericValueStore(inner, 2);
+
+            var values = new System.Collections.Generic.List<double>();
+            foreach (double value in ring)
+            {
+                values.Add(value);
+            }
+            var single = new System.Collections.Generic.List<double>();
+            for (var one = ring.GetEnumerator(1, 1, 1); one.MoveNext();)
+            {
+                single.Add((double)one.Current);
+            }
+
+            Assert.Equal(new[] { 3.0, 4, 1, 2 }, values);
+            Assert.Equal(new[] { 4.0 }, single);
+        }
+
+        [Fact]
+        public void AsciiTrafficWithTruncatedLastLineIsConverted()
+        {
+            string source = Path.GetTempFileName();
+            string target = Path.GetTempFileName();
+            File.WriteAllText(target, new string('x', 100));
+            File.WriteAllLines(source, new[] { "0.010 1 123 Rx d 2 11 22", "0.020 1 124 Rx d 1 33", "0.030" });
+
+            var interpreter = TrafficAsciiInterpreter.CreateSingle(source, target, DataType.CAN_TRAFFIC, 0, double.NaN);
+
+            Assert.Equal(2, interpreter.GetValueCount(DataType.CAN_TRAFFIC));
+            byte[] written = File.ReadAllBytes(target);
+            Assert.Equal(2 * (8 + 16), written.Length);
+            Assert.Equal(0.02, BitConverter.ToDouble(written, 24));
+            Assert.Equal(0x33, written[24 + 8 + 2]);
+        }
+
+        [Fact]
         public void CanTrafficMessagesAreDecodedWithClassicLengthCap()
         {
             var group = new Pool().CreateGroup("Test");
