@@ -235,6 +235,19 @@ namespace CALVETIX.Tests.DataPool
         }
 
         [Fact]
+        public void AsciiTrafficTimesAreSnappedToTheWorkingCycle()
+        {
+            string source = Path.GetTempFileName();
+            string target = Path.GetTempFileName();
+            File.WriteAllLines(source, new[] { "0.034 1 123 Rx d 1 11", "0.057 1 123 Rx d 1 22", "0.081 1 123 Rx d 1 33" });
+
+            TrafficAsciiInterpreter.CreateSingle(source, target, DataType.CAN_TRAFFIC, 0, 100.0);
+
+            byte[] written = File.ReadAllBytes(target);
+            Assert.Equal(new[] { 0.03, 0.05, 0.08 }, Enumerable.Range(0, 3).Select(i => Math.Round(BitConverter.ToDouble(written, i * 24), 6)));
+        }
+
+        [Fact]
         public void CanTrafficMessagesAreDecodedWithClassicLengthCap()
         {
             var group = new Pool().CreateGroup("Test");
