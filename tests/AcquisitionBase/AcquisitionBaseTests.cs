@@ -89,6 +89,14 @@ namespace CALVETIX.Tests.AcquisitionBase
         }
 
         [Fact]
+        public void RecordsMarkedAsNoValueAreSkipped()
+        {
+            List<ICanData> list = HandleCan(false, CanRecord(0, 0xEE, 0x124, 1), CanRecord(0, 0x01, 0x123, 2));
+
+            Assert.Equal(new object[] { 1, 0x123u }, new object[] { list.Count, ((CanTrafficData)list[0]).Identifier });
+        }
+
+        [Fact]
         public void FlexRayTrafficIsDecoded()
         {
             var record = new byte[280];
@@ -140,6 +148,21 @@ namespace CALVETIX.Tests.AcquisitionBase
 
             // (1000 + 10) / 0.5 = 2020 = 0x07E4
             Assert.Equal(new byte[] { 0xE4, 0x07 }, new[] { data[lowByte], data[highByte] });
+            Assert.Equal(1000, signal.GetSignalValue(data));
+        }
+
+        [Fact]
+        public void SignalValueIsPackedIntoACanFdFrame()
+        {
+            CanDbSignal signal = SpeedSignal(ByteOrder.MOTOROLA_FORW, 16);
+            var message = (CanDbMessage)signal.GetParent();
+            message.Length = 16;
+            message.IsFd = true;
+            var data = new byte[16];
+            data[15] = 0x55;
+            signal.GetMessageValue(1000, ref data);
+
+            Assert.Equal(new byte[] { 0x07, 0xE4, 0x55 }, new[] { data[1], data[2], data[15] });
             Assert.Equal(1000, signal.GetSignalValue(data));
         }
 
