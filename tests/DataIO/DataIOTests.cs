@@ -81,6 +81,12 @@ namespace CALVETIX.Tests.DataIO
         }
 
         [Fact]
+        public void OpenDialogFiltersAreEmptyWhenNoAllowedFormatIsInstalled()
+        {
+            Assert.Empty(new DataIOManager().GetDataFileExtensionFilters(FileFilter.Type.LOAD, new[] { "NOFORMAT" }));
+        }
+
+        [Fact]
         public void OptionProfilesAreSavedAndReadBack()
         {
             Directory.CreateDirectory(TestImportPlugin.OptionsFolder);

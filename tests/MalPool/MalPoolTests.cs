@@ -86,6 +86,21 @@ namespace CALVETIX.Tests.MalPool
             Assert.False(readParameter.Harmonize(parameter, null));
         }
 
+        [Fact]
+        public void HarmonizedFloatRangeIsNarrowedToTheOtherRange()
+        {
+            MalParameterFloat harmonized = new MalParameterFloat();
+            harmonized.MinValue = 0;
+            harmonized.MaxValue = 100;
+            MalParameterFloat other = new MalParameterFloat();
+            other.MinValue = 10;
+            other.MaxValue = 50;
+
+            Assert.True(harmonized.Harmonize(other, null));
+            Assert.Equal(new[] { 10f, 50f }, new[] { harmonized.MinValue, harmonized.MaxValue });
+            Assert.Equal(new[] { 10f, 50f }, new[] { other.MinValue, other.MaxValue });
+        }
+
         [Theory]
         [InlineData("8DTA", "LOGGER01", null, true)]
         [InlineData("8DTA", "LOGGER01", "0000", false)]
