@@ -97,5 +97,27 @@ namespace CALVETIX.Tests.Base
             Assert.Equal(kept, left);
             Assert.Equal(kept.Length * 2, Directory.GetFiles(folder).Length);
         }
+
+        [Fact]
+        public void RawDataBackupKeepsARecordingWhoseNameStartsWithTheDeletedOne()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(folder);
+            foreach (string name in new[] { "run", "run2" })
+            {
+                File.WriteAllText(Path.Combine(folder, name + ".dat"), name);
+                File.WriteAllText(Path.Combine(folder, name + ".IRD"), name);
+            }
+            File.SetLastWriteTime(Path.Combine(folder, "run.IRD"), DateTime.Now.AddDays(-1));
+
+            RawDataBackupDirectoryController.Init(folder, null, null, null, 1, 1, TimeSpan.Zero);
+            string[] left = null;
+            for (int wait = 0; wait < 100 && (left == null || left.Length != 2); wait++)
+            {
+                Thread.Sleep(50);
+                left = Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal).ToArray();
+            }
+            Assert.Equal(new[] { "run2.IRD", "run2.dat" }, left);
+        }
     }
 }
