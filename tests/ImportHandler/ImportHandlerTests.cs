@@ -222,6 +222,24 @@ namespace CALVETIX.Tests.ImportHandler
         }
 
         [Fact]
+        public void AnUnknownColumnOfTheFilterFileKeepsTheFollowingColumnsInPlace()
+        {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetRandomFileName());
+            System.IO.Directory.CreateDirectory(dir);
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dir, "IPEmotionCSVFilter.xml"),
+                "<IPEmotionCSVFilter><Column>Colour</Column><Column>SignalName</Column><Column>MessageId</Column></IPEmotionCSVFilter>");
+            var csv = new System.IO.StreamReader(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes("red;Rpm;0x100\n")));
+            var unknown = new List<string>();
+
+            var signal = ImportHandlerNoUi.ReadCsvFile(csv, dir, ProtocolTypes.FreeRunning, unknown, false).Single();
+            System.IO.Directory.Delete(dir, true);
+
+            Assert.Equal("Rpm", signal.SignalName);
+            Assert.Equal(0x100, signal.MessageId);
+            Assert.Equal(new[] { "Colour" }, unknown);
+        }
+
+        [Fact]
         public void AFileTypeWithoutImporterIsRefused()
         {
             TestWorkspace.Open();
