@@ -495,19 +495,6 @@ namespace CALVETIX.IPEmotion.Base
 					entry.FileName = "UserAdministration.xml";
 					zip.Save();
 				}
-				catch (IOException)
-				{
-					LogMessage message
-						= new LogMessage(
-							DateTime.Now,
-							MessageType.MessageWithImpactOnMeasurement,
-							Resources.USER_ADMINISTRATION_CANT_SAVED,
-							Resources.UserAdministration);
-					LogMessageHandler.AddMessage(MsgSink.MsgSinkOutputWindow, message);
-					isChanged = true;
-					Backup();
-					return;
-				}
 				catch (Exception)
 				{
 					LogMessage message
