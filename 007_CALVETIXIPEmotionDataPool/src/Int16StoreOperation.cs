@@ -55,10 +55,10 @@ namespace CALVETIX.IPEmotion.DataPool
             fixed (byte* buffer = &value[0])
             {
                 // The raw bytes are first masked, shifted and sign-extended by the helper, and the
-                // Int16 is then read from the buffer it returns.
-                byte* transformed = (byte*)ValueStoreHelper.Transform(buffer, mask, shift, signBitMask);
+                // Int16 is then read from the value it returns.
+                ulong transformed = ValueStoreHelper.Transform(buffer, mask, shift, signBitMask);
                 
-                ret = *((Int16*)transformed);
+                ret = *((Int16*)&transformed);
             }
 
             return ret;

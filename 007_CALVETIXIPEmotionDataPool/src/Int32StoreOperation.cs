@@ -52,10 +52,10 @@ namespace CALVETIX.IPEmotion.DataPool
             fixed (byte* buffer = &value[0])
             {
                 // The helper applies mask, shift and sign extension, and the Int32 is read from
-                // the buffer it returns.
-                byte* transformed = (byte*)ValueStoreHelper.Transform(buffer, mask, shift, signBitMask);
+                // the value it returns.
+                ulong transformed = ValueStoreHelper.Transform(buffer, mask, shift, signBitMask);
 
-                ret = *((Int32*)transformed);
+                ret = *((Int32*)&transformed);
             }
 
             return ret;

@@ -50,10 +50,10 @@ namespace CALVETIX.IPEmotion.DataPool
             fixed (byte* buffer = &value[0])
             {
                 // The helper applies mask, shift and sign extension, and the Int64 is read from
-                // the buffer it returns.
-                byte* transformed = (byte*)ValueStoreHelper.Transform(buffer, mask, shift, signBitMask);
+                // the value it returns.
+                ulong transformed = ValueStoreHelper.Transform(buffer, mask, shift, signBitMask);
 
-                ret = *((Int64*)transformed);
+                ret = *((Int64*)&transformed);
             }
 
             return ret;

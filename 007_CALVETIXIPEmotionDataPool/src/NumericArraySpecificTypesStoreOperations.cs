@@ -37,7 +37,8 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             fixed (byte* p = &(value[0]))
             {
-                return *((Double*)(ValueStoreHelper.Transform(p, mask, shift, 0)));
+                ulong transformed = ValueStoreHelper.Transform(p, mask, shift, 0);
+                return *((Double*)&transformed);
             }
         }
 
@@ -115,7 +116,8 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             fixed (byte* p = &(value[0]))
             {
-                return *((Single*)(ValueStoreHelper.Transform(p, mask, shift, 0)));
+                ulong transformed = ValueStoreHelper.Transform(p, mask, shift, 0);
+                return *((Single*)&transformed);
             }
         }
 

@@ -1719,7 +1719,7 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             fixed (byte* sourceDataPtr = &value[0])
             {
-                byte Out = *(byte*)ValueStoreHelper.Transform(sourceDataPtr, mask, shift, 0);
+                byte Out = (byte)ValueStoreHelper.Transform(sourceDataPtr, mask, shift, 0);
                 return Out;
             }
         }

@@ -34,7 +34,7 @@ namespace CALVETIX.IPEmotion.DataPool
 			{
 				fixed (byte* p = &value[0])
 				{
-					result = *(sbyte*)ValueStoreHelper.Transform(p, mask, shift, signBitMask);
+					result = (sbyte)ValueStoreHelper.Transform(p, mask, shift, signBitMask);
 				}
 			}
 			return result;

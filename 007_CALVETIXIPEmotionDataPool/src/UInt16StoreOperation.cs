@@ -32,7 +32,7 @@ namespace CALVETIX.IPEmotion.DataPool
         public unsafe ushort ConvertBinaryToStoreType(byte[] value, ulong mask, int shift, ulong signBitMask)
         {
             fixed (byte* valPtr = &value[0])
-                return (ushort) *ValueStoreHelper.Transform(valPtr, mask, shift, 0UL);
+                return (ushort) ValueStoreHelper.Transform(valPtr, mask, shift, 0UL);
         }
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace CALVETIX.IPEmotion.DataPool
         public unsafe uint ConvertBinaryToStoreType(byte[] value, ulong mask, int shift, ulong signBitMask)
         {
             fixed (byte* valPtr = &value[0])
-                return (uint) *ValueStoreHelper.Transform(valPtr, mask, shift, 0UL);
+                return (uint) ValueStoreHelper.Transform(valPtr, mask, shift, 0UL);
         }
 
         /// <summary>

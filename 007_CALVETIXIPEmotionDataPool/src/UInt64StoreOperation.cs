@@ -30,7 +30,7 @@ namespace CALVETIX.IPEmotion.DataPool
         public unsafe ulong ConvertBinaryToStoreType(byte[] value, ulong mask, int shift, ulong signBitMask)
         {
             fixed (byte* valPtr = &value[0])
-                return *ValueStoreHelper.Transform(valPtr, mask, shift, 0UL);
+                return ValueStoreHelper.Transform(valPtr, mask, shift, 0UL);
         }
 
         /// <summary>

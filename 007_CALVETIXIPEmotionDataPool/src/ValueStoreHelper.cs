@@ -2,13 +2,11 @@ namespace CALVETIX.IPEmotion.DataPool
 {
     internal class ValueStoreHelper
     {
-        [System.ThreadStatic]
-        private static unsafe ulong* s_result;
         /// <summary>
         /// Reads 8 bytes from pbSource. It masks when mask is nonzero, then shifts, then
         /// sign-extends when the sign bit in signBitAndMask is set.
         /// </summary>
-        public static unsafe ulong* Transform(byte* pbSource, ulong mask, int shift, ulong signBitAndMask)
+        public static unsafe ulong Transform(byte* pbSource, ulong mask, int shift, ulong signBitAndMask)
         {
             var longV = (ulong) (*((long*) pbSource));
 
@@ -26,11 +24,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 longV |= signBitOrMask;
             }
 
-            if (s_result == null)
-                s_result = (ulong*) System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(ulong)).ToPointer();
-
-            *s_result = longV;
-            return s_result;
+            return longV;
         }
     }
 }
