@@ -818,7 +818,6 @@ namespace CALVETIX.IPEmotion.DataPool
                 rest += workingTime;
             }
 
-            difference -= rest;
             timeBefore = timeNow - rest;
             return timeBefore;
         }
