@@ -256,7 +256,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Base, "CONFIGURATION", "Paste-No MalNode {0}: {1}", sourceChild.Name, sourceChild.GetType().ToString());
               continue;
             }
-            MalNode child = (malTemplate != null) ? GetPasteMalNode(sourceMalNode) : null;
+            MalNode child = GetPasteMalNode(sourceMalNode);
             if (child == null)
             {
               // If the extension supplies no target, the first unused child with the same type ID
@@ -693,7 +693,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// </summary>
     private MalNode GetPasteMalNode(IMalNode sourceMalNode)
     {
-      // Dereferences malTemplate without a null check.
+      if (malTemplate == null)
+        return null;
       string methodName = malTemplate.PasteNotification;
       if (string.IsNullOrEmpty(methodName))
         return null;
