@@ -37,10 +37,6 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <param name="newService">The new service.</param>
         public void AddService(MalService newService)
         {
-            if (this.serviceArray == null)
-            {
-                this.serviceArray = new List<MalService>();
-            }
             // Duplicates are detected by reference, and a service already in the list is not
             // administered again.
             foreach (MalService service in this.serviceArray)
