@@ -648,11 +648,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // get the hirarchie of the parent
                 SequenceControlStepArray parentStepArray = parentConfiguration as SequenceControlStepArray;
-                IList stepList = parentStepArray != null ? parentStepArray.StepList : null;
-                if (parentConfiguration is SequenceControlBlock)
-                {
-                    stepList = ((SequenceControlBlock)parentConfiguration).StepList;
-                }
+                IList stepList = parentStepArray != null ? parentStepArray.StepList
+                    : parentConfiguration is SequenceControlBlock ? ((SequenceControlBlock)parentConfiguration).StepList : null;
                 if (stepList == null)
                 {
                     return string.Empty;
