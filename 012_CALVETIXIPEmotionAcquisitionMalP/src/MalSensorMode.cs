@@ -748,7 +748,6 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 {
                     newMinValue = sensorRange.MinValue;
                     newMaxValue = sensorRange.MaxValue;
-                    maxOverlap = maxSensorValue - minSensorValue;
                 }
             }
 
