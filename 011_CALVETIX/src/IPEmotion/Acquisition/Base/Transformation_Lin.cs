@@ -195,12 +195,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
     /// </returns>
     public override int GetHashCode()
     {
-      // The hash comes from the factor and offset, the same fields compared by Equals; zero is
-      // normalised so that 0.0 and -0.0, which compare equal, hash alike.
+      // The hash comes from the factor and offset, the same fields compared by Equals (a double
+      // hashes 0.0 and -0.0 alike).
       unchecked
       {
-        return ((this.physicalFactor == 0.0 ? 0.0 : this.physicalFactor).GetHashCode() * 397)
-          ^ (this.physicalOffset == 0.0 ? 0.0 : this.physicalOffset).GetHashCode();
+        return (this.physicalFactor.GetHashCode() * 397) ^ this.physicalOffset.GetHashCode();
       }
     }
     #endregion
