@@ -1221,7 +1221,6 @@ namespace CALVETIX.IPEmotion.Model.Plugins
                                                        ModelVersion);
             // The writer is closed once the settings object has been written.
             writer.Write(settings);
-            // close the file; the settings object itself stays part of Plugin
             writer.Close();
         }
 
