@@ -90,6 +90,8 @@ namespace CALVETIX.Shared.CompactFramework
         public static string GetOptimalFormattedLabel(double labelNumberInSecondes, int maxDigitsAfterDecimalPoint, TimeBase timeBase, out string unitLabel)
         {
             var convValue = (int)timeBase;
+            // Math.Round takes no negative digit count.
+            int roundDigits = Math.Max(0, maxDigitsAfterDecimalPoint);
             double labelNumberInUnitTimeBase = labelNumberInSecondes / convValue;
             // The sign is kept apart and the magnitude is split into fields, so -90 s becomes
             // "-1:30".
@@ -131,7 +133,7 @@ namespace CALVETIX.Shared.CompactFramework
                     int mins = (int)dayrem / (int)TimeBase.MINUTE;
                     // Seconds are rounded after the split, so a remainder of 59.99 rounded to 0
                     // digits shows as 60 and does not carry into the minutes.
-                    double secs = Math.Round((dayrem - mins * (int)TimeBase.MINUTE), Math.Max(0, maxDigitsAfterDecimalPoint));
+                    double secs = Math.Round((dayrem - mins * (int)TimeBase.MINUTE), roundDigits);
 
                     // format is always set above, so in practice the String.Format branch is the
                     // one used.
@@ -152,7 +154,7 @@ namespace CALVETIX.Shared.CompactFramework
                     int hours = (int)labelNumberInUnitTimeBase / (int)TimeBase.HOUR;
                     double hrem = labelNumberInUnitTimeBase - hours * (int)TimeBase.HOUR;
                     int mins = (int)hrem / (int)TimeBase.MINUTE;
-                    double secs = Math.Round((hrem - mins * (int)TimeBase.MINUTE), Math.Max(0, maxDigitsAfterDecimalPoint));
+                    double secs = Math.Round((hrem - mins * (int)TimeBase.MINUTE), roundDigits);
 
                     string secStr = String.IsNullOrEmpty(format) ? (secs != 0.0 ? secs.ToString() : "0") : String.Format(format, secs);
 
@@ -167,7 +169,7 @@ namespace CALVETIX.Shared.CompactFramework
                 else if (labelNumberInUnitTimeBase > (int)TimeBase.MINUTE)
                 {
                     int mins = (int)labelNumberInUnitTimeBase / (int)TimeBase.MINUTE;
-                    double secs = Math.Round((labelNumberInUnitTimeBase - mins * (int)TimeBase.MINUTE), Math.Max(0, maxDigitsAfterDecimalPoint));
+                    double secs = Math.Round((labelNumberInUnitTimeBase - mins * (int)TimeBase.MINUTE), roundDigits);
 
                     string secStr = String.IsNullOrEmpty(format) ? (secs != 0.0 ? secs.ToString() : "0") : String.Format(format, secs);
 
@@ -201,6 +203,8 @@ namespace CALVETIX.Shared.CompactFramework
         public static string GetOptimalFormattedLabel(double labelNumberInSecondes, int maxDigitsAfterDecimalPoint, double worldMin, double worldMax, bool fixedDigitsAfterDecimalPoint, out string unitLabel)
         {
             var convValue = GetOptimalTimeUnitFactor(worldMin, worldMax);
+            // Math.Round takes no negative digit count.
+            int roundDigits = Math.Max(0, maxDigitsAfterDecimalPoint);
 
             // The world bounds are converted into the chosen unit before worldLength is measured.
             worldMax = worldMax / convValue;
@@ -257,7 +261,7 @@ namespace CALVETIX.Shared.CompactFramework
                     int hours = (int)dayrem / (int)TimeBase.HOUR;
                     dayrem -= hours * (int)TimeBase.HOUR;
                     int mins = (int)dayrem / (int)TimeBase.MINUTE;
-                    double secs = Math.Round((dayrem - mins * (int)TimeBase.MINUTE), Math.Max(0, maxDigitsAfterDecimalPoint));
+                    double secs = Math.Round((dayrem - mins * (int)TimeBase.MINUTE), roundDigits);
 
                     string secStr = String.IsNullOrEmpty(format) ? (secs != 0.0 ? secs.ToString() : "0") : String.Format(format, secs);
 
@@ -276,7 +280,7 @@ namespace CALVETIX.Shared.CompactFramework
                     int hours = (int)labelNumberInUnitTimeBase / (int)TimeBase.HOUR;
                     double hrem = labelNumberInUnitTimeBase - hours * (int)TimeBase.HOUR;
                     int mins = (int)hrem / (int)TimeBase.MINUTE;
-                    double secs = Math.Round((hrem - mins * (int)TimeBase.MINUTE), Math.Max(0, maxDigitsAfterDecimalPoint));
+                    double secs = Math.Round((hrem - mins * (int)TimeBase.MINUTE), roundDigits);
 
                     string secStr = String.IsNullOrEmpty(format) ? (secs != 0.0 ? secs.ToString() : "0") : String.Format(format, secs);
 
@@ -291,7 +295,7 @@ namespace CALVETIX.Shared.CompactFramework
                 else if (worldLength > (int)TimeBase.MINUTE)
                 {
                     int mins = (int)labelNumberInUnitTimeBase / (int)TimeBase.MINUTE;
-                    double secs = Math.Round((labelNumberInUnitTimeBase - mins * (int)TimeBase.MINUTE), Math.Max(0, maxDigitsAfterDecimalPoint));
+                    double secs = Math.Round((labelNumberInUnitTimeBase - mins * (int)TimeBase.MINUTE), roundDigits);
 
                     string secStr = String.IsNullOrEmpty(format) ? (secs != 0.0 ? secs.ToString() : "0") : String.Format(format, secs);
 
@@ -321,7 +325,7 @@ namespace CALVETIX.Shared.CompactFramework
                     int days = (int)labelNumberInUnitTimeBase / ((int)TimeBase.DAY / (int)TimeBase.MINUTE);
                     double dayrem = labelNumberInUnitTimeBase - days * ((int)TimeBase.DAY / (int)TimeBase.MINUTE);
                     int hours = (int)dayrem / (int)TimeBase.MINUTE;
-                    double mins = Math.Round((dayrem - hours * (int)TimeBase.MINUTE), Math.Max(0, maxDigitsAfterDecimalPoint));
+                    double mins = Math.Round((dayrem - hours * (int)TimeBase.MINUTE), roundDigits);
 
                     string minStr = String.IsNullOrEmpty(format) ? (mins != 0.0 ? mins.ToString() : "0") : String.Format(format, mins);
 
@@ -338,7 +342,7 @@ namespace CALVETIX.Shared.CompactFramework
                     // Uses the same arithmetic as the day split: mins holds whole hours and secs
                     // the minutes left over, matching the hour:minute caption.
                     int mins = (int)labelNumberInUnitTimeBase / (int)TimeBase.MINUTE;
-                    double secs = Math.Round((labelNumberInUnitTimeBase - mins * (int)TimeBase.MINUTE), Math.Max(0, maxDigitsAfterDecimalPoint));
+                    double secs = Math.Round((labelNumberInUnitTimeBase - mins * (int)TimeBase.MINUTE), roundDigits);
 
                     string secStr = String.IsNullOrEmpty(format) ? (secs != 0.0 ? secs.ToString() : "0") : String.Format(format, secs);
 
@@ -363,7 +367,7 @@ namespace CALVETIX.Shared.CompactFramework
                 if (worldLength > 24)
                 {
                     int days = (int)labelNumberInUnitTimeBase / (((int)TimeBase.DAY / (int)TimeBase.HOUR));
-                    double hrem = Math.Round((labelNumberInUnitTimeBase - days * ((int)TimeBase.DAY / (int)TimeBase.HOUR)), Math.Max(0, maxDigitsAfterDecimalPoint));
+                    double hrem = Math.Round((labelNumberInUnitTimeBase - days * ((int)TimeBase.DAY / (int)TimeBase.HOUR)), roundDigits);
                     
                     string hourStr = String.IsNullOrEmpty(format) ? (hrem != 0.0 ? hrem.ToString() : "0") : String.Format(format, hrem);
 
