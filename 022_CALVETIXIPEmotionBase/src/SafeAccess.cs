@@ -51,16 +51,12 @@ namespace CALVETIX.IPEmotion.Base
             {
                 return mutex.WaitOne(timeout, false);
             }
-            catch (AbandonedMutexException e)
-            {
-                // Ownership was acquired even though the previous owner ended without releasing it.
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, IPEmotionTraceCategory.FileIo, "SafeAccess-Lock: {0}", e.ToString());
-                return true;
-            }
             catch (Exception e)
             {
                 IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Release, IPEmotionTraceCategory.FileIo, "SafeAccess-Lock: {0}", e.ToString());
-                return false;
+                // An abandoned mutex is acquired even though its previous owner ended without
+                // releasing it.
+                return e is AbandonedMutexException;
             }
         }
 
