@@ -8,7 +8,8 @@ using CALVETIX.Shared.Base.ErrorHandling;
 namespace CALVETIX.IPEmotion.Base
 {
   /// <summary>
-  /// Groups one IRD key file with every file in the same folder that starts with its base name, so
+  /// Groups one IRD key file with every file in the same folder that starts with its base name
+  /// (except the files of another key file whose name begins with it, e.g. AB.IRD for A.IRD), so
   /// they are measured and deleted together.
   /// </summary>
   internal class IrdFileEntry
