@@ -733,22 +733,9 @@ namespace CALVETIX.Import.Dialog {
                     }
 
                     // Fibex file can contain CAN and FlexRay controllers - we need it here.
-                    FibexImporter.FibexController fibexCtrl;
-                    // With several controllers the first FlexRay controller is taken. If none is a
-                    // FlexRay controller, the method returns without a transfer or message.
-                    if (fibexImporter.Controllers.Count > 1) {
-                        fibexCtrl = fibexImporter.Controllers[0];
-                        foreach (FibexImporter.FibexController ctrl in fibexImporter.Controllers) {
-                            if (ctrl is FibexImporter.FlexRayController) {
-                                fibexCtrl = ctrl;
-                                break;
-                            }
-                        }
-                    } else {
-                        fibexCtrl = fibexImporter.Controllers[0];
-                    }
-
-                    FibexImporter.FlexRayController flexRayCtrl = fibexCtrl as FibexImporter.FlexRayController;
+                    // The first FlexRay controller is taken. If none is a FlexRay controller, the
+                    // method returns without a transfer or message.
+                    FibexImporter.FlexRayController flexRayCtrl = fibexImporter.Controllers.OfType<FibexImporter.FlexRayController>().FirstOrDefault();
                     if (flexRayCtrl != null) {
                         TransferFlexRayParameter(fibexImporter.FlexRayClusters[0], flexRayCtrl, fileName);
                     }
