@@ -723,14 +723,11 @@ namespace CALVETIX.Import.Handler
         private bool SetBestMatchingSampleRate(IProtocol proto, ITransmissionClass transmissionClass, int requestRate)
         {
             bool samplingRateSet = true;
-            ProtocolTypes protocolType = ProtocolInterface2ProtocolType(proto);
 
             // The request rate is treated as a period in ms. Example: 3 ms with a 100 Hz maximum
             // gives 10 ms; a rate of 0 gives an infinite value that is clamped like in the DAQ
             // list overload.
-            double suggestedSampleRate = FindBestMatchingValueInRangeList(1000d / requestRate, this.supportedSampleRates.Count > 0 ?
-                this.supportedSampleRates[protocolType] :
-                new List<DoubleValueRange> { new DoubleValueRange(0.000001, 1000000000) });
+            double suggestedSampleRate = FindBestMatchingSampleRate(1000d / requestRate);
             double suggestedSamplePeriod = 1000d / suggestedSampleRate;
             // The period is rounded to whole ms because RequestRate is an int, so a suggested 2.5
             // ms becomes 3 ms (banker's rounding turns 2.5 into 2) and is reported as changed.
