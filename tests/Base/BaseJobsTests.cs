@@ -88,13 +88,7 @@ namespace CALVETIX.Tests.Base
             File.SetLastWriteTime(Path.Combine(folder, "d.IRD"), DateTime.Now);
 
             RawDataBackupDirectoryController.Init(folder, null, null, maxAgeDays > 0 ? TimeSpan.FromDays(maxAgeDays) : (TimeSpan?)null, maxCount, 1, TimeSpan.Zero);
-            string[] left = null;
-            for (int wait = 0; wait < 100 && (left == null || left.Length != kept.Length); wait++)
-            {
-                Thread.Sleep(50);
-                left = Directory.GetFiles(folder, "*.IRD").Select(Path.GetFileName).OrderBy(n => n).ToArray();
-            }
-            Assert.Equal(kept, left);
+            Assert.Equal(kept, WaitForFiles(folder, "*.IRD", kept.Length));
             Assert.Equal(kept.Length * 2, Directory.GetFiles(folder).Length);
         }
 
@@ -111,13 +105,20 @@ namespace CALVETIX.Tests.Base
             File.SetLastWriteTime(Path.Combine(folder, "run.IRD"), DateTime.Now.AddDays(-1));
 
             RawDataBackupDirectoryController.Init(folder, null, null, null, 1, 1, TimeSpan.Zero);
+            Assert.Equal(new[] { "run2.IRD", "run2.dat" }, WaitForFiles(folder, "*", 2));
+        }
+
+        // The backup cleans up on its own thread: waits up to 5 s until count files match pattern,
+        // then gives their names in ordinal order.
+        private static string[] WaitForFiles(string folder, string pattern, int count)
+        {
             string[] left = null;
-            for (int wait = 0; wait < 100 && (left == null || left.Length != 2); wait++)
+            for (int wait = 0; wait < 100 && (left == null || left.Length != count); wait++)
             {
                 Thread.Sleep(50);
-                left = Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal).ToArray();
+                left = Directory.GetFiles(folder, pattern).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal).ToArray();
             }
-            Assert.Equal(new[] { "run2.IRD", "run2.dat" }, left);
+            return left;
         }
     }
 }

@@ -244,7 +244,7 @@ namespace CALVETIX.Tests.DataPool
             TrafficAsciiInterpreter.CreateSingle(source, target, DataType.CAN_TRAFFIC, 0, 100.0);
 
             byte[] written = File.ReadAllBytes(target);
-            Assert.Equal(new[] { 0.03, 0.05, 0.08 }, Enumerable.Range(0, 3).Select(i => Math.Round(BitConverter.ToDouble(written, i * 24), 6)));
+            Assert.Equal(new[] { 0.03, 0.05, 0.08 }, Values(i => BitConverter.ToDouble(written, i * 24), 3));
         }
 
         [Fact]
