@@ -221,10 +221,9 @@ namespace CALVETIX.Import.Handler
                                                     destLinearIndex = GetLinearArrayIndex(mai, i1, i0, -1);
                                                 }
                                             }
-                                            // A linear index of zero or less falls back to
-                                            // assigning the whole signal. So the first element,
-                                            // which has index 0, is never recorded per element.
-                                            if (destLinearIndex > 0)
+                                            // A negative linear index falls back to
+                                            // assigning the whole signal.
+                                            if (destLinearIndex >= 0)
                                             {
                                                 signal.SplitArray = true;
                                                 // Only the first CSV row for a given element index
