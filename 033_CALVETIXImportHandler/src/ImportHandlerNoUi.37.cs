@@ -624,16 +624,14 @@ namespace CALVETIX.Import.Handler
         public void AddSignal(IDltSignal sig)
         {
             sig.Parent = this;
-            // GetSignalList is used here, so when child PDUs exist the signal goes into a
-            // temporary array and is lost. Parent is still set to this message.
-            GetSignalList().Add(sig);
+            // The message's own list is used, so the signal is kept even when child PDUs exist.
+            base.GetSignalList().Add(sig);
         }
 
         public void RemoveSignal(IDltSignal sig)
         {
-            // Like AddSignal, removal goes through GetSignalList, so it only reaches the stored
-            // list when there are no child PDUs.
-            GetSignalList().Remove(sig);
+            // Like AddSignal, removal uses the message's own list.
+            base.GetSignalList().Remove(sig);
         }
 
         public string SourceFileName { get; set; }

@@ -58,9 +58,9 @@ namespace CALVETIX.Import.Handler {
         public void AddSignal(ICanDBSignal sig)
         {
             sig.Parent = this;
-            // Once the message has PDUs, GetSignalList returns a temporary array, so the added
-            // signal is not kept.
-            GetSignalList().Add(sig);
+            // Once the message has PDUs, GetSignalList returns a temporary array, so the signal is
+            // kept in the message's own list.
+            base.GetSignalList().Add(sig);
         }
 
         /// <summary>
@@ -69,7 +69,7 @@ namespace CALVETIX.Import.Handler {
         /// <param name="sig"></param>
         public void RemoveSignal(ICanDBSignal sig)
         {
-            GetSignalList().Remove(sig);
+            base.GetSignalList().Remove(sig);
         }
 
         /// <summary>
