@@ -85,7 +85,7 @@ namespace CALVETIX.Import.Handler
                 }
                 else
                 {
-                    protocol = (IImportedProtocol)value.Parent.Parent;
+                    protocol = (value != null) ? (IImportedProtocol)value.Parent.Parent : null;
                 }
             }
         }

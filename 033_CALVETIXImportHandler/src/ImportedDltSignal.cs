@@ -33,13 +33,13 @@ namespace CALVETIX.Import.Handler {
     }
 
     /// <summary>
-    /// Caches the grandparent as the protocol. The setter throws if value is null, or if value's
+    /// Caches the grandparent as the protocol. The cache is null if value is null, or if value's
     /// parent does not implement IImportedProtocol.
     /// </summary>
     public override IParamObject Parent {
       set {
         base.Parent = value;
-        _protocol = (IImportedProtocol)value.Parent;
+        _protocol = value?.Parent as IImportedProtocol;
       }
     }
 

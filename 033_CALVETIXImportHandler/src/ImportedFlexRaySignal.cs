@@ -49,7 +49,7 @@ namespace CALVETIX.Import.Handler
         public override IParamObject Parent
         {
             // The protocol is resolved from the frame's parent. With a PDU parent it sits one
-            // level higher, so value and its parents must not be null.
+            // level higher, so its parents must not be null; a null value clears the protocol.
             set
             {
                 base.Parent = value;
@@ -59,7 +59,7 @@ namespace CALVETIX.Import.Handler
                 }
                 else
                 {
-                    protocol = (IImportedProtocol) value.Parent;
+                    protocol = (value != null) ? (IImportedProtocol) value.Parent : null;
                 }
             }
         }

@@ -52,15 +52,15 @@ namespace CALVETIX.Import.Handler
         }
 
         /// <summary>
-        /// Unlike the GMLAN signal, a null value throws here, and the protocol is taken from the
-        /// parent (the message), cast without a check.
+        /// As for the GMLAN signal, a null value clears the protocol; otherwise the protocol is
+        /// taken from the parent (the message), cast without a check.
         /// </summary>
         public override IParamObject Parent 
         { 
             set 
             { 
                 base.Parent = value;
-                protocol = (IImportedProtocol)value.Parent; 
+                protocol = (value != null) ? (IImportedProtocol)value.Parent : null; 
             } 
         }
         

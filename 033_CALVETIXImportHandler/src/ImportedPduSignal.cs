@@ -51,10 +51,10 @@ namespace CALVETIX.Import.Handler
       set
       {
         // Caches the protocol two levels up, so value must have a parent that is a transport layer
-        // whose parent is a protocol, otherwise the casts throw.
+        // whose parent is a protocol, otherwise the casts throw. A null value clears the protocol.
         base.Parent = value;
-        IPduIpTransportLayer parent = (IPduIpTransportLayer)value.Parent;
-        this.protocol = (IImportedProtocol)parent.Parent;
+        IPduIpTransportLayer parent = (IPduIpTransportLayer)value?.Parent;
+        this.protocol = (IImportedProtocol)parent?.Parent;
       }
     }
 

@@ -47,9 +47,9 @@ namespace CALVETIX.Import.Handler
       {
         base.Parent = value;
         // The parent must have a SOME/IP transport layer whose parent is a protocol, otherwise the
-        // casts throw.
-        ISomeIpTransportLayer parent = (ISomeIpTransportLayer)value.Parent;
-        this.protocol = (IImportedProtocol)parent.Parent;
+        // casts throw. A null value clears the protocol.
+        ISomeIpTransportLayer parent = (ISomeIpTransportLayer)value?.Parent;
+        this.protocol = (IImportedProtocol)parent?.Parent;
       }
     }
 

@@ -240,6 +240,18 @@ namespace CALVETIX.Tests.ImportHandler
         }
 
         [Fact]
+        public void ASignalTakenOutOfItsDltMessageLosesItsParent()
+        {
+            var message = new ImportedDltMessage { Parent = new ImportedProtocolDltUdp() };
+            var signal = new ImportedDltSignal(false, "Speed", "Speed", "Speed");
+            message.AddSignal(signal);
+
+            message.RemoveChild(signal); // as the synchronisation removes a signal of an unsupported data type
+
+            Assert.Null(signal.Parent);
+        }
+
+        [Fact]
         public void AFileTypeWithoutImporterIsRefused()
         {
             TestWorkspace.Open();
