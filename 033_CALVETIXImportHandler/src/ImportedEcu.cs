@@ -39,9 +39,12 @@ namespace CALVETIX.Import.Handler
             ecuType = ecu.ecuType;
             epk = ecu.Epk;
             epkAddress = ecu.EpkAddress;
-            // The copy shares the same protocol list instance as the source, so protocols added to
-            // either ECU appear in both.
-            protoList = ecu.Protocols;
+            // The copy gets its own protocol list holding the source's protocols, so protocols
+            // added to or removed from either ECU later do not appear in the other.
+            foreach (IProtocol protocol in ecu.Protocols)
+            {
+                protoList.Add(protocol);
+            }
             sgbd = ecu.Sgbd;
             sourceDate = ecu.SourceDate;
             sourcePath = ecu.SourcePath;
