@@ -109,9 +109,8 @@ namespace CALVETIX.Import.Handler
     public void AddSignal(IFlexRaySignal sig)
     {
       sig.Parent = this;
-      // Once PDUs exist, GetSignalList returns a temporary array, so this Add does not keep the
-      // signal in the frame.
-      GetSignalList().Add(sig);
+      // The signal is stored in the frame's own list, which is kept even once PDUs exist.
+      base.GetSignalList().Add(sig);
     }
 
     /// <summary>
@@ -120,8 +119,8 @@ namespace CALVETIX.Import.Handler
     /// <param name="sig"></param>
     public void RemoveSignal(IFlexRaySignal sig)
     {
-      // Same limit as AddSignal. Once the frame has PDUs, nothing is really removed.
-      GetSignalList().Remove(sig);
+      // Removes the signal from the frame's own list, as used by AddSignal.
+      base.GetSignalList().Remove(sig);
     }
 
     /// <summary>
