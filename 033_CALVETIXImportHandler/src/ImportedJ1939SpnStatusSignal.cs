@@ -14,6 +14,7 @@ namespace CALVETIX.Import.Handler
 
         protected internal ImportedJ1939SpnStatusSignal(ImportedJ1939SpnStatusSignal sig): base(sig)
         {
+            Status = sig.Status;
         }
         
         public bool Status { get; set; }
