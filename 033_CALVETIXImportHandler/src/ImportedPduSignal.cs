@@ -41,6 +41,7 @@ namespace CALVETIX.Import.Handler
       this.MessageID = sig.MessageId;
       this.UpdateBitPosition = sig.UpdateBitPosition;
       this.Cyclic = sig.Cyclic;
+      this.VersionString = sig.VersionString;
       this.TimeoutMixed = false;
       this.CyclicMixed = false;
       this.MessageIdMixed = false;

@@ -36,6 +36,7 @@ namespace CALVETIX.Import.Handler
       this.Timeout = sig.Timeout;
       this.MessageID = sig.MessageId;
       this.Cyclic = sig.Cyclic;
+      this.VersionString = sig.VersionString;
       this.TimeoutMixed = false;
       this.CyclicMixed = false;
       this.MessageIdMixed = false;
