@@ -21,11 +21,21 @@ namespace CALVETIX.Import.Handler
         }
 
         /// <summary>
-        /// Copies only the four FD fields listed here; the base constructors still apply the CAN
-        /// defaults, and UseFd stays false.
+        /// Applies the CAN FD defaults and then copies the baud rate, the data rate and FD fields
+        /// listed here; the ones IImportedProtocolUdsCanFd lacks are read as in the UDS sync.
         /// </summary>
-        public ImportedProtocolUdsOnCanFd(IImportedProtocolUdsCanFd srcProto)
+        public ImportedProtocolUdsOnCanFd(IImportedProtocolUdsCanFd srcProto) : this()
         {
+            Baudrate = srcProto.Baudrate;
+            IUdsProtocolCanFd srcProtoFd = srcProto as IUdsProtocolCanFd;
+            if (srcProtoFd != null)
+            {
+                Datarate = srcProtoFd.Datarate;
+                UseFd = srcProtoFd.UseFd;
+                FdBtlCycles = srcProtoFd.FdBtlCycles;
+                FdSyncEdge = srcProtoFd.FdSyncEdge;
+                FdTransceiverDelayCompensation = srcProtoFd.FdTransceiverDelayCompensation;
+            }
             FdMaxDlc = srcProto.FdMaxDlc;
             FdSenderSamplePoint = srcProto.FdSenderSamplePoint;
             FdSjw = srcProto.FdSjw;
