@@ -35,8 +35,11 @@ namespace CALVETIX.Import.Handler
             // The base copy constructor chains to the base default constructor, which sets
             // UNKNOWN. The type must therefore be set again here.
             this.ProtocolType = ProtocolTypes.XCPonCAN;
-            // SamplePoint, BtlCycles and Sjw are not among the copied values.
+            // SamplePoint, BtlCycles and Sjw are among the copied values.
             this.Baudrate = srcProto.Baudrate;
+            this.SamplePoint = srcProto.SamplePoint;
+            this.BtlCycles = srcProto.BtlCycles;
+            this.Sjw = srcProto.Sjw;
             this.CanIDMaster = srcProto.CanIDMaster;
             this.CanIDSlave = srcProto.CanIDSlave;
             this.MaxDlcRequired = srcProto.MaxDlcRequired;
