@@ -524,9 +524,8 @@ namespace CALVETIX.Import.Handler
 		/// </summary>
 		public byte MinDaq
 		{
-			// MinDaq returns the protocol's OptimizationType, so both properties always report the
-			// same value.
-			get { return protocol.OptimizationType; }
+			// MinDaq returns the protocol's minimum DAQ value.
+			get { return protocol.MinDaq; }
 			set { }
 		}
 		/// <summary>
