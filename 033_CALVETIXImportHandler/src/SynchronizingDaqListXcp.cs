@@ -38,6 +38,11 @@ namespace CALVETIX.Import.Handler
             PROPERTY_DAQ_PACKED_MODE_SAMPLE_COUNT_VALUES,
         };
 
+        /// <summary>
+        /// The old list; a reset of the sample-count values takes its full array from here.
+        /// </summary>
+        private readonly IXcpDaqList oldDaqList;
+
         private const string PROPERTY_NAME = "Name";
         private const string PROPERTY_DAQ_TYPE = "DaqType";
         private const string PROPERTY_EVENT_NO = "EventNumber";
@@ -74,6 +79,8 @@ namespace CALVETIX.Import.Handler
         protected SynchronizingDaqListXcp(SynchronizingProtocolXcp protocol, IXcpDaqList daqList, IXcpDaqList oldDaqList, ImporterObjectType objType)
             : base(daqList, protocol, oldDaqList as ISynchronizableImporterObject, objType)
         {
+            this.oldDaqList = oldDaqList;
+
             // This runs in the protected constructor so that every derived type compares the base
             // XCP properties before its own.
             TestProperties(protocol, daqList, oldDaqList);
@@ -158,10 +165,9 @@ namespace CALVETIX.Import.Handler
                 case PROPERTY_DAQ_PACKED_MODE_SAMPLE_COUNT:
                     ((IXcpDaqList)prop.ImporterObject).DaqPackedModeSampleCount = (ushort)prop.OldValue;
                     break;
-                // Assigns the stored array as given; that array is the filtered copy built in
-                // TestProperties, not the original list's array.
+                // Assigns the original list's array, not the filtered copy built in TestProperties.
                 case PROPERTY_DAQ_PACKED_MODE_SAMPLE_COUNT_VALUES:
-                    ((IXcpDaqList)prop.ImporterObject).DaqPackedModeSampleCountValues = (ushort[])prop.OldValue;
+                    ((IXcpDaqList)prop.ImporterObject).DaqPackedModeSampleCountValues = oldDaqList.DaqPackedModeSampleCountValues;
                     break;
             }
         }
@@ -213,8 +219,7 @@ namespace CALVETIX.Import.Handler
                             newVals.Add(value);
                     }
 
-                // Compares the filtered arrays. A reset therefore writes back the filtered old
-                // array, without the old current count.
+                // Compares the filtered arrays. A reset writes back the old list's full array.
                 CompareProperty(PROPERTY_DAQ_PACKED_MODE_SAMPLE_COUNT_VALUES, oldVals.ToArray(), newVals.ToArray(),
                 Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_PACKED_MODE_SAMPLE_COUNT_VALUES,
                 PropertyValueDisplayFormat.UInt16Array);

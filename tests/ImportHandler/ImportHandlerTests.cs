@@ -81,7 +81,36 @@ namespace CALVETIX.Tests.ImportHandler
                 TransferSelectedSignalsToModel(false, false, false, false);
                 return signalList.EcuList[0];
             }
+
+            public Handler On(IBusConnectorImporter connector)
+            {
+                BusConnector = connector;
+                return this;
+            }
         }
+
+        private sealed class EditableDaqList : ImportedXcpDaqList, ISynchronizableImporterObject
+        {
+            public bool IsPropertyEditable(string propertyName) => true;
+        }
+
+        /// <summary>An ECU "Body" with XCP on UDP holding the given DAQ list, after XCP on TCP if asked.</summary>
+        private static IEcu XcpEcu(IAcquisitionFactory factory, IXcpDaqList daqList, bool tcpFirst = false)
+        {
+            IEcu ecu = factory.CreateEcu(ProtocolTypes.XCPonUDP);
+            ecu.Name = "Body";
+            if (tcpFirst)
+                ecu.AddProtocol(factory.CreateXcpProtocol(ecu, factory.CreateXcpProtocolTcp(ecu)));
+            IXcpProtocol udp = factory.CreateXcpProtocol(ecu, factory.CreateXcpProtocolUdp(ecu));
+            ecu.AddProtocol(udp);
+            daqList.Name = "DAQ1";
+            daqList.DaqType = DaqType.TimeSync;
+            udp.AddDaqList(daqList);
+            return ecu;
+        }
+
+        private static IBusConnectorImporter XcpConnector() =>
+            Fake.Of<IBusConnectorImporter>("GetSupportedSampleRates", new List<CALVETIX.Shared.Base.DoubleValueRange>());
 
         private sealed class EcuList : ImportedParamObjectList, IEcuList
         {
@@ -157,6 +186,22 @@ namespace CALVETIX.Tests.ImportHandler
         }
 
         private static IEnumerable<SynchronizingObject> Flatten(SynchronizingObject o) => new[] { o }.Concat(o.Childs.SelectMany(Flatten));
+
+        [Fact]
+        public void ResettingTheSampleCountValuesOfADaqListRestoresTheOldValuesWithTheCurrentCount()
+        {
+            TestWorkspace.Open();
+            var connector = XcpConnector();
+            var factory = new ImportedSignalList(connector, false);
+            var old = new EditableDaqList { DaqPackedModeSampleCount = 2, DaqPackedModeSampleCountValues = new ushort[] { 1, 2, 4 } };
+            var imported = new EditableDaqList { DaqPackedModeSampleCount = 2, DaqPackedModeSampleCountValues = new ushort[] { 1, 2, 8 } };
+            var sync = new SynchronizingEcu(new Handler().On(connector), XcpEcu(factory, imported), XcpEcu(factory, old), MissingSignalHandling.DisableMissingSignals, false, false);
+
+            SynchronizingProperty values = Flatten(sync).SelectMany(o => o.Properties).Single(p => p.Property == "DaqPackedModeSampleCountValues");
+            values.Object.ResetProperty(values);
+
+            Assert.Equal(new ushort[] { 1, 2, 4 }, imported.DaqPackedModeSampleCountValues);
+        }
 
         [Fact]
         public void MergingSignalsMarksOnlyTheDifferingPropertiesAsMixed()
