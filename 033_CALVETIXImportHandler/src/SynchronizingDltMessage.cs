@@ -140,7 +140,7 @@ namespace CALVETIX.Import.Handler
           ((IDltMessage)prop.ImporterObject).MessageId = (uint)prop.OldValue;
           break;
         case PROPERTY_LENGTH:
-          ((IDltMessage)prop.ImporterObject).Length = (uint)(ushort)prop.OldValue;
+          ((IDltMessage)prop.ImporterObject).Length = (uint)prop.OldValue;
           break;
         case PROPERTY_MESSAGE_INFO:
           ((IDltMessage)prop.ImporterObject).MessageInfo = (byte)prop.OldValue;

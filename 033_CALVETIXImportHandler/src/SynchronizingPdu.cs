@@ -119,7 +119,7 @@ namespace CALVETIX.Import.Handler
 			}
 			else if (property == PROPERTY_LENGTH)
 			{
-				(prop.ImporterObject as IPdu).Length = (uint)(ushort)prop.OldValue;
+				(prop.ImporterObject as IPdu).Length = (uint)prop.OldValue;
 			}
 			else if (property == PROPERTY_BYTE_ORDER)
 			{

@@ -165,7 +165,7 @@ namespace CALVETIX.Import.Handler
                     ((ISomeIpMessageImporter)prop.ImporterObject).CycleTime = (double)prop.OldValue;
                     break;
                 case PROPERTY_LENGTH:
-                    ((ISomeIpMessage)prop.ImporterObject).Length = (uint)(ushort)prop.OldValue;
+                    ((ISomeIpMessage)prop.ImporterObject).Length = (uint)prop.OldValue;
                     break;
                 case PROPERTY_CYCLIC:
                     ((ISomeIpMessageImporter)prop.ImporterObject).Cyclic = (bool)prop.OldValue;

@@ -109,6 +109,22 @@ namespace CALVETIX.Tests.ImportHandler
             return ecu;
         }
 
+        private sealed class EditableDltMessage : ImportedDltMessage, ISynchronizableImporterObject
+        {
+            public bool IsPropertyEditable(string propertyName) => true;
+        }
+
+        private static IEcu DltEcu(IAcquisitionFactory factory, IDltMessage message)
+        {
+            IEcu ecu = factory.CreateEcu(ProtocolTypes.DltUdp);
+            ecu.Name = "Body";
+            var dlt = new ImportedProtocolDltUdp();
+            ecu.AddProtocol(dlt);
+            message.Name = "Log";
+            dlt.AddMessage(message);
+            return ecu;
+        }
+
         private static IBusConnectorImporter XcpConnector() =>
             Fake.Of<IBusConnectorImporter>("GetSupportedSampleRates", new List<CALVETIX.Shared.Base.DoubleValueRange>());
 
@@ -201,6 +217,20 @@ namespace CALVETIX.Tests.ImportHandler
             values.Object.ResetProperty(values);
 
             Assert.Equal(new ushort[] { 1, 2, 4 }, imported.DaqPackedModeSampleCountValues);
+        }
+
+        [Fact]
+        public void ResettingTheLengthOfADltMessageRestoresTheOldLength()
+        {
+            TestWorkspace.Open();
+            var factory = new ImportedSignalList(Fake.Of<IBusConnectorImporter>(), false);
+            var imported = new EditableDltMessage { Length = 12 };
+            var sync = new SynchronizingEcu(new Handler(), DltEcu(factory, imported), DltEcu(factory, new EditableDltMessage { Length = 8 }), MissingSignalHandling.DisableMissingSignals, false, false);
+
+            SynchronizingProperty length = Flatten(sync).SelectMany(o => o.Properties).Single(p => p.Property == "Length");
+            length.Object.ResetProperty(length);
+
+            Assert.Equal(8u, imported.Length);
         }
 
         [Fact]
