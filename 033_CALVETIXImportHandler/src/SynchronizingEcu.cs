@@ -146,9 +146,9 @@ namespace CALVETIX.Import.Handler
                         childs.Add(new SynchronizingProtocolXcpOnTcp(this, (IXcpProtocol)newProt, (IXcpProtocol)oldProt, missingSignalHandling));
                         break;
                     }
-                    // Any XCP pair that no branch above matched ends the search for this new
-                    // protocol, so no later old protocol gets checked against it.
-                    break;
+                    // Any XCP pair that no branch above matched continues the search, so later
+                    // old protocols still get checked against this new protocol.
+                    continue;
                 }
                 else if (oldProt is IFreeRunningProtocol && newProt is IFreeRunningProtocol)
                 {

@@ -204,6 +204,20 @@ namespace CALVETIX.Tests.ImportHandler
         private static IEnumerable<SynchronizingObject> Flatten(SynchronizingObject o) => new[] { o }.Concat(o.Childs.SelectMany(Flatten));
 
         [Fact]
+        public void AnXcpProtocolIsSynchronizedWithItsOldCounterpartBehindAnXcpProtocolOfAnotherTransport()
+        {
+            TestWorkspace.Open();
+            var connector = XcpConnector();
+            var factory = new ImportedSignalList(connector, false);
+            IEcu configured = XcpEcu(factory, new EditableDaqList(), tcpFirst: true);
+            IEcu reimported = XcpEcu(factory, new EditableDaqList());
+
+            var sync = new SynchronizingEcu(new Handler().On(connector), reimported, configured, MissingSignalHandling.DisableMissingSignals, false, false);
+
+            Assert.Equal(new[] { "XCP on UDP" }, sync.Childs.Select(c => c.Name));
+        }
+
+        [Fact]
         public void ResettingTheSampleCountValuesOfADaqListRestoresTheOldValuesWithTheCurrentCount()
         {
             TestWorkspace.Open();
