@@ -64,7 +64,7 @@ namespace CALVETIX.Import.Handler
 		}
 
 		/// <summary>
-		/// New CAN message that does not need to create any childs.
+		/// New J1939 message that does not need to create any childs.
 		/// </summary>
 		/// <param name="protocol"></param>
 		/// <param name="message"></param>
@@ -72,7 +72,7 @@ namespace CALVETIX.Import.Handler
 		internal SynchronizingJ1939Message(SynchronizingProtocolJ1939 protocol, IJ1939MessageImporter message,
 			IJ1939MessageImporter oldMessage)
 			: base(message, protocol,
-					oldMessage as ISynchronizableImporterObject, ImporterObjectType.MESSAGE_CAN)
+					oldMessage as ISynchronizableImporterObject, ImporterObjectType.MESSAGE_J1939)
 		{
 			objectTypeName = Resources.PROPERTY_GRID_CAPTION_MESSAGE_J9139;
 			if (oldMessage != null)
