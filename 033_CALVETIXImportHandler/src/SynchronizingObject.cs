@@ -252,6 +252,10 @@ namespace CALVETIX.Import.Handler
                     if (!this.apply.HasValue)
                     {
                         this.apply = child.Apply;
+                        if (!this.apply.HasValue && (child.Properties.Count > 0 || child.Childs.Count > 0))
+                        {
+                            return null;
+                        }
                     }
                     else if (this.apply != child.Apply)
                     {
