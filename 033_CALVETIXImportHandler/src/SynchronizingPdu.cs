@@ -81,7 +81,7 @@ namespace CALVETIX.Import.Handler
 				// append signals to be deleted
 				foreach (ISignal signal in (pdu).GetSignalList())
 				{
-					childs.Add(new SynchronizingMissingSignal((signal as ICanDBSignal), this, ImporterObjectType.SIGNAL_CANDB,
+					childs.Add(new SynchronizingMissingSignal((signal as IFlexRaySignal), this, ImporterObjectType.SIGNAL_CANDB,
 						missingSignalHandling));
 				}
 			}
