@@ -418,13 +418,15 @@ namespace CALVETIX.Import.Handler
         }
 
         /// <summary>
-        /// Both scalings must be non-null, because TransformationMode is read on each. The mode
+        /// A null scaling counts as factor/offset. The mode
         /// check comes first, so the type-specific comparers may assume both sides have the same
         /// kind.
         /// </summary>
         private void CompareScalingSettings(IScaling scaling, IScaling oldScaling)
         {
-            if (scaling.TransformationMode != oldScaling.TransformationMode)
+            TransformationMode mode = (scaling == null) ? TransformationMode.FactorOffset : scaling.TransformationMode;
+            TransformationMode oldMode = (oldScaling == null) ? TransformationMode.FactorOffset : oldScaling.TransformationMode;
+            if (mode != oldMode)
             {
                 ScalingType newScaling = new ScalingType(scaling, ScalingTypeName(scaling));
                 ScalingType oldScaling_ = new ScalingType(oldScaling, ScalingTypeName(oldScaling));
@@ -432,7 +434,7 @@ namespace CALVETIX.Import.Handler
                 return;
             }
 
-            switch (scaling.TransformationMode)
+            switch (mode)
             {
                 case TransformationMode.FactorOffset:
                     CompareFactorOffsetScaling(scaling, oldScaling);

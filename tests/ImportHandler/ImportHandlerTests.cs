@@ -201,6 +201,21 @@ namespace CALVETIX.Tests.ImportHandler
             Assert.False(Signals(configured).Single(s => s.Name == "Pressure").Active);
         }
 
+        [Fact]
+        public void SynchronizingASignalWhoseOptionalScalingIsUnsetDoesNotAbort()
+        {
+            var connector = Connector();
+            new Handler().Import(new TestImporter(), connector, "Rpm");
+            IEcu configured = connector.EcuList.Cast<IEcu>().Single();
+            var handler = new Handler();
+            IEcu reimported = handler.Import(new TestImporter(), Connector(), "Rpm");
+            ((IImportedSignal)Signals(reimported).Single(s => s.Name == "Rpm")).OptScaling = null;
+
+            var sync = new SynchronizingEcu(handler, reimported, configured, MissingSignalHandling.DisableMissingSignals, true, false);
+
+            Assert.Contains(Flatten(sync), o => o.Name == "Rpm");
+        }
+
         private static IEnumerable<SynchronizingObject> Flatten(SynchronizingObject o) => new[] { o }.Concat(o.Childs.SelectMany(Flatten));
 
         [Fact]
