@@ -1100,13 +1100,13 @@ namespace CALVETIX.Shared.Base
         
         /// <summary>
         /// The result keeps the type and sub type of the left operand, and the combined base values
-        /// are passed through that unit's normalization again.
+        /// are stored as its base value without further conversion.
         /// </summary>
         public static ValueWithUnit operator +(ValueWithUnit a, ValueWithUnit b)
         {
             if (a.UnitType == b.UnitType) 
             {
-                return new ValueWithUnit((a.Value + b.Value), a.UnitType, a.SubType);
+                return new ValueWithUnit(0, a.UnitType, a.SubType) { Value = a.Value + b.Value };
             }
             throw new System.InvalidOperationException("UnitTypes not compatible");
         }
@@ -1114,7 +1114,7 @@ namespace CALVETIX.Shared.Base
         {
             if (a.UnitType == b.UnitType) 
             {
-                return new ValueWithUnit((a.Value - b.Value), a.UnitType, a.SubType);
+                return new ValueWithUnit(0, a.UnitType, a.SubType) { Value = a.Value - b.Value };
             }
             throw new System.InvalidOperationException("UnitTypes not compatible");
         }
@@ -1122,7 +1122,7 @@ namespace CALVETIX.Shared.Base
         {
             if (a.UnitType == b.UnitType) 
             {
-                return new ValueWithUnit((a.Value * b.Value), a.UnitType, a.SubType);
+                return new ValueWithUnit(0, a.UnitType, a.SubType) { Value = a.Value * b.Value };
             }
             throw new System.InvalidOperationException("UnitTypes not compatible");
         }
@@ -1159,20 +1159,20 @@ namespace CALVETIX.Shared.Base
             throw new System.InvalidOperationException("UnitTypes not compatible");
         }
         /// <summary>
-        /// The double operand is combined with the base-unit value, and the result is normalized
-        /// again with the left operand's unit.
+        /// The double operand is combined with the base-unit value, and the result is stored as the
+        /// base value in the left operand's unit.
         /// </summary>
         public static ValueWithUnit operator +(ValueWithUnit a, double b)
         {
-            return new ValueWithUnit((a.Value + b), a.UnitType, a.SubType);
+            return new ValueWithUnit(0, a.UnitType, a.SubType) { Value = a.Value + b };
         }
         public static ValueWithUnit operator -(ValueWithUnit a, double b)
         {
-            return new ValueWithUnit((a.Value - b), a.UnitType, a.SubType);
+            return new ValueWithUnit(0, a.UnitType, a.SubType) { Value = a.Value - b };
         }
         public static ValueWithUnit operator *(ValueWithUnit a, double b)
         {
-            return new ValueWithUnit((a.Value * b), a.UnitType, a.SubType);
+            return new ValueWithUnit(0, a.UnitType, a.SubType) { Value = a.Value * b };
         }
         public static ValueWithUnit operator /(ValueWithUnit a, double b)
         {
@@ -1180,7 +1180,7 @@ namespace CALVETIX.Shared.Base
             {
                 throw new System.DivideByZeroException("Division by zero is undefined.");
             }
-            return new ValueWithUnit((a.Value / b), a.UnitType, a.SubType);
+            return new ValueWithUnit(0, a.UnitType, a.SubType) { Value = a.Value / b };
         }
     }
     /// <summary>

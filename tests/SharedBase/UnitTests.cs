@@ -69,5 +69,12 @@ namespace CALVETIX.Tests.SharedBase
                 UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
             }
         }
+
+        [Fact]
+        public void SumOfTwoSpeedsIsTheSumOfTheirValues()
+        {
+            var sum = new ValueWithUnit("72 km/h", PhysicalDimensionTypes.Speed) + new ValueWithUnit("36 km/h", PhysicalDimensionTypes.Speed);
+            Assert.Equal(30, sum.Value, 9);
+        }
     }
 }
