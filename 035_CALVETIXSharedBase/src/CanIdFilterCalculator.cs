@@ -521,7 +521,7 @@ namespace CALVETIX.Shared.Base
 				for (UInt32 j = id + 1; j <= canId.EndCanId; j++)
 				{
 					// for a range, add further values to the mask and reset value accordingly
-					realMask &= (realValue ^ j);
+					realMask &= ~(realValue ^ j);
 				}
 				// A range that needs no mask change on this filter is the best possible fit, so
 				// the search stops here.
@@ -869,16 +869,17 @@ namespace CALVETIX.Shared.Base
 
 				if (entriesByDb.Count > 0)
 				{
-					var dbList = new Dictionary<String, List<CanIdFilterEntry>>();
+					var dbList = new Dictionary<Tuple<String, int>, List<CanIdFilterEntry>>();
 					foreach (var entry in entriesByDb)
 					{
-						if (dbList.ContainsKey(entry.FileName))
+						var dbKey = Tuple.Create(entry.FileName, entry.ConnectorIndex);
+						if (dbList.ContainsKey(dbKey))
 						{
-							dbList[entry.FileName].Add(entry);
+							dbList[dbKey].Add(entry);
 						}
 						else
 						{
-							dbList.Add(entry.FileName, new List<CanIdFilterEntry> { entry });
+							dbList.Add(dbKey, new List<CanIdFilterEntry> { entry });
 						}
 					}
 					foreach (var entry in dbList)
@@ -889,7 +890,7 @@ namespace CALVETIX.Shared.Base
 
 						// add file name node
 						XmlNode fileNameNode = xmlDoc.CreateElement(CAN_DB_FILE_NAME);
-						fileNameNode.InnerText = entry.Key;
+						fileNameNode.InnerText = entry.Key.Item1;
 						dbNode.AppendChild(fileNameNode);
 
 						var msgEntry = entry.Value[0];

@@ -37,5 +37,20 @@ namespace CALVETIX.Tests.SharedBase
             Assert.True(filter.Efficiency > 0.99);
             Assert.Equal(mask, filter.Mask);
         }
+
+        [Fact]
+        public void DatabaseMessagesKeepTheirConnectorsWhenSavedAndRead()
+        {
+            var calculator = new CanIdFilterCalculator();
+            calculator.AddCanIdMessage(0, 0x100, "EngineData", "engine.dbc", "", CALVETIX.Shared.Types.ProtocolTypes.FreeRunning);
+            calculator.AddCanIdMessage(1, 0x200, "BrakeData", "engine.dbc", "", CALVETIX.Shared.Types.ProtocolTypes.FreeRunning);
+            var read = new CanIdFilterCalculator();
+            read.ReadFromXmlNode(calculator.SaveToXmlNode());
+            Assert.Equal(2, read.CanIdRanges.Count);
+            foreach (var entry in read.CanIdRanges)
+            {
+                Assert.Equal(entry.MessageName == "EngineData" ? 0 : 1, entry.ConnectorIndex);
+            }
+        }
     }
 }
