@@ -228,8 +228,8 @@ namespace CALVETIX.Shared.Base
                 busLoad = bytesPerFrame / baudRate * 100;
             }
 
-            // A sampleRate of 0 divides by zero here and gives NaN or infinity.
-            bytesPerSec = bytesPerFrame * (1000 / sampleRate) / 8;
+            // bytesPerFrame already includes the frame rate, so only bits are turned into bytes.
+            bytesPerSec = bytesPerFrame / 8;
         }
 
         public static void CalcCanFdBusLoad(byte dlc, bool isExtended, double sampleRate, double baudRate, double dataRate, out double busLoad, out double bytesPerSec)
@@ -261,7 +261,7 @@ namespace CALVETIX.Shared.Base
                 busLoad = bytesPerFrame / baudRate * 100;
             }
 
-            bytesPerSec = bytesPerFrame * (1000 / sampleRate) / 8;
+            bytesPerSec = bytesPerFrame / 8;
         }
 
         /// <summary>
@@ -285,7 +285,7 @@ namespace CALVETIX.Shared.Base
             int remainder = msbEndByte % 8;
             int additionalByte = (msbEndByte / 8) + (remainder > 0 ? 1 : 0);
 
-            return ((startBit / 8 - additionalByte) * 8) + remainder - 1;
+            return ((startBit / 8 - additionalByte) * 8) + ((msbEndByte - 1) % 8);
         }
 
         /// <summary>
