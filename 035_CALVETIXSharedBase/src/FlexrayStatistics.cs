@@ -13,8 +13,11 @@ namespace CALVETIX.Shared.Base
         public FlexrayStatistics(byte[] buffer, int offset, DataType dataType)
             : base(buffer, offset, dataType)
         {
-            this.DataFrames = BitConverter.ToUInt16(buffer, offset + 2);
-            this.ErrorFrames = BitConverter.ToUInt16(buffer, offset + 10);
+            // The ring buffer layout, which the constructor below writes, holds both counters one
+            // byte lower.
+            int idOffset = dataType == DataType.FlexrayTrafficDataRingbuffer ? 1 : 0;
+            this.DataFrames = BitConverter.ToUInt16(buffer, offset + (2 - idOffset));
+            this.ErrorFrames = BitConverter.ToUInt16(buffer, offset + (10 - idOffset));
             this.BusLoad = BitConverter.ToUInt16(buffer, offset + 14);
         }
 

@@ -68,5 +68,15 @@ namespace CALVETIX.Tests.SharedBase
         {
             Assert.Equal(string.Empty, TrafficInterpretationHelper.HandleTrafficAsString(Record(16, type, 0, 1), 0, dataType));
         }
+
+        [Fact]
+        public void FlexRayStatisticIsReadBackAsItWasMade()
+        {
+            var made = TrafficInterpretationHelper.CreateFlexRayStatisticFrame(1, 1234, 56, 250);
+            var frame = TrafficInterpretationHelper.InterpreteFlexRayFromBuffer(made.FrameDataBytes, 0, DataType.FlexrayTrafficDataRingbuffer);
+            Assert.Equal(1234, frame.FlexrayStatisticsFrame.DataFrames);
+            Assert.Equal(56, frame.FlexrayStatisticsFrame.ErrorFrames);
+            Assert.Equal(250, frame.FlexrayStatisticsFrame.BusLoad);
+        }
     }
 }
