@@ -16,7 +16,7 @@ namespace CALVETIX.Shared.Base
             
             // PDU
             uint pduWord = 0;
-            if (buffer.Length > 3)
+            if (buffer.Length > offset + 3)
             {
                 pduWord = BitConverter.ToUInt32(buffer, offset) & 0x3FFFFFFF; //Mask off priority and reserved bits;
             }

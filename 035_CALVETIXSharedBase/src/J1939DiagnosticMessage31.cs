@@ -15,9 +15,9 @@ namespace CALVETIX.Shared.Base
         {
             LampAssociations = new List<IJ1939SpnLampAssociation>();
             var pdu = 0U;
-            // Only the low 30 bits are kept for the header. A buffer of 3 bytes or fewer leaves
-            // the header at zero.
-            if (buffer.Length > 3) pdu = BitConverter.ToUInt32(buffer, offset) & 0x3fffffff;
+            // Only the low 30 bits are kept for the header. A buffer of 3 bytes or fewer after
+            // offset leaves the header at zero.
+            if (buffer.Length > offset + 3) pdu = BitConverter.ToUInt32(buffer, offset) & 0x3fffffff;
 
             ProtocolDataUnit = new J1939PDU(pdu);
             offset += 4;

@@ -53,9 +53,9 @@ namespace CALVETIX.Shared.Base
 
             // PDU
             uint pduWord = 0;
-            // Buffers of three bytes or fewer keep a zero header word, but offset still moves on
-            // by 4.
-            if (buffer.Length > 3)
+            // Buffers with three bytes or fewer after offset keep a zero header word, but offset
+            // still moves on by 4.
+            if (buffer.Length > offset + 3)
             {
                 // Only the low 30 bits are kept, so priority and reserved bits never reach
                 // J1939PDU.
@@ -69,9 +69,9 @@ namespace CALVETIX.Shared.Base
             byte status = 0;
             byte flashStatus = 0;
 
-            // The lamp bytes are read only when the buffer is longer than 5 bytes; otherwise every
+            // The lamp bytes are read only when both of them lie inside the buffer; otherwise every
             // lamp is built from zero.
-            if (buffer.Length > 5)
+            if (buffer.Length > offset + 1)
             {
                 // Lamp Status und Lamp Flash Status
                 status = buffer[offset];

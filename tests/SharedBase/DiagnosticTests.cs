@@ -25,5 +25,16 @@ namespace CALVETIX.Tests.SharedBase
             Assert.Equal("2  P1234-56: Sensor short  U0100-01", message.ToLongString());
             Assert.Null(UdsDiagnosticTroubleCodeMessageInterpreter.FromBuffer(buffer, 0, DataType.CAN1939DiagnosticTroubleCodeMessage, null));
         }
+
+        [Theory]
+        [InlineData(DataType.CAN1939DiagnosticTroubleCodeMessage)]
+        [InlineData(DataType.CAN1939DM31TroubleCodesMessage)]
+        public void J1939DynamicRecordWithThreeDataBytesIsDecoded(DataType dataType)
+        {
+            // 9-byte header, payload length 3 at bytes 9 to 12, then the three payload bytes at offset 13.
+            byte[] buffer = { 0, 0, 0, 0, 0, 0, 0, 0, 0, 3, 0, 0, 0, 0x11, 0x22, 0x33 };
+            string text = J1939DiagnosticMessageInterpreter.FromDynamicBufferToString(buffer, 13, 64, dataType);
+            Assert.StartsWith("SA: 0x0", text);
+        }
     }
 }
