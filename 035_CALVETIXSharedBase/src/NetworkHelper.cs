@@ -86,10 +86,10 @@ namespace CALVETIX.Shared.Base
             {
                 return false;
             }
-            // The alternatives are not grouped, so ^ binds only to the first and $ only to the
-            // last; the middle forms can match inside a longer string.
+            // The alternatives are grouped, so ^ and $ bind to every form and the whole string
+            // must match.
             var formula =
-                @"^([0-9a-fA-F]{1,4}[:]){7}[0-9a-fA-F]{1,4}|([0-9a-fA-F]{1,4}[:]){1,7}[:]|([0-9a-fA-F]{1,4}[:]){1,6}[:][0-9a-fA-F]{1,4}|([0-9a-fA-F]{1,4}[:]){5}[:]([0-9a-fA-F]{1,4}[:]){1}[0-9a-fA-F]{1,4}|([0-9a-fA-F]{1,4}[:]){4}[:]([0-9a-fA-F]{1,4}[:]){1,2}[0-9a-fA-F]{1,4}|([0-9a-fA-F]{1,4}[:]){3}[:]([0-9a-fA-F]{1,4}[:]){1,3}[0-9a-fA-F]{1,4}|([0-9a-fA-F]{1,4}[:]){2}[:]([0-9a-fA-F]{1,4}[:]){1,4}[0-9a-fA-F]{1,4}|([0-9a-fA-F]{1,4}[:]){1}[:]([0-9a-fA-F]{1,4}[:]){1,5}[0-9a-fA-F]{1,4}|[:]{2}([0-9a-fA-F]{1,4}[:]){0,6}[0-9a-fA-F]{1,4}$";
+                @"^(?:([0-9a-fA-F]{1,4}[:]){7}[0-9a-fA-F]{1,4}|([0-9a-fA-F]{1,4}[:]){1,7}[:]|([0-9a-fA-F]{1,4}[:]){1,6}[:][0-9a-fA-F]{1,4}|([0-9a-fA-F]{1,4}[:]){5}[:]([0-9a-fA-F]{1,4}[:]){1}[0-9a-fA-F]{1,4}|([0-9a-fA-F]{1,4}[:]){4}[:]([0-9a-fA-F]{1,4}[:]){1,2}[0-9a-fA-F]{1,4}|([0-9a-fA-F]{1,4}[:]){3}[:]([0-9a-fA-F]{1,4}[:]){1,3}[0-9a-fA-F]{1,4}|([0-9a-fA-F]{1,4}[:]){2}[:]([0-9a-fA-F]{1,4}[:]){1,4}[0-9a-fA-F]{1,4}|([0-9a-fA-F]{1,4}[:]){1}[:]([0-9a-fA-F]{1,4}[:]){1,5}[0-9a-fA-F]{1,4}|[:]{2}([0-9a-fA-F]{1,4}[:]){0,6}[0-9a-fA-F]{1,4})$";
             return Regex.Match(ip, formula).Success;
         }
 
@@ -409,10 +409,10 @@ namespace CALVETIX.Shared.Base
             var ipStartValue = IpBytesToLongBw(ipStart.GetAddressBytes());
             var ipEndValue = IpBytesToLongBw(ipEnd.GetAddressBytes());
 
-            // These are uint subtractions; if ip lies outside the first/last host range they wrap
-            // to very large values instead of going negative.
-            var nAvailableStart = currIp - ipStartValue;
-            var nAvailableEnd = ipEndValue - currIp;
+            // These are long subtractions; if ip lies outside the first/last host range they go
+            // negative instead of wrapping.
+            var nAvailableStart = (long)currIp - ipStartValue;
+            var nAvailableEnd = (long)ipEndValue - currIp;
             long refIp = nHosts;
 
             // The wider side of ipCurr is used: below it, addresses count up from ipStart; above
