@@ -48,7 +48,7 @@ namespace CALVETIX.Shared.Base
             Name = netInterface.Name;
             Description = netInterface.Description;
             MacAddress = netInterface.GetPhysicalAddress();
-            // A MAC longer than six bytes would index below zero in MacAddressToUInt64 and throw.
+            // A MAC longer than six bytes contributes only its first six bytes in MacAddressToUInt64.
             ulong macValue = MacAddressToUInt64(MacAddress);
             MacAddressValue = macValue;
 
@@ -355,7 +355,7 @@ namespace CALVETIX.Shared.Base
             var bO = address.GetAddressBytes();
             var bytes = new byte[8];
 
-            for (int i = 0, ibO = bO.Length; i < ibO; i++)
+            for (int i = 0, ibO = Math.Min(bO.Length, 6); i < ibO; i++)
             {
                 // Six MAC bytes go into the low 48 bits with the first byte highest; bytes 6 and 7
                 // stay zero.
