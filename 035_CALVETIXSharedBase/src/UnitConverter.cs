@@ -39,10 +39,14 @@ namespace CALVETIX.Shared.Base
 	            if (rootNode != null)
 	            {
 	            	// The list is only replaced when the root node exists; a file without it keeps
-	            	// the previous list, or null on first call, and ValidateStandardUnitList then
+	            	// the previous list, or an empty one on first call, since ValidateStandardUnitList
 	            	// needs a list to work on.
 	            	unitList = new UnitList();
 	            	unitList.ReadFromXML(rootNode, unitList);
+	            }
+	            else if (unitList == null)
+	            {
+	            	unitList = new UnitList();
 	            }
 			}
 			else
@@ -169,7 +173,7 @@ namespace CALVETIX.Shared.Base
 			
 			unitDefList = new List<AdditionalUnitDef>();
 			unitDefList.Add(new AdditionalUnitDef(1, "Nm/rad", true, 1, 0));
-			unitDefList.Add(new AdditionalUnitDef(2, "oz-in", true, 141.61193227806, 0));
+			unitDefList.Add(new AdditionalUnitDef(2, "oz-in", true, 1.0 / 141.61193227806, 0));
 			additionalUnits.Add(PhysicalDimensionTypes.Torque, unitDefList);
 
 			unitDefList = new List<AdditionalUnitDef>();

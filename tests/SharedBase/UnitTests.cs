@@ -71,6 +71,12 @@ namespace CALVETIX.Tests.SharedBase
         }
 
         [Fact]
+        public void OunceInchConvertsToNewtonMetre()
+        {
+            Assert.Equal(0.0070615518, new ValueWithUnit("1 oz-in", PhysicalDimensionTypes.Torque).Value, 9);
+        }
+
+        [Fact]
         public void SumOfTwoSpeedsIsTheSumOfTheirValues()
         {
             var sum = new ValueWithUnit("72 km/h", PhysicalDimensionTypes.Speed) + new ValueWithUnit("36 km/h", PhysicalDimensionTypes.Speed);
