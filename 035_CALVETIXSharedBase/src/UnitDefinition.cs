@@ -556,7 +556,9 @@ namespace CALVETIX.Shared.Base
 
         internal uint FindIsoPraefixOrDisplayVariant(ref string unitStr, out double siFactor)
         {
-            if (IsMetric)
+            // A metric unit whose base name is not in unitStr, as for a display variant name, goes
+            // on to its display variants.
+            if (IsMetric && unitStr.LastIndexOf(GetCorrectedUnitNameAndFactor(out siFactor)) >= 0)
             {
                 // Iso-Praefix testen
                 string resovledName = GetCorrectedUnitNameAndFactor(out siFactor);
