@@ -148,20 +148,34 @@ namespace CALVETIX.Visual.Controls
                             if (tmpOpCriteria.OperatorType == GroupOperatorType.Or)
                             {
                                 // An Or group is assumed to be a CSV filter of one column, so the
-                                // caption is taken from its first operand, which must be a
-                                // BinaryOperator or the cast throws.
-                                var tmpBinOp = (BinaryOperator)tmpOpCriteria.Operands[0];
-                                var columnCaption = iPETreeList.GetColumnCaption(iPETreeList, tmpBinOp);
-                                filterName = filterName + (string.Format(Resources.GRIDVIEW_CSV_FILTER_FUNCTION_NAME, columnCaption));
+                                // caption is taken from its first operand when it is a
+                                // BinaryOperator; otherwise the group text is used.
+                                var tmpBinOp = tmpOpCriteria.Operands[0] as BinaryOperator;
+                                if (ReferenceEquals(tmpBinOp, null))
+                                {
+                                    filterName = filterName + LocalaizableCriteriaToStringProcessor.Process(Localizer.Active, critElem);
+                                }
+                                else
+                                {
+                                    var columnCaption = iPETreeList.GetColumnCaption(iPETreeList, tmpBinOp);
+                                    filterName = filterName + (string.Format(Resources.GRIDVIEW_CSV_FILTER_FUNCTION_NAME, columnCaption));
+                                }
                             }
                         }
                     }
                 }
                 else if (operatorCriteria.OperatorType == GroupOperatorType.Or)
                 {
-                    var tmpBinOp = (BinaryOperator)operatorCriteria.Operands[0];
-                    var columnCaption = iPETreeList.GetColumnCaption(iPETreeList, tmpBinOp);
-                    filterName = filterName + (string.Format(Resources.GRIDVIEW_CSV_FILTER_FUNCTION_NAME, columnCaption));
+                    var tmpBinOp = operatorCriteria.Operands[0] as BinaryOperator;
+                    if (ReferenceEquals(tmpBinOp, null))
+                    {
+                        filterName = filterName + LocalaizableCriteriaToStringProcessor.Process(Localizer.Active, operatorCriteria);
+                    }
+                    else
+                    {
+                        var columnCaption = iPETreeList.GetColumnCaption(iPETreeList, tmpBinOp);
+                        filterName = filterName + (string.Format(Resources.GRIDVIEW_CSV_FILTER_FUNCTION_NAME, columnCaption));
+                    }
                 }
             }
 
