@@ -400,7 +400,8 @@ namespace CALVETIX.Visual.Controls
             // drawn over a clean area.
             var brush = new SolidBrush(info.ViewInfo.PaintAppearance.BackColor);
             info.Cache.Paint.FillRectangle(info.Graphics, brush, view.MaskBoxRect);
-            IPEColorRangeHelper.DrawGradient(info.Cache.Paint, info.Graphics, colorRange, view.MaskBoxRect);
+            brush.Dispose();
+            IPEColorRangeHelper.DrawGradient(info.Cache.Paint, info.Graphics, view.EditValue as IColorRanges, view.MaskBoxRect);
         }
 
         internal void UpdateColorRange(IColorRanges range)
@@ -429,12 +430,16 @@ namespace CALVETIX.Visual.Controls
             {
                 recBrush = new SolidBrush((Color.White));
                 graphicsImageContainer.FillRectangle(recBrush, 0, 0, gradientBitmap.Width, gradientBitmap.Height);
+                recBrush.Dispose();
+                graphicsImageContainer.Dispose();
                 return gradientBitmap;
             }
          if (selectedColorRange.Count == 1)
             {
                 recBrush = new SolidBrush(selectedColorRange[0].Color);
                 graphicsImageContainer.FillRectangle(recBrush, 0, 0, gradientBitmap.Width, gradientBitmap.Height);
+                recBrush.Dispose();
+                graphicsImageContainer.Dispose();
             return gradientBitmap;
          }
  
@@ -449,6 +454,7 @@ namespace CALVETIX.Visual.Controls
             {
                 recBrush = new SolidBrush(selectedColorRange[0].Color);
                 graphicsImageContainer.FillRectangle(recBrush, 0, 0, valueOutOfRangeSize, gradientBitmap.Height);
+                recBrush.Dispose();
             }
             // Value step per gradient column, spread over the width between the two caps. For
             // example, MinValue 0, MaxValue 100, width 58 and cap size 4 give 100 / 50 = 2 per
@@ -462,13 +468,16 @@ namespace CALVETIX.Visual.Controls
             {
                 var pen = new Pen(selectedColorRange.GetColorForValue(selectedColorRange.MinValue + (xDelta * x)));
                 graphicsImageContainer.DrawLine(pen, new Point(x + valueOutOfRangeSize, 0), new Point(x + valueOutOfRangeSize, gradientBitmap.Height));
+                pen.Dispose();
             }
 
             if (valueOutOfRangeSize > 0)
             {
                 recBrush = new SolidBrush(selectedColorRange[selectedColorRange.Count - 1].Color);
                 graphicsImageContainer.FillRectangle(recBrush, gradientBitmap.Width - valueOutOfRangeSize, 0, valueOutOfRangeSize, gradientBitmap.Height);
+                recBrush.Dispose();
             }
+            graphicsImageContainer.Dispose();
             return gradientBitmap;
         }
 
@@ -542,6 +551,7 @@ namespace CALVETIX.Visual.Controls
             var srcBitmap = CreateGradientBitmap(colorRange, destRect, 4);
             var source = new Rectangle(Point.Empty, srcBitmap.Size);
             painter.DrawImage(graphics, srcBitmap, destRect, source, true);
+            srcBitmap.Dispose();
         }
     }
 
