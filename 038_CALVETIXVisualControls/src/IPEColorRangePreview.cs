@@ -139,7 +139,7 @@ namespace CALVETIX.Visual.Controls
 			double valRange        = Math.Max(MaxValue - minVal, 0.0);
 			// This is pixels per value unit. With GradientWidth 76 and ranges spanning 0 to 100 it
 			// is 0.76, so a range starting at 50 ends up at x = 12 + 38 = 50.
-			double unusedPixels    = GradientWidth / valRange;
+			double unusedPixels    = (valRange > 0.0) ? GradientWidth / valRange : 0.0;
 			int    lastPosition    = GradientLeftOffset;
 			// Each range is filled from its own start up to the start of the next one. The last
 			// definition only marks MaxValue, and its colour appears in the right end band.
@@ -166,7 +166,7 @@ namespace CALVETIX.Visual.Controls
 				double  stopStart       = RangeDefinitions[gradStop].RangeStart - minVal;
 				// The position is the fraction of the total value range, from 0 at MinValue to 1
 				// at MaxValue. The loop stops one early because the last stop is set below.
-				positions[gradStop]     = (float)(stopStart / valRange);
+				positions[gradStop]     = (valRange > 0.0) ? (float)(stopStart / valRange) : 0.0f;
 				colors[gradStop]        = RangeDefinitions[gradStop].Color;
 			}
 			// ColorBlend needs the last position to be exactly 1.0. The first position is 0
@@ -194,7 +194,7 @@ namespace CALVETIX.Visual.Controls
 			for (int    gradStop        = 0; gradStop < RangeDefinitions.Count - 1; gradStop++)
 			{
 				double  stopStart       = RangeDefinitions[gradStop].RangeStart - minVal;
-				positions[gradStop * 10]= (float)(stopStart / valRange);
+				positions[gradStop * 10]= (valRange > 0.0) ? (float)(stopStart / valRange) : 0.0f;
 				colors[gradStop * 10]   = RangeDefinitions[gradStop].Color;
 				double  stepSize        = (RangeDefinitions[gradStop + 1].RangeStart - RangeDefinitions[gradStop].RangeStart) / 10.0;
 				double  startHue, startSat, startVal;
@@ -213,7 +213,7 @@ namespace CALVETIX.Visual.Controls
 					// The in-between positions divide the value span of the segment evenly, not
 					// the pixel span, so stops follow the same value-to-position mapping as the
 					// definitions.
-					positions[gradStop * 10 + gradPoint]    = (float)((stopStart + stepSize * gradPoint) / valRange);
+					positions[gradStop * 10 + gradPoint]    = (valRange > 0.0) ? (float)((stopStart + stepSize * gradPoint) / valRange) : 0.0f;
 					colors[gradStop * 10 + gradPoint]       = intermediateColor;
 				}
 			}
@@ -412,7 +412,7 @@ namespace CALVETIX.Visual.Controls
 			e.Graphics.DrawLine(new Pen(System.Drawing.Color.Black, 1), x0, y0, x1, y0);
 			double minVal	= MinValue;
 			double valRange	= Math.Max(MaxValue - minVal, 0.0);
-			double unusedPixels = GradientWidth / valRange;
+			double unusedPixels = (valRange > 0.0) ? GradientWidth / valRange : 0.0;
 
 			List<int>	ticks       = new List<int>();
 			List<int>	labels      = new List<int>();
@@ -488,7 +488,7 @@ namespace CALVETIX.Visual.Controls
 			else
 			{
 				// Not enough room for labels
-				for (int definitionNo = 1; definitionNo < RangeDefinitions.Count; definitionNo++)
+				for (int definitionNo = 0; definitionNo < RangeDefinitions.Count; definitionNo++)
 				{
 					double		valPosition     = (RangeDefinitions[definitionNo].RangeStart - minVal) * unusedPixels;
 					int			intValPosition  = GradientLeftOffset + (int)Math.Round(valPosition, MidpointRounding.AwayFromZero);

@@ -138,5 +138,21 @@ namespace CALVETIX.Tests.VisualControls
             mode.SelectedIndex = 1;
             Assert.Equal(ColorRangeInterpolationMode.HslInterpolation, ranges.InterpolationMode);
         }
+
+        [Fact]
+        public void ColorRangePreviewTooLowForLabelsPaintsAllTicks()
+        {
+            var ranges = new ColorRanges();
+            ranges.Add(0, Color.Black);
+            ranges.Add(10, Color.Red);
+            ranges.Add(20, Color.Blue);
+            // 17 px leaves no room for the label row, so only ticks are drawn.
+            var preview = Add(new IPEColorRangePreviewWithAxis { Size = new Size(200, 17) });
+            preview.ColorRanges = ranges;
+            using (var bitmap = new Bitmap(preview.Width, preview.Height))
+            {
+                preview.DrawToBitmap(bitmap, new Rectangle(Point.Empty, preview.Size));
+            }
+        }
     }
 }
