@@ -263,6 +263,8 @@ namespace CALVETIX.Visual.Controls
             if (rangeDefinitions == null)
             {
               rangeDefinitions = new ColorRanges();
+              ipeGridControlRanges.DataSource = rangeDefinitions;
+              ipeColorRangePreview.ColorRanges = rangeDefinitions;
             }
             foreach (IColorRangeDefinition rangeDefinition in rangeDefinitions)
             {
