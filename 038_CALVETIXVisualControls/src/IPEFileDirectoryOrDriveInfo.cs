@@ -68,7 +68,7 @@ namespace CALVETIX.Visual.Controls
                 if (fileInfo != null)
                     return fileInfo.Length;
                 // For a drive this is total capacity, not free space. Directories always report 0.
-                if (driveInfo != null)
+                if (driveInfo != null && driveInfo.IsReady)
                     return driveInfo.TotalSize;
                 return 0;
             }
@@ -83,7 +83,7 @@ namespace CALVETIX.Visual.Controls
             {
                 if (fileInfo != null)
                     return fileInfo.Length.ToString();
-                if (driveInfo != null)
+                if (driveInfo != null && driveInfo.IsReady)
                     return driveInfo.TotalSize.ToString();
                 // Directories give an empty string rather than "0", so a size column stays blank
                 // for them.
