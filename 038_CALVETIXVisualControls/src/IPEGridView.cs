@@ -660,6 +660,9 @@ namespace CALVETIX.Visual.Controls
             ActiveEditor.EditValueChanging -= OnActiveEditor_ValueChanging;
             ActiveEditor.MouseDown -= OnActiveEditor_MouseDown;
 
+            ActiveEditor.EditValueChanging -= ActiveEditor_EditValueChanging;
+            ActiveEditor.MouseDown -= ActiveEditor_MouseDown;
+
             ActiveEditor.EditValueChanging += ActiveEditor_EditValueChanging;
             ActiveEditor.MouseDown += ActiveEditor_MouseDown;
         }
