@@ -122,6 +122,10 @@ namespace CALVETIX.Visual.Controls
 					oldControl.DocumentCompleted -= browserControl_DocumentCompleted;
 				}
 				SetupBrowserControl();
+				if (oldControl != null)
+				{
+					browserControl.ScrollBarsEnabled = oldControl.ScrollBarsEnabled;
+				}
 				// The value goes through string.Format, so literal braces in the text must be
 				// doubled or Format throws; the text is inserted as raw HTML, not escaped.
 				browserControl.DocumentText = string.Format(HtmlFormat, value);
@@ -129,6 +133,7 @@ namespace CALVETIX.Visual.Controls
 				if (oldControl != null)
 				{
 					Controls.Remove(oldControl);
+					oldControl.Dispose();
 				}
 			}
 		}
@@ -139,7 +144,7 @@ namespace CALVETIX.Visual.Controls
 		/// </summary>
 		[EditorBrowsable(EditorBrowsableState.Always)]
 		[Browsable(true)]
-		[DefaultValue(false)]
+		[DefaultValue(true)]
 		[Category("Appearance")]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
 		[Description("Gets or sets visibility of the vertical scrollbar.")]
