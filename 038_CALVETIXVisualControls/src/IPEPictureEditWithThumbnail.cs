@@ -209,7 +209,7 @@ namespace CALVETIX.Visual.Controls
                     // Poll instead of ShowDialog: the preview stays modeless and closes once it
                     // loses focus, when the using block disposes it; DoEvents keeps both windows
                     // responsive meanwhile.
-                    while (f.Focused)
+                    while (f.ContainsFocus)
                     {
                         Thread.Sleep(100);
                         Application.DoEvents();
