@@ -150,7 +150,7 @@ namespace CALVETIX.Visual.Controls
         /// Re-entrancy guard: setting other cells' weights raises their own bounds changes, which
         /// would otherwise re-run this width sync without end.
         /// </summary>
-        bool update;
+        static bool update;
 
         /// <summary>
         /// Copies this row's cell weights to the same column index in every other row, keeping
@@ -164,11 +164,12 @@ namespace CALVETIX.Visual.Controls
             if (Row == null || Row.Table == null)
                 return;
 
+            if (update)
+                return;
+            update = true;
+
             try
             {
-                if (update)
-                    return;
-                update = true;
 
                 List<double> weights = new List<double>();
 
@@ -319,6 +320,7 @@ namespace CALVETIX.Visual.Controls
                 if (designControl != null && designControl.ShowFieldCommandContent)
                 {
                     editedCellControl.UpdateFieldCommands(false, false);
+                    text = editedCellControl.Text;
                 }
             }
 

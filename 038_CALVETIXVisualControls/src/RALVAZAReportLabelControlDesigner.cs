@@ -105,7 +105,10 @@ namespace CALVETIX.Visual.Controls
                     // Raw field commands are restored before editing, so the user edits the
                     // placeholders rather than the resolved values.
                     if (layout.ShowFieldCommandContent)
+                    {
                         labelControl.UpdateFieldCommands(false, false);
+                        text = labelControl.Text;
+                    }
                 }
             }
 
