@@ -56,7 +56,8 @@ namespace CALVETIX.Visual.Controls
       imageCollection.Images.Add(Properties.Resources.Copy16);
       imageCollection.Images.Add(Properties.Resources.Paste16);
       imageCollection.Images.Add(Properties.Resources.Delete16);
-      barManager.Images = imageCollection;
+      if (parentBarManager == null)
+        barManager.Images = imageCollection;
 
       barButtonItemUndo = new BarButtonItem(barManager, Properties.Resources.Undo, 0);
       barButtonItemUndo.ItemClick +=
@@ -96,8 +97,21 @@ namespace CALVETIX.Visual.Controls
       popupMenu.ItemLinks.Add(barButtonItemSelectAll, true);
 
 
-      // The manager needs this control as its host before the popup can be shown over it.
-      popupMenu.Manager.Form = this;
+      if (parentBarManager != null)
+      {
+        // A shared manager keeps its own images, so each item carries its image directly.
+        BarItem[] imageItems = { barButtonItemUndo, barButtonItemRedo, barButtonItemCut,
+          barButtonItemCopy, barButtonItemPaste, barButtonItemDelete };
+        for (int i = 0; i < imageItems.Length; i++)
+        {
+          imageItems[i].ImageIndex = -1;
+          imageItems[i].Glyph = imageCollection.Images[i];
+        }
+      }
+
+      // A private manager needs this control as its host before the popup can be shown over it.
+      if (parentBarManager == null)
+        popupMenu.Manager.Form = this;
     }
 
     private void BarButtonItemSelectAll_ItemClick(object o,
