@@ -1553,9 +1553,9 @@ namespace CALVETIX.Visual.Controls
                     int lineStart = _scintilla.Lines[lineNr].Position;
                     int lineEnd = _scintilla.Lines[lineNr].EndPosition;
                     string lineText = _scintilla.Lines[lineNr].Text;
-                    // Only CRLF endings are measured. With LF-only endings, the length is 0, and
-                    // the positions below assume the terminator is not counted in lineEnd.
-                    var lineTerminatorLength = lineText.EndsWith("\r\n") ? "\r\n".Length : 0;
+                    // Measures the line terminator (CRLF, LF or CR), because lineEnd includes it.
+                    // The last line has no terminator, so its length is 0.
+                    var lineTerminatorLength = lineText.EndsWith("\r\n") ? "\r\n".Length : (lineText.EndsWith("\n") || lineText.EndsWith("\r") ? 1 : 0);
                     // A line with no text and no terminator (only possible as the last line) is
                     // skipped.
                     if (lineText != "")
@@ -1762,7 +1762,8 @@ namespace CALVETIX.Visual.Controls
                 {
                     var lineNr = _scintilla.LineFromPosition(selStart);
                     selStart = _scintilla.Lines[lineNr].Position;
-                    selEnd = _scintilla.Lines[lineNr].EndPosition;
+                    var lineText = _scintilla.Lines[lineNr].Text;
+                    selEnd = _scintilla.Lines[lineNr].EndPosition - (lineText.Length - lineText.TrimEnd('\r', '\n').Length);
                 }
                 _scintilla.BeginUndoAction();
                 _scintilla.InsertText(selStart, insertMultiLinePrefix);

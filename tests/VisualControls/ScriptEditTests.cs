@@ -96,5 +96,16 @@ namespace CALVETIX.Tests.VisualControls
             string listed = Ui.All<ScintillaNET.Scintilla>(results).First().Text.Replace("\r\n", "\n");
             Assert.Equal("Line 2: name 'c' is not defined\n1 error\n", listed);
         }
+
+        [Fact]
+        public void BlockCommentOfLineKeepsLfLineBreak()
+        {
+            edit.SetCommentPrefixSingleLine(null);
+            edit.SetCommentPrePostfixMultiLine("/*", "*/");
+            edit.ScriptText = "a = 1\nb = 2\n";
+            edit.CursorPosition = 0;
+            edit.CommentSelectedLines(true);
+            Assert.Equal("/* a = 1 */\nb = 2\n", edit.ScriptText);
+        }
     }
 }
