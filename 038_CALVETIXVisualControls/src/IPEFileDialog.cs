@@ -392,7 +392,8 @@ namespace CALVETIX.Visual.Controls
                 this.historyListLocked = false;
 
                 // Preset the file name of RALVAZAFileSaveDialog with the initial file name,
-                // adding the extension of the selected filter if required.
+                // adding the extension of the selected filter if required; the open dialog
+                // preselects the file of that name instead.
                 try
                 {
                     // Only the save dialog presets a name. Any exception while deriving the
@@ -455,6 +456,15 @@ namespace CALVETIX.Visual.Controls
                         }
 
                         this.EditorFileName = this.initialFileName;
+                    }
+                    else if (this.initialFileName != string.Empty && this.ipeGrid1.DataSource is List<IPEFileDirectoryOrDriveInfo> content)
+                    {
+                        // The open dialog preselects the file of that name, if it is listed.
+                        var index = content.FindIndex(item => item.Type != FileSystemObjectType.Directory && item.Name.Equals(this.initialFileName));
+                        if (index >= 0)
+                        {
+                            this.FileListControlSelectedIndex = index;
+                        }
                     }
                 }
                 catch

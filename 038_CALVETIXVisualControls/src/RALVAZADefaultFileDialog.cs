@@ -97,6 +97,7 @@ namespace CALVETIX.Visual.Controls
                     }
                     openRALVAZADialog.ApplicationName = appName;
                     openRALVAZADialog.InitialDirectory = initalDirectory;
+                    openRALVAZADialog.InitialFileName = initialFileName;
                     openRALVAZADialog.Filter = filter;
                     openRALVAZADialog.FilterIndex = filterIndex;
                     openRALVAZADialog.Multiselect = allowMultiSelect;

@@ -56,6 +56,18 @@ namespace CALVETIX.Visual.Controls
             }
         }
 
+        /// <summary>
+        /// Set initial filename for open dialog; the file of that name in the initial directory
+        /// is preselected.
+        /// </summary>
+        public string InitialFileName
+        {
+            set
+            {
+                initialFileName = String.IsNullOrEmpty(value) ? String.Empty : value.Trim();
+            }
+        }
+
         #endregion
 
         #region public static members

@@ -111,5 +111,30 @@ namespace CALVETIX.Tests.VisualControls
             }
             Assert.Equal("report.dat", shown);
         }
+
+        [Fact]
+        public void DefaultOpenDialogPreselectsInitialFile()
+        {
+            // The program's own open dialog (not the Windows one) preselects the given file, so OK opens it.
+            var answer = Ui.Answer<RALVAZAFileOpenDialog>(box =>
+            {
+                ((IPEButton)box.Controls.Find("simpleButtonOpenFile", true).Single()).PerformClick();
+                if (box.DialogResult != DialogResult.OK)
+                    ((IPEButton)box.Controls.Find("simpleButtonOpenFileCancel", true).Single()).PerformClick();
+            });
+            RALVAZADefaultFileOpenDialog.UseStandardDialog = false;
+            string[] chosen;
+            try
+            {
+                int index = 1;
+                RALVAZADefaultFileOpenDialog.ShowFileOpenDialog(null, "Test", null, folder, "b.txt", false, true, "Text files|*.txt", ref index, out chosen, null);
+            }
+            finally
+            {
+                answer.Dispose();
+                RALVAZADefaultFileOpenDialog.UseStandardDialog = true;
+            }
+            Assert.Equal(new[] { Path.Combine(folder, "b.txt") }, chosen);
+        }
     }
 }
