@@ -46,6 +46,7 @@ namespace CALVETIX.Visual.Controls
             // Clears the inner list directly, so per-column removal handling of the base
             // collection is skipped; only one index update and one Refresh event follow.
             InnerList.Clear();
+            ResetColumnsByFieldsNameCache();
             this.UpdateIndexes();
             this.RaiseCollectionChanged(new System.ComponentModel.CollectionChangeEventArgs(System.ComponentModel.CollectionChangeAction.Refresh, null));
         }

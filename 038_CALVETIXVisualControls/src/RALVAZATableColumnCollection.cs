@@ -27,6 +27,7 @@ namespace CALVETIX.Visual.Controls
 			// Clears the inner list directly, so no per-column removal events fire; a single
 			// Refresh follows.
 			this.InnerList.Clear();
+			this.ResetColumnsByFieldsNameCache();
 			this.UpdateIndexes();
 			this.RaiseCollectionChanged(new CollectionChangeEventArgs(CollectionChangeAction.Refresh, null));
 		}
