@@ -279,7 +279,7 @@ namespace CALVETIX.Visual.Controls
                     // The update bracket covers the whole change, and EditValue is assigned only
                     // when the seconds actually differ.
                     BeginUpdate();
-                    if (Value != value)
+                    if (Properties.ConvertObject2TimeSpan(EditValue) != value)
                         EditValue = value;
                     SetOldValue(value);
                 }
@@ -461,7 +461,7 @@ namespace CALVETIX.Visual.Controls
             {
                 // The parsed seconds replace the text unless the value is unchanged while an error
                 // is still shown.
-                if (!teSender.EditValue.Equals(val) || String.IsNullOrEmpty(teSender.ErrorText))
+                if (!object.Equals(teSender.EditValue, val) || String.IsNullOrEmpty(teSender.ErrorText))
                     e.Value = val;
             }
             else

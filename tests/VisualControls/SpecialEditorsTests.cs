@@ -102,6 +102,14 @@ namespace CALVETIX.Tests.VisualControls
         }
 
         [Fact]
+        public void TimeSpanTypedIntoEmptyEditorIsTaken()
+        {
+            var edit = Add(new RALVAZATimeSpanEdit());
+            edit.Text = "2 min 5 s";
+            Assert.Equal(125.0, edit.Value);
+        }
+
+        [Fact]
         public void ColorRangesAreListedEditedAndChecked()
         {
             var ranges = new ColorRanges();
