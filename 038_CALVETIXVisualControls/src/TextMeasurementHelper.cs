@@ -219,18 +219,19 @@ namespace CALVETIX.Visual.Controls
                 int lastSpacePos = text.IndexOf(' ');
                 if (lastSpacePos >= 0)
                 {
-                    // Walks forward until a space at or beyond the cut is found. lastSpacePos ends
-                    // there, or stays on the last space when no later one exists.
+                    // Walks forward while the next space still lies at or before the cut.
+                    // lastSpacePos ends on the last space before the cut, if there is one; a
+                    // space right at the cut ends the loop there, as the word before it is whole.
                     for (int spacePos; lastSpacePos < sampleLength; lastSpacePos = spacePos)
                     {
                         spacePos = text.IndexOf(' ', lastSpacePos + 1);
-                        if (spacePos < 0)
+                        if (spacePos < 0 || spacePos > sampleLength)
                         {
-                            break; // no more spaces at all in the entire text
+                            break; // no more spaces at or before the cut position
                         }
                     }
 
-                    // The cut moves to just past that space. This can lengthen the text beyond the
+                    // The cut moves to just past that space, so the text stays within the
                     // width found by the search.
                     if (lastSpacePos < sampleLength)
                     {
