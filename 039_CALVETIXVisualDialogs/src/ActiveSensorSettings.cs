@@ -755,7 +755,15 @@ namespace CALVETIX.Visual.Dialogs
 
         private void offsetVoltage_Validating(object sender, CancelEventArgs e)
         {
-            double test = Convert.ToDouble(offsetVoltage.Text);
+            try
+            {
+                double test = Convert.ToDouble(offsetVoltage.Text);
+            }
+            catch (Exception ex)
+            {
+                offsetVoltage.ErrorText = ex.Message;
+                e.Cancel = true;
+            }
         }
 
         private void offsetVoltage_EditValueChanged(object sender, EventArgs e)
