@@ -311,9 +311,10 @@ namespace CALVETIX.Visual.Dialogs
                     string name = userProperty.Key;
                     string linearizationType = userProperty.Value;
                     // Keys come from a dictionary and are unique. A user property named
-                    // "Resistance" would still collide with the resistance row above and throw
-                    // ArgumentException.
-                    additionalGroup.Add(name, linearizationType);
+                    // "Resistance" would still collide with the resistance row above, so it is
+                    // skipped in that case.
+                    if (!additionalGroup.ContainsKey(name))
+                        additionalGroup.Add(name, linearizationType);
 
 
                 }

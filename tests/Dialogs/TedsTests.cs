@@ -159,6 +159,23 @@ namespace CALVETIX.Tests.Dialogs
             }
         }
 
+        /// <summary>
+        /// A sensor outside the strain-gauge types with a resistance and a user property named
+        /// "Resistance" can still be compared (the resistance row is not added twice).
+        /// </summary>
+        [Fact]
+        public void TedsCompareTakesAUserPropertyNamedLikeTheResistanceRow()
+        {
+            UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
+            var sensor = TedsSensor("100");
+            sensor.Resistance = 350;
+            sensor.UserProperties["Resistance"] = "350 Ohm";
+
+            var comparer = new TEDSChannelComparer(sensor, null, 14);
+
+            Assert.True(comparer.HasAdditionalInformation);
+        }
+
         private class WritableTedsEditor : TedsEditorForm
         {
             public WritableTedsEditor() : base(Path.GetTempPath(), Path.GetTempPath()) { }
