@@ -316,10 +316,10 @@ namespace CALVETIX.Visual.Dialogs
                     double dmsMin = dmsSensor.EpsilonMax * measurementLimitMin / dmsSensor.OptimumRange;
 
                     double sensorMax = dmsMax * this.FreeSensorMax / dmsSensor.OptimumRange;
-                    // The min is negated, so a negative dmsMin with a negative FreeSensorMin stays
-                    // on the negative side. Both sensor values are divided by OptimumRange once
+                    // Both sensor values are scaled by dmsMax, as in UpdateSensorValues. Both
+                    // sensor values are divided by OptimumRange once
                     // more.
-                    double sensorMin = -dmsMin * this.FreeSensorMin / dmsSensor.OptimumRange;
+                    double sensorMin = dmsMax * this.FreeSensorMin / dmsSensor.OptimumRange;
                     free2PointScaling.InitFreeScalingEdits(dmsMin, dmsMax, physMin, physMax, sensorMin, sensorMax);
                 }
             }
@@ -2923,7 +2923,11 @@ namespace CALVETIX.Visual.Dialogs
 
         private void KFactor_EditValueChanged(object sender, EventArgs e)
         {
-            double kFactor = Convert.ToDouble(this.kFactor.Text);
+            double kFactor;
+            if (!double.TryParse(this.kFactor.Text, out kFactor))
+            {
+                return;
+            }
             // Only a real change updates the material selection and raises the event. This also
             // stops the material handler from echoing back through the text edit.
             if (kFactor != dmsSensor.KFactor)
@@ -2937,7 +2941,13 @@ namespace CALVETIX.Visual.Dialogs
         [ExcludeFromCodeCoverage]
         private void KFactor_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            double kFactor = Convert.ToDouble(this.kFactor.Text);
+            double kFactor;
+            if (!double.TryParse(this.kFactor.Text, out kFactor))
+            {
+                this.kFactor.ErrorText = Resources.ERROR_TEXT_NUMERIC_VALUE_EXPECTED;
+                e.Cancel = true;
+                return;
+            }
             if (kFactor <= 0.0)
             {
                 this.kFactor.ErrorText = Resources.ERROR_TEXT_INVALID_K_FACTOR;
