@@ -236,15 +236,15 @@ namespace CALVETIX.Visual.Dialogs
                 float minPhysicalRange, maxPhysicalRange;
                 float minAvailablePhysicalRange, maxAvailablePhysicalRange, offsetValue;
 
-                // For a reversed range, bounds are swapped and the offset is negated so the axis
-                // still grows left to right; labels negate back.
+                // For a reversed range, bounds and offset are all negated so the axis still
+                // grows left to right; labels negate back.
                 var negative = channel.PhysMin > channel.PhysMax;
                 if (negative)
                 {
-                    minPhysicalRange = (float)channel.PhysMax;
-                    maxPhysicalRange = (float)channel.PhysMin;
-                    minAvailablePhysicalRange = (float)channel.AvailablePhysRangeMax;
-                    maxAvailablePhysicalRange = (float)channel.AvailablePhysRangeMin;
+                    minPhysicalRange = -(float)channel.PhysMin;
+                    maxPhysicalRange = -(float)channel.PhysMax;
+                    minAvailablePhysicalRange = -(float)channel.AvailablePhysRangeMin;
+                    maxAvailablePhysicalRange = -(float)channel.AvailablePhysRangeMax;
                     offsetValue = -(float)channel.Offset;
                 }
                 else
