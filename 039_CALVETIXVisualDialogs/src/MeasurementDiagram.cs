@@ -72,8 +72,8 @@ namespace CALVETIX.Visual.Dialogs
                     // A constant series gets a ±5 % span, or ±0.1 around zero.
                     if (yMin != 0)
                     {
-                        yAxis.WorldMin = yMin * 0.95;
-                        yAxis.WorldMax = yMax * 1.05;
+                        yAxis.WorldMin = yMin - Math.Abs(yMin) * 0.05;
+                        yAxis.WorldMax = yMax + Math.Abs(yMax) * 0.05;
                     }
                     else
                     {
