@@ -3601,17 +3601,41 @@ namespace CALVETIX.Visual.Dialogs
 
         fileError = FileErrorAccessViolation;
       }
-      catch(DirectoryNotFoundException)
+      catch(DirectoryNotFoundException e)
       {
+        msgInformation = string.Format(
+            Resources.ERROR_FILE_ACCESS_VIOLATION,
+            fileName,
+            e.Message);
+
+        fileError = FileErrorAccessViolation;
       }
-      catch(PathTooLongException)
+      catch(PathTooLongException e)
       {
+        msgInformation = string.Format(
+            Resources.ERROR_FILE_ACCESS_VIOLATION,
+            fileName,
+            e.Message);
+
+        fileError = FileErrorAccessViolation;
       }
-      catch(ArgumentNullException)
+      catch(ArgumentNullException e)
       {
+        msgInformation = string.Format(
+            Resources.ERROR_FILE_ACCESS_VIOLATION,
+            fileName,
+            e.Message);
+
+        fileError = FileErrorAccessViolation;
       }
-      catch(ArgumentException)
+      catch(ArgumentException e)
       {
+        msgInformation = string.Format(
+            Resources.ERROR_FILE_ACCESS_VIOLATION,
+            fileName,
+            e.Message);
+
+        fileError = FileErrorAccessViolation;
       }
       catch(IOException)
       {

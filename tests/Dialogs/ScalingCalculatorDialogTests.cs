@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using CALVETIX.Acquisition.Model;
@@ -100,6 +102,39 @@ namespace CALVETIX.Tests.Dialogs
                 Assert.Equal(new[] { DialogResult.None, DialogResult.OK }, new[] { refused, result });
                 var channel = (ScalingChannelSettings)form.ChannelSettings[0];
                 Assert.Equal(new[] { 3.0, 11.0 }, new[] { channel.ScalingFactor, channel.ScalingOffset });
+            }
+        }
+
+        /// <summary>
+        /// Saving the points into a folder that does not exist reports an error, so the caller
+        /// neither renames the characteristic nor raises DataSaved.
+        /// </summary>
+        [Fact]
+        public void MultiPointLinearisationReportsASaveIntoAMissingFolder()
+        {
+            UnitConverter.Init(string.Empty);
+            string dir = Path.Combine(Path.GetTempPath(), "mpl-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                string points = Path.Combine(dir, "points.csv");
+                File.WriteAllText(points, "V;bar\n0;0\n10;100\n");
+                using (var linearisation = new MultiPointLinearisation())
+                {
+                    linearisation.SetSensorRange(0, 10, "V");
+                    linearisation.LoadDataFromFile(points);
+                    Assert.Equal(string.Empty, linearisation.SaveDataToFile(Path.Combine(dir, "copy.csv"), out int saved));
+                    Assert.Equal(0, saved);
+
+                    string message = linearisation.SaveDataToFile(Path.Combine(dir, "missing", "copy.csv"), out int error);
+
+                    Assert.NotEqual(0, error);
+                    Assert.NotEmpty(message);
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
             }
         }
     }
