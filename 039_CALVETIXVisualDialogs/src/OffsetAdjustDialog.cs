@@ -666,8 +666,8 @@ namespace CALVETIX.Visual.Dialogs
                 // empty grid; otherwise it goes directly below the focused row.
                 if (focusedRowIndex < 0)
                 {
-                    // Every group added in this dialog gets the same newGroupNumber, because the
-                    // value is not advanced after the group is created.
+                    // Each group added in this dialog gets the current newGroupNumber, which is
+                    // advanced after the group is created.
                     groupSettingsList.Insert(Math.Max(ipeGridViewGroupSettings.RowCount - 1, 0), offsetAdjustFunc.CreateGroup(newGroupCaption, string.Empty, newGroupNumber));
                 }
                 else
@@ -677,6 +677,8 @@ namespace CALVETIX.Visual.Dialogs
                 // Advances past the caption just used and then skips any suffix already in use.
                 newGroupCaptionNum++;
                 newGroupCaptionNum = GetNewGroupNumberCaption(newGroupCaptionNum);
+                newGroupNumber++;
+                newGroupNumber = GetNewGroupNumber(newGroupNumber);
                 ipeGridGroupSettings.RefreshDataSource();
             }
 
