@@ -75,7 +75,7 @@ namespace CALVETIX.Visual.Dialogs
         /// False when a parent form was given but was hidden at construction. Show then does
         /// nothing, so the dialog never appears over an invisible owner.
         /// </summary>
-        private bool ownerVisible;
+        private bool ownerVisible = true;
         /// <summary>
         /// True between a left-button press and the next release. While it is set, mouse moves drag
         /// the form.

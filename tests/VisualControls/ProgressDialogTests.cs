@@ -55,6 +55,17 @@ namespace CALVETIX.Tests.VisualControls
         }
 
         [Fact]
+        public void ProgressDialogMadeWithoutParentAppearsOnStart()
+        {
+            using (var dialog = new RALVAZAProgressDialog() { Delay = 0, MinDisplayTime = 0 })
+            {
+                dialog.Start();
+                Assert.True(dialog.Visible);
+                dialog.Stop();
+            }
+        }
+
+        [Fact]
         public void ThreadedProgressDialogShowsProgressWhileCallerWorks()
         {
             IProgress progress = IPEThreadedProgressDialog.AcquireInstance();
