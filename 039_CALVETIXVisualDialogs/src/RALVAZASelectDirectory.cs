@@ -389,7 +389,15 @@ namespace CALVETIX.Visual.Dialogs
                     }
                     newDirectory = indexedNewDirectory;
                 }
-                Directory.CreateDirectory(newDirectory);
+                try
+                {
+                    Directory.CreateDirectory(newDirectory);
+                }
+                catch (Exception ex)
+                {
+                    IPEMessageBox.Show(this, ex.Message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return;
+                }
 
                 this.selectedDirectoryName = newDirectory;
                 // Resetting both flags makes the data-source refresh reload from the drives and
