@@ -779,7 +779,7 @@ namespace CALVETIX.Visual.Dialogs
 				// samples/s the minimum is max(10, 2) = 10 and the maximum is min(3600000, 32000)
 				// = 32000.
 				int minCountOfSamples = Convert.ToInt32(Math.Max(MeasureTime2Samples(MinMeasurementTime), 2));
-				int maxCountOfSamples = Convert.ToInt32(Math.Min(MeasureTime2Samples(MaxMeasurementTime), MaxCountOfSamples));
+				int maxCountOfSamples = Convert.ToInt32(Math.Min(Math.Truncate(MaxMeasurementTime * this.dataSource.SampleRate), MaxCountOfSamples));
 				// ErrorText is set as a side effect here; the editor shows it while validation is
 				// cancelled.
 				this.countOfSamplesOrSeconds.ErrorText = string.Format(
