@@ -1206,7 +1206,7 @@ namespace CALVETIX.Visual.Dialogs
 						}
 						else if (selectedRangeIndex != idx || selectedMode != actualRange.Mode)
 						{
-							actualRange = value;
+							actualRange = actualRanges[idx];
 
 							this.RALVAZA_sensorRanges.SelectedIndex = idx;
 							selectedRangeIndex = idx;
