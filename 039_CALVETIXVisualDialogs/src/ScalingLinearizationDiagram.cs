@@ -98,8 +98,8 @@ namespace CALVETIX.Visual.Dialogs
                 }
                 else if (yMin != 0)
                 {
-                    yAxis.WorldMin = yMin * 0.95;
-                    yAxis.WorldMax = yMax * 1.05;
+                    yAxis.WorldMin = Math.Min(yMin * 0.95, yMin * 1.05);
+                    yAxis.WorldMax = Math.Max(yMax * 0.95, yMax * 1.05);
                 }
                 else
                 {
