@@ -306,10 +306,10 @@ namespace CALVETIX.Visual.Dialogs {
             ScalingFactor = factor;
             ScalingOffset = offset;
             scaling2Point.InitScaling(sensorMin, sensorMax, freeSensorMin, freeSensorMax);
-            // Re-assigning the current mode is not a no-op. The setter rewrites the edit texts of
-            // the visible layout from the values just set and redraws the diagram. If no layout is
-            // visible, the getter yields UNKNOWN and the setter hides all layouts.
-            ScalingMode = ScalingMode;
+            // Re-assigning the stored mode is not a no-op. The setter rewrites the edit texts of
+            // the selected layout from the values just set and redraws the diagram. The stored
+            // field is used because the visibility-based getter yields UNKNOWN while not shown.
+            ScalingMode = selectedScalingMode;
         }
 
 		/// <summary>
