@@ -1520,7 +1520,7 @@ namespace CALVETIX.Visual.Dialogs
         [Browsable(true), EditorBrowsable(EditorBrowsableState.Always)]
         [Category("Behavior")]
         [Description("Determines whether end-users can modify the View's cell values.")]
-        [DefaultValue(false)]
+        [DefaultValue(true)]
         [XtraSerializableProperty()]
         public bool Editable
         {
