@@ -2056,6 +2056,13 @@ namespace CALVETIX.Visual.Dialogs
                         return true;
                     }
                     break;
+                case "CalibrationInitials":
+                    if (specSensProp != null)
+                    {
+                        specSensProp.CalibrationInitials = (string)e.Value;
+                        return true;
+                    }
+                    break;
 
                 case "Manufacturer":
                     if (sensor != null)

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -73,6 +74,46 @@ namespace CALVETIX.Tests.Dialogs
                 Assert.Equal(DialogResult.Cancel, result);
                 Assert.Equal("Sensor type mismatch 'Load cell' != 'Pressure'", error);
             }
+        }
+
+        /// <summary>
+        /// Calibration initials edited in the editable specific grid are written to the sensor.
+        /// </summary>
+        [Fact]
+        public void SensorPropertiesWritesEditedCalibrationInitials()
+        {
+            UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
+            var type = new SensorDataBaseEntry
+            {
+                SensorName = "K-500",
+                Manufacturer = "Acme",
+                SensorPhysicalRange = new RangeWithUnit(0, 100, "N"),
+                SensorPhysicalUnit = "N",
+                SensorOutputRange = new RangeWithUnit(0, 10, "V"),
+                SensorOutputUnit = "V",
+                SensorSupply = new RangeWithUnit(1, 10, "V")
+            };
+            var sensor = new SpecificSensorDataBaseEntry(type)
+            {
+                SensorSerialNumber = "1",
+                CalibrationDate = DateTime.Today.AddDays(-10),
+                CalibrationExpirationDate = DateTime.Today.AddYears(1),
+                CalibrationInitials = "AB"
+            };
+            using (var form = new Form())
+            {
+                var properties = new SensorProperties { Editable = true, Dock = DockStyle.Fill };
+                form.Controls.Add(properties);
+                Ui.ShowDialog(form, () =>
+                {
+                    properties.Sensor = sensor;
+                    var grid = Ui.All<DevExpress.XtraVerticalGrid.VGridControl>(properties).First(g => g.Name == "ipeVGridSpecificSensorProperties");
+                    grid.FocusedRow = grid.Rows.GetRowByFieldName("CalibrationInitials");
+                    grid.SetCellValue(grid.FocusedRow, 0, "XY");
+                    form.Close();
+                });
+            }
+            Assert.Equal("XY", sensor.CalibrationInitials);
         }
 
         /// <summary>
