@@ -177,6 +177,7 @@ namespace CALVETIX.Visual.Dialogs
             catch (System.ApplicationException)
             {
                 e.ErrorText = Visual.Dialogs.Properties.Resources.ERROR_SENSOR_PHYSICAL_VALUE_INVALID;
+                e.Valid = false;
             }
         }
 
