@@ -132,6 +132,20 @@ namespace CALVETIX.Tests.Dialogs
         }
 
         [Fact]
+        public void TedsEditorStoresAStandardDurationLongerThanTheFieldAsItsLargestPeriod()
+        {
+            UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
+            using (var editor = new TEDSPropertiesEdit { StandardCalibrationDuration = 5000 })
+            {
+                editor.Init(Template30Teds(), Path.GetTempPath());
+                var written = editor.GetModifiedTedsData();
+                var sensor = new TedsParser(Path.GetTempPath()).GetSensorDescriptionFromTedsData((ushort)written.Length, written, new RangeWithUnit(-10, 10, "V"));
+
+                Assert.Equal(4094, (sensor.CalibrationExpirationDate - sensor.CalibrationDate).Days);
+            }
+        }
+
+        [Fact]
         public void TedsEditorRefusesInitialsLongerThanTheirField()
         {
             var data = Template30Teds();
