@@ -419,7 +419,7 @@ namespace CALVETIX.Visual.Dialogs
 							((SpecificSensorDataBaseEntry)sensor).BaseSensor.ReferenceSensorSupply = new ValueWithUnit(referenceValue.Value, refSupply.UnitType, refSupply.SubType);
 
 							// adapt sensor supply if necessary
-							if (currentSpecificTedsPropertyDataBaseEntry.SensorTypeId == SensorType.Smart4to20mA)
+							if (((SpecificSensorDataBaseEntry)sensor).SensorTypeId == SensorType.Smart4to20mA)
 							{
 								refSupply = ((SpecificSensorDataBaseEntry)sensor).BaseSensor.SensorSupply.MinValue;
 								if (refSupply.Value > referenceValue.Value)
