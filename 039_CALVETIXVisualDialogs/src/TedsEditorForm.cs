@@ -316,13 +316,14 @@ namespace CALVETIX.Visual.Dialogs
                         Resources.ERROR_TEDS_DATA_READ_ERROR_TITLE,
                         MessageBoxButtons.OK,
                         MessageBoxIcon.Error);
+                    return;
                 }
                 finally
                 {
                     this.Cursor = curs;
                 }
 
-                // This runs even after the read handler threw, so args.TedsData (possibly still
+                // This runs only when the read handler did not throw; args.TedsData (possibly still
                 // null) reaches InterpretTedsData, which then disables the write buttons.
                 this.InterpretTedsData(args.TedsData);
             }
