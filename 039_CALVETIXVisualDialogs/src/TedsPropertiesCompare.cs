@@ -96,6 +96,8 @@ namespace CALVETIX.Visual.Dialogs
 				ipeTextEditManufacturer2.Text = string.Empty;
 				ipeTextEditSensorName2.Text = string.Empty;
 				ipeTextEditSerialnumber2.Text = string.Empty;
+				ipevGridSensorProperties.Rows.Clear();
+				ipevGridSensorProperties.DataSource = null;
 			}
 			else
 			{
