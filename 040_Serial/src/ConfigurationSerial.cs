@@ -224,9 +224,9 @@ namespace Serial
                 serialSystems.Add(new List<SystemSerial>());
             }
 
-            childExtensions = MalNode.ChildExtensionList;
-            // Unlike GetUsedPortNumbers, this loop does not check for a null child list and uses a
-            // safe cast.
+            childExtensions = MalNode.ChildExtensionList ?? new List<IMalNodeExtension>();
+            // Like GetUsedPortNumbers, this loop treats a null child list as empty; unlike it, it
+            // uses a safe cast.
             foreach (IMalNodeExtension childExtension in childExtensions)
             {
                 serialSystem = childExtension as SystemSerial;
