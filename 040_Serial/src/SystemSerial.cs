@@ -231,7 +231,7 @@ namespace Serial
                 serialPacketes.Add(new List<PacketSerial>());
             }
 
-            childExtensions = MalNode.ChildExtensionList;
+            childExtensions = MalNode.ChildExtensionList ?? new List<IMalNodeExtension>();
             // The lists here run in step with duplicatePacketIdentifiers, using the same index.
             foreach (IMalNodeExtension childExtension in childExtensions)
             {
