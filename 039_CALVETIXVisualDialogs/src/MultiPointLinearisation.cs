@@ -3592,43 +3592,8 @@ namespace CALVETIX.Visual.Dialogs
           sw.WriteLine(line);
         }
       }
-      catch(UnauthorizedAccessException e)
-      {
-        msgInformation = string.Format(
-            Resources.ERROR_FILE_ACCESS_VIOLATION,
-            fileName,
-            e.Message);
-
-        fileError = FileErrorAccessViolation;
-      }
-      catch(DirectoryNotFoundException e)
-      {
-        msgInformation = string.Format(
-            Resources.ERROR_FILE_ACCESS_VIOLATION,
-            fileName,
-            e.Message);
-
-        fileError = FileErrorAccessViolation;
-      }
-      catch(PathTooLongException e)
-      {
-        msgInformation = string.Format(
-            Resources.ERROR_FILE_ACCESS_VIOLATION,
-            fileName,
-            e.Message);
-
-        fileError = FileErrorAccessViolation;
-      }
-      catch(ArgumentNullException e)
-      {
-        msgInformation = string.Format(
-            Resources.ERROR_FILE_ACCESS_VIOLATION,
-            fileName,
-            e.Message);
-
-        fileError = FileErrorAccessViolation;
-      }
-      catch(ArgumentException e)
+      catch(Exception e) when (e is UnauthorizedAccessException || e is DirectoryNotFoundException
+          || e is PathTooLongException || e is ArgumentException)
       {
         msgInformation = string.Format(
             Resources.ERROR_FILE_ACCESS_VIOLATION,
