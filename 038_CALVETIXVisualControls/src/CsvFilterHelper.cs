@@ -147,39 +147,32 @@ namespace CALVETIX.Visual.Controls
                             // For now only first level grouping is supported so only first level grouping will be used for name
                             if (tmpOpCriteria.OperatorType == GroupOperatorType.Or)
                             {
-                                // An Or group is assumed to be a CSV filter of one column, so the
-                                // caption is taken from its first operand when it is a
-                                // BinaryOperator; otherwise the group text is used.
-                                var tmpBinOp = tmpOpCriteria.Operands[0] as BinaryOperator;
-                                if (ReferenceEquals(tmpBinOp, null))
-                                {
-                                    filterName = filterName + LocalaizableCriteriaToStringProcessor.Process(Localizer.Active, critElem);
-                                }
-                                else
-                                {
-                                    var columnCaption = iPETreeList.GetColumnCaption(iPETreeList, tmpBinOp);
-                                    filterName = filterName + (string.Format(Resources.GRIDVIEW_CSV_FILTER_FUNCTION_NAME, columnCaption));
-                                }
+                                filterName = filterName + GetOrGroupName(iPETreeList, tmpOpCriteria);
                             }
                         }
                     }
                 }
                 else if (operatorCriteria.OperatorType == GroupOperatorType.Or)
                 {
-                    var tmpBinOp = operatorCriteria.Operands[0] as BinaryOperator;
-                    if (ReferenceEquals(tmpBinOp, null))
-                    {
-                        filterName = filterName + LocalaizableCriteriaToStringProcessor.Process(Localizer.Active, operatorCriteria);
-                    }
-                    else
-                    {
-                        var columnCaption = iPETreeList.GetColumnCaption(iPETreeList, tmpBinOp);
-                        filterName = filterName + (string.Format(Resources.GRIDVIEW_CSV_FILTER_FUNCTION_NAME, columnCaption));
-                    }
+                    filterName = filterName + GetOrGroupName(iPETreeList, operatorCriteria);
                 }
             }
 
             return filterName;
+        }
+
+        /// <summary>
+        /// An Or group is assumed to be a CSV filter of one column, so the caption is taken from its
+        /// first operand when it is a BinaryOperator; otherwise the group text is used.
+        /// </summary>
+        private static string GetOrGroupName(IPETreeList iPETreeList, GroupOperator orGroup)
+        {
+            var tmpBinOp = orGroup.Operands[0] as BinaryOperator;
+            if (ReferenceEquals(tmpBinOp, null))
+                return LocalaizableCriteriaToStringProcessor.Process(Localizer.Active, orGroup);
+
+            var columnCaption = iPETreeList.GetColumnCaption(iPETreeList, tmpBinOp);
+            return string.Format(Resources.GRIDVIEW_CSV_FILTER_FUNCTION_NAME, columnCaption);
         }
 
         /// <summary>
