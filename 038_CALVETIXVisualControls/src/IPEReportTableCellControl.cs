@@ -170,7 +170,6 @@ namespace CALVETIX.Visual.Controls
 
             try
             {
-
                 List<double> weights = new List<double>();
 
                 foreach (XRTableCell cell in Row.Cells)

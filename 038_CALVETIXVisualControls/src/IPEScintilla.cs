@@ -108,10 +108,11 @@ namespace CALVETIX.Visual.Controls
           imageItems[i].Glyph = imageCollection.Images[i];
         }
       }
-
-      // A private manager needs this control as its host before the popup can be shown over it.
-      if (parentBarManager == null)
+      else
+      {
+        // A private manager needs this control as its host before the popup can be shown over it.
         popupMenu.Manager.Form = this;
+      }
     }
 
     private void BarButtonItemSelectAll_ItemClick(object o,

@@ -1555,7 +1555,7 @@ namespace CALVETIX.Visual.Controls
                     string lineText = _scintilla.Lines[lineNr].Text;
                     // Measures the line terminator (CRLF, LF or CR), because lineEnd includes it.
                     // The last line has no terminator, so its length is 0.
-                    var lineTerminatorLength = lineText.EndsWith("\r\n") ? "\r\n".Length : (lineText.EndsWith("\n") || lineText.EndsWith("\r") ? 1 : 0);
+                    var lineTerminatorLength = lineText.Length - lineText.TrimEnd('\r', '\n').Length;
                     // A line with no text and no terminator (only possible as the last line) is
                     // skipped.
                     if (lineText != "")

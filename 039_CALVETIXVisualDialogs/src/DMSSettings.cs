@@ -316,9 +316,8 @@ namespace CALVETIX.Visual.Dialogs
                     double dmsMin = dmsSensor.EpsilonMax * measurementLimitMin / dmsSensor.OptimumRange;
 
                     double sensorMax = dmsMax * this.FreeSensorMax / dmsSensor.OptimumRange;
-                    // Both sensor values are scaled by dmsMax, as in UpdateSensorValues. Both
-                    // sensor values are divided by OptimumRange once
-                    // more.
+                    // Both sensor values are scaled by dmsMax, as in UpdateSensorValues, and are
+                    // divided by OptimumRange once more.
                     double sensorMin = dmsMax * this.FreeSensorMin / dmsSensor.OptimumRange;
                     free2PointScaling.InitFreeScalingEdits(dmsMin, dmsMax, physMin, physMax, sensorMin, sensorMax);
                 }

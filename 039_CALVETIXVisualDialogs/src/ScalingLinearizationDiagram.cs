@@ -98,8 +98,8 @@ namespace CALVETIX.Visual.Dialogs
                 }
                 else if (yMin != 0)
                 {
-                    yAxis.WorldMin = Math.Min(yMin * 0.95, yMin * 1.05);
-                    yAxis.WorldMax = Math.Max(yMax * 0.95, yMax * 1.05);
+                    yAxis.WorldMin = yMin - Math.Abs(yMin) * 0.05;
+                    yAxis.WorldMax = yMax + Math.Abs(yMax) * 0.05;
                 }
                 else
                 {

@@ -1384,8 +1384,8 @@ namespace CALVETIX.Visual.Dialogs
                     calibrationDuration = new TimeSpan(StandardCalibrationDuration, 0, 0, 0);
                 // #37125 cal date due value limit to max bit values of editable property
                 var dueDateProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.CalibrationPeriod);
-                // Clamps the preset duration to one below the field's all-ones value. Example: a 12-bit
-                // field caps it at 4094 days.
+                // Clamps the preset duration to one below the field's all-ones value. Example: a
+                // 12-bit field caps it at 4094 days.
                 var maxValue = ((1 << (int)dueDateProperty.BitCount) - 2);
                 if (calibrationDuration.Days > maxValue)
                     calibrationDuration = new TimeSpan(maxValue, 0, 0, 0);
