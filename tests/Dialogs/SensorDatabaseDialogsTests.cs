@@ -83,23 +83,8 @@ namespace CALVETIX.Tests.Dialogs
         public void SensorPropertiesWritesEditedCalibrationInitials()
         {
             UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
-            var type = new SensorDataBaseEntry
-            {
-                SensorName = "K-500",
-                Manufacturer = "Acme",
-                SensorPhysicalRange = new RangeWithUnit(0, 100, "N"),
-                SensorPhysicalUnit = "N",
-                SensorOutputRange = new RangeWithUnit(0, 10, "V"),
-                SensorOutputUnit = "V",
-                SensorSupply = new RangeWithUnit(1, 10, "V")
-            };
-            var sensor = new SpecificSensorDataBaseEntry(type)
-            {
-                SensorSerialNumber = "1",
-                CalibrationDate = DateTime.Today.AddDays(-10),
-                CalibrationExpirationDate = DateTime.Today.AddYears(1),
-                CalibrationInitials = "AB"
-            };
+            var sensor = TedsTests.TedsSensor("1");
+            sensor.CalibrationInitials = "AB";
             using (var form = new Form())
             {
                 var properties = new SensorProperties { Editable = true, Dock = DockStyle.Fill };

@@ -13,7 +13,7 @@ namespace CALVETIX.Tests.Dialogs
     [Collection("WinForms")]
     public class TedsTests
     {
-        private static SpecificSensorDataBaseEntry TedsSensor(string serialNumber)
+        internal static SpecificSensorDataBaseEntry TedsSensor(string serialNumber)
         {
             var type = new SensorDataBaseEntry
             {

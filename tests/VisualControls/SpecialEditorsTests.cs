@@ -33,6 +33,15 @@ namespace CALVETIX.Tests.VisualControls
             return control;
         }
 
+        private static ColorRanges ThreeRanges()
+        {
+            var ranges = new ColorRanges();
+            ranges.Add(0, Color.Black);
+            ranges.Add(10, Color.Red);
+            ranges.Add(20, Color.Blue);
+            return ranges;
+        }
+
         [Fact]
         public void IpNumberIsShownEditedAndReadBack()
         {
@@ -112,10 +121,7 @@ namespace CALVETIX.Tests.VisualControls
         [Fact]
         public void ColorRangesAreListedEditedAndChecked()
         {
-            var ranges = new ColorRanges();
-            ranges.Add(0, Color.Black);
-            ranges.Add(10, Color.Red);
-            ranges.Add(20, Color.Blue);
+            var ranges = ThreeRanges();
             var edit = Add(new IPEColorRangesEdit { Dock = DockStyle.Fill });
             edit.ColorRanges = ranges;
 
@@ -150,10 +156,7 @@ namespace CALVETIX.Tests.VisualControls
         [Fact]
         public void ColorRangePreviewTooLowForLabelsPaintsAllTicks()
         {
-            var ranges = new ColorRanges();
-            ranges.Add(0, Color.Black);
-            ranges.Add(10, Color.Red);
-            ranges.Add(20, Color.Blue);
+            var ranges = ThreeRanges();
             // 17 px leaves no room for the label row, so only ticks are drawn.
             var preview = Add(new IPEColorRangePreviewWithAxis { Size = new Size(200, 17) });
             preview.ColorRanges = ranges;
