@@ -357,7 +357,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         }
                         break;
                     case DataCategory.BLOCK:
-                        if (DataType != DataType.BLOCK && DataType != DataType.BLOCK)
+                        if (DataType != DataType.BLOCK)
                         {
                             DataType = DataType.BLOCK;
                             newLenght = (byte)Value.Length;

@@ -61,7 +61,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public override bool CanPaste(GroupType group)
         {
-            return ((group == GroupType.MalNode || group == GroupType.MalNode) && GetPropertySet().AllowPaste);
+            return (group == GroupType.MalNode && GetPropertySet().AllowPaste);
         }
 
         public override void EditPaste(IpeMotionNode sourceNode, int insertIndex)

@@ -70,7 +70,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <returns>GroupType</returns>
         public override GroupType GetGroup()
         {
-            return GroupType.ChannelLink | GroupType.ChannelLink | GroupType.ChannelLink;
+            return GroupType.ChannelLink;
         }
 
         #endregion

@@ -68,7 +68,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       // Pasting is allowed only into the ENDE or MEASUREMENT groups, and only while the shared
       // property set allows it.
-      return (group == GroupType.MalNode || group == GroupType.MalNode) && GetPropertySet().AllowPaste;
+      return group == GroupType.MalNode && GetPropertySet().AllowPaste;
     }
 
     public override void EditPaste(IpeMotionNode sourceNode, int insertIndex)

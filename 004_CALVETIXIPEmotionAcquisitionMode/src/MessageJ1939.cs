@@ -91,7 +91,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <returns></returns>
         public override bool CanPaste(GroupType group)
         {
-            return (group == GroupType.MalNode || group == GroupType.MalNode) && GetPropertySet().AllowPaste;
+            return group == GroupType.MalNode && GetPropertySet().AllowPaste;
         }
 
         /// <summary>

@@ -612,7 +612,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// <value>
     /// 	<c>true</c> if [use start diagnostic session]; otherwise, <c>false</c>.
     /// </value>
-    [MalPropertyPublicBoolean(MalPropertyTarget.External | MalPropertyTarget.External | MalPropertyTarget.Internal)]
+    [MalPropertyPublicBoolean(MalPropertyTarget.External | MalPropertyTarget.Internal)]
     public bool UseStartDiagnosticSession
     {
       get

@@ -1365,7 +1365,6 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override bool CanPaste(GroupType group)
         {
             if ((group == GroupType.Channel) ||
-                (group == GroupType.Channel) ||
                 (group == GroupType.ChannelLink) ||
                 (group == GroupType.StorageGroup)
                 )
