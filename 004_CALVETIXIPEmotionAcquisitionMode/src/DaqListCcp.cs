@@ -308,7 +308,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     // Signal combining is allowed only when the CCP protocol template has the
                     // MALTOP_COMB_4B option. Without a protocol or template, the answer is false.
-                    return (((int)protocol.MalTemplate.Options & (int)TemplateOptions.OdtOptimization) != 0);
+                    return ((protocol.MalTemplate.Options & TemplateOptions.OdtOptimization) != 0);
                 }
                 return false;
             }
@@ -322,7 +322,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // Bit masks count only if the protocol template enables them and the settings do
                 // not say to ignore them.
                 return (protocol != null && protocol.MalTemplate != null &&
-                    ((int)protocol.MalTemplate.Options & (int)TemplateOptions.BitMaskOptimization) != 0 &&
+                    (protocol.MalTemplate.Options & TemplateOptions.BitMaskOptimization) != 0 &&
                     !Settings.IgnoreBitMask);
             }
         }
@@ -333,7 +333,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 MalNode protocol = (MalNode)GetAncestorWithType(typeof(ProtocolCcp));
                 return (protocol != null && protocol.MalTemplate != null &&
-                    ((int)protocol.MalTemplate.Options & (int)TemplateOptions.OdtSignalSplitting) != 0);
+                    (protocol.MalTemplate.Options & TemplateOptions.OdtSignalSplitting) != 0);
             }
         }
 

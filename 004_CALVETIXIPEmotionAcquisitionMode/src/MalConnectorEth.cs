@@ -141,19 +141,19 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				ProtocolTypes result = ProtocolTypes.None;
 				// Support comes from the Ethernet connection in the template, not from the
 				// protocols configured on this node; a missing template entry would throw here.
-				var connectionTemplate = this.MalTemplate.FindChildFromClass((MalClassType)MalClassType.CONNECTION_ETHERNET, false);
+				var connectionTemplate = this.MalTemplate.FindChildFromClass(MalClassType.CONNECTION_ETHERNET, false);
 
-				if (connectionTemplate.FindChildFromClass((MalClassType)MalClassType.MalProtocolXcp, true) != null)
+				if (connectionTemplate.FindChildFromClass(MalClassType.MalProtocolXcp, true) != null)
 				{
 					result |= (ProtocolTypes.XCPonUDP | ProtocolTypes.XCPonTCP);
 				}
 
-				if (connectionTemplate.FindChildFromClass((MalClassType)MalClassType.MalProtocolNetxray, true) != null)
+				if (connectionTemplate.FindChildFromClass(MalClassType.MalProtocolNetxray, true) != null)
 				{
 					result |= ProtocolTypes.NETXRAY;
 				}
 
-				if (connectionTemplate.FindChildFromClass((MalClassType)MalClassType.MalProtocolCcp, true) != null)
+				if (connectionTemplate.FindChildFromClass(MalClassType.MalProtocolCcp, true) != null)
 				{
 					result |= ProtocolTypes.CCP;
 				}
