@@ -307,7 +307,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 if (protocol != null && protocol.MalTemplate != null)
                 {
                     // Signal combining is allowed only when the CCP protocol template has the
-                    // MALTOP_COMB_4B option. Without a protocol or template, the answer is false.
+                    // OdtOptimization option. Without a protocol or template, the answer is false.
                     return ((protocol.MalTemplate.Options & TemplateOptions.OdtOptimization) != 0);
                 }
                 return false;
