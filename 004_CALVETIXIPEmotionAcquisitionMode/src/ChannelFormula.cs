@@ -80,7 +80,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 return null;
             }
-            XmlModelReader reader = new XmlModelReader(fileName, 393728);
+            XmlModelReader reader = new XmlModelReader(fileName, AcquisitionConfiguration.ModelVersion);
             return (ChannelFormula) reader.Read(AcquisitionConfiguration.Factory);
         }
 

@@ -701,7 +701,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (!File.Exists(path))    
                 return null;
 
-            XmlModelReader dr = new XmlModelReader(path, 393728);
+            XmlModelReader dr = new XmlModelReader(path, AcquisitionConfiguration.ModelVersion);
             ClassificationChannel channel = (ClassificationChannel)dr.Read(AcquisitionConfiguration.Factory);      
                                     
             // Matrix classifications force float data on the new channel before it is inserted and

@@ -144,7 +144,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				return null;
 			}
 
-			XmlModelReader reader = new XmlModelReader(classificationListPath, 393728);
+			XmlModelReader reader = new XmlModelReader(classificationListPath, AcquisitionConfiguration.ModelVersion);
 			Classification configuration = (Classification)reader.Read(AcquisitionConfiguration.Factory);
 			bool recorderActive = ScriptRecorder.RecorderActive;
 			try

@@ -69,7 +69,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 return null;
             }
 
-            XmlModelReader reader = new XmlModelReader(defaultMeasurementPath, 393728);
+            XmlModelReader reader = new XmlModelReader(defaultMeasurementPath, AcquisitionConfiguration.ModelVersion);
             Fft fft = (Fft)reader.Read(AcquisitionConfiguration.Factory);
 
             // Recording stays off while the node is built, so property sets inside it do not each

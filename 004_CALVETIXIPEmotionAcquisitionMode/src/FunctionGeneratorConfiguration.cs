@@ -182,7 +182,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       if (!File.Exists(lTemplatePath))
         return null;
 
-      var lReader = new XmlModelReader(lTemplatePath, 393728);
+      var lReader = new XmlModelReader(lTemplatePath, AcquisitionConfiguration.ModelVersion);
 
       var lFunctionGenerator = (FunctionGenerator)lReader.Read(AcquisitionConfiguration.Factory);
 

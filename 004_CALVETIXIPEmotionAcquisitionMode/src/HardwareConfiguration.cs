@@ -98,7 +98,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     file_isf.Close();
                     // The parse goes through a temp copy because the reader takes a path, not a
                     // stream. The temp file is deleted right after reading.
-                    reader = new XmlModelReader(tempFile, 393728);
+                    reader = new XmlModelReader(tempFile, AcquisitionConfiguration.ModelVersion);
                     File.Delete(tempFile);
 
                     if (complete)
@@ -116,7 +116,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     }
                 }
                 else
-                    reader = new XmlModelReader(fileName, 393728);
+                    reader = new XmlModelReader(fileName, AcquisitionConfiguration.ModelVersion);
 
                 // This first read only identifies the system type; the actual import below reads
                 // fileName again through the matching configuration.

@@ -116,7 +116,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         stream.Close();
 
         // Same reader format constant as in every other reader call here; keep them equal.
-        modelReader = new XmlModelReader (tempFileName, 393728);
+        modelReader = new XmlModelReader (tempFileName, AcquisitionConfiguration.ModelVersion);
 
         // The reader must be finished with the temporary file by now, since it is deleted right
         // after construction.
@@ -138,7 +138,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       else
       {
-        modelReader = new XmlModelReader(sourceFileName, 393728);
+        modelReader = new XmlModelReader(sourceFileName, AcquisitionConfiguration.ModelVersion);
       }
       #endregion
 
@@ -179,13 +179,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           zipFile.Dispose();
           stream.Close();
 
-          modelReader = new XmlModelReader (tempFileName, 393728);
+          modelReader = new XmlModelReader (tempFileName, AcquisitionConfiguration.ModelVersion);
 
           File.Delete (tempFileName);
         }
         else
         {
-          modelReader = new XmlModelReader (fileName, 393728);
+          modelReader = new XmlModelReader (fileName, AcquisitionConfiguration.ModelVersion);
         }
 
         #region MOD_2024_11_15_renesultchecker_acquisitionversioncheck

@@ -242,7 +242,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             try
             {
                 XmlModelReader xr = new XmlModelReader(fileName,
-                    393728);
+                    AcquisitionConfiguration.ModelVersion);
                 MalNode defaultNode = (MalNode)xr.Read(AcquisitionConfiguration.Factory);
 
                 // call MalTemplate.PostImport, MalTemplate.RtImport
@@ -270,7 +270,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             try
             {
                 XmlModelReader xr = new XmlModelReader(fileName,
-                    393728);
+                    AcquisitionConfiguration.ModelVersion);
                 MalNode defaultNode = (MalNode)xr.Read(AcquisitionConfiguration.Factory);
                 List<string> keyList = GetParameterList();
                 // Only parameters this node declares are taken from the default file. The rest of

@@ -419,7 +419,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// <param name="fileName">Name of the file.</param>
     public void ReadFromFile(string fileName)
     {
-      XmlModelReader xmReader = new XmlModelReader(fileName, 393728);
+      XmlModelReader xmReader = new XmlModelReader(fileName, AcquisitionConfiguration.ModelVersion);
       // The system read from file takes this instance's place in the parent configuration; this
       // instance is not updated.
       MalSystem mb = (MalSystem)xmReader.Read(AcquisitionConfiguration.Factory);
@@ -573,7 +573,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       // the preparation is done (fix columns/ insert preparated mirror channels); save temporary configuration
       // zip with xml export (do not use binary formatter because of storage parameters)
-      XmlModelWriter xmWriter = new XmlModelWriter(ipeConfigFileName, DocumentType.AcquisitionConfiguration, 393728);
+      XmlModelWriter xmWriter = new XmlModelWriter(ipeConfigFileName, DocumentType.AcquisitionConfiguration, AcquisitionConfiguration.ModelVersion);
       xmWriter.Write(cfg);
       xmWriter.Close();
       // remove temporary fixed columns in bin file recorder

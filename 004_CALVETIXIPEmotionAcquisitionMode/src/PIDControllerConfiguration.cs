@@ -175,7 +175,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 return null;
             }
 
-            XmlModelReader modelReader = new XmlModelReader(fileName, 393728);
+            XmlModelReader modelReader = new XmlModelReader(fileName, AcquisitionConfiguration.ModelVersion);
             PidController pidController = (PidController)modelReader.Read(AcquisitionConfiguration.Factory);
 
             // The recorder is switched off while the new controller is set up, so the property

@@ -530,7 +530,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			var templateLim = ApplicationSettings.TemplatePath + "Limit.xml";
 			if (! File.Exists(templateLim)) return null; // no Profile generator plugin
 
-			var reader = new XmlModelReader(templateLim, 393728);
+			var reader = new XmlModelReader(templateLim, AcquisitionConfiguration.ModelVersion);
 			var lim = (Limit)reader.Read(AcquisitionConfiguration.Factory);
 			lim.InitId(documentIdServer);
 			lim.Parent = this;

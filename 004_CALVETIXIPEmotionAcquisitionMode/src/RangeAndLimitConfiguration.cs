@@ -139,7 +139,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         if (!File.Exists(templateName))
           return null;
 
-        XmlModelReader modelReader = new XmlModelReader(templateName, 393728);
+        XmlModelReader modelReader = new XmlModelReader(templateName, AcquisitionConfiguration.ModelVersion);
         Range lc = (Range)modelReader.Read(AcquisitionConfiguration.Factory);
 
         // Script recording is switched off while the new range is built, so the property changes
@@ -452,7 +452,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       if (!File.Exists(templateName))
         return null;
 
-      XmlModelReader modelReader = new XmlModelReader(templateName, 393728);
+      XmlModelReader modelReader = new XmlModelReader(templateName, AcquisitionConfiguration.ModelVersion);
       Limit lc = (Limit)modelReader.Read(AcquisitionConfiguration.Factory);
 
       // Recording is suspended while the limit is set up, so only the AddNewLimit command below is

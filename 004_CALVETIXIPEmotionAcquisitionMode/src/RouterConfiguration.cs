@@ -210,7 +210,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 return null;
 
             // Load the template
-            XmlModelReader xmlReader = new XmlModelReader(currentPath, 393728);
+            XmlModelReader xmlReader = new XmlModelReader(currentPath, AcquisitionConfiguration.ModelVersion);
             // The cast throws if the template's root object is not a router.
             Router newRouter = (Router)xmlReader.Read(AcquisitionConfiguration.Factory);
 

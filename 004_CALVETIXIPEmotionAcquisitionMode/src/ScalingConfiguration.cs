@@ -128,7 +128,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             // Reads the template with the invariable-objects flag; the result is cast straight to
             // ChannelScaling.
-            ModelReader modelReader = new XmlModelReader(strFilename, 393728);
+            ModelReader modelReader = new XmlModelReader(strFilename, AcquisitionConfiguration.ModelVersion);
             ChannelScaling newScaling = (ChannelScaling)modelReader.Read(AcquisitionConfiguration.Factory);
             // Recording is paused while the node is built, so the inner steps are not logged one
             // by one; the single AddNewScalingChannel command below is recorded instead.

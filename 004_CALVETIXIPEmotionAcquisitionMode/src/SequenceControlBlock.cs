@@ -353,7 +353,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
 
             // The flag value is given here as a number, not the enum constant used elsewhere.
-            ModelReader modelReader = new XmlModelReader(filename, 393728);
+            ModelReader modelReader = new XmlModelReader(filename, AcquisitionConfiguration.ModelVersion);
             return (SequenceControlStepCheckChannel)modelReader.Read(AcquisitionConfiguration.Factory);
         }
 

@@ -81,7 +81,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       if (!File.Exists(filename))
         return null;
 
-      XmlModelReader reader = new XmlModelReader(filename, 393728);
+      XmlModelReader reader = new XmlModelReader(filename, AcquisitionConfiguration.ModelVersion);
       SequenceControl seqCtrl = (SequenceControl)reader.Read(AcquisitionConfiguration.Factory);
 
       // The recorder state is saved so the setup below records no script lines of its own; the

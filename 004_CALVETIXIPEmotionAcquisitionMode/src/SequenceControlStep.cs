@@ -600,7 +600,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
 
             // A constant passed to the XML reader; a missing template file gives null.
-            CALVETIX.IPEmotion.Model.XmlModelReader reader = new CALVETIX.IPEmotion.Model.XmlModelReader(dir, 393728);
+            CALVETIX.IPEmotion.Model.XmlModelReader reader = new CALVETIX.IPEmotion.Model.XmlModelReader(dir, AcquisitionConfiguration.ModelVersion);
             return (SequenceControlStep)reader.Read(AcquisitionConfiguration.Factory);
         }
 

@@ -136,7 +136,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				// recorded; the finally block restores the earlier state, and a single
 				// AddNewStorageGroup command is recorded afterwards.
 				ScriptRecorder.RecorderActive = false;
-				XmlModelReader xmlModelReader = new XmlModelReader(fileName, 393728);
+				XmlModelReader xmlModelReader = new XmlModelReader(fileName, AcquisitionConfiguration.ModelVersion);
 				storageGroupTmp = (StorageGroup)xmlModelReader.Read(AcquisitionConfiguration.Factory);
 				Int32 nextTestValue = StorageGroupArray.Count + 1;
 				String name;

@@ -1101,7 +1101,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (!File.Exists(resourceFile))
                 return;
 
-            XmlModelReader reader = new XmlModelReader(resourceFile, 393728);
+            XmlModelReader reader = new XmlModelReader(resourceFile, AcquisitionConfiguration.ModelVersion);
             ChannelMarker marker = (ChannelMarker)reader.Read(AcquisitionConfiguration.Factory);
             marker.InitId(documentIdServer);
             marker.Parent = this;

@@ -227,7 +227,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (!File.Exists(templateFileName))
                 return null;
 
-            XmlModelReader modelReader = new XmlModelReader(templateFileName, 393728);
+            XmlModelReader modelReader = new XmlModelReader(templateFileName, AcquisitionConfiguration.ModelVersion);
             TrafficSimulation newElement = modelReader.Read(AcquisitionConfiguration.Factory) as TrafficSimulation;
 
             // Recording is switched off while the node is built, so the inner steps are not

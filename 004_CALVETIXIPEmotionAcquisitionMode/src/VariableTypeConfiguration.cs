@@ -119,7 +119,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (!File.Exists(templateFileName))
                 return null;
 
-            XmlModelReader modelReader = new XmlModelReader(templateFileName, 393728);
+            XmlModelReader modelReader = new XmlModelReader(templateFileName, AcquisitionConfiguration.ModelVersion);
             ChannelVariable element = modelReader.Read(AcquisitionConfiguration.Factory) as ChannelVariable;
 
             bool recorderActive = ScriptRecorder.RecorderActive;
