@@ -57,7 +57,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         // The plan is read with the Mpc.xsd schema from the template path, so an invalid file
         // fails to load.
         string schemaSource = ApplicationSettings.TemplatePath + "Mpc.xsd";
-        XmlModelReader xmReader = new XmlModelReader(fileName, 65536);
+        XmlModelReader xmReader = new XmlModelReader(fileName, MeasurePointPlan.ModelVersion);
         MeasurePointPlan mpp = (MeasurePointPlan)xmReader.Read(AcquisitionConfiguration.Factory);
         return mpp;
       }
