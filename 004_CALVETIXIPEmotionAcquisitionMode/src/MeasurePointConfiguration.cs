@@ -54,8 +54,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       try
       {
-        // The plan is read with the Mpc.xsd schema from the template path, so an invalid file
-        // fails to load.
+        // The path of the Mpc.xsd schema in the template folder is worked out, but the reader
+        // does not check the file against it.
         string schemaSource = ApplicationSettings.TemplatePath + "Mpc.xsd";
         XmlModelReader xmReader = new XmlModelReader(fileName, MeasurePointPlan.ModelVersion);
         MeasurePointPlan mpp = (MeasurePointPlan)xmReader.Read(AcquisitionConfiguration.Factory);
@@ -64,7 +64,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       catch (Exception ex)
       {
         IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "CONFIGURATION", "LoadMeasurePointPlan: {0}", ex.ToString());
-        // Any read or schema error gives null and is only traced.
+        // Any read error gives null and is only traced.
         return null;
       }
     }
