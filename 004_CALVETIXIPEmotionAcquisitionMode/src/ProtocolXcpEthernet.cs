@@ -381,63 +381,63 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 propertySetProtocolXcpEthernet = new IpeMotionNodePropertySet("ProtocolXcpEthernet");
                 // The same variable is reused for each group. Each instance is added to the set
                 // before the variable is reassigned to the next group.
-                IpeMotionNodePropertyGroup gunrpXcpGeneral = new IpeMotionNodePropertyGroup(Properties.Resources.GROUP_GENERAL, Properties.Resources.GROUP_GENERAL);
-                gunrpXcpGeneral.AddNode(new IpeMotionNodeProperty("ProtocolTypeName", Properties.Resources.PROPERTY_PROTOCOL_TYPE, Properties.Resources.PROPERTY_PROTOCOL_TYPE));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("Version", "VersionUi", Properties.Resources.PROPERTY_VERSION, Properties.Resources.PROPERTY_DECRIPTION_PROTOCOL_VERSION));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("TransportLayerVersion", "TransportLayerVersionUi", Properties.Resources.PROPERTY_TRANSPORT_LAYER_VERSION, Properties.Resources.PROPERTY_DESCRIPTION_TRANSPORT_LAYER_VERSION));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi", Properties.Resources.PROPERTY_BYTE_ORDER, Properties.Resources.PROPERTY_DESCRIPTION_BYTE_ORDER));
+                IpeMotionNodePropertyGroup groupXcpGeneral = new IpeMotionNodePropertyGroup(Properties.Resources.GROUP_GENERAL, Properties.Resources.GROUP_GENERAL);
+                groupXcpGeneral.AddNode(new IpeMotionNodeProperty("ProtocolTypeName", Properties.Resources.PROPERTY_PROTOCOL_TYPE, Properties.Resources.PROPERTY_PROTOCOL_TYPE));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("Version", "VersionUi", Properties.Resources.PROPERTY_VERSION, Properties.Resources.PROPERTY_DECRIPTION_PROTOCOL_VERSION));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("TransportLayerVersion", "TransportLayerVersionUi", Properties.Resources.PROPERTY_TRANSPORT_LAYER_VERSION, Properties.Resources.PROPERTY_DESCRIPTION_TRANSPORT_LAYER_VERSION));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi", Properties.Resources.PROPERTY_BYTE_ORDER, Properties.Resources.PROPERTY_DESCRIPTION_BYTE_ORDER));
                 // The display name and the bound member are the same here. Several entries pass
                 // only one name, taking the constructor form without a separate bound member.
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("SeedAndKey", "SeedAndKey", Properties.Resources.PROPERTY_SEED_AND_KEY, Properties.Resources.PROPERTY_DESCRIPTION_SEED_AND_KEY));
-                propertySetProtocolXcpEthernet.AddGroup(gunrpXcpGeneral);
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("SeedAndKey", "SeedAndKey", Properties.Resources.PROPERTY_SEED_AND_KEY, Properties.Resources.PROPERTY_DESCRIPTION_SEED_AND_KEY));
+                propertySetProtocolXcpEthernet.AddGroup(groupXcpGeneral);
 
                 // Setup ECU configuration property set...
-                gunrpXcpGeneral = new IpeMotionNodePropertyGroup(Properties.Resources.GROUP_ECU, Properties.Resources.GROUP_ECU);
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("AddressGranularity", "AddressGranularity", Properties.Resources.PROPERTY_ADDRESS_GRANULARITY, Properties.Resources.PROPERTY_DESCRIPTION_ADDRESS_GRANULARITY));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("AddrExtensionType", Properties.Resources.PROPERTY_ADDRESS_EXTENSION_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_ADDRESS_EXTENSION_TYPE));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodeProperty("DaqConfigType", "DaqConfigType", Properties.Resources.PROPERTY_DAQ_CONFIG_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_DAQ_CONFIG_TYPE));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("GranularityOdtEntrySizeDaq", Properties.Resources.PROEPRTY_GRANULARITY_SIZE , Properties.Resources.PROPERTY_DESCRIPTION_GRANULARITY_ODT_SIZE_DAQ));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("IdentificationFieldType", "IdentificationFieldType", Properties.Resources.PROPERTY_IDENTIFICATION_FIELD_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_IDENTIFICATION_FIELD_TYPE));
+                groupXcpGeneral = new IpeMotionNodePropertyGroup(Properties.Resources.GROUP_ECU, Properties.Resources.GROUP_ECU);
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("AddressGranularity", "AddressGranularity", Properties.Resources.PROPERTY_ADDRESS_GRANULARITY, Properties.Resources.PROPERTY_DESCRIPTION_ADDRESS_GRANULARITY));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("AddrExtensionType", Properties.Resources.PROPERTY_ADDRESS_EXTENSION_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_ADDRESS_EXTENSION_TYPE));
+                groupXcpGeneral.AddNode(new IpeMotionNodeProperty("DaqConfigType", "DaqConfigType", Properties.Resources.PROPERTY_DAQ_CONFIG_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_DAQ_CONFIG_TYPE));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("GranularityOdtEntrySizeDaq", Properties.Resources.PROEPRTY_GRANULARITY_SIZE , Properties.Resources.PROPERTY_DESCRIPTION_GRANULARITY_ODT_SIZE_DAQ));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("IdentificationFieldType", "IdentificationFieldType", Properties.Resources.PROPERTY_IDENTIFICATION_FIELD_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_IDENTIFICATION_FIELD_TYPE));
                 // The trailing true and the ControlType arguments are passed to overloads whose
                 // meaning is defined by IpeMotionNodePropertySetable.
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("InitSlave", "InitSlave", Properties.Resources.PROPERTY_INIT_SLAVE, Properties.Resources.PROPERTY_DESCRIPTION_INIT_SLAVE, ControlType.CheckBox, true));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("SlaveInitData", "SlaveInitDataUi", Properties.Resources.PROPERTY_SLAVE_INIT_DATA, Properties.Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA, true));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddress", "SlaveInitDataAddress", Properties.Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS, Properties.Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS, ControlType.IntegerEdit, true));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddressExtension", "SlaveInitDataAdrExtension", Properties.Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS_EXTENSION, Properties.Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS_EXTENSION, ControlType.IntegerEdit, true));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MaxCto", "MaxCto", Properties.Resources.PROPERTY_MAX_CTO, Properties.Resources.PROPERTY_DESCRIPTION_MAX_CTO));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MaxDaq", "MaxDaq", Properties.Resources.PROPERTY_MAX_DAQ, Properties.Resources.PROPERTY_DESCRIPTION_MAX_DAQ));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MaxDto", "MaxDto", Properties.Resources.PROPERTY_MAX_DTO, Properties.Resources.PROPERTY_DESCRIPTION_MAX_DTO));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MaxEventChannel", "MaxEventChannel", Properties.Resources.PROPERTY_MAX_EVENT_CHANNEL, Properties.Resources.PROPERTY_DESCRIPTION_MAX_EVENT_CHANNEL));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MaxOdtEntrySizeDaq", "MaxOdtEntrySizeDaq", Properties.Resources.PROPERTY_MAX_ODT_ENTRY_SIZE_DAQ, Properties.Resources.PROPERTY_DESCRIPTION_MAX_ODT_ENTRY_SIZE_DAQ));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MinDaq", "MinDaq", Properties.Resources.PROPERTY_MIN_DAQ, Properties.Resources.PROPERTY_DESCRIPTION_MIN_DAQ));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("OptimizationType", "OptimizationType", Properties.Resources.PROPERTY_OPTIMIZATION_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_OPTIMIZATION_TYPE));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("OptionalCommandList", "OptionalCmdListUi", Properties.Resources.PROPERTY_OPTIONAL_COMMAND_LIST, Properties.Resources.PROPERTY_DESCRIPTION_OPTIONAL_COMMAND_LIST));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("OverloadIndicationType", Properties.Resources.PROPERTY_OVERLOAD_INDICATION_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_OVERLOAD_INDICATION_TYPE));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("PidOffSupported", "PidOffSupported", Properties.Resources.PROPERTY_PID_OFF_SUPPORTED, Properties.Resources.PROPERTY_DESCRIPTION_PID_OFF_SUPPORTED, ControlType.CheckBox));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("PrescalerSupported", "PrescalerSupported", Properties.Resources.PROPERTY_PRESCALER_SUPPORTED, Properties.Resources.PROPERTY_DESCRIPTION_PRESCALER_SUPPORTED, ControlType.CheckBox));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("ResumeOnSupported", "ResumeOnSupported", Properties.Resources.PROPERTY_RESUME_ON_SUPPORTED, Properties.Resources.PROPERTY_DESCRIPTION_RESUME_ON_SUPPORTED, ControlType.CheckBox));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("CommandTimeout", "CmdTimeout", Properties.Resources.PROPERTY_COMMAND_TIMEOUT, Properties.Resources.PROPERTY_DESCRIPTION_COMMAND_TIMEOUT));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("WaitTimeAfterError", "WaitTimeAfterError", Properties.Resources.PROPERTY_WAIT_TIME_AFTER_ERROR, Properties.Resources.PROPERTY_DESCRIPTION_WAIT_TIME_AFTER_ERROR));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("TimeStampSize", "TimeStampSize", Properties.Resources.PROPERTY_TIME_STAMP_SIZE, Properties.Resources.PROPERTY_DESCRIPTION_TIME_STAMP_SIZE));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("TimeStampResolution", "TimeStampResolution", Properties.Resources.PROPERTY_TIME_STAMP_RESOLUTION, Properties.Resources.PROPERTY_DESCRIPTION_TIME_STAMP_RESOLUTION));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("TimeStampTicks", "TimeStampTicks", Properties.Resources.PROPERTY_TIME_STAMP_TICKS, Properties.Resources.PROPERTY_DESCRIPTION_TIME_STAMP_TICKS));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("TimeStampFixed", "TimeStampFixed", Properties.Resources.PROPERTY_TIME_STAMP_FIXED, Properties.Resources.PROPERTY_DESCRIPTION_TIME_STAMP_FIXED, ControlType.CheckBox));
-                propertySetProtocolXcpEthernet.AddGroup(gunrpXcpGeneral);
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("InitSlave", "InitSlave", Properties.Resources.PROPERTY_INIT_SLAVE, Properties.Resources.PROPERTY_DESCRIPTION_INIT_SLAVE, ControlType.CheckBox, true));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("SlaveInitData", "SlaveInitDataUi", Properties.Resources.PROPERTY_SLAVE_INIT_DATA, Properties.Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA, true));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddress", "SlaveInitDataAddress", Properties.Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS, Properties.Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS, ControlType.IntegerEdit, true));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("SlaveInitDataAddressExtension", "SlaveInitDataAdrExtension", Properties.Resources.PROPERTY_SLAVE_INIT_DATA_ADDRESS_EXTENSION, Properties.Resources.PROPERTY_DESCRIPTION_SLAVE_INIT_DATA_ADDRESS_EXTENSION, ControlType.IntegerEdit, true));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MaxCto", "MaxCto", Properties.Resources.PROPERTY_MAX_CTO, Properties.Resources.PROPERTY_DESCRIPTION_MAX_CTO));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MaxDaq", "MaxDaq", Properties.Resources.PROPERTY_MAX_DAQ, Properties.Resources.PROPERTY_DESCRIPTION_MAX_DAQ));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MaxDto", "MaxDto", Properties.Resources.PROPERTY_MAX_DTO, Properties.Resources.PROPERTY_DESCRIPTION_MAX_DTO));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MaxEventChannel", "MaxEventChannel", Properties.Resources.PROPERTY_MAX_EVENT_CHANNEL, Properties.Resources.PROPERTY_DESCRIPTION_MAX_EVENT_CHANNEL));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MaxOdtEntrySizeDaq", "MaxOdtEntrySizeDaq", Properties.Resources.PROPERTY_MAX_ODT_ENTRY_SIZE_DAQ, Properties.Resources.PROPERTY_DESCRIPTION_MAX_ODT_ENTRY_SIZE_DAQ));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MinDaq", "MinDaq", Properties.Resources.PROPERTY_MIN_DAQ, Properties.Resources.PROPERTY_DESCRIPTION_MIN_DAQ));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("OptimizationType", "OptimizationType", Properties.Resources.PROPERTY_OPTIMIZATION_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_OPTIMIZATION_TYPE));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("OptionalCommandList", "OptionalCmdListUi", Properties.Resources.PROPERTY_OPTIONAL_COMMAND_LIST, Properties.Resources.PROPERTY_DESCRIPTION_OPTIONAL_COMMAND_LIST));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("OverloadIndicationType", Properties.Resources.PROPERTY_OVERLOAD_INDICATION_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_OVERLOAD_INDICATION_TYPE));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("PidOffSupported", "PidOffSupported", Properties.Resources.PROPERTY_PID_OFF_SUPPORTED, Properties.Resources.PROPERTY_DESCRIPTION_PID_OFF_SUPPORTED, ControlType.CheckBox));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("PrescalerSupported", "PrescalerSupported", Properties.Resources.PROPERTY_PRESCALER_SUPPORTED, Properties.Resources.PROPERTY_DESCRIPTION_PRESCALER_SUPPORTED, ControlType.CheckBox));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("ResumeOnSupported", "ResumeOnSupported", Properties.Resources.PROPERTY_RESUME_ON_SUPPORTED, Properties.Resources.PROPERTY_DESCRIPTION_RESUME_ON_SUPPORTED, ControlType.CheckBox));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("CommandTimeout", "CmdTimeout", Properties.Resources.PROPERTY_COMMAND_TIMEOUT, Properties.Resources.PROPERTY_DESCRIPTION_COMMAND_TIMEOUT));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("WaitTimeAfterError", "WaitTimeAfterError", Properties.Resources.PROPERTY_WAIT_TIME_AFTER_ERROR, Properties.Resources.PROPERTY_DESCRIPTION_WAIT_TIME_AFTER_ERROR));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("TimeStampSize", "TimeStampSize", Properties.Resources.PROPERTY_TIME_STAMP_SIZE, Properties.Resources.PROPERTY_DESCRIPTION_TIME_STAMP_SIZE));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("TimeStampResolution", "TimeStampResolution", Properties.Resources.PROPERTY_TIME_STAMP_RESOLUTION, Properties.Resources.PROPERTY_DESCRIPTION_TIME_STAMP_RESOLUTION));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("TimeStampTicks", "TimeStampTicks", Properties.Resources.PROPERTY_TIME_STAMP_TICKS, Properties.Resources.PROPERTY_DESCRIPTION_TIME_STAMP_TICKS));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("TimeStampFixed", "TimeStampFixed", Properties.Resources.PROPERTY_TIME_STAMP_FIXED, Properties.Resources.PROPERTY_DESCRIPTION_TIME_STAMP_FIXED, ControlType.CheckBox));
+                propertySetProtocolXcpEthernet.AddGroup(groupXcpGeneral);
 
                 // Setup Ethernet configuration property set...
-                gunrpXcpGeneral = new IpeMotionNodePropertyGroup(Properties.Resources.GROUP_ETHERNET, Properties.Resources.GROUP_ETHERNET);
+                groupXcpGeneral = new IpeMotionNodePropertyGroup(Properties.Resources.GROUP_ETHERNET, Properties.Resources.GROUP_ETHERNET);
                 // The first name is the property shown to the user and the second is the member
                 // that gets bound. For the address entries the bound member is the string form
                 // (DestIpAddress, SrcIpAddress), so the browser edits dotted text while the node
                 // stores a uint.
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("DestinationIpAddress", "DestIpAddress", Properties.Resources.PROPERTY_DESTINATION_IP, Properties.Resources.PROPERTY_DESCRIPTION_DESTINATION_IP));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("DestinationPort", "DestPort", Properties.Resources.PROPERTY_DESTINATION_PORT, Properties.Resources.PROPERTY_DESCRIPTION_DESTINATION_PORT));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("HostName", "HostName", Properties.Resources.PROPERTY_HOST_NAME, Properties.Resources.PROPERTY_DESCRIPTION_HOST_NAME));
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MediaType", "MediaType", Properties.Resources.PROPERTY_MEDIA_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_MEDIA_TYPE));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("DestinationIpAddress", "DestIpAddress", Properties.Resources.PROPERTY_DESTINATION_IP, Properties.Resources.PROPERTY_DESCRIPTION_DESTINATION_IP));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("DestinationPort", "DestPort", Properties.Resources.PROPERTY_DESTINATION_PORT, Properties.Resources.PROPERTY_DESCRIPTION_DESTINATION_PORT));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("HostName", "HostName", Properties.Resources.PROPERTY_HOST_NAME, Properties.Resources.PROPERTY_DESCRIPTION_HOST_NAME));
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("MediaType", "MediaType", Properties.Resources.PROPERTY_MEDIA_TYPE, Properties.Resources.PROPERTY_DESCRIPTION_MEDIA_TYPE));
                 // The order of AddNode calls sets the order of the entries inside a group, and the
                 // order of AddGroup calls sets the order of the groups.
-                gunrpXcpGeneral.AddNode(new IpeMotionNodePropertySetable("SourceIpAddress", "SrcIpAddress", Properties.Resources.PROPERTY_SOURCE_IP, Properties.Resources.PROPERTY_DESCRIPTION_SOURCE_IP));
-                propertySetProtocolXcpEthernet.AddGroup(gunrpXcpGeneral);
+                groupXcpGeneral.AddNode(new IpeMotionNodePropertySetable("SourceIpAddress", "SrcIpAddress", Properties.Resources.PROPERTY_SOURCE_IP, Properties.Resources.PROPERTY_DESCRIPTION_SOURCE_IP));
+                propertySetProtocolXcpEthernet.AddGroup(groupXcpGeneral);
 
                 // Init bool dictionaries for values that can not be handled in property set...
                 propertySetProtocolXcpEthernet.Init();
