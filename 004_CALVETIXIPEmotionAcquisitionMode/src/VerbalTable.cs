@@ -87,10 +87,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       set
       {
-        // Only FactorToOffset and FactorToSignaloffset are accepted. Any other mode throws and
-        // leaves the current mode unchanged.
-        if (value != TransformationMode.FactorOffset
-          && value != TransformationMode.FactorOffset)
+        // Only FactorOffset is accepted. Any other mode throws and leaves the current mode
+        // unchanged.
+        if (value != TransformationMode.FactorOffset)
         {
           throw new ApplicationException("Unsupported transformation mode for VTabScaling");
         }
