@@ -310,8 +310,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         int arrayIndex = 0;
                         for (int counter = 0; counter < index; counter++)
                         {
-                            SignalGmLan signalKwp = Parent.GetChildAt(counter) as SignalGmLan;
-                            if (signalKwp != null)
+                            SignalGmLan signalGmLan = Parent.GetChildAt(counter) as SignalGmLan;
+                            if (signalGmLan != null)
                                 arrayIndex++;
                         }
 
