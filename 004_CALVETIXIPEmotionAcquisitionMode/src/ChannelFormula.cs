@@ -144,7 +144,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     formulaText = (string) sourceChannelFormula.GetValue(PARAMETER_FORMULA, string.Empty);
                 }
-                base.SetOrAddRecordableValue(PARAMETER_FORMULA, (object) formulaText);
+                base.SetOrAddRecordableValue(PARAMETER_FORMULA, formulaText);
                 base.FireNodeChange(ConfigurationActions.ConfiguredRtInit);
                 this.ParseFormula(formulaText, false);
             }

@@ -254,13 +254,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         return;
       MalProperty malProperty1 = this.malTemplate.FindProperty("BaudRate");
       if (malProperty1 != null && malProperty1.InitValue != null)
-        this.SetOrAddValue((object) "baudRate", malProperty1.InitValue);
+        this.SetOrAddValue("baudRate", malProperty1.InitValue);
       MalProperty malProperty2 = this.malTemplate.FindProperty("UseAcknowledge");
       // Each property is copied only if the template defines it with a start value; otherwise the
       // stored value or its getter default stays.
       if (malProperty2 == null || malProperty2.InitValue == null)
         return;
-      this.SetOrAddValue((object) "useAcknowledge", malProperty2.InitValue);
+      this.SetOrAddValue("useAcknowledge", malProperty2.InitValue);
     }
 
     /// <summary>
@@ -281,8 +281,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       {
         // Only baud rate and acknowledge failures are shown to the user; extended IDs and
         // acceptance failures are only traced.
-        this.AddStatusInformation(string.Format(CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.VALUE_NOT_AVAILABALE, (object) CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.BAUDRATE));
-        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Error, "CONFIGURATION", "Paste-Baudrate {0}: {1}", (object) this.Name, (object) ex.ToString());
+        this.AddStatusInformation(string.Format(CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.VALUE_NOT_AVAILABALE, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.BAUDRATE));
+        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Error, "CONFIGURATION", "Paste-Baudrate {0}: {1}", this.Name, ex.ToString());
       }
       try
       {
@@ -290,7 +290,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Error, "CONFIGURATION", "PasteUseExtendedIds {0}: {1}", (object) this.Name, (object) ex.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Error, "CONFIGURATION", "PasteUseExtendedIds {0}: {1}", this.Name, ex.ToString());
       }
       try
       {
@@ -298,8 +298,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       catch (Exception ex)
       {
-        this.AddStatusInformation(string.Format(CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.VALUE_NOT_AVAILABALE, (object) CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.ACKNOWLEDGE));
-        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Error, "CONFIGURATION", "Paste-UseAcknowledge {0}: {1}", (object) this.Name, (object) ex.ToString());
+        this.AddStatusInformation(string.Format(CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.VALUE_NOT_AVAILABALE, CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.ACKNOWLEDGE));
+        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Error, "CONFIGURATION", "Paste-UseAcknowledge {0}: {1}", this.Name, ex.ToString());
       }
       try
       {
@@ -309,7 +309,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Error, "CONFIGURATION", "Paste-Acceptance {0}: {1}", (object) this.Name, (object) ex.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Warning, IpeTrace.Filter.Error, "CONFIGURATION", "Paste-Acceptance {0}: {1}", this.Name, ex.ToString());
       }
     }
 
@@ -353,8 +353,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           return string.Empty;
         // The index is one-based among CAN connector siblings, so the first gives "CAN-1"; if this
         // node is not in the list, IndexOf gives -1 and the label ends in "-0".
-        int num = ((System.Collections.IList) this.parent.GetChildListWithType(typeof (MalConnectorCan), false)).IndexOf((object) this) + 1;
-        return CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.CAN + "-" + (object) num;
+        int num = ((System.Collections.IList) this.parent.GetChildListWithType(typeof (MalConnectorCan), false)).IndexOf(this) + 1;
+        return CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.CAN + "-" + num;
       }
     }
 
@@ -436,12 +436,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         ProtocolCombinationChangingEventArgs e = new ProtocolCombinationChangingEventArgs(combination);
         // Handlers decide by setting Cancel on the shared argument; with several handlers the
         // last assignment wins.
-        this.ProtocolCombinationChanging((object) this, e);
+        this.ProtocolCombinationChanging(this, e);
         return !e.Cancel;
       }
       catch (Exception ex)
       {
-        IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Error, "MAL", "IsProtocolCombintationAllowed {0}: {1}", (object) this.Name, (object) ex.ToString());
+        IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Error, "MAL", "IsProtocolCombintationAllowed {0}: {1}", this.Name, ex.ToString());
         // A throwing handler is treated as refusal.
         return false;
       }
@@ -485,7 +485,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       get
       {
         // Defaults to 500000 when no value is stored.
-        return (double) this.GetValue((object) "baudRate", (object) 500000.0);
+        return (double) this.GetValue("baudRate", 500000.0);
       }
       set
       {
@@ -499,14 +499,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           {
             // Validation runs before the value is stored, so a rejected value leaves the old one
             // in place; notification follows after storing.
-            malProperty.Validate((IMalNodeIPEmotion) this, (object) value);
-            this.SetOrAddRecordableValue((object) "baudRate", (object) value);
-            malProperty.Notify((IMalNodeIPEmotion) this, (object) value);
+            malProperty.Validate((IMalNodeIPEmotion) this, value);
+            this.SetOrAddRecordableValue("baudRate", value);
+            malProperty.Notify((IMalNodeIPEmotion) this, value);
             this.FireNodeChange(ConfigurationActions.ConfiguredRtInit);
             return;
           }
         }
-        this.SetOrAddRecordableValue((object) "baudRate", (object) value);
+        this.SetOrAddRecordableValue("baudRate", value);
         this.FireNodeChange(ConfigurationActions.ConfiguredRtInit);
       }
     }
@@ -596,8 +596,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       {
         // An explicitly stored value wins; without one the setting follows the IDs in use, so
         // adding an extended-ID message can change the getter.
-        if (this.HasValue((object) "useExtendedIds"))
-          return (bool) this.GetValue((object) "useExtendedIds");
+        if (this.HasValue("useExtendedIds"))
+          return (bool) this.GetValue("useExtendedIds");
         return this.HasExtendedIds();
       }
       set
@@ -611,14 +611,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           MalProperty malProperty = this.malTemplate.FindProperty("UseExtendedIDs");
           if (malProperty != null)
           {
-            malProperty.Validate((IMalNodeIPEmotion) this, (object) value);
-            this.SetOrAddRecordableValue((object) "useExtendedIds", (object) value);
-            malProperty.Notify((IMalNodeIPEmotion) this, (object) value);
+            malProperty.Validate((IMalNodeIPEmotion) this, value);
+            this.SetOrAddRecordableValue("useExtendedIds", value);
+            malProperty.Notify((IMalNodeIPEmotion) this, value);
             this.FireNodeChange(ConfigurationActions.ConfiguredRtInit);
             return;
           }
         }
-        this.SetOrAddRecordableValue((object) "useExtendedIds", (object) value);
+        this.SetOrAddRecordableValue("useExtendedIds", value);
         this.FireNodeChange(ConfigurationActions.ConfiguredRtInit);
       }
     }
@@ -628,7 +628,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       get
       {
-        return (bool) this.GetValue((object) "useAcknowledge", (object) true);
+        return (bool) this.GetValue("useAcknowledge", true);
       }
       set
       {
@@ -639,14 +639,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           MalProperty malProperty = this.malTemplate.FindProperty("UseAcknowledge");
           if (malProperty != null)
           {
-            malProperty.Validate((IMalNodeIPEmotion) this, (object) value);
-            this.SetOrAddRecordableValue((object) "useAcknowledge", (object) value);
-            malProperty.Notify((IMalNodeIPEmotion) this, (object) value);
+            malProperty.Validate((IMalNodeIPEmotion) this, value);
+            this.SetOrAddRecordableValue("useAcknowledge", value);
+            malProperty.Notify((IMalNodeIPEmotion) this, value);
             this.FireNodeChange(ConfigurationActions.ConfiguredRtInit);
             return;
           }
         }
-        this.SetOrAddRecordableValue((object) "useAcknowledge", (object) value);
+        this.SetOrAddRecordableValue("useAcknowledge", value);
         this.FireNodeChange(ConfigurationActions.ConfiguredRtInit);
       }
     }
@@ -656,7 +656,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       get
       {
         // With nothing stored both mask and code read as uint.MaxValue.
-        return (uint) this.GetValue((object) "acceptanceMask", (object) uint.MaxValue);
+        return (uint) this.GetValue("acceptanceMask", uint.MaxValue);
       }
       set
       {
@@ -664,7 +664,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         // acknowledge.
         if ((int) value == (int) this.AcceptanceMask)
           return;
-        this.SetOrAddRecordableValue((object) "acceptanceMask", (object) value);
+        this.SetOrAddRecordableValue("acceptanceMask", value);
         this.FireNodeChange(ConfigurationActions.ConfiguredRtInit);
       }
     }
@@ -673,13 +673,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       get
       {
-        return (uint) this.GetValue((object) "acceptanceCode", (object) uint.MaxValue);
+        return (uint) this.GetValue("acceptanceCode", uint.MaxValue);
       }
       set
       {
         if ((int) value == (int) this.AcceptanceCode)
           return;
-        this.SetOrAddRecordableValue((object) "acceptanceCode", (object) value);
+        this.SetOrAddRecordableValue("acceptanceCode", value);
         this.FireNodeChange(ConfigurationActions.ConfiguredRtInit);
       }
     }
@@ -725,13 +725,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       // there, while other nodes receive them in their extension data via SetOrAddValue.
       if (rtNode is MalConnectorCan)
       {
-        ((ParamObject) rtNode).AddValue((object) "baudRate", (object) this.BaudRate);
-        ((ParamObject) rtNode).AddValue((object) "useAcknowledge", (object) this.UseAcknowledge);
+        ((ParamObject) rtNode).AddValue("baudRate", this.BaudRate);
+        ((ParamObject) rtNode).AddValue("useAcknowledge", this.UseAcknowledge);
       }
       else
       {
-        rtNode.MalNodeExtensionData.SetOrAddValue((object) "baudRate", (object) this.BaudRate);
-        rtNode.MalNodeExtensionData.SetOrAddValue((object) "useAcknowledge", (object) this.UseAcknowledge);
+        rtNode.MalNodeExtensionData.SetOrAddValue("baudRate", this.BaudRate);
+        rtNode.MalNodeExtensionData.SetOrAddValue("useAcknowledge", this.UseAcknowledge);
       }
     }
   }
