@@ -8,7 +8,7 @@ using System.Security;
 using System.Threading;
 using msclr;
 
-namespace b
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// Holds unload handlers on a stack and runs them under a lock, last added first, on
