@@ -24,12 +24,12 @@ internal unsafe class Module1 : ffmpeg
 		return 34;
 	}
 
-	internal static void rx(NativeBuffer* target, NativeBuffer* source)
+	internal static void CopyNativeBuffer(NativeBuffer* target, NativeBuffer* source)
 	{
 		*target = *source;
 	}
 
-	internal static void si(NativeBuffer* target, bool release, uint length)
+	internal static void ReleaseNativeBuffer(NativeBuffer* target, bool release, uint length)
 	{
 		*target = default(NativeBuffer);
 	}

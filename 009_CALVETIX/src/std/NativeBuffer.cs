@@ -23,14 +23,14 @@ namespace std
 		[SpecialName]
 		public unsafe static void CopyAssign(NativeBuffer* target, NativeBuffer* source)
 		{
-			Module1.rx(target, source);
+			Module1.CopyNativeBuffer(target, source);
 		}
 
 		[SpecialName]
 		public unsafe static void ReleaseBuffer(NativeBuffer* target)
 		{
 			// Called with true and 0, which passes a release request to the native helper.
-			Module1.si(target, true, 0u);
+			Module1.ReleaseNativeBuffer(target, true, 0u);
 		}
 	}
 }
