@@ -33,12 +33,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                                 }
                                 catch (Exception exception)
                                 {
-                                    Shared.Base.ErrorHandling.IpeTrace.Severity error = Shared.Base.ErrorHandling.IpeTrace.Severity.Error;
-                                    Shared.Base.ErrorHandling.IpeTrace.Filter functionsInternal = Shared.Base.ErrorHandling.IpeTrace.Filter.Base;
-                                    string component = "IO";
-                                    string msg = "ReadConfigurationptions {0} failed: {1}";
-                                    object[] args = new object[] { option.Name, exception.ToString() };
-                                    Shared.Base.ErrorHandling.IpeTrace.Trace(error, functionsInternal, component, msg, args);
+                                    Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Error, Shared.Base.ErrorHandling.IpeTrace.Filter.Base, "IO", "ReadConfigurationptions {0} failed: {1}", option.Name, exception.ToString());
                                 }
                             }
                         }
@@ -117,12 +112,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             }
             catch (Exception exception)
             {
-                Shared.Base.ErrorHandling.IpeTrace.Severity error = Shared.Base.ErrorHandling.IpeTrace.Severity.Error;
-                Shared.Base.ErrorHandling.IpeTrace.Filter functionsInternal = Shared.Base.ErrorHandling.IpeTrace.Filter.Base;
-                string component = "SYSTEM";
-                string msg = "HandleMessageCallback: {0}";
-                object[] args = new object[] { exception.ToString() };
-                Shared.Base.ErrorHandling.IpeTrace.Trace(error, functionsInternal, component, msg, args);
+                Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Error, Shared.Base.ErrorHandling.IpeTrace.Filter.Base, "SYSTEM", "HandleMessageCallback: {0}", exception.ToString());
             }
         }
 
@@ -346,12 +336,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     }
                     catch (Exception exception2)
                     {
-                        Shared.Base.ErrorHandling.IpeTrace.Severity error = Shared.Base.ErrorHandling.IpeTrace.Severity.Error;
-                        Shared.Base.ErrorHandling.IpeTrace.Filter functionsInternal = Shared.Base.ErrorHandling.IpeTrace.Filter.Base;
-                        string component = "ACQUISITION";
-                        string msg = "OpenWorkspaceFromIbf: {0}";
-                        object[] args = new object[] { exception2.ToString() };
-                        Shared.Base.ErrorHandling.IpeTrace.Trace(error, functionsInternal, component, msg, args);
+                        Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Error, Shared.Base.ErrorHandling.IpeTrace.Filter.Base, "ACQUISITION", "OpenWorkspaceFromIbf: {0}", exception2.ToString());
                     }
                 }
                 acquisitionDocument.Configuration.FireConfigurationChange(AcquisitionNodeGroups.All, ConfigurationActions.All);
