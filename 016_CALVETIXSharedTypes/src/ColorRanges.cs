@@ -90,8 +90,7 @@ namespace CALVETIX.Shared.Types
                                 int valueG = Math.Max(0, Math.Min(c1.G + (int)Math.Round(deltaG * dx), 255));
                                 int valueB = Math.Max(0, Math.Min(c1.B + (int)Math.Round(deltaB * dx), 255));
                                 // Alpha is always 255, and the stops' alpha is not blended.
-                                Color newColor = Color.FromArgb(255, valueR, valueG, valueB);
-                                return newColor;
+                                return Color.FromArgb(255, valueR, valueG, valueB);
                             case ColorRangeInterpolationMode.HslInterpolation:
                                 // Hue: 0..360
                                 double hue1, sat1, val1;
@@ -103,8 +102,7 @@ namespace CALVETIX.Shared.Types
                                 double sat = sat1 + (sat2 - sat1) * dx;
                                 double val = val1 + (val2 - val1) * dx;
 
-                                Color newColor2 = ColorConverter.ColorFromHSV(hue, sat, val);
-                                return newColor2;
+                                return ColorConverter.ColorFromHSV(hue, sat, val);
                         }
                     }
                     // Any other mode gives stepped colours, where the lower stop's colour fills
