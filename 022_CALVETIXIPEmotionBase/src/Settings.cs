@@ -2316,8 +2316,7 @@ namespace CALVETIX.IPEmotion.Base
     {
       get
       {
-        string overrideFont = GetEntry(GROUP_NAME_CHART_SETTINGS, NODE_NAME_CHART_FONTNAME, string.Empty);
-        return overrideFont;
+        return GetEntry(GROUP_NAME_CHART_SETTINGS, NODE_NAME_CHART_FONTNAME, string.Empty);
       }
       set
       {
