@@ -531,8 +531,7 @@ namespace CALVETIX.IPEmotion.Project.Model
     }
     protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
     {
-      string outputStr = string.Empty;
-      return outputStr;
+      return string.Empty;
     }
     #endregion
 

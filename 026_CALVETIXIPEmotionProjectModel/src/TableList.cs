@@ -228,8 +228,7 @@ namespace CALVETIX.IPEmotion.Project.Model
             using (XmlReader reader = XmlReader.Create(fs, settings))
             {
                 // The "as" cast yields null if the root element deserializes to another type.
-                TableList result = serializer.Deserialize(reader) as TableList;
-                return result;
+                return serializer.Deserialize(reader) as TableList;
             }
         }
 
