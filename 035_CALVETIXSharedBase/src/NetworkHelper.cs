@@ -72,8 +72,7 @@ namespace CALVETIX.Shared.Base
             var sNumbers = value.Split(new[] { '.' }, 4);
             for (var i = 0; i < sNumbers.Length; i++)
                 dummyBytes[i] = System.Convert.ToUInt16(sNumbers[i]);
-            var result = (uint)(dummyBytes[0] << 24) + (uint)(dummyBytes[1] << 16) + (uint)(dummyBytes[2] << 8) + dummyBytes[3];
-            return result;
+            return (uint)(dummyBytes[0] << 24) + (uint)(dummyBytes[1] << 16) + (uint)(dummyBytes[2] << 8) + dummyBytes[3];
         }
 
         /// <summary>
