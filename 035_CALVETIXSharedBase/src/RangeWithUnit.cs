@@ -189,7 +189,6 @@ namespace CALVETIX.Shared.Base
 		public string ToString(bool asUserUnit)
 		{
 			if (!asUserUnit ||
-					PhysicalDimension == PhysicalDimensionTypes.UNKNOWN ||
 					PhysicalDimension == PhysicalDimensionTypes.UNKNOWN)
 				return ToString();
 			UInt16 userUnit = UnitConverter.UserUnit(PhysicalDimension);
