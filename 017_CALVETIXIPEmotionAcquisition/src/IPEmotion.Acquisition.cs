@@ -170,8 +170,8 @@ namespace CALVETIX.IPEmotion.Acquisition
                 {
                     // Only the low 16 bits of sensorMode hold the physical dimension; the upper
                     // bits are masked off before the unit lookup.
-                    var sensorDimensions = (PhysicalDimensionTypes)((uint)GetValue("sensorMode") & 0xff_ff);
-                    return UnitConverter.UnitName((uint)sensorDimensions);
+                    var sensorDimensions = (uint)GetValue("sensorMode") & 0xff_ff;
+                    return UnitConverter.UnitName(sensorDimensions);
                 }
                 return string.Empty;
             }
