@@ -63,11 +63,11 @@ namespace CALVETIX.Shared.Base
                 // Trouble Code:  
                 var spn1 = buffer[offset]; // byte
                 offset++;
-                var spn2 = (int)buffer[offset] << 8;
+                var spn2 = buffer[offset] << 8;
                 offset++;
                 // The top three bits of the third byte become SPN bits 16-18; its low five bits
                 // are the FMI. For example, bytes 0x5C 0x00 0x43 give SPN 0x2005C and FMI 3.
-                var spn3 = (int)(buffer[offset] >> 5) << 16;
+                var spn3 = (buffer[offset] >> 5) << 16;
                 var spn = spn1 + spn2 + spn3;
                 var fmi = buffer[offset] & 0x1F;
                 offset++;

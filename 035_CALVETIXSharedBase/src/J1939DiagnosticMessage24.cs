@@ -37,10 +37,10 @@ namespace CALVETIX.Shared.Base
                 var spn1 = buffer[offset]; // byte
                 offset++;
                 // SPN mittleres Byte; muss nach links Geshiftet werden:
-                var spn2 = (int)(buffer[offset]) << 8;
+                var spn2 = buffer[offset] << 8;
                 offset++;
                 // SPN höchstwertiges Byte; muss nach links Geshiftet werden:
-                var spn3 = (int)(buffer[offset] >> 5) << 16;
+                var spn3 = (buffer[offset] >> 5) << 16;
                 // Die Bits 17-19 von aus dem höchstwertigen Byte:
                 var spn = spn1 + spn2 + spn3;
                 // Bit 20 vom höchstwertigen Byte

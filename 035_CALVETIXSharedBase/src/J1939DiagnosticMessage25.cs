@@ -40,11 +40,11 @@ namespace CALVETIX.Shared.Base
                 // Trouble Code:  
                 var spn1 = buffer[offset]; // byte
                 offset++;
-                var spn2 = (int)buffer[offset] << 8;
+                var spn2 = buffer[offset] << 8;
                 offset++;
                 // Same layout as the freeze-frame code: SPN bits 16-18 in the top of the third
                 // byte, FMI in its low five bits, then the count and method byte.
-                var spn3 = (int)(buffer[offset] >> 5) << 16;
+                var spn3 = (buffer[offset] >> 5) << 16;
                 var spn = spn1 + spn2 + spn3;
                 var fmi = buffer[offset] & 0x1F;
                 offset++;
