@@ -338,26 +338,26 @@ namespace CALVETIX.IPEmotion.Acquisition
             add
             {
                 OperationProgressEventHandler eventHandler = this.operationProgressEvent;
-                OperationProgressEventHandler handler2;
+                OperationProgressEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    OperationProgressEventHandler value2 = (OperationProgressEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationProgressEventHandler>(ref this.operationProgressEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    OperationProgressEventHandler updated = (OperationProgressEventHandler)Delegate.Combine(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationProgressEventHandler>(ref this.operationProgressEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
             remove
             {
                 OperationProgressEventHandler eventHandler = this.operationProgressEvent;
-                OperationProgressEventHandler handler2;
+                OperationProgressEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    OperationProgressEventHandler value2 = (OperationProgressEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationProgressEventHandler>(ref this.operationProgressEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    OperationProgressEventHandler updated = (OperationProgressEventHandler)Delegate.Remove(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationProgressEventHandler>(ref this.operationProgressEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
         }
 
@@ -366,26 +366,26 @@ namespace CALVETIX.IPEmotion.Acquisition
             add
             {
                 AcquisitionModeChangeEventHandler eventHandler = this.acquisitionModeChangedStartEvent;
-                AcquisitionModeChangeEventHandler handler2;
+                AcquisitionModeChangeEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    AcquisitionModeChangeEventHandler value2 = (AcquisitionModeChangeEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.acquisitionModeChangedStartEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    AcquisitionModeChangeEventHandler updated = (AcquisitionModeChangeEventHandler)Delegate.Combine(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.acquisitionModeChangedStartEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
             remove
             {
                 AcquisitionModeChangeEventHandler eventHandler = this.acquisitionModeChangedStartEvent;
-                AcquisitionModeChangeEventHandler handler2;
+                AcquisitionModeChangeEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    AcquisitionModeChangeEventHandler value2 = (AcquisitionModeChangeEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.acquisitionModeChangedStartEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    AcquisitionModeChangeEventHandler updated = (AcquisitionModeChangeEventHandler)Delegate.Remove(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.acquisitionModeChangedStartEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
         }
 
@@ -394,26 +394,26 @@ namespace CALVETIX.IPEmotion.Acquisition
             add
             {
                 AcquisitionModeChangeEventHandler eventHandler = this.acquisitionModeChangedEvent;
-                AcquisitionModeChangeEventHandler handler2;
+                AcquisitionModeChangeEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    AcquisitionModeChangeEventHandler value2 = (AcquisitionModeChangeEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.acquisitionModeChangedEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    AcquisitionModeChangeEventHandler updated = (AcquisitionModeChangeEventHandler)Delegate.Combine(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.acquisitionModeChangedEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
             remove
             {
                 AcquisitionModeChangeEventHandler eventHandler = this.acquisitionModeChangedEvent;
-                AcquisitionModeChangeEventHandler handler2;
+                AcquisitionModeChangeEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    AcquisitionModeChangeEventHandler value2 = (AcquisitionModeChangeEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.acquisitionModeChangedEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    AcquisitionModeChangeEventHandler updated = (AcquisitionModeChangeEventHandler)Delegate.Remove(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionModeChangeEventHandler>(ref this.acquisitionModeChangedEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
         }
 
@@ -422,26 +422,26 @@ namespace CALVETIX.IPEmotion.Acquisition
             add
             {
                 AcquisitionConfigurationChangedEventHandler eventHandler = this.acquisitionConfigurationChangedEvent;
-                AcquisitionConfigurationChangedEventHandler handler2;
+                AcquisitionConfigurationChangedEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    AcquisitionConfigurationChangedEventHandler value2 = (AcquisitionConfigurationChangedEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionConfigurationChangedEventHandler>(ref this.acquisitionConfigurationChangedEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    AcquisitionConfigurationChangedEventHandler updated = (AcquisitionConfigurationChangedEventHandler)Delegate.Combine(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionConfigurationChangedEventHandler>(ref this.acquisitionConfigurationChangedEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
             remove
             {
                 AcquisitionConfigurationChangedEventHandler eventHandler = this.acquisitionConfigurationChangedEvent;
-                AcquisitionConfigurationChangedEventHandler handler2;
+                AcquisitionConfigurationChangedEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    AcquisitionConfigurationChangedEventHandler value2 = (AcquisitionConfigurationChangedEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionConfigurationChangedEventHandler>(ref this.acquisitionConfigurationChangedEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    AcquisitionConfigurationChangedEventHandler updated = (AcquisitionConfigurationChangedEventHandler)Delegate.Remove(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<AcquisitionConfigurationChangedEventHandler>(ref this.acquisitionConfigurationChangedEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
         }
 
@@ -450,26 +450,26 @@ namespace CALVETIX.IPEmotion.Acquisition
             add
             {
                 ConfigurationStatusChangedEventHandler eventHandler = this.channelStatusChangedEvent;
-                ConfigurationStatusChangedEventHandler handler2;
+                ConfigurationStatusChangedEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    ConfigurationStatusChangedEventHandler value2 = (ConfigurationStatusChangedEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<ConfigurationStatusChangedEventHandler>(ref this.channelStatusChangedEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    ConfigurationStatusChangedEventHandler updated = (ConfigurationStatusChangedEventHandler)Delegate.Combine(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<ConfigurationStatusChangedEventHandler>(ref this.channelStatusChangedEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
             remove
             {
                 ConfigurationStatusChangedEventHandler eventHandler = this.channelStatusChangedEvent;
-                ConfigurationStatusChangedEventHandler handler2;
+                ConfigurationStatusChangedEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    ConfigurationStatusChangedEventHandler value2 = (ConfigurationStatusChangedEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<ConfigurationStatusChangedEventHandler>(ref this.channelStatusChangedEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    ConfigurationStatusChangedEventHandler updated = (ConfigurationStatusChangedEventHandler)Delegate.Remove(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<ConfigurationStatusChangedEventHandler>(ref this.channelStatusChangedEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
         }
 
@@ -837,26 +837,26 @@ namespace CALVETIX.IPEmotion.Acquisition
             add
             {
                 HardwareChangeEventHandler eventHandler = hardwareChangeEvent;
-                HardwareChangeEventHandler handler2;
+                HardwareChangeEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    HardwareChangeEventHandler value2 = (HardwareChangeEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<HardwareChangeEventHandler>(ref hardwareChangeEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    HardwareChangeEventHandler updated = (HardwareChangeEventHandler)Delegate.Combine(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<HardwareChangeEventHandler>(ref hardwareChangeEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
             remove
             {
                 HardwareChangeEventHandler eventHandler = hardwareChangeEvent;
-                HardwareChangeEventHandler handler2;
+                HardwareChangeEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    HardwareChangeEventHandler value2 = (HardwareChangeEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<HardwareChangeEventHandler>(ref hardwareChangeEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    HardwareChangeEventHandler updated = (HardwareChangeEventHandler)Delegate.Remove(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<HardwareChangeEventHandler>(ref hardwareChangeEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
         }
 
@@ -865,26 +865,26 @@ namespace CALVETIX.IPEmotion.Acquisition
             add
             {
                 OperationFinishedEventHandler eventHandler = this.operationFinishedEvent;
-                OperationFinishedEventHandler handler2;
+                OperationFinishedEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    OperationFinishedEventHandler value2 = (OperationFinishedEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationFinishedEventHandler>(ref this.operationFinishedEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    OperationFinishedEventHandler updated = (OperationFinishedEventHandler)Delegate.Combine(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationFinishedEventHandler>(ref this.operationFinishedEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
             remove
             {
                 OperationFinishedEventHandler eventHandler = this.operationFinishedEvent;
-                OperationFinishedEventHandler handler2;
+                OperationFinishedEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    OperationFinishedEventHandler value2 = (OperationFinishedEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationFinishedEventHandler>(ref this.operationFinishedEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    OperationFinishedEventHandler updated = (OperationFinishedEventHandler)Delegate.Remove(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<OperationFinishedEventHandler>(ref this.operationFinishedEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
         }
 
@@ -893,26 +893,26 @@ namespace CALVETIX.IPEmotion.Acquisition
             add
             {
                 ProjectConfigurationChangedEventHandler eventHandler = this.projectConfigurationChangedEvent;
-                ProjectConfigurationChangedEventHandler handler2;
+                ProjectConfigurationChangedEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    ProjectConfigurationChangedEventHandler value2 = (ProjectConfigurationChangedEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<ProjectConfigurationChangedEventHandler>(ref this.projectConfigurationChangedEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    ProjectConfigurationChangedEventHandler updated = (ProjectConfigurationChangedEventHandler)Delegate.Combine(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<ProjectConfigurationChangedEventHandler>(ref this.projectConfigurationChangedEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
             remove
             {
                 ProjectConfigurationChangedEventHandler eventHandler = this.projectConfigurationChangedEvent;
-                ProjectConfigurationChangedEventHandler handler2;
+                ProjectConfigurationChangedEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    ProjectConfigurationChangedEventHandler value2 = (ProjectConfigurationChangedEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<ProjectConfigurationChangedEventHandler>(ref this.projectConfigurationChangedEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    ProjectConfigurationChangedEventHandler updated = (ProjectConfigurationChangedEventHandler)Delegate.Remove(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<ProjectConfigurationChangedEventHandler>(ref this.projectConfigurationChangedEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
         }
 
@@ -921,26 +921,26 @@ namespace CALVETIX.IPEmotion.Acquisition
             add
             {
                 ViewConfigurationChangedEventHandler eventHandler = this.viewConfigurationChangedEvent;
-                ViewConfigurationChangedEventHandler handler2;
+                ViewConfigurationChangedEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    ViewConfigurationChangedEventHandler value2 = (ViewConfigurationChangedEventHandler)Delegate.Combine(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<ViewConfigurationChangedEventHandler>(ref this.viewConfigurationChangedEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    ViewConfigurationChangedEventHandler updated = (ViewConfigurationChangedEventHandler)Delegate.Combine(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<ViewConfigurationChangedEventHandler>(ref this.viewConfigurationChangedEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
             remove
             {
                 ViewConfigurationChangedEventHandler eventHandler = this.viewConfigurationChangedEvent;
-                ViewConfigurationChangedEventHandler handler2;
+                ViewConfigurationChangedEventHandler snapshot;
                 do
                 {
-                    handler2 = eventHandler;
-                    ViewConfigurationChangedEventHandler value2 = (ViewConfigurationChangedEventHandler)Delegate.Remove(handler2, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange<ViewConfigurationChangedEventHandler>(ref this.viewConfigurationChangedEvent, value2, handler2);
+                    snapshot = eventHandler;
+                    ViewConfigurationChangedEventHandler updated = (ViewConfigurationChangedEventHandler)Delegate.Remove(snapshot, value);
+                    eventHandler = System.Threading.Interlocked.CompareExchange<ViewConfigurationChangedEventHandler>(ref this.viewConfigurationChangedEvent, updated, snapshot);
                 }
-                while (eventHandler != handler2);
+                while (eventHandler != snapshot);
             }
         }
     }
