@@ -200,8 +200,7 @@ namespace CALVETIX.Import.FibexImporter
                     // A missing FRAME-TYPE is treated as APPLICATION, and any name that is not an
                     // enum member also falls back to APPLICATION.
                     string type = GetValueString(prefixFx, frameTypeNodeName, "APPLICATION");
-                    FlexRayFrameType frameType = (FlexRayFrameType)Enum.Parse(typeof(FlexRayFrameType), type);
-                    return frameType;
+                    return (FlexRayFrameType)Enum.Parse(typeof(FlexRayFrameType), type);
                     }
                 catch(Exception)
                     {

@@ -612,8 +612,7 @@ namespace DevExpress.XtraGrid.Menu
 
         protected DXMenuItem CreateMenuItem(GridStringId id, Image image, bool enabled, bool beginGroup)
         {
-            var item = new DXMenuItem(GridLocalizer.Active.GetLocalizedString(id), OnMenuItemClick, image) { Enabled = enabled, BeginGroup = beginGroup, Tag = id };
-            return item;
+            return new DXMenuItem(GridLocalizer.Active.GetLocalizedString(id), OnMenuItemClick, image) { Enabled = enabled, BeginGroup = beginGroup, Tag = id };
         }
 
         protected DXMenuCheckItem CreateMenuCheckItem(GridStringId id, bool check, Image image, bool enabled, bool beginGroup)

@@ -671,8 +671,7 @@ namespace DevExpress.XtraTreeList.Menu
 
         protected DXMenuItem CreateMenuItem(TreeListStringId id, Image image, Image largeImage, bool enabled, bool beginGroup)
         {
-            var item = new DXMenuItem(TreeListLocalizer.Active.GetLocalizedString(id), OnMenuItemClick, image) { Enabled = enabled, BeginGroup = beginGroup, Tag = id };
-            return item;
+            return new DXMenuItem(TreeListLocalizer.Active.GetLocalizedString(id), OnMenuItemClick, image) { Enabled = enabled, BeginGroup = beginGroup, Tag = id };
         }
 
         protected DXMenuCheckItem CreateMenuCheckItem(TreeListStringId id, bool check, Image image, Image largeImage, bool enabled)
