@@ -12,7 +12,7 @@ namespace CALVETIX.Import.FibexImporter
         private const string maxWithoutClockCorrectionPassiveNodeName = "MAX-WITHOUT-CLOCK-CORRECTION-PASSIVE";
         private const string networkManagementVectorLengthNodeName= "NETWORK-MANAGEMENT-VECTOR-LENGTH";
         private const string numberOfMinislotsNodeName             = "NUMBER-OF-MINISLOTS";
-        private const string numberOfStaticSloteNodeName           = "NUMBER-OF-STATIC-SLOTS";
+        private const string numberOfStaticSlotsNodeName           = "NUMBER-OF-STATIC-SLOTS";
         private const string offsetCorrectionStartNodeName         = "OFFSET-CORRECTION-START";
         private const string payloadLengthStaticNodeName           = "PAYLOAD-LENGTH-STATIC";
         private const string syncNodeMaxNodeName                   = "SYNC-NODE-MAX";
@@ -155,7 +155,7 @@ namespace CALVETIX.Import.FibexImporter
         {
             get
             {
-                return GetValueUshort(prefixFlexRay, numberOfStaticSloteNodeName, defaultNumberOfStaticSlots);
+                return GetValueUshort(prefixFlexRay, numberOfStaticSlotsNodeName, defaultNumberOfStaticSlots);
             }
         }
 

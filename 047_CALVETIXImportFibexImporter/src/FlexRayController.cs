@@ -8,11 +8,7 @@ namespace CALVETIX.Import.FibexImporter
     public class FlexRayController : FibexController
     {
         private const string allowHaltDueToClockNodeName      = "ALLOW-HALT-DUE-TO-CLOCK";
-        /// <summary>
-        /// The constant name and the property name differ, but the element actually read is
-        /// ALLOW-PASSIVE-TO-ACTIVE.
-        /// </summary>
-        private const string allowAllowActiveToPassiveNodeName = "ALLOW-PASSIVE-TO-ACTIVE";
+        private const string allowPassiveToActiveNodeName     = "ALLOW-PASSIVE-TO-ACTIVE";
         private const string clusterDriftDampingNodeName      = "CLUSTER-DRIFT-DAMPING";
         private const string decodingCorrectionNodeName       = "DECODING-CORRECTION";
         private const string delayCompensationANodeName       = "DELAY-COMPENSATION-A";
@@ -99,7 +95,7 @@ namespace CALVETIX.Import.FibexImporter
         {
             get
             {
-                return GetValueByte(prefixFlexRay, allowAllowActiveToPassiveNodeName, defaultAllowPassiveToActive);
+                return GetValueByte(prefixFlexRay, allowPassiveToActiveNodeName, defaultAllowPassiveToActive);
             }
         }
 
