@@ -67,13 +67,13 @@ namespace CALVETIX.Import.FibexImporter
                     // skipped, not parsed as zero.
                     if( checkIndex > 0 )
                         {
-                        string sec = cycleTimeRepetitionString.Substring( 0, checkIndex );
-                        double secd;
+                        string hoursText = cycleTimeRepetitionString.Substring( 0, checkIndex );
+                        double hours;
                         // Invariant culture keeps "0.01" parsing as a decimal point regardless of
                         // the machine locale; an unparsable part adds nothing.
-                        if (double.TryParse(sec, NumberStyles.Float, CultureInfo.InvariantCulture, out secd))
+                        if (double.TryParse(hoursText, NumberStyles.Float, CultureInfo.InvariantCulture, out hours))
                             {
-                            cycleTimeSeconds += 3600.0 * secd;
+                            cycleTimeSeconds += 3600.0 * hours;
                             }
                         // The hour part is cut off before searching for "M", so the minute search
                         // only sees what follows the hours.
@@ -85,11 +85,11 @@ namespace CALVETIX.Import.FibexImporter
                     // part remains; PT10M1.1S gives 601.1 s.
                     if( checkIndex > 0 )
                         {
-                        string sec = cycleTimeRepetitionString.Substring( 0, checkIndex );
-                        double secd;
-                        if (double.TryParse(sec, NumberStyles.Float, CultureInfo.InvariantCulture, out secd))
+                        string minutesText = cycleTimeRepetitionString.Substring( 0, checkIndex );
+                        double minutes;
+                        if (double.TryParse(minutesText, NumberStyles.Float, CultureInfo.InvariantCulture, out minutes))
                             {
-                            cycleTimeSeconds += 60 * secd;
+                            cycleTimeSeconds += 60 * minutes;
                             }
                         cycleTimeRepetitionString = cycleTimeRepetitionString.Substring(  checkIndex + 1 );
                         }
@@ -97,11 +97,11 @@ namespace CALVETIX.Import.FibexImporter
                     checkIndex = cycleTimeRepetitionString.IndexOf("S");
                     if( checkIndex > 0 )
                         {
-                        string sec = cycleTimeRepetitionString.Substring( 0, checkIndex );
-                        double secd;
-                        if (double.TryParse(sec, NumberStyles.Float, CultureInfo.InvariantCulture, out secd))
+                        string secondsText = cycleTimeRepetitionString.Substring( 0, checkIndex );
+                        double seconds;
+                        if (double.TryParse(secondsText, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
                             {
-                            cycleTimeSeconds += secd;
+                            cycleTimeSeconds += seconds;
                             }
                         }
                        
