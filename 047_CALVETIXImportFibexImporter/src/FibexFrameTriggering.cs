@@ -113,10 +113,9 @@ namespace CALVETIX.Import.FibexImporter
                     }
                     }
                 
-                double ccr = Convert.ToDouble( this.CycleRepetition);
                 // A zero base cycle time or a repetition of 0 yields infinity rather than an
                 // exception, so the catch does not cover that case.
-                return 1000000.0 / baseCycleTimeInMicroSeconds / ccr;
+                return 1000000.0 / baseCycleTimeInMicroSeconds / this.CycleRepetition;
                 }
 
             catch (Exception e)
