@@ -78,7 +78,7 @@ namespace DevExpress.XtraBars
         internal virtual ToolStripItem CreateStripItem(BarItemLink link, bool inMenu)
         {
             Image image = glyph ?? (ImageIndex >= 0 ? Manager?.GetImage(ImageIndex) : null);
-            ToolStripItem item = inMenu ? new ToolStripMenuItem(caption, image) : (ToolStripItem)new ToolStripButton(caption, image) { DisplayStyle = PaintStyle == BarItemPaintStyle.Standard && image != null ? ToolStripItemDisplayStyle.Image : ToolStripItemDisplayStyle.ImageAndText };
+            ToolStripItem item = inMenu ? new ToolStripMenuItem(caption, image) : new ToolStripButton(caption, image) { DisplayStyle = PaintStyle == BarItemPaintStyle.Standard && image != null ? ToolStripItemDisplayStyle.Image : ToolStripItemDisplayStyle.ImageAndText };
             item.Enabled = enabled;
             item.Visible = visibility != BarItemVisibility.Never && visibility != BarItemVisibility.OnlyInCustomizing;
             item.Click += (s, e) => OnClick(link);

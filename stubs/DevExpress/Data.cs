@@ -350,7 +350,7 @@ namespace DevExpress.Data.Filtering
             {
                 case UnaryOperatorType.Not: return !(v is bool b && b);
                 case UnaryOperatorType.IsNull: return v == null || v is DBNull;
-                case UnaryOperatorType.Minus: return v == null ? null : (object)(-Convert.ToDecimal(v));
+                case UnaryOperatorType.Minus: return v == null ? null : -Convert.ToDecimal(v);
                 default: return v;
             }
         }
@@ -461,7 +461,7 @@ namespace DevExpress.Data.Filtering
                 bool not = TakeWord("Not");
                 Expect(TakeWord("Null"), "Null");
                 var isNull = new UnaryOperator(UnaryOperatorType.IsNull, left);
-                return not ? new UnaryOperator(UnaryOperatorType.Not, isNull) : (CriteriaOperator)isNull;
+                return not ? new UnaryOperator(UnaryOperatorType.Not, isNull) : isNull;
             }
             if (TakeWord("In"))
             {

@@ -638,7 +638,7 @@ namespace DevExpress.XtraGrid.Views.Base
             string text = target == DevExpress.XtraPrinting.ExportTarget.Html ? "<html><body><table>" + sb + "</table></body></html>" : sb.ToString();
             System.IO.File.WriteAllText(filePath, text, csv != null && csv.Encoding != null ? csv.Encoding : System.Text.Encoding.UTF8);
         }
-        internal RepositoryItem GetDefaultEditor(GridColumn column) { return column.ColumnType == typeof(bool) ? (RepositoryItem)new RepositoryItemCheckEdit() : new RepositoryItemTextEdit(); }
+        internal RepositoryItem GetDefaultEditor(GridColumn column) { return column.ColumnType == typeof(bool) ? new RepositoryItemCheckEdit() : new RepositoryItemTextEdit(); }
 
         // Filtering
         public virtual CriteriaOperator ActiveFilterCriteria { get { return activeFilter; } set { activeFilter = value; ApplyColumnsFilter(); } }
@@ -651,7 +651,7 @@ namespace DevExpress.XtraGrid.Views.Base
         protected virtual void ApplyColumnsFilterCore(bool updateMru, bool ignoreActiveFilter)
         {
             dataController.FilterCriteria = activeFilterEnabled ? GetCombinedFilter() : null;
-            dataController.CustomRowFilter = CustomRowFilter == null ? (Predicate<int>)null : row =>
+            dataController.CustomRowFilter = CustomRowFilter == null ? null : row =>
             {
                 var e = new RowFilterEventArgs(row, true);
                 CustomRowFilter(this, e);
@@ -698,7 +698,7 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             StartSorting?.Invoke(this, EventArgs.Empty);
             List<GridColumnSortInfo> sorts = SortInfo.Cast<GridColumnSortInfo>().ToList();
-            dataController.SortComparison = sorts.Count == 0 ? (Comparison<int>)null : (a, b) =>
+            dataController.SortComparison = sorts.Count == 0 ? null : (a, b) =>
             {
                 foreach (GridColumnSortInfo s in sorts)
                 {

@@ -624,7 +624,7 @@ namespace DevExpress.XtraTreeList.Handler
         public TreeList TreeList { get; private set; }
         public TreeListHandlerData Data { get; } = new TreeListHandlerData();
         public TreeListControlState State { get; private set; }
-        protected virtual TreeListControlState CreateState(TreeListState state) { return state == TreeListState.ColumnDragging ? (TreeListControlState)new ColumnDraggingState(this) : new RegularState(this); }
+        protected virtual TreeListControlState CreateState(TreeListState state) { return state == TreeListState.ColumnDragging ? new ColumnDraggingState(this) : new RegularState(this); }
         internal TreeListControlState GetState(TreeListState state) { TreeListControlState s; if (!states.TryGetValue(state, out s)) states[state] = s = CreateState(state); return s; }
         internal void SetState(TreeListControlState state) { State = state; state?.Init(); }
     }

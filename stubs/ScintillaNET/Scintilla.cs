@@ -360,7 +360,7 @@ namespace ScintillaNET
         /// <summary>Scintilla raises CharAdded once the character stands in the text.</summary>
         private void BeginInvokeCharAdded(int ch)
         {
-            if (IsHandleCreated) BeginInvoke((Action)(() => CharAdded?.Invoke(this, new CharAddedEventArgs(ch))));
+            if (IsHandleCreated) BeginInvoke(() => CharAdded?.Invoke(this, new CharAddedEventArgs(ch)));
             else CharAdded?.Invoke(this, new CharAddedEventArgs(ch));
         }
 
