@@ -28,7 +28,7 @@ namespace CALVETIX.Tests.VisualControls
             // A second registration changes nothing.
             lookAndFeel.AddSkinAssembly(typeof(CALVETIXGrey).Assembly);
 
-            // The skins each assembly brings are checked in a domain of their own (CanIdAndSkinMendTests): the
+            // The skins each assembly brings are checked in a domain of their own (CanIdEditAndSkinCreditTests): the
             // skin manager is global, and dialogs register skin assemblies too.
             Assert.Equal(SkinAssemblies, lookAndFeel.SkinAssemblies);
 

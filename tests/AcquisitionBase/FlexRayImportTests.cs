@@ -4,7 +4,7 @@ using Xunit;
 
 namespace CALVETIX.Tests.AcquisitionBase
 {
-    public class FibexMendTests
+    public class FlexRayImportTests
     {
         [Fact]
         public void FileThatIsNotFibexGivesNoClusterAndNoMessages()

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace CALVETIX.Tests.Types
 {
-    public class ColorRangeAndDataTypeMendTests
+    public class ColorRangeAndDataTypeTests
     {
         [Fact]
         public void SortedColourRangesGiveTheBandOfTheValue()

@@ -8,7 +8,7 @@ using Xunit;
 namespace CALVETIX.Tests.VisualControls
 {
     [Collection("WinForms")]
-    public class CanIdAndSkinMendTests
+    public class CanIdEditAndSkinCreditTests
     {
         [Fact]
         public void StandardIdAfterAnExtendedOneStaysStandard()
