@@ -104,7 +104,7 @@ namespace CALVETIX.Import.FibexImporter
         }
          
         /// <summary>
-        ///  OLD first cluster 
+        /// The first cluster.
         /// </summary>
         public FlexRayCluster Cluster
         {
