@@ -31,7 +31,7 @@ namespace CALVETIX.Import.Handler
             }
             set
             {
-                // Any mode other than Writable throws, so the getter can always return Writable.
+                // Any mode other than InterpolationTable throws, so the getter can always return InterpolationTable.
                 if (value != TransformationMode.InterpolationTable)
                 {
                     throw new ApplicationException(Properties.Resources.ERROR_UNSUPPORTED_COMPU_TAB_MODE);

@@ -371,7 +371,7 @@ namespace CALVETIX.Import.Handler
         case ProtocolTypes.FreeRunning:
         case ProtocolTypes.FlexRay:
           return true;
-        // PduIp also allows several multiplexer values per signal.
+        // SomeIp also allows several multiplexer values per signal.
         case ProtocolTypes.SomeIp:
           return true;
         default:

@@ -22,7 +22,7 @@ namespace CALVETIX.Import.Handler
         public TransformationMode TransformationMode
         {
             get => TransformationMode.FactorOffset;
-            // Only Linear is accepted. Any other mode throws instead of being ignored.
+            // Only FactorOffset is accepted. Any other mode throws instead of being ignored.
             set
             {
                 if (value != TransformationMode.FactorOffset)

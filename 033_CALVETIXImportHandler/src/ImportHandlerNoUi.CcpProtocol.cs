@@ -275,7 +275,7 @@ namespace CALVETIX.Import.Handler
             {
                 List<ICcpSignal> nodeSignals = pair.Value;
 
-                // Off and Remove behave the same when removeUnselectedSignals is set: only
+                // KeepSignals and RemoveMissingSignals behave the same when removeUnselectedSignals is set: only
                 // inactive signals are removed and active ones are kept.
                 switch (missingSignalHandling)
                 {
@@ -300,7 +300,7 @@ namespace CALVETIX.Import.Handler
                         }
                         break;
                     case MissingSignalHandling.DisableMissingSignals:
-                        // Disable acts here only without removeUnselectedSignals. With it, missing
+                        // DisableMissingSignals acts here only without removeUnselectedSignals. With it, missing
                         // signals are disabled in the final loop instead.
                         if (!removeUnselectedSignals)
                         {
@@ -357,7 +357,7 @@ namespace CALVETIX.Import.Handler
                 List<ICcpDaqList> daqListsToBeRemoved = new List<ICcpDaqList>();
                 foreach (ICcpDaqList daqList in ccpProto.DaqLists)
                 {
-                    // Only lists with DaqType AUTO_NOT_SET that have no counterpart in the import
+                    // Only lists with DaqType NotAssigned that have no counterpart in the import
                     // are removed. A freshly created protocol is skipped because all of its lists
                     // came from the import.
                     if (FindMatchingCcpDaqList(daqList, importedCcpProto.DaqLists) == null && daqList.DaqType == DaqType.NotAssigned)
@@ -513,7 +513,7 @@ namespace CALVETIX.Import.Handler
             }
 
             // Keys still present in newSignalList were not matched by any transferred signal. With
-            // Off they stay unchanged.
+            // KeepSignals they stay unchanged.
             if (removeUnselectedSignals && newSignalList.Count > 0 && missingSignalHandling != MissingSignalHandling.KeepSignals)
             {
                 foreach (KeyValuePair<String, List<IArraySignal>> pair in newSignalList)

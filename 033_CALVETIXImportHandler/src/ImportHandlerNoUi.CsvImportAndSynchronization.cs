@@ -398,7 +398,7 @@ namespace CALVETIX.Import.Handler
                                                    compareNamesCaseInsensitive ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal))
                                 {
                                     // The transmission category fixes both the event number and
-                                    // the list number. Asynchronous segments use 0 and a Slave DAQ
+                                    // the list number. Polling uses 0 and the Polling DAQ
                                     // type. A category not listed here leaves the result null, yet
                                     // the class loop still stops, so a later class with the same
                                     // name is never tried.
@@ -504,7 +504,7 @@ namespace CALVETIX.Import.Handler
                 // Protocols are bit flags. Each of the 32 bits is masked out on its own, so a
                 // combined value yields one entry per set bit in ascending bit order. For example,
                 // a value with bits 1 and 3 set yields two entries, the bit-1 flag first. Zero
-                // yields an empty list, because every mask equals Unknown.
+                // yields an empty list, because every mask equals None.
                 ProtocolTypes bitMask = (ProtocolTypes)((int)protos & (1 << i));
                 if (bitMask != ProtocolTypes.None)
                 {
@@ -517,7 +517,7 @@ namespace CALVETIX.Import.Handler
 
         /// <summary>
         /// If the file has no instances for the requested layer, the instances of a paired layer
-        /// are collected and reused: CAN for XcpOnCanFd, TCP for XcpOnUdp, and XcpOnUdp for TCP.
+        /// are collected and reused: XCPonCAN for XCPonCANFD, XCPonTCP for XCPonUDP, and XCPonUDP for XCPonTCP.
         /// Each fallback runs only while the list is still empty.
         /// </summary>
         private List<string> GetImpotableElements(ASAP2Importer.ASAP2Importer a2lImporter, ProtocolTypes SelectedProtocol)

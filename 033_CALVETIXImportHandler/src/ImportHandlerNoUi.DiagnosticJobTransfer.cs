@@ -379,15 +379,15 @@ namespace CALVETIX.Import.Handler
                     {
                         if (param.DataCategory == DataCategory.BLOCK)
                         {
-                            // For Value parameters a positive length gives a byte array, and zero
-                            // gives a value array.
+                            // For BLOCK parameters a positive length gives BLOCK, and zero
+                            // gives BLOCK_FIXED.
                             destParam.DataType = param.LengthInByteStreamLong > 0 ? DataType.BLOCK : DataType.BLOCK_FIXED;
                         }
                         else
                         {
-                            // Integer types are picked from the byte length: 0 is Empty, 1 is 8
-                            // bit, 2 is 16 bit, 3 to 4 is 24 bit, 5 to 8 is 32 bit, and 9 or more
-                            // is Float64. For example a length of 4 maps to Unsigned24.
+                            // Integer types are picked from the byte length: 0 is UNDEFINED, 1 is 8
+                            // bit, 2 is 16 bit, 3 to 4 is 32 bit, 5 to 8 is 64 bit, and 9 or more
+                            // is FLOAT64. For example a length of 4 maps to U_INT32.
                             if (param.LengthInByteStreamLong == 0)
                             {
                                 destParam.DataType = DataType.UNDEFINED;
@@ -600,7 +600,7 @@ namespace CALVETIX.Import.Handler
         {
             foreach (IOdxDiagnosticParam param in job.ParameterList.OfType<IOdxDiagnosticParam>())
             {
-                // The first ODX parameter with Service_ID semantics and exactly one value byte is
+                // The first ODX parameter with SERVICE_ID semantics and exactly one value byte is
                 // used as the sub-function.
                 if (param.Semantic == OdxParamSemantic.SERVICE_ID &&
                     param.Value != null && param.Value.Length == 1)
@@ -619,7 +619,7 @@ namespace CALVETIX.Import.Handler
                 return false;
 
 
-            // Only these sub-function values of the first Service_ID byte take the single
+            // Only these sub-function values of the first SERVICE_ID byte take the single
             // block-signal path; any other value returns false and the response is built from its
             // parameter list.
             if (subFunctionParam.Value[0] == 0x02 || subFunctionParam.Value[0] == 0x0A || subFunctionParam.Value[0] == 0x0B
@@ -676,7 +676,7 @@ namespace CALVETIX.Import.Handler
 
                 IOdxDiagnosticParam subFunctionParam = TryGetSubfunctionParameter(job);
 
-                // The existing block is looked up by the job's key with the Empty data type, so
+                // The existing block is looked up by the job's key with the UNDEFINED data type, so
                 // each job reuses its own block signal.
                 IDiagnosticResponseParameter destSignal = GetDiagnosticResponseParameterByDataTypeAndServiceKey(destResponse, DataType.UNDEFINED, job.JobKey);
 

@@ -293,7 +293,7 @@ namespace CALVETIX.Import.Handler
 							destMessage.RemoveSignal(sigBoolPair.Key);
 						}
 						else {
-							// In Remove mode, leftover signals that were active stay active. Only
+							// In RemoveMissingSignals mode, leftover signals that were active stay active. Only
 							// those that were already inactive are deleted.
 							sigBoolPair.Key.Active = sigBoolPair.Value;
 						}
@@ -304,7 +304,7 @@ namespace CALVETIX.Import.Handler
 					{
 						foreach (var sigBoolPair in sigCheckedMap)
 						{
-							// Disable mode turns off every leftover signal only when unselected
+							// DisableMissingSignals mode turns off every leftover signal only when unselected
 							// signals are not being removed.
 							sigBoolPair.Key.Active = false;
 						}
@@ -440,8 +440,8 @@ namespace CALVETIX.Import.Handler
 				destSignal.PduId = importedSignal.PduId;
 				switch (importedSignal.DataType)
 				{
-					// String settings are copied only for ASCII types. ASCII takes termination and
-					// encoding; ASCIIZ additionally takes the length-prefix and min/max length.
+					// String settings are copied only for text types. TEXT takes termination and
+					// encoding; TEXT_FIXED additionally takes the length-prefix and min/max length.
 					case DataType.TEXT:
 						((IVariableSizedSignalDefinition)destSignal).StringTermination = importedSignal.StringTermination;
 						((IVariableSizedSignalDefinition)destSignal).StringEncoding = importedSignal.StringEncoding;

@@ -126,7 +126,7 @@ namespace CALVETIX.Import.Handler
                     else if (protocol is IJ1939Protocol)
                     {
                         ecuCountByProtocol[ProtocolTypes.J1939]++;
-                        // A J1939 protocol also counts toward IEEE802_3_Frame, because status
+                        // A J1939 protocol also counts toward J1939WithDiagnostic, because status
                         // signals are handled under that protocol type.
                         ecuCountByProtocol[ProtocolTypes.J1939WithDiagnostic]++; // Status Signals
                     }

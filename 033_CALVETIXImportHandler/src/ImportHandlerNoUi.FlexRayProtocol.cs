@@ -284,10 +284,10 @@ namespace CALVETIX.Import.Handler
         }
 
         /// <summary>
-        /// Frames left in oldFrames were not matched by any imported frame. With REMOVE, only an
+        /// Frames left in oldFrames were not matched by any imported frame. With RemoveMissingSignals, only an
         /// import that also removes unselected signals drops their inactive signals, and then drops
-        /// the frame once none of its signals is still active. With DEACTIVATE, only an import that
-        /// keeps unselected signals switches all their signals off. ASK_USER removes inactive
+        /// the frame once none of its signals is still active. With DisableMissingSignals, only an import that
+        /// keeps unselected signals switches all their signals off. KeepSignals removes inactive
         /// signals and empty frames whatever removeUnselectedSignals is.
         /// </summary>
         private void HandleMissingFrames(Dictionary<string, List<IFlexRayFrame>> oldFrames, bool removeUnselectedSignals, IFlexRayProtocol flexRayProto)

@@ -19,8 +19,8 @@ namespace CALVETIX.Import.Handler
                 case MissingSignalHandling.KeepSignals:
                     if (!removeUnselectedSignals)
                         break;
-                    // With no handling chosen, removal of unselected signals still removes
-                    // inactive signals, so this falls through to the Remove branch.
+                    // With KeepSignals, removal of unselected signals still removes
+                    // inactive signals, so this falls through to the RemoveMissingSignals branch.
                     goto case MissingSignalHandling.RemoveMissingSignals;
                 case MissingSignalHandling.RemoveMissingSignals:
                     foreach (var kvPair in oldCanMessages)
@@ -46,7 +46,7 @@ namespace CALVETIX.Import.Handler
                     }
                     break;
                 case MissingSignalHandling.DisableMissingSignals:
-                    // Deselect only applies when unselected signals are not to be removed;
+                    // DisableMissingSignals only applies when unselected signals are not to be removed;
                     // otherwise old messages stay unchanged.
                     if (!removeUnselectedSignals)
                     {
@@ -381,7 +381,7 @@ namespace CALVETIX.Import.Handler
 
             // An existing message with nothing active keeps its manually added signals; only old
             // signals with no counterpart in the imported message are removed or deselected,
-            // unless removal of unselected signals together with Remove drops the whole message.
+            // unless removal of unselected signals together with RemoveMissingSignals drops the whole message.
             if (oldJ1939Message != null && !messageIsActive)//Exists but isn't active
             {
                 if (removeUnselectedSignals && signalFilters)
@@ -580,7 +580,7 @@ namespace CALVETIX.Import.Handler
                     {
                         foreach (var signal in copyOldSignalActive)
                         {
-                            // Deselect is skipped when removeUnselectedSignals is set, so in that
+                            // Disabling is skipped when removeUnselectedSignals is set, so in that
                             // case leftover old signals keep their state.
                             signal.Key.Active = false;
                         }

@@ -147,9 +147,9 @@ namespace CALVETIX.Import.Handler
             foreach (KeyValuePair<string, List<IGmLanSignal>> incomingSignal in newSignalList)
             {
                 List<IGmLanSignal> gmLanSignals = incomingSignal.Value;
-                // Handling of model signals with no matching import entry. RemoveInactiveSignal
-                // and the removing branch of RemoveCachedSignal only delete signals that are
-                // already inactive. SetSignalInactive only acts when removal is off.
+                // Handling of model signals with no matching import entry. KeepSignals
+                // and the removing branch of RemoveMissingSignals only delete signals that are
+                // already inactive. DisableMissingSignals only acts when removal is off.
                 switch (missingSignalHandling)
                 {
                     case MissingSignalHandling.KeepSignals:
@@ -186,7 +186,7 @@ namespace CALVETIX.Import.Handler
                         }
                         else
                         {
-                            // Without removeUnselectedSignals, RemoveCachedSignal deletes every
+                            // Without removeUnselectedSignals, RemoveMissingSignals deletes every
                             // unmatched signal, active or not, unlike the branch above.
                             foreach (IGmLanSignal gmLanSignal in gmLanSignals)
                             {
@@ -277,7 +277,7 @@ namespace CALVETIX.Import.Handler
                 }
             }
             // Whatever is still in oldArraySignalList was neither matched nor reused as a
-            // destination. RemoveInactiveSignal is excluded because it never touches active
+            // destination. KeepSignals is excluded because it never touches active
             // signals.
             if (removeUnselectedSignals && oldArraySignalList.Count > 0 &&
                 missingSignalHandling != MissingSignalHandling.KeepSignals)
@@ -412,7 +412,7 @@ namespace CALVETIX.Import.Handler
             {
                 // With sync off an existing signal only changes class. Under DAQ-list
                 // configuration it moves when the category differs, and always when the category
-                // is Variable. Under rate configuration it moves when the request rate differs.
+                // is NotAssigned. Under rate configuration it moves when the request rate differs.
                 if (!sync)
                 {
                     ITransmissionClass oldTc = (ITransmissionClass)destSignal.Parent;

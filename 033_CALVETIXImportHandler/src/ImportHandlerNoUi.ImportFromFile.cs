@@ -701,8 +701,8 @@ namespace CALVETIX.Import.Handler
                                     if (transmissionClass.Name.Equals(daqListName, compareNamesCaseInsensitive ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal))
                                     {
                                         // GM LAN transmission categories map to fixed event and
-                                        // list numbers: Cyclic3 to 1, Cyclic2 to 2, Cyclic to 3
-                                        // and Sporadic to 0 with OnlyDaq; other categories leave
+                                        // list numbers: Slow to 1, Medium to 2, Fast to 3
+                                        // and Polling to 0 with Polling; other categories leave
                                         // daqList null, which ends the inner loop and keeps
                                         // searching.
                                         switch (transmissionClass.TransmissionCategory)

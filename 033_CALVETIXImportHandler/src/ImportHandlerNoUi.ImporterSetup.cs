@@ -79,7 +79,7 @@ namespace CALVETIX.Import.Handler
 
                             throw new ApplicationException(string.Format(Properties.Resources.ERROR_UNABLE_TO_IMPORT_FILE, fileName));
                         }
-                        // UDPIP and FlexRay are chosen by protocol alone, without looking at the
+                        // UDS and FlexRay are chosen by protocol alone, without looking at the
                         // file content.
                         case ProtocolTypes.UDS:
                         {
@@ -182,7 +182,7 @@ namespace CALVETIX.Import.Handler
 
         /// <summary>
         /// Returns a prescanned UDS acquisition XML importer, or null when the connector lacks
-        /// UDPIP, the marker is absent in the first 100 lines, or prescan throws an
+        /// UDS, the marker is absent in the first 100 lines, or prescan throws an
         /// ApplicationException.
         /// </summary>
         private IImporterInterface IsUdsMessenFile(string fileName, IBusConnectorImporter connector)
@@ -306,7 +306,7 @@ namespace CALVETIX.Import.Handler
                 ProtocolTypes.SomeIp)) == 0) return null;
 
             // Beyond the general check, each connector kind must also support its own protocol. A
-            // LIN connector must support XCPonIP here.
+            // LIN connector must support XCPonUDP here.
             if (connector is IFlexRayConnectorImporter)
             {
                 if ((connector.SupportedProtocols & ProtocolTypes.FlexRay) == 0) return null;
@@ -370,7 +370,7 @@ namespace CALVETIX.Import.Handler
 
         private List<IImportDialogSignal> ImportAndDetectExistingSignals(ProtocolTypes protocolToImport)
         {
-            // For VARCOM the ASAP2 importer is told to import a fake XCP protocol before Import
+            // For XCPonCAN the ASAP2 importer is told to import a fake XCP protocol before Import
             // runs; other importers are not affected.
             if (protocolToImport == ProtocolTypes.XCPonCAN) SetImportFakeXcpProtocol();
 
@@ -637,7 +637,7 @@ namespace CALVETIX.Import.Handler
 
         protected virtual bool DetectTransportLayerForSynchronization(string oldFileName, ProtocolTypes protocols)
         {
-            // Transportlayer only for XCP, VARCOM, XCPonCAN, CANFD, UDP, TCP
+            // Transportlayer only for XCPonCAN, XCPonCANFD, XCPonTCP, XCPonUDP
             if (!(Importer is ASAP2Importer.ASAP2Importer)) return true;
 
             if ((protocols & (ProtocolTypes.XCPonCAN |

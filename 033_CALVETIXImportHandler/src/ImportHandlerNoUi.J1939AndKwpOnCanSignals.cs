@@ -610,7 +610,7 @@ namespace CALVETIX.Import.Handler
                         } // else do nothing
                         break;
                     case MissingSignalHandling.DisableMissingSignals:
-                        // With removeUnselectedSignals set, SetInactive leaves the signals alone
+                        // With removeUnselectedSignals set, DisableMissingSignals leaves the signals alone
                         // at this point.
                         if (!removeUnselectedSignals)
                         {

@@ -433,8 +433,8 @@ namespace CALVETIX.Import.Handler
 
 
     /// <summary>
-    /// Decides whether a plug-in accepts a signal. A Boolean signal is changed in place to
-    /// SignedInteger when only that type is supported, which requires the signal to be an
+    /// Decides whether a plug-in accepts a signal. A BIT signal is changed in place to
+    /// INT8 when only that type is supported, which requires the signal to be an
     /// ImportedSignal. The reject reason defaults to the data type case and changes only when the
     /// bit count is too large.
     /// </summary>
@@ -454,13 +454,13 @@ namespace CALVETIX.Import.Handler
         }
       }
 
-      // Data-type is Ascii or Octet-String -> BitCount is not important
+      // Data-type is TEXT or BLOCK -> BitCount is not important
       if (signal.DataType == DataType.TEXT
         || signal.DataType == DataType.BLOCK
         )
         return true;
 
-      // Boolean signals that were converted are checked here with their original bit count.
+      // BIT signals that were converted are checked here with their original bit count.
       if (signal.BitCount > maxSignalBitCount)
       {
         rejectReason = SignalRejectReason.BitCountExceedsPlugInLimit;
@@ -472,9 +472,9 @@ namespace CALVETIX.Import.Handler
 
 
     /// <summary>
-    /// Returns the widest bit count any of the given types can hold, for example {Boolean, Single}
+    /// Returns the widest bit count any of the given types can hold, for example {BIT, FLOAT32}
     /// gives 32. An empty collection or only unlisted types give 0, which then rejects every signal
-    /// except Ascii and OctetString ones.
+    /// except TEXT and BLOCK ones.
     /// </summary>
     public static int GetMaxSignalBitCount(ICollection<DataType> dataTypes)
     {
@@ -511,7 +511,7 @@ namespace CALVETIX.Import.Handler
             break;
           case DataType.BLOCK_FIXED:
           case DataType.TEXT_FIXED:
-            // VerbalTable and Utf8 remove the bit limit entirely, since no bit count can exceed
+            // BLOCK_FIXED and TEXT_FIXED remove the bit limit entirely, since no bit count can exceed
             // int.MaxValue.
             if (bitCount < int.MaxValue)
               bitCount = int.MaxValue;

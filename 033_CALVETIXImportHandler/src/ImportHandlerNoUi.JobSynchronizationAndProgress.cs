@@ -259,9 +259,9 @@ namespace CALVETIX.Import.Handler
                 throw new ApplicationException(Handler.Properties.Resources.ERROR_NO_SUPPORTED_PROTOCOL_FOUND);
             }
 
-			// Both ISOTP and UDSonCAN survived the masks, so the ECU already on the bus connector
+			// Both UDS and UDSonCANFD survived the masks, so the ECU already on the bus connector
 			// decides which one is kept. The first matching ECU whose protocol list holds a CAN FD
-			// UDS protocol keeps only UDSonCAN, and a plain UDS protocol keeps only ISOTP; the CAN
+			// UDS protocol keeps only UDSonCANFD, and a plain UDS protocol keeps only UDS; the CAN
 			// FD test comes first.
 			if ((available & (ProtocolTypes.UDS | ProtocolTypes.UDSonCANFD)) == (ProtocolTypes.UDS | ProtocolTypes.UDSonCANFD)) {
                 bool foundUds = false;

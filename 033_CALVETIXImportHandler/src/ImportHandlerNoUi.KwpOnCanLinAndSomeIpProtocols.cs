@@ -566,8 +566,8 @@ namespace CALVETIX.Import.Handler
                         break;
 
                     case MissingSignalHandling.KeepSignals:
-                        // Keep leaves missing messages untouched unless removal is requested; then
-                        // it trims them the same way as RemoveSignal.
+                        // KeepSignals leaves missing messages untouched unless removal is requested; then
+                        // it trims them the same way as RemoveMissingSignals.
                         if (removeUnselectedSignals)
                         {
                             foreach (ISomeIpMessage oldMessage in missingMessage.Value)

@@ -509,7 +509,7 @@ namespace CALVETIX.Import.Handler
             }
 
             // The address type decides which layer interface both layers are cast to; any type
-            // other than Ip4 is treated as IPv6.
+            // other than IP4 is treated as IPv6.
             if (layer1.AddressType == EthernetAddressType.IP4)
             {
                 if (((IPduIp4TransportLayer)layer1).Ip4Address != ((IPduIp4TransportLayer)layer2).Ip4Address)
@@ -746,8 +746,8 @@ namespace CALVETIX.Import.Handler
             {
                 ecuNameFormat = 0;
             }
-            // Only the value 1 selects Name; 0, any other number or an unparsable entry gives
-            // CDefName.
+            // Only the value 1 selects EcuOrProjectAndModuleName; 0, any other number or an unparsable entry gives
+            // EcuOrModuleName.
             EcuNameFormat = (ecuNameFormat == 1 ? EcuNameFormatType.EcuOrProjectAndModuleName : EcuNameFormatType.EcuOrModuleName);
 
 

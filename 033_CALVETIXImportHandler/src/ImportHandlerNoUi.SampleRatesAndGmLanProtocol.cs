@@ -698,7 +698,7 @@ namespace CALVETIX.Import.Handler
                     this.FireErrorMessage(msg, MessageType.Warning);
                 }
 
-                // Event classes have no periodic rate, so a rate set for a new event class during
+                // Polling classes have no periodic rate, so a rate set for a new polling class during
                 // creation is kept and a failed rate still logs a note.
                 if (transmissionClass.TransmissionCategory != TransmissionCategory.Polling)
                 {

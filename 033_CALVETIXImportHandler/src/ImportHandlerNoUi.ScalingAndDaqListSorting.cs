@@ -215,7 +215,7 @@ namespace CALVETIX.Import.Handler
 			var vTabIsOutIntRange = firstEntry.SensorMin < minValue;
 			var lastEntry = vTab.GetEntry(entryCount - 1);
 			var vTabIsInt = srcVTabScaling != null && srcVTabScaling.IsIntegerRange;
-			// Integer VTabRange entries are stored with SensorMax one higher. For example, [0,3]
+			// Integer VerbalTableRange entries are stored with SensorMax one higher. For example, [0,3]
 			// becomes [0,4].
 			var add1 = vTabIsInt && srcVTabScaling.TransformationMode == TransformationMode.VerbalTableRange ? 1 : 0;
 			var vTabIsOutRange = lastEntry.SensorMax + add1 > maxValue;

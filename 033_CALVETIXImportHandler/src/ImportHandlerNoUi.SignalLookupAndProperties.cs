@@ -106,7 +106,7 @@ namespace CALVETIX.Import.Handler
 
                     case ProtocolTypes.XCPonTCP:
                         // An IXCP FlexRay protocol is excluded here even if it is also an
-                        // IXcpProtocolTcp, so that it is only picked up for PTIXXATFLEXRAY.
+                        // IXcpProtocolTcp, so that it is only picked up for XCPonTCPfx.
                         if (mp is IXcpProtocolTcp && !(mp is IXcpProtocolIxxatFlexRay))
                         {
                             return mp;

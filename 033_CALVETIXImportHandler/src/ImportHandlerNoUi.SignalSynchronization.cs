@@ -118,7 +118,7 @@ namespace CALVETIX.Import.Handler
                         }
 
                         // Only the protocol selected for synchronization is imported; any other
-                        // value imports with NONE.
+                        // value imports with None.
                         if (protocols != ProtocolTypes.None && protocols == this.SelectedProtocol)
                         {
                             /* Only import the protocol we want to sync with. Browser uses the same process.*/
@@ -176,7 +176,7 @@ namespace CALVETIX.Import.Handler
                     missingSignals = DetectExistingSignals(importedSignals, protocols, true, SynchronizeSignalsByName, signalsMoved);
                     break;
                 default:
-                    // Protocols not listed are matched as NONE, and no protocol type change may
+                    // Protocols not listed are matched as None, and no protocol type change may
                     // follow.
                     this.ChangeProtocolType = false;
                     missingSignals = DetectExistingSignals(importedSignals, ProtocolTypes.None, true, SynchronizeSignalsByName, signalsMoved);

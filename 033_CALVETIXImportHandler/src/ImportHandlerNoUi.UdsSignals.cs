@@ -169,9 +169,9 @@ namespace CALVETIX.Import.Handler
             foreach (KeyValuePair<string, List<IUdsSignal>> d in udsSignalsDict)
             {
                 List<IUdsSignal> signalsToHandle = d.Value;
-                // The rules depend on removeUnselectedSignals. With KEEP, inactive missing signals
-                // are removed only when removeUnselectedSignals is true. RESET_ACTIVE deactivates
-                // them only when it is false. RESET_ACTIVE_REMOVE_INACTIVE removes only the
+                // The rules depend on removeUnselectedSignals. With KeepSignals, inactive missing signals
+                // are removed only when removeUnselectedSignals is true. DisableMissingSignals deactivates
+                // them only when it is false. RemoveMissingSignals removes only the
                 // inactive ones when it is true and removes all of them when it is false.
                 switch (missingSignalHandling)
                 {

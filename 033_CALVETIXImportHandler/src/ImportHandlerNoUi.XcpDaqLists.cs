@@ -128,7 +128,7 @@ namespace CALVETIX.Import.Handler
                     }
                 }
 
-                // DaqType is assigned before the Event check below, so that check reflects the
+                // DaqType is assigned before the AngularSync check below, so that check reflects the
                 // imported type rather than the previous one.
                 daqList.DaqType = importedDaqList.DaqType;
                 daqList.DaqConsistency = importedDaqList.DaqConsistency;

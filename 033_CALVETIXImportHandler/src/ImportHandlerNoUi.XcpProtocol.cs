@@ -213,8 +213,8 @@ namespace CALVETIX.Import.Handler
             {
                 List<IXcpSignal> xcpSigList = element.Value;
 
-                // With removal, only inactive instances are deleted. DEACTIVATE acts only when not
-                // removing. DELETE_FROMSYSVAR without removal deletes every instance regardless of
+                // With removal, only inactive instances are deleted. DisableMissingSignals acts only when not
+                // removing. RemoveMissingSignals without removal deletes every instance regardless of
                 // Active.
                 switch (missingSignalHandling)
                 {
@@ -462,7 +462,7 @@ namespace CALVETIX.Import.Handler
             AssignInputQuantities(sortedList, destXcpProto);
 
             // Keys still in the lookup here are existing signals that neither the missing-signal
-            // step nor the transfer removed. DELETE_FROMDAQ_AND_FROMSYSVAR is excluded because it
+            // step nor the transfer removed. KeepSignals is excluded because it
             // was already handled above.
             if ((removeUnselectedSignals) && (diSignalLookup.Count > 0) && (missingSignalHandling != MissingSignalHandling.KeepSignals))
             {

@@ -71,7 +71,7 @@ namespace CALVETIX.Import.Handler
                     }
                     else
                     {
-                        // A list type other than DAQ and DAQ_STIM is first looked up by its key,
+                        // A list type other than TimeSync and Polling is first looked up by its key,
                         // but only kept when its interval equals the imported rate. Otherwise the
                         // search falls back to sample rate.
                         if (importedSignal.DaqList != null && importedSignal.DaqList.DaqType != DaqType.TimeSync && importedSignal.DaqList.DaqType != DaqType.Polling)
@@ -330,8 +330,8 @@ namespace CALVETIX.Import.Handler
                     if (destSignal is IXcpFxSignal)
                     {
                         destSignal.Cyclic = fxBlockSignal.Cyclic;
-                        // EVENT lists take non-cyclic signals and all other types take cyclic
-                        // ones. DAQ_STIM lists leave Cyclic as it is.
+                        // AngularSync lists take non-cyclic signals and all other types take cyclic
+                        // ones. Polling lists leave Cyclic as it is.
                         bool requestedCyclic = destDaqList.DaqType != DaqType.AngularSync;
                         if (destSignal.Cyclic != requestedCyclic && destDaqList.DaqType != DaqType.Polling)
                         {

@@ -526,7 +526,7 @@ namespace CALVETIX.Import.Handler
 		/// <param name="sync">empty imported values allowed, matching items are created</param>
 		private void TransferCcpDaqListToModel(ICcpDaqList importedDaqList, ICcpProtocol ccpProto, bool sync)
 		{
-			// Lists of type NONE are never created or updated.
+			// Lists of type NotAssigned are never created or updated.
 			if (importedDaqList.DaqType == DaqType.NotAssigned) return; // skip creation of undefined DAQ lists
 
 			ICcpDaqList ccpDaqList = null;
@@ -554,7 +554,7 @@ namespace CALVETIX.Import.Handler
 					daqListImporter.ListKey = (importedDaqList is IDaqListImporter) ? ((IDaqListImporter)importedDaqList).ListKey : importedDaqList.Name;
 				}
 
-				// Matched once at creation; for ECU lists that already existed it is matched again
+				// Matched once at creation; for TimeSync lists that already existed it is matched again
 				// further below.
 				sampleRateMatched = SetBestMatchingSampleRate(ccpProto, ccpDaqList, importedDaqList.SampleInterval);
 				ccpProto.AddDaqList(ccpDaqList);
@@ -600,7 +600,7 @@ namespace CALVETIX.Import.Handler
 					FireErrorMessage(text, MessageType.Warning, false);
 				}
 
-				// Only existing ECU lists are matched again; new lists were already matched at
+				// Only existing TimeSync lists are matched again; new lists were already matched at
 				// creation, and other types keep the result true from before.
 				if (ccpDaqList.DaqType == DaqType.TimeSync && !newListCreated) // only fix, if not done already
 					sampleRateMatched = SetBestMatchingSampleRate(ccpProto, ccpDaqList, importedDaqList.SampleInterval);

@@ -19,7 +19,7 @@ namespace CALVETIX.Import.Handler
         }
 
         /// <summary>
-        /// Default rates per category: Fast 10, Normal 100, Slow and General 1000. Any other
+        /// Default rates per category: Fast 10, Medium 100, Slow and Polling 1000. Any other
         /// category leaves the rate at 0 and SampleInterval unset.
         /// </summary>
         public ImportedGmLanTransmissionClass(TransmissionCategory category)
@@ -43,8 +43,8 @@ namespace CALVETIX.Import.Handler
         }
 
         /// <summary>
-        /// Copies a class and maps its category to a DAQ type and event number. Slow, Normal and
-        /// Fast become Standard with events 1, 2 and 3. Unknown and General get event 0. Any other
+        /// Copies a class and maps its category to a DAQ type and event number. Slow, Medium and
+        /// Fast become TimeSync with events 1, 2 and 3. NotAssigned and Polling get event 0. Any other
         /// category keeps the base defaults.
         /// </summary>
         public ImportedGmLanTransmissionClass(ITransmissionClass daqList)

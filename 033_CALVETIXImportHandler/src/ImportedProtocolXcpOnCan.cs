@@ -22,7 +22,7 @@ namespace CALVETIX.Import.Handler
 
         #region Constructor
         /// <summary>
-        /// The base constructor first sets UNKNOWN, and this one then overrides it.
+        /// The base constructor first sets None, and this one then overrides it.
         /// </summary>
         public ImportedProtocolXcpOnCan()
         {
@@ -33,7 +33,7 @@ namespace CALVETIX.Import.Handler
             base(srcProto)
         {
             // The base copy constructor chains to the base default constructor, which sets
-            // UNKNOWN. The type must therefore be set again here.
+            // None. The type must therefore be set again here.
             this.ProtocolType = ProtocolTypes.XCPonCAN;
             // SamplePoint, BtlCycles and Sjw are among the copied values.
             this.Baudrate = srcProto.Baudrate;

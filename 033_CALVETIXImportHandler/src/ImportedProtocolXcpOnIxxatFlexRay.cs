@@ -43,7 +43,7 @@ namespace CALVETIX.Import.Handler
             ConverterVersion = srcProto.ConverterVersion;
             FirmwareFilePath = srcProto.FirmwareFilePath;
             XcpModuleVersion = srcProto.XcpModuleVersion;
-            // Unlike the TCP and UDP copies, the address type is forced to V4 and the IPv6
+            // Unlike the TCP and UDP copies, the address type is forced to IPv4 and the IPv6
             // addresses are cleared instead of copied from the source.
             IpAddressType = IPAddressType.IPv4;
             DestIPv6Address = string.Empty;

@@ -356,7 +356,7 @@ namespace CALVETIX.Import.Handler
                 {
                     MultiplexerTypeMixed = true;
                 }
-                // Unless both sides are of the Ltrs type, all multiplexer details are reported as
+                // Unless both sides are of the MultiplexedSignal type, all multiplexer details are reported as
                 // mixed without comparing them.
                 if (MultiplexerType != MultiplexerType.MultiplexedSignal
                     || importedMuxSig.MultiplexerType != MultiplexerType.MultiplexedSignal)
@@ -460,7 +460,7 @@ namespace CALVETIX.Import.Handler
         {
             get
             {
-                // The signedness follows DataType only. Types not listed, Unknown among them,
+                // The signedness follows DataType only. Types not listed, UNDEFINED among them,
                 // count as signed.
                 switch (DataType)
                 {

@@ -45,7 +45,7 @@ namespace CALVETIX.Import.Handler
             StringTermination = sig.StringTermination;
             StringMinLength = sig.StringMinLength;
             StringMaxLength = sig.StringMaxLength;
-            // This Local value is overwritten a few lines below by sig's address type.
+            // This LocalId value is overwritten a few lines below by sig's address type.
             AddressType = AddressType.LocalId;
             uint addr;
             addr = sig.Address;

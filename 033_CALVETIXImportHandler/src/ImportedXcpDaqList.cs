@@ -50,7 +50,7 @@ namespace CALVETIX.Import.Handler
 
         /// <summary>
         /// Copy constructor. Only predefined source lists bring their ODTs along, and
-        /// DaqConsistency is taken from the source only for Cyclic and NotCyclic lists.
+        /// DaqConsistency is taken from the source only for TimeSync and AngularSync lists.
         /// </summary>
         public ImportedXcpDaqList(IXcpDaqList daqList, IXcpProtocol proto)
             : base(GetDaqListName(daqList), GetDaqListKey(daqList), (uint)daqList.EventNo, (uint)daqList.ListNo, daqList.DaqType)
@@ -108,7 +108,7 @@ namespace CALVETIX.Import.Handler
                 }
             }
 
-            // Any DaqType other than Cyclic or NotCyclic always falls back to ODT consistency.
+            // Any DaqType other than TimeSync or AngularSync always falls back to ODT consistency.
             DaqConsistency = ((daqList.DaqType == DaqType.AngularSync) || (daqList.DaqType == DaqType.TimeSync))
                 ? daqList.DaqConsistency
                 : DaqConsistency.ODT;

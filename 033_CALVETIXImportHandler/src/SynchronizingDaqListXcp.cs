@@ -195,8 +195,8 @@ namespace CALVETIX.Import.Handler
             CompareProperty(PROPERTY_DAQ_PACKED_MODE_TIME_STAMP_TYPE, oldDaqList.DaqPackedModeTimeStampType, daqList.DaqPackedModeTimeStampType, Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_PACKED_MODE_TIME_STAMP_TYPE);
             CompareProperty(PROPERTY_DAQ_PACKED_MODE_SAMPLE_COUNT, oldDaqList.DaqPackedModeSampleCount, daqList.DaqPackedModeSampleCount, Resources.PROPERTY_GRID_DAQ_LIST_PROP_DAQ_PACKED_MODE_SAMPLE_COUNT);
 
-            // Sample-count values are compared only for lists whose new type is not BACKGROUND.
-            // For background lists no entry is made, so nothing is shown for them.
+            // Sample-count values are compared only for lists whose new type is not Polling.
+            // For polling lists no entry is made, so nothing is shown for them.
             if (daqList.DaqType != DaqType.Polling)
             {
                 // The current sample count is removed from the value list on both sides, so a

@@ -8,7 +8,7 @@ using CALVETIX.Shared.Types;
 namespace CALVETIX.Import.Handler
 {
     /// <summary>
-    /// Entry for a DAQ list the re-import no longer contains; setting DaqType to Undefined marks
+    /// Entry for a DAQ list the re-import no longer contains; setting DaqType to NotAssigned marks
     /// it, and a reset puts the saved type back.
     /// </summary>
     internal class SynchronizingMissingDaqList : SynchronizingObject

@@ -44,7 +44,7 @@ namespace CALVETIX.Import.Handler
                     oldSignal.Active = false;
                     break;
                 // Deactivated up front; a reset turns Active into the inverse of the property's
-                // old value. STRIP_FROM_MEASUREMENT leaves the signal untouched here.
+                // old value. KeepSignals leaves the signal untouched here.
                 case MissingSignalHandling.RemoveMissingSignals:
                     oldSignal.Active = false;
                     break;

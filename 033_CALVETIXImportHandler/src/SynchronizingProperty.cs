@@ -225,7 +225,7 @@ namespace CALVETIX.Import.Handler
                             case MissingSignalHandling.KeepSignals:
                                 return (bool)value ? Resources.PROPERTY_VALUE_STRING_KEEP : Resources.PROPERTY_VALUE_STRING_REMOVE;
                             case MissingSignalHandling.RemoveMissingSignals:
-                                // Under Remove the meaning of true is inverted, so true shows as
+                                // Under RemoveMissingSignals the meaning of true is inverted, so true shows as
                                 // remove and false as keep.
                                 return (bool)value ? Resources.PROPERTY_VALUE_STRING_REMOVE : Resources.PROPERTY_VALUE_STRING_KEEP;
                         }

@@ -34,7 +34,7 @@ namespace CALVETIX.Import.Handler
                         continue;
                     }
 
-                    // Any address type other than Ipv4 is handled as IPv6, so the casts below
+                    // Any address type other than IP4 is handled as IPv6, so the casts below
                     // assume only those two exist.
                     switch (transportLayer.AddressType)
                     {

@@ -54,7 +54,7 @@ namespace CALVETIX.Import.Handler
 
         protected override void InitSampleRates(SynchronizingEcu ecu)
         {
-            // Sample rates come from the connector for the XcpOnTCPfx protocol type.
+            // Sample rates come from the connector for the XCPonTCPfx protocol type.
             this.supportedSampleRates = ecu.Connector.GetSupportedSampleRates(ProtocolTypes.XCPonTCPfx);
         }
 

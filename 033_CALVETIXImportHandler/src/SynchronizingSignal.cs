@@ -126,9 +126,9 @@ namespace CALVETIX.Import.Handler
             CompareProperty(PROPERTY_DIGITS_AFTER_DECIMAL_POINT, 
                 oldSignal.DigitsAfterDecimalPoint, 
                 signal.DigitsAfterDecimalPoint, Resources.PROPERTY_GRID_SIGNAL_PROP_DIGITS);
-            // Data direction is reduced to a bool meaning "is Generated". ResetSignalProperty maps
-            // true back to Generated and false to Read, so any other direction value is restored
-            // as Read.
+            // Data direction is reduced to a bool meaning "is OUTPUT". ResetSignalProperty maps
+            // true back to OUTPUT and false to INPUT, so any other direction value is restored
+            // as INPUT.
             CompareProperty(PROPERTY_DATA_DIRECTION, 
                 (oldSignal.DataDirection == CALVETIX.Shared.Types.DataDirection.OUTPUT), 
                 (signal.DataDirection == CALVETIX.Shared.Types.DataDirection.OUTPUT), Resources.PROPERTY_GRID_SIGNAL_PROP_DATA_DIRECTION);
