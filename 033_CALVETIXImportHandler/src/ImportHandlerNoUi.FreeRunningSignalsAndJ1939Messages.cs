@@ -376,19 +376,19 @@ namespace CALVETIX.Import.Handler
                 }
             }
 
-            var signalFilters = missingSignalHandling == MissingSignalHandling.RemoveMissingSignals;
-            var signalDeselect = missingSignalHandling == MissingSignalHandling.DisableMissingSignals;
+            var removeMissingSignals = missingSignalHandling == MissingSignalHandling.RemoveMissingSignals;
+            var disableMissingSignals = missingSignalHandling == MissingSignalHandling.DisableMissingSignals;
 
             // An existing message with nothing active keeps its manually added signals; only old
             // signals with no counterpart in the imported message are removed or deselected,
             // unless removal of unselected signals together with RemoveMissingSignals drops the whole message.
             if (oldJ1939Message != null && !messageIsActive)//Exists but isn't active
             {
-                if (removeUnselectedSignals && signalFilters)
+                if (removeUnselectedSignals && removeMissingSignals)
                     j1939Proto.RemoveJ1939Message(oldJ1939Message);
                 else
                 {
-                    if (signalFilters || signalDeselect)
+                    if (removeMissingSignals || disableMissingSignals)
                     {
                         //Remove signals who are not in the new message sig list (so manually added signals won't be removed).
                         List<IJ1939Signal> oldSignalsToRemoveOrDeselect = new List<IJ1939Signal>();
@@ -410,7 +410,7 @@ namespace CALVETIX.Import.Handler
                                 oldSignalsToRemoveOrDeselect.Add(signal);
                         }
 
-                        if (signalFilters)
+                        if (removeMissingSignals)
                         {
                             foreach (IJ1939Signal signal in oldSignalsToRemoveOrDeselect)
                             {
