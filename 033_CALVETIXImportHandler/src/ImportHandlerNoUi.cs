@@ -262,13 +262,13 @@ namespace CALVETIX.Import.Handler
 			if (destSignal == null)
 			{
 				destSignal = Factory.CreateCcpSignal(importedSignal.SignalType);
-				var ccpDaqList2 = ccpDaqList as ICcpDaqListImporter;
-				if (ccpDaqList2 != null)
+				var ccpDaqListImporter = ccpDaqList as ICcpDaqListImporter;
+				if (ccpDaqListImporter != null)
 				{
 					// Only a new signal placed in an event DAQ list becomes non-cyclic, and only
 					// if the protocol supports event signals; existing signals are adjusted in the
 					// move branch instead.
-					if (ccpDaqList2.DaqType == DaqType.AngularSync && supportsEventSignals)
+					if (ccpDaqListImporter.DaqType == DaqType.AngularSync && supportsEventSignals)
 					{
 						// change settings for event signal
 						destSignal.Cyclic = false;
