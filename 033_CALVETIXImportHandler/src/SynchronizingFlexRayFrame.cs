@@ -102,11 +102,11 @@ namespace CALVETIX.Import.Handler
         protected override List<string> SupportedProperties
         {
             get { 
-                List<string> SupportedProperties1 = new List<string>();
+                List<string> returnList = new List<string>();
 				foreach (var item in supportedProperties){ 
-						SupportedProperties1.Add(item);
+						returnList.Add(item);
 					} ;
-				return SupportedProperties1; 
+				return returnList; 
 			} 
         }
 
