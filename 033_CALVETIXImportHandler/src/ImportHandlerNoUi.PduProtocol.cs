@@ -468,10 +468,10 @@ namespace CALVETIX.Import.Handler
                 }
                 else
                 {
-                    List<IPduSignal> possibleSignals2 = possibleSignals.FindAll(o => o.StartBit == signal.StartBit && o.BitCount == signal.BitCount);
-                    if (possibleSignals2.Count == 1)
+                    List<IPduSignal> possibleSignalsWithSameBits = possibleSignals.FindAll(o => o.StartBit == signal.StartBit && o.BitCount == signal.BitCount);
+                    if (possibleSignalsWithSameBits.Count == 1)
                     {
-                        foundSignal = possibleSignals2[0];
+                        foundSignal = possibleSignalsWithSameBits[0];
                     }
                 }
             }
