@@ -145,8 +145,7 @@ namespace CALVETIX.Import.Handler
     {
       if (this.busConnector == null)
       {
-        IList<DoubleValueRange> rangelist = new List<DoubleValueRange>();
-        return rangelist;
+        return new List<DoubleValueRange>();
       }
       return this.busConnector.GetSupportedSampleRates(proto);
     }
