@@ -50,7 +50,7 @@ namespace CALVETIX.Import.Handler
         {
             bool updateOnReceptionPeriodValue = false;
 
-            // Jira707 J1939 protocol
+            // J1939 protocol
             IFreeRunningProtocol fr = freeRunningProto as IFreeRunningProtocol;
             // The J1939 adjustments must run before CanID is copied below, because the copy takes
             // the adjusted value. Non-J1939 protocols copy ID and mask unchanged.

@@ -488,7 +488,7 @@ namespace CALVETIX.Import.Handler
                     }
                 }
 
-                // 08.06.2015: Temporary deny deletion of signals, will be handled by a different ticket
+                // Deletion of missing signals is denied during the transfer
                 Dictionary<ISignal, bool> deniedSignalStates = new Dictionary<ISignal, bool>();
                 // Missing signals are forced active during the transfer so the transfer does not
                 // delete them; their previous states are kept here and restored afterwards. A
@@ -516,7 +516,7 @@ namespace CALVETIX.Import.Handler
 
                 if (missingSignals.Count > 0)
                 {
-                    // 08.06.2015: Temporary allow deletion of signals, will be handled by a different ticket
+                    // Deletion of missing signals is allowed again
                     foreach (ISignal missingSignal in missingSignals)
                     {
                         // Restores the state saved before the transfer, so the transfer sees
