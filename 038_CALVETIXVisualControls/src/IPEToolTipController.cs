@@ -167,7 +167,7 @@ namespace CALVETIX.Visual.Controls
 
         /// <summary>
         /// This property sets Active and InitialDelay together. The getter maps them back: inactive
-        /// gives Off, an InitialDelay of 1 or less gives On, and anything else gives Initial.
+        /// gives Off, an InitialDelay of 1 or less gives Fast, and anything else gives Normal.
         /// </summary>
         [DefaultValue(ToolTipDelay.Normal)]
         public ToolTipDelay ToolTipDelay
@@ -191,14 +191,14 @@ namespace CALVETIX.Visual.Controls
                         {
                             this.Active = true;
                             // A 1 ms initial delay shows the hint at once. The getter treats any
-                            // value of 1 or less as On.
+                            // value of 1 or less as Fast.
                             this.InitialDelay = 1;
                             break;
                         }
                     case ToolTipDelay.Normal:
                         {
                             this.Active = true;
-                            // 500 ms is read back as Initial because it is greater than 1.
+                            // 500 ms is read back as Normal because it is greater than 1.
                             this.InitialDelay = 500;
                             break;
                         }
@@ -206,7 +206,7 @@ namespace CALVETIX.Visual.Controls
                         {
                             this.Active = false;
                             // Off still stores 500, so setting Active back on later starts from
-                            // the Initial delay and not the immediate one.
+                            // the Normal delay and not the immediate one.
                             this.InitialDelay = 500;
                             break;
                         }
