@@ -21,9 +21,6 @@ namespace CALVETIX.Visual.Controls
         public event ItemToolTipEventHandler ItemToolTip;
 
         /// <summary>
-        /// Raises <see cref="ItemToolTip"/>; the handler fills in the tool tip text.
-        /// </summary>
-        /// <summary>
         /// The radio buttons.
         /// </summary>
         public DevExpress.XtraEditors.Controls.RadioGroupItemCollection Items
@@ -31,6 +28,9 @@ namespace CALVETIX.Visual.Controls
             get { return Properties.Items; }
         }
 
+        /// <summary>
+        /// Raises <see cref="ItemToolTip"/>; the handler fills in the tool tip text.
+        /// </summary>
         public void OnItemToolTipRequested(object sender, ref RadioGroupItemToolTipEventArgs e)
         {
             ItemToolTip?.Invoke(sender, ref e);
