@@ -139,13 +139,13 @@ namespace CALVETIX.Visual.Controls
 			double valRange        = Math.Max(MaxValue - minVal, 0.0);
 			// This is pixels per value unit. With GradientWidth 76 and ranges spanning 0 to 100 it
 			// is 0.76, so a range starting at 50 ends up at x = 12 + 38 = 50.
-			double unusedPixels    = (valRange > 0.0) ? GradientWidth / valRange : 0.0;
+			double pixelsPerValue  = (valRange > 0.0) ? GradientWidth / valRange : 0.0;
 			int    lastPosition    = GradientLeftOffset;
 			// Each range is filled from its own start up to the start of the next one. The last
 			// definition only marks MaxValue, and its colour appears in the right end band.
 			for (int  definitionNo = 0; definitionNo < RangeDefinitions.Count - 1; definitionNo++)
 			{
-				double valPosition   = (RangeDefinitions[definitionNo + 1].RangeStart - minVal) * unusedPixels;
+				double valPosition   = (RangeDefinitions[definitionNo + 1].RangeStart - minVal) * pixelsPerValue;
 				int    intValPosition= GradientLeftOffset + (int)Math.Round(valPosition, MidpointRounding.AwayFromZero);
 				Rectangle rect       = new Rectangle(lastPosition, 0, intValPosition - lastPosition, RangeAreaHeight);
 				e.Graphics.FillRectangle(new SolidBrush(RangeDefinitions[definitionNo].Color), rect);
@@ -412,7 +412,7 @@ namespace CALVETIX.Visual.Controls
 			e.Graphics.DrawLine(new Pen(System.Drawing.Color.Black, 1), x0, y0, x1, y0);
 			double minVal	= MinValue;
 			double valRange	= Math.Max(MaxValue - minVal, 0.0);
-			double unusedPixels = (valRange > 0.0) ? GradientWidth / valRange : 0.0;
+			double pixelsPerValue = (valRange > 0.0) ? GradientWidth / valRange : 0.0;
 
 			List<int>	ticks       = new List<int>();
 			List<int>	labels      = new List<int>();
@@ -423,7 +423,7 @@ namespace CALVETIX.Visual.Controls
 				// The first definition always gets a tick and a left-aligned label at the start of
 				// the axis. Its right edge plus LabelSpace becomes the limit the next label must
 				// clear.
-				double		valPosition     = (RangeDefinitions[0].RangeStart - minVal) * unusedPixels;
+				double		valPosition     = (RangeDefinitions[0].RangeStart - minVal) * pixelsPerValue;
 				int			intValPosition  = GradientLeftOffset + (int)Math.Round(valPosition, MidpointRounding.AwayFromZero);
 				ticks.Add(intValPosition);
 				labels.Add(intValPosition);
@@ -439,13 +439,13 @@ namespace CALVETIX.Visual.Controls
 				// end. The middle labels must leave room for it.
 				if (RangeDefinitions.Count > 1)
 				{
-					valPosition         = (RangeDefinitions[RangeDefinitions.Count - 1].RangeStart - minVal) * unusedPixels;
+					valPosition         = (RangeDefinitions[RangeDefinitions.Count - 1].RangeStart - minVal) * pixelsPerValue;
 					labelsFitwidth      = GradientLeftOffset + (int)Math.Round(valPosition, MidpointRounding.AwayFromZero);
 					lastLabelWidth      = TextRenderer.MeasureText(ValueToDisplayString(RangeDefinitions[RangeDefinitions.Count - 1].RangeStart, maxDisplayDigits), Font, sz, TextFormatFlags.NoClipping | TextFormatFlags.SingleLine).Width;
 				}
 				for (int definitionNo = 1; definitionNo < RangeDefinitions.Count - 1; definitionNo++)
 				{
-					valPosition         = (RangeDefinitions[definitionNo].RangeStart - minVal) * unusedPixels;
+					valPosition         = (RangeDefinitions[definitionNo].RangeStart - minVal) * pixelsPerValue;
 					intValPosition      = GradientLeftOffset + (int)Math.Round(valPosition, MidpointRounding.AwayFromZero);
 					ticks.Add(intValPosition);
 					// Label must not be drawn if its center would be in the area used by label[0] or the last one
@@ -490,7 +490,7 @@ namespace CALVETIX.Visual.Controls
 				// Not enough room for labels
 				for (int definitionNo = 0; definitionNo < RangeDefinitions.Count; definitionNo++)
 				{
-					double		valPosition     = (RangeDefinitions[definitionNo].RangeStart - minVal) * unusedPixels;
+					double		valPosition     = (RangeDefinitions[definitionNo].RangeStart - minVal) * pixelsPerValue;
 					int			intValPosition  = GradientLeftOffset + (int)Math.Round(valPosition, MidpointRounding.AwayFromZero);
 					ticks.Add(intValPosition);
 					labels.Add(-1);
