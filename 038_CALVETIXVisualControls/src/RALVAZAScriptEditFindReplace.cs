@@ -81,7 +81,7 @@ namespace CALVETIX.Visual.Controls
         /// <summary>
         /// Turns the escapes \n, \r, \t, \0 and \\ typed in an extended search into their characters.
         /// </summary>
-        public string EscapeControlChars(string text)
+        public string UnescapeControlChars(string text)
         {
             if (string.IsNullOrEmpty(text))
                 return text;

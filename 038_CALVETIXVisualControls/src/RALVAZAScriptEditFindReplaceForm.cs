@@ -878,9 +878,9 @@ namespace CALVETIX.Visual.Controls
             // UseRegexSearch cannot change between the two tests, so exactly one branch runs.
             if (!UseRegexSearch)
             {
-                // In extended mode the find text is run through EscapeControlChars first. The
+                // In extended mode the find text is run through UnescapeControlChars first. The
                 // replace paths do the same to the replacement.
-                string findText = UseExtendedSearch ? _findReplace.EscapeControlChars(FindText) : FindText;
+                string findText = UseExtendedSearch ? _findReplace.UnescapeControlChars(FindText) : FindText;
 
                 if (SearchSelection)
                 {
@@ -1057,7 +1057,7 @@ namespace CALVETIX.Visual.Controls
             }
             else
             {
-                string findText = UseExtendedSearch ? _findReplace.EscapeControlChars(FindText) : FindText;
+                string findText = UseExtendedSearch ? _findReplace.UnescapeControlChars(FindText) : FindText;
 
                 if (SearchSelection)
                 {
@@ -1136,9 +1136,9 @@ namespace CALVETIX.Visual.Controls
 
             if (!UseRegexSearch)
             {
-                string findText = UseExtendedSearch ? _findReplace.EscapeControlChars(FindText) : FindText;
+                string findText = UseExtendedSearch ? _findReplace.UnescapeControlChars(FindText) : FindText;
                 // The replacement gets the same escaping as the search text in extended mode.
-                string replaceText = UseExtendedSearch ? _findReplace.EscapeControlChars(ReplaceText) : ReplaceText;
+                string replaceText = UseExtendedSearch ? _findReplace.UnescapeControlChars(ReplaceText) : ReplaceText;
 
                 if (SearchSelection)
                 {
@@ -1307,10 +1307,10 @@ namespace CALVETIX.Visual.Controls
                 }
                 else
                 {
-                    string findText = UseExtendedSearch ? _findReplace.EscapeControlChars(FindText) : FindText;
+                    string findText = UseExtendedSearch ? _findReplace.UnescapeControlChars(FindText) : FindText;
                     if (currentSelection.Equals(_findReplace.Find(currentSelection, findText, false)))
                     {
-                        string replaceText = UseExtendedSearch ? _findReplace.EscapeControlChars(ReplaceText) : ReplaceText;
+                        string replaceText = UseExtendedSearch ? _findReplace.UnescapeControlChars(ReplaceText) : ReplaceText;
                         if (searchUp)
                         {
                             // We can't replace and stay backwards ...
