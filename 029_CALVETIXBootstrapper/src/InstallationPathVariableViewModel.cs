@@ -34,8 +34,7 @@ namespace CALVETIX.Bootstrapper
 		{
 			get
 			{
-                String result = String.Format(Strings.PATH_SELECTION_HEADLINE);
-				return result;
+                return String.Format(Strings.PATH_SELECTION_HEADLINE);
 			}
 		}
     }

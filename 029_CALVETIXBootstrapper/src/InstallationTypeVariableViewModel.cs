@@ -124,8 +124,7 @@ namespace CALVETIX.Bootstrapper
         {
             get
             {
-                String result = String.Format(Strings.INSTALLATION_TYPE_HEADLINE);
-                return result;
+                return String.Format(Strings.INSTALLATION_TYPE_HEADLINE);
             }
         }
 

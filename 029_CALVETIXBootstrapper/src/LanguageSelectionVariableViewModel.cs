@@ -50,8 +50,7 @@ namespace CALVETIX.Bootstrapper
         {
             get 
             {
-                var headline = string.Format(CALVETIX.Bootstrapper.Resources.Strings.LANGUAGE_SELECTION_HEADLINE, root.UIProductShortName);
-                return headline;
+                return string.Format(CALVETIX.Bootstrapper.Resources.Strings.LANGUAGE_SELECTION_HEADLINE, root.UIProductShortName);
             }
         }
 
@@ -59,8 +58,7 @@ namespace CALVETIX.Bootstrapper
         {
             get
             {
-                var text = string.Format(CALVETIX.Bootstrapper.Resources.Strings.LANGUAGE_SELECTION_TEXT);
-                return text;
+                return string.Format(CALVETIX.Bootstrapper.Resources.Strings.LANGUAGE_SELECTION_TEXT);
             }
         }
 
@@ -68,8 +66,7 @@ namespace CALVETIX.Bootstrapper
         {
             get
             {
-                var culture = LocalizeDictionary.Instance.Culture.Name;
-                return culture;
+                return LocalizeDictionary.Instance.Culture.Name;
             }
         }
 
@@ -79,8 +76,7 @@ namespace CALVETIX.Bootstrapper
             {
                 // Takes the first two letters of the culture name, e.g. "zh-CHT" gives "zh"; a
                 // name shorter than two characters would throw.
-                var language = CurrentCulture.Substring(0, 2);
-                return language;
+                return CurrentCulture.Substring(0, 2);
             }
         }
 
