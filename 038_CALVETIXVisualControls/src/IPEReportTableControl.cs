@@ -214,8 +214,7 @@ namespace CALVETIX.Visual.Controls
 
         protected override DesignerActionListCollection CreateActionLists()
         {
-            DesignerActionListCollection list = new DesignerActionListCollection();
-            return list;
+            return new DesignerActionListCollection();
         }
 
         public override DesignerVerbCollection Verbs
