@@ -241,7 +241,7 @@ namespace CALVETIX.Bootstrapper
                 BrowserForPath.Visibility = root.InstallationViewModel.MainInstallationPathOnOptionsPageVisibility;
                 // Custom shows "Install" on the next button only when the main path is chosen on
                 // this page; otherwise another page follows and it shows "Next".
-                if (root.InstallationViewModel.DisplayMainInstallationPathOnOptioinsPage){
+                if (root.InstallationViewModel.DisplayMainInstallationPathOnOptionsPage){
                     Next.Content = String.Format(Strings.Install_Content);
                 }else{
                     Next.Content = String.Format(Strings.Next);

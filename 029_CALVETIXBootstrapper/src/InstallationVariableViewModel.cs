@@ -45,7 +45,7 @@ namespace CALVETIX.Bootstrapper
         /// The main path is chosen on the options page when it is visible, unless a Custom
         /// installation has features or paths of its own to show on the following pages.
         /// </summary>
-        public bool DisplayMainInstallationPathOnOptioinsPage
+        public bool DisplayMainInstallationPathOnOptionsPage
         {
             get
             {
@@ -57,7 +57,7 @@ namespace CALVETIX.Bootstrapper
 
         public Visibility MainInstallationPathOnOptionsPageVisibility
         {
-            get { return DisplayMainInstallationPathOnOptioinsPage ? Visibility.Visible : Visibility.Collapsed; }
+            get { return DisplayMainInstallationPathOnOptionsPage ? Visibility.Visible : Visibility.Collapsed; }
         }
 
         private void DetectRelatedBundle(object sender, DetectRelatedBundleEventArgs e)

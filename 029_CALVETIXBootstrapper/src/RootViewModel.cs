@@ -222,7 +222,7 @@ namespace CALVETIX.Bootstrapper
                     }
                     break;
                 case SetupPage.InstallationType:
-                    if (this.InstallationType == InstallationTypeEnum.Custom && !this.InstallationViewModel.DisplayMainInstallationPathOnOptioinsPage)
+                    if (this.InstallationType == InstallationTypeEnum.Custom && !this.InstallationViewModel.DisplayMainInstallationPathOnOptionsPage)
                     {
                         return SetupPage.InstallPaths;
                     }
