@@ -347,7 +347,7 @@ namespace CALVETIX.Visual.Controls
                         IPEReportTableCellControl currentTableCellControl = XRControl as IPEReportTableCellControl;
                         if (currentTableCellControl != null)
                         {
-                            RALVAZALayoutBase designControl = (RALVAZALayoutBase)(XRControl.Report as RALVAZALayoutBase);
+                            RALVAZALayoutBase designControl = XRControl.Report as RALVAZALayoutBase;
                             if (designControl != null && designControl.ShowFieldCommandContent)
                             {
                                 currentTableCellControl.UpdateFieldCommands(true, false);
