@@ -91,7 +91,7 @@ namespace CALVETIX.Visual.Controls
         public IPERepositoryItemBinDecHexOctEdit()
         {
             Buttons.Add(new EditorButton(ButtonPredefines.Glyph, "10"));
-            ParseEditValue += (s, e) => { e.Value = (object)Parse(e.Value as string) ?? e.Value; e.Handled = true; };
+            ParseEditValue += (s, e) => { e.Value = Parse(e.Value as string) ?? e.Value; e.Handled = true; };
             FormatEditValue += (s, e) => { if (!Editing || !(e.Value is string)) e.Value = Format(e.Value); };
             ButtonClick += (s, e) => NumericBase = NextBase();
         }
