@@ -125,7 +125,7 @@ namespace CALVETIX.Visual.Controls
         static IPECanIdEdit()
         {
             // Registers the repository item once per type, before any instance is created, so the
-            // designer and the editor factory can resolve "IPECanIdEdit".
+            // designer and the editor factory can resolve its registered name, CanIdEditName.
             RALVAZARepositoryItemCanIdEdit.RegisterCanIdEdit();
         }
 
