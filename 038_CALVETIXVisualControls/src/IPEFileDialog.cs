@@ -165,7 +165,7 @@ namespace CALVETIX.Visual.Controls
                 this.simpleButtonOpenFileCancel.MinimumSize = this.simpleButtonOpenFileCancel.Size;
                 this.simpleButtonOpenFileCancel.MaximumSize = this.simpleButtonOpenFileCancel.Size;
 
-                // Line heights set by IPETextEdit and IPEComboBox controls. We want to have a fixed height.
+                // Line heights set by IPETextEdit and IPEComboBoxEdit controls. We want to have a fixed height.
                 this.textEditOpenFileName.MinimumSize = new Size(0, this.textEditOpenFileName.Size.Height);
                 this.textEditOpenFileName.MaximumSize = new Size(0, this.textEditOpenFileName.Size.Height);
                 this.comboBoxEditOpenFileType.MinimumSize = new Size(0, this.comboBoxEditOpenFileType.Size.Height);

@@ -171,7 +171,7 @@ namespace CALVETIX.Visual.Controls
         /// <summary>
         /// Initializes a new instance of the IpeTreeListOptionsBehavior class with the specified settings.
         /// </summary>
-        /// <param name="treeList">A IpeTreeList object that owns the IpeTreeListOptionsBehavior.</param>
+        /// <param name="treeList">An IPETreeList object that owns the IpeTreeListOptionsBehavior.</param>
         public IpeTreeListOptionsBehavior(IPETreeList treeList)
             : base(treeList)
         {
@@ -377,7 +377,7 @@ namespace CALVETIX.Visual.Controls
     public class IPETreeListOptionsColumnFilter : TreeListOptionsColumnFilter
     {
         /// <summary>
-        /// Initializes a new instance of the IpeTreeListOptionsColumnFilter class.
+        /// Initializes a new instance of the IPETreeListOptionsColumnFilter class.
         /// </summary>
         /// <param name="col"></param>
         public IPETreeListOptionsColumnFilter(TreeListColumn col)

@@ -24,7 +24,7 @@ namespace CALVETIX.Visual.Controls
 
 		#region Methods
 		/// <summary>
-		/// Creates a RALVAZACaptionMouseHoveringHelper instance to tackle mouse effects of dockpanel captions.
+		/// Creates an IPECaptionMouseHoverHelper instance to tackle mouse effects of dockpanel captions.
 		/// </summary>
 		/// <returns>A DevExpress.XtraBars.Docking.Helpers.CaptionMouseHoverHelper instance.</returns>
 		protected override DevExpress.XtraBars.Docking.Helpers.CaptionMouseHoverHelper CreateCaptionMouseHoverHelper()

@@ -136,7 +136,7 @@ namespace CALVETIX.Visual.Controls
         }
 
         /// <summary>
-        /// Creates the RALVAZAArrowBrick.
+        /// Creates the RALVAZAReportArrowBrick.
         /// </summary>
         /// <param name="direction"></param>
         /// <param name="style"></param>
