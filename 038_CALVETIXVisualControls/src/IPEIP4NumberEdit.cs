@@ -492,10 +492,7 @@ namespace CALVETIX.Visual.Controls
             uint? uVal = value as uint?;
             if (uVal.HasValue)
             {
-                var ul = uVal;
-                if (!ul.HasValue)
-                    return null;
-                return (long)ul.GetValueOrDefault();
+                return (long)uVal.GetValueOrDefault();
             }//if uint conversion successful
 
             var nVal = value as long?;
