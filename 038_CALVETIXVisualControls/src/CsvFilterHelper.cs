@@ -167,11 +167,11 @@ namespace CALVETIX.Visual.Controls
         /// </summary>
         private static string GetOrGroupName(IPETreeList iPETreeList, GroupOperator orGroup)
         {
-            var tmpBinOp = orGroup.Operands[0] as BinaryOperator;
-            if (ReferenceEquals(tmpBinOp, null))
+            var firstCondition = orGroup.Operands[0] as BinaryOperator;
+            if (ReferenceEquals(firstCondition, null))
                 return LocalaizableCriteriaToStringProcessor.Process(Localizer.Active, orGroup);
 
-            var columnCaption = iPETreeList.GetColumnCaption(iPETreeList, tmpBinOp);
+            var columnCaption = iPETreeList.GetColumnCaption(iPETreeList, firstCondition);
             return string.Format(Resources.GRIDVIEW_CSV_FILTER_FUNCTION_NAME, columnCaption);
         }
 
