@@ -26,8 +26,7 @@ namespace CALVETIX.Bootstrapper
 
         private void SetModel()
         {
-            var uiPage = Bootstrapper.RootModel;
-            this.ViewModel = uiPage;
+            this.ViewModel = Bootstrapper.RootModel;
             this.DataContext = ViewModel;
         }
 
