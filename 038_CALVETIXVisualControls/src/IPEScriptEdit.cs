@@ -1799,10 +1799,10 @@ namespace CALVETIX.Visual.Controls
                     var scnTextLength = _scintilla.TextLength;
                     var currentPosAtSelectionEnd = currentPos < selEnd;
 
-                    var searchArray1 = new[] { 0, 0 };
-                    var searchArray2 = new[] { 0, 0 };
-                    var searchArray3 = new[] { 0, 0 };
-                    var searchArray4 = new[] { 0, 0 };
+                    var posPreBefore = new[] { 0, 0 };
+                    var posPostBefore = new[] { 0, 0 };
+                    var posPreAfter = new[] { 0, 0 };
+                    var posPostAfter = new[] { 0, 0 };
 
                     var foundPreBefore = new[] { false, false };
                     var foundPostBefore = new[] { false, false };
@@ -1816,60 +1816,60 @@ namespace CALVETIX.Visual.Controls
                     // four searches find the nearest prefix and postfix before and after the
                     // selection start.
                     _scintilla.SetTargetRange(selStart, 0);
-                    searchArray1[0] = _scintilla.SearchInTarget(multiLinePrefix);
-                    foundPreBefore[0] = (searchArray1[0] != -1);
+                    posPreBefore[0] = _scintilla.SearchInTarget(multiLinePrefix);
+                    foundPreBefore[0] = (posPreBefore[0] != -1);
                     _scintilla.SetTargetRange(selStart, 0);
-                    searchArray2[0] = _scintilla.SearchInTarget(multiLinePostfix);
-                    foundPostBefore[0] = (searchArray2[0] != -1);
+                    posPostBefore[0] = _scintilla.SearchInTarget(multiLinePostfix);
+                    foundPostBefore[0] = (posPostBefore[0] != -1);
                     _scintilla.SetTargetRange(selStart, scnTextLength);
-                    searchArray3[0] = _scintilla.SearchInTarget(multiLinePrefix);
-                    foundPreAfter[0] = (searchArray3[0] != -1);
+                    posPreAfter[0] = _scintilla.SearchInTarget(multiLinePrefix);
+                    foundPreAfter[0] = (posPreAfter[0] != -1);
                     _scintilla.SetTargetRange(selStart, scnTextLength);
-                    searchArray4[0] = _scintilla.SearchInTarget(multiLinePostfix);
-                    foundPostAfter[0] = (searchArray4[0] != -1);
+                    posPostAfter[0] = _scintilla.SearchInTarget(multiLinePostfix);
+                    foundPostAfter[0] = (posPostAfter[0] != -1);
 
                     int op, cp;
                     // A block encloses the selection start if the nearest prefix before it is
                     // later than any postfix before it, and the nearest postfix after it comes
                     // before any prefix after it.
                     if (foundPreBefore[0] && foundPostAfter[0] &&
-                        (!foundPostBefore[0] || (searchArray1[0] >= searchArray2[0])) &&
-                        (!foundPreAfter[0] || (searchArray4[0] <= searchArray3[0])))
+                        (!foundPostBefore[0] || (posPreBefore[0] >= posPostBefore[0])) &&
+                        (!foundPreAfter[0] || (posPostAfter[0] <= posPreAfter[0])))
                     {
-                        op = searchArray1[0];
-                        cp = searchArray4[0];
+                        op = posPreBefore[0];
+                        cp = posPostAfter[0];
                     }
                     else
                     {
                         // The same check is repeated around the selection end, for a block that
                         // encloses only the end.
                         _scintilla.SetTargetRange(selEnd, 0);
-                        searchArray1[1] = _scintilla.SearchInTarget(multiLinePrefix);
-                        foundPreBefore[1] = (searchArray1[1] != -1);
+                        posPreBefore[1] = _scintilla.SearchInTarget(multiLinePrefix);
+                        foundPreBefore[1] = (posPreBefore[1] != -1);
                         _scintilla.SetTargetRange(selEnd, 0);
-                        searchArray2[1] = _scintilla.SearchInTarget(multiLinePostfix);
-                        foundPostBefore[1] = (searchArray2[1] != -1);
+                        posPostBefore[1] = _scintilla.SearchInTarget(multiLinePostfix);
+                        foundPostBefore[1] = (posPostBefore[1] != -1);
                         _scintilla.SetTargetRange(selEnd, scnTextLength);
-                        searchArray3[1] = _scintilla.SearchInTarget(multiLinePrefix);
-                        foundPreAfter[1] = (searchArray3[1] != -1);
+                        posPreAfter[1] = _scintilla.SearchInTarget(multiLinePrefix);
+                        foundPreAfter[1] = (posPreAfter[1] != -1);
                         _scintilla.SetTargetRange(selEnd, scnTextLength);
-                        searchArray4[1] = _scintilla.SearchInTarget(multiLinePostfix);
-                        foundPostAfter[1] = (searchArray4[1] != -1);
+                        posPostAfter[1] = _scintilla.SearchInTarget(multiLinePostfix);
+                        foundPostAfter[1] = (posPostAfter[1] != -1);
                         if (foundPreBefore[1] && foundPostAfter[1] &&
-                            (!foundPostBefore[1] || (searchArray1[1] >= searchArray2[1])) &&
-                            (!foundPreAfter[1] || (searchArray4[1] <= searchArray3[1])))
+                            (!foundPostBefore[1] || (posPreBefore[1] >= posPostBefore[1])) &&
+                            (!foundPreAfter[1] || (posPostAfter[1] <= posPreAfter[1])))
                         {
-                            op = searchArray1[1];
-                            cp = searchArray4[1];
+                            op = posPreBefore[1];
+                            cp = posPostAfter[1];
                         }
                         else
                         {
                             // Last case: a block that lies entirely inside the selection.
-                            if (foundPreAfter[0] && (searchArray3[0] < selEnd) &&
-                                foundPostBefore[1] && (searchArray2[1] > selStart))
+                            if (foundPreAfter[0] && (posPreAfter[0] < selEnd) &&
+                                foundPostBefore[1] && (posPostBefore[1] > selStart))
                             {
-                                op = searchArray3[0];
-                                cp = searchArray4[0];
+                                op = posPreAfter[0];
+                                cp = posPostAfter[0];
                             }
                             else
                             {
