@@ -3680,8 +3680,8 @@ namespace CALVETIX.Visual.Controls
                         }
 
                         int number = DataRowCount;
-                        int topRowHandle1 = TopRowIndex;
-                        topRowHandle1 = GetVisibleRowHandle(topRowHandle1);
+                        int topRowHandle = TopRowIndex;
+                        topRowHandle = GetVisibleRowHandle(topRowHandle);
                         if (BestFitMaxRowCount >= 0 && number > BestFitMaxRowCount)
                             number = BestFitMaxRowCount;
 
@@ -3689,7 +3689,7 @@ namespace CALVETIX.Visual.Controls
                             number = 100;
 
                         // Handles past the last row return null and are skipped.
-                        for (int i = topRowHandle1; i < topRowHandle1 + number; i++)
+                        for (int i = topRowHandle; i < topRowHandle + number; i++)
                         {
                             object val = GetRowCellValue(i, col);
                             if (val != null)
