@@ -1179,10 +1179,8 @@ namespace CALVETIX.Visual.Controls
                 // Syntax check and help visibility are taken now. A handler or help file set later
                 // does not show these items, except for the help button, whose visibility the
                 // HelpFileFullName setter updates.
-                var staticMenuConfig2 = GetStaticMenuConfig2();
-                
                 bool beginGroup = false;
-                foreach (var menuItem in staticMenuConfig2.Menus)
+                foreach (var menuItem in GetStaticMenuConfig2().Menus)
                 {
                     AddMenuItem(menuItem);
 
