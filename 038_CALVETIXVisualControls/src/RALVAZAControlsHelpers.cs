@@ -165,20 +165,20 @@ namespace CALVETIX.Visual.Controls
                 if (width >= maxWidth / 2)
                 {
                     // prepare for trimming if needed
-                    string s2 = lines[0];
+                    string firstLine = lines[0];
                     // Keeps the original separator, a newline or a space, that came right after
                     // the first line.
-                    char c1 = text2[s2.Length];
-                    string s3 = lines[1];
-                    sizeReal = helper.GetTextSize(s3);
+                    char separator = text2[firstLine.Length];
+                    string secondLine = lines[1];
+                    sizeReal = helper.GetTextSize(secondLine);
                     width = sizeReal.Width;
                     // The second line keeps 10 pixels to spare and is truncated with an ellipsis
                     // if it is wider.
                     if (width > (maxWidth - 10))
                     {
                         helper = new TextMeasurementHelper(maxWidth - 10, item.Font);
-                        s3 = helper.TruncateText(s3);
-                        text2 = s2 + c1 + s3;
+                        secondLine = helper.TruncateText(secondLine);
+                        text2 = firstLine + separator + secondLine;
                     }
 
                     item.Caption = text2;
