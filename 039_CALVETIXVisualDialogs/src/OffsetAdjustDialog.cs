@@ -373,13 +373,13 @@ namespace CALVETIX.Visual.Dialogs
 
         private void ShowMeasColumn()
         {
-            var isMode1 = offsetAdjustFunc.Mode.Equals(EMode.Measurement);
-            gridColumnMeasValue.Visible = isMode1;
+            var isMeasurementMode = offsetAdjustFunc.Mode.Equals(EMode.Measurement);
+            gridColumnMeasValue.Visible = isMeasurementMode;
             //if mode = manual, the columns with min and max values are editable
-            gridColumnPhysMin.OptionsColumn.AllowEdit = !isMode1;
-            gridColumnPhysMin.OptionsColumn.ReadOnly = isMode1;
-            gridColumnPhysMax.OptionsColumn.AllowEdit = !isMode1;
-            gridColumnPhysMax.OptionsColumn.ReadOnly = isMode1;
+            gridColumnPhysMin.OptionsColumn.AllowEdit = !isMeasurementMode;
+            gridColumnPhysMin.OptionsColumn.ReadOnly = isMeasurementMode;
+            gridColumnPhysMax.OptionsColumn.AllowEdit = !isMeasurementMode;
+            gridColumnPhysMax.OptionsColumn.ReadOnly = isMeasurementMode;
         }
 
         private void CalculateMaxGroupCount()
