@@ -427,13 +427,13 @@ namespace CALVETIX.Visual.Dialogs
         }
 
         /// <summary>
-        /// Always clears the list first. None or 0xFFFF leaves it empty, and a null unit list from
+        /// Always clears the list first. NONE or UNKNOWN leaves it empty, and a null unit list from
         /// the converter also leaves it empty.
         /// </summary>
         private void AddAvailableUnits(IPEComboBoxEdit comboBox, PhysicalDimensionTypes unitType)
         {
             comboBox.Items.Clear();
-            if (unitType == PhysicalDimensionTypes.NONE || (int)unitType == 0xFFFF) return;
+            if (unitType == PhysicalDimensionTypes.NONE || unitType == PhysicalDimensionTypes.UNKNOWN) return;
             List<UnitDefinition> availableDisplayUnits = UnitConverter.Units(unitType);
 
             if (availableDisplayUnits != null)
