@@ -728,11 +728,11 @@ namespace CALVETIX.Visual.Dialogs
                         return;
                     }
 
-                    var excitationMinVal = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
-                    var minVal = excitationMinVal != null ? ((SpecificSensorDataBaseEntry)specificSensor).SensorOutputRange.MinValue.Value : double.NaN;
+                    var outputMaxProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
+                    var minVal = outputMaxProperty != null ? ((SpecificSensorDataBaseEntry)specificSensor).SensorOutputRange.MinValue.Value : double.NaN;
 
-                    excitationMinVal = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
-                    var maxVal = excitationMinVal != null ? ((SpecificSensorDataBaseEntry)specificSensor).SensorOutputRange.MaxValue.Value : double.NaN;
+                    outputMaxProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
+                    var maxVal = outputMaxProperty != null ? ((SpecificSensorDataBaseEntry)specificSensor).SensorOutputRange.MaxValue.Value : double.NaN;
 
                     if (fieldName.Equals("SensorOutputMin"))
                     {
@@ -751,9 +751,9 @@ namespace CALVETIX.Visual.Dialogs
                         return;
                     }
 
-                    excitationMinVal = tedsChannel?.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
+                    outputMaxProperty = tedsChannel?.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
 
-                    if (excitationMinVal != null && excitationMinVal.Unit.Equals("V/V"))
+                    if (outputMaxProperty != null && outputMaxProperty.Unit.Equals("V/V"))
                     {
                         // For V/V output the entered value is divided by the reference supply
                         // before the range check, so 2 mV with a 5 V reference is checked as 0.4
@@ -761,18 +761,18 @@ namespace CALVETIX.Visual.Dialogs
                         // of 1, and a supply of 0 also falls back to 1 to avoid division by zero.
                         var divisor = ((tedsChannel.TedsSensor.TemplateID == 33) || (tedsChannel.TedsSensor.TemplateID == 35)) ? 1 : (tedsChannel.TedsProperties.ReferenceSensorSupply.Value == 0) ? 1 : tedsChannel.TedsProperties.ReferenceSensorSupply.Value;
 
-                        if (!excitationMinVal.IsValidValue(inputValue.Value / divisor))
+                        if (!outputMaxProperty.IsValidValue(inputValue.Value / divisor))
                         {
                             // Limits are scaled back by the same divisor so the message shows them
                             // in the unit the user typed.
-                            var exMinVal = excitationMinVal.MinValue * divisor;
-                            var exMaxVal = excitationMinVal.MaxValue * divisor;
+                            var minLimit = outputMaxProperty.MinValue * divisor;
+                            var maxLimit = outputMaxProperty.MaxValue * divisor;
 
                             // Templates 33 and 35 show their limits per volt of supply.
                             var siUnit = ((tedsChannel.TedsSensor.TemplateID == 33) || (tedsChannel.TedsSensor.TemplateID == 35)) ? sensorDisplayUnit + "/V" : sensorDisplayUnit;
-                            var exMinTxt = string.Format("{0:G6} {1}", exMinVal, siUnit);
-                            var exMaxTxt = string.Format("{0:G6} {1}", exMaxVal, siUnit);
-                            e.ErrorText = string.Format(Resources.ERROR_TEDS_PROPERTY_VALUE_OUT_OF_RANGE, exMinTxt, exMaxTxt);
+                            var minLimitText = string.Format("{0:G6} {1}", minLimit, siUnit);
+                            var maxLimitText = string.Format("{0:G6} {1}", maxLimit, siUnit);
+                            e.ErrorText = string.Format(Resources.ERROR_TEDS_PROPERTY_VALUE_OUT_OF_RANGE, minLimitText, maxLimitText);
                         }
                     }
                     else
