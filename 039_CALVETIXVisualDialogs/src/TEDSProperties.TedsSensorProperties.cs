@@ -412,8 +412,8 @@ namespace CALVETIX.Visual.Dialogs
         }
         private void ipeTextEditSensorType_Validating(object sender, CancelEventArgs e)
         {
-            int newer;
-            if (int.TryParse(ipeTextEditSensorType.Text, out newer) && newer >= 0 && newer <= 0x7FFF)
+            int modelNumber;
+            if (int.TryParse(ipeTextEditSensorType.Text, out modelNumber) && modelNumber >= 0 && modelNumber <= 0x7FFF)
             {
                 if (sourceChannel.TedsProperties != null)
                     sourceChannel.TedsProperties.SensorName = SensorName;
@@ -444,8 +444,8 @@ namespace CALVETIX.Visual.Dialogs
 
         private void ipeTextEditVersionNumber_Validating(object sender, CancelEventArgs e)
         {
-            int newer;
-            if (int.TryParse(ipeTextEditVersionNumber.Text, out newer) && newer >= 0 && newer <= 0x3F)
+            int versionNumber;
+            if (int.TryParse(ipeTextEditVersionNumber.Text, out versionNumber) && versionNumber >= 0 && versionNumber <= 0x3F)
             {
                 if (sourceChannel.TedsProperties != null)
                     sourceChannel.TedsProperties.SensorName = SensorName;
