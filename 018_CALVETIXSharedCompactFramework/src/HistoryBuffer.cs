@@ -367,12 +367,12 @@ namespace CALVETIX.Shared.CompactFramework
 
                 // evaluate min max of merged points
                 int mergeCount = 1;
-                // xMin and xMax hold y values; xMinAt and xMaxAt hold the x where they occur. All
-                // start at the group's first point.
-                double xMin = y0;
-                double xMinAt = x0;
-                double xMax = y0;
-                double xMaxAt = x0;
+                // yMin and yMax hold the group's lowest and highest y; yMinAt and yMaxAt hold the x
+                // where they occur. All start at the group's first point.
+                double yMin = y0;
+                double yMinAt = x0;
+                double yMax = y0;
+                double yMaxAt = x0;
 
                 // Truncation toward zero puts x just below mergeBase in the same bucket as x just
                 // above it. Example: base 0 and width 1 put -0.5 and 0.5 both in bucket 0.
@@ -386,15 +386,15 @@ namespace CALVETIX.Shared.CompactFramework
                     // Points identical to the first point do not count toward min or max.
                     if (valueData[i] != y0 || rangeData[i] != x0)
                     {
-                        if (valueData[i] < xMin)
+                        if (valueData[i] < yMin)
                         {
-                            xMin = valueData[i];
-                            xMinAt = rangeData[i];
+                            yMin = valueData[i];
+                            yMinAt = rangeData[i];
                         }
-                        if (valueData[i] > xMax)
+                        if (valueData[i] > yMax)
                         {
-                            xMax = valueData[i];
-                            xMaxAt = rangeData[i];
+                            yMax = valueData[i];
+                            yMaxAt = rangeData[i];
                         }
                     }
                 }
@@ -407,26 +407,26 @@ namespace CALVETIX.Shared.CompactFramework
                 // add min / max value if 4 or more points were merged
                 if (mergeCount >= 4)
                 {
-                    if (xMinAt != x0 && xMinAt != rangeData[i])		// make sure the new point IS inside the merge range
+                    if (yMinAt != x0 && yMinAt != rangeData[i])		// make sure the new point IS inside the merge range
                     {
-                        tmpRange.Add(xMinAt);
-                        tmpValue.Add(xMin);
+                        tmpRange.Add(yMinAt);
+                        tmpValue.Add(yMin);
                         addAtEnd = true;
                     }
-                    if (xMaxAt != x0 && xMaxAt != rangeData[i])	// make sure the new point IS inside the merge range
+                    if (yMaxAt != x0 && yMaxAt != rangeData[i])	// make sure the new point IS inside the merge range
                     {
                         // Keeps x order when both extremes are added and the minimum lies right of
                         // the maximum: the maximum goes in before the minimum.
-                        if (xMinAt > xMaxAt && addAtEnd)
+                        if (yMinAt > yMaxAt && addAtEnd)
                         {
                             // values must be sorted !
-                            tmpRange.Insert(tmpRange.Count - 1, xMaxAt);
-                            tmpValue.Insert(tmpValue.Count - 1, xMax);
+                            tmpRange.Insert(tmpRange.Count - 1, yMaxAt);
+                            tmpValue.Insert(tmpValue.Count - 1, yMax);
                         }
                         else
                         {
-                            tmpRange.Add(xMaxAt);
-                            tmpValue.Add(xMax);
+                            tmpRange.Add(yMaxAt);
+                            tmpValue.Add(yMax);
                         }
                     }
                 }
@@ -435,7 +435,7 @@ namespace CALVETIX.Shared.CompactFramework
                 {
                     // In a three-point group the middle point survives only if its y equals the
                     // group's lowest or highest y.
-                    if (valueData[i - 1] == xMin || valueData[i - 1] == xMax)
+                    if (valueData[i - 1] == yMin || valueData[i - 1] == yMax)
                     {
                         tmpRange.Add(rangeData[i - 1]);
                         tmpValue.Add(valueData[i - 1]);
