@@ -333,8 +333,8 @@ namespace CALVETIX.Shared.CompactFramework
             // Only neighbouring points are grouped, so a group ends at the first point in another
             // bucket of width mergeDelta, counted from mergeBase. Each group keeps at most its
             // first, lowest, highest and last point, in x order.
-            List<double> tmpRange = new List<double>(rangeData.Count);
-            List<double> tmpValue = new List<double>(valueData.Count);
+            List<double> compressedRange = new List<double>(rangeData.Count);
+            List<double> compressedValue = new List<double>(valueData.Count);
 
             // The lists are left untouched when there are two points or fewer.
             if (rangeData.Count <= 2)
@@ -348,22 +348,22 @@ namespace CALVETIX.Shared.CompactFramework
                 {
                     // A NaN point is kept only right after a valid point, so runs of NaN shrink to
                     // one gap marker and leading NaN points disappear.
-                    if (tmpRange.Count > 0 && !double.IsNaN(tmpRange[tmpRange.Count - 1]) && !double.IsNaN(tmpValue[tmpValue.Count - 1]))
+                    if (compressedRange.Count > 0 && !double.IsNaN(compressedRange[compressedRange.Count - 1]) && !double.IsNaN(compressedValue[compressedValue.Count - 1]))
                     {
-                        tmpRange.Add(rangeData[i]);
-                        tmpValue.Add(valueData[i]);
+                        compressedRange.Add(rangeData[i]);
+                        compressedValue.Add(valueData[i]);
                     }
                     // With nothing kept yet the new index is -1, which GetNewSegmentData treats as
                     // 0.
-                    this.requesterDataHandler.UpdateIndex(indexMarker, i, tmpRange.Count - 1);
+                    this.requesterDataHandler.UpdateIndex(indexMarker, i, compressedRange.Count - 1);
                     continue;
                 }
 
                 double x0 = rangeData[i];
                 double y0 = valueData[i];
                 // add new data point
-                tmpRange.Add(x0);
-                tmpValue.Add(y0);
+                compressedRange.Add(x0);
+                compressedValue.Add(y0);
 
                 // evaluate min max of merged points
                 int mergeCount = 1;
@@ -401,7 +401,7 @@ namespace CALVETIX.Shared.CompactFramework
 
                 // Viewer indices pointing anywhere in the old group, positions indexMarker to i,
                 // move to the group's first point in the new list.
-                this.requesterDataHandler.UpdateIndex(indexMarker, i, tmpRange.Count - 1);
+                this.requesterDataHandler.UpdateIndex(indexMarker, i, compressedRange.Count - 1);
                 bool addAtEnd = false;
 
                 // add min / max value if 4 or more points were merged
@@ -409,8 +409,8 @@ namespace CALVETIX.Shared.CompactFramework
                 {
                     if (yMinAt != x0 && yMinAt != rangeData[i])		// make sure the new point IS inside the merge range
                     {
-                        tmpRange.Add(yMinAt);
-                        tmpValue.Add(yMin);
+                        compressedRange.Add(yMinAt);
+                        compressedValue.Add(yMin);
                         addAtEnd = true;
                     }
                     if (yMaxAt != x0 && yMaxAt != rangeData[i])	// make sure the new point IS inside the merge range
@@ -420,13 +420,13 @@ namespace CALVETIX.Shared.CompactFramework
                         if (yMinAt > yMaxAt && addAtEnd)
                         {
                             // values must be sorted !
-                            tmpRange.Insert(tmpRange.Count - 1, yMaxAt);
-                            tmpValue.Insert(tmpValue.Count - 1, yMax);
+                            compressedRange.Insert(compressedRange.Count - 1, yMaxAt);
+                            compressedValue.Insert(compressedValue.Count - 1, yMax);
                         }
                         else
                         {
-                            tmpRange.Add(yMaxAt);
-                            tmpValue.Add(yMax);
+                            compressedRange.Add(yMaxAt);
+                            compressedValue.Add(yMax);
                         }
                     }
                 }
@@ -437,8 +437,8 @@ namespace CALVETIX.Shared.CompactFramework
                     // group's lowest or highest y.
                     if (valueData[i - 1] == yMin || valueData[i - 1] == yMax)
                     {
-                        tmpRange.Add(rangeData[i - 1]);
-                        tmpValue.Add(valueData[i - 1]);
+                        compressedRange.Add(rangeData[i - 1]);
+                        compressedValue.Add(valueData[i - 1]);
                     }
                 }
 
@@ -447,8 +447,8 @@ namespace CALVETIX.Shared.CompactFramework
                 {
                     // A group of two or more always keeps its last point, so every group keeps its
                     // first and last point.
-                    tmpRange.Add(rangeData[i]);
-                    tmpValue.Add(valueData[i]);
+                    compressedRange.Add(rangeData[i]);
+                    compressedValue.Add(valueData[i]);
                 }
             }
 
@@ -456,8 +456,8 @@ namespace CALVETIX.Shared.CompactFramework
             rangeData.Clear();
             valueData.Clear();
             // The caller's fields now refer to the new lists; the old ones were emptied first.
-            rangeData = tmpRange;
-            valueData = tmpValue;
+            rangeData = compressedRange;
+            valueData = compressedValue;
         }
 
 
