@@ -950,25 +950,22 @@ namespace CALVETIX.Visual.Dialogs
         /// </summary>
         private void dmsSettings_DMSPropertiesChanged(object sender, EventArgs e)
         {
-            var t = dmsSettings;
-            if (t.Visible && supportsDMS)
+            if (dmsSettings.Visible && supportsDMS)
             {
-                double res = t.OptimumRange;
-                scalingChannelProperties.BestMatchingSymetricRange = res;
-                t.UpdateSensorValues();
-                scalingSettingsTab.ScalingFactor = t.ScalingFactor;
-                scalingSettingsTab.ScalingOffset = t.ScalingOffset;
+                scalingChannelProperties.BestMatchingSymetricRange = dmsSettings.OptimumRange;
+                dmsSettings.UpdateSensorValues();
+                scalingSettingsTab.ScalingFactor = dmsSettings.ScalingFactor;
+                scalingSettingsTab.ScalingOffset = dmsSettings.ScalingOffset;
             }
         }
 
         private void dmsSettings_DMSScalingChanged(object sender, EventArgs e)
         {
-            var t = dmsSettings;
-            if (t.Visible && supportsDMS)
+            if (dmsSettings.Visible && supportsDMS)
             {
-                scalingSettingsTab.ScalingFactor = t.ScalingFactor;
-                scalingSettingsTab.ScalingOffset = t.ScalingOffset;
-                scalingSettingsTab.InitScaling(t.SensorRangeMinValue, t.SensorRangeMaxValue, scalingSettingsTab.ScalingFactor, scalingSettingsTab.ScalingOffset, t.FreeSensorMin, t.FreeSensorMax);
+                scalingSettingsTab.ScalingFactor = dmsSettings.ScalingFactor;
+                scalingSettingsTab.ScalingOffset = dmsSettings.ScalingOffset;
+                scalingSettingsTab.InitScaling(dmsSettings.SensorRangeMinValue, dmsSettings.SensorRangeMaxValue, scalingSettingsTab.ScalingFactor, scalingSettingsTab.ScalingOffset, dmsSettings.FreeSensorMin, dmsSettings.FreeSensorMax);
             }
         }
 
@@ -988,26 +985,24 @@ namespace CALVETIX.Visual.Dialogs
         /// </summary>
         private void sensorSettings_SensorPropertiesChanged(object sender, EventArgs e)
         {
-            var t = sensorSettings;
-            if (t.Visible && supportsPassiveSensors)
+            if (sensorSettings.Visible && supportsPassiveSensors)
             {
-                if (t.OptimumRangeMin > t.OptimumRangeMax)
-                    scalingChannelProperties.SetBestMatchingRange(PhysicalDimensionTypes.Voltage, t.OptimumRangeMax, t.OptimumRangeMin);
+                if (sensorSettings.OptimumRangeMin > sensorSettings.OptimumRangeMax)
+                    scalingChannelProperties.SetBestMatchingRange(PhysicalDimensionTypes.Voltage, sensorSettings.OptimumRangeMax, sensorSettings.OptimumRangeMin);
                 else
-                    scalingChannelProperties.SetBestMatchingRange(PhysicalDimensionTypes.Voltage, t.OptimumRangeMin, t.OptimumRangeMax);
-                t.UpdateSensorValues();
-                scalingSettingsTab.ScalingFactor = t.ScalingFactor;
-                scalingSettingsTab.ScalingOffset = t.ScalingOffset;
+                    scalingChannelProperties.SetBestMatchingRange(PhysicalDimensionTypes.Voltage, sensorSettings.OptimumRangeMin, sensorSettings.OptimumRangeMax);
+                sensorSettings.UpdateSensorValues();
+                scalingSettingsTab.ScalingFactor = sensorSettings.ScalingFactor;
+                scalingSettingsTab.ScalingOffset = sensorSettings.ScalingOffset;
             }
             else
             {
-                var t2 = activeSensorSettings;
-                if (t2.Visible && supportsActiveSensors)
+                if (activeSensorSettings.Visible && supportsActiveSensors)
                 {
-                    scalingChannelProperties.SetBestMatchingRange(PhysicalDimensionTypes.Voltage, t2.OptimumRangeMin, t2.OptimumRangeMax);
-                    t2.UpdateSensorValues();
-                    scalingSettingsTab.ScalingFactor = t2.ScalingFactor;
-                    scalingSettingsTab.ScalingOffset = t2.ScalingOffset;
+                    scalingChannelProperties.SetBestMatchingRange(PhysicalDimensionTypes.Voltage, activeSensorSettings.OptimumRangeMin, activeSensorSettings.OptimumRangeMax);
+                    activeSensorSettings.UpdateSensorValues();
+                    scalingSettingsTab.ScalingFactor = activeSensorSettings.ScalingFactor;
+                    scalingSettingsTab.ScalingOffset = activeSensorSettings.ScalingOffset;
                 }
             }
         }
