@@ -511,15 +511,15 @@ namespace CALVETIX.Visual.Dialogs
                 int oldLength = tedsChannel.TedsSensor.ChannelName.Length;
                 
                 ulong value;
-                int bitCount = (int)pointNameProperty.StartBit;
+                int bitPosition = (int)pointNameProperty.StartBit;
                 if (oldLength != newLength)
                 {
                     // The point name is stored as a length field followed by 16-bit characters, so
                     // each character added or removed grows or shrinks the blob by 2 bytes.
                     // Example: renaming from 3 to 5 characters makes the blob 4 bytes longer.
                     int diffLength = (newLength - oldLength) * 2;
-                    int tmpTedsLength = data.Length + diffLength;
-                    var tempTedsData = new byte[tmpTedsLength];
+                    int newTedsLength = data.Length + diffLength;
+                    var resizedTedsData = new byte[newTedsLength];
                     // This is the bit position just after the length field, where the first
                     // character starts.
                     var startOfNameProperty = ((int)pointNameProperty.StartBit + (int)pointNameProperty.BitCount);
@@ -527,9 +527,9 @@ namespace CALVETIX.Visual.Dialogs
                     // Bytes before the name are copied unchanged. A byte shared by the length
                     // field and the first character is copied too, so its non-name bits are kept.
                     for (var i = 0; i < startOfNameByteProperty; i++)
-                        tempTedsData[i] = data[i];
+                        resizedTedsData[i] = data[i];
                     if ((startOfNameProperty % 8) > 0)
-                        tempTedsData[startOfNameByteProperty] = data[startOfNameByteProperty];
+                        resizedTedsData[startOfNameByteProperty] = data[startOfNameByteProperty];
                     // This is the bit position where the old name ends. Everything from there to
                     // the end of the blob is moved by diffLength bytes to sit behind the new name.
                     var endName = startOfNameProperty + oldLength * 16;
@@ -538,30 +538,30 @@ namespace CALVETIX.Visual.Dialogs
                     // they keep their order after the name. When the new name is empty, the copy
                     // starts one byte later.
                     if (newLength != 0)
-                        for (var i = tmpTedsLength - numEndBytes; i < tmpTedsLength; i++)
-                            tempTedsData[i] = data[i-diffLength];
+                        for (var i = newTedsLength - numEndBytes; i < newTedsLength; i++)
+                            resizedTedsData[i] = data[i-diffLength];
                     else
-                        for (var i = tmpTedsLength + 1 - numEndBytes; i < tmpTedsLength; i++)
-                            tempTedsData[i] = data[i - diffLength];
+                        for (var i = newTedsLength + 1 - numEndBytes; i < newTedsLength; i++)
+                            resizedTedsData[i] = data[i - diffLength];
 
                     // From here on, data is the resized array. The original TedsData array is not
                     // altered by the resize itself.
-                    data = tempTedsData;
+                    data = resizedTedsData;
                     value = (ulong)newLength;
                     // The new character count is written into the length field only when the
                     // length changed. An unchanged length keeps the existing field.
                     ReplaceValue((int)pointNameProperty.StartBit, (int)pointNameProperty.BitCount, value, ref data);
                 }
                 //Get to the start of the Point Name
-                bitCount += (int) pointNameProperty.BitCount;
+                bitPosition += (int) pointNameProperty.BitCount;
                 for (var i = 0; i < newLength; i++)
                 {
                     // Each character is written as its 16-bit UTF-16 code unit. Exactly newLength
                     // characters are written, so the bytes after the name are left as moved above.
                     ushort c = (tedsChannel.TedsProperties as ISensorSpec).ChannelName[i];
                     value = c;
-                    ReplaceValue(bitCount, 16, value, ref data);
-                    bitCount += 16;
+                    ReplaceValue(bitPosition, 16, value, ref data);
+                    bitPosition += 16;
                 }
                 replacedValues = true;
             }
