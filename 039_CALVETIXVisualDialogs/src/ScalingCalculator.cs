@@ -364,41 +364,41 @@ namespace CALVETIX.Visual.Dialogs
                 if (supportsVTabInt)
                     ipeComboBoxEditScalingMode.Items.Add(Resources.SCALING_MODE_VERBAL_TABLE_INT);
 
-                // A stored mode the channel cannot use becomes -1. SwitchToScalingMode turns -1
+                // A stored mode the channel cannot use becomes UNDEFINED. SwitchToScalingMode turns it
                 // into the last simple mode.
                 switch (channel.SelectedMode)
                 {
                     case ScalingMode.ScalingMultipoint:
                         if (!supportsMultipointLinearisation)
-                            channel.SelectedMode = (ScalingMode)(-1);
+                            channel.SelectedMode = ScalingMode.UNDEFINED;
                         break;
                     case ScalingMode.ScalingPolynom:
                         if (!supportsPolynomLinearisation)
-                            channel.SelectedMode = (ScalingMode)(-1);
+                            channel.SelectedMode = ScalingMode.UNDEFINED;
                         break;
                     case ScalingMode.StrainGage:
                         if (!supportsDMS)
-                            channel.SelectedMode = (ScalingMode)(-1);
+                            channel.SelectedMode = ScalingMode.UNDEFINED;
                         break;
                     case ScalingMode.ActiveSensor:
                         if (!supportsActiveSensors)
-                            channel.SelectedMode = (ScalingMode)(-1);
+                            channel.SelectedMode = ScalingMode.UNDEFINED;
                         break;
                     case ScalingMode.PassiveSensor:
                         if (!supportsPassiveSensors)
-                            channel.SelectedMode = (ScalingMode)(-1);
+                            channel.SelectedMode = ScalingMode.UNDEFINED;
                         break;
                     case ScalingMode.TedsSensor:
                         if (!supportsTedsSensors)
-                            channel.SelectedMode = (ScalingMode)(-1);
+                            channel.SelectedMode = ScalingMode.UNDEFINED;
                         break;
                     case ScalingMode.ScalingVerbalTable:
                         if (!supportsVTab)
-                            channel.SelectedMode = (ScalingMode)(-1);
+                            channel.SelectedMode = ScalingMode.UNDEFINED;
                         break;
                     case ScalingMode.ScalingIntVerbalTable:
                         if (!supportsVTabInt)
-                            channel.SelectedMode = (ScalingMode)(-1);
+                            channel.SelectedMode = ScalingMode.UNDEFINED;
                         break;
                 }
                 SwitchToScalingMode(channel.SelectedMode);
@@ -616,13 +616,13 @@ namespace CALVETIX.Visual.Dialogs
         }
 
         /// <summary>
-        /// Does nothing when the mode is already shown with a selection. -1 means the mode is
+        /// Does nothing when the mode is already shown with a selection. UNDEFINED means the mode is
         /// unavailable, and the last simple mode is used instead.
         /// </summary>
         private void SwitchToScalingMode(ScalingMode mode)
         {
             if (selectedMode == mode && ipeComboBoxEditScalingMode.SelectedIndex >= 0) return;
-            if ((int)mode == -1)   //When Device Mode becomes invalid switch back to last valid mode
+            if (mode == ScalingMode.UNDEFINED)   //When Device Mode becomes invalid switch back to last valid mode
             {
                 mode = LastSelectedSimpleScalingMode;
             }
@@ -1037,7 +1037,7 @@ namespace CALVETIX.Visual.Dialogs
 
         private ScalingMode GetScalingModeFromString(string newSelectedMode)
         {
-            ScalingMode selectedScalingMode = (ScalingMode)(-1);
+            ScalingMode selectedScalingMode = ScalingMode.UNDEFINED;
 
             if (newSelectedMode.Equals(Resources.SCALING_MODE_SCALING_2_POINT))
                 selectedScalingMode = ScalingMode.Scaling;
@@ -1115,7 +1115,7 @@ namespace CALVETIX.Visual.Dialogs
         private void EnableSelectedMode(string newSelectedMode)
         {
             var newMode = GetScalingModeFromString(newSelectedMode);
-            scalingChannelProperties.Visible = (int)newMode != -1;
+            scalingChannelProperties.Visible = newMode != ScalingMode.UNDEFINED;
             scalingChannelProperties.Enabled = true;
             EnableSampleMeasurementPanel(newMode);
             EnableScalingPanel(newMode);
@@ -1212,7 +1212,7 @@ namespace CALVETIX.Visual.Dialogs
             }
             else
             {
-                // With no selection the mode resolves to -1, which hides the range control.
+                // With no selection the mode resolves to UNDEFINED, which hides the range control.
                 EnableSelectedMode("");
             }
 
@@ -1776,8 +1776,8 @@ namespace CALVETIX.Visual.Dialogs
                 channel.SelectedMode = ScalingMode.ScalingIntVerbalTable;
             }
 
-            // An unresolved mode is stored as two-point, so the channel never keeps -1.
-            if ((int)channel.SelectedMode == -1)
+            // An unresolved mode is stored as two-point, so the channel never keeps UNDEFINED.
+            if (channel.SelectedMode == ScalingMode.UNDEFINED)
                 channel.SelectedMode = ScalingMode.Scaling;
 
             //Reset Sensor information eventually
@@ -2796,11 +2796,11 @@ namespace CALVETIX.Visual.Dialogs
 
         /// <summary>
         /// Tells the range control which mode is in use. None is resolved from the visible panel,
-        /// and -1 is passed when no panel identifies it.
+        /// and UNDEFINED is passed when no panel identifies it.
         /// </summary>
         private void ScalingModeChanged(ScalingChannelSettings channel)
         {
-            var selectedMode = channel != null ? channel.SelectedMode : (ScalingMode)(-1);
+            var selectedMode = channel != null ? channel.SelectedMode : ScalingMode.UNDEFINED;
             if (selectedMode == ScalingMode.SensorDatabase)
             {
                 if (scalingSettingsTab.Visible)
@@ -2814,7 +2814,7 @@ namespace CALVETIX.Visual.Dialogs
                 else if (verbalTableIntPanel.Visible)
                     selectedMode = ScalingMode.ScalingIntVerbalTable;
                 else
-                    selectedMode = (ScalingMode)(-1);
+                    selectedMode = ScalingMode.UNDEFINED;
             }
             scalingChannelProperties.ScalingModeChanged(selectedMode);
         }
@@ -3116,7 +3116,7 @@ namespace CALVETIX.Visual.Dialogs
 
             switch (channel.SelectedMode)
             {
-                case (ScalingMode)(-1):
+                case ScalingMode.UNDEFINED:
                     throw new NotImplementedException("Sollte nie auftreten.");
                 case ScalingMode.Scaling:
                 case ScalingMode.ScalingFree:
@@ -3243,7 +3243,7 @@ namespace CALVETIX.Visual.Dialogs
 
             switch (channel.SelectedMode)
             {
-                case (ScalingMode)(-1):
+                case ScalingMode.UNDEFINED:
                     throw new NotImplementedException("Sollte nie auftreten.");
                 case ScalingMode.Scaling:
                 case ScalingMode.ScalingFree:

@@ -172,7 +172,7 @@ namespace CALVETIX.Visual.Dialogs
       if (source is IScalingCalculatorChannelSettings)
         SelectedMode = (source as IScalingCalculatorChannelSettings).SelectedMode;
       else
-        SelectedMode = (ScalingMode)(-1);
+        SelectedMode = ScalingMode.UNDEFINED;
     }
 
     /// <summary>
