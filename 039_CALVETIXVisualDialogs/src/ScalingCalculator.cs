@@ -2795,7 +2795,7 @@ namespace CALVETIX.Visual.Dialogs
         }
 
         /// <summary>
-        /// Tells the range control which mode is in use. None is resolved from the visible panel,
+        /// Tells the range control which mode is in use. SensorDatabase is resolved from the visible panel,
         /// and UNDEFINED is passed when no panel identifies it.
         /// </summary>
         private void ScalingModeChanged(ScalingChannelSettings channel)
@@ -2821,46 +2821,40 @@ namespace CALVETIX.Visual.Dialogs
 
         /// <summary>
         /// Pushes the physical range of the active panel into the range control for unit
-        /// conversion. With mode None, the visible panel decides. Polynomial and DMS modes leave
+        /// conversion. With mode SensorDatabase, the visible panel decides. Polynomial and DMS modes leave
         /// the range unchanged.
         /// </summary>
         private void UpdatePhysicalRangeForUnitConversion()
         {
             double minimum, maximum;
             var activeMode = SelectedMode;
-            bool noMode = activeMode == ScalingMode.SensorDatabase;
-            if (noMode)
+            if (activeMode == ScalingMode.SensorDatabase)
             {
-                var scalingVisible = scalingSettingsTab.Visible;
-                if (scalingVisible)
+                if (scalingSettingsTab.Visible)
                 {
                     activeMode = ScalingMode.Scaling;
                 }
                 else
                 {
-                    var polynomVisible = multiPointLinearisation.Visible;
-                    if (polynomVisible)
+                    if (multiPointLinearisation.Visible)
                     {
                         activeMode = ScalingMode.ScalingMultipoint;
                     }
                     else
                     {
-                        var dmsVisible = dmsSettings.Visible;
-                        if (dmsVisible)
+                        if (dmsSettings.Visible)
                         {
                             activeMode = ScalingMode.StrainGage;
                         }
                         else
                         {
-                            var vtabVisible = verbalTablePanel.Visible;
-                            if (vtabVisible)
+                            if (verbalTablePanel.Visible)
                             {
                                 activeMode = ScalingMode.ScalingVerbalTable;
                             }
                             else
                             {
-                                var vtabIntVisible = verbalTableIntPanel.Visible;
-                                if (vtabIntVisible)
+                                if (verbalTableIntPanel.Visible)
                                 {
                                     activeMode = ScalingMode.ScalingIntVerbalTable;
                                 }
