@@ -671,8 +671,7 @@ namespace CALVETIX.Visual.Dialogs
 
             // An empty caption is replaced by a single space. A null caption is not accepted here,
             // because reading its Length throws.
-            DialogResult dr = IPEMessageBox.Show(this, message, (caption.Length > 0) ? caption : " ", buttons, icon, MessageBoxDefaultButton.Button1, messageId);
-            return dr;
+            return IPEMessageBox.Show(this, message, (caption.Length > 0) ? caption : " ", buttons, icon, MessageBoxDefaultButton.Button1, messageId);
         }
         #endregion
 

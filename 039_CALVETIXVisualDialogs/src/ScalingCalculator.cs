@@ -1675,8 +1675,7 @@ namespace CALVETIX.Visual.Dialogs
                 return channel.PhysicalUnit != null;
             if (!channel.TedsProperties.SensorPhysicalUnit.Equals(channel.PhysicalUnit))
                 return true;
-            var modified = false;
-            return modified;
+            return false;
 
         }
 
@@ -3211,8 +3210,7 @@ namespace CALVETIX.Visual.Dialogs
                 baseSensor.SensorSupplyCurrentMax = new ValueWithUnit(0, "mA");
             }
 
-            var generic = new SpecificSensorDataBaseEntry(baseSensor);
-            return generic;
+            return new SpecificSensorDataBaseEntry(baseSensor);
         }
 
         /// <summary>

@@ -1231,8 +1231,7 @@ namespace CALVETIX.Visual.Dialogs
             };
             // The output maximum is taken as relative to supply, so it is multiplied by the supply
             // to give an absolute bridge voltage. For example, 0.002 × 5 V gives 0.01 V.
-            double eps = sensor.Epsilon(outputMax * supply);
-            return eps;
+            return sensor.Epsilon(outputMax * supply);
         }
 
         /// <summary>
