@@ -228,8 +228,8 @@ namespace CALVETIX.Visual.Dialogs
 
             TedsGroups.Add(CALVETIX.Visual.Dialogs.Properties.Resources.SENSOR_DMS_PROPERTIES_CAPTION, new Dictionary<string, string>());
             var dmsGroup = TedsGroups[CALVETIX.Visual.Dialogs.Properties.Resources.SENSOR_DMS_PROPERTIES_CAPTION];
-            // A bridge type cast to -1 means none is set and shows as an empty string.
-            string dmsValue = (int)sensorSpec.BridgeType != -1 ? sensorSpec.BridgeType.GetBridgeTypeName() : string.Empty;
+            // BridgeType.Unknown (-1) means none is set and shows as an empty string.
+            string dmsValue = sensorSpec.BridgeType != BridgeType.Unknown ? sensorSpec.BridgeType.GetBridgeTypeName() : string.Empty;
             dmsGroup.Add("BridgeType", dmsValue);
             dmsValue = string.Format("{0:G6}", sensorSpec.KFactor);
             dmsGroup.Add("KFactor", dmsValue);

@@ -90,9 +90,8 @@ namespace CALVETIX.Visual.Dialogs
         Resistance = 100;
         KFactor = 2.05;
         EpsilonMax = 1000;
-        // The value -1 marks that no bridge type has been chosen yet. It is not a member value the
-        // editor picks.
-        BridgeType = (BridgeType)(-1);
+        // Unknown (-1) marks that no bridge type has been chosen yet.
+        BridgeType = BridgeType.Unknown;
         BridgeFactor = 1;
         LateralStrainFactor = 0.3;
         ShuntcheckResistance = 100000;
