@@ -15,7 +15,7 @@ using CALVETIX.Visual.Controls;
 
 namespace CALVETIX.Import.Dialog
 {
-    // The handlers the designer wires up, written from their names and the dialog's other pieces.
+    // The handlers the designer wires up.
     public partial class ImportDialog
     {
         /// <summary>

@@ -2,7 +2,7 @@ namespace CALVETIX.Import.Dialog
 {
     public partial class ImportDialog
     {
-        // The pieces name the property grid's category rows in several ways; all of them index the
+        // The dialog's files name the property grid's category rows in several ways; all of them index the
         // rows that InitializePropertyVGrid adds in the order of SignalPropertyGroup.
         private const int PROPERTY_ROW_INDEX_SIGNAL_OR_STIMULUS = (int)SignalPropertyGroup.PROTOCOL;
         private const int INDEX_CATEGORY_ECU = (int)SignalPropertyGroup.ECU;
