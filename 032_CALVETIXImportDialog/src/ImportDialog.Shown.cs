@@ -58,7 +58,7 @@ namespace CALVETIX.Import.Dialog
         // The J1939 On Request column is skipped only when J1939 is the single protocol and the
         // connector cannot send for it.
         if (protocols.Count == 1
-          && (protocols[0] == ProtocolTypes.J1939 || protocols[0] == ProtocolTypes.J1939)
+          && protocols[0] == ProtocolTypes.J1939
           && column.PropertyName.Equals(PROTOCOL_SPECIFIC_COLUMN_FIELD_NAME_J1939_ON_REQUEST)
           && !handler.BusConnector.SupportsSendingMessages(protocols[0]))
         {
@@ -420,15 +420,15 @@ namespace CALVETIX.Import.Dialog
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if (protocol is IJ1939Protocol && (!protocols.Contains(ProtocolTypes.J1939) && !protocols.Contains(ProtocolTypes.J1939)))
+            else if (protocol is IJ1939Protocol && !protocols.Contains(ProtocolTypes.J1939))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if ((protocol is ISomeIpProtocol) && (!protocols.Contains(ProtocolTypes.SomeIp) && !protocols.Contains(ProtocolTypes.SomeIp)))
+            else if ((protocol is ISomeIpProtocol) && !protocols.Contains(ProtocolTypes.SomeIp))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
-            else if ((protocol is IPduProtocol) && (!protocols.Contains(ProtocolTypes.Pdu) && !protocols.Contains(ProtocolTypes.Pdu)))
+            else if ((protocol is IPduProtocol) && !protocols.Contains(ProtocolTypes.Pdu))
             {
               signalCountOnConnectorNotVisibleInDialog += protocol.GetSignalList().Count;
             }
