@@ -134,9 +134,8 @@ namespace CALVETIX.Import.Dialog {
                 throw new ApplicationException("INTERNAL ERROR: Previos import did not specify a connector.");
             }
 
-            System.Windows.Forms.Form form1 = form;
-            DevExpress.XtraEditors.XtraForm form2 = form1 as DevExpress.XtraEditors.XtraForm;
-            System.Windows.Forms.Cursor cursor = form1.Cursor;
+            DevExpress.XtraEditors.XtraForm xtraForm = form as DevExpress.XtraEditors.XtraForm;
+            System.Windows.Forms.Cursor cursor = form.Cursor;
 
             List<IImportDialogSignal> importSignals = new List<IImportDialogSignal>();
 
@@ -151,10 +150,10 @@ namespace CALVETIX.Import.Dialog {
                     this.progress.Maximum = 0;
                     this.progress.StatusTextLinesCount = 1;
                     this.progress.StatusText = Properties.Resources.PROGRESS_TEXT_SERCHING_SIGNALS;
-                    if (form2 != null) {
-                        this.progress.AdaptToSkin(CommonSkins.GetSkin(form2.LookAndFeel));
+                    if (xtraForm != null) {
+                        this.progress.AdaptToSkin(CommonSkins.GetSkin(xtraForm.LookAndFeel));
                     }
-                    this.progress.Start(form1, (this.defaultLookAndFeel != null) ? this.defaultLookAndFeel.SkinAssemblies : null);
+                    this.progress.Start(form, (this.defaultLookAndFeel != null) ? this.defaultLookAndFeel.SkinAssemblies : null);
                 }
 
                 // All signals are first marked inactive so that DetectExistingSignals sets only
@@ -170,7 +169,7 @@ namespace CALVETIX.Import.Dialog {
                 if (this.progress != null) {
                     this.progress.ReleaseInstance();
                 }
-                form1.Cursor = cursor;
+                form.Cursor = cursor;
                 this.progress = null;
             }
             #endregion
@@ -179,7 +178,7 @@ namespace CALVETIX.Import.Dialog {
             // dialog below opens without a progress dialog on top of it.
             double defaultSampleRate = this.BusConnector.GetDefaultSampleRate(this.SelectedProtocol, 0);
             errorText = string.Empty;
-            return OpenImportDialog(form1, importSignals, cursor, defaultSampleRate, fileName, clear);
+            return OpenImportDialog(form, importSignals, cursor, defaultSampleRate, fileName, clear);
         }
 
         /// <summary>
@@ -227,8 +226,7 @@ namespace CALVETIX.Import.Dialog {
             this.Importer = GetDiagnosticImporter(newFileName, BusConnector, ProtocolTypes.None);
             this.supportedProtocols = this.BusConnector.SupportedProtocols;
 
-            System.Windows.Forms.Form form1 = form;
-            DevExpress.XtraEditors.XtraForm form2 = form1 as DevExpress.XtraEditors.XtraForm;
+            DevExpress.XtraEditors.XtraForm xtraForm = form as DevExpress.XtraEditors.XtraForm;
             System.Windows.Forms.Cursor cursor = null;
 
             List<IDiagnosticJob> missingJobs;
@@ -244,10 +242,10 @@ namespace CALVETIX.Import.Dialog {
             this.Importer.ProgressHandler += new EventHandler<EventArgs>(this.ImporterProgressHandler);
 
             try {
-                if (form1 != null) {
+                if (form != null) {
                     this.defaultLookAndFeel = lookAndFeel;
-                    cursor = form1.Cursor;
-                    form1.Cursor = Cursors.WaitCursor;
+                    cursor = form.Cursor;
+                    form.Cursor = Cursors.WaitCursor;
 
                     this.progress = IPEThreadedProgressDialog.AcquireInstance();
                     if (this.progress != null) {
@@ -257,10 +255,10 @@ namespace CALVETIX.Import.Dialog {
                         this.progress.Maximum = 0;
                         this.progress.StatusTextLinesCount = 1;
                         this.progress.StatusText = Properties.Resources.PROGRESS_TEXT_READING_FILE;
-                        if (form2 != null) {
-                            this.progress.AdaptToSkin(CommonSkins.GetSkin(form2.LookAndFeel));
+                        if (xtraForm != null) {
+                            this.progress.AdaptToSkin(CommonSkins.GetSkin(xtraForm.LookAndFeel));
                         }
-                        this.progress.Start(form1, (this.defaultLookAndFeel != null) ? this.defaultLookAndFeel.SkinAssemblies : null);
+                        this.progress.Start(form, (this.defaultLookAndFeel != null) ? this.defaultLookAndFeel.SkinAssemblies : null);
                     }
                 }
 
@@ -287,7 +285,7 @@ namespace CALVETIX.Import.Dialog {
                     // starts a new one afterwards. this.progress changes in there, and the finally
                     // block below releases whichever one is current.
                     if (changeEcuVariant) {
-                        if (!SelectNewEcuVariant(oldImportableElements, form1, cursor, pdxImporter, form2, ref newEcuName)) {
+                        if (!SelectNewEcuVariant(oldImportableElements, form, cursor, pdxImporter, xtraForm, ref newEcuName)) {
                             return new List<IDiagnosticJob>();
                         }
                     }
@@ -333,8 +331,8 @@ namespace CALVETIX.Import.Dialog {
                     this.progress.ReleaseInstance();
                 }
 
-                if (form1 != null) {
-                    form1.Cursor = cursor;
+                if (form != null) {
+                    form.Cursor = cursor;
                 }
                 this.progress = null;
             }
@@ -601,17 +599,16 @@ namespace CALVETIX.Import.Dialog {
 
             this.defaultLookAndFeel = lookAndFeel;
 
-            System.Windows.Forms.Form form1 = form;
-            DevExpress.XtraEditors.XtraForm form2 = form1 as DevExpress.XtraEditors.XtraForm;
+            DevExpress.XtraEditors.XtraForm xtraForm = form as DevExpress.XtraEditors.XtraForm;
 
-            System.Windows.Forms.Cursor oldCursor = form1.Cursor;
+            System.Windows.Forms.Cursor oldCursor = form.Cursor;
 
             this.Importer.Init(fileName, this.BusConnector, this.signalList);
             this.Importer.ErrorMessageHandler += new EventHandler<MessageEventArgs>(this.ImporterErrorMessageHandler);
             this.Importer.ProgressHandler += new EventHandler<EventArgs>(this.ImporterProgressHandler);
 
             try {
-                form1.Cursor = Cursors.WaitCursor;
+                form.Cursor = Cursors.WaitCursor;
 
                 this.progress = IPEThreadedProgressDialog.AcquireInstance();
                 if (this.progress != null) {
@@ -621,10 +618,10 @@ namespace CALVETIX.Import.Dialog {
                     this.progress.Maximum = 0;
                     this.progress.StatusTextLinesCount = 1;
                     this.progress.StatusText = Properties.Resources.PROGRESS_TEXT_READING_FILE;
-                    if (form2 != null) {
-                        this.progress.AdaptToSkin(CommonSkins.GetSkin(form2.LookAndFeel));
+                    if (xtraForm != null) {
+                        this.progress.AdaptToSkin(CommonSkins.GetSkin(xtraForm.LookAndFeel));
                     }
-                    this.progress.Start(form1, (this.defaultLookAndFeel != null) ? this.defaultLookAndFeel.SkinAssemblies : null);
+                    this.progress.Start(form, (this.defaultLookAndFeel != null) ? this.defaultLookAndFeel.SkinAssemblies : null);
                 }
 
                 this.Importer.PrescanFile();
@@ -641,14 +638,14 @@ namespace CALVETIX.Import.Dialog {
                         try {
                             // The progress dialog must be gone before a modal dialog opens, and it
                             // is started again in the finally block, even when the user aborts.
-                            CloseProgressDialog(form1, oldCursor);
+                            CloseProgressDialog(form, oldCursor);
 
-                            if (form1.Icon != null) {
-                                dlg.Icon = form1.Icon;
+                            if (form.Icon != null) {
+                                dlg.Icon = form.Icon;
                             }
 
-                            if (form2 != null) {
-                                dlg.AdaptToSkin(CommonSkins.GetSkin(form2.LookAndFeel));
+                            if (xtraForm != null) {
+                                dlg.AdaptToSkin(CommonSkins.GetSkin(xtraForm.LookAndFeel));
                             }
 
                             if (dlg.ShowDialog() != DialogResult.OK) {
@@ -656,7 +653,7 @@ namespace CALVETIX.Import.Dialog {
                             }
                             importer.ElementToImport = dlg.SelectedElement;
                         } finally {
-                            ReopenProgressDialog(form1);
+                            ReopenProgressDialog(form);
                         }
                     }
 
@@ -696,14 +693,14 @@ namespace CALVETIX.Import.Dialog {
                             #region --Controller-Selection-------------------------------------
 
                             try {
-                                CloseProgressDialog(form1, oldCursor);
+                                CloseProgressDialog(form, oldCursor);
 
-                                if (form1.Icon != null) {
-                                    dlg.Icon = form1.Icon;
+                                if (form.Icon != null) {
+                                    dlg.Icon = form.Icon;
                                 }
 
-                                if (form2 != null) {
-                                    dlg.AdaptToSkin(CommonSkins.GetSkin(form2.LookAndFeel));
+                                if (xtraForm != null) {
+                                    dlg.AdaptToSkin(CommonSkins.GetSkin(xtraForm.LookAndFeel));
                                 }
 
                                 if (dlg.ShowDialog() != DialogResult.OK) {
@@ -712,7 +709,7 @@ namespace CALVETIX.Import.Dialog {
 
                                 selectedCtrl = dlg.SelectedController;
                             } finally {
-                                ReopenProgressDialog(form1);
+                                ReopenProgressDialog(form);
                             }
 
                             #endregion
@@ -747,7 +744,7 @@ namespace CALVETIX.Import.Dialog {
 
                 // Also runs on every early return, so the cursor and progress state are always
                 // restored.
-                CloseProgressDialog(form1, oldCursor);
+                CloseProgressDialog(form, oldCursor);
             }
         }
 
@@ -777,9 +774,9 @@ namespace CALVETIX.Import.Dialog {
                     this.progress.Maximum = 0;
                     this.progress.StatusTextLinesCount = 1;
                     this.progress.StatusText = Properties.Resources.PROGRESS_TEXT_READING_FILE;
-                    DevExpress.XtraEditors.XtraForm form2 = appMainForm as DevExpress.XtraEditors.XtraForm;
-                    if (form2 != null) {
-                        this.progress.AdaptToSkin(CommonSkins.GetSkin(form2.LookAndFeel));
+                    DevExpress.XtraEditors.XtraForm xtraForm = appMainForm as DevExpress.XtraEditors.XtraForm;
+                    if (xtraForm != null) {
+                        this.progress.AdaptToSkin(CommonSkins.GetSkin(xtraForm.LookAndFeel));
                     }
                     this.progress.Start(appMainForm, (this.defaultLookAndFeel != null) ? this.defaultLookAndFeel.SkinAssemblies : null);
                 }
