@@ -118,7 +118,7 @@ namespace CALVETIX.Import.Dialog
             // The factory may not implement the importer interface. In that case the limits below
             // fall back to unlimited channels with combining, bit masks and splitting all turned
             // off.
-            IAcquisitionFactoryImporter tmpFactory = factory as IAcquisitionFactoryImporter;
+            IAcquisitionFactoryImporter importerFactory = factory as IAcquisitionFactoryImporter;
 
             // All signals are treated as one protocol, taken from the first signal; the DAQ list
             // setup below relies on that.
@@ -130,25 +130,25 @@ namespace CALVETIX.Import.Dialog
                 case ProtocolTypes.CCP:
                     // For CCP the signal's grandparent is taken to be the CCP protocol; any other
                     // object makes the cast throw.
-                    ICcpProtocol tmpCcp = (ICcpProtocol)Project.SignalList[0].Parent.Parent;
+                    ICcpProtocol ccpProtocol = (ICcpProtocol)Project.SignalList[0].Parent.Parent;
 
                     // Determine the maximum number of ccp polling channels
-                    int maxChannels = tmpFactory == null ? Int32.MaxValue : tmpFactory.GetMaxPollingChannelCount(ptype);
-                    bool canCombineSignals = tmpFactory == null ? false : tmpFactory.CanCombineSignals(ptype);
+                    int maxChannels = importerFactory == null ? Int32.MaxValue : importerFactory.GetMaxPollingChannelCount(ptype);
+                    bool canCombineSignals = importerFactory == null ? false : importerFactory.CanCombineSignals(ptype);
                     // A bit mask counts only if the factory asks for it and the handler does not
                     // ignore bit masks. If the factory is present but handler is null, this throws
                     // before the handler null check below is reached.
-                    bool considerBitMask = tmpFactory == null ? false : tmpFactory.ConsiderBitMask(ptype) && !handler.IgnoreBitMask;
-                    bool canSplitSignals = tmpFactory == null ? false : tmpFactory.CanSplitSignals(ptype);
+                    bool considerBitMask = importerFactory == null ? false : importerFactory.ConsiderBitMask(ptype) && !handler.IgnoreBitMask;
+                    bool canSplitSignals = importerFactory == null ? false : importerFactory.CanSplitSignals(ptype);
 
                     // try to find olds daqLists by searching for a older IEcu
-                    IEcu tmpOldEcu = (IEcu)tmpCcp.Parent;
-                    if (tmpOldEcu != null && handler != null)
+                    IEcu ccpEcu = (IEcu)ccpProtocol.Parent;
+                    if (ccpEcu != null && handler != null)
                     {
                         // Earlier ECUs imported from the same A2L file and source path supply the
                         // old DAQ lists. Only the first match is used, and it must contain a CCP
                         // protocol, or ToArray()[0] throws.
-                        List<IEcu> oldEcus = handler.FindOldEcusFromSameFile(tmpOldEcu.A2LFile, tmpOldEcu.SourcePath, false);
+                        List<IEcu> oldEcus = handler.FindOldEcusFromSameFile(ccpEcu.A2LFile, ccpEcu.SourcePath, false);
                         if(oldEcus.Count > 0)
                         {
                             oldDaqLists = oldEcus[0].GetChildList().OfType<ICcpProtocol>().ToArray()[0].DaqLists.Cast<IDaqList>().ToList();
@@ -156,9 +156,9 @@ namespace CALVETIX.Import.Dialog
                     }
 
                     // Collect the DAQ Lists (new generation)
-                    foreach (ICcpDaqList temp in tmpCcp.DaqLists)
+                    foreach (ICcpDaqList ccpDaqList in ccpProtocol.DaqLists)
                     {
-                        ImportedCcpDaqList newDaqList = new ImportedCcpDaqList(temp)
+                        ImportedCcpDaqList newDaqList = new ImportedCcpDaqList(ccpDaqList)
                         {
                             MaxPollingChannelCount = maxChannels,
                             CanCombineSignals = canCombineSignals,
@@ -169,21 +169,21 @@ namespace CALVETIX.Import.Dialog
                         
                         if(oldDaqLists != null && oldDaqLists.Count > 0)
                         {
-                            IList<IDaqList> tmpDaqLists = ImportHandlerNoUi.FindDaqListsByNameAndEventNumberAndListNumberFromList(oldDaqLists, newDaqList);
+                            IList<IDaqList> matchingOldDaqLists = ImportHandlerNoUi.FindDaqListsByNameAndEventNumberAndListNumberFromList(oldDaqLists, newDaqList);
                             
                             // When an old list matches but carries a different name, the new list
                             // is renamed so users still recognise it. If the old name equals the
                             // ListKey, the key alone is used; otherwise it becomes "KEY (old
                             // name)", for example "DAQ1 (Engine fast)".
-                            if( tmpDaqLists.Count > 0 && !newDaqList.Name.Equals(tmpDaqLists[0].Name))
+                            if( matchingOldDaqLists.Count > 0 && !newDaqList.Name.Equals(matchingOldDaqLists[0].Name))
                             {
-                                if(newDaqList.ListKey.Equals(tmpDaqLists[0].Name))
+                                if(newDaqList.ListKey.Equals(matchingOldDaqLists[0].Name))
                                 {
                                     newDaqList.Name = newDaqList.ListKey;
                                 }
                                 else
                                 {
-                                    newDaqList.Name = newDaqList.ListKey + " (" + tmpDaqLists[0].Name + ")";
+                                    newDaqList.Name = newDaqList.ListKey + " (" + matchingOldDaqLists[0].Name + ")";
                                 }
                             }
                         }
@@ -192,7 +192,7 @@ namespace CALVETIX.Import.Dialog
                     }
 
                     // Create the dummy protocol
-                    dummyProto = CreateDummyCcpProtocol((ImportedProtocolCcp)tmpCcp);
+                    dummyProto = CreateDummyCcpProtocol((ImportedProtocolCcp)ccpProtocol);
                     break;
 
                 case ProtocolTypes.XCPonCAN:
@@ -200,19 +200,19 @@ namespace CALVETIX.Import.Dialog
                 case ProtocolTypes.XCPonUDP:
                 case ProtocolTypes.XCPonTCP:
                 case ProtocolTypes.XCPonTCPfx:
-                    IXcpProtocol tmpXcp = (IXcpProtocol)Project.SignalList[0].Parent.Parent;
+                    IXcpProtocol xcpProtocol = (IXcpProtocol)Project.SignalList[0].Parent.Parent;
 
                     // Determine the maximum number of xcp polling channels
-                    maxChannels = tmpFactory == null ? Int32.MaxValue : tmpFactory.GetMaxPollingChannelCount(ptype);
-                    canCombineSignals = tmpFactory == null ? false : tmpFactory.CanCombineSignals(ptype);
-                    considerBitMask = tmpFactory == null ? false : tmpFactory.ConsiderBitMask(ptype) && !handler.IgnoreBitMask;
-                    canSplitSignals = tmpFactory == null ? false : tmpFactory.CanSplitSignals(ptype);
+                    maxChannels = importerFactory == null ? Int32.MaxValue : importerFactory.GetMaxPollingChannelCount(ptype);
+                    canCombineSignals = importerFactory == null ? false : importerFactory.CanCombineSignals(ptype);
+                    considerBitMask = importerFactory == null ? false : importerFactory.ConsiderBitMask(ptype) && !handler.IgnoreBitMask;
+                    canSplitSignals = importerFactory == null ? false : importerFactory.CanSplitSignals(ptype);
 
                     // try to find olds daqLists by searching for a older IEcu
-                    IEcu tmpOldEcu2 = (IEcu)tmpXcp.Parent;
-                    if (tmpOldEcu2 != null && handler != null)
+                    IEcu xcpEcu = (IEcu)xcpProtocol.Parent;
+                    if (xcpEcu != null && handler != null)
                     {
-                        List<IEcu> oldEcus = handler.FindOldEcusFromSameFile(tmpOldEcu2.A2LFile, tmpOldEcu2.SourcePath, false);
+                        List<IEcu> oldEcus = handler.FindOldEcusFromSameFile(xcpEcu.A2LFile, xcpEcu.SourcePath, false);
                         if(oldEcus.Count > 0)
                         {
                             // Only the first old ECU is used, and it must contain an XCP protocol,
@@ -224,7 +224,7 @@ namespace CALVETIX.Import.Dialog
                     // XcpPredefinedDaqListI generation
                     if (ptype == ProtocolTypes.XCPonCAN || ptype == ProtocolTypes.XCPonTCPfx)
                     {
-                        foreach (IXcpDaqList dlist in tmpXcp.DaqListList)
+                        foreach (IXcpDaqList dlist in xcpProtocol.DaqListList)
                         {
                             ImportedXcpDaqList newDaqList;
                             // IsPredefined is a bool compared with true; predefined lists get the
@@ -232,7 +232,7 @@ namespace CALVETIX.Import.Dialog
                             // ODT-based matching.
                             if (dlist.IsPredefined == true)
                             {
-                                newDaqList = new ImportedXcpPredefinedDaqListCan(dlist, tmpXcp)
+                                newDaqList = new ImportedXcpPredefinedDaqListCan(dlist, xcpProtocol)
                                 {
                                     MaxPollingChannelCount = maxChannels,
                                     CanCombineSignals = canCombineSignals,
@@ -242,7 +242,7 @@ namespace CALVETIX.Import.Dialog
                             }
                             else
                             {
-                                newDaqList = new ImportedXcpDaqListCan(dlist, tmpXcp)
+                                newDaqList = new ImportedXcpDaqListCan(dlist, xcpProtocol)
                                 {
                                     MaxPollingChannelCount = maxChannels,
                                     CanCombineSignals = canCombineSignals,
@@ -267,17 +267,17 @@ namespace CALVETIX.Import.Dialog
 
                             if (oldDaqLists != null && oldDaqLists.Count > 0)
                             {
-                                IList<IDaqList> tmpDaqLists = ImportHandlerNoUi.FindDaqListsByNameAndEventNumberAndListNumberFromList(oldDaqLists, newDaqList);
+                                IList<IDaqList> matchingOldDaqLists = ImportHandlerNoUi.FindDaqListsByNameAndEventNumberAndListNumberFromList(oldDaqLists, newDaqList);
 
-                                if (tmpDaqLists.Count > 0 && !newDaqList.Name.Equals(tmpDaqLists[0].Name))
+                                if (matchingOldDaqLists.Count > 0 && !newDaqList.Name.Equals(matchingOldDaqLists[0].Name))
                                 {
-                                    if (newDaqList.ListKey.Equals(tmpDaqLists[0].Name))
+                                    if (newDaqList.ListKey.Equals(matchingOldDaqLists[0].Name))
                                     {
                                         newDaqList.Name = newDaqList.ListKey;
                                     }
                                     else
                                     {
-                                        newDaqList.Name = newDaqList.ListKey + " (" + tmpDaqLists[0].Name + ")";
+                                        newDaqList.Name = newDaqList.ListKey + " (" + matchingOldDaqLists[0].Name + ")";
                                     }
                                 }
                             }
@@ -289,12 +289,12 @@ namespace CALVETIX.Import.Dialog
                     {
                         // This repeats the logic above with the generic XCP classes; a change to
                         // one branch usually has to be made in the other as well.
-                        foreach (IXcpDaqList dList in tmpXcp.DaqListList)
+                        foreach (IXcpDaqList dList in xcpProtocol.DaqListList)
                         {
                             ImportedXcpDaqList newDaqList;
                             if (dList.IsPredefined == true)
                             {
-                                newDaqList = new ImportedXcpPredefinedDaqList(dList, tmpXcp)
+                                newDaqList = new ImportedXcpPredefinedDaqList(dList, xcpProtocol)
                                 {
                                     MaxPollingChannelCount = maxChannels,
                                     CanCombineSignals = canCombineSignals,
@@ -304,7 +304,7 @@ namespace CALVETIX.Import.Dialog
                             }
                             else
                             {
-                                newDaqList = new ImportedXcpDaqList(dList, tmpXcp)
+                                newDaqList = new ImportedXcpDaqList(dList, xcpProtocol)
                                 {
                                     MaxPollingChannelCount = maxChannels,
                                     CanCombineSignals = canCombineSignals,
@@ -328,17 +328,17 @@ namespace CALVETIX.Import.Dialog
 
                             if (oldDaqLists != null && oldDaqLists.Count > 0)
                             {
-                                IList<IDaqList> tmpDaqLists = ImportHandlerNoUi.FindDaqListsByNameAndEventNumberAndListNumberFromList(oldDaqLists, newDaqList);
+                                IList<IDaqList> matchingOldDaqLists = ImportHandlerNoUi.FindDaqListsByNameAndEventNumberAndListNumberFromList(oldDaqLists, newDaqList);
 
-                                if (tmpDaqLists.Count > 0 && !newDaqList.Name.Equals(tmpDaqLists[0].Name))
+                                if (matchingOldDaqLists.Count > 0 && !newDaqList.Name.Equals(matchingOldDaqLists[0].Name))
                                 {
-                                    if (newDaqList.ListKey.Equals(tmpDaqLists[0].Name))
+                                    if (newDaqList.ListKey.Equals(matchingOldDaqLists[0].Name))
                                     {
                                         newDaqList.Name = newDaqList.ListKey;
                                     }
                                     else
                                     {
-                                        newDaqList.Name = newDaqList.ListKey + " (" + tmpDaqLists[0].Name + ")";
+                                        newDaqList.Name = newDaqList.ListKey + " (" + matchingOldDaqLists[0].Name + ")";
                                     }
                                 }
                             }
@@ -347,19 +347,19 @@ namespace CALVETIX.Import.Dialog
                         }
                     }
                     // Create the dummy protocol
-                    dummyProto = CreateDummyXcpProtocol((ImportedProtocolXcp)tmpXcp);
+                    dummyProto = CreateDummyXcpProtocol((ImportedProtocolXcp)xcpProtocol);
                     break;
 
                 case ProtocolTypes.GMLan:
-                    IGmLanProtocol tmpGmLan = (IGmLanProtocol)Project.SignalList[0].Parent.Parent;
+                    IGmLanProtocol gmLanProtocol = (IGmLanProtocol)Project.SignalList[0].Parent.Parent;
 
                     // GmLan request rate
-                    foreach (ITransmissionClass temp in tmpGmLan.TransmissionClassList)
+                    foreach (ITransmissionClass transmissionClass in gmLanProtocol.TransmissionClassList)
                     {
                         // The request rate is converted to int, and Convert.ToInt32 rounds
                         // fractional values to the nearest even integer. Each transmission class
                         // is limited to a single signal, with no combining, masking or splitting.
-                        ImportedGmLanTransmissionClass newDaqList = new ImportedGmLanTransmissionClass(temp) { RequestRate = Convert.ToInt32(temp.RequestRate) };
+                        ImportedGmLanTransmissionClass newDaqList = new ImportedGmLanTransmissionClass(transmissionClass) { RequestRate = Convert.ToInt32(transmissionClass.RequestRate) };
 
                         // Only one signal per channel is allowed
                         newDaqList.MaxPollingChannelCount = 1;
@@ -413,16 +413,16 @@ namespace CALVETIX.Import.Dialog
                         // try to find sort it into new daq list
                         else
                         {
-                            List<ImportedDialogDaqList> tmpDaqLists = daqLists.FindAll(o => o.Name.Equals(sig.DaqList.Name)
+                            List<ImportedDialogDaqList> matchingOldDaqLists = daqLists.FindAll(o => o.Name.Equals(sig.DaqList.Name)
                                 && o.EventNumber == sig.DaqList.EventNumber
                                 && o.ListNumber == sig.DaqList.ListNumber
                                 && o.DaqType == sig.DaqList.DaqType);
 
                             // Signals with no candidate list keep their original DAQ list.
-                            if (tmpDaqLists.Count < 1)
+                            if (matchingOldDaqLists.Count < 1)
                                 continue;
 
-                            reference = FindSignalDaqList(tmpDaqLists, sig);
+                            reference = FindSignalDaqList(matchingOldDaqLists, sig);
                             if (reference != null)
                             {
                                 sig.DaqList = reference;
