@@ -379,9 +379,9 @@ namespace CALVETIX.Import.Dialog
             if(daqLists.Count > 0)
             {
                 bool isOldImport = false;
-                foreach(ImportedDialogDaqList tmpList in daqLists)
+                foreach(ImportedDialogDaqList daqList in daqLists)
                 {
-                    if(tmpList is ImportedXcpPredefinedDaqList)
+                    if(daqList is ImportedXcpPredefinedDaqList)
                     {
                         isOldImport = true;
                         break;
@@ -440,38 +440,38 @@ namespace CALVETIX.Import.Dialog
                 // set in the message
                 foreach (ImportedCanDbSignal signal in Project.SignalList)
                 {
-                    ImportedCanMessage tempMsg = (ImportedCanMessage)signal.Parent;
-                    uint tempCanId = signal.CanID;
+                    ImportedCanMessage canMessage = (ImportedCanMessage)signal.Parent;
+                    uint canId = signal.CanID;
 
                     // With no mask bits in the low byte (source address), that byte is cleared.
                     // For example, 0x18FEF100 becomes 0x18FEF100 and 0x18FEF1A5 becomes
                     // 0x18FEF100.
-                    if ((tempMsg.CanMask & 0xff) == 0)
+                    if ((canMessage.CanMask & 0xff) == 0)
                     {
-                        tempCanId &= ~(uint)0xff;
+                        canId &= ~(uint)0xff;
                     }
                     // With no mask bits in the second byte, that byte is set to 0xFF. For example,
                     // 0x18EA0000 becomes 0x18EAFF00, which is the J1939 global destination.
-                    if ((tempMsg.CanMask & 0xff00) == 0)
+                    if ((canMessage.CanMask & 0xff00) == 0)
                     {
-                        tempCanId |= (uint)0xff00;
+                        canId |= (uint)0xff00;
                     }
-                    signal.CanID = tempCanId;
+                    signal.CanID = canId;
                     // The signal and its message are given the same adjusted ID so the two never
                     // disagree.
-                    tempMsg.CanID = tempCanId;
+                    canMessage.CanID = canId;
                 }
             }
 
             // The functional-group panel stays only for A2L imports that have groups; otherwise
             // the panel is replaced by the plain signal grid.
-            var tmpAsap2Importer = handler.Importer as ASAP2Importer.ASAP2Importer;
+            var asap2Importer = handler.Importer as ASAP2Importer.ASAP2Importer;
 
-            if (tmpAsap2Importer != null)
+            if (asap2Importer != null)
             {
-                List<FunctionalGroup> F = tmpAsap2Importer.FunctionalGroups;
-                List<GroupGroup> G = tmpAsap2Importer.GroupGroups;
-                if (F.Count < 1 && G.Count < 1)
+                List<FunctionalGroup> functionalGroups = asap2Importer.FunctionalGroups;
+                List<GroupGroup> groupGroups = asap2Importer.GroupGroups;
+                if (functionalGroups.Count < 1 && groupGroups.Count < 1)
                 {
                     ipeSplitContainer6.Panel1.Controls.Clear();
                     ipeSplitContainer6.Panel1.Controls.Add(ipeGridSignals);
@@ -533,21 +533,21 @@ namespace CALVETIX.Import.Dialog
             if (xsig == null)
                 return null;
 
-            foreach (ImportedDialogDaqList tmpList in lists)
+            foreach (ImportedDialogDaqList daqList in lists)
             {
-                if(tmpList is ImportedXcpPredefinedDaqList)
+                if(daqList is ImportedXcpPredefinedDaqList)
                 {
-                    // The as cast repeats the is check above, so tmpXcpList is never null here.
-                    ImportedXcpPredefinedDaqList tmpXcpList = tmpList as ImportedXcpPredefinedDaqList;
-                    if(tmpXcpList != null)
+                    // The as cast repeats the is check above, so predefinedDaqList is never null here.
+                    ImportedXcpPredefinedDaqList predefinedDaqList = daqList as ImportedXcpPredefinedDaqList;
+                    if(predefinedDaqList != null)
                     {
-                        foreach (IOdt tmpOdt in tmpXcpList.OdtList)
+                        foreach (IOdt odt in predefinedDaqList.OdtList)
                         {
-                            foreach (IOdtEntry tmpEntry in tmpOdt.OdtEntries)
+                            foreach (IOdtEntry odtEntry in odt.OdtEntries)
                             {
-                                if(tmpEntry.Address == xsig.Address && tmpEntry.AddressExt == xsig.AddressExt)
+                                if(odtEntry.Address == xsig.Address && odtEntry.AddressExt == xsig.AddressExt)
                                 {
-                                    return tmpXcpList;
+                                    return predefinedDaqList;
                                 }
                             }
                         }
@@ -557,15 +557,15 @@ namespace CALVETIX.Import.Dialog
 
             // This second pass skips predefined lists, so an address miss is never resolved by
             // name alone to a predefined list.
-            foreach (ImportedDialogDaqList tmpList in lists)
+            foreach (ImportedDialogDaqList daqList in lists)
             {
-                if (!(tmpList is ImportedXcpPredefinedDaqList)
-                    && tmpList.Name.Equals(sig.DaqList.Name)
-                    && tmpList.EventNumber == sig.DaqList.EventNumber
-                    && tmpList.ListNumber == sig.DaqList.ListNumber
-                    && tmpList.DaqType == sig.DaqList.DaqType)
+                if (!(daqList is ImportedXcpPredefinedDaqList)
+                    && daqList.Name.Equals(sig.DaqList.Name)
+                    && daqList.EventNumber == sig.DaqList.EventNumber
+                    && daqList.ListNumber == sig.DaqList.ListNumber
+                    && daqList.DaqType == sig.DaqList.DaqType)
                 {
-                    return tmpList;
+                    return daqList;
                 }
             }
 
