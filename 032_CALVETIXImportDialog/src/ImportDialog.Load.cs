@@ -454,7 +454,7 @@ namespace CALVETIX.Import.Dialog
                     // 0x18EA0000 becomes 0x18EAFF00, which is the J1939 global destination.
                     if ((canMessage.CanMask & 0xff00) == 0)
                     {
-                        canId |= (uint)0xff00;
+                        canId |= 0xff00;
                     }
                     signal.CanID = canId;
                     // The signal and its message are given the same adjusted ID so the two never
