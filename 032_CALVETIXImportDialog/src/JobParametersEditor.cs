@@ -490,10 +490,10 @@ namespace CALVETIX.Import.Dialog
                             {
                                 return string.Format(Resources.ERROR_INVALID_BYTE_ARRAY_SIZE, parameter.LengthInByteStreamLong);
                             }
-                            var val2 = newValue.ToUpper();
-                            for (int i = 0; i < val2.Length; i++)
+                            var hexDigits = newValue.ToUpper();
+                            for (int i = 0; i < hexDigits.Length; i++)
                             {
-                                var c = val2[i];
+                                var c = hexDigits[i];
                                 // ToUpper above lets lower-case digits pass. Characters between
                                 // '9' and 'A' are rejected.
                                 if (c < '0' || c > 'F' || (c > '9' && c < 'A'))
@@ -514,12 +514,12 @@ namespace CALVETIX.Import.Dialog
                 // message is shown.
                 var isHex = edit.NumericBase == 16;
 
-                var value2 = ulong.Parse(newValue, isHex ? (System.Globalization.NumberStyles.HexNumber | System.Globalization.NumberStyles.AllowTrailingWhite) : (System.Globalization.NumberStyles.AllowTrailingWhite | System.Globalization.NumberStyles.AllowLeadingSign), System.Globalization.CultureInfo.CurrentCulture);
+                var enteredValue = ulong.Parse(newValue, isHex ? (System.Globalization.NumberStyles.HexNumber | System.Globalization.NumberStyles.AllowTrailingWhite) : (System.Globalization.NumberStyles.AllowTrailingWhite | System.Globalization.NumberStyles.AllowLeadingSign), System.Globalization.CultureInfo.CurrentCulture);
 
                 // Limits are compared as ulong because the numeric editor yields an unsigned bit
                 // pattern.
-                ulong min2 = MinValueAsULong;
-                ulong max2 = MaxValueAsULong;
+                ulong lowerLimit = MinValueAsULong;
+                ulong upperLimit = MaxValueAsULong;
 
                 switch (DataType)
                 {
@@ -529,42 +529,42 @@ namespace CALVETIX.Import.Dialog
                     case DataType.INT8:
                         if (MinValue < 0)
                         {
-                            min2 = 0;
-                            max2 = byte.MaxValue;
+                            lowerLimit = 0;
+                            upperLimit = byte.MaxValue;
                         }
                         break;
                     case DataType.INT16:
                         if (MinValue < 0)
                         {
-                            min2 = 0;
-                            max2 = ushort.MaxValue;
+                            lowerLimit = 0;
+                            upperLimit = ushort.MaxValue;
                         }
                         break;
                     case DataType.INT32:
                         if (MinValue < 0)
                         {
-                            min2 = 0;
-                            max2 = uint.MaxValue;
+                            lowerLimit = 0;
+                            upperLimit = uint.MaxValue;
                         }
                         break;
                     case DataType.INT64:
                         if (MinValue < 0)
                         {
-                            min2 = 0;
-                            max2 = ulong.MaxValue;
+                            lowerLimit = 0;
+                            upperLimit = ulong.MaxValue;
                         }
                         break;
                 }
 
-                if (value2 < min2 || value2 > max2)
+                if (enteredValue < lowerLimit || enteredValue > upperLimit)
                 {
                     if (!isHex)
                     {
-                        return String.Format(Resources.ERROR_VALUE_OUT_OF_RANGE_DEC, min2, max2);
+                        return String.Format(Resources.ERROR_VALUE_OUT_OF_RANGE_DEC, lowerLimit, upperLimit);
                     }
                     else
                     {
-                        return String.Format(Resources.ERROR_VALUE_OUT_OF_RANGE_HEX, min2, max2);
+                        return String.Format(Resources.ERROR_VALUE_OUT_OF_RANGE_HEX, lowerLimit, upperLimit);
                     }
                 }
                 return string.Empty;
