@@ -109,9 +109,9 @@ namespace CALVETIX.Import.Dialog
 		{
 			// Clearing only works when the list is a DummyEcuList; any other list type is left as
 			// it is.
-			DummyEcuList tmp = EcuList as DummyEcuList;
-			if (tmp != null)
-				tmp.Clear();
+			DummyEcuList dummyEcuList = EcuList as DummyEcuList;
+			if (dummyEcuList != null)
+				dummyEcuList.Clear();
 		}
 
 		public double GetDefaultSampleRate(ProtocolTypes protos, int index)
