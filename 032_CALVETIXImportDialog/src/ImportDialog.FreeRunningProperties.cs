@@ -155,7 +155,7 @@ namespace CALVETIX.Import.Dialog
 
 			// Each field shows an empty value when the current selection holds different values
 			// for it; the cyclic flag uses a null bool for the same purpose.
-			BaseRow[] tempGridRows = new BaseRow[7]
+			BaseRow[] messageRows = new BaseRow[7]
 			{
 				SetupPropertyRow("IMPORT_PROPERTY_MESSAGE_NAME", Resources.PROPERTY_GRID_MESSAGE_NAME, (!importedCanMessage.NameMixed) ? importedCanMessage.Name : string.Empty),
 				null,
@@ -171,32 +171,32 @@ namespace CALVETIX.Import.Dialog
 			{
 				if (displayedProtocol is ImportedProtocolLin)
 				{
-					tempGridRows[1] = SetupPropertyRow("IMPORT_PROPERTY_MESSAGE_LIN_ID", Resources.PROPERTY_GRID_MESSAGE_LIN_ID, string.Empty);
+					messageRows[1] = SetupPropertyRow("IMPORT_PROPERTY_MESSAGE_LIN_ID", Resources.PROPERTY_GRID_MESSAGE_LIN_ID, string.Empty);
 				}
 				else
 				{
-					tempGridRows[1] = SetupPropertyRow("IMPORT_PROPERTY_MESSAGE_CAN_ID", Resources.PROPERTY_GRID_MESSAGE_CAN_ID, string.Empty);
+					messageRows[1] = SetupPropertyRow("IMPORT_PROPERTY_MESSAGE_CAN_ID", Resources.PROPERTY_GRID_MESSAGE_CAN_ID, string.Empty);
 				}
 			}
 			else if (displayedProtocol is ImportedProtocolLin)
 			{
-				tempGridRows[1] = SetupPropertyRow("IMPORT_PROPERTY_MESSAGE_LIN_ID", Resources.PROPERTY_GRID_MESSAGE_LIN_ID, importedCanMessage.CanID, ProtocolSpecificGridColumn.EditorTypes.CanIdEdit);
+				messageRows[1] = SetupPropertyRow("IMPORT_PROPERTY_MESSAGE_LIN_ID", Resources.PROPERTY_GRID_MESSAGE_LIN_ID, importedCanMessage.CanID, ProtocolSpecificGridColumn.EditorTypes.CanIdEdit);
 			}
 			else
 			{
-				tempGridRows[1] = SetupPropertyRow("IMPORT_PROPERTY_MESSAGE_CAN_ID", Resources.PROPERTY_GRID_MESSAGE_CAN_ID, importedCanMessage.CanID, ProtocolSpecificGridColumn.EditorTypes.CanIdEdit);
+				messageRows[1] = SetupPropertyRow("IMPORT_PROPERTY_MESSAGE_CAN_ID", Resources.PROPERTY_GRID_MESSAGE_CAN_ID, importedCanMessage.CanID, ProtocolSpecificGridColumn.EditorTypes.CanIdEdit);
 			}
 			messageRow.ChildRows.Clear();
-			messageRow.ChildRows.AddRange(tempGridRows);
+			messageRow.ChildRows.AddRange(messageRows);
 			// The CAN FD flag row is shown only when the loaded data contains CAN FD messages, and
 			// is appended after the seven message rows.
 			if (containsCanFdMessages)
 			{
-				tempGridRows = new BaseRow[1]
+				messageRows = new BaseRow[1]
 				{
 					SetupBoolPropertyRow("IMPORT_PROPERTY_MESSAGE_IS_CAN_FD", Resources.PROPERTY_GRID_MESSAGE_IS_CAN_FD, importedCanMessage.IsFdMixed ? new bool?() : importedCanMessage.IsFd)
 				};
-				messageRow.ChildRows.AddRange(tempGridRows);
+				messageRow.ChildRows.AddRange(messageRows);
 			}
 		}
 

@@ -94,16 +94,16 @@ namespace CALVETIX.Import.Dialog
         {
             foreach (GridColumn column in dummyGridView.Columns)
             {
-                GridColumn myColumn = FindColumnByName(column.Name);
-                if (myColumn != null)
+                GridColumn dialogColumn = FindColumnByName(column.Name);
+                if (dialogColumn != null)
                 {
-                    myColumn.Width = column.Width;
-                    myColumn.SortOrder = column.SortOrder;
-                    myColumn.GroupIndex = column.GroupIndex;
+                    dialogColumn.Width = column.Width;
+                    dialogColumn.SortOrder = column.SortOrder;
+                    dialogColumn.GroupIndex = column.GroupIndex;
                     // The group panel is switched off in SetupGridForLayout, so it is turned back
                     // on as soon as any restored column is grouped, leaving the user a way to
                     // ungroup it.
-                    if(myColumn.GroupIndex >= 0)
+                    if(dialogColumn.GroupIndex >= 0)
                     {
                         ipeGridViewSignals.OptionsView.ShowGroupPanel = true;
                     }
@@ -128,15 +128,15 @@ namespace CALVETIX.Import.Dialog
             foreach (int index in columns.Keys)
             {
                 GridColumn dummyColumn = columns[index];
-                GridColumn myColumn = FindColumnByName(dummyColumn.Name);
-                if (myColumn != null)
+                GridColumn dialogColumn = FindColumnByName(dummyColumn.Name);
+                if (dialogColumn != null)
                 {
                     bool handled = false;
                     foreach (ProtocolSpecificGridColumn uiCol in protoSpecificColumns)
                     {
                         if (uiCol.Column.Name.Equals(dummyColumn.Name))
                         {
-                            myColumn.VisibleIndex = dummyColumn.VisibleIndex;
+                            dialogColumn.VisibleIndex = dummyColumn.VisibleIndex;
                             handled = true;
                             break;
                         }
@@ -148,7 +148,7 @@ namespace CALVETIX.Import.Dialog
                         {
                             if (uiCol.Column.Name.Equals(dummyColumn.Name))
                             {
-                                myColumn.VisibleIndex = dummyColumn.VisibleIndex;
+                                dialogColumn.VisibleIndex = dummyColumn.VisibleIndex;
                                 handled = true;
                                 break;
                             }
@@ -159,23 +159,23 @@ namespace CALVETIX.Import.Dialog
                             // The DAQ list column and the sample rate column are mutually
                             // exclusive; restoring a position for one hides the other, so a saved
                             // layout brings back whichever of the two it was saved with.
-                            if (myColumn.Name.Equals(nameof(ipeGridColumnDaqListName)))
+                            if (dialogColumn.Name.Equals(nameof(ipeGridColumnDaqListName)))
                             {
                                 ipeGridColumnSampleRate.Visible = false;
                                 ipeGridColumnDaqListName.VisibleIndex = dummyColumn.VisibleIndex;
                             }
-                            else if (myColumn.Name.Equals(nameof(ipeGridColumnSampleRate)))
+                            else if (dialogColumn.Name.Equals(nameof(ipeGridColumnSampleRate)))
                             {
                                 ipeGridColumnDaqListName.Visible = false;
                                 ipeGridColumnSampleRate.VisibleIndex = dummyColumn.VisibleIndex;
                             }
-                            else if (myColumn.Name.Equals(nameof(ipeGridColumnUseDisplayIdentifier)))
+                            else if (dialogColumn.Name.Equals(nameof(ipeGridColumnUseDisplayIdentifier)))
                             {
                                 ipeGridColumnUseDisplayIdentifier.VisibleIndex = dummyColumn.VisibleIndex;
                             }
                             else
                             {
-                                myColumn.VisibleIndex = dummyColumn.VisibleIndex;
+                                dialogColumn.VisibleIndex = dummyColumn.VisibleIndex;
                             }
                         }
                     }
