@@ -56,8 +56,8 @@ namespace IPEmotionImportExcelAddIn
                 string filter = String.Empty;
                 DataIOManager dataIoManager = new DataIOManager();
 
-                List<FileFilter> myData = dataIoManager.GetDataFileExtensionFilters(FileFilter.Type.LOAD, AllowedFormats);
-                foreach (FileFilter fileFilter in myData)
+                List<FileFilter> fileFilters = dataIoManager.GetDataFileExtensionFilters(FileFilter.Type.LOAD, AllowedFormats);
+                foreach (FileFilter fileFilter in fileFilters)
                 {
                     if (filter != "")
                         filter += "|";
@@ -396,10 +396,10 @@ namespace IPEmotionImportExcelAddIn
             // the data loop stops at.
             if (vectorCt == 0)
                 return;
-            Excel.Range currRange = GetRows(1, 3, 1, vectorCt, activeWorksheet);
-            currRange.Value2 = vectorInfo;
-            Excel.Range tmpRange = GetRows(1, 1, 1, vectorCt, activeWorksheet);
-            tmpRange.Font.Bold = true;
+            Excel.Range headerRange = GetRows(1, 3, 1, vectorCt, activeWorksheet);
+            headerRange.Value2 = vectorInfo;
+            Excel.Range nameRowRange = GetRows(1, 1, 1, vectorCt, activeWorksheet);
+            nameRowRange.Font.Bold = true;
 
         }
 
