@@ -604,8 +604,8 @@ namespace CALVETIX.Import.Dialog
       if (text.Equals(Properties.Resources.ALL_CONNECTORS_ENTRY_TEXT))
         return;
 
-      int temp;
-      if (!Int32.TryParse(text, out temp))
+      int connectorNumber;
+      if (!Int32.TryParse(text, out connectorNumber))
       {
         validatingEventArgs.Cancel = true;
         validatingEventArgs.ErrorText = String.Format(Properties.Resources.ERROR_INVALID_CONNECTOR_INDEX, MaxConnectorIndex + 1, Properties.Resources.ALL_CONNECTORS_ENTRY_TEXT);
@@ -613,7 +613,7 @@ namespace CALVETIX.Import.Dialog
       }
 
       // Connector numbers start at 1 in the user interface.
-      if (temp < 1 || temp > MaxConnectorIndex + 1)
+      if (connectorNumber < 1 || connectorNumber > MaxConnectorIndex + 1)
       {
         validatingEventArgs.Cancel = true;
         validatingEventArgs.ErrorText = String.Format(Properties.Resources.ERROR_INVALID_CONNECTOR_INDEX, MaxConnectorIndex + 1, Properties.Resources.ALL_CONNECTORS_ENTRY_TEXT);
