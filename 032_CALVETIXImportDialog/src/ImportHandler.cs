@@ -1726,13 +1726,13 @@ namespace CALVETIX.Import.Dialog {
                     // parameter signal.
                     if (!pollingAllowed && charSupport == CharacteristicSupport.Ignore) {
                         // if neither POLLING nor CHARACTERISTICS is allowed then it is still possible for cal-rams
-                        ISignal tmpSignal = null;
+                        ISignal parameterSignal = null;
                         if (supportsXcpMeasurement) {
-                            tmpSignal = this.Factory.CreateCcpSignal(ImportedSignalType.Characteristic);
+                            parameterSignal = this.Factory.CreateCcpSignal(ImportedSignalType.Characteristic);
                         } else if (canAvailable) {
-                            tmpSignal = this.Factory.CreateXcpSignal(ImportedSignalType.Characteristic);
+                            parameterSignal = this.Factory.CreateXcpSignal(ImportedSignalType.Characteristic);
                         }
-                        pollingAllowed = (tmpSignal != null);
+                        pollingAllowed = (parameterSignal != null);
                     }
                 }
 
