@@ -341,7 +341,7 @@ namespace CALVETIX.Import.Dialog {
         private void ipeButtonDaqFillLevels_Click(object sender, EventArgs e) {
             List<IDaqList> daqLists = new List<IDaqList>();
             foreach (ImportedDialogDaqList daqList in this.daqLists) {
-                if (daqList.DaqType == DaqType.NotAssigned || daqList.DaqType == DaqType.NotAssigned) continue;
+                if (daqList.DaqType == DaqType.NotAssigned) continue;
                 // Both branches add the list, so measurement and other ODT types are treated
                 // alike.
                 if (daqList.DaqType == DaqType.TimeSync) {

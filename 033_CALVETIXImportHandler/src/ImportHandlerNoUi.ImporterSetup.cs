@@ -112,7 +112,7 @@ namespace CALVETIX.Import.Handler
                             }
                             if (importer != null) return importer;
 
-                            if ((protocolToImport & (ProtocolTypes.FlexRay | ProtocolTypes.LIN | ProtocolTypes.LIN
+                            if ((protocolToImport & (ProtocolTypes.FlexRay | ProtocolTypes.LIN
                                 | ProtocolTypes.FreeRunning | ProtocolTypes.SomeIp)) > 0) // CAN FlexRay Lin Ethernet
                             {
                                 importer = IsFibexFile(fileName, connector);
@@ -641,8 +641,6 @@ namespace CALVETIX.Import.Handler
             if (!(Importer is ASAP2Importer.ASAP2Importer)) return true;
 
             if ((protocols & (ProtocolTypes.XCPonCAN |
-                              ProtocolTypes.XCPonCAN |
-                              ProtocolTypes.XCPonCAN |
                               ProtocolTypes.XCPonCANFD |
                               ProtocolTypes.XCPonTCP |
                               ProtocolTypes.XCPonUDP)) == 0) return true;

@@ -252,7 +252,7 @@ namespace CALVETIX.Import.Handler
 			// remove unsupported protocols
 			available &= supportedProtocols;
             // remove unsupported ISO and VW TP config logical channel from import
-			available &= ProtocolTypes.UDS | ProtocolTypes.UDSonEthernet | ProtocolTypes.UDS | ProtocolTypes.UDSonCANFD;
+			available &= ProtocolTypes.UDS | ProtocolTypes.UDSonEthernet | ProtocolTypes.UDSonCANFD;
 
 			if (available == ProtocolTypes.None)
             {
