@@ -111,7 +111,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             {
                 // The reader is given the model version this document format is written with; Save
                 // uses the same value.
-                XmlModelReader modelReader = new XmlModelReader(pathname, 393728);
+                XmlModelReader modelReader = new XmlModelReader(pathname, AcquisitionConfiguration.ModelVersion);
                 configuration = (AcquisitionConfiguration)modelReader.Read(AcquisitionConfiguration.Factory);
                 // Example: a template whose largest id is 57 makes the next new object get id 58.
                 idServer.SetStartId(modelReader.MaxID + 1);
@@ -146,7 +146,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                 return;
             }
 
-            XmlModelReader modelReader = new XmlModelReader(fileName, 393728);
+            XmlModelReader modelReader = new XmlModelReader(fileName, AcquisitionConfiguration.ModelVersion);
 
             bool hidden = configuration != null && configuration.Hidden;
 
@@ -235,7 +235,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         public void Save(string fileName, bool isTempFile, bool resetModifiedIfTempFile)
         {
             // Writes with the same model version the reader expects in New and Open.
-            XmlModelWriter modelWriter = new XmlModelWriter(fileName, DocumentType.AcquisitionConfiguration, 393728);
+            XmlModelWriter modelWriter = new XmlModelWriter(fileName, DocumentType.AcquisitionConfiguration, AcquisitionConfiguration.ModelVersion);
             modelWriter.Write(configuration);
             modelWriter.Close();
 
