@@ -965,13 +965,13 @@ namespace CALVETIX.Acquisition.Model
 			switch (xcpSignal.DataType)
 			{
 				case Shared.Types.DataType.CURVE:
-					sizeX = (int)desc.ArraySizeX;
+					sizeX = desc.ArraySizeX;
 					sizeY = 1;
 					break;
 
 				case Shared.Types.DataType.MAP:
-					sizeX = (int)desc.ArraySizeX;
-					sizeY = (int)desc.ArraySizeY;
+					sizeX = desc.ArraySizeX;
+					sizeY = desc.ArraySizeY;
 					break;
 
 				default:
@@ -1963,7 +1963,7 @@ namespace CALVETIX.Acquisition.Model
 					return (sbyte)bytes[0];
 
 				case DataType.U_INT8:
-					return (byte)bytes[0];
+					return bytes[0];
 
 				case DataType.INT16:
 					return BitConverter.ToInt16(bytes, 0);
@@ -2011,7 +2011,7 @@ namespace CALVETIX.Acquisition.Model
 					return new byte[] { temp[0] };
 
 				case DataType.U_INT8:
-					temp = BitConverter.GetBytes((short)Convert.ToByte(doubleValue));
+					temp = BitConverter.GetBytes(Convert.ToByte(doubleValue));
 					return new byte[] { temp[0] };
 
 				case DataType.INT16:

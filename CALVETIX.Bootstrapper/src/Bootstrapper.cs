@@ -99,7 +99,7 @@ namespace CALVETIX.Bootstrapper
             {
                 NavigationWindow window = new NavigationWindow();
                 window.Closed += (s, e) => dispatcher.InvokeShutdown();
-                window.Navigate(RootModel.IsInstallSequence ? (object)new LanguageSelection() : new RepairUninstall());
+                window.Navigate(RootModel.IsInstallSequence ? new LanguageSelection() : new RepairUninstall());
                 window.Show();
             }
 

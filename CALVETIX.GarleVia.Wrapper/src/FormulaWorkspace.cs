@@ -317,7 +317,7 @@ namespace CALVETIX.GarleVia.Wrapper
 			if (FormulaWorkspace.userFunctionList != null)
 				return (uint)((uint)OperatorType.OPERATOR_COUNT.GetHashCode() + FormulaWorkspace.userFunctionList.Count);
 			else
-				return (uint)((uint)OperatorType.OPERATOR_COUNT.GetHashCode());
+				return (uint)OperatorType.OPERATOR_COUNT.GetHashCode();
 		}
 
 		public static void GetAvailableOperatorTypeInfo(uint index, ref string name, ref string description)
@@ -1444,7 +1444,7 @@ namespace CALVETIX.GarleVia.Wrapper
 				if (result == (uint)Formula.PARSE_FORMULA_RESULT.PARSE_FORMULA_ERROR_USER_FUNCTION_NOT_FOUND)
 					return -2;
 				else
-					return (int)errorPosition;
+					return errorPosition;
 			}
 			else
 				return -1;
@@ -1465,7 +1465,7 @@ namespace CALVETIX.GarleVia.Wrapper
 				if (result == (uint)Formula.PARSE_FORMULA_RESULT.PARSE_FORMULA_ERROR_USER_FUNCTION_NOT_FOUND)
 					return -2;
 				else
-					return (int)errorPosition;
+					return errorPosition;
 			}
 			else
 				return -1;
@@ -1485,7 +1485,7 @@ namespace CALVETIX.GarleVia.Wrapper
 				if (result == (uint)Formula.PARSE_FORMULA_RESULT.PARSE_FORMULA_ERROR_USER_FUNCTION_NOT_FOUND)
 					return -2;
 				else
-					return (int)errorPosition;
+					return errorPosition;
 			}
 			else
 				return -1;

@@ -81,7 +81,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         public string Filter
         {
             // If no filter is stored, the default is *.*.
-            get { return (string)GetValue(PARAMETER_FILTER, "*.*"); }
+            get { return GetValue(PARAMETER_FILTER, "*.*"); }
             set { ChangeValue(PARAMETER_FILTER, value); }
         }
 

@@ -22,7 +22,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             get
             {
                 // Reads false when the parameter has never been set.
-                return (bool)GetValue(PARAMETER_BEGIN_GROUP, false);
+                return GetValue(PARAMETER_BEGIN_GROUP, false);
             }
             set
             {

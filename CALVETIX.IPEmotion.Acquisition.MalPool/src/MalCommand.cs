@@ -71,7 +71,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
         public string Description
         {
-            get { return (string)GetValue(PARAMETER_DESCRIPTION, string.Empty); }
+            get { return GetValue(PARAMETER_DESCRIPTION, string.Empty); }
             set { ChangeValue(PARAMETER_DESCRIPTION, value); }
         }
 
@@ -85,13 +85,13 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
         public string Validation
         {
-            get { return (string)GetValue(PARAMETER_VALIDATION, string.Empty); }
+            get { return GetValue(PARAMETER_VALIDATION, string.Empty); }
             set { ChangeValue(PARAMETER_VALIDATION, value); }
         }
 
         public string Notification
         {
-            get { return (string)GetValue(PARAMETER_NOTIFICATION, string.Empty); }
+            get { return GetValue(PARAMETER_NOTIFICATION, string.Empty); }
             set { ChangeValue(PARAMETER_NOTIFICATION, value); }
         }
 
@@ -99,7 +99,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             // Defaults to true, so a command without this parameter runs within a device
             // connection.
-            get { return (bool)GetValue(PARAMETER_CONFIGURATION, true); }
+            get { return GetValue(PARAMETER_CONFIGURATION, true); }
             set { ChangeValue(PARAMETER_CONFIGURATION, value); }
         }
 
@@ -107,7 +107,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             // Defaults to false, so a command without this parameter is shown as a command button
             // rather than run within acquisition.
-            get { return (bool)GetValue(PARAMETER_ACQUISITION, false); }
+            get { return GetValue(PARAMETER_ACQUISITION, false); }
             set { ChangeValue(PARAMETER_ACQUISITION, value); }
         }
     }

@@ -59,7 +59,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 else
                 {
                     // Other types use the stored maximum, or 1 if none is stored.
-                    return (int)GetValue(PARAMETER_DATA_SIZE_MAX, 1);
+                    return GetValue(PARAMETER_DATA_SIZE_MAX, 1);
                 }
             }
             set { ChangeValue(PARAMETER_DATA_SIZE_MAX, value); }

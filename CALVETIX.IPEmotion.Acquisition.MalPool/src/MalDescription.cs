@@ -109,7 +109,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get 
             {
-                return (int)GetValue(PARAMETER_MAL_DEFINITION, currentMalDefinition);
+                return GetValue(PARAMETER_MAL_DEFINITION, currentMalDefinition);
             }
             set 
             { 
@@ -124,7 +124,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_MANUFACTURER, string.Empty);
+                return GetValue(PARAMETER_MANUFACTURER, string.Empty);
             }
             set
             {
@@ -195,7 +195,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_CAPTION, string.Empty);
+                return GetValue(PARAMETER_CAPTION, string.Empty);
             }
             set
             {
@@ -210,7 +210,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_DESCRIPTION, string.Empty);
+                return GetValue(PARAMETER_DESCRIPTION, string.Empty);
             }
             set
             {
@@ -226,7 +226,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             get
             {
                 // The hint defaults to the current description when none is stored.
-                return (string)GetValue(PARAMETER_HINT, Description);
+                return GetValue(PARAMETER_HINT, Description);
             }
             set
             {
@@ -245,7 +245,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_VERSION, "00.00.00.0000");
+                return GetValue(PARAMETER_VERSION, "00.00.00.0000");
             }
             set
             {
@@ -280,7 +280,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 // This falls back to Version when no model version is stored; VersionModelCheck
                 // uses a different fallback.
-                return (string)GetValue(PARAMETER_VERSION_MODEL, Version);
+                return GetValue(PARAMETER_VERSION_MODEL, Version);
             }
             set
             {
@@ -333,7 +333,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_CODE_NAMESPACE, string.Empty);
+                return GetValue(PARAMETER_CODE_NAMESPACE, string.Empty);
             }
             set
             {
@@ -349,7 +349,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_CONFIGURATION_NAMESPACE, this.CodeNamespace);
+                return GetValue(PARAMETER_CONFIGURATION_NAMESPACE, this.CodeNamespace);
             }
             set
             {
@@ -365,7 +365,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_ACQUISITION_FILE, string.Empty);
+                return GetValue(PARAMETER_ACQUISITION_FILE, string.Empty);
             }
             set
             {
@@ -387,7 +387,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_CONFIGURATION_FILE, string.Empty);
+                return GetValue(PARAMETER_CONFIGURATION_FILE, string.Empty);
             }
             set
             {
@@ -409,7 +409,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_HELP_FILE, string.Empty);
+                return GetValue(PARAMETER_HELP_FILE, string.Empty);
             }
             set
             {
@@ -424,7 +424,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_OPTION_CLASS, string.Empty);
+                return GetValue(PARAMETER_OPTION_CLASS, string.Empty);
             }
             set
             {
@@ -440,7 +440,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (int)GetValue(PARAMETER_WATCHDOG_TIMEOUT, MalDescription.defaultWatchdogTimeout);
+                return GetValue(PARAMETER_WATCHDOG_TIMEOUT, MalDescription.defaultWatchdogTimeout);
             }
             set
             {
@@ -460,7 +460,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (bool)GetValue(PARAMETER_CAN_MAP, true);
+                return GetValue(PARAMETER_CAN_MAP, true);
             }
         }
         #endregion
@@ -1036,7 +1036,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                     }
                     else
                     {
-                        malMainTemplate = (MalTemplate)poolObj;
+                        malMainTemplate = poolObj;
                     }
                 }
                 else if (poolObj.IsService())
@@ -1782,7 +1782,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get 
             {
-                return (uint)GetValue(PARAMETER_LICENSE_ID, defaultLicenseId);
+                return GetValue(PARAMETER_LICENSE_ID, defaultLicenseId);
             }
             set
             {
@@ -1797,7 +1797,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_LICENSE_INFO, string.Empty);
+                return GetValue(PARAMETER_LICENSE_INFO, string.Empty);
             }
             set
             {
@@ -1820,14 +1820,14 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public void SetLicenseInfo()
         {
-            uint licenseId = (uint)GetValue(PARAMETER_LICENSE_ID, defaultLicenseId);
+            uint licenseId = GetValue(PARAMETER_LICENSE_ID, defaultLicenseId);
             // A licence id of 0 means no plug-in licence, and nothing is registered.
             if (licenseId == 0)
             {
                 return;
             }
 
-            string licenseInfo = (string)GetValue(PARAMETER_LICENSE_INFO, string.Empty);
+            string licenseInfo = GetValue(PARAMETER_LICENSE_INFO, string.Empty);
             // Licence info is a comma-separated list; an empty value yields one empty entry.
             IPEmotionLicense.SetPlugInLicenseInfo(licenseId, Caption, licenseInfo.Split(','));
         }
@@ -2168,7 +2168,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             // remaining indices valid.
             for (int i = malTemplateList.Count - 1; i >= 0; i--)
             {
-                MalTemplate template = (MalTemplate)malTemplateList[i];
+                MalTemplate template = malTemplateList[i];
                 if (template.ClassType == classType)
                 {
                     // Albernerweise muss die Liste von hinten aus durchgegangen werden

@@ -45,7 +45,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public string Caption
         {
-            get { return (string) GetValue(PARAMETER_CAPTION, string.Empty); }
+            get { return GetValue(PARAMETER_CAPTION, string.Empty); }
             set { ChangeValue(PARAMETER_CAPTION, value); }
         }
 
@@ -54,7 +54,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public string Description
         {
-            get { return (string) GetValue(PARAMETER_DESCRIPTION, string.Empty); }
+            get { return GetValue(PARAMETER_DESCRIPTION, string.Empty); }
             set { ChangeValue(PARAMETER_DESCRIPTION, value); }
         }
 
@@ -65,7 +65,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             // With no own hint stored, the hint falls back to the current Description, so it
             // follows later description changes.
-            get { return (string)GetValue(PARAMETER_HINT, Description); }
+            get { return GetValue(PARAMETER_HINT, Description); }
             set { ChangeValue(PARAMETER_HINT, value); }
         }
 
@@ -92,73 +92,73 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public bool BeginGroup
         {
-            get { return (bool) GetValue(PARAMETER_BEGIN_GROUP, false); }
+            get { return GetValue(PARAMETER_BEGIN_GROUP, false); }
             set { ChangeValue(PARAMETER_BEGIN_GROUP, value); }
         }
 
         public string FileName
         {
-            get { return (string) base.GetValue(PARAMETER_FILE_NAME, string.Empty); }
+            get { return base.GetValue(PARAMETER_FILE_NAME, string.Empty); }
             set { base.ChangeValue(PARAMETER_FILE_NAME, value); }
         }
 
         public string FileFilter
         {
-            get { return (string) GetValue(PARAMETER_FILE_FILTER, string.Empty); }
+            get { return GetValue(PARAMETER_FILE_FILTER, string.Empty); }
             set { ChangeValue(PARAMETER_FILE_FILTER, value); }
         }
 
         public bool MeasurementData
         {
-            get { return (bool) GetValue(PARAMETER_MEASUREMENT_DATA, false); }
+            get { return GetValue(PARAMETER_MEASUREMENT_DATA, false); }
             set { ChangeValue(PARAMETER_MEASUREMENT_DATA, value); }
         }
 
         public bool CanCancel
         {
-            get { return (bool) GetValue(PARAMETER_CAN_CANCEL, false); }
+            get { return GetValue(PARAMETER_CAN_CANCEL, false); }
             set { ChangeValue(PARAMETER_CAN_CANCEL, value); }
         }
 
         public string ImportValidation
         {
-            get { return (string) GetValue(PARAMETER_IMPORT_VALIDATION, string.Empty); }
+            get { return GetValue(PARAMETER_IMPORT_VALIDATION, string.Empty); }
             set { ChangeValue(PARAMETER_IMPORT_VALIDATION, value); }
         }
 
         public string ImportSelection
         {
-            get { return (string) GetValue(PARAMETER_IMPORT_SELECTION, string.Empty); }
+            get { return GetValue(PARAMETER_IMPORT_SELECTION, string.Empty); }
             set { ChangeValue(PARAMETER_IMPORT_SELECTION, value); }
         }
 
         public string ImportExecution
         {
-            get { return (string) GetValue(PARAMETER_IMPORT_EXECUTION, string.Empty); }
+            get { return GetValue(PARAMETER_IMPORT_EXECUTION, string.Empty); }
             set { ChangeValue(PARAMETER_IMPORT_EXECUTION, value); }
         }
 
         public string ExportValidation
         {
-            get { return (string) GetValue(PARAMETER_EXPORT_VALIDATION, string.Empty); }
+            get { return GetValue(PARAMETER_EXPORT_VALIDATION, string.Empty); }
             set { ChangeValue(PARAMETER_EXPORT_VALIDATION, value); }
         }
 
         public string ExportFileName
         {
-            get { return (string) GetValue(PARAMETER_EXPORT_FILE_NAME, string.Empty); }
+            get { return GetValue(PARAMETER_EXPORT_FILE_NAME, string.Empty); }
             set { ChangeValue(PARAMETER_EXPORT_FILE_NAME, value); }
         }
 
         public string ExportSelection
         {
-            get { return (string) GetValue(PARAMETER_EXPORT_SELECTION, string.Empty); }
+            get { return GetValue(PARAMETER_EXPORT_SELECTION, string.Empty); }
             set { ChangeValue(PARAMETER_EXPORT_SELECTION, value); }
         }
 
         public string ExportExecution
         {
-            get { return (string) GetValue(PARAMETER_EXPORT_EXECUTION, string.Empty); }
+            get { return GetValue(PARAMETER_EXPORT_EXECUTION, string.Empty); }
             set { ChangeValue(PARAMETER_EXPORT_EXECUTION, value); }
         }
 

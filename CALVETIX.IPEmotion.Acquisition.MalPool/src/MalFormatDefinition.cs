@@ -71,7 +71,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         [XmlAttribute(PARAMETER_INPUT)]
         public bool Input
         {
-            get { return (bool)GetValue(PARAMETER_INPUT, true); }
+            get { return GetValue(PARAMETER_INPUT, true); }
             set 
             {
                 SetOrAddValue(PARAMETER_INPUT, value);
@@ -84,7 +84,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         [XmlAttribute(PARAMETER_OUTPUT)]
         public bool Output
         {
-            get { return (bool)GetValue(PARAMETER_OUTPUT, false); }
+            get { return GetValue(PARAMETER_OUTPUT, false); }
             set
             {
                 SetOrAddValue(PARAMETER_OUTPUT, value);
@@ -98,7 +98,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         public bool InputOutput
         {
             // Not serialised (XmlIgnore), so it resets to false after loading.
-            get { return (bool)GetValue(PARAMETER_INPUT_OUTPUT, false); }
+            get { return GetValue(PARAMETER_INPUT_OUTPUT, false); }
             set
             {
                 SetOrAddValue(PARAMETER_INPUT_OUTPUT, value);
@@ -111,7 +111,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         [XmlAttribute(PARAMETER_DIRECTION_NOTIFICATION)]
         public string DirectionNotification
         {
-            get { return (string)GetValue(PARAMETER_DIRECTION_NOTIFICATION, String.Empty); }
+            get { return GetValue(PARAMETER_DIRECTION_NOTIFICATION, String.Empty); }
             set
             {
                 SetOrAddValue(PARAMETER_DIRECTION_NOTIFICATION, value);
@@ -124,7 +124,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         [XmlAttribute(PARAMETER_TYPE_NOTIFICATION)]
         public string TypeNotification
         {
-            get { return (string)GetValue(PARAMETER_TYPE_NOTIFICATION, String.Empty); }
+            get { return GetValue(PARAMETER_TYPE_NOTIFICATION, String.Empty); }
             set
             {
                 SetOrAddValue(PARAMETER_TYPE_NOTIFICATION, value);
@@ -138,7 +138,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         [XmlAttribute(PARAMETER_NO_VALUE_VALUE_FIXED)]
         public bool NoValueValueFixed
         {
-            get { return (bool)GetValue(PARAMETER_NO_VALUE_VALUE_FIXED, false); }
+            get { return GetValue(PARAMETER_NO_VALUE_VALUE_FIXED, false); }
             set
             {
                 SetOrAddValue(PARAMETER_NO_VALUE_VALUE_FIXED, value);

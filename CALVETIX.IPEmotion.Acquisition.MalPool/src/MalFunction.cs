@@ -26,13 +26,13 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
     public String Caption
     {
-      get { return (String)GetValue(PARAMETER_CAPTION, String.Empty); }
+      get { return GetValue(PARAMETER_CAPTION, String.Empty); }
       set { ChangeValue(PARAMETER_CAPTION, value); }
     }
 
     public String Description
     {
-      get { return (String)GetValue(PARAMETER_DESCRIPTION, String.Empty); }
+      get { return GetValue(PARAMETER_DESCRIPTION, String.Empty); }
       set { ChangeValue(PARAMETER_DESCRIPTION, value); }
     }
 
@@ -63,25 +63,25 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
     {
       // Functions are hidden unless set visible, and by default are offered in configuration only,
       // not during acquisition.
-      get { return (bool)GetValue(PARAMETER_VISIBLE, false); }
+      get { return GetValue(PARAMETER_VISIBLE, false); }
       set { ChangeValue(PARAMETER_VISIBLE, value); }
     }
 
     public bool BeginGroup
     {
-      get { return (bool)GetValue(PARAMETER_BEGIN_GROUP, false); }
+      get { return GetValue(PARAMETER_BEGIN_GROUP, false); }
       set { ChangeValue(PARAMETER_BEGIN_GROUP, value); }
     }
 
     public bool Configuration
     {
-      get { return (bool)GetValue(PARAMETER_CONFIGURATION, true); }
+      get { return GetValue(PARAMETER_CONFIGURATION, true); }
       set { ChangeValue(PARAMETER_CONFIGURATION, value); }
     }
 
     public bool Acquisition
     {
-      get { return (bool)GetValue(PARAMETER_ACQUISITION, false); }
+      get { return GetValue(PARAMETER_ACQUISITION, false); }
       set { ChangeValue(PARAMETER_ACQUISITION, value); }
     }
 

@@ -74,7 +74,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
     public bool ReadOnly
     {
-      get { return (bool)GetValue(PARAMETER_READ_ONLY, false); }
+      get { return GetValue(PARAMETER_READ_ONLY, false); }
       set { ChangeValue(PARAMETER_READ_ONLY, value); }
     }
 
@@ -83,7 +83,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
     /// </summary>
     public string Validation
     {
-      get { return (string)GetValue(PARAMETER_VALIDATION, string.Empty); }
+      get { return GetValue(PARAMETER_VALIDATION, string.Empty); }
       set 
       {
         // Blank names remove the parameter, so an empty handler name is never stored.
@@ -99,7 +99,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
     /// </summary>
     public string Notification
     {
-      get { return (string)GetValue(PARAMETER_NOTIFICATION, string.Empty); }
+      get { return GetValue(PARAMETER_NOTIFICATION, string.Empty); }
       set 
       {
         if (string.IsNullOrWhiteSpace(value))
@@ -114,7 +114,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
     /// </summary>
     public string Modification
     {
-      get { return (string)GetValue(PARAMETER_MODIFICATION, string.Empty); }
+      get { return GetValue(PARAMETER_MODIFICATION, string.Empty); }
       // Unlike Validation and Notification, a blank name is stored as given.
       set { ChangeValue(PARAMETER_MODIFICATION, value); }    
     }

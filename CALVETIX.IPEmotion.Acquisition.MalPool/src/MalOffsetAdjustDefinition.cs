@@ -52,7 +52,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		public bool Available
 		{
 			// Absent parameter means offset adjust is off; only an explicit true enables it.
-			get { return (bool)GetValue(PARAMETER_AVAILABLE, false); }
+			get { return GetValue(PARAMETER_AVAILABLE, false); }
 			set { ChangeValue(PARAMETER_AVAILABLE, value); }
 		}
 
@@ -63,7 +63,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		public int MaxGroupIndex
 		{
 			// Falls back to 4 when the MAL does not set a maximum group index.
-			get { return (int)GetValue(PARAMETER_MAX_GROUP_INDEX, 4); }
+			get { return GetValue(PARAMETER_MAX_GROUP_INDEX, 4); }
 			set { ChangeValue(PARAMETER_MAX_GROUP_INDEX, value); }
 		}
 
@@ -76,7 +76,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		{
 			// When no option name is configured, the getter returns the constant parameter name
 			// "groupIndex" itself, so callers always get a usable name.
-			get { return (string)GetValue(PARAMETER_GROUP_INDEX_PARAMETER, PARAMETER_GROUP_INDEX); }
+			get { return GetValue(PARAMETER_GROUP_INDEX_PARAMETER, PARAMETER_GROUP_INDEX); }
 			set { ChangeValue(PARAMETER_GROUP_INDEX_PARAMETER, value); }
 		}
 
@@ -89,7 +89,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		{
 			// Same fallback as the group index: the constant "targetValue" name is returned when
 			// no option name is set.
-			get { return (string)GetValue(PARAMETER_TARGET_VALUE_PARAMETER, PARAMETER_TARGET_VALUE); }
+			get { return GetValue(PARAMETER_TARGET_VALUE_PARAMETER, PARAMETER_TARGET_VALUE); }
 			set { ChangeValue(PARAMETER_TARGET_VALUE_PARAMETER, value); }
 		}
 
@@ -101,7 +101,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		public bool RtFunction
 		{
 			// Defaults to false, so the retreat function flag must be set explicitly.
-			get { return (bool)GetValue(PARAMETER_RT_FUNCTION, false); }
+			get { return GetValue(PARAMETER_RT_FUNCTION, false); }
 			set { ChangeValue(PARAMETER_RT_FUNCTION, value); }
 		}
 	}

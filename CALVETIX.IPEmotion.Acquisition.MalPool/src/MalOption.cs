@@ -54,7 +54,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		/// </summary>
 		public string Caption
 		{
-			get { return (string)GetValue(PARAMETER_CAPTION, String.Empty); }
+			get { return GetValue(PARAMETER_CAPTION, String.Empty); }
 			set { ChangeValue(PARAMETER_CAPTION, value); }
 		}
 
@@ -63,7 +63,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		/// </summary>
 		public string Description
 		{
-			get { return (string)GetValue(PARAMETER_DESCRIPTION, String.Empty); }
+			get { return GetValue(PARAMETER_DESCRIPTION, String.Empty); }
 			set { ChangeValue(PARAMETER_DESCRIPTION, value); }
 		}
 
@@ -72,7 +72,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		/// </summary>
 		public bool Configuration
 		{
-			get { return (bool)GetValue(PARAMETER_CONFIGURATION, false); }
+			get { return GetValue(PARAMETER_CONFIGURATION, false); }
 			set { ChangeValue(PARAMETER_CONFIGURATION, value); }
 		}
 

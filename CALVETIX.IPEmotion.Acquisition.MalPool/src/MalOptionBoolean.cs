@@ -24,7 +24,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		public override object InitValue
 		{
 			// A newly created option reads true until an init value is stored.
-			get { return (bool)GetValue(PARAMETER_INIT_VALUE, defaultValueDefault); }
+			get { return GetValue(PARAMETER_INIT_VALUE, defaultValueDefault); }
 			set
 			{
 				bool paramValue;

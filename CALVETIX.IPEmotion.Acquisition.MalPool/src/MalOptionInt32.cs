@@ -35,7 +35,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		{
 			// Without a stored init value the minimum is used, which is Int32.MinValue when no
 			// minimum is set either.
-			get { return (int)GetValue(PARAMETER_INIT_VALUE, MinValue); }
+			get { return GetValue(PARAMETER_INIT_VALUE, MinValue); }
 			set
 			{
 				int paramValue;
@@ -116,7 +116,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		public int MinValue
 		{
 			// Default is Int32.MinValue, so an unconfigured option accepts the full Int32 range.
-			get { return (int)GetValue(PARAMETER_MIN_VALUE, Int32.MinValue); }
+			get { return GetValue(PARAMETER_MIN_VALUE, Int32.MinValue); }
 			set { ChangeValue(PARAMETER_MIN_VALUE, value); }
 		}
 
@@ -125,7 +125,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		/// </summary>
 		public int MaxValue
 		{
-			get { return (int)GetValue(PARAMETER_MAX_VALUE, Int32.MaxValue); }
+			get { return GetValue(PARAMETER_MAX_VALUE, Int32.MaxValue); }
 			set { ChangeValue(PARAMETER_MAX_VALUE, value); }
 		}
 

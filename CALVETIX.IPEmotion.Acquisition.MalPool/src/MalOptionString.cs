@@ -86,7 +86,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		/// </summary>
 		public int MinChar
 		{
-			get { return (int)GetValue(PARAMETER_MIN_CHAR, 0); }
+			get { return GetValue(PARAMETER_MIN_CHAR, 0); }
 			set { ChangeValue(PARAMETER_MIN_CHAR, value); }
 		}
 
@@ -96,7 +96,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		public int MaxChar
 		{
 			// Without a configured maximum, strings are limited to 256 characters.
-			get { return (int)GetValue(PARAMETER_MAX_CHAR, MAX_STRING_LENGTH); }
+			get { return GetValue(PARAMETER_MAX_CHAR, MAX_STRING_LENGTH); }
 			set { ChangeValue(PARAMETER_MAX_CHAR, value); }
 		}
 

@@ -33,7 +33,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		public override object InitValue
 		{
 			// Falls back to MinValue, which defaults to 0 for this type.
-			get { return (UInt32)GetValue(PARAMETER_INIT_VALUE, MinValue); }
+			get { return GetValue(PARAMETER_INIT_VALUE, MinValue); }
 			set
 			{
 				UInt32 paramValue;
@@ -118,7 +118,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		/// </summary>
 		public UInt32 MaxValue
 		{
-			get { return (UInt32)GetValue(PARAMETER_MAX_VALUE, UInt32.MaxValue); }
+			get { return GetValue(PARAMETER_MAX_VALUE, UInt32.MaxValue); }
 			set { ChangeValue(PARAMETER_MAX_VALUE, value); }
 		}
 

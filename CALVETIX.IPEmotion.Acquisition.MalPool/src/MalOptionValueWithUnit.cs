@@ -47,7 +47,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		/// </summary>
 		public string ZeroCaption
 		{
-			get { return (string)GetValue(PARAMETER_ZERO_CAPTION, String.Empty); }
+			get { return GetValue(PARAMETER_ZERO_CAPTION, String.Empty); }
 			set { ChangeValue(PARAMETER_ZERO_CAPTION, value); }
 		}
 
@@ -57,7 +57,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		/// </summary>
 		public string NegativeCaption
 		{
-			get { return (string)GetValue(PARAMETER_NEGATIVE_CAPTION, String.Empty); }
+			get { return GetValue(PARAMETER_NEGATIVE_CAPTION, String.Empty); }
 			set { ChangeValue(PARAMETER_NEGATIVE_CAPTION, value); }
 		}
 
@@ -67,7 +67,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		/// </summary>
 		public string PositiveCaption
 		{
-			get { return (string)GetValue(PARAMETER_POSITIVE_CAPTION, String.Empty); }
+			get { return GetValue(PARAMETER_POSITIVE_CAPTION, String.Empty); }
 			set { ChangeValue(PARAMETER_POSITIVE_CAPTION, value); }
 		}
 

@@ -67,7 +67,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public string Caption
         {
-            get { return (string)GetValue(PARAMETER_CAPTION, string.Empty); }
+            get { return GetValue(PARAMETER_CAPTION, string.Empty); }
             set { ChangeValue(PARAMETER_CAPTION, value); }
         }
 
@@ -76,7 +76,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public string Description
         {
-            get { return (string)GetValue(PARAMETER_DESCRIPTION, string.Empty); }
+            get { return GetValue(PARAMETER_DESCRIPTION, string.Empty); }
             set { ChangeValue(PARAMETER_DESCRIPTION, value); }
         }
 
@@ -86,7 +86,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public string ValidationEx
         {
-            get { return (string)GetValue(PARAMETER_VALIDATION_EX, string.Empty); }
+            get { return GetValue(PARAMETER_VALIDATION_EX, string.Empty); }
             set
             {
                 // A blank name removes the entry, so the getter falls back to string.Empty, which
@@ -104,7 +104,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public string NotificationEx
         {
-            get { return (string)GetValue(PARAMETER_NOTIFICATION_EX, string.Empty); }
+            get { return GetValue(PARAMETER_NOTIFICATION_EX, string.Empty); }
             set
             {
                 if (string.IsNullOrWhiteSpace(value))
@@ -119,7 +119,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public string UserData
         {
-            get { return (string)GetValue(PARAMETER_USER_DATA, string.Empty); }
+            get { return GetValue(PARAMETER_USER_DATA, string.Empty); }
             set
             {
                 if (string.IsNullOrWhiteSpace(value))
@@ -134,7 +134,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public bool Mapping
         {
-            get { return (bool)GetValue(PARAMETER_MAPPING, false); }
+            get { return GetValue(PARAMETER_MAPPING, false); }
             set { ChangeValue(PARAMETER_MAPPING, value); }
         }
 
@@ -143,7 +143,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public bool Internal
         {
-            get { return (bool)GetValue(PARAMETER_INTERNAL, false); }
+            get { return GetValue(PARAMETER_INTERNAL, false); }
             set { ChangeValue(PARAMETER_INTERNAL, value); }
         }
 
@@ -499,7 +499,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         public int KeyValueIndex
         {
             // -1 is the default when no key value index is stored.
-            get { return (int)GetValue(PARAMETER_KEY_VALUE_INDEX, -1); }
+            get { return GetValue(PARAMETER_KEY_VALUE_INDEX, -1); }
             set { ChangeValue(PARAMETER_KEY_VALUE_INDEX, value); }
         }
 

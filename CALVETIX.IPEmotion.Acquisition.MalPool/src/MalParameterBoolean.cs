@@ -37,7 +37,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public override object InitValue
         {
-            get { return (bool)GetValue(PARAMETER_INIT_VALUE, defaultValueDefault); }
+            get { return GetValue(PARAMETER_INIT_VALUE, defaultValueDefault); }
             set 
             {
                 bool result;

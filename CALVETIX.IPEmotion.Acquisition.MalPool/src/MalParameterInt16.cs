@@ -29,7 +29,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 // If no init value is stored, the minimum is used, so the default is always inside
                 // the range.
-                return (Int16)GetValue(PARAMETER_INIT_VALUE, MinValue);
+                return GetValue(PARAMETER_INIT_VALUE, MinValue);
             }
 
             set
@@ -234,7 +234,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
         public Int16 MaxValue
         {
-            get { return (Int16)GetValue(PARAMETER_MAX_VALUE, Int16.MaxValue); }
+            get { return GetValue(PARAMETER_MAX_VALUE, Int16.MaxValue); }
             set { ChangeValue(PARAMETER_MAX_VALUE, value); }
         }
 

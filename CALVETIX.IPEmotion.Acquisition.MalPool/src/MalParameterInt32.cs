@@ -28,7 +28,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             get
             {
                 // If no init value is stored, the minimum is used.
-                return (Int32)GetValue(PARAMETER_INIT_VALUE, MinValue);
+                return GetValue(PARAMETER_INIT_VALUE, MinValue);
             }
 
             set
@@ -220,7 +220,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
         public Int32 MaxValue
         {
-            get { return (Int32)GetValue(PARAMETER_MAX_VALUE, Int32.MaxValue); }
+            get { return GetValue(PARAMETER_MAX_VALUE, Int32.MaxValue); }
             set { ChangeValue(PARAMETER_MAX_VALUE, value); }
         }
 

@@ -195,7 +195,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public sbyte MinValue
         {
-            get { return (sbyte)GetValue(PARAMETER_MIN_VALUE, sbyte.MinValue); }
+            get { return GetValue(PARAMETER_MIN_VALUE, sbyte.MinValue); }
             set { ChangeValue(PARAMETER_MIN_VALUE, value); }
         }
 
@@ -205,7 +205,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public sbyte MaxValue
         {
-            get { return (sbyte)GetValue(PARAMETER_MAX_VALUE, sbyte.MaxValue); }
+            get { return GetValue(PARAMETER_MAX_VALUE, sbyte.MaxValue); }
             set { ChangeValue(PARAMETER_MAX_VALUE, value); }
         }
 

@@ -105,7 +105,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public int MinChar
         {
-            get { return (int)GetValue(PARAMETER_MIN_CHAR, 0); }
+            get { return GetValue(PARAMETER_MIN_CHAR, 0); }
             set { ChangeValue(PARAMETER_MIN_CHAR, value); }
         }
 
@@ -115,7 +115,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public int MaxChar
         {
-            get { return (int)GetValue(PARAMETER_MAX_CHAR, MAX_STRING_LENGTH); }
+            get { return GetValue(PARAMETER_MAX_CHAR, MAX_STRING_LENGTH); }
             set { ChangeValue(PARAMETER_MAX_CHAR, value); }
         }
 

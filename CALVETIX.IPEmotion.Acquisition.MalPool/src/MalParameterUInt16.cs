@@ -29,7 +29,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 // If no init value is stored, the minimum is used, so the default is inside the
                 // range.
-                return (UInt16)GetValue(PARAMETER_INIT_VALUE, MinValue);
+                return GetValue(PARAMETER_INIT_VALUE, MinValue);
             }
             set
             {
@@ -223,7 +223,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
         public UInt16 MaxValue
         {
-            get { return (UInt16)GetValue(PARAMETER_MAX_VALUE, UInt16.MaxValue); }
+            get { return GetValue(PARAMETER_MAX_VALUE, UInt16.MaxValue); }
             set { ChangeValue(PARAMETER_MAX_VALUE, value); }
         }
 

@@ -27,7 +27,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (UInt32)GetValue(PARAMETER_INIT_VALUE, MinValue);
+                return GetValue(PARAMETER_INIT_VALUE, MinValue);
             }
             set
             {
@@ -202,7 +202,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
         public UInt32 MaxValue
         {
-            get { return (UInt32)GetValue(PARAMETER_MAX_VALUE, UInt32.MaxValue); }
+            get { return GetValue(PARAMETER_MAX_VALUE, UInt32.MaxValue); }
             set { ChangeValue(PARAMETER_MAX_VALUE, value); }
         }
 

@@ -27,7 +27,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return  (UInt64)GetValue(PARAMETER_INIT_VALUE, MinValue);
+                return GetValue(PARAMETER_INIT_VALUE, MinValue);
             }
             set
             {
@@ -203,7 +203,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
         public UInt64 MaxValue
         {
-            get { return (UInt64)GetValue(PARAMETER_MAX_VALUE, UInt64.MaxValue); }
+            get { return GetValue(PARAMETER_MAX_VALUE, UInt64.MaxValue); }
             set { ChangeValue(PARAMETER_MAX_VALUE, value); }
         }
 

@@ -37,7 +37,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         public override object InitValue
         {
             // The default is MinValue, which is 0 unless a minimum is set.
-            get { return (byte)GetValue(PARAMETER_INIT_VALUE, MinValue); }
+            get { return GetValue(PARAMETER_INIT_VALUE, MinValue); }
             set 
             {
                 byte result;
@@ -187,7 +187,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public byte MinValue
         {
-            get { return (byte)GetValue(PARAMETER_MIN_VALUE, byte.MinValue); }
+            get { return GetValue(PARAMETER_MIN_VALUE, byte.MinValue); }
             set { ChangeValue(PARAMETER_MIN_VALUE, value); }
         }
 
@@ -197,7 +197,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public byte MaxValue
         {
-            get { return (byte)GetValue(PARAMETER_MAX_VALUE, byte.MaxValue); }
+            get { return GetValue(PARAMETER_MAX_VALUE, byte.MaxValue); }
             set { ChangeValue(PARAMETER_MAX_VALUE, value); }
         }
 

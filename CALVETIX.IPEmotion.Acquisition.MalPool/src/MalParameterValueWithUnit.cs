@@ -52,7 +52,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public string ZeroCaption
         {
-            get { return (string)GetValue(PARAMETER_ZERO_CAPTION, string.Empty); }
+            get { return GetValue(PARAMETER_ZERO_CAPTION, string.Empty); }
             set { ChangeValue(PARAMETER_ZERO_CAPTION, value); }
         }
 
@@ -61,7 +61,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public string NegativeCaption
         {
-            get { return (string)GetValue(PARAMETER_NEGATIVE_CAPTION, string.Empty); }
+            get { return GetValue(PARAMETER_NEGATIVE_CAPTION, string.Empty); }
             set { ChangeValue(PARAMETER_NEGATIVE_CAPTION, value); }
         }
 
@@ -70,7 +70,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public string PositiveCaption
         {
-            get { return (string)GetValue(PARAMETER_POSITIVE_CAPTION, string.Empty); }
+            get { return GetValue(PARAMETER_POSITIVE_CAPTION, string.Empty); }
             set { ChangeValue(PARAMETER_POSITIVE_CAPTION, value); }
         }
 

@@ -99,7 +99,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
         public int MaxChar
         {
-            get { return GetValue(PARAMETER_MAX_CHAR, (int)MAX_STRING_LENGTH); }
+            get { return GetValue(PARAMETER_MAX_CHAR, MAX_STRING_LENGTH); }
             set { ChangeValue(PARAMETER_MAX_CHAR, value); }
         }
     }
@@ -143,7 +143,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 return null;
             }
 
-            return (object)currentValue;
+            return currentValue;
         }
     }
     #endregion // Boolean

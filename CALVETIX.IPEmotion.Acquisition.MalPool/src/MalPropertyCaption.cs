@@ -39,7 +39,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public String PropertyName
         {
-            get { return (String)GetValue(PARAMETER_PROPERTY_NAME, String.Empty); }
+            get { return GetValue(PARAMETER_PROPERTY_NAME, String.Empty); }
             set { this.ChangeValue(PARAMETER_PROPERTY_NAME, value); }
         }
 

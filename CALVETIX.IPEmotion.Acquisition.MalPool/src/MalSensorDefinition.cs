@@ -29,19 +29,19 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
         public string ModeNotification
         {
-            get { return (string)GetValue(PARAMETER_MODE_NOTIFICATION, string.Empty); }
+            get { return GetValue(PARAMETER_MODE_NOTIFICATION, string.Empty); }
             set { ChangeValue(PARAMETER_MODE_NOTIFICATION, value); }
         }
 
         public string SensorRangeNotification
         {
-            get { return (string)GetValue(PARAMETER_SENSOR_RANGE_NOTIFICATION, string.Empty); }
+            get { return GetValue(PARAMETER_SENSOR_RANGE_NOTIFICATION, string.Empty); }
             set { ChangeValue(PARAMETER_SENSOR_RANGE_NOTIFICATION, value); }
         }
 
         public string PhysicalRangeNotification
         {
-            get { return (string)GetValue(PARAMETER_PHYSICAL_RANGE_NOTIFICATION, string.Empty); }
+            get { return GetValue(PARAMETER_PHYSICAL_RANGE_NOTIFICATION, string.Empty); }
             set { ChangeValue(PARAMETER_PHYSICAL_RANGE_NOTIFICATION, value); }
         }
 
@@ -50,7 +50,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             get 
             { 
                 // When the value is absent, this returns 0.
-                uint teds = (uint)GetValue(PARAMETER_TEDS_SUPPORT, tedsSupportDefault);
+                uint teds = GetValue(PARAMETER_TEDS_SUPPORT, tedsSupportDefault);
                 return teds;
             }
 
@@ -59,19 +59,19 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         
         public string SensorExcitationParameter
         {
-            get { return (string)GetValue(PARAMETER_SENSOR_EXCITATION_PARAMETER, string.Empty); }
+            get { return GetValue(PARAMETER_SENSOR_EXCITATION_PARAMETER, string.Empty); }
             set { ChangeValue(PARAMETER_SENSOR_EXCITATION_PARAMETER, value); }
         }
 
         public string BridgeTypeParameter
         {
-            get { return (string)GetValue(PARAMETER_BRIDGE_TYPE_PARAMETER, string.Empty); }
+            get { return GetValue(PARAMETER_BRIDGE_TYPE_PARAMETER, string.Empty); }
             set { ChangeValue(PARAMETER_BRIDGE_TYPE_PARAMETER, value); }
         }
 
         public string BridgeResistanceParameter
         {
-            get { return (string)GetValue(PARAMETER_BRIDGE_RESISTANCE_PARAMETER, string.Empty); }
+            get { return GetValue(PARAMETER_BRIDGE_RESISTANCE_PARAMETER, string.Empty); }
             set { ChangeValue(PARAMETER_BRIDGE_RESISTANCE_PARAMETER, value); }
         }
 

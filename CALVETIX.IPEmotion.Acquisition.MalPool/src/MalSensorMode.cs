@@ -39,7 +39,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (SensorMode)GetValue(PARAMETER_SENSOR_MODE, SensorMode.Undefined);
+                return GetValue(PARAMETER_SENSOR_MODE, SensorMode.Undefined);
             }
             set
             {
@@ -138,7 +138,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_UNIT, String.Empty);
+                return GetValue(PARAMETER_UNIT, String.Empty);
             }
             set
             {
@@ -150,7 +150,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (bool)GetValue(PARAMETER_BIPOLAR_FIXED, false);
+                return GetValue(PARAMETER_BIPOLAR_FIXED, false);
             }
             set
             {

@@ -62,7 +62,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public string Unit
         {
-            get { return (String)GetValue(PARAMETER_UNIT, String.Empty); }
+            get { return GetValue(PARAMETER_UNIT, String.Empty); }
             set { this.ChangeValue(PARAMETER_UNIT, value); }
         }
 

@@ -31,7 +31,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (bool)GetValue(PARAMETER_AVAILABLE, false);
+                return GetValue(PARAMETER_AVAILABLE, false);
             }
 
             set
@@ -44,7 +44,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_BRIDGE_TYPE_PARAMETER, PARAMETER_BRIDGE_TYPE);
+                return GetValue(PARAMETER_BRIDGE_TYPE_PARAMETER, PARAMETER_BRIDGE_TYPE);
             }
 
             set
@@ -57,7 +57,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_BRIDGE_RESISTANCE_PARAMETER, PARAMETER_BRIDGE_RESISTANCE);
+                return GetValue(PARAMETER_BRIDGE_RESISTANCE_PARAMETER, PARAMETER_BRIDGE_RESISTANCE);
             }
 
             set
@@ -70,7 +70,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_SENSOR_EXCITATION_PARAMETER, PARAMETER_SENSOR_EXCITATION);
+                return GetValue(PARAMETER_SENSOR_EXCITATION_PARAMETER, PARAMETER_SENSOR_EXCITATION);
             }
 
             set
@@ -83,7 +83,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_SHUNT_CHECK_RESISTANCE_PARAMETER, PARAMETER_SHUNT_CHECK_RESISTANCE);
+                return GetValue(PARAMETER_SHUNT_CHECK_RESISTANCE_PARAMETER, PARAMETER_SHUNT_CHECK_RESISTANCE);
             }
 
             set
@@ -96,7 +96,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_TOLERANCE_PARAMETER, PARAMETER_TOLERANCE);
+                return GetValue(PARAMETER_TOLERANCE_PARAMETER, PARAMETER_TOLERANCE);
             }
 
             set
@@ -112,7 +112,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_QUARTER_BRIDGE_COMPLETION_RESISTANCE_PARAMETER, PARAMETER_QUARTER_BRIDGE_COMPLETION_RESISTANCE);
+                return GetValue(PARAMETER_QUARTER_BRIDGE_COMPLETION_RESISTANCE_PARAMETER, PARAMETER_QUARTER_BRIDGE_COMPLETION_RESISTANCE);
             }
         }
 
@@ -124,7 +124,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (bool)GetValue(PARAMETER_RT_FUNCTION, false);
+                return GetValue(PARAMETER_RT_FUNCTION, false);
             }
 
             set

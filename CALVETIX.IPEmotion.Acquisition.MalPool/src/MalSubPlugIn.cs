@@ -23,7 +23,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_CONFIGURATION_NAMESPACE, string.Empty);
+                return GetValue(PARAMETER_CONFIGURATION_NAMESPACE, string.Empty);
             }
 
             set
@@ -36,7 +36,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_CONFIGURATION_FILE, string.Empty);
+                return GetValue(PARAMETER_CONFIGURATION_FILE, string.Empty);
             }
 
             set
@@ -49,7 +49,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_RELATIVE_PATH, string.Empty);
+                return GetValue(PARAMETER_RELATIVE_PATH, string.Empty);
             }
 
             set

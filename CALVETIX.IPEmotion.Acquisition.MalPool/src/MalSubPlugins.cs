@@ -36,7 +36,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
 		public string ParentId
 		{
-			get { return (string)GetValue(PARAMETER_PARENT_ID, string.Empty); }
+			get { return GetValue(PARAMETER_PARENT_ID, string.Empty); }
 			set
 			{
 				SetOrAddValue(PARAMETER_PARENT_ID, value);
@@ -45,7 +45,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		}
 		public string TargetId
 		{
-			get { return (string)GetValue(PARAMETER_TARGET_ID, string.Empty); }
+			get { return GetValue(PARAMETER_TARGET_ID, string.Empty); }
 			set
 			{
 				SetOrAddValue(PARAMETER_TARGET_ID, value);
@@ -141,13 +141,13 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
 		public string MemberName
 		{
-			get { return (string)GetValue(PARAMETER_MEMBER, string.Empty); }
+			get { return GetValue(PARAMETER_MEMBER, string.Empty); }
 			set { ChangeValue(PARAMETER_MEMBER, value); }
 		}
 
 		public DataType DataType
 		{
-			get { return (DataType)(int)GetValue(PARAMETER_DATA_TYPE, 65535); }
+			get { return (DataType)GetValue(PARAMETER_DATA_TYPE, 65535); }
 			set { ChangeValue(PARAMETER_DATA_TYPE, (int)value); }
 		}
 
@@ -181,7 +181,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
 		public DataType DataType
 		{
-			get { return (DataType)(int)GetValue(PARAMETER_DATA_TYPE, 65535); }
+			get { return (DataType)GetValue(PARAMETER_DATA_TYPE, 65535); }
 			set { ChangeValue(PARAMETER_DATA_TYPE, (int)value); }
 		}
 		public override object GetActualValue(IMalNodeIPEmotion ipeNode)

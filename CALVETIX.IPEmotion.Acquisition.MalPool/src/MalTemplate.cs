@@ -717,14 +717,14 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		#region public String Caption
 		public string Caption
 		{
-			get { return (string)GetValue(PARAMETER_CAPTION, String.Empty); }
+			get { return GetValue(PARAMETER_CAPTION, String.Empty); }
 			set { ChangeValue(PARAMETER_CAPTION, value); }
 		}
 		#endregion
 		#region public String CreationCaption
 		public string CreationCaption
         {
-			get { return (string)GetValue(PARAMETER_CREATION_CAPTION, String.Empty); }
+			get { return GetValue(PARAMETER_CREATION_CAPTION, String.Empty); }
 			set { ChangeValue(PARAMETER_CREATION_CAPTION, value); }
         }
 		#endregion
@@ -732,7 +732,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		public string ComponentCaption
 		{
 			// Falls back to CreationCaption when no component caption is set.
-			get { return (string)GetValue(PARAMETER_COMPONENT_CAPTION, CreationCaption); }
+			get { return GetValue(PARAMETER_COMPONENT_CAPTION, CreationCaption); }
 			set { ChangeValue(PARAMETER_COMPONENT_CAPTION, value); }
 		}
 		#endregion
@@ -740,7 +740,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		public string CreationName
         {
 			// New channel names fall back to CreationCaption too.
-			get { return (string)GetValue(PARAMETER_CREATION_NAME, CreationCaption); }
+			get { return GetValue(PARAMETER_CREATION_NAME, CreationCaption); }
 			set { ChangeValue(PARAMETER_CREATION_NAME, value); }
         }
 		#endregion
@@ -752,7 +752,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		#region public String Description
 		public string Description
 		{
-			get { return (string)GetValue(PARAMETER_DESCRIPTION, String.Empty); }
+			get { return GetValue(PARAMETER_DESCRIPTION, String.Empty); }
 			set { ChangeValue(PARAMETER_DESCRIPTION, value); }
 		}
 		#endregion
@@ -764,7 +764,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		#region public String ConfigurationClass =
 		public string ConfigurationClass
 		{
-			get { return (string)GetValue(PARAMETER_CONFIGURATION_CLASS, String.Empty); }
+			get { return GetValue(PARAMETER_CONFIGURATION_CLASS, String.Empty); }
             set
             {
                 // Whitespace-only input removes the parameter instead of storing it, so the getter
@@ -783,28 +783,28 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		#region public String BaseTemplateTypeId
 		public string BaseTemplateTypeId
         {
-			get { return (String)GetValue(PARAMETER_BASE_TEMPLATE_TYPE_ID, String.Empty); }
+			get { return GetValue(PARAMETER_BASE_TEMPLATE_TYPE_ID, String.Empty); }
 			set { ChangeValue(PARAMETER_BASE_TEMPLATE_TYPE_ID, value); }
         }
 		#endregion
 		#region public Boolean AbstractClass
 		public bool AbstractClass
         {
-			get { return (Boolean)GetValue(PARAMETER_ABSTRACT_CLASS, false); }
+			get { return GetValue(PARAMETER_ABSTRACT_CLASS, false); }
 			set { ChangeValue(PARAMETER_ABSTRACT_CLASS, value); }
         }
 		#endregion
 		#region public Boolean BaseClass
 		public bool BaseClass
 		{
-			get { return (Boolean)GetValue(PARAMETER_BASE_CLASS, false); }
+			get { return GetValue(PARAMETER_BASE_CLASS, false); }
 			set { ChangeValue(PARAMETER_BASE_CLASS, value); }
 		}
 		#endregion
 		#region public Boolean Visible
 		public bool Visible
 		{
-			get { return (Boolean)GetValue(PARAMETER_VISIBLE, true); }
+			get { return GetValue(PARAMETER_VISIBLE, true); }
 			set
 			{
 				// A virtual node may never be visible. Setting Visible to true on a virtual
@@ -818,14 +818,14 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		#region public Boolean Internal
 		public bool Internal
 		{
-			get { return (Boolean)GetValue(PARAMETER_INTERNAL, false); }
+			get { return GetValue(PARAMETER_INTERNAL, false); }
 			set { ChangeValue(PARAMETER_INTERNAL, value); }
 		}
 		#endregion
 		#region public Boolean Virtual
 		public bool Virtual
 		{
-			get { return (Boolean)GetValue(PARAMETER_VIRTUAL, false); }
+			get { return GetValue(PARAMETER_VIRTUAL, false); }
 			set 
 			{
 				// Turning Virtual on also forces Visible off, so the Visible setter's rule holds.
@@ -839,28 +839,28 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		#region public String PasteNotification
 		public string PasteNotification
 		{
-			get { return (String)GetValue(PARAMETER_PASTE_NOTIFICATION, String.Empty); }
+			get { return GetValue(PARAMETER_PASTE_NOTIFICATION, String.Empty); }
 			set { ChangeValue(PARAMETER_PASTE_NOTIFICATION, value); }
 		}
 		#endregion
 		#region public String SelectedNotification
 		public string SelectedNotification
 		{
-			get { return (String)GetValue(PARAMETER_SELECTED_NOTIFICATION, String.Empty); }
+			get { return GetValue(PARAMETER_SELECTED_NOTIFICATION, String.Empty); }
 			set { ChangeValue(PARAMETER_SELECTED_NOTIFICATION, value); }
 		}
 		#endregion
 		#region public Boolean ChannelNamesUnique
 		public bool ChannelNamesUnique
 		{
-			get { return (Boolean)GetValue(PARAMETER_CHANNEL_NAMES_UNIQUE, false); }
+			get { return GetValue(PARAMETER_CHANNEL_NAMES_UNIQUE, false); }
 			set { ChangeValue(PARAMETER_CHANNEL_NAMES_UNIQUE, value); }
 		}
 		#endregion
 		#region public TemplateOptions Options
 		public TemplateOptions Options
 		{
-			get { return (TemplateOptions)GetValue(PARAMETER_OPTIONS, TemplateOptions.None); }
+			get { return GetValue(PARAMETER_OPTIONS, TemplateOptions.None); }
 			set { ChangeValue(PARAMETER_OPTIONS, value); }
 		}
 		#endregion
@@ -1142,7 +1142,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         #region public String ChangeValidation
         public string ChangeValidation
 		{
-			get { return (String)GetValue(PARAMETER_CHANGE_VALIDATION, String.Empty); }
+			get { return GetValue(PARAMETER_CHANGE_VALIDATION, String.Empty); }
 			set { ChangeValue(PARAMETER_CHANGE_VALIDATION, value); }
 		}
 		#endregion
@@ -1693,7 +1693,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         #region public ConfigurationPriority DefaultPriority
         public ConfigurationPriority DefaultPriority
         {
-            get { return (ConfigurationPriority)GetValue(PARAMETER_DEFAULT_PRIORITY, ConfigurationPriority.Standard); }
+            get { return GetValue(PARAMETER_DEFAULT_PRIORITY, ConfigurationPriority.Standard); }
             set { ChangeValue(PARAMETER_DEFAULT_PRIORITY, value); }
         }
         #endregion
@@ -1708,21 +1708,21 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         public int InfoLevel
         {
             // The info level defaults to 1 when the parameter is missing.
-            get { return (int)GetValue(PARAMETER_INFO_LEVEL, 1); }
+            get { return GetValue(PARAMETER_INFO_LEVEL, 1); }
             set { ChangeValue(PARAMETER_INFO_LEVEL, value); }
         }
         #endregion
         #region public String RefTypeName
         public string RefTypeName
         {
-            get { return (String)GetValue(PARAMETER_REF_TYPE_NAME, TypeName); }
+            get { return GetValue(PARAMETER_REF_TYPE_NAME, TypeName); }
             set { ChangeValue(PARAMETER_REF_TYPE_NAME, value); }
         }
         #endregion
         #region public String SourceType
         public string SourceType
         {
-            get { return (String)GetValue(PARAMETER_SOURCE_TYPE, String.Empty); }
+            get { return GetValue(PARAMETER_SOURCE_TYPE, String.Empty); }
             set { ChangeValue(PARAMETER_SOURCE_TYPE, value); }
         }
         #endregion
@@ -2522,7 +2522,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         #region public String AcquisitionClass
         public String AcquisitionClass
         {
-            get { return (String)GetValue(PARAMETER_ACQUISITION_CLASS, String.Empty); }
+            get { return GetValue(PARAMETER_ACQUISITION_CLASS, String.Empty); }
             set { ChangeValue(PARAMETER_ACQUISITION_CLASS, value); }
         }
         #endregion

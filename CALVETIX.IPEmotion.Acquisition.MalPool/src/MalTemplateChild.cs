@@ -24,13 +24,13 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
     public int MinCount
     {
-      get { return (int)GetValue(PARAMETER_MIN_COUNT, minCountMin); }
+      get { return GetValue(PARAMETER_MIN_COUNT, minCountMin); }
       set { ChangeValue(PARAMETER_MIN_COUNT, value); }
     }
 
     public int MaxCount
     {
-      get { return (int)GetValue(PARAMETER_MAX_COUNT, maxCountMax); }
+      get { return GetValue(PARAMETER_MAX_COUNT, maxCountMax); }
       set { ChangeValue(PARAMETER_MAX_COUNT, value); }
     }
 
@@ -38,25 +38,25 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
     {
       // With no stored default, the default count follows MinCount, so a child with minCount 2
       // starts with 2 instances.
-      get { return (int)GetValue(PARAMETER_DEFAULT_COUNT, MinCount); }
+      get { return GetValue(PARAMETER_DEFAULT_COUNT, MinCount); }
       set { ChangeValue(PARAMETER_DEFAULT_COUNT, value); }
     }
 
     public bool Visible
     {
-      get { return (bool)GetValue(PARAMETER_VISIBLE, true); }
+      get { return GetValue(PARAMETER_VISIBLE, true); }
       set { ChangeValue(PARAMETER_VISIBLE, value); }
     }
 
     public bool BeginGroup
     {
-      get { return (bool)GetValue(PARAMETER_BEGIN_GROUP, false); }
+      get { return GetValue(PARAMETER_BEGIN_GROUP, false); }
       set { ChangeValue(PARAMETER_BEGIN_GROUP, value); }
     }
 
     public string Validation
     {
-      get { return (string)GetValue(PARAMETER_VALIDATION, string.Empty); }
+      get { return GetValue(PARAMETER_VALIDATION, string.Empty); }
       set { ChangeValue(PARAMETER_VALIDATION, value); }
     }
 

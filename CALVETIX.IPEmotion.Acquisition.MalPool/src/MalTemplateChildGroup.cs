@@ -18,13 +18,13 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
     public string Caption
     {
-      get { return (string)GetValue(PARAMETER_CAPTION, string.Empty); }
+      get { return GetValue(PARAMETER_CAPTION, string.Empty); }
       set { ChangeValue(PARAMETER_CAPTION, value); }
     }
 
     public string Description
     {
-      get { return (string)GetValue(PARAMETER_DESCRIPTION, string.Empty); }
+      get { return GetValue(PARAMETER_DESCRIPTION, string.Empty); }
       set { ChangeValue(PARAMETER_DESCRIPTION, value); }
     }
 
@@ -61,7 +61,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
     public bool BeginGroup
     {
-      get { return (bool)GetValue(PARAMETER_BEGIN_GROUP, false); }
+      get { return GetValue(PARAMETER_BEGIN_GROUP, false); }
       set { ChangeValue(PARAMETER_BEGIN_GROUP, value); }
     }
 

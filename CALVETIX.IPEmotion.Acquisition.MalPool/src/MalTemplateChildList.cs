@@ -17,26 +17,26 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
     public int MinChildNodeCount
     {
-      get { return (int)GetValue(PARAMETER_MIN_COUNT, 0); }
+      get { return GetValue(PARAMETER_MIN_COUNT, 0); }
       set { ChangeValue(PARAMETER_MIN_COUNT, value); }
     }
 
     public int MaxChildNodeCount
     {
       // Without a stored limit the child count and the channel count are capped at 65535.
-      get { return (int)GetValue(PARAMETER_MAX_COUNT, MalTemplateChild.maxCountMax); }
+      get { return GetValue(PARAMETER_MAX_COUNT, MalTemplateChild.maxCountMax); }
       set { ChangeValue(PARAMETER_MAX_COUNT, value); }
     }
 
     public int MaxChannelCount
     {
-      get { return (int)GetValue(PARAMETER_MAX_CHANNEL_COUNT, MalTemplateChild.maxCountMax); }
+      get { return GetValue(PARAMETER_MAX_CHANNEL_COUNT, MalTemplateChild.maxCountMax); }
       set { ChangeValue(PARAMETER_MAX_CHANNEL_COUNT, value); }
     }
 
     public string ChangeComponentNotification
     {
-      get { return (string)GetValue(PARAMETER_CHANGE_COMPONENT_NOTIFICATION, string.Empty); }
+      get { return GetValue(PARAMETER_CHANGE_COMPONENT_NOTIFICATION, string.Empty); }
       set { ChangeValue(PARAMETER_CHANGE_COMPONENT_NOTIFICATION, value); }
     }
 

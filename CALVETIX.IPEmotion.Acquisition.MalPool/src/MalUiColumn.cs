@@ -107,7 +107,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_CAPTION, string.Empty);
+                return GetValue(PARAMETER_CAPTION, string.Empty);
             }
 
             set
@@ -123,7 +123,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_DESCRIPTION, string.Empty);
+                return GetValue(PARAMETER_DESCRIPTION, string.Empty);
             }
 
             set
@@ -139,7 +139,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (string)GetValue(PARAMETER_PARAMETER, string.Empty);
+                return GetValue(PARAMETER_PARAMETER, string.Empty);
             }
 
             set
@@ -157,7 +157,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 // An unset data type defaults to Object, and an unset control type defaults to
                 // Edit.
-                return (ColumnDataType)GetValue(PARAMETER_COLUMN_DATA_TYPE, ColumnDataType.Object);
+                return GetValue(PARAMETER_COLUMN_DATA_TYPE, ColumnDataType.Object);
             }
 
             set
@@ -173,7 +173,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (ColumnControlType)GetValue(PARAMETER_CONTROL_TYPE, ColumnControlType.Edit);
+                return GetValue(PARAMETER_CONTROL_TYPE, ColumnControlType.Edit);
             }
 
             set
@@ -204,7 +204,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             {
                 // An unset width defaults to 150, the same as the default X offset of input
                 // controls.
-                return (int)GetValue(PARAMETER_WIDTH, 150);
+                return GetValue(PARAMETER_WIDTH, 150);
             }
 
             set
@@ -220,7 +220,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (int)GetValue(PARAMETER_LINE_COUNT, defaultLineCount);
+                return GetValue(PARAMETER_LINE_COUNT, defaultLineCount);
             }
 
             set
@@ -236,7 +236,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             get
             {
-                return (bool)GetValue(PARAMETER_READ_ONLY, false);
+                return GetValue(PARAMETER_READ_ONLY, false);
             }
 
             set

@@ -138,7 +138,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public string Caption
         {
-            get { return (string)GetValue(PARAMETER_CAPTION, string.Empty); }
+            get { return GetValue(PARAMETER_CAPTION, string.Empty); }
             set { ChangeValue(PARAMETER_CAPTION, value); }
         }
 
@@ -147,7 +147,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public bool Hideable
         {
-            get { return (bool)GetValue(PARAMETER_HIDEABLE, false); }
+            get { return GetValue(PARAMETER_HIDEABLE, false); }
             set { ChangeValue(PARAMETER_HIDEABLE, value); }
         }
 
@@ -156,7 +156,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public bool ReadOnly
         {
-            get { return (bool)GetValue(PARAMETER_READ_ONLY, false); }
+            get { return GetValue(PARAMETER_READ_ONLY, false); }
             set { ChangeValue(PARAMETER_READ_ONLY, value); }
         }
 
@@ -324,7 +324,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             // Both the X position and the X size fall back to per-subclass defaults set in the
             // constructors. For example, a label with no stored locationX reports 6, and an info
             // control reports 306.
-            get { return (int)GetValue(PARAMETER_LOCATION_X, defaultPosX); }
+            get { return GetValue(PARAMETER_LOCATION_X, defaultPosX); }
             set { ChangeValue(PARAMETER_LOCATION_X, value); }
         }
 
@@ -335,7 +335,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             // A missing locationY defaults to 6. This matches the starting offset used by
             // MalUiTab.GetNextLocationY.
-            get { return (int)GetValue(PARAMETER_LOCATION_Y, 6); }
+            get { return GetValue(PARAMETER_LOCATION_Y, 6); }
             set { ChangeValue(PARAMETER_LOCATION_Y, value); }
         }
 
@@ -344,7 +344,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public int SizeX
         {
-            get { return (int)GetValue(PARAMETER_SIZE_X, defaultSizeX); }
+            get { return GetValue(PARAMETER_SIZE_X, defaultSizeX); }
             set { ChangeValue(PARAMETER_SIZE_X, value); }
         }
 
@@ -364,7 +364,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public string Description
         {
-            get { return (string)GetValue(PARAMETER_DESCRIPTION, string.Empty); }
+            get { return GetValue(PARAMETER_DESCRIPTION, string.Empty); }
             set { ChangeValue(PARAMETER_DESCRIPTION, value); }
         }
 
@@ -375,7 +375,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             // When no value is stored, the per-class default is returned. For example, integer
             // edits report 10 and drop-downs report 7.
-            get { return (int)GetValue(PARAMETER_LINE_COUNT, defaultLineCount); }
+            get { return GetValue(PARAMETER_LINE_COUNT, defaultLineCount); }
             set { ChangeValue(PARAMETER_LINE_COUNT, value); }
         }
 
@@ -438,7 +438,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             // Unlike the base class, a group stores its height, so it can be resized to enclose
             // other controls.
-            get { return (int)GetValue(PARAMETER_SIZE_Y, defaultSizeY); }
+            get { return GetValue(PARAMETER_SIZE_Y, defaultSizeY); }
             set { ChangeValue(PARAMETER_SIZE_Y, value); }
         }
     }
@@ -612,7 +612,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             // When no height is stored, it is derived from the line count. For example, the
             // default of 3 lines gives 19 * 3 = 57.
-            get { return (int)GetValue(PARAMETER_SIZE_Y, defaultSizeY * LineCount); }
+            get { return GetValue(PARAMETER_SIZE_Y, defaultSizeY * LineCount); }
             set { ChangeValue(PARAMETER_SIZE_Y, value); }
         }
     }
@@ -738,7 +738,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         public override int SizeY
         {
             // Picture edits store their height, with a default of 19.
-            get { return (int)GetValue(PARAMETER_SIZE_Y, defaultSizeY); }
+            get { return GetValue(PARAMETER_SIZE_Y, defaultSizeY); }
             set { ChangeValue(PARAMETER_SIZE_Y, value); }
         }
     }

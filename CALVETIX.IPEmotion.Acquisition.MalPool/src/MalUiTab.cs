@@ -46,7 +46,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public int LocalTabDialogIndex
         {
-            get { return (int)GetValue(PARAMETER_TAB_INDEX, int.MaxValue); }
+            get { return GetValue(PARAMETER_TAB_INDEX, int.MaxValue); }
             set { ChangeValue(PARAMETER_TAB_INDEX, value); }
         }
 
@@ -64,7 +64,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public string Caption
         {
-            get { return (string)GetValue(PARAMETER_CAPTION, string.Empty); }
+            get { return GetValue(PARAMETER_CAPTION, string.Empty); }
             set { ChangeValue(PARAMETER_CAPTION, value); }
         }
 
@@ -73,7 +73,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public string Description
         {
-            get { return (string)GetValue(PARAMETER_DESCRIPTION, string.Empty); }
+            get { return GetValue(PARAMETER_DESCRIPTION, string.Empty); }
             set { ChangeValue(PARAMETER_DESCRIPTION, value); }
         }
 

@@ -68,7 +68,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public virtual string Caption
         {
-            get { return (String)GetValue(PARAMETER_CAPTION, String.Empty); }
+            get { return GetValue(PARAMETER_CAPTION, String.Empty); }
             set { this.SetOrAddValue(PARAMETER_CAPTION, value); }
         }
 

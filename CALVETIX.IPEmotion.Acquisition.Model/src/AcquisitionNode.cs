@@ -936,11 +936,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 int oldId = id;
                 id = idServer.GetNextId();
-                for (int i = ((IList)channelLinkList).Count-1; i >= 0; --i)
+                for (int i = channelLinkList.Count-1; i >= 0; --i)
                 {
                     if(((MalChannelLink)((IList)channelLinkList)[i]).HandleIdChange(oldId, id))
                     {
-                        ((IList)channelLinkList).RemoveAt(i);
+                        channelLinkList.RemoveAt(i);
                     }
                 }
             }
@@ -1148,7 +1148,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // their own lists. Other children are not searched.
                 if(child is Signal)
                 {
-                    ((ICollection<ISignal>)list).Add(child as Signal);
+                    list.Add(child as Signal);
                     continue;
                 }
                 if(child is ISignalList)

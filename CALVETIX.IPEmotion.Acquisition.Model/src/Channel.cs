@@ -216,7 +216,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public VerbalTable VerbalTable
         {
-            get { return (VerbalTable)GetValue(PARAMETER_VERBAL_TABLE, (VerbalTable)null); }
+            get { return (VerbalTable)GetValue(PARAMETER_VERBAL_TABLE, null); }
             set { SetOrAddValue(PARAMETER_VERBAL_TABLE, value); }
         }
 
@@ -405,7 +405,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public byte[] StartValue
         {
-            get { return (byte[])GetValue(PARAMETER_START_VALUE, (byte[])null); }
+            get { return (byte[])GetValue(PARAMETER_START_VALUE, null); }
             set { SetOrAddRecordableValue(PARAMETER_START_VALUE, value); }
         }
 

@@ -101,7 +101,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // field by field. The base paste runs only for real ChannelFormula sources.
             if ((sourceFormula != null) && !(sourceFormula is ChannelFormula))
             {
-                formula = sourceFormula as IChannelFormula;
+                formula = sourceFormula;
                 base.Name = formula.Name;
                 base.Active = formula.Active;
                 base.Comment = formula.Comment;

@@ -46,14 +46,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 case 3: // task name
                     if (parent != null)
                     {
-                        return ((INamedObject)parent).Name;
+                        return parent.Name;
                     }
                     else
                         return string.Empty;
                 case 4: // project name
                     if (parent != null && parent.Parent != null)
                     {
-                        return ((INamedObject)parent.Parent).Name;
+                        return parent.Parent.Name;
                     }
                     else
                         return string.Empty;

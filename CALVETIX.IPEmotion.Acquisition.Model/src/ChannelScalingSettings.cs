@@ -328,12 +328,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public void ApplyDmsProperties(ISensorSpec sensor)
         {
-            this.SensorDatabaseBridgeType = ((IDMSSensorProperties)sensor).BridgeType;
-            this.SensorDatabaseBridgeFactor = ((IDMSSensorProperties)sensor).BridgeFactor;
-            this.SensorDatabaseLateralStrainFactor = ((IDMSSensorProperties)sensor).LateralStrainFactor;
-            this.SensorDatabaseKFactor = ((IDMSSensorProperties)sensor).KFactor;
-            this.SensorDatabaseEpsilonMax = ((IDMSSensorProperties)sensor).EpsilonMax;
-            this.SensorDatabaseBridgeResistance = ((IDMSSensorProperties)sensor).Resistance;
+            this.SensorDatabaseBridgeType = sensor.BridgeType;
+            this.SensorDatabaseBridgeFactor = sensor.BridgeFactor;
+            this.SensorDatabaseLateralStrainFactor = sensor.LateralStrainFactor;
+            this.SensorDatabaseKFactor = sensor.KFactor;
+            this.SensorDatabaseEpsilonMax = sensor.EpsilonMax;
+            this.SensorDatabaseBridgeResistance = sensor.Resistance;
         }
 
         /// <summary>
@@ -347,14 +347,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             this.TedsId = tedsSensor.TedsId;
             // Setting TEDS bridge data overwrites the shared Stg and SensorDatabase bridge keys.
             // The TEDS getters default to 0 or None, not to the strain gauge defaults.
-            this.TedsSensorBridgeType = ((IDMSSensorProperties)tedsSensor).BridgeType;
+            this.TedsSensorBridgeType = tedsSensor.BridgeType;
             this.TedsSensorCalibrationDate = tedsSensor.CalibrationDate;
             this.TedsSensorCalibrationExpirationDate = tedsSensor.CalibrationExpirationDate;
-            this.TedsSensorBridgeFactor = ((IDMSSensorProperties)tedsSensor).BridgeFactor;
-            this.TedsSensorEpsilonMax = ((IDMSSensorProperties)tedsSensor).EpsilonMax;
+            this.TedsSensorBridgeFactor = tedsSensor.BridgeFactor;
+            this.TedsSensorEpsilonMax = tedsSensor.EpsilonMax;
             this.TedsSensorIsRatiometric = tedsSensor.OutputProportionalToSupply;
-            this.TedsSensorKFactor = ((IDMSSensorProperties)tedsSensor).KFactor;
-            this.TedsSensorLateralStrainFactor = ((IDMSSensorProperties)tedsSensor).LateralStrainFactor;
+            this.TedsSensorKFactor = tedsSensor.KFactor;
+            this.TedsSensorLateralStrainFactor = tedsSensor.LateralStrainFactor;
             this.TedsSensorName = tedsSensor.SensorName;
             // If no output range is given, the previous "sensorMin", "sensorMax" and "sensorUnit"
             // values stay as they were rather than being cleared.
@@ -372,7 +372,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 this.TedsSensorPhysicalMin = tedsSensor.SensorPhysicalRange.MinValue.ValueAs(tedsSensor.SensorPhysicalUnit);
                 this.TedsSensorPhysicalUnit = tedsSensor.SensorPhysicalUnit;
             }
-            this.TedsSensorBridgeResistance = ((IDMSSensorProperties)tedsSensor).Resistance;
+            this.TedsSensorBridgeResistance = tedsSensor.Resistance;
             this.TedsSensorSerialNumber = tedsSensor.SensorSerialNumber;
             // If no current limit is given, any earlier "sensorSupplyCurrentMax" is kept.
             if (tedsSensor.SensorSupplyCurrentMax != null)
@@ -598,7 +598,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public CustomKeyValues TedsSensorCustomProperties
         {
             // This is null until ApplyTedsProperties or a setter assigns it.
-            get { return (CustomKeyValues)GetValue(PARAMETER_CUSTOM_PROPERTIES, (CustomKeyValues)null); }
+            get { return (CustomKeyValues)GetValue(PARAMETER_CUSTOM_PROPERTIES, null); }
             set { SetOrAddValue(PARAMETER_CUSTOM_PROPERTIES, value); }
         }
 

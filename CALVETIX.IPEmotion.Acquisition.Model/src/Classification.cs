@@ -949,7 +949,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				IParamObjectList list = parent.GetChildListWithType(typeof(Classification), false);
 				int clsPos = -1;
 				for (int i = 0; i < list.Count; i++)
-				{	Classification curCl = (Classification)((ITraversable)list).GetChildAt(i);
+				{	Classification curCl = (Classification)list.GetChildAt(i);
 					if (curCl.ClassificationTypeName.Equals(ClassificationTypeName))
 						clsPos++;
 					if (curCl == this)

@@ -427,7 +427,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 int daqListIndex = 0;
                 for (int i = 0; i < nodeIndex; i++)
                 {
-                    DaqList list = ((ITraversable)parent).GetChildAt(i) as DaqList;
+                    DaqList list = parent.GetChildAt(i) as DaqList;
                     if (list != null)
                     {
                         daqListIndex++;

@@ -84,7 +84,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // paste is refused with a status message instead of an exception.
                 if (!(sourceNode is IXcpSignal))
                 {
-                    AddStatusInformation(string.Format(Properties.Resources.ELEMENT_WRONG_TYPE, ((ParamObject)sourceNode).Name));
+                    AddStatusInformation(string.Format(Properties.Resources.ELEMENT_WRONG_TYPE, sourceNode.Name));
 
                     return;
                 }
@@ -100,7 +100,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // reported and skipped.
                 if (protocol.IsSignalEcuIncluded(sourceNode as SignalEcu))
                 {
-                    AddStatusInformation(string.Format(Properties.Resources.SIGNAL_IN_PROTOCOL, ((ParamObject)sourceNode).Name));
+                    AddStatusInformation(string.Format(Properties.Resources.SIGNAL_IN_PROTOCOL, sourceNode.Name));
 
                     return;
                 }
@@ -221,12 +221,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             if (!signalAlreadyExists)
             {
-                ((IParamObject)signal).Parent = this;
+                signal.Parent = this;
                 ((SignalXcp)signal).InitAfterCreation();
 
                 // Imported signals are tracked only when an import list is active.
                 if (importedSignalList != null)
-                    importedSignalList.Add((IImportedSignal)signal);
+                    importedSignalList.Add(signal);
             }
 
             InsertChildAt(insertIndex, signal as AcquisitionNode);
@@ -285,7 +285,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // With no stored value this reads defaultEventNumber (0). Each setter in this group
             // returns early on an unchanged value, so no redundant change event is raised; on a
             // real change it raises ConfiguredRtInit.
-            get { return (UInt16)GetValue(PARAMETER_EVENT_NUMBER, (UInt16)defaultEventNumber); }
+            get { return (UInt16)GetValue(PARAMETER_EVENT_NUMBER, defaultEventNumber); }
             set
             {
                 if (value == EventNo)
@@ -328,7 +328,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public UInt16 ListNo
         {
-            get { return (UInt16)GetValue(PARAMETER_LIST_NUMBER, (UInt16)defaultListNumber); }
+            get { return (UInt16)GetValue(PARAMETER_LIST_NUMBER, defaultListNumber); }
             set
             {
                 if (value == ListNo)

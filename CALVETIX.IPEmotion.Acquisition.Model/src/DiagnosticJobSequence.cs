@@ -107,7 +107,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // Liste mit Diagnosejobs anlegen
                 DiagnosticJobCollection DiagnosticJobList = new DiagnosticJobCollection();
                 // Liste mit allen Diagnosejobs unterhalb dieser Sequenz holen
-                IParamObjectList nodeList = ((ParamObject)this).GetChildListWithType(typeof(DiagnosticJob), true);
+                IParamObjectList nodeList = this.GetChildListWithType(typeof(DiagnosticJob), true);
                 foreach (DiagnosticJob job in nodeList)
                 {
                     DiagnosticJobList.Add(job);

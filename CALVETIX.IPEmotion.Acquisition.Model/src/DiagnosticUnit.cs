@@ -128,7 +128,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 if (InitSequenceId == 0) return null;
                 // The role sequence is found by matching its ID among the child sequences, so an
                 // ID whose sequence is no longer a child yields null rather than an error.
-                IParamObjectList nodeList = ((ParamObject)this).GetChildListWithType(typeof(DiagnosticJobSequence), true);
+                IParamObjectList nodeList = this.GetChildListWithType(typeof(DiagnosticJobSequence), true);
                 foreach (DiagnosticJobSequence node in nodeList)
                 {
                     if (node.ID == InitSequenceId)
@@ -144,7 +144,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get
             {
                 if (DeinitSequenceId == 0) return null;
-                IParamObjectList nodeList = ((ParamObject)this).GetChildListWithType(typeof(DiagnosticJobSequence), true);
+                IParamObjectList nodeList = this.GetChildListWithType(typeof(DiagnosticJobSequence), true);
                 foreach (DiagnosticJobSequence node in nodeList)
                 {
                     if (node.ID == DeinitSequenceId)
@@ -159,7 +159,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get
             {
                 if (SignOfLifeSequenceId == 0) return null;
-                IParamObjectList nodeList = ((ParamObject)this).GetChildListWithType(typeof(DiagnosticJobSequence), true);
+                IParamObjectList nodeList = this.GetChildListWithType(typeof(DiagnosticJobSequence), true);
                 foreach (DiagnosticJobSequence node in nodeList)
                 {
                     if (node.ID == SignOfLifeSequenceId)
@@ -174,7 +174,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get
             {
                 DiagnosticJobSequenceCollection sequences = new DiagnosticJobSequenceCollection();
-                IParamObjectList nodeList = ((ParamObject)this).GetChildListWithType(typeof(DiagnosticJobSequence), true);
+                IParamObjectList nodeList = this.GetChildListWithType(typeof(DiagnosticJobSequence), true);
                 foreach (DiagnosticJobSequence node in nodeList)
                 {
                     // Sequences holding the start, stop or keep-alive role are left out, so the
@@ -196,7 +196,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public IGenericParamObjectCollection<CALVETIX.Acquisition.Model.IDiagnosticJobSequence> GetJobSequenceList()
         {
             DiagnosticJobSequenceCollection sequences = new DiagnosticJobSequenceCollection();
-            IParamObjectList nodeList = ((ParamObject)this).GetChildListWithType(typeof(DiagnosticJobSequence), true);
+            IParamObjectList nodeList = this.GetChildListWithType(typeof(DiagnosticJobSequence), true);
             foreach (DiagnosticJobSequence node in nodeList)
             {
                 if ((node != InitSequence) && (node != DeinitSequence) && (node != SignOfLifeSequence))
@@ -212,7 +212,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public IGenericParamObjectCollection<CALVETIX.Acquisition.Model.IDiagnosticJobSequence> GetActiveJobSequenceList()
         {
             DiagnosticJobSequenceCollection sequences = new DiagnosticJobSequenceCollection();
-            IParamObjectList nodeList = ((ParamObject)this).GetChildListWithType(typeof(DiagnosticJobSequence), true);
+            IParamObjectList nodeList = this.GetChildListWithType(typeof(DiagnosticJobSequence), true);
             foreach (DiagnosticJobSequence node in nodeList)
             {
                 if (node.Active && (node != InitSequence) && (node != DeinitSequence) && (node != SignOfLifeSequence))

@@ -236,7 +236,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     if (node is SignalFlexRay)
                     {
-                        reducedList.Add((IMalSignalFlexRay)(node as SignalFlexRay));
+                        reducedList.Add(node as SignalFlexRay);
                     }
                 }
 

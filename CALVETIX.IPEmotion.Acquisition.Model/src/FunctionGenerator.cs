@@ -283,7 +283,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         if (OutputChannel == channelCr.SourceChannel)
         {
           lXr = new CrossReference();
-          lXr.TargetNode = this as IpeMotionNode;
+          lXr.TargetNode = this;
           lXr.Type = astpp.FUNCTION_GENERATOR;
           lXr.Task = astpp.OUTPUT;
           channelCr.AddCrossReference(lXr);
@@ -293,7 +293,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         if (UseTriggerStart && TriggerStart.IsChannelIncluded(channelCr.SourceChannel))
         {
           lXr = new CrossReference();
-          lXr.TargetNode = this as IpeMotionNode;
+          lXr.TargetNode = this;
           lXr.Type = astpp.FUNCTION_GENERATOR;
           lXr.Task = astpp.STARTTRIGGER;
           lXr.AdditionalInformation = TriggerStart.Formula;
@@ -303,7 +303,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         if (UseTriggerHold && TriggerHold.IsChannelIncluded(channelCr.SourceChannel))
         {
           lXr = new CrossReference();
-          lXr.TargetNode = this as IpeMotionNode;
+          lXr.TargetNode = this;
           lXr.Type = astpp.FUNCTION_GENERATOR;
           lXr.Task = astpp.HOLDTRIGGER;
           lXr.AdditionalInformation = TriggerHold.Formula;
@@ -313,7 +313,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         if (UseTriggerStop && TriggerStop.IsChannelIncluded(channelCr.SourceChannel))
         {
           lXr = new CrossReference();
-          lXr.TargetNode = this as IpeMotionNode;
+          lXr.TargetNode = this;
           lXr.Type = astpp.FUNCTION_GENERATOR;
           lXr.Task = astpp.STOPTRIGGER;
           lXr.AdditionalInformation = TriggerStop.Formula;

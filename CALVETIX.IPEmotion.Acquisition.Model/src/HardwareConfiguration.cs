@@ -209,7 +209,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override void CompareNode(IpeMotionNode compareNode, List<NodeDifference> differenceList)
         {
             IParamObjectList MalConfigurationList = GetChildListWithType(typeof(MalConfiguration), false);
-            IParamObjectList compareMalConfigurationList = ((ParamObject)compareNode).GetChildListWithType(typeof(MalConfiguration), false);
+            IParamObjectList compareMalConfigurationList = compareNode.GetChildListWithType(typeof(MalConfiguration), false);
 
             foreach (MalConfiguration malConfiguration in MalConfigurationList)
             {
@@ -219,7 +219,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     if (string.Compare(malConfiguration.TypeId, curCompareMalConfiguration.TypeId, true) == 0)
                     {
-                        malConfiguration.CompareNode((IpeMotionNode)curCompareMalConfiguration, differenceList);
+                        malConfiguration.CompareNode(curCompareMalConfiguration, differenceList);
                         compareMalConfiguration = curCompareMalConfiguration;
                         break;
                     }

@@ -217,7 +217,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     {
                         // make crossreference for this measure task/profile generator and add to channel
                         newCR = new CrossReference();
-                        newCR.TargetNode = this as MalNode;
+                        newCR.TargetNode = this;
                         // Type is left unset if this container has no template.
                         if (malTemplate != null)
                             newCR.Type = malTemplate.CreationCaption;

@@ -491,7 +491,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     // Convert.ToInt64 rounds fractional values to the nearest integer, with halves
                     // going to even, so 2.5 becomes 2 and 3.5 becomes 4.
                     long rate = Convert.ToInt64(((MalValue)prop.ValueList.ChildList[i]).Value);
-                    rates[i] = new DoubleValueRange((double)rate);
+                    rates[i] = new DoubleValueRange(rate);
                 }
                 return rates;
             }

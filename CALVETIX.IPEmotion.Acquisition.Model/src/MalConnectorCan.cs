@@ -78,44 +78,44 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 type = CALVETIX.Export.CanDB.DataType.INT8;
                 // Raw range for 8-bit types is 255 steps, so factor = (SensorMax - SensorMin) /
                 // 255; for SensorMin 0 and SensorMax 510 the factor is 2.0.
-                num1 = (malChannel.SensorMax - malChannel.SensorMin) / (double) byte.MaxValue;
+                num1 = (malChannel.SensorMax - malChannel.SensorMin) / byte.MaxValue;
                 // Signed raw values start at -128, so the offset shifts that lowest raw value onto
                 // SensorMin: with SensorMin 0 and factor 2.0 the offset is 256, and raw -128 maps
                 // to 0.
-                num2 = malChannel.SensorMin - (double) sbyte.MinValue * num1;
+                num2 = malChannel.SensorMin - sbyte.MinValue * num1;
                 break;
               case Shared.Types.DataType.U_INT8:
                 type = CALVETIX.Export.CanDB.DataType.UINT8;
                 signed = false;
-                num1 = (malChannel.SensorMax - malChannel.SensorMin) / (double) byte.MaxValue;
+                num1 = (malChannel.SensorMax - malChannel.SensorMin) / byte.MaxValue;
                 // Unsigned raw values start at 0, so the offset is SensorMin itself and raw 0 maps
                 // to SensorMin.
                 num2 = malChannel.SensorMin - 0.0 * num1;
                 break;
               case Shared.Types.DataType.INT16:
                 type = CALVETIX.Export.CanDB.DataType.INT16;
-                num1 = (malChannel.SensorMax - malChannel.SensorMin) / (double) ushort.MaxValue;
+                num1 = (malChannel.SensorMax - malChannel.SensorMin) / ushort.MaxValue;
                 // For INT16 the lowest raw value is -32768; with SensorMin -10, SensorMax 10 the
                 // factor is 20/65535 and raw -32768 maps back to -10.
-                num2 = malChannel.SensorMin - (double) short.MinValue * num1;
+                num2 = malChannel.SensorMin - short.MinValue * num1;
                 break;
               case Shared.Types.DataType.U_INT16:
                 type = CALVETIX.Export.CanDB.DataType.UINT16;
                 signed = false;
-                num1 = (malChannel.SensorMax - malChannel.SensorMin) / (double) ushort.MaxValue;
+                num1 = (malChannel.SensorMax - malChannel.SensorMin) / ushort.MaxValue;
                 num2 = malChannel.SensorMin - 0.0 * num1;
                 break;
               case Shared.Types.DataType.INT32:
                 type = CALVETIX.Export.CanDB.DataType.INT32;
                 // Span over uint.MaxValue steps; for INT32 the offset puts raw int.MinValue on
                 // SensorMin.
-                num1 = (malChannel.SensorMax - malChannel.SensorMin) / (double) uint.MaxValue;
-                num2 = malChannel.SensorMin - (double) int.MinValue * num1;
+                num1 = (malChannel.SensorMax - malChannel.SensorMin) / uint.MaxValue;
+                num2 = malChannel.SensorMin - int.MinValue * num1;
                 break;
               case Shared.Types.DataType.U_INT32:
                 type = CALVETIX.Export.CanDB.DataType.UINT32;
                 signed = false;
-                num1 = (malChannel.SensorMax - malChannel.SensorMin) / (double) uint.MaxValue;
+                num1 = (malChannel.SensorMax - malChannel.SensorMin) / uint.MaxValue;
                 num2 = malChannel.SensorMin - 0.0 * num1;
                 break;
               case Shared.Types.DataType.INT64:
@@ -141,7 +141,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             CALVETIX.Export.CanDB.Range valueRange = new CALVETIX.Export.CanDB.Range(malChannel.DisplayMin, malChannel.DisplayMax);
             DataFormat format = new DataFormat(Convert.ToUInt32(canDbExportExtension.StartBit), type, Convert.ToUInt32(canDbExportExtension.BitCount), signed);
             FactorOffsetScaling physicalScaling = new FactorOffsetScaling(malChannel.ScalingFactor, malChannel.ScalingOffset);
-            VTabScaling adcScaling = (VTabScaling) null;
+            VTabScaling adcScaling = null;
             switch (malChannel.TransformationMode)
             {
               case Shared.Types.TransformationMode.VerbalTable:
@@ -163,7 +163,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             }
             // Only master and slave channels get a multiplexer marker, "M" or "m"; all others stay
             // null.
-            string multiplexerType = (string) null;
+            string multiplexerType = null;
             switch (canDbExportExtension.MultiplexerType)
             {
               case MultiplexerType.Multiplexer:
@@ -173,7 +173,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 multiplexerType = "m";
                 break;
             }
-            CanDBSignal canSignal = new CanDBSignal(malChannel.Name, malChannel.Comment, malChannel.PhysicalUnit, canDbExportExtension.CanId, byteOrder, valueRange, format, physicalScaling, malChannel.SampleRate, (CALVETIX.Export.CanDB.Scaling) adcScaling, multiplexerType, canDbExportExtension.MultiplexValue);
+            CanDBSignal canSignal = new CanDBSignal(malChannel.Name, malChannel.Comment, malChannel.PhysicalUnit, canDbExportExtension.CanId, byteOrder, valueRange, format, physicalScaling, malChannel.SampleRate, adcScaling, multiplexerType, canDbExportExtension.MultiplexValue);
             canSignal.AddAttribute(new CanDbAttribute("OriginalName", malChannel.Name));
             // A negative digit count means automatic, so the automatically derived count is
             // written instead.
@@ -201,7 +201,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         // default.
         if (this is IMalConnectorCanFd)
           canDb.IsFd = ((IMalConnectorCanFd) this).UseFd;
-        canDb.AddNode(this.Name, (System.Collections.Generic.IEnumerable<CanMessage>) list);
+        canDb.AddNode(this.Name, list);
         // FileMode.Create truncates an existing file; a failed write deletes the file.
         FileStream fileStream = File.Open(fileName, FileMode.Create);
         try
@@ -210,11 +210,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           // anything else the text CAN database writer.
           if (System.IO.Path.GetExtension(fileName).ToLower() == ".xml")
           {
-            XMLCanDbWriter.Write((Stream) fileStream, canDb);
+            XMLCanDbWriter.Write(fileStream, canDb);
           }
           else
           {
-            CanDBWriter canDbWriter = new CanDBWriter((Stream) fileStream);
+            CanDBWriter canDbWriter = new CanDBWriter(fileStream);
             canDbWriter.Write(canDb, true);
           }
         }
@@ -499,9 +499,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           {
             // Validation runs before the value is stored, so a rejected value leaves the old one
             // in place; notification follows after storing.
-            malProperty.Validate((IMalNodeIPEmotion) this, value);
+            malProperty.Validate(this, value);
             this.SetOrAddRecordableValue("baudRate", value);
-            malProperty.Notify((IMalNodeIPEmotion) this, value);
+            malProperty.Notify(this, value);
             this.FireNodeChange(ConfigurationActions.ConfiguredRtInit);
             return;
           }
@@ -611,9 +611,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           MalProperty malProperty = this.malTemplate.FindProperty("UseExtendedIDs");
           if (malProperty != null)
           {
-            malProperty.Validate((IMalNodeIPEmotion) this, value);
+            malProperty.Validate(this, value);
             this.SetOrAddRecordableValue("useExtendedIds", value);
-            malProperty.Notify((IMalNodeIPEmotion) this, value);
+            malProperty.Notify(this, value);
             this.FireNodeChange(ConfigurationActions.ConfiguredRtInit);
             return;
           }
@@ -639,9 +639,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           MalProperty malProperty = this.malTemplate.FindProperty("UseAcknowledge");
           if (malProperty != null)
           {
-            malProperty.Validate((IMalNodeIPEmotion) this, value);
+            malProperty.Validate(this, value);
             this.SetOrAddRecordableValue("useAcknowledge", value);
-            malProperty.Notify((IMalNodeIPEmotion) this, value);
+            malProperty.Notify(this, value);
             this.FireNodeChange(ConfigurationActions.ConfiguredRtInit);
             return;
           }
@@ -692,7 +692,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         // entry is added. An empty script string marks a property that has no script accessor.
         if (!MalConnectorCan.commandListInited)
         {
-          MalConnectorCan.commands = new System.Collections.Generic.Dictionary<string, string>((System.Collections.Generic.IDictionary<string, string>) base.KnownProperties);
+          MalConnectorCan.commands = new System.Collections.Generic.Dictionary<string, string>(base.KnownProperties);
           MalConnectorCan.commands.Add("baudRate", "GetInterface(\"IMalConnectorCan\").BaudRate");
           MalConnectorCan.commands.Add("useExtendedIds", "");
           MalConnectorCan.commands.Add("useAcknowledge", "GetInterface(\"IMalConnectorCan\").UseAcknowledge");
@@ -725,8 +725,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       // there, while other nodes receive them in their extension data via SetOrAddValue.
       if (rtNode is MalConnectorCan)
       {
-        ((ParamObject) rtNode).AddValue("baudRate", this.BaudRate);
-        ((ParamObject) rtNode).AddValue("useAcknowledge", this.UseAcknowledge);
+                rtNode.AddValue("baudRate", this.BaudRate);
+                rtNode.AddValue("useAcknowledge", this.UseAcknowledge);
       }
       else
       {

@@ -194,7 +194,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		{
 			// When no data rate is stored, it follows the nominal BaudRate, e.g. 500000 bit/s at a
 			// baud rate of 500000.
-			get { return (double)GetValue(PARAMETER_DATA_RATE, (double)this.BaudRate); }
+			get { return (double)GetValue(PARAMETER_DATA_RATE, BaudRate); }
 			set
 			{
 				if (value == this.DataRate)

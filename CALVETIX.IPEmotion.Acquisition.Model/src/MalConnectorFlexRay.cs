@@ -238,7 +238,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // The connector template is looked up among direct children only (false), and its
                 // result is used without a null check. Both lookups below search recursively
                 // (true).
-                var template = MalTemplate.FindChildFromClass( MalClassType.MalEcuConfiguration, false ) as MalTemplate;
+                var template = MalTemplate.FindChildFromClass( MalClassType.MalEcuConfiguration, false );
                 var cur = template.FindChildFromClass( MalClassType.MalMessageCanDb, true );
                 // The flags are independent. A template with both child templates reports Can |
                 // FlexRay, one with neither reports UnknownOrNotDefined.
@@ -456,7 +456,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                         // add signals
 
-                        AddSignalsFromSignalInstanceList( factory, newFrame, ( originalFrame as FlexRayFrame ).SignalInstanceList, 0, -1, sampleRateFrame );
+                        AddSignalsFromSignalInstanceList( factory, newFrame,  originalFrame .SignalInstanceList, 0, -1, sampleRateFrame );
 
                         foreach ( FlexRayPduInstance pduInstance in originalFrame.PduInstanceList )
                         {
@@ -1875,72 +1875,72 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// These defaults are what a getter returns while nothing is stored under its key. They are
         /// not written into the store by themselves.
         /// </summary>
-        internal const byte defaultColdStartAttempts = ( byte ) 16;
-        internal const byte defaultListenNoise = ( byte ) 8;
-        internal const ushort defaultMacroPerCycle = ( ushort ) 8000;
-        internal const byte defaultMaxWithoutClockCorrectionFatal = ( byte ) 1;
-        internal const byte defaultMaxWithoutClockCorrectionPassive = ( byte ) 1;
-        internal const byte defaultNetworkManagementVectorLength = ( byte ) 0;
-        internal const ushort defaultNumberOfMinislots = ( ushort ) 4096;
-        internal const ushort defaultNumberOfStaticSlots = ( ushort ) 512;
-        internal const ushort defaultOffsetCorrectionStart = ( ushort ) 8192;
-        internal const byte defaultPayloadLengthStatic = ( byte ) 64;
-        internal const byte defaultSyncNodeMax = ( byte ) 8;
-        internal const byte defaultActionPointOffset = ( byte ) 32;
-        internal const byte defaultCasRxLowMax = ( byte ) 0;
-        internal const byte defaultDynamicSlotIdlePhase = ( byte ) 0;
+        internal const byte defaultColdStartAttempts = 16;
+        internal const byte defaultListenNoise = 8;
+        internal const ushort defaultMacroPerCycle = 8000;
+        internal const byte defaultMaxWithoutClockCorrectionFatal = 1;
+        internal const byte defaultMaxWithoutClockCorrectionPassive = 1;
+        internal const byte defaultNetworkManagementVectorLength = 0;
+        internal const ushort defaultNumberOfMinislots = 4096;
+        internal const ushort defaultNumberOfStaticSlots = 512;
+        internal const ushort defaultOffsetCorrectionStart = 8192;
+        internal const byte defaultPayloadLengthStatic = 64;
+        internal const byte defaultSyncNodeMax = 8;
+        internal const byte defaultActionPointOffset = 32;
+        internal const byte defaultCasRxLowMax = 0;
+        internal const byte defaultDynamicSlotIdlePhase = 0;
         internal const double defaultMacrotick = 1.0;
-        internal const byte defaultMinislot = ( byte ) 16;
-        internal const byte defaultMinislotActionPointOffset = ( byte ) 2;
-        internal const ushort defaultNit = ( ushort ) 256;
-        internal const ushort defaultStaticSlot = ( ushort ) 512;
-        internal const byte defaultSymbolWindow = ( byte ) 1;
-        internal const byte defaultTssTransmitter = ( byte ) 5;
-        internal const byte defaultWakeupSymbolRxIdle = ( byte ) 59;
-        internal const byte defaultWakeupSymbolRxLow = ( byte ) 55;
-        internal const ushort defaultWakeupSymbolRxWindow = ( ushort ) 301;
-        internal const byte defaultWakeupSymbolTxIdle = ( byte ) 180;
-        internal const byte defaultWakeupSymbolTxLow = ( byte ) 60;
+        internal const byte defaultMinislot = 16;
+        internal const byte defaultMinislotActionPointOffset = 2;
+        internal const ushort defaultNit = 256;
+        internal const ushort defaultStaticSlot = 512;
+        internal const byte defaultSymbolWindow = 1;
+        internal const byte defaultTssTransmitter = 5;
+        internal const byte defaultWakeupSymbolRxIdle = 59;
+        internal const byte defaultWakeupSymbolRxLow = 55;
+        internal const ushort defaultWakeupSymbolRxWindow = 301;
+        internal const byte defaultWakeupSymbolTxIdle = 180;
+        internal const byte defaultWakeupSymbolTxLow = 60;
         /// <summary>
         /// Private, unlike the other defaults, because only the read-only Bit uses it.
         /// </summary>
         private const double defaultBit = 0;
-        internal const ushort defaultCycle = ( ushort ) 8192;
+        internal const ushort defaultCycle = 8192;
         internal const double defaultMaxInitializationError = 0.0;
         internal const double defaultSampleClockPeriod = 0.0125;
         internal const bool defaultAllowHaltDueToClock = true;
-        internal const byte defaultAllowPassiveToActive = ( byte ) 0;
-        internal const byte defaultClusterDriftDamping = ( byte ) 0;
-        internal const byte defaultDecodingCorrection = ( byte ) 28;
-        internal const byte defaultDelayCompensationA = ( byte ) 1;
-        internal const byte defaultDelayCompensationB = ( byte ) 1;
-        internal const byte defaultExternOffsetCorrection = ( byte ) 0;
-        internal const byte defaultExternRateCorrection = ( byte ) 0;
-        internal const ushort defaultKeySlotId = ( ushort ) 1;
+        internal const byte defaultAllowPassiveToActive = 0;
+        internal const byte defaultClusterDriftDamping = 0;
+        internal const byte defaultDecodingCorrection = 28;
+        internal const byte defaultDelayCompensationA = 1;
+        internal const byte defaultDelayCompensationB = 1;
+        internal const byte defaultExternOffsetCorrection = 0;
+        internal const byte defaultExternRateCorrection = 0;
+        internal const ushort defaultKeySlotId = 1;
         internal const bool defaultKeySlotUsedForStartup = false;
         internal const bool defaultKeySlotUsedForSync = false;
-        internal const ushort defaultLatestTx = ( ushort ) 249;
-        internal const byte defaultMacroInitialOffsetA = ( byte ) 2;
-        internal const byte defaultMacroInitialOffsetB = ( byte ) 2;
-        internal const byte defaultMicroInitialOffsetA = ( byte ) 0;
-        internal const byte defaultMicroInitialOffsetB = ( byte ) 0;
-        internal const byte defaultMaxPayloadLengthDynamic = ( byte ) 127;
-        internal const uint defaultMicroPerCycle = ( uint ) 6400;
-        internal const ushort defaultOffsetCorrectionOut = ( ushort ) 8192;
-        internal const ushort defaultRateCorrectionOut = ( ushort ) 2;
-        internal const byte defaultSamplesPerMicrotick = ( byte ) 2;
+        internal const ushort defaultLatestTx = 249;
+        internal const byte defaultMacroInitialOffsetA = 2;
+        internal const byte defaultMacroInitialOffsetB = 2;
+        internal const byte defaultMicroInitialOffsetA = 0;
+        internal const byte defaultMicroInitialOffsetB = 0;
+        internal const byte defaultMaxPayloadLengthDynamic = 127;
+        internal const uint defaultMicroPerCycle = 6400;
+        internal const ushort defaultOffsetCorrectionOut = 8192;
+        internal const ushort defaultRateCorrectionOut = 2;
+        internal const byte defaultSamplesPerMicrotick = 2;
         internal const bool defaultSingleSlotEnabled = false;
         /// <summary>
         /// Both the wake-up channel and the connector channel default to both channels.
         /// </summary>
         internal const FlexRayChannelRef defaultWakeupChannel = FlexRayChannelRef.ChannelAB;
-        internal const byte defaultWakeupPattern = ( byte ) 32;
-        internal const ushort defaultAcceptedStartupRange = ( ushort ) 212;
-        internal const uint defaultListenTimeout = ( uint ) 401202;
-        internal const ushort defaultMaxDrift = ( ushort ) 32;
+        internal const byte defaultWakeupPattern = 32;
+        internal const ushort defaultAcceptedStartupRange = 212;
+        internal const uint defaultListenTimeout = 401202;
+        internal const ushort defaultMaxDrift = 32;
         internal const double defaultMicrotick = 0.0125;
         internal const double defaultMicroPerMacroNom = 20.0;
-        internal const ushort defaultKeySlotUsage = ( ushort ) 0;
+        internal const ushort defaultKeySlotUsage = 0;
         /// <summary>
         /// An import replaces this default with the channels found in the file.
         /// </summary>

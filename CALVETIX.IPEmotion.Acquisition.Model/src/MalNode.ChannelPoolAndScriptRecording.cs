@@ -984,7 +984,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     // The notification field contains the name of
                     // the script file
                     file = malTemplate.MalDescription.FindFile(function.Notification);
-                    ((IProgramExecutor)Configuration.ApplicationData).RunProgram(file, string.Empty,
+                    Configuration.ApplicationData.RunProgram(file, string.Empty,
                         ProgramType.Script, ProgramMode.Synchron);
                 }
                 else

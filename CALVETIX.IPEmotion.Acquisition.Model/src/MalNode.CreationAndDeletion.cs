@@ -589,7 +589,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                 // Reference comparison on purpose: a different delegate instance means another
                 // thread changed the field in between, even if it holds equal targets.
-                while ((object)origHandler != (object)priorHandler)
+                while (origHandler != (object)priorHandler)
                 {
                     priorHandler = origHandler;
                     newHandler =
@@ -611,7 +611,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     System.Threading.Interlocked.CompareExchange(
                         ref malNodeDeletionEventHandler, newHandler, priorHandler);
 
-                while ((object)origHandler != (object)priorHandler)
+                while (origHandler != (object)priorHandler)
                 {
                     priorHandler = origHandler;
                     newHandler =

@@ -230,7 +230,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			foreach (MalNode node in childList)
 			{
 				if (node.TypeName == typeName)
-					edObjects.Add(node as IMalNode);
+					edObjects.Add(node);
 			}
 			
 			return edObjects;
@@ -415,7 +415,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			if (parameter == null)
 				return null;
 			
-			return parameter as IMalParameterDefinition;
+			return parameter;
 		}
 		
 		// Environment

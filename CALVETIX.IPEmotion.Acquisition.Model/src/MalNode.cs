@@ -384,7 +384,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			{
 				if (node.TypeName == typeName)
 				{
-					ret.Add((IMalTestNode)node);
+					ret.Add(node);
 				}
 			}
 
@@ -691,7 +691,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 			if (node.MalTemplate != null)
 			{
-				MalTemplate template = node.MalTemplate as MalTemplate;
+				MalTemplate template = node.MalTemplate;
 				MalPropertyDouble sampleRateProperty = (MalPropertyDouble)template.FindProperty("SampleRate");
 				if (sampleRateProperty != null)
 				{
@@ -869,7 +869,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 			catch (Exception ex)
 			{
-				executionResult = (uint)0x80004005;
+				executionResult = 0x80004005;
 
 				IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.Base, "MAL-POOL", "{0}-Command {1} exception: {2}", Name, commandName, ex.ToString());
 			}
@@ -949,7 +949,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			}
 
 			// save DMT
-			string fileName = malTemplate.MalDescription.ApplicationDataDirectory + ((MalPoolObjectWithType)malTemplate).TypeName + ".dmt";
+			string fileName = malTemplate.MalDescription.ApplicationDataDirectory + malTemplate.TypeName + ".dmt";
 			WriteToFile(fileName);
 		}
 

@@ -83,7 +83,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             IParamObject parent = this.Parent;
             if (parent != null)
             {
-                int index = (parent as ITraversable).GetChildIndex(this);
+                int index = parent.GetChildIndex(this);
                 ScriptLanguage lang = ScriptRecorder.Language;
                 switch (lang)
                 {

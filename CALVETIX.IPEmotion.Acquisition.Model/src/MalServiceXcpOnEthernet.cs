@@ -50,11 +50,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     MalProperty prop;
                     if (null != (prop = malTemplate.FindProperty("IpAddress")))
                     {
-                        ((MalMember)prop).Validate(this, value);
+                        prop.Validate(this, value);
 
                         SetOrAddRecordableValue(PARAMETER_IP_ADDRESS, value);
 
-                        ((MalMember)prop).Notify(this, value);
+                        prop.Notify(this, value);
 
                         // The runtime is updated directly only when a parent system exists and
                         // does not need init. In every other case the change is marked as needing
@@ -99,11 +99,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     MalProperty prop;
                     if (null != (prop = malTemplate.FindProperty("IpPort")))
                     {
-                        ((MalMember)prop).Validate(this, value);
+                        prop.Validate(this, value);
 
                         SetOrAddRecordableValue(PARAMETER_IP_PORT, value);
 
-                        ((MalMember)prop).Notify(this, value);
+                        prop.Notify(this, value);
                         // The runtime call gets the stored address with the new port. Any nonzero
                         // result marks the change as needing a runtime init.
                         if (0 != RtChangeXcpServiceAddress((UInt32)this.id, this.IpAddress, value))
@@ -260,9 +260,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // After the base init, the port from the template's init value replaces the stored
             // one. SetOrAddValue is used, so no runtime call is made.
             MalProperty prop = malTemplate.FindProperty("IpPort");
-            if ((null != prop) && (null != ((MalMember)prop).InitValue))
+            if ((null != prop) && (null != prop.InitValue))
             {
-                SetOrAddValue(PARAMETER_IP_PORT, ((MalMember)prop).InitValue);
+                SetOrAddValue(PARAMETER_IP_PORT, prop.InitValue);
             }
         }
 
@@ -833,7 +833,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     channelLinkList.RemoveAt(i);
                     foundChannelLink = channelLink;
 
-                    IParamObject paramObject = channelLink as IParamObject;
+                    IParamObject paramObject = channelLink;
                     while (paramObject != null)
                     {
                         if (paramObject is DaqListXcp)

@@ -41,7 +41,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       
       // A channel belongs to this point only when the group name, the point name and the template
       // all match; names are compared with case.
-      string groupName = ((IParamObject)parent).Name;
+      string groupName = parent.Name;
 
       IParamObjectList configuredChannels = conf.GetChildListWithType(typeof(Channel), true);
       foreach (Channel channel in configuredChannels)
@@ -77,7 +77,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       HardwareConfiguration conf = config.HardwareConfiguration;
 
-      string groupName = ((IParamObject)parent).Name;
+      string groupName = parent.Name;
 
       // Same matching as GetChannels, but for every template.
       IParamObjectList configuredChannels = conf.GetChildListWithType(typeof(Channel), true);

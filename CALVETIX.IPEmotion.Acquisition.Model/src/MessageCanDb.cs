@@ -326,7 +326,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             strCode = ((IMacroRecording)parent.Parent).HierarchieToScriptCode();
             if (strCode.Length > 0)
             {
-              int childIndex = ((ITraversable)parent).GetChildIndex(this);
+              int childIndex = parent.GetChildIndex(this);
               var protocol = parent.GetAncestorWithType(typeof(Protocol)) as Protocol;
               // LIN messages are reached through Messages, all others through CanMessages, by
               // index in the list.

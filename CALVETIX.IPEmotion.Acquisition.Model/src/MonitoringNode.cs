@@ -133,7 +133,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public byte[] OutputValue
         {
-            get { return (byte[])GetValue(PARAMETER_OUTPUT_VALUE, (byte[])null); }
+            get { return (byte[])GetValue(PARAMETER_OUTPUT_VALUE, null); }
             set { SetOrAddRecordableValue(PARAMETER_OUTPUT_VALUE, value); }
         }
 
@@ -159,7 +159,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public byte[] OutputResetValue
         {
-            get { return (byte[])GetValue(PARAMETER_OUTPUT_RESET_VALUE, (byte[])null); }
+            get { return (byte[])GetValue(PARAMETER_OUTPUT_RESET_VALUE, null); }
             set { SetOrAddRecordableValue(PARAMETER_OUTPUT_RESET_VALUE, value); }
         }
 

@@ -160,13 +160,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 			for (int i = 0; i < ChannelPool.ChildList.Count; ++i)
 			{
 				Channel pooledChannel = (Channel)ChannelPool.GetChildAt(i);
-				poolList.Add((AcquisitionNode)pooledChannel);
+				poolList.Add(pooledChannel);
 			}
 
 			for (int i = 0; i < LimitPool.ChildList.Count; ++i)
 			{
 				Limit pooledLimit = (Limit)LimitPool.GetChildAt(i);
-				poolList.Add((AcquisitionNode)pooledLimit);
+				poolList.Add(pooledLimit);
 			}
 
 			return poolList;

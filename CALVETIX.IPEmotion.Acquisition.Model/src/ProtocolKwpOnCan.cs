@@ -122,8 +122,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     diff.ObjectId = this.Name;
                     diff.DifferenceName = global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.USE_START_DIAGNOSTIC_SESSION;
                     diff.Difference = DifferenceType.ParameterChange;
-                    diff.OriginalValue = ConvertTool.ConvertBooleanToString((Boolean)UseStartDiagnosticSession);
-                    diff.ComparisonValue = ConvertTool.ConvertBooleanToString((Boolean)protocol.UseStartDiagnosticSession);
+                    diff.OriginalValue = ConvertTool.ConvertBooleanToString(UseStartDiagnosticSession);
+                    diff.ComparisonValue = ConvertTool.ConvertBooleanToString(protocol.UseStartDiagnosticSession);
                     differenceList.Add(diff);
                 }
             }
@@ -148,8 +148,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     diff.ObjectId = this.Name;
                     diff.DifferenceName = global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.USE_TESTER_PRESENT;
                     diff.Difference = DifferenceType.ParameterChange;
-                    diff.OriginalValue = ConvertTool.ConvertBooleanToString((Boolean)UseTesterPresent);
-                    diff.ComparisonValue = ConvertTool.ConvertBooleanToString((Boolean)protocol.UseTesterPresent);
+                    diff.OriginalValue = ConvertTool.ConvertBooleanToString(UseTesterPresent);
+                    diff.ComparisonValue = ConvertTool.ConvertBooleanToString(protocol.UseTesterPresent);
                     differenceList.Add(diff);
                 }
             }
@@ -161,8 +161,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     diff.ObjectId = this.Name;
                     diff.DifferenceName = global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.USE_EPK;
                     diff.Difference = DifferenceType.ParameterChange;
-                    diff.OriginalValue = ConvertTool.ConvertBooleanToString((Boolean)UseEpk);
-                    diff.ComparisonValue = ConvertTool.ConvertBooleanToString((Boolean)protocol.UseEpk);
+                    diff.OriginalValue = ConvertTool.ConvertBooleanToString(UseEpk);
+                    diff.ComparisonValue = ConvertTool.ConvertBooleanToString(protocol.UseEpk);
                     differenceList.Add(diff);
                 }
             }
@@ -174,8 +174,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     diff.ObjectId = this.Name;
                     diff.DifferenceName = global::CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.USE_MEMORY_TYPE_IDENTIFIER;
                     diff.Difference = DifferenceType.ParameterChange;
-                    diff.OriginalValue = ConvertTool.ConvertBooleanToString((Boolean)UseMemoryTypeIdentifier);
-                    diff.ComparisonValue = ConvertTool.ConvertBooleanToString((Boolean)protocol.UseMemoryTypeIdentifier);
+                    diff.OriginalValue = ConvertTool.ConvertBooleanToString(UseMemoryTypeIdentifier);
+                    diff.ComparisonValue = ConvertTool.ConvertBooleanToString(protocol.UseMemoryTypeIdentifier);
                     differenceList.Add(diff);
                 }
             }
@@ -236,7 +236,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // The memory type identifier defaults to on only when the EPK address needs more
                 // than 24 bits. For example, 0x1000000 gives true and 0xFFFFFF gives false.
-                this.SetOrAddValue(PARAMETER_USE_MEMORY_TYPE_IDENTIFIER, (ecu.EpkAddress > ((uint)0xFFFFFF)));  
+                this.SetOrAddValue(PARAMETER_USE_MEMORY_TYPE_IDENTIFIER, (ecu.EpkAddress > 0xFFFFFF));  
             }
         }
 
@@ -275,7 +275,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             // Conflict checks see only the tester Rx CAN ID, paired with the ECU address; the Tx
             // ID is not registered here.
             canIdsForCheck.Add(new ProtocolRessource
-                ((uint)TesterRxCanID, ProtocolTypes.FreeRunning, (uint)EcuAddr));
+                (TesterRxCanID, ProtocolTypes.FreeRunning, EcuAddr));
         }
         //------------ Member -------------
         public uint AddressingMode

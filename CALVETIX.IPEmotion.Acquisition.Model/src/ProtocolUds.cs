@@ -901,7 +901,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
           if (child is SignalKwpOnCan)
           {
-            signalList.Add(child as SignalKwpOnCan as IMalSignalKwpOnCan);
+            signalList.Add(child as SignalKwpOnCan);
           }
         }
 

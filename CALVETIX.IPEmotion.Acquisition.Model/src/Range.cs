@@ -860,7 +860,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             var configBase = this.Parent;
             if (configBase != null)
             {
-                var index = ((ITraversable)configBase).GetChildIndex(this);
+                var index = configBase.GetChildIndex(this);
                 // Only IML produces a path. For any other language the result is empty.
                 switch (ScriptRecorder.Language)
                 {

@@ -274,7 +274,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         strategyChannelList.Add(node as Channel);
                 }
 
-                return strategyChannelList as IList;
+                return strategyChannelList;
             }
         }
 

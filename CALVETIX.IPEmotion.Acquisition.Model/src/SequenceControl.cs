@@ -149,7 +149,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 scriptThreadHandles[handleNo].Reset();
                 if (null != Configuration && null != Configuration.ApplicationData)
                 {
-                    ((IProgramExecutor)Configuration.ApplicationData).RunProgram(scriptHandleList[handleNo - 1].ScriptName, string.Empty, ProgramType.Script, ProgramMode.Synchron);
+                    Configuration.ApplicationData.RunProgram(scriptHandleList[handleNo - 1].ScriptName, string.Empty, ProgramType.Script, ProgramMode.Synchron);
                     scriptHandleList[handleNo - 1].DoneHandle.Set();
                 } 
                 else 
@@ -719,7 +719,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 if (this.UseTriggerStart && this.TriggerStart.IsChannelIncluded(channelCrossReference.SourceChannel))
                 {
                     CrossReference crossReference = new CrossReference();
-                    crossReference.TargetNode = (IpeMotionNode)this;
+                    crossReference.TargetNode = this;
                     crossReference.Type = Properties.Resources.SEQUENCE_CONTROL;
                     crossReference.Task = Properties.Resources.STARTTRIGGER;
                     crossReference.AdditionalInformation = TriggerStart.Formula;
@@ -729,7 +729,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 if (this.UseTriggerHold && this.TriggerHold.IsChannelIncluded(channelCrossReference.SourceChannel))
                 {
                     CrossReference crossReference = new CrossReference();
-                    crossReference.TargetNode = (IpeMotionNode)this;
+                    crossReference.TargetNode = this;
                     crossReference.Type = Properties.Resources.SEQUENCE_CONTROL;
                     crossReference.Task = Properties.Resources.HOLDTRIGGER;
                     crossReference.AdditionalInformation = TriggerHold.Formula;
@@ -739,7 +739,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 if (this.UseTriggerStop && this.TriggerStop.IsChannelIncluded(channelCrossReference.SourceChannel))
                 {
                     CrossReference crossReference = new CrossReference();
-                    crossReference.TargetNode = (IpeMotionNode)this;
+                    crossReference.TargetNode = this;
                     crossReference.Type = Properties.Resources.SEQUENCE_CONTROL;
                     crossReference.Task = Properties.Resources.STOPTRIGGER;
                     crossReference.AdditionalInformation = TriggerStop.Formula;

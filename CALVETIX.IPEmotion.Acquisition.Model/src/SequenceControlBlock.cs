@@ -461,7 +461,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // The block's child index is written into the script path, so the path shifts when
                 // earlier blocks are removed.
-                Int32 blockIndex = ((ITraversable)parentNode).GetChildIndex(this);
+                Int32 blockIndex = parentNode.GetChildIndex(this);
                 ScriptLanguage language = ScriptRecorder.Language;
                 if (language == ScriptLanguage.VBScript)
                 {

@@ -302,7 +302,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
           if (!String.IsNullOrEmpty(blockName))
           {
             SequenceControlBlock emptyblock = null;
-            SequenceControlBlockConfiguration blockConfig = (SequenceControlBlockConfiguration)Configuration.ControlConfiguration.SequenceControlBlockConfiguration;
+            SequenceControlBlockConfiguration blockConfig = Configuration.ControlConfiguration.SequenceControlBlockConfiguration;
             // After pasting, the name may point to a block whose ID differs. The link is moved to
             // the block with that name unless one of the same-named blocks already matches the ID.
             foreach (SequenceControlBlock block1 in blockConfig)

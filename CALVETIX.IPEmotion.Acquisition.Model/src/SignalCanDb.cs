@@ -328,7 +328,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 					if (prefix.Length > 0)
 					{
-						int index = ((ITraversable)parent).GetChildIndex(this);
+						int index = parent.GetChildIndex(this);
 						prefix = prefix + ".SignalList.Item(" + index + ")";
 					}
 				}
@@ -389,7 +389,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		{
 			get
 			{
-				return MultiplexerValues.Count > 0 ? MultiplexerValues[0] : (ulong?)null;
+				return MultiplexerValues.Count > 0 ? MultiplexerValues[0] : null;
 			}
 		}
 
@@ -412,9 +412,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 				groupSignal.AddNode(new IpeMotionNodeProperty("SignalKey", Resources.PROPERTY_SIGNAL_KEY, Resources.PROPERTY_DESCRIPTION_SIGNAL_KEY));
 				groupSignal.AddNode(new IpeMotionNodePropertySetable("ByteOrder", "ByteOrderUi", Resources.PROPERTY_BYTE_ORDER, Resources.PROPERTY_DESCRIPTION_BYTE_ORDER, IPEmotion.Model.ControlType.DropDown));
-				groupSignal.AddNode((IpeMotionNodePropertySetable)new IpeMotionNodePropertySetable("BitCount", "BitCountUi", Resources.PROPERTY_BIT_COUNT, Resources.PROPERTY_DECSRIPTION_BIT_COUNT));
-				groupSignal.AddNode((IpeMotionNodePropertySetable)new IpeMotionNodePropertySetable("StartBit", "StartBitUi", Resources.PROPERTY_STARTBIT, Resources.PROPERTY_DESCRIPTION_START_BIT));
-				groupSignal.AddNode((IpeMotionNodePropertySetable)new IpeMotionNodePropertySetable("BitMask", "BitMaskUi", Resources.PROPERTY_BIT_MASK, Resources.PROPERTY_DESCRIPTION_BIT_MASK));
+				groupSignal.AddNode(new IpeMotionNodePropertySetable("BitCount", "BitCountUi", Resources.PROPERTY_BIT_COUNT, Resources.PROPERTY_DECSRIPTION_BIT_COUNT));
+				groupSignal.AddNode(new IpeMotionNodePropertySetable("StartBit", "StartBitUi", Resources.PROPERTY_STARTBIT, Resources.PROPERTY_DESCRIPTION_START_BIT));
+				groupSignal.AddNode(new IpeMotionNodePropertySetable("BitMask", "BitMaskUi", Resources.PROPERTY_BIT_MASK, Resources.PROPERTY_DESCRIPTION_BIT_MASK));
 				groupSignal.AddNode(new IpeMotionNodeProperty("CanIdentifier", "CanID", Resources.PROPERTY_CAN_ID, Resources.PROPERTY_DESCRIPTION_CAN_ID, IPEmotion.Model.ControlType.DropDown));
 				propertySetSignal.AddGroup(groupSignal);
 

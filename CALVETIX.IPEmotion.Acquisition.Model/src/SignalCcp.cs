@@ -273,7 +273,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             if (vbKeyStr.Length > 0)
                             {
                                 // DataBlock oder SenderRecieveBlock, wir sind in einer AbstractCollection -> also den Index bestimmen
-                                int ourIndex = ((ITraversable)sParent).GetChildIndex(this);
+                                int ourIndex = sParent.GetChildIndex(this);
 
                                 // Example: parent path "X" and child index 2 give
                                 // "X.SignalList.Item(2)".

@@ -309,7 +309,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 						true);
 				foreach (SignalDataFilter filter in filters)
 				{
-					collection.Add((IMalSignalDataFilter)filter);
+					collection.Add(filter);
 				}
 				return collection;
 			}
@@ -354,7 +354,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 						sRet = ((IMacroRecording)poParent).HierarchieToScriptCode();
 						if (sRet.Length > 0)
 						{
-							int index = ((ITraversable)poParent).GetChildIndex(this);
+							int index = poParent.GetChildIndex(this);
 							// For example, a parent code of "P" and index 3 give
 							// "P.SignalList.Item(3)". The result is empty for other languages or
 							// when the parent yields no code.
@@ -569,7 +569,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				case 1:
 					if (parent != null)
 					{
-						return ((INamedObject)parent).Name;
+						return parent.Name;
 					}
 					return  string.Empty;
 				case 2:

@@ -159,7 +159,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         return;
       }
       // Counts are taken before the change, so this signal still counts under its old rate.
-      IParamObjectList children = ((ParamObject) pUds).GetChildListWithType(typeof(SignalUds), false);
+      IParamObjectList children = pUds.GetChildListWithType(typeof(SignalUds), false);
       var countPerRate = new Dictionary<double, int>();
       foreach (SignalUds sig in children)
       {

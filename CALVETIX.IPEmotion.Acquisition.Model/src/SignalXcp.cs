@@ -75,7 +75,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get
             {
                 if (malTemplate == null) return Resources.ProtocolXCPonCAN16;
-                return (Bitmap)(malTemplate.SmallSymbol ?? Resources.ProtocolXCPonCAN16);
+                return malTemplate.SmallSymbol ?? Resources.ProtocolXCPonCAN16;
             }
         }
 
@@ -240,7 +240,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         {
                             // The item index is the position among the parent's children, so
                             // reordering signals changes the recorded path.
-                            index = ((ITraversable)samplegroup).GetChildIndex(this);
+                            index = samplegroup.GetChildIndex(this);
                             tempString += ".SignalList.Item(" + index + ")";
                         }
                         break;
@@ -423,7 +423,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public ICharacteristicDescription CharacteristicDescription
         {
-            get { return (ICharacteristicDescription)GetValue("characteristicDescription", (object)null); }
+            get { return (ICharacteristicDescription)GetValue("characteristicDescription", null); }
             set { SetOrAddValue("characteristicDescription", value); }
         }
     }

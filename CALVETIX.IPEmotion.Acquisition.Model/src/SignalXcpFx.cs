@@ -58,7 +58,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 if (malTemplate == null) return Resources.ProtocolTCPfx16;
                 var s = malTemplate.SmallSymbol;
-                return (Bitmap)(s ?? Resources.ProtocolTCPfx16); }
+                return s ?? Resources.ProtocolTCPfx16; }
         }
 
 

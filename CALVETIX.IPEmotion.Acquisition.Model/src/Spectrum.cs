@@ -268,7 +268,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 // The index is taken before the language check. The path appends
                 // ".Spectrums.Item(index)" only when the parent produced a non-empty path.
-                int index = ((ITraversable)sGroup).GetChildIndex(this);
+                int index = sGroup.GetChildIndex(this);
                 switch (ScriptRecorder.Language)
                 {
                     case ScriptLanguage.VBScript:

@@ -372,7 +372,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                                     if (dataPool.GroupCount == 1)
                                     {
                                         // Rename imported group name
-                                        DataGroup importedGroup = (DataGroup)dataPool.GetGroup(0);                                        
+                                        DataGroup importedGroup = dataPool.GetGroup(0);                                        
                                         importedGroup.Name = Path.GetFileNameWithoutExtension(destinationFileName);
                                     }
 
@@ -438,7 +438,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                                 // execute user script
                                 if (!String.IsNullOrEmpty(Script))
                                 {
-                                    (Configuration.ApplicationData as IProgramExecutor).RunProgram(Script, String.Empty,
+                                    Configuration.ApplicationData.RunProgram(Script, String.Empty,
                                        ProgramType.Script, ProgramMode.Synchron);
                                 }
                             }
@@ -819,7 +819,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                switch ((StorageMode)StorageMode)
+                switch (StorageMode)
                 {
                     case StorageMode.STORAGE_MODE_ONE_FILE:
                         return Properties.Resources.STORAGE_MODE_ONE_FILE;
@@ -1037,7 +1037,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public string GetTriggerPreview()
         {
-            if ((StorageMode)this.StorageMode != StorageMode.STORAGE_MODE_TRIGGER)
+            if (StorageMode != StorageMode.STORAGE_MODE_TRIGGER)
                 return "Permanent";
 
             String triggerPreview = String.Empty;
@@ -1250,7 +1250,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     string extension = Path.GetExtension(value).ToLower();
                     if (extension.Contains("vbs") || extension.Contains("py"))
                     {
-                        string temp = ((IProgramExecutor)Configuration.ApplicationData).LoadScript(value);
+                        string temp = Configuration.ApplicationData.LoadScript(value);
                         base.SetOrAddValue(PARAMETER_SCRIPT, temp);
                         // The stored value is the loaded script, while the path is what gets
                         // recorded.
@@ -1261,7 +1261,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 else
                 {
                     // check if script with given name is loaded
-                    List<String> scriptList = ((IProgramExecutor)Configuration.ApplicationData).GetLoadedScripts();
+                    List<String> scriptList = Configuration.ApplicationData.GetLoadedScripts();
                     if (scriptList.Contains(value) || value == String.Empty)
                     {
                         base.SetOrAddRecordableValue(PARAMETER_SCRIPT, value);
@@ -1625,7 +1625,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get
             {
                 // Bug 14776
-                if ((StorageMode)this.StorageMode == StorageMode.STORAGE_MODE_TRIGGER)
+                if (StorageMode == StorageMode.STORAGE_MODE_TRIGGER)
                 {
                     if (this.StartTriggerStatus)                    
                         if (!this.StorageTrigger.StartTrigger.Valid) // includes syntax error
@@ -1642,7 +1642,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                if ((StorageMode)this.StorageMode == StorageMode.STORAGE_MODE_TRIGGER)
+                if (StorageMode == StorageMode.STORAGE_MODE_TRIGGER)
                 {
                     if (this.StartTriggerStatus)
                         if (!this.StorageTrigger.StartTrigger.ValidWithoutWarning) // includes syntax error
@@ -1907,8 +1907,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (Configuration.ApplicationData != null)
             {
                 // Unsubscribe on the event with each load of the configuration 
-                ((IProgramExecutor)Configuration.ApplicationData).ScriptChanged -= this.OnScriptConfigChanged;
-                ((IProgramExecutor)Configuration.ApplicationData).ScriptChanged += this.OnScriptConfigChanged;
+                Configuration.ApplicationData.ScriptChanged -= this.OnScriptConfigChanged;
+                Configuration.ApplicationData.ScriptChanged += this.OnScriptConfigChanged;
             }
         }
 
@@ -1937,7 +1937,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         internal void UnRegisterEvents()
         {
-            ((IProgramExecutor)Configuration.ApplicationData).ScriptChanged -= this.OnScriptConfigChanged;
+            Configuration.ApplicationData.ScriptChanged -= this.OnScriptConfigChanged;
             if (this.AutoAdministration)
                 Configuration.ConfigurationChanged -= Configuration_ConfigurationChanged;
         }
@@ -2017,7 +2017,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (parent != null)
             {
                 // The child index becomes the Item index in the generated VBScript path.
-                int nIndex = ((ITraversable)base.Parent).GetChildIndex(this);
+                int nIndex = Parent.GetChildIndex(this);
                 ScriptLanguage scriptLanguage = ScriptRecorder.Language;
                 // VBScript
                 if (scriptLanguage == ScriptLanguage.VBScript)
@@ -2111,7 +2111,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     }			
                 }
 
-                if ((StorageMode)StorageMode == StorageMode.STORAGE_MODE_TRIGGER)
+                if (StorageMode == StorageMode.STORAGE_MODE_TRIGGER)
                 {
                     //Betroffene Channels in StartTrigger ermitteln
                     if (this.StorageTrigger.StartTriggerStatus)

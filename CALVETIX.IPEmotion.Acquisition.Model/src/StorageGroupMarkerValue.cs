@@ -45,7 +45,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public string Caption
         {
-            get { return ((ParamObject)storageGroup.Marker).Name; }
+            get { return storageGroup.Marker.Name; }
         }
 
         /// <summary>

@@ -333,7 +333,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override string HierarchieToScriptCode()
         {
             string program = string.Empty;
-            IParamObject parent = Parent as IParamObject;
+            IParamObject parent = Parent;
             if (parent != null)
             {
                 // Only VBScript recording yields a path; other languages get an empty string.

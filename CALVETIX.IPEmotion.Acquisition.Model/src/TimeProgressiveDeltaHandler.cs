@@ -110,7 +110,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     // Integer division counts whole 100 ms steps, e.g. 350 ms gives 3 squared
                     // times the quantisation step; the first 100 ms therefore yield 0.
-                    delta = discreteQuantisationStep * (Math.Pow((double)(progressiveTime.ElapsedMilliseconds / 100), 2));
+                    delta = discreteQuantisationStep * (Math.Pow(progressiveTime.ElapsedMilliseconds / 100, 2));
                     // Capped at a tenth of the range but never below one quantisation step.
                     if (delta > range / 10.0)
                     {

@@ -98,7 +98,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public IEnumerator<ITransmissionClass> GetEnumerator()
         {
             List<ITransmissionClass> result = new List<ITransmissionClass>();
-            foreach (IParamObject item in GetChildListWithType(typeof(ITransmissionClass), false) as IParamObjectList)
+            foreach (IParamObject item in GetChildListWithType(typeof(ITransmissionClass), false))
             {
                 if (item is ITransmissionClass)
                     result.Add(item as ITransmissionClass);

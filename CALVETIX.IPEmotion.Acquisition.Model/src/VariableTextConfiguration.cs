@@ -99,7 +99,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     public override string HierarchieToScriptCode()
     {
       string hier = string.Empty;
-      IParamObject parent = (IParamObject)Parent;
+      IParamObject parent = Parent;
       if (parent != null)
       {
         // Only VBScript produces a path. Other recorder languages return an empty string.

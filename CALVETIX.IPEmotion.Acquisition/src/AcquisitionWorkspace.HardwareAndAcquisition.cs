@@ -991,9 +991,9 @@ namespace CALVETIX.IPEmotion.Acquisition
                     this.OnlineViewConfiguration.SuspendConfigurationChange();
                     // The workspace and acquisition configuration are wired in before
                     // InitAfterLoad, so initialisation can reach them.
-                    this.onlineViewDocument.Configuration.AcquisitionWorkspace = (IScopeWorkspace)this;
-                    this.onlineViewDocument.Configuration.AcquisitionTrafficAnalyzerWorkspace = (ITrafficAnalyzerWorkspace)this;
-                    this.onlineViewDocument.Configuration.AcquisitionTrafficGeneratorWorkspace = (ITrafficGeneratorWorkspace)this;
+                    this.onlineViewDocument.Configuration.AcquisitionWorkspace = this;
+                    this.onlineViewDocument.Configuration.AcquisitionTrafficAnalyzerWorkspace = this;
+                    this.onlineViewDocument.Configuration.AcquisitionTrafficGeneratorWorkspace = this;
                     // connect to master to check the configuration state of scope configuration in view node
                     this.onlineViewDocument.Configuration.AcquisitionConfiguration = this.acquisitionDocument.Configuration;
                     this.onlineViewDocument.Configuration.ApplicationData = this.ApplicationData;

@@ -389,7 +389,7 @@ namespace CALVETIX.IPEmotion.Acquisition
       // Serial number exists?
       int detectedDeviceCount = 0;
       IParamObjectList malSystemList =
-        ((ParamObject) AcquisitionConfiguration).GetChildListWithType(typeof (MalSystem), true);
+        AcquisitionConfiguration.GetChildListWithType(typeof (MalSystem), true);
       MalSystem licensedSystem = null;
       // Inactive systems are skipped. They neither satisfy the serial number license nor add to
       // the device count.
@@ -419,7 +419,7 @@ namespace CALVETIX.IPEmotion.Acquisition
           }
 
           // Count all devices for later license check
-          int count = ((ParamObject) node).GetChildListWithType(typeof (MalDevice), false).Count;
+          int count = node.GetChildListWithType(typeof (MalDevice), false).Count;
           // A system whose serial conversion failed throws before this line, so its devices are
           // not counted.
           detectedDeviceCount += count;

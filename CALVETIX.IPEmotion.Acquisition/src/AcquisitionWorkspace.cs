@@ -400,8 +400,8 @@ namespace CALVETIX.IPEmotion.Acquisition {
 
 			var channel = (Channel)channelList[0];
 			foreach (IBaseSensor obj in database.SensorList) {
-				if (channel.IsSensorSupported((ISensorSpec)obj))
-					sensorList.Add((ISensorSpec)obj);
+				if (channel.IsSensorSupported(obj))
+					sensorList.Add(obj);
 			}
 			for (int i = 1; i < channelList.Count; i++) {
 				channel = (Channel)channelList[i];

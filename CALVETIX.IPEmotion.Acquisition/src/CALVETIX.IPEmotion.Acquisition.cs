@@ -20,7 +20,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                         if (option.Configuration && settings.HasEntry(connection.TagName, option.Name))
                         {
                             object memberValue = option.GetMemberValue(connection.MalDescription.OptionsSettings);
-                            object entry = settings.GetEntry(connection.TagName, option.Name, (string)null);
+                            object entry = settings.GetEntry(connection.TagName, option.Name, null);
                             // A null current value or missing entry skips the option, so a stored
                             // string is only parsed into an option that already holds a value.
                             if ((memberValue != null) && (entry != null))
@@ -394,11 +394,11 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         if (this.malSetup.FindMalConnection(configuration.TypeId) != null)
                         {
-                            ((MalNode)configuration).AddStatusInformation(Properties.Resources.MAL_NOT_ACTIVE);
+                            configuration.AddStatusInformation(Properties.Resources.MAL_NOT_ACTIVE);
                         }
                         else
                         {
-                            ((MalNode)configuration).AddStatusInformation(Properties.Resources.MAL_NOT_AVAILABLE);
+                            configuration.AddStatusInformation(Properties.Resources.MAL_NOT_AVAILABLE);
                         }
                     }
                 }

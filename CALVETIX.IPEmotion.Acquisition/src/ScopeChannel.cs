@@ -80,7 +80,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
             // The spacing between samples in milliseconds comes from the sample rate; 100 samples
             // per second gives 10 ms.
-            double tInterval = 1000 / ((MalNode)this.channel).SampleRateValue;
+            double tInterval = 1000 / channel.SampleRateValue;
 
             switch (this.channel.DataType)
             {
@@ -607,7 +607,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         /// </summary>
         public void InitAcquisition(MemoryMappedFile scopeDataMmf, ref int scopeDataMmfOffset, TimeSpan scopeTimeBase)
         {
-            if (this.channel == null || !((AcquisitionNode)this.channel).Active)
+            if (this.channel == null || !channel.Active)
             {
                 return;
             }
@@ -617,13 +617,13 @@ namespace CALVETIX.IPEmotion.Acquisition
                 // Allocates space for time base × rate samples plus 2 extra, and adds a 20-byte
                 // header. For example, a 4-byte type at 100 Hz over 1000 ms gives 4 × 102 + 20 =
                 // 428 bytes.
-                this.dataMmfSize = (this.channel.DataSize * (int)((((MalNode)this.channel).SampleRateValue * scopeTimeBase.TotalMilliseconds / 1000) + 2)) + 4 + 8 + 8;
+                this.dataMmfSize = (this.channel.DataSize * (int)((channel.SampleRateValue * scopeTimeBase.TotalMilliseconds / 1000) + 2)) + 4 + 8 + 8;
             }
             else
             {
                 // Event records also carry an 8-byte stamp; with the same 4-byte example this
                 // gives 12 × 102 + 20 = 1244 bytes.
-                this.dataMmfSize = ((this.channel.DataSize + 8) * (int)((((MalNode)this.channel).SampleRateValue * scopeTimeBase.TotalMilliseconds / 1000) + 2)) + 4 + 8 + 8;
+                this.dataMmfSize = ((this.channel.DataSize + 8) * (int)((channel.SampleRateValue * scopeTimeBase.TotalMilliseconds / 1000) + 2)) + 4 + 8 + 8;
             }
 
             // The position is taken before the offset is moved forward, so channels lie one after

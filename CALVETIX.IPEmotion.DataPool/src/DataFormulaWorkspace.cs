@@ -419,7 +419,7 @@ namespace CALVETIX.IPEmotion.DataPool
 					// Objects directly in the group pass; any registered operand with another
 					// parent, including a parent that is not a DataGroup, makes the check fail.
 					// Unregistered variables are ignored.
-					if (fvi != null && fvi.DataObject != null && (object)fvi.DataObject.GetParent<DataGroup>() != (object)dataGroup)
+					if (fvi != null && fvi.DataObject != null && fvi.DataObject.GetParent<DataGroup>() != dataGroup)
 					{
 						return false;
 					}

@@ -297,7 +297,7 @@ namespace CALVETIX.IPEmotion.DataPool
 							foreach (object dataGroup in this.DataPool)
 							{
 								postionInDataPool++;
-								if (dataGroup == (object)this)
+								if (dataGroup == this)
 								{
 									foundInDataPool = true;
 									break;
@@ -309,7 +309,7 @@ namespace CALVETIX.IPEmotion.DataPool
 							{
 								hierarchieCode = dataPoolHierarchieCode + ".DataGroups.Item(" + postionInDataPool + ")";
 							}
-							else if ((object)this == (object)this.DataPool.OperationResultsGroup)
+							else if (this == DataPool.OperationResultsGroup)
 							{
 								hierarchieCode = dataPoolHierarchieCode + ".OperationResultsGroup";
 							}

@@ -879,7 +879,7 @@ namespace CALVETIX.IPEmotion.DataPool
 					// Every DataObject increments the index, including kinds that are not numeric,
 					// so searchIndex counts all data objects and not only numeric ones.
 					currentIndex++;
-					var currentDataObject = dataObjectEnumerator.Current as DataObject;
+					var currentDataObject = dataObjectEnumerator.Current;
 					NumericVector numericVectorFound = null;
 					if (currentDataObject is NumericVector)
 					{
@@ -938,7 +938,7 @@ namespace CALVETIX.IPEmotion.DataPool
 					{
 						continue;
 					}
-					var currentDataObject = dataObjectEnumerator.Current as DataObject;
+					var currentDataObject = dataObjectEnumerator.Current;
 					if (currentDataObject is NumericVector)
 					{
 						numericVectors.Add(currentDataObject as NumericVector);

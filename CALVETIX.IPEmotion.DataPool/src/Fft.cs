@@ -148,7 +148,7 @@ double sampleFrequency = 1;double deltaTime = 1;
 
 // For explicit time values, the first non-zero, non-NaN step among the first ten intervals is
 // used. If none is found, the step stays 1.
-if (timeChannel is Signal){Signal signal = timeChannel as Signal;if (signal.X.IsImplicit && signal.X.ImplicitDeltaValue != 0d){deltaTime = signal.X.ImplicitDeltaValue;}else if (signal.X.Count >= 2){for (int i = 0; i < (long)System.Math.Min(Convert.ToInt64(signal.X.Count - 1), 10L); i++){var delta = signal.X[i + 1] - signal.X[i];if (!double.IsNaN(delta) && delta != 0){deltaTime = delta;break;}}}
+if (timeChannel is Signal){Signal signal = timeChannel as Signal;if (signal.X.IsImplicit && signal.X.ImplicitDeltaValue != 0d){deltaTime = signal.X.ImplicitDeltaValue;}else if (signal.X.Count >= 2){for (int i = 0; i < System.Math.Min(Convert.ToInt64(signal.X.Count - 1), 10L); i++){var delta = signal.X[i + 1] - signal.X[i];if (!double.IsNaN(delta) && delta != 0){deltaTime = delta;break;}}}
 if (signal.X.IsTimeFormat && !signal.X.IsRelativeTime){// Division 10000000 ticks/s 
 // Absolute time values count 100 ns ticks. For example, a step of 10000 ticks gives 1000 Hz.
 sampleFrequency = 10000000 / deltaTime;}else{sampleFrequency = 1 / deltaTime;}}else if (timeChannel is NumericVector){

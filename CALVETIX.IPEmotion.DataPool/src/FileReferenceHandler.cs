@@ -239,7 +239,7 @@ namespace CALVETIX.IPEmotion.DataPool
             {
                 // Only reached when the capped sum exceeds the budget, so the views are scaled
                 // down, never up.
-                sizeFactor = (double)maxOverallMmfViewSize / (double)overallViewSize;
+                sizeFactor = maxOverallMmfViewSize / (double)overallViewSize;
 
                 if (sizeFactor > 1)
                 {

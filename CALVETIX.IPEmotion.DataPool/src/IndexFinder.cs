@@ -46,7 +46,7 @@ namespace CALVETIX.IPEmotion.DataPool
             // number.
             double value2 = Math.Abs(value);
             // Special conversion for a special time-nps vector
-            if ((source as INumericVector) is INumericVector && ( (source as INumericVector) as INumericVector).IsTimeFormat && !( (source as INumericVector) as INumericVector).IsRelativeTime && !double.IsNaN(value))
+            if ((source as INumericVector) is INumericVector && ( source as INumericVector).IsTimeFormat && !( source as INumericVector).IsRelativeTime && !double.IsNaN(value))
             {
                 value2 = TimeTool.InternalTimeToDateTime((long)value).Ticks;
             }
@@ -479,7 +479,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
             double value2 = Math.Abs(value);
             // Special conversion for a special time-nps vector
-            if ( ((source as INumericVector) is INumericVector) && ( (source as INumericVector) as INumericVector).IsTimeFormat && !( (source as INumericVector) as INumericVector).IsRelativeTime)
+            if ( ((source as INumericVector) is INumericVector) && ( source as INumericVector).IsTimeFormat && !( source as INumericVector).IsRelativeTime)
             {
                 value2 = TimeTool.InternalTimeToDateTime((long)value).Ticks;
             }

@@ -65,7 +65,7 @@ namespace CALVETIX.IPEmotion.DataPool
             // Calculate the max value.
             int maxIndexDummy;
             // Only the maximum is needed here, so the index of that maximum is discarded.
-            double max = ((INumericVector)this.InnerNumericVector).Maximum(endIndex, innerIndex, out maxIndexDummy);
+            double max = InnerNumericVector.Maximum(endIndex, innerIndex, out maxIndexDummy);
             return max;
         }
 
@@ -94,7 +94,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
             // Calculate the max value.
             int maxIndex;
-            ((INumericVector)this.InnerNumericVector).Maximum(endIndex, innerIndex, out maxIndex);
+            InnerNumericVector.Maximum(endIndex, innerIndex, out maxIndex);
 
             // Formats the source sample where the maximum lies, so the text uses that sample's own
             // formatting; an out-of-range index falls back to the base value.
@@ -131,7 +131,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
             // Calculate the max value.
             int maxIndex;
-            ((INumericVector)this.InnerNumericVector).Maximum(endIndex, innerIndex, out maxIndex);
+            InnerNumericVector.Maximum(endIndex, innerIndex, out maxIndex);
 
             // Reads the scaled value of the sample holding the maximum, so the result is an actual
             // source sample.
@@ -168,7 +168,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
             // Calculate the max value.
             int maxIndex;
-            ((INumericVector)this.InnerNumericVector).Maximum(endIndex, innerIndex, out maxIndex);
+            InnerNumericVector.Maximum(endIndex, innerIndex, out maxIndex);
 
             // Returns the raw value of the sample holding the scaled maximum; the maximum is
             // chosen on scaled values.
@@ -203,7 +203,7 @@ namespace CALVETIX.IPEmotion.DataPool
             }
 
             // Calculate the max value.
-            double value = ((INumericVector)this.InnerNumericVector).Maximum(endIndex, innerIndex);
+            double value = InnerNumericVector.Maximum(endIndex, innerIndex);
             if (double.IsNaN(value))
             {
                 return base.GetBinaryElementOfInnerNumericVector(index, innerIndex);

@@ -63,7 +63,7 @@ namespace CALVETIX.IPEmotion.DataPool
             // Calculate the min value.
             int minIndexDummy;
             // Only the minimum is needed here, so the index of that minimum is discarded.
-            double min = ((INumericVector)this.InnerNumericVector).Minimum(endIndex, innerIndex, out minIndexDummy);
+            double min = InnerNumericVector.Minimum(endIndex, innerIndex, out minIndexDummy);
 
             return min;
         }
@@ -93,7 +93,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
             // Calculate the min value.
             int minIndex;
-            ((INumericVector)this.InnerNumericVector).Minimum(endIndex, innerIndex, out minIndex);
+            InnerNumericVector.Minimum(endIndex, innerIndex, out minIndex);
             // Formats the source sample holding the minimum; an out-of-range index falls back to
             // the base value.
             if (minIndex >= 0 && minIndex < this.InnerNumericVector.Count)
@@ -129,7 +129,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
             // Calculate the min value.
             int minIndex;
-            ((INumericVector)this.InnerNumericVector).Minimum(endIndex, innerIndex, out minIndex);
+            InnerNumericVector.Minimum(endIndex, innerIndex, out minIndex);
 
             // Reads the scaled value of the sample holding the minimum, so the result is an actual
             // source sample.
@@ -166,7 +166,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
             // Calculate the min value.
             int minIndex;
-            ((INumericVector)this.InnerNumericVector).Minimum(endIndex, innerIndex, out minIndex);
+            InnerNumericVector.Minimum(endIndex, innerIndex, out minIndex);
 
             // Returns the raw value of the sample holding the scaled minimum; the minimum is
             // chosen on scaled values.
@@ -201,7 +201,7 @@ namespace CALVETIX.IPEmotion.DataPool
             }
 
             // Calculate the min value.
-            double value = ((INumericVector)this.InnerNumericVector).Minimum(endIndex, innerIndex);
+            double value = InnerNumericVector.Minimum(endIndex, innerIndex);
             if (double.IsNaN(value))
             {
                 return base.GetBinaryElementOfInnerNumericVector(index, innerIndex);

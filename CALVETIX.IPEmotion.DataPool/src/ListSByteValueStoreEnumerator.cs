@@ -16,7 +16,7 @@ namespace CALVETIX.IPEmotion.DataPool
 				{
 					return double.NaN;
 				}
-				return (double)b;
+				return b;
 			}
 		}
 	}

@@ -152,10 +152,10 @@ namespace CALVETIX.IPEmotion.DataPool
 
             if (columnCountZ > 0)
             {
-                MemoryMappedFileStream stream = FileReferenceHandler.Instance.CreateFileMapping(fileNameX) as MemoryMappedFileStream;
+                MemoryMappedFileStream stream = FileReferenceHandler.Instance.CreateFileMapping(fileNameX);
                 // The X vector gets its own mapping of fileNameX, separate from the Z column
                 // mappings.
-                X = new NumericVector(valueCountX, dataFormatTypeX, (Stream)stream,
+                X = new NumericVector(valueCountX, dataFormatTypeX, stream,
                                       elementSizeX, offsetFirstElementX, offsetDeltaNextElementX, 0, 0);
                 isXMappedHere = true;
             }
@@ -176,12 +176,12 @@ namespace CALVETIX.IPEmotion.DataPool
             // use Z-channel data blocks
             for (int count = 0; count < valueCount; count++)
             {
-                MemoryMappedFileStream stream = FileReferenceHandler.Instance.CreateFileMapping(fileNameZ) as MemoryMappedFileStream;
+                MemoryMappedFileStream stream = FileReferenceHandler.Instance.CreateFileMapping(fileNameZ);
                 // Each Z column is one block: blockSizeZ / size values of contiguous elements
                 // (stride = size), e.g. a 400-byte block of 4-byte values gives 100 rows; any
                 // remainder bytes are dropped by integer division.
                 NumericVector vector = new NumericVector(blockSizeZ / size, dataTypeZ,
-                                             (Stream)stream, size, offsetFirstBlockZ, size, 0, 0);
+                                             stream, size, offsetFirstBlockZ, size, 0, 0);
                 Columns.Add(vector);
 
                 // set the values needed for next loop

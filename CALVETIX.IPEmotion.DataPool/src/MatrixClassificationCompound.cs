@@ -116,7 +116,7 @@ namespace CALVETIX.IPEmotion.DataPool
                         fileNameZ,
                         singleElementSize,
                         offsetFirstBlockZ,
-                        (long)(singleElementSize * cols),
+                        singleElementSize * cols,
                         DataType.CLASSIFICATION_2D);
                 matrixElement.ExtendedPhysicalDimension = ExtendedPhysicalDimension.Classification2D;
                 this.matrices.Add(matrixElement);

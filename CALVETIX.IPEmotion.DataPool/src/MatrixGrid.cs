@@ -392,8 +392,8 @@ namespace CALVETIX.IPEmotion.DataPool
 			indexXmax = Math.Min(indexXmax, _data.Count - 1);
 
 			// actual decimation code
-            int sampleX = (int)Math.Max(1, Math.Floor((double)(indexXmax - indexXmin + 1) / (double)targetColumnCount));
-            int sampleY = (int)Math.Max(1, Math.Floor((double)(indexYmax - indexYmin + 1) / (double)targetRowCount));
+            int sampleX = (int)Math.Max(1, Math.Floor((indexXmax - indexXmin + 1) / (double)targetColumnCount));
+            int sampleY = (int)Math.Max(1, Math.Floor((indexYmax - indexYmin + 1) / (double)targetRowCount));
 			
             this._requestedRowCount = targetRowCount;
             this._requestedColumnCount = targetColumnCount;

@@ -143,7 +143,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// in dataStream.
         /// </summary>
         public StreamDoubleValueStore(int elementCount, long offsetFirstElement, long offsetDeltaNextElement, System.IO.Stream dataStream) :
-            base(elementCount, (int)sizeof(Double), offsetFirstElement, offsetDeltaNextElement, 0, 0, 0, dataStream)
+            base(elementCount, sizeof(Double), offsetFirstElement, offsetDeltaNextElement, 0, 0, 0, dataStream)
         {
             noValueValue = Double.NaN;
             binaryNoValueValue = BitConverter.GetBytes(Double.NaN);
@@ -327,7 +327,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// The element width is fixed at sizeof(float) = 4 bytes.
         /// </summary>
         public StreamFloatValueStore(int elementCount, long offsetFirstElement, long offsetDeltaNextElement, System.IO.Stream dataStream) :
-            base(elementCount, (int)sizeof(Single), offsetFirstElement, offsetDeltaNextElement, 0, 0, 0, dataStream)
+            base(elementCount, sizeof(Single), offsetFirstElement, offsetDeltaNextElement, 0, 0, 0, dataStream)
         {
             noValueValue = Single.NaN;
             binaryNoValueValue = BitConverter.GetBytes(Single.NaN);

@@ -87,7 +87,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 // offset of the current element; otherwise the base enumerator supplies it.
                 if (isDirectReadPossible)
                 {
-                    Double result = dataSource.ReadDouble((long) currentOffset);
+                    Double result = dataSource.ReadDouble(currentOffset);
                     if (isNoValueUsed && result == noValueValue)
                     {
                         return Double.NaN;
@@ -138,7 +138,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 Single result = dataSource[currentIndex];
                 if (isNoValueUsed && result == noValueValue)
                 {
-                    return (double)Single.NaN;
+                    return float.NaN;
                 }
                 return result;
             }
@@ -193,10 +193,10 @@ namespace CALVETIX.IPEmotion.DataPool
                 if (isDirectReadPossible)
                 {
                     // Reads 4 bytes at currentOffset.
-                    Single result = dataSource.ReadFloat((long) currentOffset);
+                    Single result = dataSource.ReadFloat(currentOffset);
                     if (isNoValueUsed && result == noValueValue)
                     {
-                        return (double)Single.NaN;
+                        return float.NaN;
                     }
                     return result;
                 }

@@ -52,7 +52,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// </summary>
         public Double ConvertLongToStoreType(Int64 value)
         {
-            return (Double)value;
+            return value;
         }
 
         public Double ConvertStoreTypeToDouble(Double value)
@@ -69,7 +69,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
         public int SizeOfStoreType()
         {
-            return (int)sizeof(Double);
+            return sizeof(Double);
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace CALVETIX.IPEmotion.DataPool
         public Single ConvertLongToStoreType(Int64 value)
         {
             // A float keeps 24 significant bits, e.g. 16777217 → 16777216.
-            return (Single)value;
+            return value;
         }
 
         public Double ConvertStoreTypeToDouble(Single value)
@@ -145,7 +145,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
         public int SizeOfStoreType()
         {
-            return (int)sizeof(Single);
+            return sizeof(Single);
         }
 
         public Single ImplicitCalculation(Int32 index, Single baseValue, Single incrementValue)

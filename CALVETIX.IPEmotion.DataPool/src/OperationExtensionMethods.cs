@@ -315,7 +315,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
       // The search always runs upward over the normalized range, whatever order the bounds were
       // given in.
-      result = finder.GetIndex((IList<double>)vector, value, searchType, SearchDirection.Up, start, end);
+      result = finder.GetIndex(vector, value, searchType, SearchDirection.Up, start, end);
 
       return result;
     }

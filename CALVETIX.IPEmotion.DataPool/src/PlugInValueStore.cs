@@ -1399,7 +1399,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 if (this.isNoValueUsed && currentValue == this.noValueValue)
                     return Double.NaN;
 
-                return (double)currentValue;
+                return currentValue;
             }
         }
         #endregion
@@ -1514,7 +1514,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 if (this.isNoValueUsed && currentValue == this.noValueValue)
                     return Double.NaN;
 
-                return (double)currentValue;
+                return currentValue;
             }
         }
         #endregion
@@ -1686,7 +1686,7 @@ namespace CALVETIX.IPEmotion.DataPool
                     if (this.isNoValueUsed && currentValue == this.noValueValue)
                         return Double.NaN;
 
-                    return (double)currentValue;
+                    return currentValue;
                 }
                 else
                     return base.Current;
@@ -1739,12 +1739,12 @@ namespace CALVETIX.IPEmotion.DataPool
 
         public double ConvertStoreTypeToDouble(byte value)
         {
-            return (double)value;
+            return value;
         }
 
         public long ConvertStoreTypeToLong(byte value)
         {
-            return (long)value;
+            return value;
         }
 
         /// <summary>
@@ -1759,7 +1759,7 @@ namespace CALVETIX.IPEmotion.DataPool
         public byte ImplicitCalculation(int index, byte baseValue, byte incrementValue)
         {
             // The sum wraps modulo 256.
-            return (byte)((byte)(baseValue + index * incrementValue));
+            return (byte)(baseValue + index * incrementValue);
         }
 
         #region PROPERTY: byte[] IntrinsicBinaryNoValueValue

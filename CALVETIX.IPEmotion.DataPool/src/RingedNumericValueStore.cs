@@ -92,7 +92,7 @@ namespace CALVETIX.IPEmotion.DataPool
 				this.currentEnumerator = (this.store.internalStore.GetEnumerator(startIndex, this.store.Count - 1, this.increment) as IEnumerator<double>);
 				// The second pass starts where the stride lands after wrapping. For example, Count
 				// 10, start 8 and increment 3 visit 8, then 11 - 10 = 1.
-				int startIndex2 = (int)Math.Ceiling((double)(this.store.Count - startIndex) / (double)this.increment) * this.increment + startIndex - this.store.Count;
+				int startIndex2 = (int)Math.Ceiling((this.store.Count - startIndex) / (double)this.increment) * this.increment + startIndex - this.store.Count;
 				this.secondEnumerator = (this.store.internalStore.GetEnumerator(startIndex2, num, this.increment) as IEnumerator<double>);
 			}
 		}

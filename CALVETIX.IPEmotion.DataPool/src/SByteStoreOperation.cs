@@ -77,11 +77,11 @@ namespace CALVETIX.IPEmotion.DataPool
 		}
 		public double ConvertStoreTypeToDouble(sbyte value)
 		{
-			return (double)value;
+			return value;
 		}
 		public long ConvertStoreTypeToLong(sbyte value)
 		{
-			return (long)value;
+			return value;
 		}
 		public int SizeOfStoreType()
 		{

@@ -176,12 +176,12 @@ namespace CALVETIX.IPEmotion.DataPool
                     {
                         // Segment stores hold raw values. The segment offset is added on the way
                         // out, as in the indexer.
-                        this.currentValue = (double)(this.currentEnumerator.Current + this.currentSegment.OffsetValue);
+                        this.currentValue = this.currentEnumerator.Current + this.currentSegment.OffsetValue;
                     }
                 }
                 else
                 {
-                    this.currentValue = (double)(this.currentEnumerator.Current + this.currentSegment.OffsetValue);
+                    this.currentValue = this.currentEnumerator.Current + this.currentSegment.OffsetValue;
                 }
 
                 return true;

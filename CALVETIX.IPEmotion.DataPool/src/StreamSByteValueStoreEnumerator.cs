@@ -22,7 +22,7 @@ namespace CALVETIX.IPEmotion.DataPool
 						result = double.NaN;
 						return result;
 					}
-					result = (double)b;
+					result = b;
 					return result;
 				}
 				result = base.Current;

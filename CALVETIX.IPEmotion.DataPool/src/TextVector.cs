@@ -182,7 +182,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 return Resources.NO_VALUE;
             }
 
-            return this[index] as string;
+            return this[index];
         }
 
         #endregion // Modifikationsmethoden (New value or delete values)

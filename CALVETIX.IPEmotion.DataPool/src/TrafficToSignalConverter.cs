@@ -458,7 +458,7 @@ namespace CALVETIX.IPEmotion.DataPool
                             // resolved for this message's cycle. If no layout exists for that
                             // cycle, the message falls through to the next mapping.
                             ImporterFlexRayFrame frMessage = frMessageObject.GetFrame(
-                                (int) trafficInterpreter.GetFlexrayCycleNumber(messageInfo.Index));
+                                 trafficInterpreter.GetFlexrayCycleNumber(messageInfo.Index));
                             if (frMessage != null)
                             {
                                 trafficMappings[i].IsSignalInDescriptionFile = true;

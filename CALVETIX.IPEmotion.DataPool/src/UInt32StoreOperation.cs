@@ -89,7 +89,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// </summary>
         public uint ImplicitCalculation(int index, uint baseValue, uint incrementValue)
         {
-            return (uint) ((long) baseValue + index*(long) incrementValue);
+            return (uint) (baseValue + index* incrementValue);
         }
 
         /// <summary>

@@ -46,7 +46,7 @@ namespace CALVETIX.IPEmotion.DataPool
                     longVal = (longVal & mask) >> shift;
                 else
                     longVal >>= shift;
-                return *((ulong*) &longVal);
+                return *&longVal;
             }
         }
 

@@ -332,7 +332,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 DataNode sender = node as DataNode;
                 // A change raised by the x vector is copied to Y, and any other sender is copied
                 // to X.
-                DataNode receiver = ((sender as NumericVector) != null) ? (DataNode)Y : (DataNode)X;
+                DataNode receiver = ((sender as NumericVector) != null) ? Y : X;
 
                 if (sender != null && receiver != null)
                 {

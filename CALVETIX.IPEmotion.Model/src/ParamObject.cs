@@ -381,7 +381,7 @@ namespace CALVETIX.IPEmotion.Model
 					IParamObject paramObject = child as IParamObject;
 					// The index is taken from the child's own parent, which is assumed to be this
 					// node, so that undo can reinsert it in place.
-					int index = ((ITraversable)paramObject.Parent).GetChildIndex((ITraversable)paramObject);
+					int index = paramObject.Parent.GetChildIndex(paramObject);
 					ICommand command = new DelCommand(this, child, index);
 					UndoManager.Do(command);
 				}
@@ -1074,7 +1074,7 @@ namespace CALVETIX.IPEmotion.Model
 				// Values above long.MaxValue leave value empty, which makes
 				// ParameterToVBScriptCode drop the whole line instead of writing a number the
 				// script side cannot hold.
-				if (val <= (ulong)long.MaxValue)
+				if (val <= long.MaxValue)
 				{
 					value = val.ToString();
 				}

@@ -393,7 +393,7 @@ namespace CALVETIX.IPEmotion.Project.Model
     {
       get
       {
-        return (ParameterType)GetValue(PARAMETER_TYPE, (ParameterType)ParameterType.optional);
+        return (ParameterType)GetValue(PARAMETER_TYPE, ParameterType.optional);
       }
       set
       {

@@ -62,7 +62,7 @@ namespace CALVETIX.IPEmotion.Project.Model
         {
             // Goes through AddChild so the base node handles the child the same way as any other
             // added node.
-            AddChild(item as object);
+            AddChild(item);
         }
 
         /// <summary>

@@ -76,7 +76,7 @@ namespace CALVETIX.Import.ASAP2Importer
                     break;
                 case ProtocolTypes.XCPonUDP:
                 case ProtocolTypes.XCPonTCP:
-                    IXcpProtocolEthernet eth = protocol == ProtocolTypes.XCPonUDP ? (IXcpProtocolEthernet)factory.CreateXcpProtocolUdp(ecu) : factory.CreateXcpProtocolTcp(ecu);
+                    IXcpProtocolEthernet eth = protocol == ProtocolTypes.XCPonUDP ? factory.CreateXcpProtocolUdp(ecu) : factory.CreateXcpProtocolTcp(ecu);
                     eth.DestPort = (ushort)block.Number(1);
                     eth.HostName = block.TextAfter("HOST_NAME", string.Empty);
                     eth.DestIpAddress = block.TextAfter("ADDRESS", string.Empty);

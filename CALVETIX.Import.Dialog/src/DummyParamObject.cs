@@ -198,10 +198,10 @@ namespace CALVETIX.Import.Dialog
 				if (null != childType)
 				{
 					if (childType.IsInstanceOfType(child))
-						((IList)list).Add(child);
+                        list.Add(child);
 				}
 				else
-					((IList)list).Add(child);
+                    list.Add(child);
 				if (withDescendant)
 					GetChildListWithType(child, ref list, childType, true);
 			}

@@ -128,7 +128,7 @@ namespace CALVETIX.Import.Dialog {
         private void UpdateDaqListFillLevels(bool setup) {
             // Only the first signal decides whether the grid is treated as CCP or XCP; an empty
             // signal list throws here.
-            IImportDialogSignal signal = (IImportDialogSignal)Project.SignalList[0];
+            IImportDialogSignal signal = Project.SignalList[0];
 
 
             // Begin/EndDataUpdate wrap the row rebuild so the grid redraws once; the finally block
@@ -239,7 +239,7 @@ namespace CALVETIX.Import.Dialog {
         }
 
         private void UpdateBusLoad(bool setup) {
-            IImportDialogSignal signal = (IImportDialogSignal)Project.SignalList[0];
+            IImportDialogSignal signal = Project.SignalList[0];
             ImportedXcpSignal xcpSig = signal as ImportedXcpSignal;
             ImportedCcpSignal ccpSig = signal as ImportedCcpSignal;
             if (xcpSig == null && ccpSig == null) {
@@ -388,7 +388,7 @@ namespace CALVETIX.Import.Dialog {
             }
 
             // The signal pool for all assignments comes from the first CCP DAQ list.
-            foreach (ImportedCcpSignal sig in ((Mod.SignalList)(ccpProto.DaqLists[0] as ImportedCcpDaqList)).GetActiveSignalList()) {
+            foreach (ImportedCcpSignal sig in (ccpProto.DaqLists[0] as ImportedCcpDaqList).GetActiveSignalList()) {
                 if (sig.Selected) {
                     List<ImportedDialogDaqList> daqList = new List<ImportedDialogDaqList>();
 

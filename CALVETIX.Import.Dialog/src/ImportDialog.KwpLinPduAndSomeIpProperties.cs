@@ -371,7 +371,7 @@ namespace CALVETIX.Import.Dialog
                                                                                  0).ToString());
 
       // A null value passed to the bool row marks a cyclic flag that differs across the selection.
-      bool? cyclic = !pduMessage.CyclicMixed ? pduMessage.Cyclic : (bool?)null;
+      bool? cyclic = !pduMessage.CyclicMixed ? pduMessage.Cyclic : null;
       messageParams[4] = SetupBoolPropertyRow(IMPORT_PROPERTY_MESSAGE_CYCLIC,
                                               Resources.PROPERTY_GRID_MESSAGE_CYCLIC,
                                               cyclic);

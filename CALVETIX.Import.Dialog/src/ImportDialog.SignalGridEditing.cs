@@ -177,7 +177,7 @@ namespace CALVETIX.Import.Dialog
 						// A CCP signal's grandparent is taken to be its protocol. The offered
 						// rates come from that protocol's DAQ lists, converted from interval to
 						// rate; an interval of 10 gives 1000.0 / 10 = 100.
-						foreach (ICcpDaqList daqList in ((ICcpProtocol)((IParamObject)ccpSignal).Parent.Parent).DaqLists)
+						foreach (ICcpDaqList daqList in ((ICcpProtocol)ccpSignal.Parent.Parent).DaqLists)
 						{
 							// Basic sampling DAQ lists give no rate. Duplicate rates are added
 							// only once.
@@ -193,7 +193,7 @@ namespace CALVETIX.Import.Dialog
 					}
 					else if (xcpSignal != null)
 					{
-						foreach (IXcpDaqList daqList in ((IXcpProtocol)((IParamObject)xcpSignal).Parent.Parent).DaqListList)
+						foreach (IXcpDaqList daqList in ((IXcpProtocol)xcpSignal.Parent.Parent).DaqListList)
 						{
 							if (daqList.DaqType != DaqType.Polling)  // up to now (03/18) no ECU supports basic DAQ for XCP
 							{
@@ -203,7 +203,7 @@ namespace CALVETIX.Import.Dialog
 								if (xcpSignal.AssignableEventNumbers == null
 								 || xcpSignal.AssignableEventNumbers.Count <= 0
 								 || daqList.DaqType == DaqType.STIM
-								 || xcpSignal.AssignableEventNumbers.Contains((uint)daqList.EventNo)
+								 || xcpSignal.AssignableEventNumbers.Contains(daqList.EventNo)
 								 )
 								{
 									double signalSampleRate = 1000.0 / daqList.SampleInterval;
@@ -226,7 +226,7 @@ namespace CALVETIX.Import.Dialog
 					}
 					else if (gmLanExSignal != null)
 					{
-						foreach (ITransmissionClass transmissionClass in ((IGmLanProtocol)((IParamObject)gmLanExSignal).Parent.Parent).TransmissionClassList)
+						foreach (ITransmissionClass transmissionClass in ((IGmLanProtocol)gmLanExSignal.Parent.Parent).TransmissionClassList)
 						{
 							// GMLAN request rates are intervals too; 1000.0 / 25 gives 40.
 							if (!sampleRates.Contains(1000.0 / transmissionClass.RequestRate))
@@ -299,7 +299,7 @@ namespace CALVETIX.Import.Dialog
 					{
 						// Only XCP and CCP signals have a data type here. For other signals it is
 						// null, so the eight-bit filter below never applies to them.
-						DataType? signalDataType = (xcpSignal != null) ? xcpSignal.DataType : (ccpSignal != null) ? ccpSignal.DataType : (DataType?)null;
+						DataType? signalDataType = (xcpSignal != null) ? xcpSignal.DataType : (ccpSignal != null) ? ccpSignal.DataType : null;
 
 						foreach (ImportedDialogDaqList daqList in daqLists)
 						{

@@ -44,7 +44,7 @@ namespace CALVETIX.Import.Dialog
             // really is an array. A size of 0 or 1 gives an empty cell.
             if (!signal.ArraySizeMixed && signal.ArrayIndex > 1)
             {
-                IMultidimensionalArraySignal multidimSignal = signal as IMultidimensionalArraySignal;
+                IMultidimensionalArraySignal multidimSignal = signal;
                 // The bracketed per-dimension form is used only when multidimensional arrays are
                 // supported and the second dimension is larger than 1. For sizes X=4, Y=3, Z=2 the
                 // cell reads "[4][3][2]". With Z of 1 it reads "[4][3]".

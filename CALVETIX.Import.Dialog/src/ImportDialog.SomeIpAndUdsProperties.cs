@@ -86,14 +86,14 @@ namespace CALVETIX.Import.Dialog
 					// pair gives "0000" because runs of zeros are never shortened. The array must
 					// hold at least 16 bytes, or indexing throws.
 					string formattedIp6 = String.Format("{0}:{1}:{2}:{3}:{4}:{5}:{6}:{7}",
-						((((int)layer.Ip6Address[0]) << 8) + layer.Ip6Address[1]).ToString("X4"),
-						((((int)layer.Ip6Address[2]) << 8) + layer.Ip6Address[3]).ToString("X4"),
-						((((int)layer.Ip6Address[4]) << 8) + layer.Ip6Address[5]).ToString("X4"),
-						((((int)layer.Ip6Address[6]) << 8) + layer.Ip6Address[7]).ToString("X4"),
-						((((int)layer.Ip6Address[8]) << 8) + layer.Ip6Address[9]).ToString("X4"),
-						((((int)layer.Ip6Address[10]) << 8) + layer.Ip6Address[11]).ToString("X4"),
-						((((int)layer.Ip6Address[12]) << 8) + layer.Ip6Address[13]).ToString("X4"),
-						((((int)layer.Ip6Address[14]) << 8) + layer.Ip6Address[15]).ToString("X4"));
+						((layer.Ip6Address[0] << 8) + layer.Ip6Address[1]).ToString("X4"),
+						((layer.Ip6Address[2] << 8) + layer.Ip6Address[3]).ToString("X4"),
+						((layer.Ip6Address[4] << 8) + layer.Ip6Address[5]).ToString("X4"),
+						((layer.Ip6Address[6] << 8) + layer.Ip6Address[7]).ToString("X4"),
+						((layer.Ip6Address[8] << 8) + layer.Ip6Address[9]).ToString("X4"),
+						((layer.Ip6Address[10] << 8) + layer.Ip6Address[11]).ToString("X4"),
+						((layer.Ip6Address[12] << 8) + layer.Ip6Address[13]).ToString("X4"),
+						((layer.Ip6Address[14] << 8) + layer.Ip6Address[15]).ToString("X4"));
 					properties[1] = SetupPropertyRow(IMPORT_PROPERTY_IP6_NUMBER, Resources.PROPERTY_GRID_IP_ADDRESS, layer.Ip6AddressMixed ? string.Empty : formattedIp6);
 					properties[2] = SetupPropertyRow(IMPORT_PROPERTY_IP6_PREFIX_LENGTH, Resources.PROPERTY_GRID_ETHERNET_IP6_PREFIX_LENGTH, layer.Ip6PrefixLength);
 				}

@@ -264,7 +264,7 @@ namespace CALVETIX.Import.Dialog
             AddXcpBusLoadProperties(protoRow, xcpProto);
             // MaxDto and MaxOdtEntries
             IXcpDaqCan daqTrans = canProto != null ? handler.Factory.CreateXcpDaqCan() : null; // no other types used currently
-            var factoryObj = handler.Factory.CreateXcpDaqList((IXcpDaqTransLayer)daqTrans) as ISynchronizableImporterObject;
+            var factoryObj = handler.Factory.CreateXcpDaqList(daqTrans) as ISynchronizableImporterObject;
             // Without a synchronizable factory object the DAQ limits cannot be checked, so both
             // are treated as not editable.
             if (factoryObj != null)

@@ -617,14 +617,14 @@ namespace CALVETIX.Import.Dialog
                 SetupPropertyRow(IMPORT_PROPERTY_SIGNAL_BIT_SHIFT_COUNT,
                     Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_BIT_SHIFT_COUNT,
                     bitOperationModeMixed
-                        ? (object) string.Empty
+                        ?  string.Empty
                         : shiftCount),
 
                 // sign extend
                 SetupPropertyRow(IMPORT_PROPERTY_SIGNAL_SIGN_EXTEND,
                     Properties.Resources.PROPERTY_GRID_SIGNAL_PROP_SIGN_EXTEND,
                     bitOperationModeMixed
-                        ? (object) string.Empty
+                        ?  string.Empty
                         : signExtend),
             });
         }

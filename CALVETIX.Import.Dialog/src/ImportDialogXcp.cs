@@ -72,7 +72,7 @@ namespace CALVETIX.Import.Dialog
                     proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.HEADER_NAX_FILL2_LEN ? "NAX Fill2 Length" : (
                     proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.HEADER_NAX_CTR_LEN ? "NAX Counter Length" : (
                     proto.HeaderFormat == XcpOnFlexRayHeaderFormatType.HEADER_NAX_CTR_FILL_LEN ? "NAX Counter Fill Length" : "INVALID"))))))))),
-                SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_FLEXRAY_PACKET_ALIGNMENT, Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_PACKET_ALIGNMENT, ((int)proto.PacketAlignment < 0 || (int)proto.PacketAlignment > 2 ? "1 Byte" : ((int)(1 << (byte)proto.PacketAlignment)).ToString() + " Byte"))
+                SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_FLEXRAY_PACKET_ALIGNMENT, Resources.PROPERTY_GRID_PROTO_PROP_FLEXRAY_PACKET_ALIGNMENT, ((int)proto.PacketAlignment < 0 || (int)proto.PacketAlignment > 2 ? "1 Byte" : (1 << (byte)proto.PacketAlignment).ToString() + " Byte"))
             };
             protoRow.ChildRows.AddRange(rows);
         }

@@ -1031,7 +1031,7 @@ namespace CALVETIX.Import.Dialog {
                             if (this.BusConnector.EcuList != null && this.BusConnector.EcuList.GetChildCount() > 0) {
                                 if (pType == ProtocolTypes.DltTcp) {
                                     foreach (IEcu ecu in this.BusConnector.EcuList) {
-                                        if (ecu.A2LFile.Equals(fInfo.Name) && ecu.EcuKey.Equals(((FibexImporter.FibexObject)((FibexImporter.FibexImporter)this.Importer).Ecus[0]).ShortName)) {
+                                        if (ecu.A2LFile.Equals(fInfo.Name) && ecu.EcuKey.Equals(((FibexImporter.FibexImporter)this.Importer).Ecus[0].ShortName)) {
                                             if (((IList)ecu.Protocols)[0] is IDltProtocolTcp) {
                                                 this.SelectedProtocol = ProtocolTypes.DltTcp;
                                             }
@@ -1044,7 +1044,7 @@ namespace CALVETIX.Import.Dialog {
                                     }
                                 } else if (pType == ProtocolTypes.DltUdp) {
                                     foreach (IEcu ecu in this.BusConnector.EcuList) {
-                                        if (ecu.A2LFile.Equals(fInfo.Name) && ecu.EcuKey.Equals(((FibexImporter.FibexObject)((FibexImporter.FibexImporter)this.Importer).Ecus[0]).ShortName)) {
+                                        if (ecu.A2LFile.Equals(fInfo.Name) && ecu.EcuKey.Equals(((FibexImporter.FibexImporter)this.Importer).Ecus[0].ShortName)) {
                                             if (((IList)ecu.Protocols)[0] is IDltProtocolUdp) {
                                                 this.SelectedProtocol = ProtocolTypes.DltUdp;
                                             }

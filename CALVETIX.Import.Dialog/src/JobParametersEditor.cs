@@ -394,8 +394,8 @@ namespace CALVETIX.Import.Dialog
 
                                 // 'A'..'F' map to 10..15 and '0'..'9' to 0..9. ToUpper above makes
                                 // lower-case input map the same way.
-                                int firstIndex = (firstPart > '9') ? (int)firstPart - (int)'A' + 10 : (int)firstPart - (int)'0';
-                                int sendIndex = (secondPart > '9') ? (int)secondPart - (int)'A' + 10 : (int)secondPart - (int)'0';
+                                int firstIndex = (firstPart > '9') ? firstPart - 'A' + 10 : firstPart - '0';
+                                int sendIndex = (secondPart > '9') ? secondPart - 'A' + 10 : secondPart - '0';
                                 
                                 parameter.Value[i] = (byte)(firstIndex * 16 + sendIndex);
                             }

@@ -362,7 +362,7 @@ namespace CALVETIX.Import.Dialog
                                 sig.DaqList = new ImportedCcpDaqList(stimDaq.Name, stimImp.ListKey, ((ICcpDaqList)stimDaq).EventNumber, ((ICcpDaqList)stimDaq).ListNumber, DaqType.STIM);
                             }
                         }
-                        else if (((IDaqList)(ICcpDaqList)sig.Parent).DaqType != DaqType.NotAssigned)
+                        else if (((ICcpDaqList)sig.Parent).DaqType != DaqType.NotAssigned)
                         {
                             String chosenDaqName = DaqToChoose.Name;
                             if (DaqListPrev != null && DaqListPrev.Count > 0)
@@ -402,7 +402,7 @@ namespace CALVETIX.Import.Dialog
                             if (stimDaq != null)
                             {
                                 IDaqListImporter   stimImp = stimDaq as IDaqListImporter;
-                                sig.DaqList = new ImportedXcpDaqList(stimDaq.Name, stimImp.ListKey, (uint)((IXcpDaqList)stimDaq).EventNo, (uint)((IXcpDaqList)stimDaq).ListNo, DaqType.STIM, ((IXcpDaqList)stimDaq).DaqConsistency);
+                                sig.DaqList = new ImportedXcpDaqList(stimDaq.Name, stimImp.ListKey, ((IXcpDaqList)stimDaq).EventNo, ((IXcpDaqList)stimDaq).ListNo, DaqType.STIM, ((IXcpDaqList)stimDaq).DaqConsistency);
                             }
                         }
                         else if (sig.Parent is IXcpDaqList && ((IDaqList)sig.Parent).DaqType != DaqType.NotAssigned)
@@ -424,7 +424,7 @@ namespace CALVETIX.Import.Dialog
                                     }
                                 }
                             }
-                            sig.DaqList = new ImportedXcpDaqList(chosenDaqName, ccpImp.ListKey, (uint)((IXcpDaqList)DaqToChoose).EventNo, (uint)((IXcpDaqList)DaqToChoose).ListNo, DaqToChoose.DaqType, ((IXcpDaqList)DaqToChoose).DaqConsistency);
+                            sig.DaqList = new ImportedXcpDaqList(chosenDaqName, ccpImp.ListKey, ((IXcpDaqList)DaqToChoose).EventNo, ((IXcpDaqList)DaqToChoose).ListNo, DaqToChoose.DaqType, ((IXcpDaqList)DaqToChoose).DaqConsistency);
                         }
                         else
                         {   // not_assigned
@@ -494,7 +494,7 @@ namespace CALVETIX.Import.Dialog
 
         private static void AssignDaqListToSignal(IImportDialogSignal sig, IXcpDaqList daqList, String daqKey, String daqName)
         {
-            sig.DaqList = new ImportedXcpDaqList(daqName, daqKey, (uint)daqList.EventNo, (uint)daqList.ListNo, daqList.DaqType, daqList.DaqConsistency);
+            sig.DaqList = new ImportedXcpDaqList(daqName, daqKey, daqList.EventNo, daqList.ListNo, daqList.DaqType, daqList.DaqConsistency);
             // The rate is 1000 divided by the sample interval, e.g. an interval of 10 gives 100;
             // an interval of zero or less counts as 1, giving 1000.
             sig.SamplingRate = (1000 / (daqList.SampleInterval > 0 ? daqList.SampleInterval : 1));

@@ -50,7 +50,7 @@ namespace CALVETIX.Import.Handler
         }
         else
         {
-          return ((IBusConnectorParameter)this.busConnector).Baudrate;
+          return busConnector.Baudrate;
         }
       }
       // Setting 0 goes back to the fallback, because only values above 0 are used.

@@ -327,17 +327,17 @@ namespace CALVETIX.Import.Handler
                                 {
                                     newDaqList = new ImportedCcpDaqList(ccpDaqList.Name,
                                                                                         ccpDaqList.EventNumber,
-                                                                                        (uint)ccpDaqList.ListNumber,
+                                                                                        ccpDaqList.ListNumber,
                                                                                         ccpDaqList.DaqType);
                                     break;
                                 }
                             }
                             else
                             {
-                                if ((long)ccpDaqList.ListNumber == daqListNumber)
+                                if (ccpDaqList.ListNumber == daqListNumber)
                                 {
                                     newDaqList = new ImportedCcpDaqList(ccpDaqList.Name,
-                                                                                        (uint)ccpDaqList.EventNumber,
+                                                                                        ccpDaqList.EventNumber,
                                                                                         (uint)(long)ccpDaqList.ListNumber,
                                                                                         ccpDaqList.DaqType);
                                     break;
@@ -360,8 +360,8 @@ namespace CALVETIX.Import.Handler
                                 if (xcpDaqList.Name.Equals(daqListOrMessageName, compareNamesCaseInsensitive ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal))
                                 {
                                     newDaqList = new ImportedXcpDaqList(xcpDaqList.Name,
-                                                                                        (uint)xcpDaqList.EventNo,
-                                                                                        (uint)xcpDaqList.ListNo,
+                                                                                        xcpDaqList.EventNo,
+                                                                                        xcpDaqList.ListNo,
                                                                                         xcpDaqList.DaqType,
                                                                                         xcpDaqList.DaqConsistency);
                                     break;
@@ -372,8 +372,8 @@ namespace CALVETIX.Import.Handler
                                 if (xcpDaqList.ListNo == daqListNumber)
                                 {
                                     newDaqList = new ImportedXcpDaqList(xcpDaqList.Name,
-                                                                                        (uint)xcpDaqList.EventNo,
-                                                                                        (uint)xcpDaqList.ListNo,
+                                                                                        xcpDaqList.EventNo,
+                                                                                        xcpDaqList.ListNo,
                                                                                         xcpDaqList.DaqType,
                                                                                         xcpDaqList.DaqConsistency);
                                     break;

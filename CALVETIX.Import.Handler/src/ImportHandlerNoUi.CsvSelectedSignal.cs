@@ -39,7 +39,7 @@ namespace CALVETIX.Import.Handler
             {
                 if (signal is IXcpSignal)
                 {
-                    var parent = ((CALVETIX.Shared.Model.IParamObject)signal).Parent as IXcpDaqList;
+                    var parent = signal.Parent as IXcpDaqList;
                     IXcpProtocolCan parentProtoCan;
                     IXcpProtocolUdp parentProtoUdp;
                     IXcpProtocolTcp parentProtoTcp;
@@ -68,7 +68,7 @@ namespace CALVETIX.Import.Handler
                     {
                         // A signal that hangs under neither a DAQ list nor a calibration page has
                         // no protocol to compare, so it is never imported.
-                        var parentPage = ((CALVETIX.Shared.Model.IParamObject)signal).Parent as IXcpCalibrationPage;
+                        var parentPage = signal.Parent as IXcpCalibrationPage;
                         if (parentPage == null)
                             continue;
                         parentProtoCan = parentPage.Parent as IXcpProtocolCan;
@@ -158,10 +158,10 @@ namespace CALVETIX.Import.Handler
                         foreach (IXcpSignal sig in value)
                             if (!signal.Selected)
                                 multidimensionalSignalList.Add(sig);
-                            else if (((IArraySignal)sig).ArrayIndex >= 0)
+                            else if (sig.ArrayIndex >= 0)
                                 if (!splitArray.HasValue) // splitarray configuration has changed to "array rofi"
                                     multidimensionalSignalList.Add(sig); // add the first multidim signal item to remove it in the next loop
-                                else if (splitArray == false && ((IArraySignal)sig).ArrayIndex > 0) // if splitarray configuration "array being each their own signal" is still active
+                                else if (splitArray == false && sig.ArrayIndex > 0) // if splitarray configuration "array being each their own signal" is still active
                                     multidimensionalSignalList.Add(sig);
 
                         // Removing from the model happens only when removeUnselectedSignals is
@@ -170,11 +170,11 @@ namespace CALVETIX.Import.Handler
                         foreach (var sig in multidimensionalSignalList)
                         {
                             if (removeUnselectedSignals)
-                                if (((IImportedSignal)sig).SignalType == ImportedSignalType.Measurement)
-                                    ((IXcpDaqList)((CALVETIX.Shared.Model.IParamObject)sig).Parent).RemoveSignal(sig, false);
+                                if (sig.SignalType == ImportedSignalType.Measurement)
+                                    ((IXcpDaqList)sig.Parent).RemoveSignal(sig, false);
                                 else
-                                    ((IXcpCalibrationPage)((CALVETIX.Shared.Model.IParamObject)sig).Parent).RemoveSignal(sig, false);
-                            value.Remove((IArraySignal)sig);
+                                    ((IXcpCalibrationPage)sig.Parent).RemoveSignal(sig, false);
+                            value.Remove(sig);
                         }
                         // An emptied key is removed so later lookups do not find an empty list.
                         if (value.Count < 1)
@@ -234,18 +234,18 @@ namespace CALVETIX.Import.Handler
                 {
                     // The signal's grandparent is its protocol. The same CAN FD before CAN and
                     // Ixxat before TCP order keeps parent families exclusive.
-                    IXcpProtocolCanFd protCanFdParent = ((CALVETIX.Shared.Model.IParamObject)xSignal).Parent.Parent as IXcpProtocolCanFd;
+                    IXcpProtocolCanFd protCanFdParent = xSignal.Parent.Parent as IXcpProtocolCanFd;
                     IXcpProtocolCan protCanParent =
                         protCanFdParent == null
-                            ? ((CALVETIX.Shared.Model.IParamObject)xSignal).Parent.Parent as IXcpProtocolCan
+                            ? xSignal.Parent.Parent as IXcpProtocolCan
                             : null;
-                    IXcpProtocolUdp protUdpParent = ((CALVETIX.Shared.Model.IParamObject)xSignal).Parent.Parent as IXcpProtocolUdp;
-                    IXcpProtocolIxxatFlexRay protIxxFlexParent = ((CALVETIX.Shared.Model.IParamObject)xSignal).Parent.Parent as IXcpProtocolIxxatFlexRay;
+                    IXcpProtocolUdp protUdpParent = xSignal.Parent.Parent as IXcpProtocolUdp;
+                    IXcpProtocolIxxatFlexRay protIxxFlexParent = xSignal.Parent.Parent as IXcpProtocolIxxatFlexRay;
                     IXcpProtocolTcp protTcpParent =
                         protIxxFlexParent == null
-                            ? ((CALVETIX.Shared.Model.IParamObject)xSignal).Parent.Parent as IXcpProtocolTcp
+                            ? xSignal.Parent.Parent as IXcpProtocolTcp
                             : null;
-                    IXcpProtocolFlexRay protFlexParent = ((CALVETIX.Shared.Model.IParamObject)xSignal).Parent.Parent as IXcpProtocolFlexRay;
+                    IXcpProtocolFlexRay protFlexParent = xSignal.Parent.Parent as IXcpProtocolFlexRay;
                     // An old signal counts only when its protocol family equals that of the new
                     // protocol; entries of other families stay in the dictionary.
                     if (protCanParent != null && protCan != null ||
@@ -255,14 +255,14 @@ namespace CALVETIX.Import.Handler
                         protIxxFlexParent != null && protIxxFlex != null ||
                         protFlexParent != null && protFlex != null)
                     {
-                        multidimensionalSignalList.Add((ISignal)xSignal);
+                        multidimensionalSignalList.Add(xSignal);
                         // The first matching entry is returned; any further matching entries are
                         // array elements of the same signal.
                         if (foundSignal == null)
                             foundSignal = sig;
                         // Any matching element above index 0 means the old signal was an array
                         // split into elements, which is reported through isArraySignal.
-                        if (((IArraySignal)xSignal).ArrayIndex > 0)
+                        if (xSignal.ArrayIndex > 0)
                             isArraySignal = true;
                     }
                 }
@@ -491,7 +491,7 @@ namespace CALVETIX.Import.Handler
                     else if (xcpProto != null)
                     {
                         foreach (var daqList in xcpProto.DaqListList)
-                            if (((CALVETIX.Shared.Model.INamedObject)daqList).Name.Equals(DaqListOrMessageName))
+                            if (daqList.Name.Equals(DaqListOrMessageName))
                             {
                                 found = true;
                                 break;
@@ -550,12 +550,12 @@ namespace CALVETIX.Import.Handler
                     return false;
                 // Base cycle and cycle repetition are compared only when the signal's parent is a
                 // FlexRay frame; for any other parent these columns are ignored.
-                if (HasBaseCycle && ((CALVETIX.Shared.Model.IParamObject)signal).Parent is IFlexRayFrame &&
-                    BaseCycle != ((IFlexRayFrame)((CALVETIX.Shared.Model.IParamObject)signal).Parent).BaseCycle)
+                if (HasBaseCycle && signal.Parent is IFlexRayFrame &&
+                    BaseCycle != ((IFlexRayFrame)signal.Parent).BaseCycle)
                     return false;
 
-                if (HasCycleRepetition && ((CALVETIX.Shared.Model.IParamObject)signal).Parent is IFlexRayFrame &&
-                    CycleRepetition != ((IFlexRayFrame)((CALVETIX.Shared.Model.IParamObject)signal).Parent).CycleRepetition)
+                if (HasCycleRepetition && signal.Parent is IFlexRayFrame &&
+                    CycleRepetition != ((IFlexRayFrame)signal.Parent).CycleRepetition)
                     return false;
                 return true;
             }
@@ -751,11 +751,11 @@ namespace CALVETIX.Import.Handler
                 if (foundArray)
                     // Alle Elemente des Array-Signals
                     results = FindAll(
-                        o => o.SignalName.StartsWith(((CALVETIX.Shared.Model.INamedObject)signal).Name + "[", stringComparison) ||
-                             o.SignalName.StartsWith(((IImportedSignal)signal).SignalKey + "[", stringComparison));
+                        o => o.SignalName.StartsWith(signal.Name + "[", stringComparison) ||
+                             o.SignalName.StartsWith(signal.SignalKey + "[", stringComparison));
                 if (results == null || results.Count < 1)
-                    results = FindAll(o => o.SignalName.Equals(((CALVETIX.Shared.Model.INamedObject)signal).Name, stringComparison) ||
-                                           o.SignalName.Equals(((IImportedSignal)signal).SignalKey, stringComparison));
+                    results = FindAll(o => o.SignalName.Equals(signal.Name, stringComparison) ||
+                                           o.SignalName.Equals(signal.SignalKey, stringComparison));
 
                 // es kann gleich mehrere Signale mit dem gleichen Namen geben, aber es darf bei den zusätzlichen Angaben 
                 // nicht widersprüchlich gearbeitet werden.

@@ -205,7 +205,7 @@ namespace CALVETIX.Import.Handler
 				foreach (IDltSignal sigInfo in destMessage.GetSignalList())
 				{
 					oldSigList.Add(sigInfo);
-					sigCheckedMap.Add(sigInfo, ((ISignal)sigInfo).Active);
+					sigCheckedMap.Add(sigInfo, sigInfo.Active);
 				}
 			}
 
@@ -240,9 +240,9 @@ namespace CALVETIX.Import.Handler
 			{
 				// When several old signals share the key, FindSignal also requires the parent name
 				// to match in name-only mode.
-				var isDuplicateName = oldSigList.FindAll(o => ((IImportedSignal)o).SignalKey.Equals(signal.SignalKey)).Count > 1;
+				var isDuplicateName = oldSigList.FindAll(o => o.SignalKey.Equals(signal.SignalKey)).Count > 1;
 				// search the model if signal already exists
-				var destSignal = FindSignal(oldSigList, (IImportedSignal)signal, SynchronizeSignalsByName, isDuplicateName);
+				var destSignal = FindSignal(oldSigList, signal, SynchronizeSignalsByName, isDuplicateName);
 				if (destSignal != null)
 				{
 					// Matched signals are removed before the Active check. An unselected imported
@@ -427,7 +427,7 @@ namespace CALVETIX.Import.Handler
 				destSignal.Cyclic = importedSignal.Cyclic;
 			}
 			// A sample rate is applied only for cyclic signals with a positive imported rate.
-			if (importedSignal.SamplingRate > 0 && ((IImportedSignal)destSignal).Cyclic)
+			if (importedSignal.SamplingRate > 0 && destSignal.Cyclic)
 			{
 				SetBestMatchingSampleRate(destSignal, importedSignal.SamplingRate);
 			}
@@ -443,16 +443,16 @@ namespace CALVETIX.Import.Handler
 					// String settings are copied only for text types. TEXT takes termination and
 					// encoding; TEXT_FIXED additionally takes the length-prefix and min/max length.
 					case DataType.TEXT:
-						((IVariableSizedSignalDefinition)destSignal).StringTermination = importedSignal.StringTermination;
-						((IVariableSizedSignalDefinition)destSignal).StringEncoding = importedSignal.StringEncoding;
+                        destSignal.StringTermination = importedSignal.StringTermination;
+                        destSignal.StringEncoding = importedSignal.StringEncoding;
 						break;
 					case DataType.TEXT_FIXED:
-						((IVariableSizedSignalDefinition)destSignal).PrefixedLengthBits = importedSignal.PrefixedLengthBits;
-						((IVariableSizedSignalDefinition)destSignal).StringTermination = importedSignal.StringTermination;
-						((IVariableSizedSignalDefinition)destSignal).StringEncoding = importedSignal.StringEncoding;
-						((IVariableSizedSignalDefinition)destSignal).StringLengthInfo = importedSignal.StringLengthInfo;
-						((IVariableSizedSignalDefinition)destSignal).StringMinLength = importedSignal.StringMinLength;
-						((IVariableSizedSignalDefinition)destSignal).StringMaxLength = importedSignal.StringMaxLength;
+                        destSignal.PrefixedLengthBits = importedSignal.PrefixedLengthBits;
+                        destSignal.StringTermination = importedSignal.StringTermination;
+                        destSignal.StringEncoding = importedSignal.StringEncoding;
+                        destSignal.StringLengthInfo = importedSignal.StringLengthInfo;
+                        destSignal.StringMinLength = importedSignal.StringMinLength;
+                        destSignal.StringMaxLength = importedSignal.StringMaxLength;
 						break;
 				}
 			}
@@ -693,7 +693,7 @@ namespace CALVETIX.Import.Handler
 			var sigKey = signal.SignalKey;
 			var oldDltSigList = oldSignalList.FindAll(o =>
 				{
-					return ((IImportedSignal)o).SignalKey.Equals(sigKey, StringComparison.Ordinal);
+					return o.SignalKey.Equals(sigKey, StringComparison.Ordinal);
 				});
 
 			if (oldDltSigList.Count < 1)
@@ -742,13 +742,13 @@ namespace CALVETIX.Import.Handler
 				else {
 					// The bit-count and start-bit filters both narrow sigsMessage independently;
 					// the start-bit filter does not narrow the bit-count result.
-					var sigsBits = sigsMessage.FindAll(o => { return o.BitCount == ((ISignal)signal).BitCount; });
+					var sigsBits = sigsMessage.FindAll(o => { return o.BitCount == signal.BitCount; });
 					if (sigsBits.Count == 1)
 					{
 						retSignal = sigsBits[0];
 					}
 					else {
-						var sigBitStart = sigsMessage.FindAll(o => { return o.StartBit == ((ISignal)signal).StartBit; });
+						var sigBitStart = sigsMessage.FindAll(o => { return o.StartBit == signal.StartBit; });
 						if (sigBitStart.Count == 1)
 						{
 							retSignal = sigBitStart[0];

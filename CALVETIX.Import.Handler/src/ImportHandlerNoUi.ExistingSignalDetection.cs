@@ -368,7 +368,7 @@ namespace CALVETIX.Import.Handler
                                             ICanDBSignal fromCanDBSignal = signalInModel as ICanDBSignal;
                                             if (fromCanDBSignal != null)
                                             {
-                                                if (!((IParamObject)signal.Parent).Name.Equals(((IParamObject)fromCanDBSignal.Parent).Name, StringComparison.Ordinal))
+                                                if (!signal.Parent.Name.Equals(fromCanDBSignal.Parent.Name, StringComparison.Ordinal))
                                                 {
                                                     // Dictionary.Add throws if the same model signal is
                                                     // recorded as moved twice.
@@ -379,7 +379,7 @@ namespace CALVETIX.Import.Handler
                                             IFlexRaySignal fromFlxSignal = signalInModel as IFlexRaySignal;
                                             if (fromFlxSignal != null)
                                             {
-                                                if (!((IParamObject)signal.Parent).Name.Equals(((IParamObject)fromFlxSignal.Parent).Name, StringComparison.Ordinal))
+                                                if (!signal.Parent.Name.Equals(fromFlxSignal.Parent.Name, StringComparison.Ordinal))
                                                 {
                                                     signalsMoved.Add(fromFlxSignal, signal);
                                                 }
@@ -388,7 +388,7 @@ namespace CALVETIX.Import.Handler
                                             IJ1939Signal fromJ1939Signal = signalInModel as IJ1939Signal;
                                             if (fromJ1939Signal != null)
                                             {
-                                                if (!((IParamObject)signal.Parent).Name.Equals(((IParamObject)fromJ1939Signal.Parent).Name, StringComparison.Ordinal))
+                                                if (!signal.Parent.Name.Equals(fromJ1939Signal.Parent.Name, StringComparison.Ordinal))
                                                 {
                                                     signalsMoved.Add(fromJ1939Signal, signal);
                                                 }
@@ -397,7 +397,7 @@ namespace CALVETIX.Import.Handler
                                             IDltSignal fromDltSignal = signalInModel as IDltSignal;
                                             if (fromDltSignal != null)
                                             {
-                                                if (!((IParamObject)signal.Parent).Name.Equals(((IParamObject)fromDltSignal.Parent).Name, StringComparison.Ordinal))
+                                                if (!signal.Parent.Name.Equals(fromDltSignal.Parent.Name, StringComparison.Ordinal))
                                                 {
                                                     signalsMoved.Add(fromDltSignal, signal);
                                                 }
@@ -419,17 +419,17 @@ namespace CALVETIX.Import.Handler
                                         if (fromCanDBSignal != null)
                                         {
                                             setSampleRate = fromCanDBSignal.Cyclic;
-                                            ((IImportedSignal)signal).Cyclic = setSampleRate;
+                                            signal.Cyclic = setSampleRate;
                                         }
                                         else if (signalInModel is IFlexRaySignal)
                                         {
                                             setSampleRate = ((IFlexRaySignal)signalInModel).Cyclic;
-                                            ((IImportedSignal)signal).Cyclic = setSampleRate;
+                                            signal.Cyclic = setSampleRate;
                                         }
                                         else if (signalInModel is IJ1939Signal)
                                         {
                                             setSampleRate = ((IJ1939Signal)signalInModel).Cyclic;
-                                            ((IImportedSignal)signal).Cyclic = setSampleRate;
+                                            signal.Cyclic = setSampleRate;
                                         }
 
                                         if (setSampleRate)

@@ -147,7 +147,7 @@ namespace CALVETIX.Import.Handler
                     }
                 }
 
-                ((IImportedMultiplexedSignal)destSignal).MultiplexerType = importedSignal.MultiplexerType;
+                destSignal.MultiplexerType = importedSignal.MultiplexerType;
 
                 destSignal.UpdateBitPosition = importedSignal.UpdateBitPosition;
                 CopySyncCycleList(importedSignal, destSignal);

@@ -610,7 +610,7 @@ namespace CALVETIX.Import.Handler
                         break;
                     }
                 }
-                TransferCanMessageToModel(importedCanMessage, freeRunningProto as ICanMsgBasedProtocol, removeUnselectedSignals, currentProtocolCanMessages, sync, hasDuplicateMessageName);
+                TransferCanMessageToModel(importedCanMessage, freeRunningProto, removeUnselectedSignals, currentProtocolCanMessages, sync, hasDuplicateMessageName);
                 PerformStep();
             }
 

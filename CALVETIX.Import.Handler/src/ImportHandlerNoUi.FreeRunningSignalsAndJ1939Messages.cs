@@ -149,7 +149,7 @@ namespace CALVETIX.Import.Handler
                     return;
                 }
 
-                var canDbSignal = foundSignal as ICanDBSignal;
+                var canDbSignal = foundSignal;
                 if (searchedCanDbSignal?.DataFilters != null && canDbSignal?.DataFilters != null && searchedCanDbSignal.DataFilters.Count == canDbSignal.DataFilters.Count)
                 {
                     var areEqual = true;
@@ -193,7 +193,7 @@ namespace CALVETIX.Import.Handler
                     {
                         // A single candidate is taken by key alone unless the name is duplicated,
                         // in which case the parent names must also match.
-                        if (!duplicateName || ((INamedObject) ((IParamObject)signal).Parent).Name.Equals(((INamedObject)((IParamObject)found[0]).Parent).Name, StringComparison.Ordinal))
+                        if (!duplicateName || signal.Parent.Name.Equals(found[0].Parent.Name, StringComparison.Ordinal))
                             foundSignal = found[0];
                     }
                     else
@@ -201,9 +201,9 @@ namespace CALVETIX.Import.Handler
                         // Without name-only sync a single candidate must also sit in a message
                         // with the same name, CAN ID and FD flag, looked up through a PDU when the
                         // parent is one.
-                        var signalMessage = (ICanMessage)(((IParamObject)signal).Parent is IPdu ? ((IParamObject)signal).Parent.Parent : ((IParamObject)signal).Parent);
-                        var searchedSignalMessage = (ICanMessage)(((IParamObject)found[0]).Parent is IPdu ? ((IParamObject)found[0]).Parent.Parent : ((IParamObject)found[0]).Parent);
-                        if (((INamedObject)signalMessage).Name.Equals(((INamedObject) searchedSignalMessage).Name, StringComparison.Ordinal) && signalMessage.CanID == searchedSignalMessage.CanID && signalMessage.IsFd == searchedSignalMessage.IsFd)
+                        var signalMessage = (ICanMessage)(signal.Parent is IPdu ? signal.Parent.Parent : signal.Parent);
+                        var searchedSignalMessage = (ICanMessage)(found[0].Parent is IPdu ? found[0].Parent.Parent : found[0].Parent);
+                        if (signalMessage.Name.Equals(searchedSignalMessage.Name, StringComparison.Ordinal) && signalMessage.CanID == searchedSignalMessage.CanID && signalMessage.IsFd == searchedSignalMessage.IsFd)
                         {
                             foundSignal = found[0];
                         }
@@ -213,16 +213,16 @@ namespace CALVETIX.Import.Handler
                 {
                     // Several candidates are narrowed by parent name first, then by CAN ID and FD
                     // flag, then by data filters.
-                    var foundByMessageName = found.FindAll(o => ((INamedObject) ((IParamObject) o).Parent).Name.Equals(((INamedObject) ((IParamObject) signal).Parent).Name, StringComparison.Ordinal));
+                    var foundByMessageName = found.FindAll(o => o.Parent.Name.Equals(signal.Parent.Name, StringComparison.Ordinal));
 
                     if (foundByMessageName.Count == 1)
                         foundSignal = foundByMessageName[0];
                     else if(foundByMessageName.Count > 1)
                     {
-                        var signalMessage = (ICanMessage)(((IParamObject)signal).Parent is IPdu ? ((IParamObject)signal).Parent.Parent : ((IParamObject)signal).Parent);
+                        var signalMessage = (ICanMessage)(signal.Parent is IPdu ? signal.Parent.Parent : signal.Parent);
                         var canIdToMatch = signalMessage.CanID;
                         var isFd = signalMessage.IsFd;
-                        var foundByMessageId = foundByMessageName.FindAll(o => ((IParamObject)o).Parent is IPdu ? ((ICanMessage)((IParamObject)o).Parent.Parent).CanID == canIdToMatch && ((ICanMessage)((IParamObject)o).Parent.Parent).IsFd == isFd : ((ICanMessage)((IParamObject)o).Parent).CanID == canIdToMatch && ((ICanMessage)((IParamObject)o).Parent).IsFd == isFd);
+                        var foundByMessageId = foundByMessageName.FindAll(o => o.Parent is IPdu ? ((ICanMessage)o.Parent.Parent).CanID == canIdToMatch && ((ICanMessage)o.Parent.Parent).IsFd == isFd : ((ICanMessage)o.Parent).CanID == canIdToMatch && ((ICanMessage)o.Parent).IsFd == isFd);
 
                         if (foundByMessageId.Count == 1)
                             return foundByMessageId[0];
@@ -289,18 +289,18 @@ namespace CALVETIX.Import.Handler
                 if (found.Count == 1)
                 {
                     // A PDU with a unique key still needs the same parent message name to match.
-                    if (((INamedObject) ((IParamObject) pdu).Parent).Name.Equals(((INamedObject) ((IParamObject) found[0]).Parent).Name, StringComparison.Ordinal))
+                    if (pdu.Parent.Name.Equals(found[0].Parent.Name, StringComparison.Ordinal))
                         foundPdu = found[0];
                 }
                 else //Threre are several with same key, try to match it with a Message Name
                 {
-                    var foundByMessageName = found.FindAll(o => ((INamedObject) ((IParamObject) o).Parent).Name.Equals(((INamedObject) ((IParamObject) pdu).Parent).Name, StringComparison.Ordinal));
+                    var foundByMessageName = found.FindAll(o => o.Parent.Name.Equals(pdu.Parent.Name, StringComparison.Ordinal));
 
                     if (foundByMessageName.Count == 1)
                         foundPdu = foundByMessageName[0];
                     else if(foundByMessageName.Count > 1)//Threre are several with same key and message name, try to match it with a CanID
                     {
-                        var restResult = foundByMessageName.FindAll(o => ((ICanMessage)((IParamObject) o).Parent).CanID == ((ICanMessage)((IParamObject) pdu).Parent).CanID);
+                        var restResult = foundByMessageName.FindAll(o => ((ICanMessage)o.Parent).CanID == ((ICanMessage)pdu.Parent).CanID);
 
                         if(restResult.Count == 1)
                             return restResult[0];

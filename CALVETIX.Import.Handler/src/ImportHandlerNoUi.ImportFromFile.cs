@@ -683,7 +683,7 @@ namespace CALVETIX.Import.Handler
                                 {
                                     if (xcpDaqList.Name.Equals(daqListName, compareNamesCaseInsensitive ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal))
                                     {
-                                        daqList = new ImportedXcpDaqList(xcpDaqList.Name, (uint)xcpDaqList.EventNo, (uint)xcpDaqList.ListNo, xcpDaqList.DaqType, xcpDaqList.DaqConsistency);
+                                        daqList = new ImportedXcpDaqList(xcpDaqList.Name, xcpDaqList.EventNo, xcpDaqList.ListNo, xcpDaqList.DaqType, xcpDaqList.DaqConsistency);
                                         break;
                                     }
                                 }

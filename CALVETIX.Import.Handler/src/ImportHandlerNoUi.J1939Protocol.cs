@@ -45,7 +45,7 @@ namespace CALVETIX.Import.Handler
                cyclicOfStatusEventSignalChanged = true;
             }
             ( (IJ1939MessageImporter)j1939Message ).Cyclic = ( (IJ1939MessageImporter)importedJ1939Message ).Cyclic;
-            ( (IJ1939Message)( (IJ1939MessageImporter)j1939Message ) ).OnRequestOnly = ( (IJ1939Message)( (IJ1939MessageImporter)importedJ1939Message ) ).OnRequestOnly;
+            ((IJ1939MessageImporter)j1939Message).OnRequestOnly = ((IJ1939MessageImporter)importedJ1939Message).OnRequestOnly;
          }
 
          return cyclicOfStatusEventSignalChanged;
@@ -200,7 +200,7 @@ namespace CALVETIX.Import.Handler
             // if event signals are supported by protocol, then set new created signal flag          
             if ( supportsEventSignals )
             {
-               ((IImportedSignal)destSignal).Cyclic = importedSignal.Cyclic;
+                    destSignal.Cyclic = importedSignal.Cyclic;
             }
 
             // re-synchronize signal
@@ -212,7 +212,7 @@ namespace CALVETIX.Import.Handler
          {
             // The sample rate is applied even without sync, because it is matched to the rates the
             // protocol supports rather than copied.
-            SetBestMatchingSampleRate( (IImportedSignal)destSignal, importedSignal.SamplingRate, ( (IImportedSignal)destSignal ).Cyclic );
+            SetBestMatchingSampleRate(destSignal, importedSignal.SamplingRate, destSignal.Cyclic );
          }         
 
          // signal exists ...
@@ -221,17 +221,17 @@ namespace CALVETIX.Import.Handler
          // when the message is an importer message and the protocol supports event signals.
          if ( !sync && j1939ModelMessage != null && supportsEventSignals )
          {
-            ( (IImportedSignal)destSignal ).Cyclic = importedSignal.Cyclic;
+                destSignal.Cyclic = importedSignal.Cyclic;
          }
 
          if ( sync )
          {
             TransferSignalPropertiesToModel( importedSignal, destSignal );
 
-            // the signal display name can be overwritten, i.e. should be synchronized in protocol
-            ( (IImportedSignal)destSignal ).DisplayIdentifier =
+                // the signal display name can be overwritten, i.e. should be synchronized in protocol
+                destSignal.DisplayIdentifier =
                string.IsNullOrEmpty( importedSignal.DisplayIdentifier ) ? importedSignal.Name : importedSignal.DisplayIdentifier;
-            ( (IImportedSignal)destSignal ).SignalKey = importedSignal.SignalKey;
+                destSignal.SignalKey = importedSignal.SignalKey;
             if ( importedSignal.MultiplexerType == MultiplexerType.MultiplexedSignal )
             {
                // When the target supports only one multiplexer value per signal, the warning
@@ -245,10 +245,10 @@ namespace CALVETIX.Import.Handler
                   FireErrorMessage( message, MessageType.Warning );
                }
 
-               ((IImportedMultiplexedSignal)destSignal).MultiplexerSignalKey = importedSignal.MultiplexerSignalKey;
-               ((IImportedMultiplexedSignal)destSignal).MultiplexerBitCount = importedSignal.MultiplexerBitCount;
-               ((IImportedMultiplexedSignal)destSignal).MultiplexerStartBit = importedSignal.MultiplexerStartBit;
-               ((IImportedMultiplexedSignal)destSignal).MultiplexerByteOrder = importedSignal.MultiplexerByteOrder;
+                    destSignal.MultiplexerSignalKey = importedSignal.MultiplexerSignalKey;
+                    destSignal.MultiplexerBitCount = importedSignal.MultiplexerBitCount;
+                    destSignal.MultiplexerStartBit = importedSignal.MultiplexerStartBit;
+                    destSignal.MultiplexerByteOrder = importedSignal.MultiplexerByteOrder;
                TransferMultiplexerValues( destSignal, importedSignal.MultiplexerValues );
             }
 
@@ -285,8 +285,8 @@ namespace CALVETIX.Import.Handler
                }
             }
 
-            // meta data
-            ((IImportedMultiplexedSignal)destSignal).MultiplexerType = importedSignal.MultiplexerType;
+                // meta data
+                destSignal.MultiplexerType = importedSignal.MultiplexerType;
 
             destSignal.SPN = importedSignal.SPN;
          }
@@ -440,13 +440,13 @@ namespace CALVETIX.Import.Handler
             scaling.Offset = 0;
             // A status signal always asks for a rate of 1 and gets the closest rate the protocol
             // supports.
-            SetBestMatchingSampleRate( (ISignal)destSignal, 1d );
+            SetBestMatchingSampleRate(destSignal, 1d );
             // if event signals are supported by protocol, then set new created signal flag          
-            if ( ( (IJ1939Message)j1939Message ) is IJ1939MessageImporter && supportsEventSignals )
+            if (j1939Message is IJ1939MessageImporter && supportsEventSignals )
             {
-               ((IImportedSignal)destSignal).Cyclic = importedSignal.Cyclic;
+                    destSignal.Cyclic = importedSignal.Cyclic;
             }
-            ((IImportedSignal)destSignal).SignalKey = sigName;
+                destSignal.SignalKey = sigName;
             destSignal.SPN = importedSignal.SPN;
          }
       }
@@ -707,7 +707,7 @@ namespace CALVETIX.Import.Handler
                      // can be reactivated later.
                      foreach ( IJ1939Signal signal in oldMessage.Value.GetSignalList() )
                      {
-                        ( (ISignal)signal ).Active = false;
+                                signal.Active = false;
                      }
                      break;
                   }

@@ -299,7 +299,7 @@ namespace CALVETIX.Import.Handler
       protocols = (ProtocolTypes)((int)protocols & (int)possibleProtocols);
 
       //no valid protocols found
-      if ((int)protocols == 0)
+      if (protocols == 0)
       {
         throw new ApplicationException(Properties.Resources.ERROR_NO_SUPPORTED_PROTOCOL_FOUND);
       }
@@ -323,7 +323,7 @@ namespace CALVETIX.Import.Handler
         protocols = (ProtocolTypes)((int)protocols & -673500);
 
         //no valid protocols found
-        if ((int)protocols == 0)
+        if (protocols == 0)
         {
           throw new ApplicationException(string.Format(Properties.Resources.ERROR_ECU_LIMIT_FOR_CONNECTOR_EXCEEDED, maxEcuCount));
         }
@@ -352,7 +352,7 @@ namespace CALVETIX.Import.Handler
       }
 
       //no valid protocols found
-      if ((int)protocols == 0)
+      if (protocols == 0)
       {
         throw new ApplicationException(Properties.Resources.ERROR_NO_SUPPORTED_PROTOCOL_COMBINATION_FOUND);
       }
@@ -423,7 +423,7 @@ namespace CALVETIX.Import.Handler
       }
 
       //no valid protocols found
-      if ((int)protocols == 0)
+      if (protocols == 0)
       {
         throw new ApplicationException(Properties.Resources.ERROR_NON_OF_THE_CONTAINED_PROTOCOLS_CAN_BE_ADDED);
       }

@@ -60,17 +60,17 @@ namespace CALVETIX.Import.Handler
                         // else-if. The new unit then points at the clone, not at the old object.
                         if (oldSequence == oldDiagnosticUnit.InitSequence)
                         {
-                            diagnosticUnit.InitSequence = tmpJobSequence as IDiagnosticJobSequence;
+                            diagnosticUnit.InitSequence = tmpJobSequence;
                         }
                         if (oldSequence == oldDiagnosticUnit.DeinitSequence)
                         {
-                            diagnosticUnit.DeinitSequence = tmpJobSequence as IDiagnosticJobSequence;
+                            diagnosticUnit.DeinitSequence = tmpJobSequence;
                         }
                         if (oldSequence == oldDiagnosticUnit.SignOfLifeSequence)
                         {
-                            diagnosticUnit.SignOfLifeSequence = tmpJobSequence as IDiagnosticJobSequence;
+                            diagnosticUnit.SignOfLifeSequence = tmpJobSequence;
                         }
-                        tmpJobList.Add(tmpJobSequence as IDiagnosticJobSequence);
+                        tmpJobList.Add(tmpJobSequence);
                     }
                 }
             }

@@ -41,7 +41,7 @@ namespace CALVETIX.Import.Handler
                 {
                     // True when no imported message has any active signal.
                     var allSignalsUnselected = importedLayer.MessageList.Cast<IPduMessage>().Any(message =>
-                        ((ISignalArray)message.GetActiveSignalList()).Count > 0) == false;
+                        message.GetActiveSignalList().Count > 0) == false;
                     if (allSignalsUnselected)
                         pduProto.RemoveTransportLayer(layer);
                 }
@@ -279,7 +279,7 @@ namespace CALVETIX.Import.Handler
                     var signalsToRemove = new List<IPduSignal>();
                     var importedSignals = new List<IPduSignal>();
                     foreach (ImportedPduSignal signal in importedPduMessage.GetSignalList())
-                        importedSignals.Add((IPduSignal)signal);
+                        importedSignals.Add(signal);
                     foreach (IPduSignal signal in pduMessage.GetSignalList())
                     {
                         // Existing signals not found among the imported ones count as missing.
@@ -346,7 +346,7 @@ namespace CALVETIX.Import.Handler
             List<IPduSignal> importedPduSignals = new List<IPduSignal>();
             foreach (ImportedPduSignal signal in importedPduMessage.GetSignalList())
             {
-                importedPduSignals.Add((IPduSignal)signal);
+                importedPduSignals.Add(signal);
             }
             foreach (ImportedPduSignal signal in importedPduSignals)
             {

@@ -418,14 +418,14 @@ namespace CALVETIX.Import.Handler
             // the setter and then given the passed cyclic value back, even when the setter throws.
             if (signal.Cyclic)
             {
-                this.SetBestMatchingSampleRate((ISignal)signal, sampleRate);
+                this.SetBestMatchingSampleRate(signal, sampleRate);
             }
             else
             {
                 try
                 {
                     signal.Cyclic = true;
-                    this.SetBestMatchingSampleRate((ISignal)signal, sampleRate);
+                    this.SetBestMatchingSampleRate(signal, sampleRate);
                 }
                 finally
                 {
@@ -702,7 +702,7 @@ namespace CALVETIX.Import.Handler
                 // creation is kept and a failed rate still logs a note.
                 if (transmissionClass.TransmissionCategory != TransmissionCategory.Polling)
                 {
-                    samplingRateSet = this.SetBestMatchingSampleRate((IProtocol)gmLanProto, transmissionClass, importedTransmissionClass.RequestRate);
+                    samplingRateSet = this.SetBestMatchingSampleRate(gmLanProto, transmissionClass, importedTransmissionClass.RequestRate);
                 }
 
                 if (!samplingRateSet)

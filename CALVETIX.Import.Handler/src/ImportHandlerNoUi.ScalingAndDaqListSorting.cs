@@ -95,8 +95,8 @@ namespace CALVETIX.Import.Handler
 					{
 						// Both ends are clamped into the float range before being set as the
 						// display range. For example, a value of 1e40 becomes Single.MaxValue.
-						var correctedMinValue = Math.Min(Math.Max(minValue, (double)Single.MinValue), Single.MaxValue);
-						var correctedMaxValue = Math.Max(Math.Min(maxValue, (double)Single.MaxValue), (double)Single.MinValue);
+						var correctedMinValue = Math.Min(Math.Max(minValue, float.MinValue), Single.MaxValue);
+						var correctedMaxValue = Math.Max(Math.Min(maxValue, float.MaxValue), float.MinValue);
 						// A table whose values are all equal, a single entry for instance, would
 						// give an empty range. It falls back to -10..10 instead.
 						if (correctedMinValue != correctedMaxValue)
@@ -237,7 +237,7 @@ namespace CALVETIX.Import.Handler
 			// Verarbeitung VTab ist out of int Range
 			if (sig.BitCount > 53)
 			{
-				var text = string.Format(Properties.Resources.WARNING_VTAB_IGNORED_TOO_MANY_BITS, ((INamedObject)sig).Name);
+				var text = string.Format(Properties.Resources.WARNING_VTAB_IGNORED_TOO_MANY_BITS, sig.Name);
 				FireErrorMessage(text, MessageType.Warning, false);
 				return;
 			}
@@ -330,7 +330,7 @@ namespace CALVETIX.Import.Handler
 			// A single warning per signal covers every clipped, dropped or skipped entry.
 			if (valueExceedsRange)
 			{
-				var text = string.Format(Properties.Resources.WARNING_VTAB_VALUES_EXCEDED_SUPPORTED_RANGE, ((INamedObject)sig).Name);
+				var text = string.Format(Properties.Resources.WARNING_VTAB_VALUES_EXCEDED_SUPPORTED_RANGE, sig.Name);
 				FireErrorMessage(text, MessageType.Warning, false);
 			}
 		}

@@ -527,7 +527,7 @@ namespace CALVETIX.Import.Handler
                     IImportedProtocolUdsCanFd importedTxProtoCanFd = importedUdsProtoCan as IImportedProtocolUdsCanFd;
                     // Bit 30 (0x40000000) is ORed into the transmit CAN ID only when the imported
                     // CAN protocol reports CAN FD; otherwise the imported ID is copied unchanged.
-                    uint transmitCanIdAdditionalFlags = (importedTxProtoCanFd != null && ((IImportedProtocol)importedTxProtoCanFd).ProtocolType == ProtocolTypes.XCPonCANFD) ? 0x40000000u : 0u;
+                    uint transmitCanIdAdditionalFlags = (importedTxProtoCanFd != null && importedTxProtoCanFd.ProtocolType == ProtocolTypes.XCPonCANFD) ? 0x40000000u : 0u;
                     modUdsCanProtocol.TesterTxCanID = (importedUdsProtoCan.TesterTxCanID | transmitCanIdAdditionalFlags);
                 }
                 udsProto.UseMemoryTypeIdentifier = importedUdsProto.UseMemoryTypeIdentifier;
@@ -547,7 +547,7 @@ namespace CALVETIX.Import.Handler
                     IImportedProtocolUdsCanFd importedRxProtoCanFd = importedUdsProtoCan as IImportedProtocolUdsCanFd;
                     // The same CAN FD flag is applied to the receive CAN ID, so transmit and
                     // receive IDs carry the flag together for one FD protocol.
-                    uint receiveCanIdAdditionalFlags = (importedRxProtoCanFd != null && ((IImportedProtocol)importedRxProtoCanFd).ProtocolType == ProtocolTypes.XCPonCANFD) ? 0x40000000u : 0u;
+                    uint receiveCanIdAdditionalFlags = (importedRxProtoCanFd != null && importedRxProtoCanFd.ProtocolType == ProtocolTypes.XCPonCANFD) ? 0x40000000u : 0u;
                     udsProto.TesterRxCanID = (importedUdsProtoCan.TesterRxCanID | receiveCanIdAdditionalFlags);
 
                     // FD specific:

@@ -46,7 +46,7 @@ namespace CALVETIX.Import.Handler
                 if (signal is IUdsSignal)
                 {
                     // check whether the arraysignalsdict contains the signal which should be transferred
-                    string signalKey = ((IImportedSignal)signal).SignalKey;
+                    string signalKey = signal.SignalKey;
                     List<IArraySignal> arraySignals;
                     if (arraySignalsDict.TryGetValue(signalKey, out arraySignals))
                     {
@@ -448,7 +448,7 @@ namespace CALVETIX.Import.Handler
                 // BitCount 12 each element takes (12 + 7) / 8 = 2 bytes, so index 3 sits at
                 // Address + 6. Index 0 and -1 use the base Address.
                 destSignal.Address = importedSignal.Address + ((arrayIndex > 0) ?
-                   (uint)(arrayIndex * (int)(((importedSignal.BitCount + 7) / 8))) : 0);
+                   (uint)(arrayIndex * ((importedSignal.BitCount + 7) / 8)) : 0);
                 // Alignment is checked on the final address, after the element offset has been
                 // added.
                 ValidateAddressAlignment(destSignal.Address, importedSignal);
@@ -506,7 +506,7 @@ namespace CALVETIX.Import.Handler
             // the importedSignals differ with their addresses in that case.
             // the signals has to be found in the model anyhow
             // -> use different Dictionary
-            string signalKey = ((IImportedSignal)signal).SignalKey;
+            string signalKey = signal.SignalKey;
             List<ISignal> curSignalList;
             if (!oldSignalList.TryGetValue(signalKey, out curSignalList))
             {

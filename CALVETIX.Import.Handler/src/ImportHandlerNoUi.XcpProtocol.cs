@@ -360,7 +360,7 @@ namespace CALVETIX.Import.Handler
                     {
                         if (destCalibPage != null)
                         {
-                            (destXcpProto.CalibrationPages as IList).Remove(destCalibPage);
+                            destXcpProto.CalibrationPages.Remove(destCalibPage);
                         }
                         continue;
                     }

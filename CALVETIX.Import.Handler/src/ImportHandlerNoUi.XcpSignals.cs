@@ -317,7 +317,7 @@ namespace CALVETIX.Import.Handler
                 if (sourceDaqList.SampleInterval !=
                     destDaqList.SampleInterval
                     || (configViaDaqList &&
-                        (sourceDaqList.EventNo != destDaqList.EventNo || !((INamedObject)destSignal.Parent).Name.Equals(destDaqList.Name))))
+                        (sourceDaqList.EventNo != destDaqList.EventNo || !destSignal.Parent.Name.Equals(destDaqList.Name))))
                 {
                     if (!arraySignalUsesDifferentDaqLists)
                         sameDaqList = false;
@@ -523,7 +523,7 @@ namespace CALVETIX.Import.Handler
                 }
 
                 if (destSignal != null)
-                    oldArraySignalList[importedSignal.SignalKey].Remove((IArraySignal)destSignal);
+                    oldArraySignalList[importedSignal.SignalKey].Remove(destSignal);
                 // The key is dropped once all of its old elements have been matched, so emptied
                 // lists are not left behind.
                 if (oldArraySignalList[importedSignal.SignalKey].Count < 1)

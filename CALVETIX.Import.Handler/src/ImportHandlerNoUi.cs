@@ -278,10 +278,10 @@ namespace CALVETIX.Import.Handler
 				// Address of array element n is the base address plus n whole bytes per element,
 				// rounding BitCount up to bytes: BitCount 12, index 3 gives base + 3*2 = base + 6.
 				// Index 0 and -1 (non-array) both use the base address.
-				destSignal.Address = (uint) (importedSignal.Address + (arrayIndex > 0 ? (uint) (arrayIndex*((importedSignal.BitCount + 7)/8)) : 0));
+				destSignal.Address = importedSignal.Address + (arrayIndex > 0 ? (uint)(arrayIndex * ((importedSignal.BitCount + 7) / 8)) : 0);
 				destSignal.AddressExt = importedSignal.AddressExt;
 				destSignal.BitCount = (ushort) importedSignal.BitCount;
-				destSignal.DataType = (DataType) importedSignal.DataType;
+				destSignal.DataType = importedSignal.DataType;
 				if (importedSignal.SignalType == ImportedSignalType.Measurement)
 				{
 					// The signal is attached to its parent before the name is set, so the name is
@@ -425,14 +425,14 @@ namespace CALVETIX.Import.Handler
 				// Recomputed here because an existing signal that was moved or kept still needs
 				// its address updated from the import; same rule as at creation, e.g. BitCount 32,
 				// index 2 gives base + 8.
-				destSignal.Address = (uint) (importedSignal.Address + (arrayIndex > 0 ? (uint) (arrayIndex*((importedSignal.BitCount + 7)/8)) : 0));
+				destSignal.Address = importedSignal.Address + (arrayIndex > 0 ? (uint)(arrayIndex * ((importedSignal.BitCount + 7) / 8)) : 0);
 				// Checked after the address is recalculated so the element offset is included.
 				ValidateAddressAlignment(destSignal.Address, importedSignal);
 
 				destSignal.AddressExt = importedSignal.AddressExt;
 				destSignal.SignalKey = importedSignal.SignalKey;
 
-				destSignal.BitOperationMode = (BitOperationMode) importedSignal.BitOperationMode;
+				destSignal.BitOperationMode = importedSignal.BitOperationMode;
 				destSignal.ShiftCount = (byte) importedSignal.ShiftCount;
 				destSignal.SignExtend = importedSignal.SignExtend;
 			}
@@ -503,7 +503,7 @@ namespace CALVETIX.Import.Handler
 				
 				if (destSignal != null)
 				{
-					oldArraySignalList[importedSignal.SignalKey].Remove((IArraySignal)destSignal); // mark signal as used
+					oldArraySignalList[importedSignal.SignalKey].Remove(destSignal); // mark signal as used
 				}
 				
 				// An empty key is removed so the remaining entries list only signals not matched

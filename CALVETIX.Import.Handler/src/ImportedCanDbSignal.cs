@@ -159,7 +159,7 @@ namespace CALVETIX.Import.Handler
         {
             get
             {
-                return ((IImportedProtocolCanBased)(IImportedProtocolFreeRunning)Protocol).Baudrate;
+                return ((IImportedProtocolFreeRunning)Protocol).Baudrate;
             }
             set
             {

@@ -197,7 +197,7 @@ namespace CALVETIX.Import.Handler
         {
             get
             {
-                return ((ISeedNKeyedProtocol)protocol).SeedAndKeyFilename;
+                return protocol.SeedAndKeyFilename;
             }
             set
             {
@@ -221,7 +221,7 @@ namespace CALVETIX.Import.Handler
         {
             get
             {
-                return ((IImportedProtocolCanBased)protocol).Baudrate;
+                return protocol.Baudrate;
             }
             set
             {

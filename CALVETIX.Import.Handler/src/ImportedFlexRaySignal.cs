@@ -152,7 +152,7 @@ namespace CALVETIX.Import.Handler
             get
             {
                 ImportedPdu iPdu = (Parent as ImportedPdu);
-                return (iPdu == null) ? string.Empty : (string)iPdu.Name;
+                return (iPdu == null) ? string.Empty : iPdu.Name;
             }
         }
 

@@ -162,7 +162,7 @@ namespace CALVETIX.Import.Handler
 
         public override string Sender { get { return ((IJ1939Message)Parent).Sender; } }
 
-        public override string Message { get { return ((INamedObject)Parent).Name; } }
+        public override string Message { get { return Parent.Name; } }
 
         public override uint CanId { get { return ((IJ1939Message)Parent).CanID; } }
 

@@ -42,7 +42,7 @@ namespace CALVETIX.Import.Handler
         {
             get
             {
-                return ((IImportedProtocolCanBased)protocol).Baudrate;
+                return protocol.Baudrate;
             }
 
             set

@@ -49,12 +49,12 @@ namespace CALVETIX.Import.Handler
       ImportedPduIpTransportLayer ownLayer = ownMessage.Parent as ImportedPduIpTransportLayer;
       // Each level is resolved only if the one below it exists, so a broken chain yields nulls
       // instead of exceptions.
-      ImportedProtocolPdu ownProtocol = ownLayer != null ? ownLayer.Parent as ImportedProtocolPdu : (ImportedProtocolPdu)null;
-      ImportedEcu ownEcu = ownProtocol != null ? ownProtocol.Parent as ImportedEcu : (ImportedEcu)null;
+      ImportedProtocolPdu ownProtocol = ownLayer != null ? ownLayer.Parent as ImportedProtocolPdu : null;
+      ImportedEcu ownEcu = ownProtocol != null ? ownProtocol.Parent as ImportedEcu : null;
       ImportedPduMessage otherMessage = sig.Parent as ImportedPduMessage;
-      ImportedPduIpTransportLayer otherLayer = otherMessage != null ? otherMessage.Parent as ImportedPduIpTransportLayer : (ImportedPduIpTransportLayer)null;
-      ImportedProtocolPdu otherProtocol = otherLayer != null ? otherLayer.Parent as ImportedProtocolPdu : (ImportedProtocolPdu)null;
-      ImportedEcu otherEcu = otherProtocol != null ? otherProtocol.Parent as ImportedEcu : (ImportedEcu)null;
+      ImportedPduIpTransportLayer otherLayer = otherMessage != null ? otherMessage.Parent as ImportedPduIpTransportLayer : null;
+      ImportedProtocolPdu otherProtocol = otherLayer != null ? otherLayer.Parent as ImportedProtocolPdu : null;
+      ImportedEcu otherEcu = otherProtocol != null ? otherProtocol.Parent as ImportedEcu : null;
       // The other side's objects may be null here; each Compare call receives them as they are.
       ownMessage.CompareMessages(otherMessage);
       if (ownLayer != null)

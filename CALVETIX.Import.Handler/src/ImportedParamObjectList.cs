@@ -83,7 +83,7 @@ namespace CALVETIX.Import.Handler
         {
             foreach (ImportedParamObject item in list)
             {
-                Add((IParamObject)item);
+                Add(item);
             }
         }
         #endregion

@@ -814,7 +814,7 @@ namespace CALVETIX.Import.Handler
             // and its Parent stays unset. Pages with any other number may repeat.
             if (page.PageNumber == 0)
             {
-                foreach (IXcpCalibrationPage pg in ((ITraversable)calibrationPages).GetChildList())
+                foreach (IXcpCalibrationPage pg in calibrationPages.GetChildList())
                 {
                     if (pg.PageNumber == 0)
                         return;

@@ -31,7 +31,7 @@ namespace CALVETIX.Import.Handler
     /// Copy constructor used when merging; mixed flags start false because nothing has been
     /// compared yet.
     /// </summary>
-    protected internal ImportedSomeIpSignal(ImportedSomeIpSignal sig) : base((ImportedSignal)sig)
+    protected internal ImportedSomeIpSignal(ImportedSomeIpSignal sig) : base(sig)
     {
       this.Timeout = sig.Timeout;
       this.MessageID = sig.MessageId;
@@ -175,21 +175,21 @@ namespace CALVETIX.Import.Handler
         if (ip6Layer != null && ip6Layer.Ip6Address != null)
         {
           string[] groups = new string[8];
-          int group0 = ((int)ip6Layer.Ip6Address[0] << 8) + (int)ip6Layer.Ip6Address[1];
+          int group0 = (ip6Layer.Ip6Address[0] << 8) + ip6Layer.Ip6Address[1];
           groups[0] = group0.ToString("X4");
-          int group1 = ((int)ip6Layer.Ip6Address[2] << 8) + (int)ip6Layer.Ip6Address[3];
+          int group1 = (ip6Layer.Ip6Address[2] << 8) + ip6Layer.Ip6Address[3];
           groups[1] = group1.ToString("X4");
-          int group2 = ((int)ip6Layer.Ip6Address[4] << 8) + (int)ip6Layer.Ip6Address[5];
+          int group2 = (ip6Layer.Ip6Address[4] << 8) + ip6Layer.Ip6Address[5];
           groups[2] = group2.ToString("X4");
-          int group3 = ((int)ip6Layer.Ip6Address[6] << 8) + (int)ip6Layer.Ip6Address[7];
+          int group3 = (ip6Layer.Ip6Address[6] << 8) + ip6Layer.Ip6Address[7];
           groups[3] = group3.ToString("X4");
-          int group4 = ((int)ip6Layer.Ip6Address[8] << 8) + (int)ip6Layer.Ip6Address[9];
+          int group4 = (ip6Layer.Ip6Address[8] << 8) + ip6Layer.Ip6Address[9];
           groups[4] = group4.ToString("X4");
-          int group5 = ((int)ip6Layer.Ip6Address[10] << 8) + (int)ip6Layer.Ip6Address[11];
+          int group5 = (ip6Layer.Ip6Address[10] << 8) + ip6Layer.Ip6Address[11];
           groups[5] = group5.ToString("X4");
-          int group6 = ((int)ip6Layer.Ip6Address[12] << 8) + (int)ip6Layer.Ip6Address[13];
+          int group6 = (ip6Layer.Ip6Address[12] << 8) + ip6Layer.Ip6Address[13];
           groups[6] = group6.ToString("X4");
-          int group7 = ((int)ip6Layer.Ip6Address[14] << 8) + (int)ip6Layer.Ip6Address[15];
+          int group7 = (ip6Layer.Ip6Address[14] << 8) + ip6Layer.Ip6Address[15];
           groups[7] = group7.ToString("X4");
           return string.Format("{0}:{1}:{2}:{3}:{4}:{5}:{6}:{7}", groups);
         }
@@ -201,7 +201,7 @@ namespace CALVETIX.Import.Handler
         int octet1 = (int)((long)(ip4Layer.Ip4Address & 4278190080U) >> 24);
         int octet2 = (int)((long)(ip4Layer.Ip4Address & 16711680U) >> 16);
         int octet3 = (int)((long)(ip4Layer.Ip4Address & 65280U) >> 8);
-        int octet4 = (int)((long)ip4Layer.Ip4Address & (long)byte.MaxValue);
+        int octet4 = (int)(ip4Layer.Ip4Address & (long)byte.MaxValue);
         return string.Format("{0}.{1}.{2}.{3}", octet1, octet2, octet3, octet4);
       }
     }

@@ -82,7 +82,7 @@ namespace CALVETIX.Import.Handler
                 IParamObjectList messages = new ImportedOdtEntryList();
                 foreach (IParamObject childObject in GetChildList())
                 {
-                    ((IList)messages).Add(childObject);
+                    messages.Add(childObject);
                 }
                 return messages;
             }

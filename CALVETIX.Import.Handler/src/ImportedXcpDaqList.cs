@@ -53,7 +53,7 @@ namespace CALVETIX.Import.Handler
         /// DaqConsistency is taken from the source only for TimeSync and AngularSync lists.
         /// </summary>
         public ImportedXcpDaqList(IXcpDaqList daqList, IXcpProtocol proto)
-            : base(GetDaqListName(daqList), GetDaqListKey(daqList), (uint)daqList.EventNo, (uint)daqList.ListNo, daqList.DaqType)
+            : base(GetDaqListName(daqList), GetDaqListKey(daqList), daqList.EventNo, daqList.ListNo, daqList.DaqType)
         {
             originalDaqList = daqList;
 

@@ -741,7 +741,7 @@ namespace CALVETIX.Import.Handler
 		/// <value>The Xcp transport layer.</value>
 		public string TransportLayerName
 		{
-			get { return ((IImportedProtocolXcpTransLayer)this.protocol).TransportLayerName; }
+			get { return protocol.TransportLayerName; }
 			set { }
 		}
 
@@ -757,7 +757,7 @@ namespace CALVETIX.Import.Handler
 		{
 			// Transport-specific getters return 0, empty, None, Unknown, default or null when the
 			// protocol is not of the matching type.
-			get { return (this.protocolXcpOnCan == null ? (uint)0 : this.protocolXcpOnCan.Baudrate); }
+			get { return (this.protocolXcpOnCan == null ? 0 : this.protocolXcpOnCan.Baudrate); }
 			set { }
 		}
 
@@ -767,7 +767,7 @@ namespace CALVETIX.Import.Handler
 		/// <value>The CAN ID for Master --> Slave.</value>
 		public uint CanIDMaster
 		{
-			get { return (this.protocolXcpOnCan == null ? (uint)0 : this.protocolXcpOnCan.CanIDMaster); }
+			get { return (this.protocolXcpOnCan == null ? 0 : this.protocolXcpOnCan.CanIDMaster); }
 			set { }
 		}
 
@@ -777,7 +777,7 @@ namespace CALVETIX.Import.Handler
 		/// <value>The CAN ID for Slave --> Master.</value>
 		public uint CanIDSlave
 		{
-			get { return (this.protocolXcpOnCan == null ? (uint)0 : this.protocolXcpOnCan.CanIDSlave); }
+			get { return (this.protocolXcpOnCan == null ? 0 : this.protocolXcpOnCan.CanIDSlave); }
 			set { }
 		}
 
@@ -1057,35 +1057,35 @@ namespace CALVETIX.Import.Handler
         /// <inheritdoc/>
 		public ushort DaqMemoryConsumptionDaqSize
 		{
-			get { return ((IXcpProtocolEcuDaqLimits)protocol).DaqMemoryConsumptionDaqSize; }
+			get { return protocol.DaqMemoryConsumptionDaqSize; }
 			set { }
 		}
 
 		/// <inheritdoc/>
 		public ushort DaqMemoryConsumptionOdtSize
 		{
-			get { return ((IXcpProtocolEcuDaqLimits)protocol).DaqMemoryConsumptionOdtSize; }
+			get { return protocol.DaqMemoryConsumptionOdtSize; }
 			set { }
 		}
 
 		/// <inheritdoc/>
 		public ushort DaqMemoryConsumptionOdtEntrySize
 		{
-			get { return ((IXcpProtocolEcuDaqLimits)protocol).DaqMemoryConsumptionOdtEntrySize; }
+			get { return protocol.DaqMemoryConsumptionOdtEntrySize; }
 			set { }
 		}
 
 		/// <inheritdoc/>
 		public ushort DaqMemoryConsumptionOdtDaqBufferElementSize
 		{
-			get { return ((IXcpProtocolEcuDaqLimits)protocol).DaqMemoryConsumptionOdtDaqBufferElementSize; }
+			get { return protocol.DaqMemoryConsumptionOdtDaqBufferElementSize; }
 			set { }
 		}
 
 		/// <inheritdoc/>
 		public ushort DaqMemoryConsumptionOdtStimBufferElementSize
 		{
-			get { return ((IXcpProtocolEcuDaqLimits)protocol).DaqMemoryConsumptionOdtStimBufferElementSize; }
+			get { return protocol.DaqMemoryConsumptionOdtStimBufferElementSize; }
 			set { }
 		}
 		#endregion

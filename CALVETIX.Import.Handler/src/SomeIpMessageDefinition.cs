@@ -26,7 +26,7 @@ namespace CALVETIX.Import.Handler
 
                 foreach (var data in Definition)
                 {
-                    if (null != (object)data)
+                    if (null != data)
                     {
                         switch (data.Type)
                         {
@@ -60,7 +60,7 @@ namespace CALVETIX.Import.Handler
         {
             foreach (var member in data.Members)
             {
-                if (null != (object)member)
+                if (null != member)
                 {
                     switch (member.Type)
                     {
@@ -97,7 +97,7 @@ namespace CALVETIX.Import.Handler
         {
             foreach (var member in data.Members)
             {
-                if (null != (object)member)
+                if (null != member)
                 {
                     switch (member.Type)
                     {

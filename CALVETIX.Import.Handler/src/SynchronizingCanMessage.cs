@@ -128,7 +128,7 @@ namespace CALVETIX.Import.Handler
                     // must also bring each signal back in line with the message.
                     foreach (var signal in canMessage.GetSignalList())
                     {
-                        ((ICanDBSignal)signal).CanID = ((ICanMessage)canMessage).CanID;
+                        ((ICanDBSignal)signal).CanID = canMessage.CanID;
                     }
 
                     break;
@@ -168,10 +168,10 @@ namespace CALVETIX.Import.Handler
         void TestProperties(ICanMessageImporter message, ICanMessageImporter oldMessage)
         {
             // Hex32 only changes how the ID is shown; the comparison itself is on the raw uint.
-            this.CompareProperty(PROPERTY_CAN_ID, ((ICanMessage)oldMessage).CanID, ((ICanMessage)message).CanID, Resources.PROPERTY_GRID_MESSAGE_CAN_ID, PropertyValueDisplayFormat.Hex32);
+            this.CompareProperty(PROPERTY_CAN_ID, oldMessage.CanID, message.CanID, Resources.PROPERTY_GRID_MESSAGE_CAN_ID, PropertyValueDisplayFormat.Hex32);
             this.CompareProperty(PROPERTY_COMMENT, oldMessage.Comment, message.Comment, Resources.PROPERTY_GRID_MESSAGE_COMMENT);
-            this.CompareProperty(PROPERTY_LENGTH, ((ICanMessage)oldMessage).Length, ((ICanMessage)message).Length, Resources.PROPERTY_GRID_MESSAGE_LENGTH);
-            this.CompareProperty(PROPERTY_IS_CAN_FD_MESSAGE, ((ICanMessage)oldMessage).IsFd, ((ICanMessage)message).IsFd, Resources.PROPERTY_GRID_MESSAGE_IS_CAN_FD);
+            this.CompareProperty(PROPERTY_LENGTH, oldMessage.Length, message.Length, Resources.PROPERTY_GRID_MESSAGE_LENGTH);
+            this.CompareProperty(PROPERTY_IS_CAN_FD_MESSAGE, oldMessage.IsFd, message.IsFd, Resources.PROPERTY_GRID_MESSAGE_IS_CAN_FD);
             this.CompareProperty(PROPERTY_CYCLIC, oldMessage.Cyclic, message.Cyclic, Resources.PROPERTY_GRID_MESSAGE_IS_CYCLIC);
         }
 
@@ -251,7 +251,7 @@ namespace CALVETIX.Import.Handler
                         // imported value.
                         if(message.Cyclic == oldMessage.Cyclic)
                         {
-                            ((IImportedSignal)signal).Cyclic = ((IImportedSignal)oldSignal).Cyclic;
+                            signal.Cyclic = oldSignal.Cyclic;
                         }
                         this.childs.Add(new SynchronizingSignalCanDb(this, signal, oldSignal));
                         found = true;

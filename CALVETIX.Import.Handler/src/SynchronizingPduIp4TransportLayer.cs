@@ -245,16 +245,16 @@ namespace CALVETIX.Import.Handler
             switch (prop.Property)
             {
                 case PROPERTY_TRANSPORT_LAYER_TYPE:
-                    ((IEthernetTransportLayerProperties)(IPduIpTransportLayer)prop.ImporterObject).TransportLayerType = (EthernetTransportLayerType)prop.OldValue;
+                    ((IPduIpTransportLayer)prop.ImporterObject).TransportLayerType = (EthernetTransportLayerType)prop.OldValue;
                     break;
                 case PROPERTY_IP4_ADDRESS:
-                    ((IEthernetIp4TransportLayerProperties)(IPduIp4TransportLayer)prop.ImporterObject).Ip4Address = (uint)prop.OldValue;
+                    ((IPduIp4TransportLayer)prop.ImporterObject).Ip4Address = (uint)prop.OldValue;
                     break;
                 case PROPERTY_PORT_NUMBER:
-                    ((IEthernetTransportLayerProperties)(IPduIpTransportLayer)prop.ImporterObject).PortNumber = (ushort)prop.OldValue;
+                    ((IPduIpTransportLayer)prop.ImporterObject).PortNumber = (ushort)prop.OldValue;
                     break;
                 case PROPERTY_IP4_SUBNET_MASK:
-                    ((IEthernetIp4TransportLayerProperties)(IPduIp4TransportLayer)prop.ImporterObject).Ip4SubNetMask = (uint)prop.OldValue;
+                    ((IPduIp4TransportLayer)prop.ImporterObject).Ip4SubNetMask = (uint)prop.OldValue;
                     break;
             }
         }

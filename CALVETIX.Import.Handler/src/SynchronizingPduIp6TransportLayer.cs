@@ -181,7 +181,7 @@ namespace CALVETIX.Import.Handler
             foreach (IPduSignal sig in childSignals.Keys)
             {
                 // Sort the signals that belong to one message into one SynchronizingPduMessage
-                IPduMessageImporter child = (IPduMessageImporter)childSignals[sig].Parent as IPduMessageImporter;
+                IPduMessageImporter child = (IPduMessageImporter)childSignals[sig].Parent;
                 // A message is registered at most once, so several signals from the same message
                 // share one message node.
                 if (!messages.Contains(child))

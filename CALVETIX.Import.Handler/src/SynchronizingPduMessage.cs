@@ -216,7 +216,7 @@ namespace CALVETIX.Import.Handler
             tempSignalList.AddRange(newSignalList);
 
             // iterate over old signal list
-            foreach (IPduSignal oldSignal in (ISignalArray)oldMessage.GetSignalList())
+            foreach (IPduSignal oldSignal in oldMessage.GetSignalList())
             {
                 bool signalFound = false;
 

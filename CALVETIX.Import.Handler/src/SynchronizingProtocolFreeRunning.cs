@@ -239,14 +239,14 @@ namespace CALVETIX.Import.Handler
 			// double. Unknown property names are ignored.
 			switch (prop.Property) {
 				case PROPERTY_BAUDRATE:
-					((ICanBasedProtocol)(IFreeRunningProtocol)prop.ImporterObject).Baudrate =
+					((IFreeRunningProtocol)prop.ImporterObject).Baudrate =
 						(uint)prop.OldValue;
 					break;
 				case PROPERTY_IS_J1939:
 					((IFreeRunningProtocol)prop.ImporterObject).IsJ1939 = (bool)prop.OldValue;
 					break;
 				case PROPERTY_DATARATE:
-					((ICanFdBasedProtocol)(IFreeRunningProtocol)prop.ImporterObject).Datarate =
+					((IFreeRunningProtocol)prop.ImporterObject).Datarate =
 						(double)prop.OldValue;
 					break;
 			}

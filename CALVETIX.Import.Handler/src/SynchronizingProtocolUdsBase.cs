@@ -35,14 +35,14 @@ namespace CALVETIX.Import.Handler
             // The old signals are copied into a fresh array so later steps do not work on the list
             // object owned by the old protocol.
             ISignalArray sigList = new SignalArray();
-            ISignalArray oldSigList = ((ISignalList)oldProtocol).GetSignalList();
+            ISignalArray oldSigList = oldProtocol.GetSignalList();
             sigList.AddRange(oldSigList);
             // One progress step per old signal, matching the PerformProgressStep call made for
             // each old signal in AddMissingSignals.
             ecu.SetupProgress(sigList.Count);
             ISignalArray newSigList = new SignalArray();
             // The variable is reused here to hold the new protocol's signal list.
-            oldSigList = ((ISignalList)protocol).GetSignalList();
+            oldSigList = protocol.GetSignalList();
             newSigList.AddRange(oldSigList);           
             // Groups old signals by key; several old signals may share a key, so each entry keeps
             // them in their original order.

@@ -22,7 +22,7 @@ namespace CALVETIX.Import.Handler
         /// <param name="missingSignalHandling">If set to <c>SCALING_OVERWRITE</c>, only the verbal tables will be overwritten.</param>        
         /// <param name="syncByNameOnly">If set to <c>true</c>, a synchro-object is only created if the names match.</param>
         public SynchronizingProtocolUdsOnEth(SynchronizingEcu ecu, IUdsProtocolEth protocol, IUdsProtocolEth oldProtocol, MissingSignalHandling missingSignalHandling, bool syncByNameOnly)
-            : base(ecu, (IProtocol)protocol, (IProtocol)oldProtocol, missingSignalHandling, syncByNameOnly)
+            : base(ecu, protocol, oldProtocol, missingSignalHandling, syncByNameOnly)
         {
         }
 

@@ -108,7 +108,7 @@ namespace CALVETIX.Shared.Base
                 // Packs the type into the high half. For example, type 3 with sub type 2 gives
                 // 0x00030002, which is 196610. The Unit setter resolves this value to the
                 // dimension and the unit definition.
-                this.Unit = ((System.UInt32) ((System.UInt32) ((System.UInt16) unitType)) << 16)
+                this.Unit = ((System.UInt32)((System.UInt16)unitType) << 16)
                  + unitSubType;
                 if ((this.unit != null))
                 {
@@ -122,7 +122,7 @@ namespace CALVETIX.Shared.Base
             }
         }
         public ValueWithUnit(double val, PhysicalDimensionTypes unitType) : 
-        this(val, unitType, ((System.UInt16) 0))
+        this(val, unitType, 0)
         {
         }
         /// <summary>
@@ -163,7 +163,7 @@ namespace CALVETIX.Shared.Base
         public ValueWithUnit(string text, PhysicalDimensionTypes dimType, ushort unitSubType)
         {
             this.type = dimType;
-            this.subType = ((System.UInt16) 0);
+            this.subType = 0;
             this.normalizedValue = Double.NaN;
             if (!ValueWithUnit.SplitUnitValue(text, out this.normalizedValue, out this.unitString))
             {
@@ -244,7 +244,7 @@ namespace CALVETIX.Shared.Base
             }
         }
         public ValueWithUnit(string text, PhysicalDimensionTypes dimType) : 
-        this(text, dimType, ((System.UInt16) 0))
+        this(text, dimType, 0)
         {
         }
         public static implicit operator ValueWithUnit(string text)
@@ -482,19 +482,19 @@ namespace CALVETIX.Shared.Base
                     // Zero uses the plain unit name. Non-zero values ask the unit for a display
                     // string, which may vary with the value.
                     return System.String.Format(this.zeroFormatWithUnit,
-                    ((System.Object) dispVal), this.unit.Name);
+                    dispVal, this.unit.Name);
                 }
                 else
                 {
                     if ((dispVal < 0))
                     {
                         return System.String.Format(this.negativeFormatWithUnit,
-                        ((System.Object) dispVal), this.unit.DisplayUnitString(this.normalizedValue));
+                        dispVal, this.unit.DisplayUnitString(this.normalizedValue));
                     }
                     else
                     {
                         return System.String.Format(this.positiveFormatWithUnit,
-                        ((System.Object) dispVal), this.unit.DisplayUnitString(this.normalizedValue));
+                        dispVal, this.unit.DisplayUnitString(this.normalizedValue));
                     }
                 }
             }
@@ -726,8 +726,8 @@ namespace CALVETIX.Shared.Base
             if ((index < 0))
             {
                 return this.ValueAs(
-                CALVETIX.Shared.Types.PhysicalDimensionTypes.UNKNOWN, 
-                ((ushort) 0));
+                CALVETIX.Shared.Types.PhysicalDimensionTypes.UNKNOWN,
+                0);
             }
             uint unitType = UnitConverter.UnitTag(name);
             return (this.ValueAs(unitType)

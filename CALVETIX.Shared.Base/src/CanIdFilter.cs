@@ -595,10 +595,10 @@ namespace CALVETIX.Shared.Base
 			}
 
 			// max efficiency
-			this.efficiency = (this.requestedCanIdsCount > 0) ? (1.0 - ((double)(1 << this.ignoredBits) / (double)(1 << maxBitCount))) : 1.0;
+			this.efficiency = (this.requestedCanIdsCount > 0) ? (1.0 - ((1 << this.ignoredBits) / (double)(1 << maxBitCount))) : 1.0;
 			// Requested IDs divided by the IDs the filter lets through. Example: 5 requested with
 			// 3 ignored bits gives 5/8 = 0.625.
-			this.ratio = (this.requestedCanIdsCount > 0) ? ((double)this.requestedCanIdsCount / (double)(1 << this.ignoredBits)) : 1.0;
+			this.ratio = (this.requestedCanIdsCount > 0) ? (requestedCanIdsCount / (double)(1 << this.ignoredBits)) : 1.0;
 		}
 
         #region private member variables

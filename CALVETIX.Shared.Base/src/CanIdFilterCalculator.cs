@@ -358,7 +358,7 @@ namespace CALVETIX.Shared.Base
 				UInt32 start = entry.StartCanId;
 				// Bit 31 marks an extended ID. Without it the ID is placed among the standard
 				// filters at indices 0 to MaxStandardFilter-1.
-				if ((start & (UInt32)0x80000000) == 0)
+				if ((start & 0x80000000) == 0)
 				{
 					// With MaxStandardFilter at 0, standard entries are dropped from the
 					// calculation entirely.
@@ -459,7 +459,7 @@ namespace CALVETIX.Shared.Base
 				// Mask bits where the filter value and the ID differ would have to become 0, which
 				// widens what the filter lets through. An empty filter keeps its mask because it
 				// has no value yet.
-				var realMask = filter.IsEmpty ? filter.Mask : (UInt32)(filter.Mask & (~(filter.Value ^ id)));
+				var realMask = filter.IsEmpty ? filter.Mask : filter.Mask & (~(filter.Value ^ id));
 				// The ID already fits this filter without any change, so it is taken at once.
 				// Otherwise the search keeps the filter whose new mask has the fewest zero bits.
 				if (filter.Mask == realMask)
@@ -509,7 +509,7 @@ namespace CALVETIX.Shared.Base
 				var leftBits = 0;
 				var filter = (CanIdFilter)filterList[i + startOffset];
 				var realValue = filter.Value;
-				var realMask = filter.IsEmpty ? filter.Mask : (UInt32)(filter.Mask & (~(filter.Value ^ id)));
+				var realMask = filter.IsEmpty ? filter.Mask : filter.Mask & (~(filter.Value ^ id));
 				// Each further ID of the range clears the value bits where it differs from the
 				// running value, and the mask is then narrowed by the same differences. Example:
 				// for range 0x100 to 0x101, bit 0 is dropped from both value and mask.

@@ -69,13 +69,13 @@ namespace CALVETIX.Shared.Base
             {
                 case J1939SpnConversionMethodType.LastBitCoded:
                     // Example: bytes 0x01, 0x02, 0x60 give (1 << 11) + (2 << 3) + 3 = 2067.
-                    int spn1 = (int) buffer[0] << 11;
+                    int spn1 = buffer[0] << 11;
                     spn3 = buffer[1] << 3;
                     var spn4 = buffer[2] >> 5;
                     spn = spn1 + spn3 + spn4;
                     break;
                 case J1939SpnConversionMethodType.FirstBitCoded:
-                    int spn12 = (int)buffer[0] << 3;
+                    int spn12 = buffer[0] << 3;
                     spn3 = buffer[1] << 11;
                     var spn32 = buffer[2] >> 5;
                     spn = spn12 + spn3 + spn32;

@@ -31,9 +31,9 @@ namespace CALVETIX.Shared.Base
 			{
 				// The copy length is capped at the maximum payload length, but payloadData must
 				// still hold at least dlc bytes.
-				dlc = Math.Min(dlc, (byte)MaxPayloadDataLength);
+				dlc = Math.Min(dlc, MaxPayloadDataLength);
 				Array.Copy(payloadData, 0, FrameDataBytes, PosFirstData, dlc);
-				FrameDataBytes[PosDlc] = Math.Min(dlc, (byte)MaxPayloadDataLength);
+				FrameDataBytes[PosDlc] = Math.Min(dlc, MaxPayloadDataLength);
 			}
 			Array.Copy(bufferId, 0, FrameDataBytes, PosId, bufferId.Length);
 		}

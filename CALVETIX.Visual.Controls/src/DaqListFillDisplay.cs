@@ -623,7 +623,7 @@ namespace CALVETIX.Visual.Controls
                if (useAlternateSignalColor)
                   color = Color.FromArgb(159, color.R, color.G, color.B);
                Brush brush = cellColorIndex >= 0
-                                ? (Brush)new SolidBrush(color)
+                                ? new SolidBrush(color)
                                  // if cellColorIndex is LESS than 0 this column in the row is an estimated amount of alignment byte
                                  // this is where packed model differs from standard model... you will only see this type of display
                                  // if a padding byte is back to back with a signal due to alignment of the signal itself... all other

@@ -102,10 +102,10 @@ namespace CALVETIX.Visual.Controls
 
         public bool ShowHiddenAndSystemFiles
         {
-            get => this.fileExclusionAttributes == (FileAttributes)0;
+            get => this.fileExclusionAttributes == 0;
             // A single switch covers both files and directories. Clearing it excludes Hidden and
             // System again.
-            set => this.fileExclusionAttributes = this.directoryExclusionAttributes = value ? ((FileAttributes)0) : FileAttributes.Hidden | FileAttributes.System;
+            set => this.fileExclusionAttributes = this.directoryExclusionAttributes = value ? 0 : FileAttributes.Hidden | FileAttributes.System;
         }
 
         public bool CanCreateDirectory { get => this.CreateDirectoryAllowed; set => this.CreateDirectoryAllowed = value; }
@@ -1135,8 +1135,8 @@ namespace CALVETIX.Visual.Controls
             }
 
             // Sort Unicode file names with numbers in a human alphabetical way
-            var nameA = ((object)e.Value1).ToString();
-            var nameB = ((object)e.Value2).ToString();
+            var nameA = e.Value1.ToString();
+            var nameB = e.Value2.ToString();
             e.Result = StringSortingHelper.CompareNaturally(nameA, nameB);
             e.Handled = true;
         }

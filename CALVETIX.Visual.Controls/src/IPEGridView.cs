@@ -2388,7 +2388,7 @@ namespace CALVETIX.Visual.Controls
             if (cellInfo != null)
             {
                 // CheckEdit-columns have to be cell selected
-                GridCellInfo gci = cellInfo as GridCellInfo;
+                GridCellInfo gci = cellInfo;
                 if (gci != null)
                 {
                     if (gci.Editor != null)

@@ -492,7 +492,7 @@ namespace CALVETIX.Visual.Controls
             uint? uVal = value as uint?;
             if (uVal.HasValue)
             {
-                return (long)uVal.GetValueOrDefault();
+                return uVal.GetValueOrDefault();
             }//if uint conversion successful
 
             var nVal = value as long?;
@@ -508,7 +508,7 @@ namespace CALVETIX.Visual.Controls
             uVal = CALVETIX.Shared.Base.NetworkHelper.StringToIPv4Number(str);
             if (!uVal.HasValue)
                 return null;
-            return (long)uVal.GetValueOrDefault();
+            return uVal.GetValueOrDefault();
         }//ValueToIPv4Number
 
         #endregion

@@ -87,8 +87,8 @@ namespace CALVETIX.Visual.Controls
                 double coef = Math.Max(coefWidth, coefHeight);
                 if (coef > 1)
                 {
-                    imageWidth = (int)Math.Round((double)imageWidth / coef, 0, MidpointRounding.AwayFromZero);
-                    imageHeight = (int)Math.Round((double)imageHeight / coef, 0, MidpointRounding.AwayFromZero);
+                    imageWidth = (int)Math.Round(imageWidth / coef, 0, MidpointRounding.AwayFromZero);
+                    imageHeight = (int)Math.Round(imageHeight / coef, 0, MidpointRounding.AwayFromZero);
                 }
 
                 // Runs before base.OnLoad so the size and position are in place before the form

@@ -56,7 +56,7 @@ namespace CALVETIX.Visual.Controls
             // thumb ignores hover or pressed state.
             SkinElementInfo skinElementInfo = new SkinElementInfo(skinElement, this.GetVerticalThumbRectangle(e.ViewInfo, e.ViewInfo.ThumbBounds));
             this.UpdateSkinThumbState(skinElementInfo, e);
-            new RotateObjectPaintHelper().DrawRotated(e.Cache, skinElementInfo, SkinElementPainter.Default, (float)this.GetRotateAngle(e.ViewInfo), true);
+            new RotateObjectPaintHelper().DrawRotated(e.Cache, skinElementInfo, SkinElementPainter.Default, this.GetRotateAngle(e.ViewInfo), true);
         }
 
         /// <summary>

@@ -598,11 +598,11 @@ namespace CALVETIX.Visual.Controls
             switch (arrowCap)
             {
                 case ArrowCap.StartCap:
-                    capX = (float)(start.X + (float)capLength * lineWidth * Math.Sin(angle1));
-                    capY = (float)(start.Y + directionSign * (float)capLength * lineWidth * Math.Cos(angle1));
+                    capX = (float)(start.X + capLength * lineWidth * Math.Sin(angle1));
+                    capY = (float)(start.Y + directionSign * capLength * lineWidth * Math.Cos(angle1));
                     PointF p1 = new PointF(capX, capY);
-                    capX = (float)(start.X + (float)capLength * lineWidth * Math.Cos(angle2));
-                    capY = (float)(start.Y + directionSign * (float)capLength * lineWidth * Math.Sin(angle2));
+                    capX = (float)(start.X + capLength * lineWidth * Math.Cos(angle2));
+                    capY = (float)(start.Y + directionSign * capLength * lineWidth * Math.Sin(angle2));
                     PointF p2 = new PointF(capX, capY);
                     // Type bytes of 1 mark line points, so the three points form an open triangle
                     // that FillPath closes.
@@ -611,20 +611,20 @@ namespace CALVETIX.Visual.Controls
                     // The line start moves inward so the stroke ends inside the cap and does not
                     // poke through the tip. The X offset uses 5 and the Y offset uses capLength/2,
                     // which are equal at 5.
-                    start = new PointF((float) (start.X + 5*lineWidth*Math.Cos(angle)), (float) (start.Y + directionSign*((float)capLength/2)*lineWidth*Math.Sin(angle)));
+                    start = new PointF((float) (start.X + 5*lineWidth*Math.Cos(angle)), (float) (start.Y + directionSign*(capLength / 2)*lineWidth*Math.Sin(angle)));
                     break;
                 case ArrowCap.EndCap:
-                    capX = (float)(end.X - (float)capLength * lineWidth * Math.Sin(angle1));
-                    capY = (float)(end.Y - directionSign * (float)capLength * lineWidth * Math.Cos(angle1));
+                    capX = (float)(end.X - capLength * lineWidth * Math.Sin(angle1));
+                    capY = (float)(end.Y - directionSign * capLength * lineWidth * Math.Cos(angle1));
                     p1 = new PointF(capX, capY);
-                    capX = (float)(end.X - (float)capLength * lineWidth * Math.Cos(angle2));
-                    capY = (float)(end.Y - directionSign * (float)capLength * lineWidth * Math.Sin(angle2));
+                    capX = (float)(end.X - capLength * lineWidth * Math.Cos(angle2));
+                    capY = (float)(end.Y - directionSign * capLength * lineWidth * Math.Sin(angle2));
                     p2 = new PointF(capX, capY);
                     graphicsPath = new System.Drawing.Drawing2D.GraphicsPath(new[] { p1, end, p2 }, new byte[] { 1, 1, 1 });
 
                     // Sin(pi/2 - angle) equals Cos(angle), so this mirrors the start-cap
                     // shortening at the end point.
-                    end = new PointF((float) (end.X - 5*lineWidth*Math.Sin((Math.PI/2) - angle)), (float) (end.Y - directionSign*((float)capLength/2)*lineWidth*Math.Cos((Math.PI/2) - angle)));
+                    end = new PointF((float) (end.X - 5*lineWidth*Math.Sin((Math.PI/2) - angle)), (float) (end.Y - directionSign*(capLength / 2)*lineWidth*Math.Cos((Math.PI/2) - angle)));
                     break;
             }
 

@@ -49,7 +49,7 @@ namespace CALVETIX.Visual.Dialogs
                 // Each unit is reduced to a single base factor using a probe value of 1. When the
                 // unit has an offset, DisplayUnitFactor is used instead of the converted value, so
                 // the additive offset does not enter the factor.
-                ValueWithUnit desiredVoltageNumber = new ValueWithUnit(1, (string)desiredMinUnit.Text);
+                ValueWithUnit desiredVoltageNumber = new ValueWithUnit(1, desiredMinUnit.Text);
                 double desiredVoltageBaseFactor = desiredVoltageNumber.Offset == 0 ? desiredVoltageNumber.Value : desiredVoltageNumber.DisplayUnitFactor;
 
                 ValueWithUnit accuracyNumber = new ValueWithUnit(1, accuracy.Unit);
@@ -74,9 +74,9 @@ namespace CALVETIX.Visual.Dialogs
             {
                 double baseOffset = -Convert.ToDouble(offsetVoltage.Text) / 1000 * ScalingFactor;
                 // Same unit on both sides means no additive unit offset has to be carried over.
-                if ((string)desiredMinUnit.Text == accuracy.Unit) return baseOffset;
+                if (desiredMinUnit.Text == accuracy.Unit) return baseOffset;
 
-                ValueWithUnit dMinNumber = new ValueWithUnit(1, (string)desiredMinUnit.Text);
+                ValueWithUnit dMinNumber = new ValueWithUnit(1, desiredMinUnit.Text);
                 ValueWithUnit accuracyNumber = new ValueWithUnit(1, accuracy.Unit);
                 double accuracyBaseFactor = accuracyNumber.Offset == 0 ? accuracyNumber.Value : accuracyNumber.DisplayUnitFactor;
 
@@ -294,8 +294,8 @@ namespace CALVETIX.Visual.Dialogs
             // The source channel's free sensor limits minus the offset, rescaled by 1000 /
             // SensorSensitivity, give the desired physical range. Example: limit 10.5, offset 0.5,
             // sensitivity 1000 give 10.
-            double minValue = (((IFreeScalingSettings)sourceChannel.SourceChannel).FreeSensorMin - offsetPhysical) * 1000 / SensorSensitivity;
-            double maxValue = (((IFreeScalingSettings)sourceChannel.SourceChannel).FreeSensorMax - offsetPhysical) * 1000 / SensorSensitivity;
+            double minValue = (sourceChannel.SourceChannel.FreeSensorMin - offsetPhysical) * 1000 / SensorSensitivity;
+            double maxValue = (sourceChannel.SourceChannel.FreeSensorMax - offsetPhysical) * 1000 / SensorSensitivity;
             // These setters write the edit fields, which the OptimumRange getters read back later.
             FreePhysicalMin = minValue;
             FreePhysicalMax = maxValue;

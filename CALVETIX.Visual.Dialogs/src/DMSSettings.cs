@@ -452,7 +452,7 @@ namespace CALVETIX.Visual.Dialogs
             get
             {
                 if (sourceChannel == null || sourceChannel.SourceChannel == null) { return (new double[] { }); }
-                return ((ISensorChannelWithSupplyVoltage)(IDMSChannel)sourceChannel.SourceChannel).SensorSupplyValues;
+                return ((IDMSChannel)sourceChannel.SourceChannel).SensorSupplyValues;
             }
         }
 
@@ -460,7 +460,7 @@ namespace CALVETIX.Visual.Dialogs
         public double[] GetSensorSupplyValues(SensorMode mode, double resistance)
         {
             if (sourceChannel == null || sourceChannel.SourceChannel == null) { return (new double[] { }); }
-            return ((ISensorChannelWithSupplyVoltage)(IDMSChannel)sourceChannel.SourceChannel).GetSensorSupplyValues(mode, resistance);
+            return ((IDMSChannel)sourceChannel.SourceChannel).GetSensorSupplyValues(mode, resistance);
         }
         #endregion ISensorChannelWithSupplyVoltage
 
@@ -632,7 +632,7 @@ namespace CALVETIX.Visual.Dialogs
             get
             {
                 if (sourceChannel == null || sourceChannel.SourceChannel == null) { return double.NaN; }
-                return ((IDMSChannelSettings)(IDMSChannel)sourceChannel.SourceChannel).QuaterBridgeCompletionResistance;
+                return ((IDMSChannel)sourceChannel.SourceChannel).QuaterBridgeCompletionResistance;
             }
         }
 
@@ -642,13 +642,13 @@ namespace CALVETIX.Visual.Dialogs
             get
             {
                 if (sourceChannel == null || sourceChannel.SourceChannel == null) { return double.NaN; }
-                return ((IDMSChannelSettings)(IDMSChannel)sourceChannel.SourceChannel).ShuntcheckResistance;
+                return ((IDMSChannel)sourceChannel.SourceChannel).ShuntcheckResistance;
             }
 
             set
             {
                 if (sourceChannel == null || sourceChannel.SourceChannel == null) { return; }
-                ((IDMSChannelSettings)(IDMSChannel)sourceChannel.SourceChannel).ShuntcheckResistance = value;
+                ((IDMSChannel)sourceChannel.SourceChannel).ShuntcheckResistance = value;
             }
         }
 
@@ -658,13 +658,13 @@ namespace CALVETIX.Visual.Dialogs
             get
             {
                 if (sourceChannel == null || sourceChannel.SourceChannel == null) { return 0.0; }
-                return ((IDMSChannelSettings)(IDMSChannel)sourceChannel.SourceChannel).Tolerance;
+                return ((IDMSChannel)sourceChannel.SourceChannel).Tolerance;
             }
 
             set
             {
                 if (sourceChannel == null || sourceChannel.SourceChannel == null) { return; }
-                ((IDMSChannelSettings)(IDMSChannel)sourceChannel.SourceChannel).Tolerance = value;
+                ((IDMSChannel)sourceChannel.SourceChannel).Tolerance = value;
             }
         }
 
@@ -3343,7 +3343,7 @@ namespace CALVETIX.Visual.Dialogs
             get
             {
                 if (sourceChannel == null || sourceChannel.SourceChannel == null) { return string.Empty; }
-                return ((IGeneralChannelSettings)sourceChannel.SourceChannel).DeviceMode;
+                return sourceChannel.SourceChannel.DeviceMode;
             }
         }
 
@@ -3353,7 +3353,7 @@ namespace CALVETIX.Visual.Dialogs
             get
             {
                 if (sourceChannel == null || sourceChannel.SourceChannel == null) { return double.NaN; }
-                return ((IGeneralChannelSettings)sourceChannel.SourceChannel).SensorRangeMaxValue;
+                return sourceChannel.SourceChannel.SensorRangeMaxValue;
             }
         }
 
@@ -3363,7 +3363,7 @@ namespace CALVETIX.Visual.Dialogs
             get
             {
                 if (sourceChannel == null || sourceChannel.SourceChannel == null) { return double.NaN; }
-                return ((IGeneralChannelSettings)sourceChannel.SourceChannel).SensorRangeMinValue;
+                return sourceChannel.SourceChannel.SensorRangeMinValue;
             }
         }
 
@@ -3373,7 +3373,7 @@ namespace CALVETIX.Visual.Dialogs
             get
             {
                 if (sourceChannel == null || sourceChannel.SourceChannel == null) { return string.Empty; }
-                return ((IGeneralChannelSettings)sourceChannel.SourceChannel).SensorRangeUnit;
+                return sourceChannel.SourceChannel.SensorRangeUnit;
             }
         }
 
@@ -3383,7 +3383,7 @@ namespace CALVETIX.Visual.Dialogs
             get
             {
                 if (sourceChannel == null || sourceChannel.SourceChannel == null) { return PhysicalDimensionTypes.NONE; }
-                return ((IGeneralChannelSettings)sourceChannel.SourceChannel).SensorRangeUnitType;
+                return sourceChannel.SourceChannel.SensorRangeUnitType;
             }
         }
 

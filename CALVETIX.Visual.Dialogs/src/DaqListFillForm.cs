@@ -224,7 +224,7 @@ namespace CALVETIX.Visual.Dialogs
                 IXcpProtocolCanFd protocolCanFd = protocol.TransportLayer as IXcpProtocolCanFd;
                 // A CAN FD transport uses its maximum DLC as the DTO size; every other transport
                 // uses the protocol's MaxDto.
-                this.daqListFillDisplay.DtoSizeMax = protocolCanFd != null ? (int)protocolCanFd.FdMaxDlc : (int)protocol.MaxDto;
+                this.daqListFillDisplay.DtoSizeMax = protocolCanFd != null ? protocolCanFd.FdMaxDlc : protocol.MaxDto;
                 this.daqListFillDisplay.MaxDataBytesPerDto = DaqListFillLevelInfo.MaxDataBytesPerDto(protocol);
                 this.daqListFillDisplay.MaxDataBytesOfFirstDto = DaqListFillLevelInfo.MaxDataBytesOfFirstDto(protocol);
 
@@ -296,13 +296,13 @@ namespace CALVETIX.Visual.Dialogs
                         // When everything fits into the first DTO, the displayed DTO size shrinks
                         // to what is actually used: the maximum DLC or DTO size minus the first
                         // DTO's data capacity plus the used bytes.
-                        this.daqListFillDisplay.DtoSizeMax = (protocolCanFd != null ? (int)protocolCanFd.FdMaxDlc : (int)protocol.MaxDto)
+                        this.daqListFillDisplay.DtoSizeMax = (protocolCanFd != null ? protocolCanFd.FdMaxDlc : protocol.MaxDto)
                                                                 - this.daqListFillDisplay.MaxDataBytesOfFirstDto + usedBytes;
 
                         // This assignment must come after the DtoSizeMax line above, because that
                         // line reads the first-DTO capacity before it is overwritten with the used
                         // byte count.
-                        this.daqListFillDisplay.MaxDataBytesOfFirstDto = (int)usedBytes;
+                        this.daqListFillDisplay.MaxDataBytesOfFirstDto = usedBytes;
                     }
 
                     // to display the signals in the preview table, calc the count of signals.
@@ -711,8 +711,8 @@ namespace CALVETIX.Visual.Dialogs
             this.daqListFillDisplay.DtoSizeMax = 0;
             this.daqListFillDisplay.MaxDataBytesOfFirstDto = 0;
             this.daqListFillDisplay.MaxDataBytesPerDto = 0;
-            this.daqListFillDisplay.MaxOdt = ((byte)(0));
-            this.daqListFillDisplay.GranularityOdtEntrySizeDaq = ((byte)(1));
+            this.daqListFillDisplay.MaxOdt = 0;
+            this.daqListFillDisplay.GranularityOdtEntrySizeDaq = 1;
             this.daqListFillDisplay.MaxOdtEntries = 0;
             this.daqListFillDisplay.Name = "daqListFillDisplay";
             //

@@ -28,7 +28,7 @@ namespace CALVETIX.Visual.Dialogs
             var g = data.Context;
             var drawingArea = new Rectangle(boundingRectangle.X, boundingRectangle.Y + 4, boundingRectangle.Width, boundingRectangle.Height - 8);
             // Quadrant count drives the layout; a zero count divides by zero below.
-            var nbQuadrants = ((IDMSChannelSettings)obj).NbQuadrants();
+            var nbQuadrants = obj.NbQuadrants();
             var quadrantHeight = drawingArea.Height / nbQuadrants;
 
             // Holds one label point per quadrant, followed by six points for the vertical markers.
@@ -75,9 +75,9 @@ namespace CALVETIX.Visual.Dialogs
                 g.TranslateTransform(-minPhysicalRange, 0f);
 
                 // Tolerance
-                var lowerToleranceFactor = 1f - (float)((IDMSChannelSettings)obj).Tolerance * 0.01f;
+                var lowerToleranceFactor = 1f - (float)obj.Tolerance * 0.01f;
                 // Tolerance is a percentage; 5 gives factors 0.95 and 1.05.
-                var upperToleranceFactor = 1f + (float)((IDMSChannelSettings)obj).Tolerance * 0.01f;
+                var upperToleranceFactor = 1f + (float)obj.Tolerance * 0.01f;
 
                 // Half-width of the tolerance band in physical units, based on quadrant 0's
                 // expected value.
@@ -93,7 +93,7 @@ namespace CALVETIX.Visual.Dialogs
                     if (shuntCheckResult.Quandrant[i].HasValue)
                     {
                         var val = (float)shuntCheckResult.Quandrant[i].Value;
-                        var expectedShuntCheckValue = (float)((IDMSChannelSettings)obj).GetExpectedShuntCheckValue(i);
+                        var expectedShuntCheckValue = (float)obj.GetExpectedShuntCheckValue(i);
 
                         // For negative expected values, the factors are swapped so valueMin stays
                         // below valueMax.
@@ -110,7 +110,7 @@ namespace CALVETIX.Visual.Dialogs
 
                         // The gradient is defined in device-sized coordinates but applied after
                         // the transform, so its appearance depends on the scale.
-                        var brush = GraphicsDrawingExtensions.DefineBrush(new Rectangle(0, (int)(i * quadrantHeight), DrawingAreaPadding, (int)quadrantHeight), brushColor);
+                        var brush = GraphicsDrawingExtensions.DefineBrush(new Rectangle(0, i * quadrantHeight, DrawingAreaPadding, quadrantHeight), brushColor);
 
                         RectangleF bar;
                         // Bars start at the measured offset and extend toward the value, so the

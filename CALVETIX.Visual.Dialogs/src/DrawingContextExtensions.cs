@@ -49,7 +49,7 @@ namespace CALVETIX.Visual.Dialogs
 			LinearGradientBrush brush = new LinearGradientBrush(rect, Color.White, brushColor, LinearGradientMode.Vertical);
 			ColorBlend blend = new ColorBlend();
 			blend.Colors = new[] { Color.White, brushColor, Color.White };
-			blend.Positions = new[] { (float)0, (float)0.5, (float)1 };
+			blend.Positions = new[] { 0, (float)0.5, 1 };
 			brush.InterpolationColors = blend;
 			return brush;
 		}

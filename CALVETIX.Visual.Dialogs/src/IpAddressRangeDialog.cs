@@ -459,7 +459,7 @@ namespace CALVETIX.Visual.Dialogs
                 }
 
                 this.ip4AddessSystem = value;
-                this.ipeipNumberEditIpAddressSystem.IP4Number = (long)value;
+                this.ipeipNumberEditIpAddressSystem.IP4Number = value;
 
                 // The guard skips updating the label when value + range - 1 would overflow uint.
                 if (value <= UInt32.MaxValue - this.SystemIpRangeSize)
@@ -500,7 +500,7 @@ namespace CALVETIX.Visual.Dialogs
 
             set
             {
-                this.ipeipNumberEditIpAddressServer.IP4Number = (long)value;
+                this.ipeipNumberEditIpAddressServer.IP4Number = value;
                 this.ipeLabelIpAddressServer.Text = NetworkInterfaceDescription.Ip4NumberToString(value + (uint)this.DhcpServerIpRangeSize - 1);
             }
         }

@@ -732,7 +732,7 @@ namespace CALVETIX.Visual.Dialogs
 			if (this.dataSource.SampleRate <= 0.0)
 				return 0.0;
 			else
-				return (double)samples / this.dataSource.SampleRate;
+				return samples / this.dataSource.SampleRate;
 		}
 
 		/// <summary>

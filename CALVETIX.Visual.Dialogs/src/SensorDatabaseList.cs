@@ -50,7 +50,7 @@ namespace CALVETIX.Visual.Dialogs
       }
       else
       {
-        SensorDataBaseEntry newSpecificSensor = new SensorDataBaseEntry(newSpecSensor as ISensorSpec);
+        SensorDataBaseEntry newSpecificSensor = new SensorDataBaseEntry(newSpecSensor);
         newSpecificSensor.AddSpecificSensor(newSpecSensor);
         sensors.Add(newSpecificSensor);
       }
@@ -251,7 +251,7 @@ namespace CALVETIX.Visual.Dialogs
         }
         else
         {
-          SensorDataBaseEntry newSpecificSensor = new SensorDataBaseEntry(newSpecSensor as ISensorSpec);
+          SensorDataBaseEntry newSpecificSensor = new SensorDataBaseEntry(newSpecSensor);
           newSpecificSensor.AddSpecificSensor(newSpecSensor);
           sensors.Insert(index, newSpecificSensor);
         }

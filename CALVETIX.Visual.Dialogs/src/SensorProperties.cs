@@ -901,8 +901,8 @@ namespace CALVETIX.Visual.Dialogs
 
             if (editable && tedsSensSpec != null)
             {
-                IEditableTedsProperty min = (IEditableTedsProperty)tedsSensSpec.GetEditableProperty(TedsEditableProperty.SensorSupplyMin);
-                IEditableTedsProperty max = (IEditableTedsProperty)tedsSensSpec.GetEditableProperty(TedsEditableProperty.SensorSupplyMax);
+                IEditableTedsProperty min = tedsSensSpec.GetEditableProperty(TedsEditableProperty.SensorSupplyMin);
+                IEditableTedsProperty max = tedsSensSpec.GetEditableProperty(TedsEditableProperty.SensorSupplyMax);
                 // When the TEDS data allows neither limit to be edited, the whole range is shown
                 // as one read-only row.
                 if (min == null && max == null)
@@ -946,7 +946,7 @@ namespace CALVETIX.Visual.Dialogs
                 // instead of an editable number row.
                 if (sens.SensorSupplyCurrentMax != null && tedsSensSpec.SensorSupplyCurrentMax != null)
                 {
-                    IEditableTedsProperty tedsMax = (IEditableTedsProperty)tedsSensSpec.GetEditableProperty(TedsEditableProperty.SensorSupplyCurrentMax);
+                    IEditableTedsProperty tedsMax = tedsSensSpec.GetEditableProperty(TedsEditableProperty.SensorSupplyCurrentMax);
                     caption = Properties.Resources.SENSOR_SUPPLY_CURRENT_MAX_CAPTION;
                     string unit = sens.SensorSupplyCurrentMax.DisplayUnitString;
                     double val = (double)sens.SensorSupplyCurrentMax.ValueAs(unit);

@@ -95,7 +95,7 @@ namespace CALVETIX.Visual.Dialogs
                 ipeTextEditSerialnumber.Text = (p.SensorSerialNumber);
 
                 // Get source
-                ScalingChannelSettings s = sens as ScalingChannelSettings;
+                ScalingChannelSettings s = sens;
                 ITedsSensorChannel t = s?.SourceChannel as ITedsSensorChannel;
                 TEDSPropertiesEdit.TedsChannel c = t as TEDSPropertiesEdit.TedsChannel;
 
@@ -154,7 +154,7 @@ namespace CALVETIX.Visual.Dialogs
 
                 if (c != null && c.TedsSensor != null && c.TedsSensor.TemplateID == 36)
                 {
-                    string s_thermocouple = ThermocoupleTypeExtension.GetThermocoupleTypeName(((IThermocoulpeSensorProperties)c.TedsSensor).ThermocoupleType);
+                    string s_thermocouple = ThermocoupleTypeExtension.GetThermocoupleTypeName(c.TedsSensor.ThermocoupleType);
                     ThermocoupleType tt = ThermocoupleTypeExtension.GetThermocoupleType(s_thermocouple);
 
                     if (tt != ThermocoupleType.CustomUserDefined &&

@@ -84,15 +84,15 @@ namespace CALVETIX.Visual.Dialogs
                         return;
 
                     // additional Wertevalidation
-                    double actualSensorSupplyMin        = ( ( (ISpecificEditableSensorSpec)tedsChannel.TedsSensor).GetEditableProperty(TedsEditableProperty.SensorSupplyMin        ) != null )
-                                                          ? ( (ISensorSpec)( (SpecificSensorDataBaseEntry)specificSensor ).BaseSensor ).SensorSupply.MinValue.Value
+                    double actualSensorSupplyMin        = (tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorSupplyMin        ) != null )
+                                                          ? ((SpecificSensorDataBaseEntry)specificSensor).BaseSensor.SensorSupply.MinValue.Value
                                                           : double.NaN;
 
-                    double actualSensorSupplyMax        = ( ( (ISpecificEditableSensorSpec)tedsChannel.TedsSensor).GetEditableProperty(TedsEditableProperty.SensorSupplyMax        ) != null )
-                                                          ? ( (ISensorSpec)( (SpecificSensorDataBaseEntry)specificSensor ).BaseSensor ).SensorSupply.MaxValue.Value
+                    double actualSensorSupplyMax        = (tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorSupplyMax        ) != null )
+                                                          ? ((SpecificSensorDataBaseEntry)specificSensor).BaseSensor.SensorSupply.MaxValue.Value
                                                           : double.NaN;
-                    double actualReferenceSensorSupply  = ( ( (ISpecificEditableSensorSpec)tedsChannel.TedsSensor).GetEditableProperty(TedsEditableProperty.ReferenceSensorSupply) != null )
-                                                          ? ( (ISensorSpec)( (SpecificSensorDataBaseEntry)specificSensor ).BaseSensor ).ReferenceSensorSupply.Value
+                    double actualReferenceSensorSupply  = (tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.ReferenceSensorSupply) != null )
+                                                          ? ((SpecificSensorDataBaseEntry)specificSensor).BaseSensor.ReferenceSensorSupply.Value
                                                           : double.NaN;
 
                     // The relative distance from each stored limit is used as a tolerance. With
@@ -274,7 +274,7 @@ namespace CALVETIX.Visual.Dialogs
                 return;
             }
 
-            IEditableTedsProperty editableSensor = ( (ISpecificEditableSensorSpec)tedsChannel.TedsSensor).GetEditableProperty(editableProperty);
+            IEditableTedsProperty editableSensor = tedsChannel.TedsSensor.GetEditableProperty(editableProperty);
             if (editableSensor == null)
             {
                 e.Valid = false;
@@ -551,7 +551,7 @@ namespace CALVETIX.Visual.Dialogs
                 return;
             }
 
-            var editableSensor = ((ISpecificEditableSensorSpec)tedsChannel.TedsSensor).GetEditableProperty(TedsEditableProperty.ChannelName);
+            var editableSensor = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.ChannelName);
             if (editableSensor == null)
             {
                 e.Valid = false;
@@ -595,7 +595,7 @@ namespace CALVETIX.Visual.Dialogs
 
             // editableSensor is used without a null check. Callers that reach this point have
             // either checked it already or rely on the property being present.
-            IEditableTedsProperty editableSensor = ((ISpecificEditableSensorSpec)tedsChannel.TedsSensor).GetEditableProperty(editableProperty);
+            IEditableTedsProperty editableSensor = tedsChannel.TedsSensor.GetEditableProperty(editableProperty);
             ValueWithUnit evwu = new ValueWithUnit(1.0, editableSensor.Unit);
 
             // For units the parser cannot type, the unit text must match the property unit

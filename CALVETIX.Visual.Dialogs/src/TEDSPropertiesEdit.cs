@@ -38,11 +38,11 @@ namespace CALVETIX.Visual.Dialogs
             // This special thermocouple case gets the same maximum on both the sensor and the
             // edited properties. The value is therefore never seen as a range change, and it is
             // never written back from this path.
-            if (((ISpecificTedsSensorSpec)tedsChannel.TedsSensor).TemplateID == 36 && ((IThermocoulpeSensorProperties)tedsChannel.TedsSensor).ThermocoupleType == ThermocoupleType.CustomUserDefined)
+            if (tedsChannel.TedsSensor.TemplateID == 36 && tedsChannel.TedsSensor.ThermocoupleType == ThermocoupleType.CustomUserDefined)
             {
                 // fix #50176
-                (tedsChannel.TedsSensor as ISensorSpec).SensorPhysicalRange.MaxValue.Value = 1773;
-                (tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MaxValue.Value = 1773;
+                tedsChannel.TedsSensor.SensorPhysicalRange.MaxValue.Value = 1773;
+                tedsChannel.TedsProperties.SensorPhysicalRange.MaxValue.Value = 1773;
             }
             // PhysicalRangeChanged can throw ApplicationException for an unusable range. That
             // exception leaves this method before anything is written.
@@ -261,7 +261,7 @@ namespace CALVETIX.Visual.Dialogs
             if (resistenceChanged)
             {
                 var etp = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.InputResistance);
-                var value = etp.GetAsUInt64((tedsChannel.TedsProperties as IDMSSensorProperties).Resistance);
+                var value = etp.GetAsUInt64(tedsChannel.TedsProperties.Resistance);
                 ReplaceValue((int)etp.StartBit, (int)etp.BitCount, value, ref data);
                 replacedValues = true;
             }
@@ -341,8 +341,8 @@ namespace CALVETIX.Visual.Dialogs
 
             // The unit is written only for sensors whose unit field starts after bit 64, has a
             // width, and whose template offers more than one unit.
-            var physicalUnitChanged = (!(tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalUnit.Equals((tedsChannel.TedsSensor as ISensorSpec).SensorPhysicalUnit));
-            var sensorUnitProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.PhysicalMeasurementUnit);
+            var physicalUnitChanged = (!tedsChannel.TedsProperties.SensorPhysicalUnit.Equals(tedsChannel.TedsSensor.SensorPhysicalUnit));
+            var sensorUnitProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.PhysicalMeasurementUnit);
             if (sensorUnitProperty != null)
             {
                 if (physicalUnitChanged)
@@ -350,15 +350,15 @@ namespace CALVETIX.Visual.Dialogs
                     if (
                         (sensorUnitProperty.StartBit > 64) //there should be some space left in the data-stream, otherwise its an old manufactured sensor
                         && (sensorUnitProperty.BitCount > 0) /* support for UINT0 */
-                        && ((tedsChannel.TedsSensor as ISpecificEditableSensorSpec).SupportedTedsUnits.Count > 1) /* #50356 check if Editable at all, as soon one unique physical unit is defined no modification allowed */
+                        && (tedsChannel.TedsSensor.SupportedTedsUnits.Count > 1) /* #50356 check if Editable at all, as soon one unique physical unit is defined no modification allowed */
                     ) 
                     {
                         // If no supported unit matches, code 0 is written.
                         ulong tedsUnitValue = 0;
                         //Search the internal unit matching to the given one;
-                        foreach (var key in (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).SupportedTedsUnits.Keys)
+                        foreach (var key in tedsChannel.TedsSensor.SupportedTedsUnits.Keys)
                         {
-                            if ((tedsChannel.TedsSensor as ISpecificEditableSensorSpec).SupportedTedsUnits[key].Equals((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalUnit))
+                            if (tedsChannel.TedsSensor.SupportedTedsUnits[key].Equals(tedsChannel.TedsProperties.SensorPhysicalUnit))
                             {
                                 tedsUnitValue = key;
                                 break;
@@ -377,10 +377,10 @@ namespace CALVETIX.Visual.Dialogs
             {
                 // Limits are converted to the chosen physical unit before encoding, so the stored
                 // codes match the unit written above.
-                double physicalRangeStartValue = ((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MinValue.ValueAs((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalUnit));
-                IEditableTedsProperty sensorMinProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorPhysicalMin);
-                double physicalRangeEndValue = ((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MaxValue.ValueAs((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalUnit));
-                IEditableTedsProperty sensorMaxProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorPhysicalMax);
+                double physicalRangeStartValue = (tedsChannel.TedsProperties.SensorPhysicalRange.MinValue.ValueAs(tedsChannel.TedsProperties.SensorPhysicalUnit));
+                IEditableTedsProperty sensorMinProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorPhysicalMin);
+                double physicalRangeEndValue = (tedsChannel.TedsProperties.SensorPhysicalRange.MaxValue.ValueAs(tedsChannel.TedsProperties.SensorPhysicalUnit));
+                IEditableTedsProperty sensorMaxProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorPhysicalMax);
 
                 // set minimum
                 ulong value = sensorMinProperty.GetAsUInt64(physicalRangeStartValue);
@@ -396,10 +396,10 @@ namespace CALVETIX.Visual.Dialogs
             {
                 // Output range limits are converted into the edited output unit before they are
                 // encoded.
-                double sensorRangeStart = (tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange.MinValue.ValueAs((tedsChannel.TedsProperties as ISensorSpec).SensorOutputUnit);
-                IEditableTedsProperty minProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorOutputMin);
-                double sensorRangeEnd = (tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange.MaxValue.ValueAs((tedsChannel.TedsProperties as ISensorSpec).SensorOutputUnit);
-                IEditableTedsProperty maxProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorOutputMax);
+                double sensorRangeStart = tedsChannel.TedsProperties.SensorOutputRange.MinValue.ValueAs(tedsChannel.TedsProperties.SensorOutputUnit);
+                IEditableTedsProperty minProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMin);
+                double sensorRangeEnd = tedsChannel.TedsProperties.SensorOutputRange.MaxValue.ValueAs(tedsChannel.TedsProperties.SensorOutputUnit);
+                IEditableTedsProperty maxProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
 
                 // set minimum
                 ulong value = minProperty.GetAsUInt64(sensorRangeStart);
@@ -415,8 +415,8 @@ namespace CALVETIX.Visual.Dialogs
             {
                 // Supply limits are encoded from their raw values without unit conversion. Fields
                 // the template lacks are skipped one by one.
-                var sensorSupplyStart = (tedsChannel.TedsProperties as ISensorSpec).SensorSupply.MinValue.Value;
-                var sensorSupplyStartProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorSupplyMin);
+                var sensorSupplyStart = tedsChannel.TedsProperties.SensorSupply.MinValue.Value;
+                var sensorSupplyStartProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorSupplyMin);
                 ulong value;
                 if (sensorSupplyStartProperty != null)
                 {
@@ -424,8 +424,8 @@ namespace CALVETIX.Visual.Dialogs
                     ReplaceValue((int)sensorSupplyStartProperty.StartBit, (int)sensorSupplyStartProperty.BitCount, value, ref data);
                 }
 
-                var sensorSupplyEnd = (tedsChannel.TedsProperties as ISensorSpec).SensorSupply.MaxValue.Value;
-                var sensorSupplyEndProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorSupplyMax);
+                var sensorSupplyEnd = tedsChannel.TedsProperties.SensorSupply.MaxValue.Value;
+                var sensorSupplyEndProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorSupplyMax);
                 if (sensorSupplyEndProperty != null)
                 {
                     value = sensorSupplyEndProperty.GetAsUInt64(sensorSupplyEnd);
@@ -434,19 +434,19 @@ namespace CALVETIX.Visual.Dialogs
 
                 // The reference supply is written only if the template declares one. Its editable
                 // property is then expected to exist.
-                if ((tedsChannel.TedsSensor as ISpecificEditableSensorSpec).ReferenceSensorSupplySpecified)
+                if (tedsChannel.TedsSensor.ReferenceSensorSupplySpecified)
                 {
-                    var sensorSupplyReference = (tedsChannel.TedsProperties as ISensorSpec).ReferenceSensorSupply.Value;
-                    var sensorSupplyReferenceProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.ReferenceSensorSupply);
+                    var sensorSupplyReference = tedsChannel.TedsProperties.ReferenceSensorSupply.Value;
+                    var sensorSupplyReferenceProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.ReferenceSensorSupply);
                     value = sensorSupplyReferenceProperty.GetAsUInt64(sensorSupplyReference);
                     ReplaceValue((int)sensorSupplyReferenceProperty.StartBit, (int)sensorSupplyReferenceProperty.BitCount, value, ref data);
                 }
 
-                if (((tedsChannel.TedsProperties as ISensorSpec).SensorSupplyCurrentMax) != null)
+                if ((tedsChannel.TedsProperties.SensorSupplyCurrentMax) != null)
                 {
 
-                    var maxCurrent = (tedsChannel.TedsProperties as ISensorSpec).SensorSupplyCurrentMax.Value;
-                    var maxCurrentProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorSupplyCurrentMax);
+                    var maxCurrent = tedsChannel.TedsProperties.SensorSupplyCurrentMax.Value;
+                    var maxCurrentProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorSupplyCurrentMax);
                     if (maxCurrentProperty != null)
                     {
                         value = maxCurrentProperty.GetAsUInt64(maxCurrent);
@@ -454,7 +454,7 @@ namespace CALVETIX.Visual.Dialogs
                     }
                 }
 
-                var referenceSupplyType = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorExcitationType);
+                var referenceSupplyType = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorExcitationType);
                 if (referenceSupplyType != null)
                 {
                     // Excitation types outside the three known ones are stored as 0.
@@ -558,7 +558,7 @@ namespace CALVETIX.Visual.Dialogs
                 {
                     // Each character is written as its 16-bit UTF-16 code unit. Exactly newLength
                     // characters are written, so the bytes after the name are left as moved above.
-                    ushort c = (tedsChannel.TedsProperties as ISensorSpec).ChannelName[i];
+                    ushort c = tedsChannel.TedsProperties.ChannelName[i];
                     value = c;
                     ReplaceValue(bitPosition, 16, value, ref data);
                     bitPosition += 16;
@@ -585,7 +585,7 @@ namespace CALVETIX.Visual.Dialogs
             IEditableTedsProperty bridgeTypeProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.Bridge);
             IEditableTedsProperty bridgeFactorProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.BridgeFactor);
             
-            switch ((tedsChannel.TedsProperties as IDMSSensorProperties).BridgeType)
+            switch (tedsChannel.TedsProperties.BridgeType)
             {
                 case BridgeType.Unknown:
                     ReplaceValue((int)bridgeTypeProperty.StartBit, (int)bridgeTypeProperty.BitCount, 0, ref data);
@@ -628,7 +628,7 @@ namespace CALVETIX.Visual.Dialogs
             IEditableTedsProperty lateralStrainProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.GageLateralStrainFactor);
             if (lateralStrainProperty != null)
             {
-                ulong value = lateralStrainProperty.GetAsUInt64((tedsChannel.TedsProperties as IDMSSensorProperties).LateralStrainFactor);
+                ulong value = lateralStrainProperty.GetAsUInt64(tedsChannel.TedsProperties.LateralStrainFactor);
                 ReplaceValue((int)lateralStrainProperty.StartBit, (int)lateralStrainProperty.BitCount, value, ref data);
                 changed = true;
             }
@@ -636,7 +636,7 @@ namespace CALVETIX.Visual.Dialogs
             IEditableTedsProperty kFactorProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.GageKFactor);
             if (kFactorProperty != null)
             {
-                var value = kFactorProperty.GetAsUInt64((tedsChannel.TedsProperties as IDMSSensorProperties).KFactor);
+                var value = kFactorProperty.GetAsUInt64(tedsChannel.TedsProperties.KFactor);
                 ReplaceValue((int)kFactorProperty.StartBit, (int)kFactorProperty.BitCount, value, ref data);
                 changed = true;
             }
@@ -652,7 +652,7 @@ namespace CALVETIX.Visual.Dialogs
 
             var thermocoupleTypeProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.ThermocoupleType);
             ulong thermocoupleType;
-            switch ((tedsChannel.TedsProperties as IThermocoulpeSensorProperties).ThermocoupleType)
+            switch (tedsChannel.TedsProperties.ThermocoupleType)
             {
                 case ThermocoupleType.B:
                     thermocoupleType = 0x00;
@@ -705,10 +705,10 @@ namespace CALVETIX.Visual.Dialogs
         private bool PhysicalRangeChanged()
         {
             // check the limit bounds of the sensor min/max properties
-            double physicalRangeStartValue = (tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MinValue.ValueAs((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalUnit);
-            IEditableTedsProperty sensorMinProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorPhysicalMin);
-            double physicalRangeEndValue = (tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MaxValue.ValueAs((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalUnit);
-            IEditableTedsProperty sensorMaxProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorPhysicalMax);
+            double physicalRangeStartValue = tedsChannel.TedsProperties.SensorPhysicalRange.MinValue.ValueAs(tedsChannel.TedsProperties.SensorPhysicalUnit);
+            IEditableTedsProperty sensorMinProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorPhysicalMin);
+            double physicalRangeEndValue = tedsChannel.TedsProperties.SensorPhysicalRange.MaxValue.ValueAs(tedsChannel.TedsProperties.SensorPhysicalUnit);
+            IEditableTedsProperty sensorMaxProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorPhysicalMax);
 
             // Templates without range fields, and limits the fields cannot hold, are treated as
             // unchanged rather than rejected.
@@ -731,16 +731,16 @@ namespace CALVETIX.Visual.Dialogs
             var vEnd = sensorMaxProperty.GetAsUInt64(physicalRangeEndValue);
             if (vStart == vEnd)
             {
-                throw new ApplicationException(string.Format("The physical range [{0} … {1}] is invalid.", (tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MinValue, (tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MaxValue));
+                throw new ApplicationException(string.Format("The physical range [{0} … {1}] is invalid.", tedsChannel.TedsProperties.SensorPhysicalRange.MinValue, tedsChannel.TedsProperties.SensorPhysicalRange.MaxValue));
             }
 
             //for if start of physical range or end of physical range differ only small within np.Math:abs(physicalRangeEndValue * 0.000001) do not store modified value in TEDS
             bool canigoreRangeChange = false;
             // The tolerance is relative to the edited range. Example: for a range of -100 to 100,
             // a shift of up to 0.0001 in either limit is ignored.
-            double diffMin = Math.Abs((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MinValue.Value - (tedsChannel.TedsSensor as ISensorSpec).SensorPhysicalRange.MinValue.Value);
-            double diffMax = Math.Abs((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MaxValue.Value - (tedsChannel.TedsSensor as ISensorSpec).SensorPhysicalRange.MaxValue.Value);
-            double maxRangeValue = Math.Max(Math.Abs((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MinValue.Value), Math.Abs((tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MaxValue.Value));
+            double diffMin = Math.Abs(tedsChannel.TedsProperties.SensorPhysicalRange.MinValue.Value - tedsChannel.TedsSensor.SensorPhysicalRange.MinValue.Value);
+            double diffMax = Math.Abs(tedsChannel.TedsProperties.SensorPhysicalRange.MaxValue.Value - tedsChannel.TedsSensor.SensorPhysicalRange.MaxValue.Value);
+            double maxRangeValue = Math.Max(Math.Abs(tedsChannel.TedsProperties.SensorPhysicalRange.MinValue.Value), Math.Abs(tedsChannel.TedsProperties.SensorPhysicalRange.MaxValue.Value));
             //
             // 1e-06 for different start to small, as value with °C differs a little
             //
@@ -748,7 +748,7 @@ namespace CALVETIX.Visual.Dialogs
             double percentageDiffMax = (diffMax) / maxRangeValue;
             if ((maxRangeValue == 0) || double.IsNaN(percentageDiffMin) || double.IsNaN(percentageDiffMax) || double.IsInfinity(percentageDiffMin) || double.IsInfinity(percentageDiffMax))
             {
-                throw new ApplicationException(string.Format("The physical range [{0} … {1}] is invalid.", (tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MinValue, (tedsChannel.TedsProperties as ISensorSpec).SensorPhysicalRange.MaxValue));
+                throw new ApplicationException(string.Format("The physical range [{0} … {1}] is invalid.", tedsChannel.TedsProperties.SensorPhysicalRange.MinValue, tedsChannel.TedsProperties.SensorPhysicalRange.MaxValue));
             }
   
             if (percentageDiffMin <= 0.000001 && percentageDiffMax <= 0.000001)
@@ -766,42 +766,42 @@ namespace CALVETIX.Visual.Dialogs
         /// </summary>
         private bool SensorRangeChanged()
         {
-            IEditableTedsProperty sensorMinProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorOutputMin);
-            IEditableTedsProperty sensorMaxProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorOutputMax);
+            IEditableTedsProperty sensorMinProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMin);
+            IEditableTedsProperty sensorMaxProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
 
             if (sensorMinProperty == null || sensorMaxProperty == null)
             {
                 return false;
             }
 
-            double diffStart = Math.Abs((tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange.MinValue.Value - (tedsChannel.TedsSensor as ISensorSpec).SensorOutputRange.MinValue.Value);
-            double diffEnd = Math.Abs((tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange.MaxValue.Value - (tedsChannel.TedsSensor as ISensorSpec).SensorOutputRange.MaxValue.Value);
+            double diffStart = Math.Abs(tedsChannel.TedsProperties.SensorOutputRange.MinValue.Value - tedsChannel.TedsSensor.SensorOutputRange.MinValue.Value);
+            double diffEnd = Math.Abs(tedsChannel.TedsProperties.SensorOutputRange.MaxValue.Value - tedsChannel.TedsSensor.SensorOutputRange.MaxValue.Value);
 
-            double maxRangeValue = Math.Max(Math.Abs((tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange.MinValue.Value), Math.Abs((tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange.MaxValue.Value));
+            double maxRangeValue = Math.Max(Math.Abs(tedsChannel.TedsProperties.SensorOutputRange.MinValue.Value), Math.Abs(tedsChannel.TedsProperties.SensorOutputRange.MaxValue.Value));
             double percentageDiffStart = diffStart / maxRangeValue;
             double percentageDiffEnd = diffEnd / maxRangeValue;
             if ((maxRangeValue == 0) || double.IsNaN(percentageDiffStart) || double.IsNaN(percentageDiffEnd) || double.IsInfinity(percentageDiffStart) || double.IsInfinity(percentageDiffEnd))
             {
-                throw new ApplicationException(string.Format("The sensor range [{0} … {1}] is invalid.", (tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange.MinValue, (tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange.MaxValue));
+                throw new ApplicationException(string.Format("The sensor range [{0} … {1}] is invalid.", tedsChannel.TedsProperties.SensorOutputRange.MinValue, tedsChannel.TedsProperties.SensorOutputRange.MaxValue));
             }
             bool canigoreRangeChange = !(percentageDiffStart > 0.000001 || percentageDiffEnd > 0.000001);
             if(canigoreRangeChange)
                 return false;
 
             // prevent Dividing by zero exception
-            if ((((IEditableTedsProperty)sensorMinProperty).Unit.Equals("V/V")) || (((IEditableTedsProperty)sensorMaxProperty).Unit.Equals("V/V")))
+            if ((sensorMinProperty.Unit.Equals("V/V")) || (sensorMaxProperty.Unit.Equals("V/V")))
             {
-                if ((tedsChannel.TedsProperties as ISensorSpec).ReferenceSensorSupply.Value == 0)
+                if (tedsChannel.TedsProperties.ReferenceSensorSupply.Value == 0)
                     return false;
             }
 
-            var vStart = sensorMinProperty.GetAsUInt64((tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange.MinValue.ValueAs((tedsChannel.TedsProperties as ISensorSpec).SensorOutputUnit));
-            var vEnd = sensorMaxProperty.GetAsUInt64((tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange.MaxValue.ValueAs((tedsChannel.TedsProperties as ISensorSpec).SensorOutputUnit));
+            var vStart = sensorMinProperty.GetAsUInt64(tedsChannel.TedsProperties.SensorOutputRange.MinValue.ValueAs(tedsChannel.TedsProperties.SensorOutputUnit));
+            var vEnd = sensorMaxProperty.GetAsUInt64(tedsChannel.TedsProperties.SensorOutputRange.MaxValue.ValueAs(tedsChannel.TedsProperties.SensorOutputUnit));
 
             // Throws ApplicationException when both limits encode to the same value.
             if (vStart == vEnd)
             {
-                throw new ApplicationException(string.Format("The sensor range [{0} … {1}] is invalid.", (tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange.MinValue, (tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange.MaxValue));
+                throw new ApplicationException(string.Format("The sensor range [{0} … {1}] is invalid.", tedsChannel.TedsProperties.SensorOutputRange.MinValue, tedsChannel.TedsProperties.SensorOutputRange.MaxValue));
             }
 
             return vStart != vEnd;
@@ -816,50 +816,50 @@ namespace CALVETIX.Visual.Dialogs
         private bool ExcitationRangeChanged()
         {
             // check that min <= max
-            if ((tedsChannel.TedsProperties as ISensorSpec).SensorSupply.MinValue.Value > (tedsChannel.TedsProperties as ISensorSpec).SensorSupply.MaxValue.Value)
+            if (tedsChannel.TedsProperties.SensorSupply.MinValue.Value > tedsChannel.TedsProperties.SensorSupply.MaxValue.Value)
                 return false;
             // check that referecence supply ist within the interval of min/max (#15336, #15528)
-            if ((tedsChannel.TedsSensor as ISpecificEditableSensorSpec).ReferenceSensorSupplySpecified)
-                if (((tedsChannel.TedsProperties as ISensorSpec).SensorSupply.MinValue.Value > (tedsChannel.TedsProperties as ISensorSpec).ReferenceSensorSupply.Value)
-                    || ((tedsChannel.TedsProperties as ISensorSpec).SensorSupply.MaxValue.Value < (tedsChannel.TedsProperties as ISensorSpec).ReferenceSensorSupply.Value))
+            if (tedsChannel.TedsSensor.ReferenceSensorSupplySpecified)
+                if ((tedsChannel.TedsProperties.SensorSupply.MinValue.Value > tedsChannel.TedsProperties.ReferenceSensorSupply.Value)
+                    || (tedsChannel.TedsProperties.SensorSupply.MaxValue.Value < tedsChannel.TedsProperties.ReferenceSensorSupply.Value))
                     return false;
 
-            IEditableTedsProperty sensorSupplyStartProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorSupplyMin);
-            IEditableTedsProperty sensorSupplyEndProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorSupplyMax);
-            IEditableTedsProperty sensorSupplyReferenceProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.ReferenceSensorSupply);
+            IEditableTedsProperty sensorSupplyStartProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorSupplyMin);
+            IEditableTedsProperty sensorSupplyEndProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorSupplyMax);
+            IEditableTedsProperty sensorSupplyReferenceProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.ReferenceSensorSupply);
 
             if ((sensorSupplyStartProperty == null) && (sensorSupplyEndProperty == null) && (sensorSupplyReferenceProperty == null))
                 return false;
 
             // first check maximum current, maybe the maximum current settings changed and should be stored within TEDS
             double diffCurrent = 0.0;
-            IEditableTedsProperty maxCurrentProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorSupplyCurrentMax);
+            IEditableTedsProperty maxCurrentProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorSupplyCurrentMax);
             if (maxCurrentProperty != null)
             {
                 // A negative maximum current blocks every supply write, including the other
                 // limits.
-                if ((tedsChannel.TedsProperties as ISensorSpec).SensorSupplyCurrentMax.Value < 0)
+                if (tedsChannel.TedsProperties.SensorSupplyCurrentMax.Value < 0)
                     return false;
 
-                diffCurrent = Math.Abs((tedsChannel.TedsProperties as ISensorSpec).SensorSupplyCurrentMax.Value - (tedsChannel.TedsSensor as ISensorSpec).SensorSupplyCurrentMax.Value);
+                diffCurrent = Math.Abs(tedsChannel.TedsProperties.SensorSupplyCurrentMax.Value - tedsChannel.TedsSensor.SensorSupplyCurrentMax.Value);
             }
 
-            IEditableTedsProperty exitationTypeProperty = (tedsChannel.TedsSensor as ISpecificEditableSensorSpec).GetEditableProperty(TedsEditableProperty.SensorExcitationType);
+            IEditableTedsProperty exitationTypeProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorExcitationType);
             if (exitationTypeProperty != null)
             {
-                if ((tedsChannel.TedsSensor as ISpecificTedsSensorSpec).ExcitationType != tedsChannel.TedsProperties.ExcitationType) 
+                if (tedsChannel.TedsSensor.ExcitationType != tedsChannel.TedsProperties.ExcitationType) 
                 {
                     return true;
                 }
             }
             
-            double diffStart = Math.Abs((tedsChannel.TedsProperties as ISensorSpec).SensorSupply.MinValue.Value - (tedsChannel.TedsSensor as ISensorSpec).SensorSupply.MinValue.Value);
-            double diffEnd = Math.Abs((tedsChannel.TedsProperties as ISensorSpec).SensorSupply.MaxValue.Value - (tedsChannel.TedsSensor as ISensorSpec).SensorSupply.MaxValue.Value);
+            double diffStart = Math.Abs(tedsChannel.TedsProperties.SensorSupply.MinValue.Value - tedsChannel.TedsSensor.SensorSupply.MinValue.Value);
+            double diffEnd = Math.Abs(tedsChannel.TedsProperties.SensorSupply.MaxValue.Value - tedsChannel.TedsSensor.SensorSupply.MaxValue.Value);
             
             double diffReference = 0.0;
-            if((tedsChannel.TedsSensor as ISpecificEditableSensorSpec).ReferenceSensorSupplySpecified)
+            if(tedsChannel.TedsSensor.ReferenceSensorSupplySpecified)
             {
-                diffReference = Math.Abs((tedsChannel.TedsProperties as ISensorSpec).ReferenceSensorSupply.Value - (tedsChannel.TedsSensor as ISensorSpec).ReferenceSensorSupply.Value);
+                diffReference = Math.Abs(tedsChannel.TedsProperties.ReferenceSensorSupply.Value - tedsChannel.TedsSensor.ReferenceSensorSupply.Value);
             }
             bool ret = ((diffStart > 0.000001) || (diffEnd > 0.000001) || (diffReference > 0.000001) || (diffCurrent > 0.000001));
 
@@ -1406,16 +1406,16 @@ namespace CALVETIX.Visual.Dialogs
                 if (tedsChannel.TedsProperties.SensorTypeId == SensorType.HalfBridge
                     || tedsChannel.TedsProperties.SensorTypeId == SensorType.StrainGaugeBridge)
                 {
-                    var refSupply = (tedsChannel.TedsProperties as ISensorSpec).ReferenceSensorSupply.Value;
-                    var oldSensorOutputRange = (tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange;
-                    (tedsChannel.TedsProperties as ISensorSpec).SensorOutputRange = new RangeWithUnit(oldSensorOutputRange.MinValue.Value/refSupply, oldSensorOutputRange.MaxValue.Value/refSupply, oldSensorOutputRange.MinValue.UnitType, (ushort)0, oldSensorOutputRange.IsSymetric);
+                    var refSupply = tedsChannel.TedsProperties.ReferenceSensorSupply.Value;
+                    var oldSensorOutputRange = tedsChannel.TedsProperties.SensorOutputRange;
+                    tedsChannel.TedsProperties.SensorOutputRange = new RangeWithUnit(oldSensorOutputRange.MinValue.Value/refSupply, oldSensorOutputRange.MaxValue.Value/refSupply, oldSensorOutputRange.MinValue.UnitType, 0, oldSensorOutputRange.IsSymetric);
                 }
             }
 
             // The control gets unbounded limits, so range checking is left to the encoding fields.
             tedsProperties.Init(new ScalingChannelSettings(tedsChannel), double.MinValue, double.MaxValue, true);
 
-            TemplateId = tedsChannel.TedsSensor != null ? ((ISpecificTedsSensorSpec)tedsChannel.TedsSensor).TemplateID : 0;
+            TemplateId = tedsChannel.TedsSensor != null ? tedsChannel.TedsSensor.TemplateID : 0;
         }
 
         public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get => tedsProperties.MenuManager; set => tedsProperties.MenuManager = value; }
@@ -1466,10 +1466,10 @@ namespace CALVETIX.Visual.Dialogs
                 TedsSensor = parser.GetSensorDescriptionFromTedsData((ushort)tedsData.Length, tedsData, defaultRange);
                 TedsId = TedsSensor.TedsId;
                 TedsData = tedsData;
-                var baseEntry = new SensorDataBaseEntry((ISensorSpec)TedsSensor);
+                var baseEntry = new SensorDataBaseEntry(TedsSensor);
                 // The editable copy starts equal to the decoded sensor values, so differences
                 // between the two mark the user's edits.
-                TedsProperties = new SpecificSensorDataBaseEntry((IBaseSensor)baseEntry)
+                TedsProperties = new SpecificSensorDataBaseEntry(baseEntry)
                 {
                     TedsId = TedsSensor.TedsId,
                     SensorSerialNumber = TedsSensor.SensorSerialNumber,

@@ -524,7 +524,7 @@ namespace IPEmotionImportExcelAddIn
             {
                 if (dataGroup.UserPropertyList.Count > 0)
                 {
-                    Excel.Range currRange = (Excel.Range)activeWorksheet.Cells[row, 1];
+                    Excel.Range currRange = activeWorksheet.Cells[row, 1];
                     currRange.Font.Bold = true;
                     currRange.Value2 = dataGroup.Name;
                     row++;
@@ -532,8 +532,8 @@ namespace IPEmotionImportExcelAddIn
                     {
                         string key = userParameter.Key;
                         string val = userParameter.Value;
-                        ((Excel.Range)activeWorksheet.Cells[row, 1]).Value2 = key;
-                        ((Excel.Range)activeWorksheet.Cells[row, 2]).Value2 = val;
+                        activeWorksheet.Cells[row, 1].Value2 = key;
+                        activeWorksheet.Cells[row, 2].Value2 = val;
                         row++;
                         
                     }

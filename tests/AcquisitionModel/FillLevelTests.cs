@@ -14,8 +14,8 @@ namespace CALVETIX.Tests.AcquisitionModel
             foreach (int bits in signalBits)
                 signals.Add(Fake.Of<ISignal>("BitCount", bits));
             IXcpProtocol protocol = Fake.Of<IXcpProtocol>("MaxDto", (ushort)8, "GranularityOdtEntrySizeDaq", (byte)1);
-            return Fake.Of<IXcpDaqList>("Parent", (IParamObject)protocol, "IsDynamic", dynamic, "MaxOdt", maxOdt, "MaxOdtEntries", (byte)7,
-                "GetActiveSignalList", (ISignalArray)signals);
+            return Fake.Of<IXcpDaqList>("Parent", protocol, "IsDynamic", dynamic, "MaxOdt", maxOdt, "MaxOdtEntries", (byte)7,
+                "GetActiveSignalList", signals);
         }
 
         [Fact]

@@ -87,7 +87,7 @@ namespace CALVETIX.Tests.Base
             }
             File.SetLastWriteTime(Path.Combine(folder, "d.IRD"), DateTime.Now);
 
-            RawDataBackupDirectoryController.Init(folder, null, null, maxAgeDays > 0 ? TimeSpan.FromDays(maxAgeDays) : (TimeSpan?)null, maxCount, 1, TimeSpan.Zero);
+            RawDataBackupDirectoryController.Init(folder, null, null, maxAgeDays > 0 ? TimeSpan.FromDays(maxAgeDays) : null, maxCount, 1, TimeSpan.Zero);
             Assert.Equal(kept, WaitForFiles(folder, "*.IRD", kept.Length));
             Assert.Equal(kept.Length * 2, Directory.GetFiles(folder).Length);
         }

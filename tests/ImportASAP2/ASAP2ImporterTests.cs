@@ -30,7 +30,7 @@ namespace CALVETIX.Tests.ImportASAP2
             // A connector that supports every data type, curves and maps included.
             return Fake.Of<IBusConnectorImporter>("SupportedProtocols", protocols, "EcuList", new EcuList(), "MaxEcuCount", 8,
                 "GetSupportedDataTypes", Enum.GetValues(typeof(DataType)).Cast<DataType>().ToList(), "GetDefaultSampleRate", 100.0,
-                "GetSupportedSampleRates", (IList<DoubleValueRange>)new List<DoubleValueRange> { new DoubleValueRange(0.001, 100000) });
+                "GetSupportedSampleRates", new List<DoubleValueRange> { new DoubleValueRange(0.001, 100000) });
         }
 
         private static IEnumerable<IXcpSignal> Signals(ISignalList list) => list.GetSignalList().Cast<IXcpSignal>();

@@ -40,7 +40,7 @@ namespace CALVETIX.Tests.ImportDialog
                     DaqList.MaxOdt = 4;
                     DaqList.DaqType = DaqType.TimeSync;
                     IXcpSignal rpm = factory.CreateXcpSignal();
-                    ((IImportedSignal)rpm).SignalKey = rpm.Name = "Rpm";
+                    rpm.SignalKey = rpm.Name = "Rpm";
                     DaqList.AddSignal(rpm, false);
                     return;
                 }
@@ -54,7 +54,7 @@ namespace CALVETIX.Tests.ImportDialog
                 foreach (string name in new[] { "Rpm", "Temp" })
                 {
                     ICanDBSignal signal = factory.CreateCanDBSignal();
-                    ((IImportedSignal)signal).SignalKey = name;
+                    signal.SignalKey = name;
                     signal.Name = name;
                     signal.BitCount = 16;
                     message.AddSignal(signal);

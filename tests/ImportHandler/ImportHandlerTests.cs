@@ -42,10 +42,10 @@ namespace CALVETIX.Tests.ImportHandler
                         can.CanMessageList.AddCanMsg(message);
                     }
                     ICanDBSignal signal = factory.CreateCanDBSignal();
-                    ((IImportedSignal)signal).SignalKey = names[1];
+                    signal.SignalKey = names[1];
                     signal.Name = names[1];
                     signal.BitCount = 16;
-                    ((IImportedSignal)signal).Cyclic = Cyclic;
+                    signal.Cyclic = Cyclic;
                     message.AddSignal(signal);
                 }
             }

@@ -45,12 +45,12 @@ namespace CALVETIX.Tests.SensorDatabase
             Assert.Equal("2", user.SensorSerialNumber);
             Assert.Equal(new[] { "1", "2" }, loaded[0].SpecificSensors.Select(o => o.SensorSerialNumber));
             Assert.Equal(5.0, loaded[0].SpecificSensors[0].ReferenceSensorSupply.Value);
-            var pressure = (ISpecificSensor)loaded[1].SpecificSensors.Single();
+            var pressure = loaded[1].SpecificSensors.Single();
             Assert.Equal(0x1234UL, pressure.TedsId);
             Assert.Equal(30.0, pressure.SensorSupply.MaxValue.Value);
-            Assert.Equal(120.0, ((IDMSSensorProperties)pressure).Resistance);
+            Assert.Equal(120.0, pressure.Resistance);
             Assert.Equal("ABC", pressure.CalibrationInitials);
-            Assert.Equal(ThermocoupleType.K, ((IThermocoulpeSensorProperties)pressure).ThermocoupleType);
+            Assert.Equal(ThermocoupleType.K, pressure.ThermocoupleType);
             Assert.DoesNotContain("P-10", File.ReadAllText(userFile));
         }
 

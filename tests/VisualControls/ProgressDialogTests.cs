@@ -27,7 +27,7 @@ namespace CALVETIX.Tests.VisualControls
         [Fact]
         public void ProgressDialogRunsTaskAndReportsProgressAndEnd()
         {
-            using (var dialog = new RALVAZAProgressDialog((Form)null) { Delay = 0, MinDisplayTime = 0, Caption = "Copying" })
+            using (var dialog = new RALVAZAProgressDialog(null) { Delay = 0, MinDisplayTime = 0, Caption = "Copying" })
             {
                 dialog.Maximum = 5;
                 dialog.Start();
@@ -109,7 +109,7 @@ namespace CALVETIX.Tests.VisualControls
         [Fact]
         public void AbortButtonStopsTask()
         {
-            using (var dialog = new RALVAZAProgressDialog((Form)null) { Delay = 0, MinDisplayTime = 0 })
+            using (var dialog = new RALVAZAProgressDialog(null) { Delay = 0, MinDisplayTime = 0 })
             {
                 var aborted = new ManualResetEventSlim();
                 dialog.Abort += (s, e) => aborted.Set();

@@ -57,7 +57,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
                 GenericImportedParamObjectCollection<IDataFilter> retList = new GenericImportedParamObjectCollection<IDataFilter>();
                 foreach (CanDbDataFilter dataFilter in DataFilterList)
                 {
-                    retList.Add(dataFilter as IDataFilter);
+                    retList.Add(dataFilter);
                 }
                 return retList;
             }
@@ -104,7 +104,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             }
 
             CanDbMessage msg = GetParent() as CanDbMessage;
-            maxByteCount = length = (ushort) 8;
+            maxByteCount = length = 8;
             if (msg != null)
             {
                 maxByteCount = msg.IsFd ? (ushort)64 : (ushort)8;

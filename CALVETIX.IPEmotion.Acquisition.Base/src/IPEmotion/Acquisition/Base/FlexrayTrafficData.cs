@@ -223,7 +223,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             get
             {
                 // key must be FrameType + Identifier + ChannelNo
-                ulong key = (((this.FrameType == 0x01) || (this.FrameType == 0x02) || (this.FrameType == 0x08)) ? this.Identifier : (uint)0);
+                ulong key = (((this.FrameType == 0x01) || (this.FrameType == 0x02) || (this.FrameType == 0x08)) ? this.Identifier : 0);
                 key = (key << 8) | this.FrameType;
 
                 // when TTCF-Transmit channel > 64 only the lower byte is assigned as channel no

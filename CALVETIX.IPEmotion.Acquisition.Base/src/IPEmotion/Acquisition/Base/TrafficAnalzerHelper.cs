@@ -180,7 +180,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         {
             while (offset < size)
             {
-                double timestamp = (double)(BitConverter.ToInt64(dataBuffer, offset) - startTime) / (double)Stopwatch.Frequency * 1000.0;
+                double timestamp = (BitConverter.ToInt64(dataBuffer, offset) - startTime) / (double)Stopwatch.Frequency * 1000.0;
                 offset += sizeof(long);
                 // Compares noValueValue against the current record.
                 if (!IsNoValueValue(dataBuffer, offset, noValueValue))
@@ -236,7 +236,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             {
                 // The record length depends on the channel type: 8 data bytes for CAN and 64 for
                 // CAN FD.
-                double timestamp = (double)(BitConverter.ToInt64(dataBuffer, offset) - startTime) / (double)Stopwatch.Frequency * 1000.0;
+                double timestamp = (BitConverter.ToInt64(dataBuffer, offset) - startTime) / (double)Stopwatch.Frequency * 1000.0;
                 offset += sizeof(long);
                 if (!IsNoValueValue(dataBuffer, offset, noValueValue))
                 {

@@ -309,7 +309,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)rawValueBuffer[bufferOffset];
+            return rawValueBuffer[bufferOffset];
         }
 
         #endregion
@@ -336,7 +336,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)(sbyte)rawValueBuffer[bufferOffset];
+            return (sbyte)rawValueBuffer[bufferOffset];
         }
 
         #endregion
@@ -362,7 +362,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)rawValueBuffer[bufferOffset];
+            return rawValueBuffer[bufferOffset];
         }
 
         #endregion
@@ -390,7 +390,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)BitConverter.ToInt16(rawValueBuffer, bufferOffset);
+            return BitConverter.ToInt16(rawValueBuffer, bufferOffset);
         }
 
         #endregion
@@ -416,7 +416,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)BitConverter.ToUInt16(rawValueBuffer, bufferOffset);
+            return BitConverter.ToUInt16(rawValueBuffer, bufferOffset);
         }
 
         #endregion
@@ -442,7 +442,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)BitConverter.ToInt32(rawValueBuffer, bufferOffset);
+            return BitConverter.ToInt32(rawValueBuffer, bufferOffset);
         }
 
         #endregion
@@ -469,7 +469,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)BitConverter.ToUInt32(rawValueBuffer, bufferOffset);
+            return BitConverter.ToUInt32(rawValueBuffer, bufferOffset);
         }
 
         #endregion
@@ -495,7 +495,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)BitConverter.ToInt64(rawValueBuffer, bufferOffset);
+            return BitConverter.ToInt64(rawValueBuffer, bufferOffset);
         }
 
         #endregion
@@ -523,7 +523,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)BitConverter.ToUInt64(rawValueBuffer, bufferOffset);
+            return BitConverter.ToUInt64(rawValueBuffer, bufferOffset);
         }
 
         #endregion

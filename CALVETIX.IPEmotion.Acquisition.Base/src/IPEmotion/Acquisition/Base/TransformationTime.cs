@@ -68,7 +68,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             DateTime physicalTimestamp;
             if (!DateTime.TryParse(displayValue, CultureInfo.CurrentCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out physicalTimestamp))
             {
-                return (double)Double.NaN;
+                return double.NaN;
             }
 
             return (physicalTimestamp - new DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;

@@ -76,7 +76,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             TimeSpan physicalTimestamp;
             if (!TimeSpan.TryParse(displayValue, out physicalTimestamp))
             {
-                return (double)Double.NaN;
+                return double.NaN;
             }
 
             return physicalTimestamp.TotalSeconds;

@@ -280,7 +280,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             double result = 0.0;
             for (int i = 0; i < stringValues.Length; i++)
             {
-                string sValue = stringValues[i] as string;
+                string sValue = stringValues[i];
                 if (string.Compare(sValue, displayValue) == 0)
                 {
                     result = sensorMinValues[i];
@@ -382,12 +382,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetPhysicalValue(byte[] rawValueBuffer, int offset)
         {
-            return GetPhysicalValue((double)rawValueBuffer[offset]);
+            return GetPhysicalValue(rawValueBuffer[offset]);
         }
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)rawValueBuffer[bufferOffset];
+            return rawValueBuffer[bufferOffset];
         }
 
         #endregion
@@ -420,7 +420,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)(sbyte)rawValueBuffer[bufferOffset];
+            return (sbyte)rawValueBuffer[bufferOffset];
         }
 
         #endregion
@@ -447,12 +447,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetPhysicalValue(byte[] rawValueBuffer, int offset)
         {
-            return GetPhysicalValue((double)rawValueBuffer[offset]);
+            return GetPhysicalValue(rawValueBuffer[offset]);
         }
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)rawValueBuffer[bufferOffset];
+            return rawValueBuffer[bufferOffset];
         }
 
         #endregion
@@ -480,12 +480,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         public override double GetPhysicalValue(byte[] rawValueBuffer, int offset)
         {
             // BitConverter uses the machine's byte order, so the buffer must be in that order.
-            return GetPhysicalValue((double)BitConverter.ToInt16(rawValueBuffer, offset));
+            return GetPhysicalValue(BitConverter.ToInt16(rawValueBuffer, offset));
         }
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)BitConverter.ToInt16(rawValueBuffer, bufferOffset);
+            return BitConverter.ToInt16(rawValueBuffer, bufferOffset);
         }
 
         #endregion
@@ -512,12 +512,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetPhysicalValue(byte[] rawValueBuffer, int offset)
         {
-            return GetPhysicalValue((double)BitConverter.ToUInt16(rawValueBuffer, offset));
+            return GetPhysicalValue(BitConverter.ToUInt16(rawValueBuffer, offset));
         }
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)BitConverter.ToUInt16(rawValueBuffer, bufferOffset);
+            return BitConverter.ToUInt16(rawValueBuffer, bufferOffset);
         }
 
         #endregion
@@ -544,12 +544,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetPhysicalValue(byte[] rawValueBuffer, int offset)
         {
-            return GetPhysicalValue((double)BitConverter.ToInt32(rawValueBuffer, offset));
+            return GetPhysicalValue(BitConverter.ToInt32(rawValueBuffer, offset));
         }
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)BitConverter.ToInt32(rawValueBuffer, bufferOffset);
+            return BitConverter.ToInt32(rawValueBuffer, bufferOffset);
         }
 
         #endregion
@@ -576,12 +576,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetPhysicalValue(byte[] rawValueBuffer, int offset)
         {
-            return GetPhysicalValue((double)BitConverter.ToUInt32(rawValueBuffer, offset));
+            return GetPhysicalValue(BitConverter.ToUInt32(rawValueBuffer, offset));
         }
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)BitConverter.ToUInt32(rawValueBuffer, bufferOffset);
+            return BitConverter.ToUInt32(rawValueBuffer, bufferOffset);
         }
 
         #endregion
@@ -608,12 +608,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetPhysicalValue(byte[] rawValueBuffer, int offset)
         {
-            return GetPhysicalValue((double)BitConverter.ToInt64(rawValueBuffer, offset));
+            return GetPhysicalValue(BitConverter.ToInt64(rawValueBuffer, offset));
         }
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)BitConverter.ToInt64(rawValueBuffer, bufferOffset);
+            return BitConverter.ToInt64(rawValueBuffer, bufferOffset);
         }
 
         #endregion
@@ -646,7 +646,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
 
         public override double GetRawValue(byte[] rawValueBuffer)
         {
-            return (double)BitConverter.ToUInt64(rawValueBuffer, bufferOffset);
+            return BitConverter.ToUInt64(rawValueBuffer, bufferOffset);
         }
 
         #endregion

@@ -131,7 +131,7 @@ namespace CALVETIX.Shared.VideoWrapper
 
 				if (needFree)
 				{
-					ffmpeg.delete((void*)Handle);
+					ffmpeg.delete(Handle);
 				}
 
 				Cleaned = true;

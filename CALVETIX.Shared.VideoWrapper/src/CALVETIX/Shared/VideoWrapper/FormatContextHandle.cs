@@ -222,7 +222,7 @@ namespace CALVETIX.Shared.VideoWrapper
 			get
 			{
 				// The duration is stored in microseconds, so 2500000 becomes 2.5 seconds.
-				return (double)(*(long*)((byte*)this.Handle + 1064)) / 1000000.0;
+				return *(long*)((byte*)this.Handle + 1064) / 1000000.0;
 			}
 		}
 

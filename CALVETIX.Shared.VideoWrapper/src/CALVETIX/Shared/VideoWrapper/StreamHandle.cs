@@ -146,7 +146,7 @@ namespace CALVETIX.Shared.VideoWrapper
 				// Snapshots the first 480 bytes of the native stream; later native changes do not
 				// reach this copy.
 				this.rawData = new byte[480];
-				IntPtr ptr = new IntPtr((void*)stream);
+				IntPtr ptr = new IntPtr(stream);
 				Marshal.Copy(ptr, this.rawData, 0, 480);
 				// Wraps the codec pointer without taking ownership, since the internal constructor
 				// leaves needFree false.
@@ -218,7 +218,7 @@ namespace CALVETIX.Shared.VideoWrapper
 			// needFree is never set in the code shown, so this branch stays false.
 			if (this.needFree)
 			{
-				Module1.av_freep((void*)this.Handle);
+				Module1.av_freep(Handle);
 			}
 		}
 

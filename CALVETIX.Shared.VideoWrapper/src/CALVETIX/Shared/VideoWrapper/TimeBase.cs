@@ -55,7 +55,7 @@ namespace CALVETIX.Shared.VideoWrapper
 				double result;
 				if (*(int*)this.Handle > 0)
 				{
-					result = (double)(*(int*)((byte*)this.Handle + 4)) / (double)(*(int*)this.Handle);
+					result = *(int*)((byte*)this.Handle + 4) / (double)(*(int*)this.Handle);
 				}
 				else
 				{
@@ -476,7 +476,7 @@ namespace CALVETIX.Shared.VideoWrapper
 					AVCodecContext* ptr = this.Handle;
 					// av_freep frees the memory and nulls the local copy only; the stored handle
 					// field keeps the old address.
-					Module1.av_freep((void*)&ptr);
+					Module1.av_freep(&ptr);
 				}
 				this.Cleaned = true;
 			}
