@@ -297,14 +297,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public override string HierarchieToScriptCode()
         {
-            string retVal = base.HierarchieToScriptCode();
-            return retVal;
+            return base.HierarchieToScriptCode();
         }
 
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
-            string retVal = base.CommandToVBScriptCode(command, parameter, hier);
-            return retVal;
+            return base.CommandToVBScriptCode(command, parameter, hier);
         }
 
     }

@@ -145,8 +145,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
     {
-      string result = base.CommandToVBScriptCode(command, parameter, hier);
-      return result;
+      return base.CommandToVBScriptCode(command, parameter, hier);
     }
     #endregion KnownProperties, Recording
   }

@@ -1396,8 +1396,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <returns></returns>
         public override string HierarchieToScriptCode()
         {
-            string ret = base.HierarchieToScriptCode();
-            return ret;
+            return base.HierarchieToScriptCode();
         }
         /// <summary>
         /// Translate the incoming commando with parameters in an hierarchy based call in 

@@ -68,8 +68,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public override string HierarchieToScriptCode()
         {
-            string scriptCode = base.HierarchieToScriptCode();
-            return scriptCode;
+            return base.HierarchieToScriptCode();
         }
 
         /// <summary>
@@ -77,8 +76,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
-            string scriptCode = base.CommandToVBScriptCode(command, parameter, hier);
-            return scriptCode;
+            return base.CommandToVBScriptCode(command, parameter, hier);
         }
     }
 }

@@ -64,14 +64,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     public override string HierarchieToScriptCode()
     {
-      string result = base.HierarchieToScriptCode(); ;
-      return result;
+      return base.HierarchieToScriptCode();
     }
 
     protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
     {
-      string result = base.CommandToVBScriptCode(command, parameter, hier);
-      return result;
+      return base.CommandToVBScriptCode(command, parameter, hier);
     }
     #endregion KnownProperties, Recording
   }

@@ -60,14 +60,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     public override string HierarchieToScriptCode()
     {
-      string strCode = base.HierarchieToScriptCode();
-      return strCode;
+      return base.HierarchieToScriptCode();
     }
 
     protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
     {
-      string retCode = base.CommandToVBScriptCode(command, parameter, hier);
-      return retCode;
+      return base.CommandToVBScriptCode(command, parameter, hier);
     }
   }
 }

@@ -146,8 +146,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <returns>Hierarchie</returns>
         public override string HierarchieToScriptCode()
         {
-            var hierarchie = base.HierarchieToScriptCode();
-            return hierarchie;
+            return base.HierarchieToScriptCode();
         }
 
         /// <summary>
@@ -158,8 +157,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <returns>VB-Script-Code</returns>
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
-            var result = base.CommandToVBScriptCode(command, parameter, hier);
-            return result; 
+            return base.CommandToVBScriptCode(command, parameter, hier);
         }
     }
 }

@@ -473,14 +473,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public override string HierarchieToScriptCode()
         {
-            string ret = base.HierarchieToScriptCode();
-            return ret;
+            return base.HierarchieToScriptCode();
         }
 
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
-            string ret = base.CommandToVBScriptCode(command, parameter, hier);
-            return ret;
+            return base.CommandToVBScriptCode(command, parameter, hier);
         }
 
         private static Dictionary<string, string> commands;

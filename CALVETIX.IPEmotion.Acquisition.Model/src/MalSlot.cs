@@ -54,8 +54,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public override string HierarchieToScriptCode()
         {
-            string tempString = base.HierarchieToScriptCode();
-            return tempString;
+            return base.HierarchieToScriptCode();
         }
 
         /// <summary>
@@ -67,8 +66,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <returns>entstandenes String-Fragment</returns>
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
-            string tempCode = base.CommandToVBScriptCode(command, parameter, hier);
-            return tempCode;
+            return base.CommandToVBScriptCode(command, parameter, hier);
         }
         #endregion
     }

@@ -82,8 +82,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		/// <returns>String to call this node in a script, see <see cref="IMacroRecording.HierarchieToScriptCode"/></returns>
 		public override string HierarchieToScriptCode()
 		{
-			string program = base.HierarchieToScriptCode();
-			return program;
+			return base.HierarchieToScriptCode();
 		}
 
 		/// <summary>
@@ -91,8 +90,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		/// </summary>
 		protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
 		{
-			string program = base.CommandToVBScriptCode(command, parameter, hier);
-			return program;
+			return base.CommandToVBScriptCode(command, parameter, hier);
 		}
 		#endregion MacroRecording
 	}

@@ -684,8 +684,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// <returns>VBScript code string.</returns>
     protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
     {
-      string vbCode = base.CommandToVBScriptCode(command, parameter, hier);
-      return vbCode;
+      return base.CommandToVBScriptCode(command, parameter, hier);
     }
     #endregion
 

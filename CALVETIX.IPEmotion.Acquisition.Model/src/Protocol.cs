@@ -165,8 +165,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     #region SerializeScript
     public override string HierarchieToScriptCode()
     {
-      string code = base.HierarchieToScriptCode();
-      return code;
+      return base.HierarchieToScriptCode();
     }
 
     protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)

@@ -245,8 +245,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </returns>
         public override string HierarchieToScriptCode()
         {
-            string hierarchy = base.HierarchieToScriptCode();
-            return hierarchy;
+            return base.HierarchieToScriptCode();
         }
 
         /// <summary>
