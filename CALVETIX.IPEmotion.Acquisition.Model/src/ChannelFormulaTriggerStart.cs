@@ -30,8 +30,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         [ToBeDone("AB", "AB", "Implementation fehlt noch!")]
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
-            string str = string.Empty;
-            return str;
+            return string.Empty;
         }
 
         /// <summary>

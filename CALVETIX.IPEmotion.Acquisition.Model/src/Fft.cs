@@ -497,8 +497,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
-            string line = string.Empty;
-            return line;
+            return string.Empty;
         }
 
         #endregion

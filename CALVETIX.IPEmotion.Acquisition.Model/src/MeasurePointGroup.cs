@@ -115,8 +115,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// <returns>VBScript code string.</returns>
     protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
     {      
-      string vbCode = string.Empty;
-      return vbCode;
+      return string.Empty;
     }
   }
 }

@@ -222,8 +222,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
     {
-      string retCode = string.Empty;
-      return retCode;
+      return string.Empty;
     }
   }
 }

@@ -902,8 +902,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
-            string hierToReturn = string.Empty;
-            return hierToReturn;
+            return string.Empty;
         }
 
         public override int SelectNode()

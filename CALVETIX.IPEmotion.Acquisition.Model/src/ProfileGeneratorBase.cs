@@ -1169,8 +1169,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 		public override string HierarchieToScriptCode()
 		{
-			string code = String.Empty;
-			return code;
+			return String.Empty;
 		}
         /// <summary>
         /// Turns the position among all children into a position among children of the same type.

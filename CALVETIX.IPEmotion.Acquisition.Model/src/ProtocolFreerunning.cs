@@ -379,8 +379,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <returns>Returns the valid MAL script string for this command.</returns>
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
-            string scriptCommand = String.Empty;
-            return scriptCommand;
+            return String.Empty;
         }
 
         /// <summary>

@@ -82,8 +82,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
-            string scriptStr = string.Empty;
-            return scriptStr;
+            return string.Empty;
         }
     }
 }

@@ -292,8 +292,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <returns>entstandenes String-Fragment</returns>
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
-            string tempCode = string.Empty;
-            return tempCode;
+            return string.Empty;
         }
 
         /// <summary>

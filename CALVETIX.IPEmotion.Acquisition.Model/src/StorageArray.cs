@@ -82,8 +82,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		protected override String CommandToVBScriptCode(
 			String command, Object[] parameter, String hier)
 		{
-			String statement = String.Empty;
-			return statement;
+			return String.Empty;
 		}
 		
 		#endregion	

@@ -196,8 +196,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
-            string result = string.Empty;
-            return result;
+            return string.Empty;
         }
     }
 }
