@@ -475,8 +475,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public Channel GetChannelById(int searchedId)
         {
             Channel searchedChannel;
-            Channel retVal = channelIdMap.TryGetValue(searchedId, out searchedChannel) ? searchedChannel : null;
-            return retVal;
+            return channelIdMap.TryGetValue(searchedId, out searchedChannel) ? searchedChannel : null;
         }
 
         /// <summary>
@@ -693,8 +692,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public int ParseFormula(string formula, ref string errorDescription)
         {
-            int formulaId = formulaWorkspace.ParseFormula(formula, ref errorDescription);
-            return formulaId;
+            return formulaWorkspace.ParseFormula(formula, ref errorDescription);
         }
 
         public int ParseFormulaCheckConstant(string formula, ref string errorDescription,
