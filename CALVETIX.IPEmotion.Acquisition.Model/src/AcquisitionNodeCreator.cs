@@ -1529,8 +1529,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // The numeric argument is passed unchanged to the reader. Keep it in step with
                 // whatever the reader expects for these default files.
                 IPEmotion.Model.XmlModelReader modelReader = new IPEmotion.Model.XmlModelReader(templateFile, AcquisitionConfiguration.ModelVersion);
-                MalNode mal = (MalNode)modelReader.Read(AcquisitionConfiguration.Factory);
-                return mal;
+                return (MalNode)modelReader.Read(AcquisitionConfiguration.Factory);
             }
             catch (System.Exception e)
             {
