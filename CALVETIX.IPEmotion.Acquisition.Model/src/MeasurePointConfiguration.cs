@@ -58,8 +58,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         // does not check the file against it.
         string schemaSource = ApplicationSettings.TemplatePath + "Mpc.xsd";
         XmlModelReader xmReader = new XmlModelReader(fileName, MeasurePointPlan.ModelVersion);
-        MeasurePointPlan mpp = (MeasurePointPlan)xmReader.Read(AcquisitionConfiguration.Factory);
-        return mpp;
+        return (MeasurePointPlan)xmReader.Read(AcquisitionConfiguration.Factory);
       }
       catch (Exception ex)
       {
