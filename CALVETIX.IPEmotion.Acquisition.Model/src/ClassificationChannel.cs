@@ -950,8 +950,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				var parent1 = parent as ClassificationChannelArray;
 				if (parent1 != null)
 				{
-					Classification ret = parent1.Parent as Classification;
-					return ret;
+					return parent1.Parent as Classification;
 				}
 				return null;
 			}
@@ -964,8 +963,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 				var parent1 = parent as ClassificationChannelArray;
 				if (parent1 != null)
 				{
-					var ret = parent1.Parent as ClassificationCompound;
-					return ret;
+					return parent1.Parent as ClassificationCompound;
 				}
 				return null;
 			}
