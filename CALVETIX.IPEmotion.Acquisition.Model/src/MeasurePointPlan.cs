@@ -39,8 +39,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     if (childobject is MeasurePointPlanSignalList)
                     {
-                        var list = childobject as MeasurePointPlanSignalList;
-                        return list;
+                        return childobject as MeasurePointPlanSignalList;
                     }
                 }
                 return null;
