@@ -1039,8 +1039,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                IMalNodeIPEmotion module = (IMalNodeIPEmotion)GetAncestorWithType(typeof(MalModule));
-                return module;
+                return (IMalNodeIPEmotion)GetAncestorWithType(typeof(MalModule));
             }
         }
         #endregion ParentModule

@@ -182,8 +182,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		{
 			get 
 			{
-				IMalConfiguration parentConfiguration = (IMalConfiguration)GetAncestorWithType(typeof(IMalConfiguration));
-				return parentConfiguration;
+				return (IMalConfiguration)GetAncestorWithType(typeof(IMalConfiguration));
 			}
 		}
 		
