@@ -820,8 +820,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// </summary>
         public override string HierarchieToScriptCode()
         {
-            string result = string.Empty;
-            return result;
+            return string.Empty;
         }
 
         /// <summary>
@@ -832,8 +831,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// <param name="hier">hierarchy of the command</param>
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
-            string result = string.Empty;
-            return result;
+            return string.Empty;
         }
         #endregion Methods
 

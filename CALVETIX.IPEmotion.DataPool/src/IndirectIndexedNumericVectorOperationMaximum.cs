@@ -65,8 +65,7 @@ namespace CALVETIX.IPEmotion.DataPool
             // Calculate the max value.
             int maxIndexDummy;
             // Only the maximum is needed here, so the index of that maximum is discarded.
-            double max = InnerNumericVector.Maximum(endIndex, innerIndex, out maxIndexDummy);
-            return max;
+            return InnerNumericVector.Maximum(endIndex, innerIndex, out maxIndexDummy);
         }
 
         /// <summary>

@@ -35,8 +35,7 @@ namespace CALVETIX.IPEmotion.DataPool
       if (innerCrossingIndex >= 0 && innerCrossingIndex < InnerSignal.Count)
       {
         int crossingIndex;
-        double value = CALVETIX.IPEmotion.DataPool.OperationExtensionMethods.Maximum(InnerSignal.Y, innerCrossingIndex, innerIndex, out crossingIndex);
-        return value;
+        return CALVETIX.IPEmotion.DataPool.OperationExtensionMethods.Maximum(InnerSignal.Y, innerCrossingIndex, innerIndex, out crossingIndex);
       }
 
       // valid index not found

@@ -35,8 +35,7 @@ namespace CALVETIX.IPEmotion.DataPool
       // valid index found
       if (innerCrossingIndex >= 0 && innerCrossingIndex < InnerSignal.Count)
       {
-        double value = CALVETIX.IPEmotion.DataPool.OperationExtensionMethods.Mean(InnerSignal.Y, innerCrossingIndex, innerIndex);
-        return value;
+        return CALVETIX.IPEmotion.DataPool.OperationExtensionMethods.Mean(InnerSignal.Y, innerCrossingIndex, innerIndex);
       }
 
       // valid index not found
@@ -59,8 +58,7 @@ namespace CALVETIX.IPEmotion.DataPool
       {
         // Same as GetCurrentValueOfInnerSignal; the scaled and plain values are the same mean
         // here.
-        double value = CALVETIX.IPEmotion.DataPool.OperationExtensionMethods.Mean(InnerSignal.Y, innerCrossingIndex, innerIndex);
-        return value;
+        return CALVETIX.IPEmotion.DataPool.OperationExtensionMethods.Mean(InnerSignal.Y, innerCrossingIndex, innerIndex);
       }
 
       // valid index not found

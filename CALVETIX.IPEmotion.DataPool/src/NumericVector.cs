@@ -1404,8 +1404,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 finder = cyclicIndexFinder;
             }
 
-            int result = finder.GetIndex(this, value, roundMode, SearchDirection.Up);
-            return result;
+            return finder.GetIndex(this, value, roundMode, SearchDirection.Up);
         }
 
         /// <summary>

@@ -1702,8 +1702,7 @@ namespace CALVETIX.IPEmotion.DataPool
     {
         public byte[] ConvertStoreTypeToBinary(byte value)
         {
-            byte[] binaryValue = new byte[] { value };
-            return binaryValue;
+            return new byte[] { value };
         }
 
         public byte ConvertBinaryToStoreType(byte[] value)
@@ -1719,8 +1718,7 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             fixed (byte* sourceDataPtr = &value[0])
             {
-                byte Out = (byte)ValueStoreHelper.Transform(sourceDataPtr, mask, shift, 0);
-                return Out;
+                return (byte)ValueStoreHelper.Transform(sourceDataPtr, mask, shift, 0);
             }
         }
 

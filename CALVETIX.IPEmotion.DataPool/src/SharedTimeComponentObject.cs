@@ -176,14 +176,12 @@ namespace CALVETIX.IPEmotion.DataPool
 
 		public override string HierarchieToScriptCode()
 		{
-			string result = string.Empty;
-			return result;
+			return string.Empty;
 		}
 
 		protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
 		{
-			string result = string.Empty;
-			return result;
+			return string.Empty;
 		}
 	}
 }
