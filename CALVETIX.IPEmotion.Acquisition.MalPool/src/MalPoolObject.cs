@@ -76,8 +76,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 Bitmap bitmap = new Bitmap(new MemoryStream(symbolData, 0, symbolData.Length));
                 // The size is used for both width and height, so the result is always square. For
                 // example, size 16 gives 16 x 16 pixels whatever the source aspect.
-                Bitmap resized = new Bitmap(bitmap, new Size(size, size));
-                return resized;
+                return new Bitmap(bitmap, new Size(size, size));
             }
             catch
             {

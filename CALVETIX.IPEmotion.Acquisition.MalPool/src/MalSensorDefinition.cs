@@ -50,8 +50,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
             get 
             { 
                 // When the value is absent, this returns 0.
-                uint teds = GetValue(PARAMETER_TEDS_SUPPORT, tedsSupportDefault);
-                return teds;
+                return GetValue(PARAMETER_TEDS_SUPPORT, tedsSupportDefault);
             }
 
             set { ChangeValue(PARAMETER_TEDS_SUPPORT, value); }
