@@ -40,7 +40,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       try
       {
-        System.Collections.Generic.Dictionary<uint, CanMessage> dictionary1 = new System.Collections.Generic.Dictionary<uint, CanMessage>();
+        System.Collections.Generic.Dictionary<uint, CanMessage> messagesById = new System.Collections.Generic.Dictionary<uint, CanMessage>();
         System.Collections.Generic.List<CanMessage> list = new System.Collections.Generic.List<CanMessage>();
         System.Collections.Generic.List<IMalChannel> activeChannelList = this.GetActiveChannelList();
         foreach (IMalChannel malChannel in activeChannelList)
@@ -70,53 +70,53 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 continue;
             }
             bool signed = true;
-            double num1 = 1.0;
-            double num2 = 0.0;
+            double adcFactor = 1.0;
+            double adcOffset = 0.0;
             switch (malChannel.DataType)
             {
               case Shared.Types.DataType.INT8:
                 type = CALVETIX.Export.CanDB.DataType.INT8;
                 // Raw range for 8-bit types is 255 steps, so factor = (SensorMax - SensorMin) /
                 // 255; for SensorMin 0 and SensorMax 510 the factor is 2.0.
-                num1 = (malChannel.SensorMax - malChannel.SensorMin) / byte.MaxValue;
+                adcFactor = (malChannel.SensorMax - malChannel.SensorMin) / byte.MaxValue;
                 // Signed raw values start at -128, so the offset shifts that lowest raw value onto
                 // SensorMin: with SensorMin 0 and factor 2.0 the offset is 256, and raw -128 maps
                 // to 0.
-                num2 = malChannel.SensorMin - sbyte.MinValue * num1;
+                adcOffset = malChannel.SensorMin - sbyte.MinValue * adcFactor;
                 break;
               case Shared.Types.DataType.U_INT8:
                 type = CALVETIX.Export.CanDB.DataType.UINT8;
                 signed = false;
-                num1 = (malChannel.SensorMax - malChannel.SensorMin) / byte.MaxValue;
+                adcFactor = (malChannel.SensorMax - malChannel.SensorMin) / byte.MaxValue;
                 // Unsigned raw values start at 0, so the offset is SensorMin itself and raw 0 maps
                 // to SensorMin.
-                num2 = malChannel.SensorMin - 0.0 * num1;
+                adcOffset = malChannel.SensorMin - 0.0 * adcFactor;
                 break;
               case Shared.Types.DataType.INT16:
                 type = CALVETIX.Export.CanDB.DataType.INT16;
-                num1 = (malChannel.SensorMax - malChannel.SensorMin) / ushort.MaxValue;
+                adcFactor = (malChannel.SensorMax - malChannel.SensorMin) / ushort.MaxValue;
                 // For INT16 the lowest raw value is -32768; with SensorMin -10, SensorMax 10 the
                 // factor is 20/65535 and raw -32768 maps back to -10.
-                num2 = malChannel.SensorMin - short.MinValue * num1;
+                adcOffset = malChannel.SensorMin - short.MinValue * adcFactor;
                 break;
               case Shared.Types.DataType.U_INT16:
                 type = CALVETIX.Export.CanDB.DataType.UINT16;
                 signed = false;
-                num1 = (malChannel.SensorMax - malChannel.SensorMin) / ushort.MaxValue;
-                num2 = malChannel.SensorMin - 0.0 * num1;
+                adcFactor = (malChannel.SensorMax - malChannel.SensorMin) / ushort.MaxValue;
+                adcOffset = malChannel.SensorMin - 0.0 * adcFactor;
                 break;
               case Shared.Types.DataType.INT32:
                 type = CALVETIX.Export.CanDB.DataType.INT32;
                 // Span over uint.MaxValue steps; for INT32 the offset puts raw int.MinValue on
                 // SensorMin.
-                num1 = (malChannel.SensorMax - malChannel.SensorMin) / uint.MaxValue;
-                num2 = malChannel.SensorMin - int.MinValue * num1;
+                adcFactor = (malChannel.SensorMax - malChannel.SensorMin) / uint.MaxValue;
+                adcOffset = malChannel.SensorMin - int.MinValue * adcFactor;
                 break;
               case Shared.Types.DataType.U_INT32:
                 type = CALVETIX.Export.CanDB.DataType.UINT32;
                 signed = false;
-                num1 = (malChannel.SensorMax - malChannel.SensorMin) / uint.MaxValue;
-                num2 = malChannel.SensorMin - 0.0 * num1;
+                adcFactor = (malChannel.SensorMax - malChannel.SensorMin) / uint.MaxValue;
+                adcOffset = malChannel.SensorMin - 0.0 * adcFactor;
                 break;
               case Shared.Types.DataType.INT64:
                 // 64-bit and float types keep factor 1 and offset 0, so the verbal table scaling
@@ -149,7 +149,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // The verbal table scaling maps raw values onto the sensor range using the factor
                 // and offset computed above; it is only built for verbal modes, otherwise null is
                 // passed on.
-                adcScaling = new VTabScaling(format.DataType, new FactorOffsetScaling(num1, num2));
+                adcScaling = new VTabScaling(format.DataType, new FactorOffsetScaling(adcFactor, adcOffset));
                 int verbalTableSize = malChannel.VerbalTableSize;
                 for (int index = 0; index < verbalTableSize; ++index)
                 {
@@ -184,16 +184,16 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             canSignal.AddAttribute(new CanDbAttribute("NoValueValue", DataTypeExtension.GetNoValueValueAsString(DataTypeExtension.GetNoValueString(malChannel.DataType, malChannel.NoValueValue), malChannel.DataType)));
             // Signals sharing a CAN ID are grouped into one message; the message name, DLC and
             // sample rate come from the first channel seen with that ID.
-            CanMessage canMessage1;
-            if (!dictionary1.TryGetValue(canDbExportExtension.CanId, out canMessage1))
+            CanMessage canMessage;
+            if (!messagesById.TryGetValue(canDbExportExtension.CanId, out canMessage))
             {
-              canMessage1 = new CanMessage(canDbExportExtension.CanId, canDbExportExtension.MessageName, Convert.ToByte(canDbExportExtension.MessageDlc), malChannel.SampleRate);
-              dictionary1.Add(canMessage1.CanID, canMessage1);
+              canMessage = new CanMessage(canDbExportExtension.CanId, canDbExportExtension.MessageName, Convert.ToByte(canDbExportExtension.MessageDlc), malChannel.SampleRate);
+              messagesById.Add(canMessage.CanID, canMessage);
               // The list keeps messages in first-seen order for the written file, while the
               // dictionary only serves the ID lookup.
-              list.Add(canMessage1);
+              list.Add(canMessage);
             }
-            canMessage1.AddSignal(canSignal);
+            canMessage.AddSignal(canSignal);
           }
         }
         CanDB canDb = new CanDB(this.Name, Convert.ToUInt32((object) this.BaudRate));
