@@ -1624,14 +1624,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (appExportCan)
             {
                 // Can Export App
-                IParamObjectList list1 = this.HardwareConfiguration.GetChildListWithType(typeof(MalConnectorCan), true);
-                IParamObjectList list2 = this.HardwareConfiguration.GetChildListWithType(typeof(MalSystem), true);
-                list1.AddRange(list2);
+                IParamObjectList exportCandidates = this.HardwareConfiguration.GetChildListWithType(typeof(MalConnectorCan), true);
+                IParamObjectList systems = this.HardwareConfiguration.GetChildListWithType(typeof(MalSystem), true);
+                exportCandidates.AddRange(systems);
 
-                IParamObjectList list3 = this.HardwareConfiguration.GetChildListWithType(typeof(MalChannelLinkContainer), true);
-                list1.AddRange(list3);
+                IParamObjectList channelLinkContainers = this.HardwareConfiguration.GetChildListWithType(typeof(MalChannelLinkContainer), true);
+                exportCandidates.AddRange(channelLinkContainers);
 
-                foreach (MalNode malNode in list1)
+                foreach (MalNode malNode in exportCandidates)
                 {
                     if (malNode.MalTemplate != null)
                     {
@@ -1679,8 +1679,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             else
             {
                 // Ethernet Export App
-                IParamObjectList list1 = this.HardwareConfiguration.GetChildListWithType(typeof(MalServiceXcpOnEthernet), true);
-                foreach (MalServiceXcpOnEthernet malNode in list1)
+                IParamObjectList xcpOnEthernetServices = this.HardwareConfiguration.GetChildListWithType(typeof(MalServiceXcpOnEthernet), true);
+                foreach (MalServiceXcpOnEthernet malNode in xcpOnEthernetServices)
                 {
                     if (malNode.MalTemplate != null)
                     {
