@@ -148,9 +148,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 base.FireNodeChange(ConfigurationActions.ConfiguredRtInit);
                 this.ParseFormula(formulaText, false);
             }
-            catch (Exception exception2)
+            catch (Exception exception)
             {
-                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "CONFIGURATION", "Paste-Formula {0}: {1}", new object[] { base.Name, exception2.ToString() });
+                IpeTrace.Trace(IpeTrace.Severity.Error, IpeTrace.Filter.DEBUG, "CONFIGURATION", "Paste-Formula {0}: {1}", new object[] { base.Name, exception.ToString() });
             }
         }
 
@@ -324,7 +324,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         // error text.
                         int index = 0;
                         int nameStart;
-                        Dictionary<string, string> dictionary2 = new Dictionary<string, string>();
+                        Dictionary<string, string> unresolvedNames = new Dictionary<string, string>();
                         do
                         {
                             nameStart = formula.IndexOf('"', index) + 1;
@@ -347,20 +347,20 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                                 channelByIdAndName.NodeChanged += new AcquisitionNodeChangedEventHandler(OnChannelChanged);
                                 this.linkedChannels.Add(channelByIdAndName);
                             }
-                            else if (dictionary2.Count <= 0)
+                            else if (unresolvedNames.Count <= 0)
                             {
                                 erroneousParameter = erroneousParameter + $" (\"{key}\"";
-                                dictionary2.Add(key, key);
+                                unresolvedNames.Add(key, key);
                             }
-                            else if (!dictionary2.ContainsKey(key))
+                            else if (!unresolvedNames.ContainsKey(key))
                             {
                                 erroneousParameter = erroneousParameter + $", \"{key}\"";
-                                dictionary2.Add(key, key);
+                                unresolvedNames.Add(key, key);
                             }
                             index++;
                         }
                         while (nameStart != -1);
-                        if (dictionary2.Count > 0)
+                        if (unresolvedNames.Count > 0)
                         {
                             erroneousParameter = erroneousParameter + ")";
                         }
@@ -569,15 +569,15 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 return string.Empty;
             }
-            string str2 = this.HierarchieToScriptCode();
-            if (str2.Length < 1)
+            string hierarchy = this.HierarchieToScriptCode();
+            if (hierarchy.Length < 1)
             {
                 return string.Empty;
             }
             if (ScriptRecorder.Language == ScriptLanguage.VBScript)
             {
                 // Statements that begin with SetParameterValue(" get a Call prefix.
-                str = (!str.StartsWith(@"SetParameterValue(""") ? "" : "Call ") + str2 + "." + str;
+                str = (!str.StartsWith(@"SetParameterValue(""") ? "" : "Call ") + hierarchy + "." + str;
                 return str;
             }
             return string.Empty;
