@@ -334,9 +334,9 @@ namespace CALVETIX.IPEmotion.Acquisition
                     {
                         Shared.Base.ErrorHandling.LogMessageHandler.AddMessage(Shared.Base.ErrorHandling.MsgSink.All, DateTime.Now, Shared.Base.ErrorHandling.MessageType.Warning, exception.Message, Shared.ApplicationSettings.ApplicationName);
                     }
-                    catch (Exception exception2)
+                    catch (Exception exception)
                     {
-                        Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Error, Shared.Base.ErrorHandling.IpeTrace.Filter.Base, "ACQUISITION", "OpenWorkspaceFromIbf: {0}", exception2.ToString());
+                        Shared.Base.ErrorHandling.IpeTrace.Trace(Shared.Base.ErrorHandling.IpeTrace.Severity.Error, Shared.Base.ErrorHandling.IpeTrace.Filter.Base, "ACQUISITION", "OpenWorkspaceFromIbf: {0}", exception.ToString());
                     }
                 }
                 acquisitionDocument.Configuration.FireConfigurationChange(AcquisitionNodeGroups.All, ConfigurationActions.All);
