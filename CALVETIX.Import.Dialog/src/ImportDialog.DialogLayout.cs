@@ -437,10 +437,10 @@ namespace CALVETIX.Import.Dialog
 			height = height * DefaultDialogSizePercent / 100;
 			width = Math.Min(width, MaxDefaultDialogWidth);
 			height = Math.Min(height, MaxDefaultDialogHeight);
-			int num = Size.Height - base.ClientSize.Height + base.Padding.Size.Height + base.Margin.Size.Height;
-			int num2 = Size.Width - base.ClientSize.Width + base.Padding.Size.Width + base.Margin.Size.Width;
-			width -= num2 + 20;
-			height -= num + 20;
+			int frameHeight = Size.Height - base.ClientSize.Height + base.Padding.Size.Height + base.Margin.Size.Height;
+			int frameWidth = Size.Width - base.ClientSize.Width + base.Padding.Size.Width + base.Margin.Size.Width;
+			width -= frameWidth + 20;
+			height -= frameHeight + 20;
 			width = Math.Max(width, base.MinimumSize.Width);
 			height = Math.Max(height, base.MinimumSize.Height);
 			Width = width;
