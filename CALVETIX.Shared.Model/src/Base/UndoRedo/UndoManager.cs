@@ -48,12 +48,12 @@ namespace CALVETIX.Shared.Base.UndoRedo
      recordCounter++;
      // The current stacks are saved and replaced by empty ones, so commands done while recording
      // collect apart and nested recordings stack up.
-     UndoStack temp = this.undoStack;
-     UndoStack temp2 = this.redoStack;
+     UndoStack savedUndoStack = this.undoStack;
+     UndoStack savedRedoStack = this.redoStack;
      this.undoStack = new UndoStack  (2000);
      this.redoStack = new UndoStack  (2000);
-     this.privateCommandUndoStack.Push (temp);
-     this.privateCommandRedoStack.Push (temp2);
+     this.privateCommandUndoStack.Push (savedUndoStack);
+     this.privateCommandRedoStack.Push (savedRedoStack);
    }
    public void StopRecord () {
      this.StopRecord(null);
