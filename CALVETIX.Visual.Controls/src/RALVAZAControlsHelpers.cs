@@ -115,35 +115,35 @@ namespace CALVETIX.Visual.Controls
             }
 
             // Try to display the given text in only two lines
-            string text2 = TrimTextForDisplay(text, Math.Max(20, maxWidth - 2), item.Font, 2);
+            string caption = TrimTextForDisplay(text, Math.Max(20, maxWidth - 2), item.Font, 2);
 
             // Check if the text could not be truncated
-            int pos = text2.LastIndexOf(' ');
+            int pos = caption.LastIndexOf(' ');
             // Text without a space has no spot where it could wrap, so it is set as it is.
             if (pos < 0)
             {
                 // It fits in only one line, so set and return
-                item.Caption = text2;
+                item.Caption = caption;
                 return;
             }
 
             TextMeasurementHelper helper = new TextMeasurementHelper(maxWidth, item.Font);
-            Size sizeReal = helper.GetTextSize(text2);
+            Size sizeReal = helper.GetTextSize(caption);
 
             // process the width
             int width = sizeReal.Width;
             if (width <= maxWidth)
             {
-                item.Caption = text2;
+                item.Caption = caption;
                 return;
             }
 
             // Its to long, so check if there is a line break
-            List<string> lines = helper.SplitBarSubItemCaptionIntoLines(text2);
+            List<string> lines = helper.SplitBarSubItemCaptionIntoLines(caption);
             if (lines.Count > 1)
             {
                 // Truncate until this fits into line
-                string s = text2;
+                string s = caption;
                 // Removes words from the end until the rest fits the width, which finds how much
                 // text stays on the first visual line.
                 while (width > maxWidth)
@@ -168,7 +168,7 @@ namespace CALVETIX.Visual.Controls
                     string firstLine = lines[0];
                     // Keeps the original separator, a newline or a space, that came right after
                     // the first line.
-                    char separator = text2[firstLine.Length];
+                    char separator = caption[firstLine.Length];
                     string secondLine = lines[1];
                     sizeReal = helper.GetTextSize(secondLine);
                     width = sizeReal.Width;
@@ -178,18 +178,18 @@ namespace CALVETIX.Visual.Controls
                     {
                         helper = new TextMeasurementHelper(maxWidth - 10, item.Font);
                         secondLine = helper.TruncateText(secondLine);
-                        text2 = firstLine + separator + secondLine;
+                        caption = firstLine + separator + secondLine;
                     }
 
-                    item.Caption = text2;
+                    item.Caption = caption;
                     return;
                 }
 
                 // can not be parsed and splitted into two lines
-                text2 = TrimTextForDisplay(text, maxWidth, item.Font, 1);
+                caption = TrimTextForDisplay(text, maxWidth, item.Font, 1);
             }
 
-            item.Caption = text2;
+            item.Caption = caption;
         }
 
         /// <summary>
