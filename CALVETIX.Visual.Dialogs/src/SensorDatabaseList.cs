@@ -85,18 +85,18 @@ namespace CALVETIX.Visual.Dialogs
       // its own settings back so the type transfer cannot change them.
       if (String.IsNullOrEmpty(newSpecSensor.SensorSerialNumber))
       {
-        List<ISpecificSensor> tmp1 = new List<ISpecificSensor>();
-        IBaseSensor tmp2 = new SensorDataBaseEntry(foundSensorType);
+        List<ISpecificSensor> instanceSettings = new List<ISpecificSensor>();
+        IBaseSensor baseSensorCopy = new SensorDataBaseEntry(foundSensorType);
         
         // Snapshots pair by index with the instance list, so the list must not change between the
         // two loops.
         for (int i = 0; i < foundSensorType.SpecificSensors.Count; i++)
-          tmp1.Add(new SpecificSensorDataBaseEntry(tmp2, foundSensorType.SpecificSensors[i]));
+          instanceSettings.Add(new SpecificSensorDataBaseEntry(baseSensorCopy, foundSensorType.SpecificSensors[i]));
 
         foundSensorType.TransferBaseSensorSettings(newSpecSensor);
 
         for (int i = 0; i < foundSensorType.SpecificSensors.Count; i++)
-          foundSensorType.SpecificSensors[i].TransferSpecificSensorSettings(tmp1[i]);
+          foundSensorType.SpecificSensors[i].TransferSpecificSensorSettings(instanceSettings[i]);
 
         return true;
       }

@@ -356,18 +356,18 @@ namespace CALVETIX.Visual.Dialogs
             }
             else
             {
-                string str1;
+                string minRange;
                 // Both halves are equal, so one span is enough for the display.
                 if ((MinValueMin == MaxValueMin) && (MinValueMax == MaxValueMax))
                 {
-                    str1 = MinValueMin != MinValueMax ? string.Format(Resources.SENSOR_RANGE_PART, MinValueMin, MinValueMax) : MinValueMin.ToString();
-                    sReturn = string.Format(Resources.SENSOR_RANGE_SIMPLE, str1, Unit);
+                    minRange = MinValueMin != MinValueMax ? string.Format(Resources.SENSOR_RANGE_PART, MinValueMin, MinValueMax) : MinValueMin.ToString();
+                    sReturn = string.Format(Resources.SENSOR_RANGE_SIMPLE, minRange, Unit);
                 }
                 else
                 {
-                    str1 = MinValueMin != MinValueMax ? string.Format(Resources.SENSOR_RANGE_PART, MinValueMin, MinValueMax) : MinValueMin.ToString();
-                    string str2 = MaxValueMin != MaxValueMax ? string.Format(Resources.SENSOR_RANGE_PART, MaxValueMin, MaxValueMax) : MaxValueMax.ToString();
-                    sReturn = string.Format(Resources.SENSOR_RANGE_COMPLEX, str1, str2, Unit);
+                    minRange = MinValueMin != MinValueMax ? string.Format(Resources.SENSOR_RANGE_PART, MinValueMin, MinValueMax) : MinValueMin.ToString();
+                    string maxRange = MaxValueMin != MaxValueMax ? string.Format(Resources.SENSOR_RANGE_PART, MaxValueMin, MaxValueMax) : MaxValueMax.ToString();
+                    sReturn = string.Format(Resources.SENSOR_RANGE_COMPLEX, minRange, maxRange, Unit);
                 }
             }
             return sReturn;
