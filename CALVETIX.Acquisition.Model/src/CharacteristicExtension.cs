@@ -1425,7 +1425,7 @@ namespace CALVETIX.Acquisition.Model
 					break;
 			}
 
-			// Unknown type names or bit widths leave UNDEF, and the block is rejected.
+			// Unknown type names or bit widths leave UNDEFINED, and the block is rejected.
 			if (dataType == DataType.UNDEFINED)
 			{
 				return false;
@@ -2005,7 +2005,7 @@ namespace CALVETIX.Acquisition.Model
 			switch (dataType)
 			{
 				case DataType.INT8:
-					// SBYTE goes through short so that the low byte carries the two's-complement
+					// INT8 goes through short so that the low byte carries the two's-complement
 					// pattern. For example, -1 gives 0xFF.
 					temp = BitConverter.GetBytes((short)Convert.ToSByte(doubleValue));
 					return new byte[] { temp[0] };

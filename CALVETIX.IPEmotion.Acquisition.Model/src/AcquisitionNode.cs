@@ -356,7 +356,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// </summary>
         public virtual bool ValidWithoutWarning
         {
-            // Relies on StatusType being ordered so that values below WARN are NONE and INFO.
+            // Relies on StatusType being ordered so that values below STATUS_WARNING are STATUS_OK and STATUS_INFORMATION.
             get{return this.ConfigurationStatusType < StatusType.STATUS_WARNING;}
         }
         /// <summary>
@@ -451,7 +451,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if(this.HasAttribute(ATTRIBUTE_STATUS))
             {
                 StatusType status;
-                // A missing, non-numeric, or out-of-range status attribute is treated as ERR
+                // A missing, non-numeric, or out-of-range status attribute is treated as STATUS_ERROR
                 // instead of throwing.
                 if (!ushort.TryParse((string)this.GetAttribute(ATTRIBUTE_STATUS), out ushort numStatus))
                 {

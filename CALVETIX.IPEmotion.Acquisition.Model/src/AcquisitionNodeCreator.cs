@@ -174,7 +174,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (null == ecuConfigTemplate)
                 return null;
 
-            // The MessageCanDB16000 template is preferred. The generic CanMessage template is the
+            // The MalMessageCanDb template is preferred. The generic CanMessage template is the
             // fallback. Both must produce a node castable to MessageCanDb, or the cast below
             // throws.
             MalTemplate canMsgTemplate = ecuConfigTemplate.FindChildFromClass(MalClassType.MalMessageCanDb, true);
@@ -773,7 +773,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
 
         /// <summary>
-        /// Only SignalXCP gets the signal from the top-level search. Every other imported type gets
+        /// Only Measurement gets the signal from the top-level search. Every other imported type gets
         /// the signal template found under the XCP calibration template.
         /// </summary>
         public IXcpSignal CreateXcpSignal(ImportedSignalType signalType)

@@ -16,7 +16,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
         /// <summary>
         /// Clamps to the raw range of the target type so the Convert calls below do not overflow;
-        /// for example, 300 becomes 127 for Int8, assuming BinaryMax/BinaryMin return that type's
+        /// for example, 300 becomes 127 for INT8, assuming BinaryMax/BinaryMin return that type's
         /// limits.
         /// </summary>
         private static double GetFormattedValue(DataType dataType, double value)
@@ -59,7 +59,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 signalVector = (dataObject as SharedTimeComponentObject).Vectors[0] as NumericVector;
             }
 
-            // Uint64 vectors come from IPEmotion files whose raw elements already match the
+            // U_INT64 vectors come from IPEmotion files whose raw elements already match the
             // internal stream layout, so they are copied as they are without scaling.
             if (signalVector != null && signalVector.DataFormatType == DataType.U_INT64)
             {
@@ -284,7 +284,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     case DataType.FLOAT64:
                         for (int i = 0; i < values.Count; i++)
                         {
-                            // Float64 needs no conversion, clamping or NaN substitution; NaN is
+                            // FLOAT64 needs no conversion, clamping or NaN substitution; NaN is
                             // written as it is.
                             binaryFileWriter.Write(values[i]);
                         }

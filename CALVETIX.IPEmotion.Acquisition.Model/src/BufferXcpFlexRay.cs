@@ -242,7 +242,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       get
       {
-        // All five packet assignments default to ASSIGNMENT_FIXED_AND_TO_PERIPHERAL.
+        // All five packet assignments default to FIXED.
         return (PacketAssignmentType)this.GetValue(BufferXcpFlexRay.PARAMETER_PACKET_COMMAND, PacketAssignmentType.FIXED);
       }
       set

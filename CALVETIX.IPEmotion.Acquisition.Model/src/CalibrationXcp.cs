@@ -170,7 +170,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                // An absent key reads as FreeAccess.
+                // An absent key reads as READ_ACCESS_DONT_CARE.
                 return (MemorySegmentReadAccessType)GetValue(PARAMETER_READ_ACCESS, MemorySegmentReadAccessType.READ_ACCESS_DONT_CARE);
             }
 
@@ -194,7 +194,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                // An absent key reads as FreeAccess.
+                // An absent key reads as WRITE_ACCESS_DONT_CARE.
                 return (MemorySegmentWriteAccessType)GetValue(PARAMETER_WRITE_ACCESS, MemorySegmentWriteAccessType.WRITE_ACCESS_DONT_CARE);
             }
 

@@ -50,7 +50,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
 
         /// <summary>
-        /// Strain gauge channels start in StgDefault mode with their bridge data copied from the
+        /// Strain gauge channels start in StrainGage mode with their bridge data copied from the
         /// DMS channel settings.
         /// </summary>
         public ChannelScalingSettings(ChannelSettingsDms stgSettings)

@@ -85,7 +85,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         protected override int GetMaxTemplateChildCount(MalTemplateChild templateChild)
         {
             // A daq type that is set lifts the template's limit on children to 0xFFFF; only while
-            // the type is DAQ_NOT_SET does the template's own MaxCount apply.
+            // the type is NotAssigned does the template's own MaxCount apply.
             return DaqType != DaqType.NotAssigned ? 0xFFFF : templateChild.MaxCount;
         }
 
@@ -474,7 +474,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 case "SampleRate":
                 case "SampleRateString":
-                    // The sample rate fields are read only for DAQ_OTHER lists.
+                    // The sample rate fields are read only for AngularSync lists.
                     return (DaqType == DaqType.AngularSync);
                 default:
                     return base.IsReadOnlyMember(fieldName);

@@ -256,7 +256,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                // An unset mode reads as IS_STATIC.
+                // An unset mode reads as PeriodicallyMea.
                 return (JobMode)GetValue(PARAMETER_JOB_MODE, JobMode.PeriodicallyMea);
             }
 

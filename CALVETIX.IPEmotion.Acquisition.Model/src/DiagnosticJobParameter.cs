@@ -332,7 +332,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         if (!DataType.IsInteger())
                         {
                             DataType = DataType.U_INT8;
-                            // Two bytes are written although the length becomes 1 for UInt8; the
+                            // Two bytes are written although the length becomes 1 for U_INT8; the
                             // length setting, not the array size, is what is recorded here.
                             Value = BitConverter.GetBytes((Int16)0);
                             newLenght = 1;
@@ -350,7 +350,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         if (DataType != DataType.U_INT8 && DataType != DataType.U_INT16)
                         {
                             DataType = DataType.U_INT8;
-                            // For String, ByteStream and ExtendedMinMax the current value is kept
+                            // For STRING, BLOCK and BINARY the current value is kept
                             // and only its length is taken; a value above 255 bytes wraps in the
                             // byte cast, and a null Value throws here.
                             newLenght = (byte)Value.Length;

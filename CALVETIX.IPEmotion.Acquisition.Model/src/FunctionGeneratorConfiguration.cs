@@ -363,7 +363,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       {
         ScriptLanguage lLanguage = ScriptRecorder.Language;
 
-        // Only VisualBasic produces a path. Other languages and a missing parent yield an empty
+        // Only VBScript produces a path. Other languages and a missing parent yield an empty
         // hierarchy.
         if (lLanguage == ScriptLanguage.VBScript)
         {

@@ -610,7 +610,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <summary>
         /// Evaluates the path to this node in the hierarchy tree
         /// with respect to the global object (Configuration)
-        /// and return this path as PSL command.
+        /// and return this path as VBScript command.
         /// </summary>
         public override string HierarchieToScriptCode()
         {
@@ -620,7 +620,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // This is the index among the parent's children, and it becomes the Limits.Item
                 // index.
                 int i = ((ITraversable)this.Parent).GetChildIndex(this);
-                // Only PSL produces a path. Other languages return an empty string.
+                // Only VBScript produces a path. Other languages return an empty string.
                 switch (ScriptRecorder.Language)
                 {
                     case ScriptLanguage.VBScript:

@@ -1006,7 +1006,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public CharacteristicSupport SupportsCharacteristics(ProtocolTypes protocolType)
         {
-            // The global setting overrides the template. 2 forces Supported, 1 forces NotPossible,
+            // The global setting overrides the template. 2 forces Supported, 1 forces Ignore,
             // and any other value lets the template decide.
             int usage = IPEmotion.Base.Settings.CharacteristicsUsage;
             if (usage == 2)

@@ -201,7 +201,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             var returnValue = IsSuitableForImport();
             // AUTOSAR import additionally needs the FlexRay flag, which SupportedProtocols sets
-            // only when the template has a FlexRayFrameTemplate below it.
+            // only when the template has a MalFrameFlexRay below it.
             if ( returnValue && !( ( SupportedProtocols & ProtocolTypes.FlexRay ) == ProtocolTypes.FlexRay ) )
                 returnValue = false;
             return returnValue;
@@ -216,8 +216,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             var returnValue = IsSuitableForImport();
             if ( returnValue )
             {
-                // A2L import here is tied to the Can flag, which SupportedProtocols sets when the
-                // template contains a MalFlexRayRxBusMessageTemplate.
+                // A2L import here is tied to the FreeRunning flag, which SupportedProtocols sets when the
+                // template contains a MalMessageCanDb.
                 var cur = CALVETIX.Shared.Types.ProtocolTypes.FreeRunning;
                 returnValue = ( SupportedProtocols & cur ) == cur;
             }
@@ -240,8 +240,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 // (true).
                 var template = MalTemplate.FindChildFromClass( MalClassType.MalEcuConfiguration, false );
                 var cur = template.FindChildFromClass( MalClassType.MalMessageCanDb, true );
-                // The flags are independent. A template with both child templates reports Can |
-                // FlexRay, one with neither reports UnknownOrNotDefined.
+                // The flags are independent. A template with both child templates reports FreeRunning |
+                // FlexRay, one with neither reports None.
                 if ( cur != null )
                     returnValue |= ProtocolTypes.FreeRunning;
                 cur = template.FindChildFromClass( MalClassType.MalFrameFlexRay, true );
@@ -513,7 +513,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
 
                 // The connector channel is derived from the channels actually found. A and B give
-                // BothChannels, B alone gives ChannelB, and A alone, none, or only other names
+                // ChannelAB, B alone gives ChannelB, and A alone, none, or only other names
                 // give ChannelA. This replaces the ChannelA that DoImportFlexRayParameter wrote.
                 if ( channelA && channelB != false )
                     this.ChannelRef = FlexRayChannelRef.ChannelAB;
@@ -593,8 +593,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                             // offset is 0.
                             newSignal.StartBit = orderedSignal.BitPosition + bitOffset;
                             newSignal.BitCount = originalSignal.Coding.BitLength;
-                            // High-low byte order in the file maps to BigEndian, anything else to
-                            // LittleEndian.
+                            // High-low byte order in the file maps to MOTOROLA, anything else to
+                            // INTEL.
                             if ( orderedSignal.IsHighLowByteOrder )
                                 newSignal.ByteOrder = ByteOrder.MOTOROLA;
                             else

@@ -199,7 +199,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             get
             {
                 ProtocolTypes supportedProtocols = new ProtocolTypes();
-                // The flag is set only when the LIN template has a LINTX descendant anywhere below
+                // The flag is set only when the LIN template has a MalProtocolLin descendant anywhere below
                 // it, because the search is recursive.
                 MalTemplate connectorTemplate = this.MalTemplate.FindChildFromClass(MalClassType.MalEcuConfiguration, false);
                 if (connectorTemplate.FindChildFromClass(MalClassType.MalProtocolLin, true) != null)

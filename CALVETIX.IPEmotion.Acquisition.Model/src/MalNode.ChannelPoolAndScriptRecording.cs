@@ -317,7 +317,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             {
                 return null;
             }
-            // The first template child flagged CanExportFormula wins. That is the child type used
+            // The first template child flagged FormulaOwner wins. That is the child type used
             // to hold pool formulas.
             foreach (MalTemplateChild templateChild in templateChildList)
             {

@@ -678,7 +678,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 		public override bool CanPaste(GroupType group)
 		{
-			// The base class decides first. The MAIN group is always accepted, and the sensor,
+			// The base class decides first. The MalNode group is always accepted, and the sensor,
 			// measurement area and channel groups are accepted only when the template allows a
 			// child of the matching class.
 			if (base.CanPaste(group))

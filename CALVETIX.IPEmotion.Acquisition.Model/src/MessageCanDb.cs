@@ -66,7 +66,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
     public override bool CanPaste(GroupType group)
     {
-      // Pasting is allowed only into the ENDE or MEASUREMENT groups, and only while the shared
+      // Pasting is allowed only into the MalNode group, and only while the shared
       // property set allows it.
       return group == GroupType.MalNode && GetPropertySet().AllowPaste;
     }

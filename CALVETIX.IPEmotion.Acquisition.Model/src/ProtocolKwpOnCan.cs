@@ -405,7 +405,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         }
 
         /// <summary>
-        /// The trace format is always STANDARD, and assigning it always throws.
+        /// The trace format is always standard, and assigning it always throws.
         /// </summary>
         public UDSTraceFormat TraceFormat
         {

@@ -528,7 +528,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     /// <summary>
     /// Gets or sets the trace format.
     /// This is a "dummy" property since the IE-export plugin expects it;
-    /// however it's value is always fixed to "formatNone".
+    /// however it's value is always fixed to "standard".
     /// </summary>
     /// <value>The trace format.</value>
     public UDSTraceFormat TraceFormat
@@ -539,7 +539,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       }
       set
       {
-        // Assigning this property always throws; reading it always returns formatNone.
+        // Assigning this property always throws; reading it always returns standard.
         throw new Exception("The method or operation is not implemented.");
       }
     }

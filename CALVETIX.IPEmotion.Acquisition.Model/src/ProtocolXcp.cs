@@ -352,7 +352,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 NodeDifference myDifferenceResumeOn = new NodeDifference();
                 myDifferenceResumeOn.ObjectId = this.Name;
                 myDifferenceResumeOn.DifferenceName = CALVETIX.IPEmotion.Acquisition.Model.Properties.Resources.RESUME_ON;
-                // Every flag mismatch is recorded with the PropertiesEqual difference type as it
+                // Every flag mismatch is recorded with the ParameterChange difference type as it
                 // stands, for all three flags.
                 myDifferenceResumeOn.Difference = DifferenceType.ParameterChange;
                 myDifferenceResumeOn.OriginalValue = ConvertTool.ConvertBooleanToString(this.ResumeOn);

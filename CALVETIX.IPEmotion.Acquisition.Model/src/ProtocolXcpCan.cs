@@ -168,7 +168,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         ///<header column="MaxDlcRequired"
         /// text="$RESOURCE:PROPERTY_MAX_DLC_REQUIRED$" 
         /// description="$RESOURCE:PROPERTY_DESCRIPTION_MAX_DLC_REQUIRED$"
-        /// control="CHECK_TEXT_BOX"
+        /// control="CheckBox"
         /// />
         public bool MaxDlcRequired
         {

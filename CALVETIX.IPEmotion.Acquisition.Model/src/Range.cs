@@ -861,7 +861,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             if (configBase != null)
             {
                 var index = configBase.GetChildIndex(this);
-                // Only IML produces a path. For any other language the result is empty.
+                // Only VBScript produces a path. For any other language the result is empty.
                 switch (ScriptRecorder.Language)
                 {
                     case ScriptLanguage.VBScript:

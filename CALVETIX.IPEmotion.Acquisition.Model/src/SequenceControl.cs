@@ -913,7 +913,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override string HierarchieToScriptCode()
         {
             string hierarchie = string.Empty;
-            // Without a parent, or when the recorder is not using VisualBasic, an empty hierarchy
+            // Without a parent, or when the recorder is not using VBScript, an empty hierarchy
             // is returned. Callers skip recording when the hierarchy is empty.
             if (null != parent)
             {

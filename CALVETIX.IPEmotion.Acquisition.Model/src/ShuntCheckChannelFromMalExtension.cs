@@ -30,7 +30,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
             : base(channel)
         {
             this.shuntCheckExtension = extension;
-            // No check has run yet, so the result starts as Undone.
+            // No check has run yet, so the result starts as NotDefined.
             this.shuntCheckResult = EResult.NotDefined;
         }
 
@@ -73,7 +73,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
                 for (int i = 0; i < nbQuadrants; i++)
                 {
-                    // A faulty quadrant downgrades the result to FailedTolerance unless Error is
+                    // A faulty quadrant sets the result to Error unless Error is
                     // already set.
                     if (isFaulty[i] && this.shuntCheckResult != EResult.Error)
                     {
@@ -81,7 +81,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     }
 
                     // A tolerance problem in any quadrant sets Error, which later quadrants cannot
-                    // undo; Error outranks FailedTolerance.
+                    // undo.
                     if (hasToleranceProblems[i])
                     {
                         shuntCheckResult = EResult.Error;

@@ -14,7 +14,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     private const string PARAMETER_DEFAULT_TEXT = "defaultText";
 
     /// <summary>
-    /// Starts as FactorToOffset, which is one of the two modes the setter accepts.
+    /// Starts as FactorOffset, which is the one mode the setter accepts.
     /// </summary>
     private CALVETIX.Shared.Types.TransformationMode transformationMode = TransformationMode.FactorOffset;
 

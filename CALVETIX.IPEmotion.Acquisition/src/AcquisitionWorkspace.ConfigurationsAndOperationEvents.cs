@@ -398,7 +398,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                 }
 
                 // The error is raised only after the configurations are unblocked and the progress
-                // is marked Completed, so the wait dialog is closed before the exception
+                // is marked OPERATION_FINISHED, so the wait dialog is closed before the exception
                 // propagates.
                 if (cmd.Result != 0) // something went wrong (don't want UI element for that)
                 {

@@ -874,7 +874,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
                 // Set mode state to idle.
                 AcquisitionMode oldMode = this.AcquisitionMode;
-                // The changing event goes out before the worker starts, with Idle as the target
+                // The changing event goes out before the worker starts, with ACQUISITION_MODE_OFF as the target
                 // mode.
                 this.FireAcquisitionModeChanging(this, new AcquisitionModeChangeEventArgs(AcquisitionMode.ACQUISITION_MODE_OFF, oldMode));
 
@@ -929,7 +929,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                 AcquisitionModeChangeEventArgs modeChangedArgs = new AcquisitionModeChangeEventArgs(
                     AcquisitionMode.ACQUISITION_MODE_OFF, this.AcquisitionMode);
 
-                // The mode becomes Idle even if the worker failed. The error is thrown only after
+                // The mode becomes ACQUISITION_MODE_OFF even if the worker failed. The error is thrown only after
                 // listeners and the recorder have seen the stop.
                 this.AcquisitionMode = AcquisitionMode.ACQUISITION_MODE_OFF;
                 this.FireAcquisitionModeChanged(this, modeChangedArgs);

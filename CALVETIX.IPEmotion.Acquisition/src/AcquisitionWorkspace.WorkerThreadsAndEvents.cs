@@ -102,7 +102,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             finally
             {
                 AcquisitionConfiguration.ResumeConfigurationChange();
-                // The closing event carries an empty title and the Idle state; listeners can rely
+                // The closing event carries an empty title and the ACQUISITION_MODE_OFF state; listeners can rely
                 // on it being raised once per call, whether the check succeeded or not.
                 progress.Title = String.Empty;
                 progress.State = OperationProgressStates.OPERATION_FINISHED;
@@ -111,7 +111,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                     operationProgressEvent(this, progress);
                 }
                 // The exception is raised only after configuration changes are resumed and the
-                // Idle event is sent, so callers never see a suspended configuration or a progress
+                // ACQUISITION_MODE_OFF event is sent, so callers never see a suspended configuration or a progress
                 // display left open.
                 if (exchangeData.Result != 0)
                 {

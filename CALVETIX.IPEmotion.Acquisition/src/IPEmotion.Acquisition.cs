@@ -258,7 +258,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                 if (IsFloatUnscaled())
                     return 1.0;
 
-                // Without a stored factor, DirectLinear scales binary to sensor range; every other
+                // Without a stored factor, FactorOffset scales binary to sensor range; every other
                 // mode scales binary to physical range. Example: binary 0..4095 to sensor 0..10
                 // gives factor 10/4095. Equal BinaryMin and BinaryMax divide by zero and give
                 // infinity or NaN, since this getter has no zero-span guard.
@@ -298,7 +298,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         {
             get
             {
-                // A stored scale factor describes binary to sensor only in DirectLinear mode; in
+                // A stored scale factor describes binary to sensor only in FactorOffset mode; in
                 // other modes the sensor step is treated as identity and the stored factor applies
                 // elsewhere.
                 if (HasValue(PARAMETER_SCALE_FACTOR))
@@ -326,7 +326,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             get
             {
                 // Same rule as SensorFactor: a stored base only counts as sensor offset in
-                // DirectLinear mode, otherwise the offset is 0.
+                // FactorOffset mode, otherwise the offset is 0.
                 if (HasValue(PARAMETER_SCALE_BASE))
                 {
                     if (TransformationMode != TransformationMode.FactorOffset)
@@ -349,7 +349,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
         public double SensorToBinary(double sensorValue)
         {
-            // A zero factor (stored as 0 in DirectLinear mode) has no inverse, so NaN is returned
+            // A zero factor (stored as 0 in FactorOffset mode) has no inverse, so NaN is returned
             // instead of an infinite value.
             if (SensorFactor.Equals(0.0))
                 return double.NaN;

@@ -996,7 +996,7 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             SingleValue singleValue;
             // A dataSize above int.MaxValue fails here or in the int cast when reading. Only
-            // NUMERIC_FLOAT_8_BYTE_LE and TEXT_UTF8 are accepted.
+            // FLOAT64 and TEXT are accepted.
             byte[] buffer = new byte[dataSize];
             MemoryMappedFileStream dataStream = FileReferenceHandler.Instance.CreateFileMapping(fileName);
 

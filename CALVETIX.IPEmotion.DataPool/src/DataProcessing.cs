@@ -366,7 +366,7 @@ namespace CALVETIX.IPEmotion.DataPool
             this.RelativeTimeGlobalDigitsAfterDecimalPoint = 1;
 
             // Only the first group is checked. Its first object that has a time vector decides
-            // whether time is relative and sets the source time offset used for SourceTime
+            // whether time is relative and sets the source time offset used for Source
             // display.
             if (this.dataPool.GroupCount > 0)
             {

@@ -409,7 +409,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 if (count > 0)
                     yDataFileMapStream = FileReferenceHandler.Instance.CreateFileMapping(fileStreamY.Name, true);
                 int yStoreSize = DataTypeExtension.GetDataSize(DataType.FLOAT64);
-                // Each element is one Float64 with an 8-byte stride at offset 0.
+                // Each element is one FLOAT64 with an 8-byte stride at offset 0.
                 Y = new NumericVector(count, DataType.FLOAT64, yDataFileMapStream, (ushort)yStoreSize, 0, yStoreSize, 0, 0, true);
                 if (oldYVector != null)
                 {

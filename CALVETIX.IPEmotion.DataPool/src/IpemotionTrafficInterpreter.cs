@@ -118,7 +118,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 case DataType.FLEXRAY_TRAFFIC:
                 case DataType.FlexrayTrafficDataRingbuffer:
                     // FlexRay layout: byte 1 is the length and the payload starts at byte 2. Flags
-                    // sit at 256 and the 16-bit id at 258; the cycle is at 260 and, for IeFlexray,
+                    // sit at 256 and the 16-bit id at 258; the cycle is at 260 and, for FlexrayTrafficDataRingbuffer,
                     // the interface at 261.
                     this.actualMessageLength = this.actualMessageBuffer[1];
                     this.actualMessageFlags = BitConverter.ToUInt16(this.actualMessageBuffer, 256);
@@ -314,7 +314,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 canData.DataBytes[i - 2] = this.actualMessageBuffer[i];
             }
 
-            // For CanEx/IeCanEx messages without the FD bit 0x40 that are statistics frames (type
+            // For CAN_FD_TRAFFIC/CanFdExt messages without the FD bit 0x40 that are statistics frames (type
             // 32), flags and id are read from fixed offsets 10 and 12 instead of the trailer.
             byte firstByte = this.actualMessageBuffer[0];
             if ((firstByte & 64) == 0)
@@ -343,7 +343,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// Delivers the data type of a message.
         /// </summary>
         /// <remarks>
-        /// For CanEx and IeCanEx traffic, a message whose first byte has bit 0x40 cleared is reported as DataType.CAN_TRAFFIC.
+        /// For CAN_FD_TRAFFIC and CanFdExt traffic, a message whose first byte has bit 0x40 cleared is reported as DataType.CAN_TRAFFIC.
         /// Otherwise the data type of the traffic signal is returned.
         /// </remarks>
         /// <param name="messageIndex">The message index.</param>

@@ -561,7 +561,7 @@ namespace CALVETIX.IPEmotion.DataPool
         public override string HierarchieToScriptCode()
         {
             string hierarchy = string.Empty;
-            // Only EmotionScript gets a path; for any other language the result is an empty
+            // Only VBScript gets a path; for any other language the result is an empty
             // string.
             if (ScriptRecorder.Language == ScriptLanguage.VBScript)
             {

@@ -12,7 +12,7 @@ namespace CALVETIX.IPEmotion.DataPool
         IndexState = 4,
         IndexDataLength = 5,
         /// <summary>
-        /// Data0 to Data7 hold up to eight data bytes; DataLength says how many are valid.
+        /// IndexData0 to IndexData7 hold up to eight data bytes; IndexDataLength says how many are valid.
         /// </summary>
         IndexData0 = 6,
         IndexData1 = 7,

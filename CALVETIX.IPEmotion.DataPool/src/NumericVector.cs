@@ -153,7 +153,7 @@ namespace CALVETIX.IPEmotion.DataPool
             get
             {
                 // Stores that are not binary consistent keep values as doubles internally, so
-                // their format type is reported as IEEE_REAL64 regardless of the declared type.
+                // their format type is reported as FLOAT64 regardless of the declared type.
                 if (this.numericValueStore != null && !this.numericValueStore.IsBinaryConsistent)
                 {
                     return DataType.FLOAT64;
@@ -1439,7 +1439,7 @@ namespace CALVETIX.IPEmotion.DataPool
             }
             else
             {
-                // This matches the IEEE_REAL64 report of DataFormatType for stores that are not
+                // This matches the FLOAT64 report of DataFormatType for stores that are not
                 // binary consistent.
                 double value = numericValueStore[index];
                 return System.BitConverter.GetBytes(value);
@@ -1686,7 +1686,7 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             // Implicit stores cannot hold individual values. The store is rebuilt with one more
             // element and the same start and delta, so existing positions keep their computed
-            // values. The format type becomes IEEE_REAL64 to match the new double store.
+            // values. The format type becomes FLOAT64 to match the new double store.
             if (this.numericValueStore.IsImplicit)
             {
                 var implicitValueStore = new ImplicitDoubleValueStore(this.numericValueStore.Count + 1, this.numericValueStore.ImplicitStartValue, this.numericValueStore.ImplicitDeltaValue);
@@ -2066,7 +2066,7 @@ namespace CALVETIX.IPEmotion.DataPool
                 case TimeZoneDisplayType.Local:
                     return new DateTime(time.Ticks, DateTimeKind.Local).ToUniversalTime();
                 case TimeZoneDisplayType.Source:
-                    // This is the inverse of the SourceTime branch in TransformToDisplayDateTime:
+                    // This is the inverse of the Source branch in TransformToDisplayDateTime:
                     // adding the offset back gives UTC.
                     DateTime sourceTime = time + this.SourceTimeUtcOffset;
                     return new DateTime(sourceTime.Ticks, DateTimeKind.Utc);
@@ -2401,7 +2401,7 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// Determines whether the data format type is float (IEEE_REAL64 or IEEE_REAL32).
+        /// Determines whether the data format type is float (FLOAT64 or FLOAT32).
         /// </summary>
         public bool IsFloat()
         {

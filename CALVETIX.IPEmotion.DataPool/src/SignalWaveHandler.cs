@@ -23,21 +23,21 @@ namespace CALVETIX.IPEmotion.DataPool
                 case CALVETIX.Shared.Types.DataType.INT8:
                 case CALVETIX.Shared.Types.DataType.U_INT8:
                     bitsPerSample = 8;
-                    // BYTE shares CHAR's raw range, so both map onto the same 8-bit span.
+                    // U_INT8 shares INT8's raw range, so both map onto the same 8-bit span.
                     binaryMin = CALVETIX.Shared.Types.DataType.INT8.BinaryMin();
                     binaryMax = CALVETIX.Shared.Types.DataType.INT8.BinaryMax();
                     break;
                 case CALVETIX.Shared.Types.DataType.BIT:
                 case CALVETIX.Shared.Types.DataType.INT16:
                     bitsPerSample = 16;
-                    // BOOLEAN and DIGITAL are widened to 16-bit samples and use SHORT's raw range.
+                    // BIT is widened to 16-bit samples and uses INT16's raw range.
                     binaryMin = CALVETIX.Shared.Types.DataType.INT16.BinaryMin();
                     binaryMax = CALVETIX.Shared.Types.DataType.INT16.BinaryMax();
                     break;
                 case CALVETIX.Shared.Types.DataType.INT32:
                 case CALVETIX.Shared.Types.DataType.INT64:
                     bitsPerSample = 32;
-                    // LONG is narrowed to 32-bit samples and uses INTEGER's raw range.
+                    // INT64 is narrowed to 32-bit samples and uses INT32's raw range.
                     binaryMin = CALVETIX.Shared.Types.DataType.INT32.BinaryMin();
                     binaryMax = CALVETIX.Shared.Types.DataType.INT32.BinaryMax();
                     break;
@@ -46,7 +46,7 @@ namespace CALVETIX.IPEmotion.DataPool
             }
             double physicalMax = vector.PhysicalMax;
             double physicalMin = vector.PhysicalMin;
-            // DIGITAL signals are scaled by their display range rather than their physical range.
+            // BIT signals are scaled by their display range rather than their physical range.
             if (vector.DataFormatType == CALVETIX.Shared.Types.DataType.BIT)
             {
                 physicalMax = vector.DisplayMax;

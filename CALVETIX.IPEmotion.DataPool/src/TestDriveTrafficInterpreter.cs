@@ -206,7 +206,7 @@ namespace CALVETIX.IPEmotion.DataPool
             trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexDataLength] = (NumericVector) trafficDataGroup.GetChannel("DLC");
             trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexInfo] = (NumericVector) trafficDataGroup.GetChannel("Info");
             trafficInfo.MessageVectorArray[(int)MsgVectorIndex.IndexState] = (NumericVector) trafficDataGroup.GetChannel("State");
-            // The eight data channels must sit consecutively starting at Data0. GetMessageByte
+            // The eight data channels must sit consecutively starting at IndexData0. GetMessageByte
             // relies on this when it adds byteIndex.
             for (int i = 0; i < 8; i++)
             {

@@ -70,7 +70,7 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             get
             {
-                // Raw video uses Bgr24; MPEG-4 and all other codecs use Yuv420.
+                // Raw video uses BGR24; MPEG-4 and all other codecs use YUV420P.
                 switch (CodecId)
                 {
                     case MotionCodecId.MPEG4:

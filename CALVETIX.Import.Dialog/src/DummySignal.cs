@@ -217,7 +217,7 @@ namespace CALVETIX.Import.Dialog
   internal class DummySignalScaling : DummySignalList, IFactorOffsetScaling
   {
     /// <summary>
-    /// Always reports MathScaling, and assigned values are discarded.
+    /// Always reports FactorOffset, and assigned values are discarded.
     /// </summary>
     public TransformationMode TransformationMode
     {

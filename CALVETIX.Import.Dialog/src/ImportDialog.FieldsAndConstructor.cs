@@ -326,7 +326,7 @@ namespace CALVETIX.Import.Dialog
 
             // PDU name
             protoSpecificProtocols.Clear();
-            // Support is asked per protocol, so CAN_v30 and FlexRay can each get the PDU name
+            // Support is asked per protocol, so FreeRunning and FlexRay can each get the PDU name
             // column independently.
             if (importHandler.BusConnector.SupportsDynamicPdus(ProtocolTypes.FreeRunning))
             {
@@ -339,7 +339,7 @@ namespace CALVETIX.Import.Dialog
             }
 
             // The PDU name column exists only if the bus connector reports dynamic PDU support for
-            // CAN_v30 or FlexRay. For any other selected protocol the dictionary lacks the key and
+            // FreeRunning or FlexRay. For any other selected protocol the dictionary lacks the key and
             // no column is added.
             if (protoSpecificProtocols.Count > 0)
             {
@@ -468,7 +468,7 @@ namespace CALVETIX.Import.Dialog
             foreach (ProtocolSpecificGridColumn col in protoSpecificColumns)
             {
                 // The test uses bitwise AND, so ProtocolTypes is treated as flags, and either
-                // AE_CAN_v32 or AE_MOST_v22 in the selected protocol qualifies. The on-request
+                // J1939WithDiagnostic or J1939 in the selected protocol qualifies. The on-request
                 // column is given a position only when the restored layout left it hidden
                 // (VisibleIndex below zero). Columns the saved layout already placed keep their
                 // position.
@@ -492,8 +492,8 @@ namespace CALVETIX.Import.Dialog
                     // when they were created.
                     col.Column.VisibleIndex = (highestColumnDisplayIndex < 0) ? 4 : highestColumnDisplayIndex;
                     // Find returns null when no column matches, and reading .Column would then
-                    // throw. This cannot happen here: this branch needs AE_CAN_v32, and the
-                    // constructor adds the create-status, FMI and OC columns whenever AE_CAN_v32
+                    // throw. This cannot happen here: this branch needs J1939WithDiagnostic, and the
+                    // constructor adds the create-status, FMI and OC columns whenever J1939WithDiagnostic
                     // is the selected protocol.
                     protoSpecificColumns.Find(
                         o => o.PropertyName.Equals(PROTOCOL_SPECIFIC_COLUMN_FIELD_NAME_J1939_CREATE_STATUS)).Column

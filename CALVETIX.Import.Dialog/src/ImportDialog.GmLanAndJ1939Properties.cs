@@ -96,7 +96,7 @@ namespace CALVETIX.Import.Dialog
             {
                 foreach (ITransmissionClass transmissionClass in gmLanProto.TransmissionClassList )
                 {
-                    // Classes of category TransmissionRequest get no rows. Every other class gets
+                    // Classes of category Polling get no rows. Every other class gets
                     // its own sub-category.
                     if (transmissionClass.TransmissionCategory != TransmissionCategory.Polling)
                     {

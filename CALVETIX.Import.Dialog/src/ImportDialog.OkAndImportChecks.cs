@@ -428,7 +428,7 @@ namespace CALVETIX.Import.Dialog
             for (var i = 0; i < signals.Count; i++)
             {
                 signal = (IImportDialogSignal) signals[i];
-                // Only active signals read by ReadDataByLocalIdentifier use dynamic local
+                // Only active signals read by ReadDataByPredefinedLocalIdentifier use dynamic local
                 // identifiers; other read services do not count toward these limits.
                 if (signal is ImportedUdsSignal udsSignal
                     && udsSignal.ReadService == ServiceJobType.ReadDataByPredefinedLocalIdentifier

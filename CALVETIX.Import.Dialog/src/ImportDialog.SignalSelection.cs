@@ -48,7 +48,7 @@ namespace CALVETIX.Import.Dialog
         case ProtocolTypes.KWPonCAN:
           combinedSignal = new ImportedMergedKwpOnCanSignal( (ImportedKwpOnCanSignal)signalFirst );
           break;
-        // All CANape variants share the merged XCP signal type.
+        // XCPonCAN uses the merged XCP signal type.
         case ProtocolTypes.XCPonCAN:
           combinedSignal = new ImportedMergedXcpSignal( (ImportedXcpSignal)signalFirst );
           break;
@@ -118,7 +118,7 @@ namespace CALVETIX.Import.Dialog
           importDialogSignal = (IImportDialogSignal)( (IList)ipeGridSignals.DataSource )[row];
 
           ProtocolTypes protType = importDialogSignal.ProtocolType;
-          // SomeIP and PDU signals are wrapped even when only one is selected, so the grid gets
+          // SomeIp and PDU signals are wrapped even when only one is selected, so the grid gets
           // the merged type for these two protocols.
           if ( protType == ProtocolTypes.SomeIp )
           {

@@ -1002,7 +1002,7 @@ namespace CALVETIX.Import.Dialog {
                             return DialogResult.Cancel;
                         }
                         // When several of the requested protocols are available, the lowest bit
-                        // wins, e.g. XcpOnCan|XcpOnTcp with both present selects the one listed
+                        // wins, e.g. XCPonCAN|XCPonTCP with both present selects the one listed
                         // first by ProtocolValue2List.
                         List<ProtocolTypes> availableProtos = ImportHandlerNoUi.ProtocolValue2List(protoToImport & availProtocols);
                         this.SelectedProtocol = availableProtos[0];
@@ -1038,7 +1038,7 @@ namespace CALVETIX.Import.Dialog {
                                         }
                                         // The break stands outside the if, so only the first model
                                         // ECU is ever compared. The casts assume a FIBEX importer,
-                                        // because only that one reports TcpSerial or UdpSerial
+                                        // because only that one reports DltTcp or DltUdp
                                         // here.
                                         break;
                                     }

@@ -614,7 +614,7 @@ namespace CALVETIX.Import.Dialog
             if (proxy.Service.ParameterList.Count > 0)
             {
                 // Bytes are collected only from the leading run of parameters. The first parameter
-                // that is not an ODX parameter, has DataId semantics or has a null value ends the
+                // that is not an ODX parameter, has DATA_ID semantics or has a null value ends the
                 // loop.
                 foreach (IDiagnosticJobParameter param in proxy.Service.ParameterList)
                 {

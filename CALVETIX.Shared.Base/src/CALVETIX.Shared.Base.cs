@@ -1128,8 +1128,8 @@ namespace CALVETIX.Shared.Base
         }
         /// <summary>
         /// A divisor of zero is rejected before the type check. Equal dimensions give a
-        /// dimensionless ratio. Length divided by Time gives Speed. RotationalSpeed divided by
-        /// UnitTimeFrequency scales the divisor by 60 and gives a dimensionless result. Any other
+        /// dimensionless ratio. Length divided by Time gives Speed. Rpm divided by
+        /// Frequency scales the divisor by 60 and gives a dimensionless result. Any other
         /// pair throws.
         /// </summary>
         public static ValueWithUnit operator /(ValueWithUnit a, ValueWithUnit b)

@@ -113,7 +113,7 @@ namespace CALVETIX.Visual.Controls
 
         if (rangeDefinitions != null)
         {
-          // HslGradientBeforeSnap has no radio item, so it is turned into HslGradient before the
+          // HslGradientBeforeSnap has no radio item, so it is turned into HslInterpolation before the
           // matching item is searched. Without this no item would match and the previous selection
           // would stay.
           if (rangeDefinitions.InterpolationMode == ColorRangeInterpolationMode.HslGradientBeforeSnap)

@@ -101,7 +101,7 @@ namespace CALVETIX.Visual.Controls
 
         private static void GetXandYIndex(IMultidimensionalArraySignal signal, int idx, out int xDim, out int yDim)
         {
-            // With YsizeFirst, y changes fastest: with Y=4 and idx=5, yDim=1 and xDim=1. Otherwise
+            // With ColumnDir, y changes fastest: with Y=4 and idx=5, yDim=1 and xDim=1. Otherwise
             // x changes fastest: with X=3 and idx=5, xDim=2 and yDim=1.
             if (signal.ArrayLayoutMode == IndexMode.ColumnDir)
             {

@@ -436,7 +436,7 @@ namespace CALVETIX.Visual.Dialogs
 				if (ShowDialogOption)
 				{
 					// A SelectedIndex outside the three enum values, such as -1, falls through to
-					// KeepMissingSignals.
+					// KeepSignals.
 					switch (ipeComboBoxEditMissingSignalHandling.SelectedIndex)
 					{
 						case (int)MissingSignalHandling.KeepSignals:

@@ -391,8 +391,8 @@ namespace CALVETIX.Visual.Dialogs
         {
             get
             {
-                // The combo index maps directly to the enum. This relies on the item order Dhcp,
-                // AutoIp, Static.
+                // The combo index maps directly to the enum. This relies on the item order DHCP,
+                // APIPA, Static.
                 return (IpAddressAssignmentMethod)this.comboBoxEditIpAddressAssignmentMethod.SelectedIndex;
             }
             set
@@ -405,7 +405,7 @@ namespace CALVETIX.Visual.Dialogs
         {
             get
             {
-                // AutoIp always reports the APIPA default of 255.255.0.0. Otherwise a custom mask
+                // APIPA always reports the APIPA default of 255.255.0.0. Otherwise a custom mask
                 // applies only while the checkbox is checked; if not, the classful default of the
                 // system address is used.
                 if (this.SelectedIpAssignmentMethod == IpAddressAssignmentMethod.APIPA)
@@ -424,7 +424,7 @@ namespace CALVETIX.Visual.Dialogs
 
                 // Before OnLoad the assignment combo has no selection, so the mask is stored
                 // directly. After that, it only sticks while the custom-mask checkbox is checked
-                // and the method is not AutoIp.
+                // and the method is not APIPA.
                 if ((int)this.SelectedIpAssignmentMethod < 0 ||
                     (this.checkEditUseNetworkMask.Checked && this.SelectedIpAssignmentMethod != IpAddressAssignmentMethod.APIPA))
                     this.SetupNetworkMask(value, Ip4AddessSystem);
@@ -577,7 +577,7 @@ namespace CALVETIX.Visual.Dialogs
 
                     this.checkEditUseNetworkMask.Checked = false;
                     this.ipeipNumberEditIpAddressServer.ErrorText = String.Empty;
-                    // AutoIp requires an APIPA system address, so any other address is replaced
+                    // APIPA requires an APIPA system address, so any other address is replaced
                     // with the APIPA start.
                     if (!IPEIPNumberEdit.IsApipaAddress(Ip4AddessSystem))
                         Ip4AddessSystem = (uint)IpAddressRangeDialog.ApipaInitialStartNum;
@@ -636,7 +636,7 @@ namespace CALVETIX.Visual.Dialogs
 
         private void ipeipNumberEditIpAddressServer_Validating(object sender, CancelEventArgs e)
         {
-            // In AutoIp and Static modes the server edit's layout item is disabled, so its value
+            // In APIPA and Static modes the server edit's layout item is disabled, so its value
             // is not validated.
             if (!this.ipeipNumberEditIpAddressServer.Enabled)
                 return;

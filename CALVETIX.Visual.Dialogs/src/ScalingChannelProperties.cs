@@ -1353,7 +1353,7 @@ namespace CALVETIX.Visual.Dialogs
 					dimensionType = value;
 					switch (dimensionType)
 					{
-					// DT_UNDEFINED clears the unit list altogether.
+					// Undefined clears the unit list altogether.
 					case PhysicalDimensionTypes.Undefined:
 						scalingPhysicalUnitList.Units = null;
 						break;

@@ -119,7 +119,7 @@ namespace CALVETIX.Visual.Dialogs
         RepositoryItemComboBox editorOutputType = new RepositoryItemComboBox();
         editorOutputType.TextEditStyle = TextEditStyles.Standard;
         editorOutputType.ValidateOnEnterKey = true;
-        // The output type is limited to Electricity, Current and MagneticField plus "None". These
+        // The output type is limited to Voltage, Current and MagneticField plus "None". These
         // three are added only when UnitConverter has dimensions loaded. The first entry is added
         // before sorting, so "None" is sorted in with the others.
         List<string> outputDimensions = new List<string>();
@@ -3586,7 +3586,7 @@ namespace CALVETIX.Visual.Dialogs
         /// <summary>
         /// Turns the edited text into the typed value the entry property expects. Text columns and
         /// the listed bridge-related fields keep the raw value. Supply columns are parsed with a
-        /// fixed dimension: Electricity for the supply and the reference supply, and Current for
+        /// fixed dimension: Voltage for the supply and the reference supply, and Current for
         /// the maximum supply current.
         /// </summary>
         private static void ConvertEditorValue(string fieldName, BaseContainerValidateEditorEventArgs e, ISensorSpec sensor, object oldEditValue)
@@ -3600,7 +3600,7 @@ namespace CALVETIX.Visual.Dialogs
                 case "SensorPhysicalTypeName":
                 case "SensorOutputTypeName":
                     break;
-                // The supply is always parsed as a range in the Electricity dimension, whatever
+                // The supply is always parsed as a range in the Voltage dimension, whatever
                 // dimension the old value had.
                 case "SensorSupply":
                     e.Value = new RangeWithUnit((string)e.Value, PhysicalDimensionTypes.Voltage);

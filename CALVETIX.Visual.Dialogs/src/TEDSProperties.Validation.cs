@@ -564,7 +564,7 @@ namespace CALVETIX.Visual.Dialogs
         #region "Property <-> TEDS ENUM mapping"
 
         /// <summary>
-        /// Unknown names map to TedsEditablePropertyUnknown instead of throwing. Callers treat that
+        /// Unknown names map to Invalid instead of throwing. Callers treat that
         /// value as "nothing to check" or as invalid.
         /// </summary>
         internal static TedsEditableProperty Propertyname2PropertyEnum(string property)

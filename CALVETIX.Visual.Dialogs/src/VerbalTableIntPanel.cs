@@ -1373,7 +1373,7 @@ namespace CALVETIX.Visual.Dialogs
 
         /// <summary>
         /// Returns the parsed value converted to the given unit. Empty text or a dimension that
-        /// cannot be converted gives NaN. Dimensionless and no-unit count as compatible with each
+        /// cannot be converted gives NaN. Undefined and NONE count as compatible with each
         /// other.
         /// </summary>
         private double TextToUnitValue(string text, PhysicalDimensionTypes inUnitType, string unit)

@@ -434,7 +434,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         /// <returns>Eine initialisierte VTab-Liste</returns>
         public IVTabScaling CreateVTabScaling(ISignal signal)
         {
-            // The signal argument is not read; the table starts with no entries and in SimpleVTab
+            // The signal argument is not read; the table starts with no entries and in VerbalTable
             // mode.
             return new VTab();
         }
@@ -606,7 +606,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         public class VTab: IVTabScaling
         {
             /// <summary>
-            /// Starts as SimpleVTab so a new table is valid before the mode is set.
+            /// Starts as VerbalTable so a new table is valid before the mode is set.
             /// </summary>
             private TransformationMode _transformationMode = TransformationMode.VerbalTable;
             /// <summary>
@@ -653,8 +653,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             }
 
             /// <summary>
-            /// Transformationsmode (Soll immer SimpleVTab oder VTabRange sein).
-            /// <exception cref="ApplicationException">Der verwendete Modus ist weder SimpleVTab noch VTabRange</exception>
+            /// Transformationsmode (Soll immer VerbalTable oder VerbalTableRange sein).
+            /// <exception cref="ApplicationException">Der verwendete Modus ist weder VerbalTable noch VerbalTableRange</exception>
             /// </summary>
             public TransformationMode TransformationMode
             {

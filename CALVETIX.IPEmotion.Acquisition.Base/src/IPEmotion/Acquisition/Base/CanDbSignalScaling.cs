@@ -18,11 +18,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         /// (nur FOS)
         /// </summary>
         /// <remarks>
-        /// Implementiert nur CompuLinear
+        /// Implementiert nur FactorOffset
         /// </remarks>
         public TransformationMode TransformationMode
         {
-            // The mode is fixed: every read returns CompuLinear, so a caller must not expect
+            // The mode is fixed: every read returns FactorOffset, so a caller must not expect
             // another mode back.
             get { return TransformationMode.FactorOffset; }
             // Writes are ignored without an error, unlike CompuTab and VTab, which throw on a mode

@@ -54,7 +54,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             {
                 return TransformationMode.InterpolationTable;
             }
-            // Only LinearCompuTab is accepted. Any other mode throws, so the mode never changes.
+            // Only InterpolationTable is accepted. Any other mode throws, so the mode never changes.
             set
             {
                 if (value != TransformationMode.InterpolationTable)
@@ -77,7 +77,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
     public class ImporterVTabScaling : IVTabScaling
     {
         /// <summary>
-        /// Starts in the factor/offset variant. Only VTab or VTabWithFactorOffset can be set.
+        /// Starts in the factor/offset variant. Only VerbalTable or VerbalTableRange can be set.
         /// </summary>
         private TransformationMode transformationMode = TransformationMode.VerbalTableRange;
         private readonly List<ImporterVTabEntry> entries = new List<ImporterVTabEntry>();
