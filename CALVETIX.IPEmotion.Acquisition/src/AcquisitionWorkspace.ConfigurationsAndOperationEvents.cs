@@ -132,7 +132,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         /// <param name="isTempFile">Determines whether the given file name 
         /// is a temporary file.</param>
         /// <param name="clearOnTempFile">Determines whether to remove the 
-        /// temporary file on File-Close (see <see cref="isTempFile"/>)</param>
+        /// temporary file on File-Close (see <paramref name="isTempFile"/>)</param>
         public void LoadOnlineViewConfiguration(string fileName, bool isTempFile, bool clearOnTempFile)
         {
             // Lade Dokumentinhalte
@@ -231,7 +231,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         /// <param name="isTempFile">Determines whether the given file name 
         /// is a temporary file.</param>
         /// <param name="clearOnTempFile">Determines whether to remove the 
-        /// temporary file on File-Close (see <see cref="isTempFile"/>)</param>
+        /// temporary file on File-Close (see <paramref name="isTempFile"/>)</param>
         public void LoadProjectConfiguration(string fileName, bool isTempFile, bool clearOnTempFile)
         {
             // save field to restore

@@ -231,7 +231,7 @@ namespace CALVETIX.Import.Dialog
 		}
 
 		/// <summary>
-		/// Ereignis wird ausgelöst bei Änderungen an der Zeilenauswahl <see cref="this.ipeGridViewServices"/>.
+		/// Ereignis wird ausgelöst bei Änderungen an der Zeilenauswahl <see cref="ipeGridViewServices"/>.
 		/// </summary>
 		public event EventHandler<FocusedRowChangedEventArgs> FocusedRowChanged;
 
@@ -272,7 +272,7 @@ namespace CALVETIX.Import.Dialog
 		}
 
 		/// <summary>
-		/// Ereignisbehandlung, wenn sich die Auswahl in <see cref="this.ipeGridViewServices"/> ändert.
+		/// Ereignisbehandlung, wenn sich die Auswahl in <see cref="ipeGridViewServices"/> ändert.
 		/// Gibt Ereignis weiter an die Implementierung des dienstes.
 		/// </summary>
 		private void ipeGridViewServices_FocusedRowChanged(object sender, FocusedRowChangedEventArgs e)
