@@ -504,7 +504,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
          
          // Files are read with this fixed format version regardless of the version written by
          // WriteToFile.
-         XmlModelReader reader = new XmlModelReader(sourceFileName, 0x00060200);
+         XmlModelReader reader = new XmlModelReader(sourceFileName, AcquisitionConfiguration.ModelVersion);
          MalNode node = (MalNode) reader.Read(AcquisitionConfiguration.Factory);
          
          // Same type, compared case-insensitively, means the file holds a node like this one, so

@@ -196,7 +196,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
             // Unknown or failed template contents are not handled here; the cast assumes the file
             // holds a ProfileGeneratorBase.
-            XmlModelReader reader = new XmlModelReader(fileName, 0x060200);
+            XmlModelReader reader = new XmlModelReader(fileName, AcquisitionConfiguration.ModelVersion);
             ProfileGeneratorBase newGenerator = (ProfileGeneratorBase)reader.Read(AcquisitionConfiguration.Factory);
 
             bool recording = ScriptRecorder.RecorderActive;
