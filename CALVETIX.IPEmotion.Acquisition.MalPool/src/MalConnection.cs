@@ -105,7 +105,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         public int WatchdogTimeout
         {
             // Defaults to 5000 when the value was never stored.
-            get { return (int)GetValue("watchdogTimeout", 5000); }
+            get { return (int)GetValue("watchdogTimeout", MalDescription.defaultWatchdogTimeout); }
             set { SetOrAddValue("watchdogTimeout", value); }
         }
 
