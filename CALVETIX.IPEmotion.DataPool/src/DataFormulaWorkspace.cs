@@ -335,7 +335,7 @@ namespace CALVETIX.IPEmotion.DataPool
 			if (parseResult != 0)
 			{
 				int characterPosition;
-				if (parseResult == 0xE1000002)//FPR_VARIABLE_NOT_FOUND, special handling
+				if (parseResult == Formula.E_INVALID_VARIABLE)//FPR_VARIABLE_NOT_FOUND, special handling
 				{
 					// For an unknown variable the parser position is replaced by -2, which tells
 					// callers that the position is not meaningful.
