@@ -230,7 +230,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             // The value -1 is the "no mode" result. Callers should check the return value before
             // using newMode.
-            newMode = (MalApi.SensorMode)(-1);
+            newMode = MalApi.SensorMode.Undefined;
             newMinValue = 0;
             newMaxValue = 0;
             bool bestResultFound = false;
@@ -268,7 +268,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public bool FindBestSensorRange(IList<MalApi.SensorMode> modes, double minValue, double maxValue, string unit, out MalApi.SensorMode newMode, out double newMinValue, out double newMaxValue)
         {
-            newMode = (MalApi.SensorMode)(-1);
+            newMode = MalApi.SensorMode.Undefined;
             newMinValue = 0;
             newMaxValue = 0;
 
@@ -309,7 +309,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 return true;
             }
 
-            newMode = (MalApi.SensorMode)(-1);
+            newMode = MalApi.SensorMode.Undefined;
             newMinValue = 0;
             newMaxValue = 0;
             return false;
@@ -317,7 +317,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
         public bool FindMaxSensorRange(MalApi.SensorMode mode, double minValue, double maxValue, out MalApi.SensorMode newMode, out double newMinValue, out double newMaxValue)
         {
-            newMode = (MalApi.SensorMode)(-1);
+            newMode = MalApi.SensorMode.Undefined;
             newMinValue = 0;
             newMaxValue = 0;
             bool bestResultFound = false;
@@ -350,7 +350,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         /// </summary>
         public bool FindMaxSensorRange(IList<MalApi.SensorMode> modes, double minValue, double maxValue, out MalApi.SensorMode newMode, out double newMinValue, out double newMaxValue)
         {
-            newMode = (MalApi.SensorMode)(-1);
+            newMode = MalApi.SensorMode.Undefined;
             newMinValue = 0;
             newMaxValue = 0;
 
@@ -385,7 +385,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
                 return true;
             }
 
-            newMode = (MalApi.SensorMode)(-1);
+            newMode = MalApi.SensorMode.Undefined;
             newMinValue = 0;
             newMaxValue = 0;
             return false;

@@ -100,7 +100,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
                 catch (Exception)
                 {
-                    return (SensorMode)(-1);
+                    return SensorMode.Undefined;
                 }
             }
         }
@@ -155,7 +155,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 {
                     return string.Empty;
                 }
-                else if (SensorMode == (SensorMode)(-1))
+                else if (SensorMode == SensorMode.Undefined)
                 {
                     return
                         string.Format(
@@ -203,7 +203,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         return value;
                     }
 
-                    if (SensorMode == (SensorMode) (-1))
+                    if (SensorMode == SensorMode.Undefined)
                     {
                         return value;
                     }
@@ -214,7 +214,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
 
                 {
-                    if (SensorMode == (SensorMode) (-1))
+                    if (SensorMode == SensorMode.Undefined)
                     {
                         return SensorMin;
                     }
@@ -242,7 +242,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                         return value;
                     }
 
-                    if (SensorMode == (SensorMode) (-1))
+                    if (SensorMode == SensorMode.Undefined)
                     {
                         return value;
                     }
@@ -253,7 +253,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
 
                 {
-                    if (SensorMode == (SensorMode) (-1))
+                    if (SensorMode == SensorMode.Undefined)
                     {
                         return SensorMax;
                     }
@@ -285,7 +285,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     return (string) GetValue(PARAMETER_PHYSICAL_UNIT);
                 }
 
-                if (SensorMode == (SensorMode) (-1))
+                if (SensorMode == SensorMode.Undefined)
                 {
                     return SensorUnit;
                 }
