@@ -62,7 +62,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <summary>
         /// Comment
         /// </summary>
-        [MalPropertyPublicStringEx((MalPropertyTarget)1, 0, int.MaxValue)]
+        [MalPropertyPublicStringEx(MalPropertyTarget.Internal, 0, int.MaxValue)]
         public virtual string Comment
         {
             get
@@ -86,7 +86,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <summary>
         /// Reference
         /// </summary>
-        [MalPropertyPublicString((MalPropertyTarget)1)]
+        [MalPropertyPublicString(MalPropertyTarget.Internal)]
         public virtual string Reference
         {
             get{return string.Empty;}
@@ -403,7 +403,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     }
                     else //keine Synchronisierung moeglich
                     {
-                        IpeTrace.Trace((IpeTrace.Severity)2, (IpeTrace.Filter)1, "ACQUISITION", "Zielknoten {0} von {1} wurde nicht gefunden", node.ID, node.Name);
+                        IpeTrace.Trace(IpeTrace.Severity.Info, IpeTrace.Filter.Error, "ACQUISITION", "Zielknoten {0} von {1} wurde nicht gefunden", node.ID, node.Name);
                     }
                     continue;
                 }
