@@ -10,10 +10,10 @@ namespace CALVETIX.IPEmotion.Acquisition
 	public class AcquisitionModeChangeEventArgs : EventArgs
 	{
 		/// <summary>
-		/// 0xffff is outside the mode values set elsewhere and marks a mode that was never set.
+		/// ACQUISITION_MODE_UNDEFINED (0xffff) is outside the mode values set elsewhere and marks a mode that was never set.
 		/// </summary>
-		private AcquisitionMode newMode = (AcquisitionMode)0xffff;
-		private AcquisitionMode oldMode = (AcquisitionMode)0xffff;
+		private AcquisitionMode newMode = AcquisitionMode.ACQUISITION_MODE_UNDEFINED;
+		private AcquisitionMode oldMode = AcquisitionMode.ACQUISITION_MODE_UNDEFINED;
 
 		public AcquisitionModeChangeEventArgs(AcquisitionMode modeNew, AcquisitionMode modeOld)
 		{

@@ -477,7 +477,7 @@ namespace CALVETIX.IPEmotion.Acquisition
             if (this.acquisitionDocument.Configuration.RtInitNeeded)
             {
                 // init mal (this is needed before an acquisition)
-                if (oldMode == AcquisitionMode.ACQUISITION_MODE_OFF || (int)oldMode == 0xFFFF)
+                if (oldMode == AcquisitionMode.ACQUISITION_MODE_OFF || oldMode == AcquisitionMode.ACQUISITION_MODE_UNDEFINED)
                 {
                     bool recording = ScriptRecorder.RecorderActive;
                     try
@@ -558,7 +558,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                             // 
                             // handling change detection events 
                             // 
-                            if ((int)oldMode == 0xFFFF || oldMode == AcquisitionMode.ACQUISITION_MODE_OFF)
+                            if (oldMode == AcquisitionMode.ACQUISITION_MODE_UNDEFINED || oldMode == AcquisitionMode.ACQUISITION_MODE_OFF)
                             {
                                 // Only change detection needs Windows message processing during 
                                 // acquisition setup. Other acquisition setups resp. their callback 
