@@ -729,8 +729,8 @@ namespace CALVETIX.IPEmotion.Acquisition
 
         public MotionPixelFormat MotionPixelFormat
         {
-            // -1 stands for an unset pixel format; unchecked makes the negative cast explicit.
-            get => (MotionPixelFormat)GetValue(PARAMETER_MOTION_PIXEL_FORMAT, unchecked((MotionPixelFormat)(-1)));
+            // NONE (-1) stands for an unset pixel format.
+            get => (MotionPixelFormat)GetValue(PARAMETER_MOTION_PIXEL_FORMAT, MotionPixelFormat.NONE);
             set => SetOrAddValue(PARAMETER_MOTION_PIXEL_FORMAT, (int)value);
         }
 
