@@ -99,8 +99,8 @@ namespace CALVETIX.Import.Handler
 
                 // Supported data types are fetched from the connector only when the protocol type
                 // changes from one signal to the next, so a list grouped by protocol needs one
-                // lookup per group; starting at zero forces the lookup for the first signal.
-                var currentProtocolType = (ProtocolTypes)0;
+                // lookup per group; starting at None forces the lookup for the first signal.
+                var currentProtocolType = ProtocolTypes.None;
                 var connSignalMaxBit = 0;
                 ICollection<DataType> connSupportedBitWidths = null;
 
@@ -273,7 +273,7 @@ namespace CALVETIX.Import.Handler
 
                 var importedNewSignals = false;
 
-                var currentProtocolType = (ProtocolTypes)0;
+                var currentProtocolType = ProtocolTypes.None;
                 var connSignalMaxBit = 0;
                 ICollection<DataType> connSupportedBitWidths = null;
 
@@ -391,7 +391,7 @@ namespace CALVETIX.Import.Handler
 
                 var importedNewSignals = false;
 
-                var currentProtocolType = (ProtocolTypes)0;
+                var currentProtocolType = ProtocolTypes.None;
                 var connSignalMaxBit = 0;
                 ICollection<DataType> connSupportedBitWidths = null;
 
@@ -742,7 +742,7 @@ namespace CALVETIX.Import.Handler
                 //-----
                 var importedNewSignals = false;
 
-                var currentProtocolType = (ProtocolTypes)0;
+                var currentProtocolType = ProtocolTypes.None;
                 var connSignalMaxBit = 0;
                 ICollection<DataType> connSupportedBitWidths = null;
 
