@@ -234,7 +234,7 @@ namespace CALVETIX.Visual.Controls
                 // A non-string EditValue is cast straight to uint. Bit 31 marks an extended
                 // identifier and bit 30 is ignored for the range check.
                 value = (uint) EditValue;
-                var extended = (value & 0x80000000) != 0;
+                var extended = (value & RALVAZARepositoryItemCanIdEdit.ExtendedCanIdFlag) != 0;
                 // Clears bit 30 but keeps bit 31, so the extended check above still applies.
                 // Example: 0xC0000123 becomes 0x80000123.
                 value &= 0xBFFFFFFF;
@@ -243,7 +243,7 @@ namespace CALVETIX.Visual.Controls
                     // Bit 31 is the extended marker, not part of the id. After masking, 0x80000123
                     // leaves 0x123, which is then tested against the 29-bit limit 0x1FFFFFFF.
                     value &= 0x7FFFFFFF;
-                    if (value > 0x1FFFFFFF)
+                    if (value > RALVAZARepositoryItemCanIdEdit.MaxExtendedCanId)
                     {
                         e.Cancel = true;
                         this.ErrorText = Properties.GetErrorText();
@@ -253,7 +253,7 @@ namespace CALVETIX.Visual.Controls
                 {
                     // Standard identifiers are 11 bits wide, so the highest accepted value is
                     // 0x7FF (2047).
-                    if (value > 0x7FF)
+                    if (value > RALVAZARepositoryItemCanIdEdit.MaxStandardCanId)
                     {
                         e.Cancel = true;
                         this.ErrorText = Properties.GetErrorText();
