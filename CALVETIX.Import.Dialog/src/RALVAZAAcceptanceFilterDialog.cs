@@ -663,7 +663,7 @@ namespace CALVETIX.Import.Dialog
           // Leaving extended mode while editing the upper limit is refused when the stored lower
           // limit, masked to its 29 ID bits, is above 2047, because that limit could not be shown
           // as a standard ID.
-          if ((this.calculator.CanIdRanges[datasourceRowIndex].StartCanId & 0x1FFFFFFFu) > 2047u)
+          if ((this.calculator.CanIdRanges[datasourceRowIndex].StartCanId & 0x1FFFFFFFu) > RALVAZARepositoryItemCanIdEdit.MaxStandardCanId)
           {
             e.ErrorText = Properties.Resources.ERROR_CAN_ID_RANGE_CONVERSION_TO_STANDARD_LOWER;
             e.Cancel = true;
@@ -674,7 +674,7 @@ namespace CALVETIX.Import.Dialog
         {
           // Editing the lower limit: the stored upper limit must fit into 11 bits (0..2047) before
           // the row can switch to standard.
-          if ((this.calculator.CanIdRanges[datasourceRowIndex].EndCanId & 0x1FFFFFFFu) > 2047u)
+          if ((this.calculator.CanIdRanges[datasourceRowIndex].EndCanId & 0x1FFFFFFFu) > RALVAZARepositoryItemCanIdEdit.MaxStandardCanId)
           {
             e.ErrorText = Properties.Resources.ERROR_CAN_ID_RANGE_CONVERSION_TO_STANDARD_UPPER;
             e.Cancel = true;
@@ -707,8 +707,8 @@ namespace CALVETIX.Import.Dialog
         {
           // Bit 31 marks an extended ID. It is set on both limits so that the row's start and end
           // always agree on the ID type.
-          this.calculator.CanIdRanges[datasourceRowIndex].StartCanId = this.calculator.CanIdRanges[datasourceRowIndex].StartCanId | 0x80000000u;
-          this.calculator.CanIdRanges[datasourceRowIndex].EndCanId = this.calculator.CanIdRanges[datasourceRowIndex].EndCanId | 0x80000000u;
+          this.calculator.CanIdRanges[datasourceRowIndex].StartCanId = this.calculator.CanIdRanges[datasourceRowIndex].StartCanId | RALVAZARepositoryItemCanIdEdit.ExtendedCanIdFlag;
+          this.calculator.CanIdRanges[datasourceRowIndex].EndCanId = this.calculator.CanIdRanges[datasourceRowIndex].EndCanId | RALVAZARepositoryItemCanIdEdit.ExtendedCanIdFlag;
         }
         else
         {
@@ -752,8 +752,8 @@ namespace CALVETIX.Import.Dialog
         if (e.CanFd)
         {
           // Bit 30 marks a CAN FD ID. It is set on both limits of the row together.
-          this.calculator.CanIdRanges[datasourceRowIndex].StartCanId = this.calculator.CanIdRanges[datasourceRowIndex].StartCanId | 0x40000000u;
-          this.calculator.CanIdRanges[datasourceRowIndex].EndCanId = this.calculator.CanIdRanges[datasourceRowIndex].EndCanId | 0x40000000u;
+          this.calculator.CanIdRanges[datasourceRowIndex].StartCanId = this.calculator.CanIdRanges[datasourceRowIndex].StartCanId | RALVAZARepositoryItemCanIdEdit.CanFdFlag;
+          this.calculator.CanIdRanges[datasourceRowIndex].EndCanId = this.calculator.CanIdRanges[datasourceRowIndex].EndCanId | RALVAZARepositoryItemCanIdEdit.CanFdFlag;
         }
         else
         {
@@ -801,12 +801,12 @@ namespace CALVETIX.Import.Dialog
           // The missing-value message is filled with the lower limit's ID bits and the largest
           // allowed ID: 2047 for standard, 0x1FFFFFFF for extended.
           uint lowerId = this.calculator.CanIdRanges[datasourceRowIndex].StartCanId;
-          bool isExtended = (lowerId & 0x80000000u) != 0;
+          bool isExtended = (lowerId & RALVAZARepositoryItemCanIdEdit.ExtendedCanIdFlag) != 0;
           e.ErrorText = String.Format(Properties.Resources.MESSAGE_MISSING_NUMERIC_VALUE, new object[] {
             lowerId & 0x1FFFFFFFu,
           lowerId & 0x1FFFFFFFu,
-          isExtended ? 0x1FFFFFFFu : 2047u,
-          isExtended ? 0x1FFFFFFFu : 2047u
+          isExtended ? RALVAZARepositoryItemCanIdEdit.MaxExtendedCanId : RALVAZARepositoryItemCanIdEdit.MaxStandardCanId,
+          isExtended ? RALVAZARepositoryItemCanIdEdit.MaxExtendedCanId : RALVAZARepositoryItemCanIdEdit.MaxStandardCanId
       });
           e.Valid = false;
         }
@@ -826,7 +826,7 @@ namespace CALVETIX.Import.Dialog
         if (focusedColumn == this.ralvazaGridColumnRangeHigh)
         {
           // Check whether CAN-ID range is not too big
-          if ((this.calculator.CanIdRanges[datasourceRowIndex].StartCanId & 0x80000000u) == 0)
+          if ((this.calculator.CanIdRanges[datasourceRowIndex].StartCanId & RALVAZARepositoryItemCanIdEdit.ExtendedCanIdFlag) == 0)
             return;
 
           // For extended ranges, the span from start to end may not exceed 0xFFFFF (1,048,575)
@@ -842,7 +842,7 @@ namespace CALVETIX.Import.Dialog
         else
         {
           // Check whether CAN-ID range is not too big
-          if ((this.calculator.CanIdRanges[datasourceRowIndex].EndCanId & 0x80000000u) == 0)
+          if ((this.calculator.CanIdRanges[datasourceRowIndex].EndCanId & RALVAZARepositoryItemCanIdEdit.ExtendedCanIdFlag) == 0)
             return;
 
           // A lower limit above the upper limit is rejected later, in BeforeLeaveRow, and is not
