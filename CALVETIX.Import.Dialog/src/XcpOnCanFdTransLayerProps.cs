@@ -231,7 +231,7 @@ namespace CALVETIX.Import.Dialog
                 // is kept out of the stored id and only added back here, so the editor never shows
                 // it.
                 if (ipeCheckEditMasterUsesFd.Checked)
-                    return master | 0x40000000u;
+                    return master | RALVAZARepositoryItemCanIdEdit.CanFdFlag;
 
                 return master;
             }
@@ -240,8 +240,8 @@ namespace CALVETIX.Import.Dialog
                 // Split the incoming id: the flag goes to the check box and the rest goes to the
                 // field and editor. For example, 0x400006E0 stores 0x6E0 and checks the box, while
                 // 0x6E0 stores 0x6E0 and clears it.
-                master = value & ~0x40000000u;
-                ipeCheckEditMasterUsesFd.Checked = ((value & 0x40000000u) > 0);
+                master = value & ~RALVAZARepositoryItemCanIdEdit.CanFdFlag;
+                ipeCheckEditMasterUsesFd.Checked = ((value & RALVAZARepositoryItemCanIdEdit.CanFdFlag) > 0);
                 ipeBinDecHexOctEditCanMaster.Value = master;
             }
         }
@@ -253,15 +253,15 @@ namespace CALVETIX.Import.Dialog
             {
                 // Same bit 30 convention as CanIdMaster, using the slave check box.
                 if (ipeCheckEditSlaveUsesFd.Checked)
-                    return slave | 0x40000000u;
+                    return slave | RALVAZARepositoryItemCanIdEdit.CanFdFlag;
 
                 return slave;
             }
             set
             {
                 // For example, 0x400007E0 stores 0x7E0 and checks the slave FD box.
-                slave = value & ~0x40000000u;
-                ipeCheckEditSlaveUsesFd.Checked = ((value & 0x40000000u) > 0);
+                slave = value & ~RALVAZARepositoryItemCanIdEdit.CanFdFlag;
+                ipeCheckEditSlaveUsesFd.Checked = ((value & RALVAZARepositoryItemCanIdEdit.CanFdFlag) > 0);
                 ipeBinDecHexOctEditCanSlave.Value = slave;
             }
         }
@@ -696,7 +696,7 @@ namespace CALVETIX.Import.Dialog
                 return false;
 
             // Standard identifiers are 1 to 0x7FF. Zero is rejected.
-            if (canId > 0 && canId <= 0x7ff)
+            if (canId > 0 && canId <= RALVAZARepositoryItemCanIdEdit.MaxStandardCanId)
                 return true;
 
             // Extended identifiers carry bit 31 plus a 29 bit id, so 0x80000001 to 0x9FFFFFFF are
