@@ -266,7 +266,7 @@ namespace CALVETIX.Import.Dialog
                             // Bit 0x40000000 of the raw CanID marks the identifier as using CAN
                             // FD; the extra read-only row appears only when that bit is set, and
                             // the displayed ID above has it masked out.
-                            if ((xcpDaqListCan.CanID & 0x40000000u) != 0)
+                            if ((xcpDaqListCan.CanID & RALVAZARepositoryItemCanIdEdit.CanFdFlag) != 0)
                             {
                                 daqListRows = new BaseRow[1]
                                 {

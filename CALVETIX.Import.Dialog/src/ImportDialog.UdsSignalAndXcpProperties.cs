@@ -302,7 +302,7 @@ namespace CALVETIX.Import.Dialog
 
             // Bit 30 of the raw master ID marks that the master uses CAN FD; the extra row is
             // added only when that bit is set.
-            if ((canProto.CanIDMaster & 0x40000000u) != 0)
+            if ((canProto.CanIDMaster & RALVAZARepositoryItemCanIdEdit.CanFdFlag) != 0)
             {
                 // The one-element array is reused for every single row; AddRange takes the row it
                 // holds at that moment, so the slot can be overwritten afterwards.
@@ -316,7 +316,7 @@ namespace CALVETIX.Import.Dialog
 
             // Same FD flag test as for the master, applied to the raw slave ID before it is
             // masked.
-            if ((canProto.CanIDSlave & 0x40000000u) != 0)
+            if ((canProto.CanIDSlave & RALVAZARepositoryItemCanIdEdit.CanFdFlag) != 0)
             {
                 rows[0] = SetupPropertyRow(IMPORT_PROPERTY_XCP_ON_CAN_CAN_ID_SLAVE_USES_FD, Resources.PROPERTY_GRID_PROTO_PROP_CAN_ID_SLAVE_USES_FD, true);
                 protoRow.ChildRows.AddRange(rows);
