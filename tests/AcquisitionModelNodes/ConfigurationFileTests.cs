@@ -13,7 +13,7 @@ namespace CALVETIX.Tests.AcquisitionModelNodes
 {
     public class ConfigurationFileTests : IDisposable
     {
-        private const int Version = 393728;
+        private const int Version = AcquisitionConfiguration.ModelVersion;
         private readonly string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".iac");
 
         public void Dispose()

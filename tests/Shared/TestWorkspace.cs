@@ -47,7 +47,7 @@ namespace CALVETIX.Tests.Shared
         public static string SaveConfiguration(AcquisitionConfiguration configuration)
         {
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            XmlModelWriter writer = new XmlModelWriter(file, DocumentType.AcquisitionConfiguration, 393728);
+            XmlModelWriter writer = new XmlModelWriter(file, DocumentType.AcquisitionConfiguration, AcquisitionConfiguration.ModelVersion);
             writer.Write(configuration);
             writer.Close();
             return file;
