@@ -268,7 +268,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       get
       {
         // When no value is stored, the default is 0x23.
-        return (ServiceJobType) GetValue(PARAMETER_READ_SERVICE, 0x23);
+        return (ServiceJobType) GetValue(PARAMETER_READ_SERVICE, ServiceJobType.ReadMemoryByAddress);
       }
       set
       {
