@@ -36,8 +36,8 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 		/// </summary>
 		public PhysicalDimensionTypes UnitType
 		{
-			// Without a stored unit type the value 65535 is cast to the enum.
-			get { return (PhysicalDimensionTypes)GetValue(PARAMETER_UNIT_TYPE, 65535); }
+			// Without a stored unit type the value is UNKNOWN (65535).
+			get { return (PhysicalDimensionTypes)GetValue(PARAMETER_UNIT_TYPE, PhysicalDimensionTypes.UNKNOWN); }
 			set { ChangeValue(PARAMETER_UNIT_TYPE, (Int32)value); }
 		}
 

@@ -43,7 +43,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         public PhysicalDimensionTypes UnitType
         {
             // 65535 is used when no unit type is stored.
-            get { return (PhysicalDimensionTypes)GetValue(PARAMETER_UNIT_TYPE, 65535); }
+            get { return (PhysicalDimensionTypes)GetValue(PARAMETER_UNIT_TYPE, PhysicalDimensionTypes.UNKNOWN); }
             set { ChangeValue(PARAMETER_UNIT_TYPE, (int)value); }
         }
 

@@ -147,7 +147,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
 		public DataType DataType
 		{
-			get { return (DataType)GetValue(PARAMETER_DATA_TYPE, 65535); }
+			get { return (DataType)GetValue(PARAMETER_DATA_TYPE, DataType.UNDEFINED); }
 			set { ChangeValue(PARAMETER_DATA_TYPE, (int)value); }
 		}
 
@@ -181,7 +181,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 
 		public DataType DataType
 		{
-			get { return (DataType)GetValue(PARAMETER_DATA_TYPE, 65535); }
+			get { return (DataType)GetValue(PARAMETER_DATA_TYPE, DataType.UNDEFINED); }
 			set { ChangeValue(PARAMETER_DATA_TYPE, (int)value); }
 		}
 		public override object GetActualValue(IMalNodeIPEmotion ipeNode)

@@ -40,8 +40,8 @@ namespace CALVETIX.IPEmotion.Model.Plugins
         {
             get
             {
-                // When no unit type is stored, the value 65535 is cast to the enum.
-                return (PhysicalDimensionTypes)GetValue(PARAMETER_UNIT_TYPE, 65535);
+                // When no unit type is stored, the value is UNKNOWN (65535).
+                return (PhysicalDimensionTypes)GetValue(PARAMETER_UNIT_TYPE, PhysicalDimensionTypes.UNKNOWN);
             }
             set
             {
