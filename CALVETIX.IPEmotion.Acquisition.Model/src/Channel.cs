@@ -210,7 +210,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public TransformationMode TransformationMode
         {
-            get { return (TransformationMode)GetValue(PARAMETER_TRANSFORMATION_MODE, 0); }
+            get { return (TransformationMode)GetValue(PARAMETER_TRANSFORMATION_MODE, TransformationMode.FactorOffset); }
             set { SetOrAddRecordableValue(PARAMETER_TRANSFORMATION_MODE, value); }
         }
 

@@ -172,7 +172,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		[ScriptRecordable("toleranceMode")]
 		public ProfileToleranceMode ToleranceMode
 		{
-            get { return (ProfileToleranceMode)GetValue(PARAMETER_TOLERANCE_MODE, 0); }
+            get { return (ProfileToleranceMode)GetValue(PARAMETER_TOLERANCE_MODE, ProfileToleranceMode.Fixed); }
 			set
 			{
 				if (value == ToleranceMode) return;

@@ -62,8 +62,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
         public ComparisonOperator ComparisonOperator
         {
-            // Operator is stored as an int; an unset step reads as the enum value 5.
-            get { return (ComparisonOperator)GetValue(PARAMETER_COMPARISON_OPERATOR, 5); }
+            // Operator is stored as an int; an unset step reads as Larger (5).
+            get { return (ComparisonOperator)GetValue(PARAMETER_COMPARISON_OPERATOR, ComparisonOperator.Larger); }
             set
             {
                 if (value == ComparisonOperator) return;

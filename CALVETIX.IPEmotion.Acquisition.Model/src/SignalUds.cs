@@ -289,8 +289,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     {
       get
       {
-        // When no value is stored, the default is enum value 0.
-        return (AddressType) GetValue(PARAMETER_ADDRESS_TYPE, 0);
+        // When no value is stored, the default is Address (0).
+        return (AddressType) GetValue(PARAMETER_ADDRESS_TYPE, AddressType.Address);
       }
       set
       {

@@ -383,7 +383,7 @@ namespace CALVETIX.IPEmotion.Acquisition
 
         public TransformationMode TransformationMode
         {
-            get => (TransformationMode)GetValue("transformationMode", 0);
+            get => (TransformationMode)GetValue("transformationMode", TransformationMode.FactorOffset);
             set
             {
                 if (value == TransformationMode)
