@@ -56,9 +56,9 @@ namespace CALVETIX.Import.ASAP2Importer
 
         #region IImporterInterface
 
-        public void Init(string sAsap2FileName, IBusConnectorImporter inCanCon, IAcquisitionFactory inFactory)
+        public void Init(string fileName, IBusConnectorImporter inCanCon, IAcquisitionFactory inFactory)
         {
-            SourceFileName = sAsap2FileName;
+            SourceFileName = fileName;
             factory = inFactory;
         }
 

@@ -27,9 +27,9 @@ namespace CALVETIX.Import.CanDbImporter
         private IAcquisitionFactory factory;
         private DbcFile database;
 
-        public void Init(string sAsap2FileName, IBusConnectorImporter inCanCon, IAcquisitionFactory inFactory)
+        public void Init(string fileName, IBusConnectorImporter inCanCon, IAcquisitionFactory inFactory)
         {
-            SourceFileName = sAsap2FileName;
+            SourceFileName = fileName;
             factory = inFactory;
             database = null;
             AvailableProtocols = ProtocolTypes.None;

@@ -32,9 +32,9 @@ namespace CALVETIX.Import.FibexImporter
 
         public List<FibexController> Controllers { get; } = new List<FibexController>();
 
-        public void Init(string sAsap2FileName, IBusConnectorImporter inCanCon, IAcquisitionFactory inFactory)
+        public void Init(string fileName, IBusConnectorImporter inCanCon, IAcquisitionFactory inFactory)
         {
-            SourceFileName = sAsap2FileName;
+            SourceFileName = fileName;
             factory = inFactory;
         }
 

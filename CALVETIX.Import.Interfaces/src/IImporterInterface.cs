@@ -14,7 +14,7 @@ namespace CALVETIX.Import.Interfaces
     /// </summary>
     public interface IImporterInterface
     {
-        void Init(string sAsap2FileName, IBusConnectorImporter inCanCon, IAcquisitionFactory inFactory);
+        void Init(string fileName, IBusConnectorImporter inCanCon, IAcquisitionFactory inFactory);
         void PrescanFile();
         void Import(ProtocolTypes selectedProto);
 

@@ -46,9 +46,9 @@ namespace CALVETIX.Import.LdfImporter
         private readonly Dictionary<string, Encoding> encodings = new Dictionary<string, Encoding>();
         private readonly Dictionary<string, string> representations = new Dictionary<string, string>();
 
-        public void Init(string sAsap2FileName, IBusConnectorImporter inCanCon, IAcquisitionFactory inFactory)
+        public void Init(string fileName, IBusConnectorImporter inCanCon, IAcquisitionFactory inFactory)
         {
-            SourceFileName = sAsap2FileName;
+            SourceFileName = fileName;
             factory = inFactory;
         }
 

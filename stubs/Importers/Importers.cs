@@ -15,7 +15,7 @@ namespace CALVETIX.Import
     /// </summary>
     public abstract class UnavailableImporter : IImporterInterface
     {
-        public void Init(string sAsap2FileName, IBusConnectorImporter inCanCon, IAcquisitionFactory inFactory) { SourceFileName = sAsap2FileName; }
+        public void Init(string fileName, IBusConnectorImporter inCanCon, IAcquisitionFactory inFactory) { SourceFileName = fileName; }
         public void PrescanFile() { throw new ApplicationException(string.Format("The {0} is not available: {1} cannot be read.", GetType().Name, SourceFileName)); }
         public void Import(ProtocolTypes selectedProto) { PrescanFile(); }
         public Dictionary<string, IVTabImporter> VerbalTables { get; } = new Dictionary<string, IVTabImporter>();
