@@ -3,7 +3,7 @@ using CALVETIX.Shared.Model;
 namespace CALVETIX.Acquisition.Model
 {
 	/// <summary>
-	/// An ethernet transport layer of <see cref="SomeIpProtocol"/>. Might be put in here in case these interfaces are used to specify
+	/// An ethernet transport layer of <see cref="ISomeIpProtocol"/>. Might be put in here in case these interfaces are used to specify
 	/// other deterministic ethernet protocols in the future.
 	/// </summary>
 	public interface ISomeIpTransportLayer : IEthernetTransportLayer, IEthernetTransportLayerProperties
