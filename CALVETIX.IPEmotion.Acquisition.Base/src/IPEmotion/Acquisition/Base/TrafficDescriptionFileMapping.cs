@@ -178,7 +178,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
     /// <value>
     /// The description file.
     /// </value>
-    /// <exception cref="GlobalExceptions.ParameterValueInvalidException"></exception>
+    /// <exception cref="ParameterValueInvalidException"></exception>
     public string DescriptionFile
     {
       get
