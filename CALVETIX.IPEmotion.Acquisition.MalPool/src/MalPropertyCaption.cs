@@ -9,7 +9,7 @@ using CALVETIX.Shared.Model;
 namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
-    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalApi.MalProperty"/>.
+    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalPool.MalProperty"/>.
     /// <para>I allow the renaming of the respective definition. I derive from the MalPropertyString class.</para>
     /// <para>I represent the 'caption'-string to describe node id.</para>
     /// </summary>

@@ -9,7 +9,7 @@ using CALVETIX.Shared.Types;
 namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
-    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalApi.MalProperty"/>.
+    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalPool.MalProperty"/>.
     /// <para>I represent a dataType property</para>
     /// <para>I describe the type of a measured or calculated value</para>
     /// </summary>

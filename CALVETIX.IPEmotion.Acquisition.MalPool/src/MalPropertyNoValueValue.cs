@@ -10,7 +10,7 @@ using CALVETIX.Shared.Types;
 namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
-    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalApi.MalProperty"/>.
+    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalPool.MalProperty"/>.
     /// <para>I define the representation of a special value within a measurement signal.</para>
     /// <para>Should I equal a value which is covered by one of my enumerators, this enumerator is used.</para>
     /// <para>I am dependent from my counterpart @see MalPropertyDataType.</para>

@@ -11,7 +11,7 @@ using CALVETIX.Shared.Model;
 namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
-    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalApi.MalProperty"/>.
+    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalPool.MalProperty"/>.
     /// <para>I represent the group of analog inputs to which the zero adjustment should relate</para>
     /// </summary>
     public class MalPropertyOffsetAdjustGroup : MalPropertyInt32

@@ -8,7 +8,7 @@ using CALVETIX.Shared.Model;
 namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
-    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalApi.MalProperty"/>.
+    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalPool.MalProperty"/>.
     /// <para>I represent the PortLevel of a SAB version</para>
     /// </summary>
     public class MalPropertyOutputLevel : MalPropertyInt32

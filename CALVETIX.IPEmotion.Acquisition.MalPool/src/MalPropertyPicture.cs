@@ -6,7 +6,7 @@ using CALVETIX.Shared.Model;
 namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
-    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalApi.MalProperty"/>.
+    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalPool.MalProperty"/>.
     /// <para>I represent an image stored as a byte array gzipped + base64.</para>
     /// </summary>
     public class MalPropertyPicture : MalProperty

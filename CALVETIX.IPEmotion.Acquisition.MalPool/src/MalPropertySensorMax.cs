@@ -7,7 +7,7 @@ using CALVETIX.Shared.Model;
 namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
-    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalApi.MalProperty"/>.
+    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalPool.MalProperty"/>.
     /// <para>I represent a mlwSensorMax property of the sensor arrangement</para>
     ///<para>I specify the greatest physical measurement value that can be determined by the sensor based on the current sensor mode</para>
     ///<para>I am represented as a value pair (number - unit)</para>

@@ -8,7 +8,7 @@ using CALVETIX.Shared.Model;
 namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
-    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalApi.MalProperty"/>.
+    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalPool.MalProperty"/>.
     /// <para>I represent a sensorMode property</para>
     /// <para>I describe 2 options for "SensorMode" 
     /// <para>0: "voltage": sensor gives output voltage, no preconfigured. UNIT is "V", FACTOR is 1,  

@@ -7,7 +7,7 @@ using CALVETIX.Shared.Model;
 namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
-    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalApi.MalProperty"/>.
+    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalPool.MalProperty"/>.
     /// <para>I represent a mlwSensorUnit property of the sensor arrangement</para>
     ///<para>I specify the physical unit used for displaying measurement values</para>
     ///<para>I am represented as a string.</para>

@@ -8,7 +8,7 @@ using CALVETIX.Shared.Types;
 namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
-    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalApi.MalProperty"/>.
+    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalPool.MalProperty"/>.
     /// <para>I represent the special task of the database object</para>
     /// </summary>
     public class MalPropertySpecialTask : MalPropertyEnum

@@ -9,7 +9,7 @@ using CALVETIX.Shared.Types;
 namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
-    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalApi.MalProperty"/>.
+    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalPool.MalProperty"/>.
     /// <para>I describe the type of transformation used in this object of acquisition.</para>
     /// </summary>
     public class MalPropertyTransformationMode : MalPropertyString

@@ -6,7 +6,7 @@ using CALVETIX.IPEmotion.Acquisition.MalApi;
 namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
-    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalApi.MalProperty"/>.
+    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalPool.MalProperty"/>.
     /// <para>I describe the version number of a configuration element in the mal</para>
     /// </summary>
     public class MalPropertyVersion : MalPropertyDouble

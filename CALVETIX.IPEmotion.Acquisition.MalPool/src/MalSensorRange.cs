@@ -7,7 +7,7 @@ using System;
 namespace CALVETIX.IPEmotion.Acquisition.MalPool
 {
     /// <summary>
-    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalApi.MalProperty"/>.
+    /// I am defined from a property of type <see cref="CALVETIX.IPEmotion.Acquisition.MalPool.MalProperty"/>.
     /// <para>Each measured value is evaluated and scaled through one or more sensor arrangements.</para>
     /// <para>I represent a range with mimimnum and maximum value + unit</para>
     /// </summary>
