@@ -936,7 +936,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <summary>
         /// Bekannte Eigenschaften für die Aufzeichnung.
         /// </summary>
-        /// <seealso cref="RecordableUntypedNode.KnownProperties"/>
+        /// <seealso cref="AcquisitionNode.KnownProperties"/>
         public override Dictionary<string, string> KnownProperties
         {
             get

@@ -44,7 +44,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 
 
 		/// <summary>
-		/// Overriding <see cref="ParamObject.ShownInSetupTree"/>.
+		/// Overriding <see cref="AcquisitionNode.ShownInSetupTree"/>.
 		/// </summary>
 		/// <returns>Always -1, so is always not shown.</returns>
 		public override int ShownInSetupTree()
@@ -79,14 +79,14 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		/// <summary>
 		/// Overriding HierarchieToScriptCode
 		/// </summary>
-		/// <returns>String to call this node in a script, see <see cref="IMacroRecording.HierarchieToScriptCode"/></returns>
+		/// <returns>String to call this node in a script, see <see cref="CALVETIX.Shared.IMacroRecording.HierarchieToScriptCode"/></returns>
 		public override string HierarchieToScriptCode()
 		{
 			return base.HierarchieToScriptCode();
 		}
 
 		/// <summary>
-		/// Overriding <see cref="IMacroRecording.CommandToVBScriptCode"/>
+		/// Overriding <see cref="AcquisitionNode.CommandToVBScriptCode"/>
 		/// </summary>
 		protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
 		{

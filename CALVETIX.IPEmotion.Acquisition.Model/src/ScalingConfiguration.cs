@@ -183,7 +183,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <summary>
         /// Scaling aus der Liste entfernen
         /// </summary>
-        /// <param name="scaling">Index der Scaling in der Liste</param>
+        /// <param name="deleteScaling">Index der Scaling in der Liste</param>
         public void DeleteScaling(ChannelScaling deleteScaling)
         {
             // Matches by reference; if the node is not a child here, nothing happens and nothing

@@ -1776,7 +1776,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <summary>
         /// Statische Methode um Storageformat von einem Format ID auf typ string umzurechnen
         /// </summary>
-        /// <param name="formatType"></param>
+        /// <param name="formatId"></param>
         /// <returns></returns>
         public static string GetStorageFormatTypeNameFromId(string formatId)
         {
@@ -2035,9 +2035,9 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// Converts executed commands to corresponding VBScript code.
         /// This procedure is called by IpeTrace class.
         /// </summary>
-        /// <param name="recorderCommand">Recorded command.</param>
+        /// <param name="command">Recorded command.</param>
         /// <param name="parameter">Array of command parameters.</param>
-        /// <param name="hierarchie">Hierarchie for VBScript code.</param>
+        /// <param name="hier">Hierarchie for VBScript code.</param>
         /// <returns>VBScript code.</returns>
         [ToBeDone("XY", "XY", "Implementierung unvollständig!")]
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
@@ -2150,7 +2150,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// added only if it is neither the marker nor the status channel
         /// of the given channel.
         /// </summary>
-        /// <param name="aChannel">The channel to add.</param>
+        /// <param name="channel">The channel to add.</param>
         /// <param name="insertIndex">Index to insert the external channel, -1 up to end.</param>
         /// <returns>
         /// the new created Storage.
@@ -2211,7 +2211,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         /// <summary>
         /// Remove this storage from the storage group.
         /// </summary>
-        /// <param name="aStorage">The storage to remove.</param>
+        /// <param name="oldStorage">The storage to remove.</param>
         public void RemoveStorage(Storage oldStorage)
         {
             // Listeners get the delete notice while the storage is still in the array.

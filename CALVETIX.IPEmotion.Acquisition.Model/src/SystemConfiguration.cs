@@ -47,7 +47,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		}
 
 		/// <summary>
-		/// Overriding <see cref="IMacroRecording.CommandToVBScriptCode"/>
+		/// Overriding <see cref="AcquisitionNode.CommandToVBScriptCode"/>
 		/// </summary>
 		protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
 		{
