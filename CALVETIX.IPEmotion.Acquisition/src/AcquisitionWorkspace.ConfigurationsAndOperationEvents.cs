@@ -31,63 +31,63 @@ namespace CALVETIX.IPEmotion.Acquisition
     public partial class AcquisitionWorkspace : IAcquisitionWorkspace, IScopeWorkspace, ITrafficAnalyzerWorkspace, ITrafficGeneratorWorkspace, IMacroRecording
     {
         /// <summary>
-        /// Cancellable operation prior to <see cref="IAcquisitionWorkspace.Initialize"/>
+        /// Cancellable operation prior to <see cref="AcquisitionWorkspace.InitHardware"/>
         /// </summary>
         /// <param name="cancel"></param>
         /// <param name="reason">Reason why to cancel initialization. Can be NULL.</param>
         public delegate void OperationPreInitialize(out bool cancel, out string reason);
 
         /// <summary>
-        /// Cancellable operation after successful <see cref="IAcquisitionWorkspace.Initialize"/>
+        /// Cancellable operation after successful <see cref="AcquisitionWorkspace.InitHardware"/>
         /// </summary>
         public delegate void OperationPostInitialize();
 
         /// <summary>
-        /// Cancellable operation prior to <see cref="IAcquisitionWorkspace.StartAcquisition"/>
+        /// Cancellable operation prior to <see cref="AcquisitionWorkspace.StartAcquisition"/>
         /// </summary>
         /// <param name="cancel"></param>
         /// <param name="reason">Reason why to cancel start of measurement. Can be NULL.</param>
         public delegate void OperationPreStartAcquisition(out bool cancel, out string reason);
 
         /// <summary>
-        /// Cancellable operation after successful <see cref="IAcquisitionWorkspace.StartAcquisition"/>
+        /// Cancellable operation after successful <see cref="AcquisitionWorkspace.StartAcquisition"/>
         /// </summary>
         public delegate void OperationPostStartAcquisition();
 
         /// <summary>
-        /// Cancellable operation prior to <see cref="IAcquisitionWorkspace.SyncHardware"/>
+        /// Cancellable operation prior to <see cref="AcquisitionWorkspace.SyncHardware"/>
         /// </summary>
         /// <param name="cancel"></param>
         /// <param name="reason">Reason why to cancel synchronization. Can be NULL.</param>
         public delegate void OperationPreSyncHardware(out bool cancel, out string reason);
 
         /// <summary>
-        /// Cancellable operation after <see cref="IAcquisitionWorkspace.SyncHardware"/>, already called 
+        /// Cancellable operation after <see cref="AcquisitionWorkspace.SyncHardware"/>, already called 
         /// Configuration update can no longer be canceled.
         /// </summary>
         public delegate void OperationPostSyncHardware();
 
         /// <summary>
-        /// Cancellable operation prior to <see cref="IAcquisitionWorkspace.StopAcquisition"/>
+        /// Cancellable operation prior to <see cref="AcquisitionWorkspace.StopAcquisition"/>
         /// </summary>
         /// <param name="cancel"></param>
         /// <param name="reason">Reason why to cancel stop of measurement. Can be NULL.</param>
         public delegate void OperationPreStopAcquisition(out bool cancel, out string reason);
 
         /// <summary>
-        /// Cancellable operation after successful <see cref="IAcquisitionWorkspace.StopAcquisition"/>
+        /// Cancellable operation after successful <see cref="AcquisitionWorkspace.StopAcquisition"/>
         /// </summary>
         public delegate void OperationPostStopAcquisition();
 
         /// <summary>
-        /// Cancellable operation prior to <see cref="IAcquisitionWorkspace.DetectHardware"/>
+        /// Cancellable operation prior to <see cref="AcquisitionWorkspace.DetectHardware"/>
         /// </summary>
         /// <param name="cancel"></param>
         /// <param name="reason">Reason why to cancel hardware detection. Can be NULL.</param>
         public delegate void OperationPreDetectHardware(out bool cancel, out string reason);
 
         /// <summary>
-        /// Cancellable operation after <see cref="IAcquisitionWorkspace.DetectHardware"/>, already called 
+        /// Cancellable operation after <see cref="AcquisitionWorkspace.DetectHardware"/>, already called 
         /// Configuration update can no longer be canceled.
         /// </summary>
         public delegate void OperationPostDetectHardware();
@@ -550,7 +550,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         #region Operation events
 
         /// <summary>
-        /// Cancellable operation prior to <see cref="IAcquisitionWorkspace.Initialize"/>
+        /// Cancellable operation prior to <see cref="AcquisitionWorkspace.InitHardware"/>
         /// </summary>
         public event OperationPreInitialize OnPreInitialize
         {
@@ -568,7 +568,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         }
 
         /// <summary>
-        /// Cancellable operation after successful <see cref="IAcquisitionWorkspace.Initialize"/>
+        /// Cancellable operation after successful <see cref="AcquisitionWorkspace.InitHardware"/>
         /// </summary>
         public event OperationPostInitialize OnPostInitialize
         {
@@ -583,7 +583,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         }
 
         /// <summary>
-        /// Cancellable operation prior to <see cref="IAcquisitionWorkspace.StartAcquisition"/>
+        /// Cancellable operation prior to <see cref="AcquisitionWorkspace.StartAcquisition"/>
         /// </summary>
         public event OperationPreStartAcquisition OnPreStartAcquisition
         {
@@ -598,7 +598,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         }
 
         /// <summary>
-        /// Cancellable operation after successful <see cref="IAcquisitionWorkspace.StartAcquisition"/>
+        /// Cancellable operation after successful <see cref="AcquisitionWorkspace.StartAcquisition"/>
         /// </summary>
         public event OperationPostStartAcquisition OnPostStartAcquisition
         {
@@ -613,7 +613,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         }
 
         /// <summary>
-        /// Cancellable operation prior to <see cref="IAcquisitionWorkspace.SyncHardware"/>
+        /// Cancellable operation prior to <see cref="AcquisitionWorkspace.SyncHardware"/>
         /// </summary>
         public event OperationPreSyncHardware OnPreSyncHardware
         {
@@ -643,7 +643,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         }
 
         /// <summary>
-        /// Cancellable operation prior to <see cref="IAcquisitionWorkspace.StopAcquisition"/>
+        /// Cancellable operation prior to <see cref="AcquisitionWorkspace.StopAcquisition"/>
         /// </summary>
         public event OperationPreStopAcquisition OnPreStopAcquisition
         {
@@ -658,7 +658,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         }
 
         /// <summary>
-        /// Cancellable operation after successful <see cref="IAcquisitionWorkspace.StopAcquisition"/>
+        /// Cancellable operation after successful <see cref="AcquisitionWorkspace.StopAcquisition"/>
         /// </summary>
         public event OperationPostStopAcquisition OnPostStopAcquisition
         {
@@ -673,7 +673,7 @@ namespace CALVETIX.IPEmotion.Acquisition
         }
 
         /// <summary>
-        /// Cancellable operation prior to <see cref="IAcquisitionWorkspace.DetectHardware"/>
+        /// Cancellable operation prior to <see cref="AcquisitionWorkspace.DetectHardware"/>
         /// </summary>
         public event OperationPreDetectHardware OnPreDetectHardware
         {
