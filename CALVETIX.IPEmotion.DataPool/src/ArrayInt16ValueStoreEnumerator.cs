@@ -18,7 +18,7 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// See <see cref="INumericEnumerator.Current"/> for more information.
+        /// See <see cref="System.Collections.Generic.IEnumerator{T}.Current"/> for more information.
         /// </summary>
         public override double Current
         {

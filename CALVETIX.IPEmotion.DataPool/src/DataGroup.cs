@@ -1033,8 +1033,8 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// Merges the current group with another one created by the supplied list. The new list items are compared based on their <see cref="DataObject.Reference"/> property with the channels of the current group. 
-        /// When the <see cref="DataObject.Reference"/> property differs a new channel is created. Otherwise both channels are merged and the newly created channel is removed.
+        /// Merges the current group with another one created by the supplied list. The new list items are compared based on their <see cref="DataNode.Reference"/> property with the channels of the current group. 
+        /// When the <see cref="DataNode.Reference"/> property differs a new channel is created. Otherwise both channels are merged and the newly created channel is removed.
         /// </summary>
         /// <param name="newSourceDataObjects">Items for import.</param>
         /// <param name="continuousTimeChannel">Import as continuous time channel.</param>

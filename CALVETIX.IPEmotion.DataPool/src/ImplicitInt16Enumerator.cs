@@ -18,7 +18,7 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// See <see cref="INumericEnumerator.Current"/> for more information.
+        /// See <see cref="System.Collections.Generic.IEnumerator{T}.Current"/> for more information.
         /// </summary>
         public override double Current
         {
@@ -31,7 +31,7 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// See <see cref="IEnumerator.MoveNext"/> for more information.
+        /// See <see cref="System.Collections.IEnumerator.MoveNext"/> for more information.
         /// </summary>
         public override bool MoveNext()
         {

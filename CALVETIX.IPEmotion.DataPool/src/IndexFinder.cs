@@ -185,7 +185,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// <summary>
         /// This helper method searches in a given source vector given searchType for the next valid value
         /// </summary>
-        /// <param name="source"><see cref="IList&lt;double&gt;"/> source vector to search</param>
+        /// <param name="source"><see cref="IList{T}"/> source vector to search</param>
         /// <param name="sourceIndex">index where to start the search at</param>
         /// <param name="borderSearch">search type meaning search to the left or to the right one</param>
         /// <returns>index of the next valid value found in source vector or <see cref="IndexFinder.InvalidIndex"/> if none found</returns>

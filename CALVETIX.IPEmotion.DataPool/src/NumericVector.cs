@@ -232,7 +232,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
         /// <summary>
         /// Gets a value indicating whether provided numeric values are in absolute time format like
-        /// the result of <see cref="DateTime.Now.Ticks"/>
+        /// the result of <see cref="DateTime.Now"/>.Ticks
         /// </summary>
         /// <returns>
         /// A value indicating whether values are in time format
@@ -476,7 +476,7 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// Gets the implicit delta value of the time vector in different units of <see cref="DataNode.Unit"/>.
+        /// Gets the implicit delta value of the time vector in different units of <see cref="DataObject.Unit"/>.
         /// For instance delta is measured in seconds or in meters.
         /// </summary>
         /// <value>The implicit delta value.</value>
@@ -1313,7 +1313,7 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// Returns a value if the <see cref="NumericValueStore"/> is <see cref="SegmentedNumericValueStore"/>
+        /// Returns a value if the <see cref="numericValueStore"/> is <see cref="SegmentedNumericValueStore"/>
         /// </summary>
         internal bool IsSegmentedImplicit
         {
@@ -1499,7 +1499,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
         /// <summary>
         /// Removes the value at the given index if the vector is not locked and then fires <see cref="DataNode.NotifyList"/> notifications containing a <see cref="DataNode.Change"/>
-        /// who can be identified by <see cref="DataNode.DataModificationDetails.Reason"/> reason <see cref="DataNode.DataModificationCategory.Deletion"/>.
+        /// who can be identified by <see cref="DataNode.DataModificationDetails.Category"/> reason <see cref="DataNode.DataModificationCategory.Deletion"/>.
         /// </summary>
         /// <param name="index">The index.</param>
         public override void RemoveAt(Int32 index)
@@ -1995,8 +1995,8 @@ namespace CALVETIX.IPEmotion.DataPool
 
         /// <summary>
         /// Returns the value at the given index as time format according 
-        /// <see cref="DataPool.TimeDisplayFormat"/> <see cref="DataNode.SourceTimeUtcOffset"/>
-        /// and <see cref="DataNode.TimeZoneDisplayType"/>
+        /// <see cref="DataPool.TimeDisplayFormat"/> <see cref="NumericVector.SourceTimeUtcOffset"/>
+        /// and <see cref="NumericVector.TimeZoneDisplayType"/>
         /// </summary>
         /// <param name="index">Index of required time value.</param>
         /// <returns>Time value at given index.</returns>
@@ -2008,7 +2008,7 @@ namespace CALVETIX.IPEmotion.DataPool
         /// <summary>
         /// Returns the value at the given index as time format according 
         /// <see cref="DataPool.TimeDisplayFormat"/>
-        /// and <see cref="DataNode.SourceTimeUtcOffset"/> using <see cref="NumericVector.GetValueAsDateTime(double)"/>.
+        /// and <see cref="NumericVector.SourceTimeUtcOffset"/> using <see cref="NumericVector.GetValueAsDateTime(double)"/>.
         /// </summary>
         /// <param name="value">Scaled value.</param>
         /// <returns>Time value at given index.</returns>
@@ -2019,8 +2019,8 @@ namespace CALVETIX.IPEmotion.DataPool
 
         /// <summary>
         /// Returns the time format representation according 
-        /// <see cref="DataPool.TimeDisplayFormat"/> <see cref="DataNode.SourceTimeUtcOffset"/>
-        /// and <see cref="DataNode.TimeZoneDisplayType"/> of the provided <paramref name="time"/>.
+        /// <see cref="DataPool.TimeDisplayFormat"/> <see cref="NumericVector.SourceTimeUtcOffset"/>
+        /// and <see cref="NumericVector.TimeZoneDisplayType"/> of the provided <paramref name="time"/>.
         /// </summary>
         /// <param name="time">Time format value.</param>
         /// <returns>Time value.</returns>
@@ -2256,7 +2256,7 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// Gets or sets the amount of digits after decimal point (valid if <see cref="DataGroupBase.DataFormatType"/> is kind of float)
+        /// Gets or sets the amount of digits after decimal point (valid if <see cref="Vector.DataFormatType"/> is kind of float)
         /// </summary>
         /// <value>The digits after decimal point.</value>
         public int DigitsAfterDecimalPoint
@@ -2281,7 +2281,7 @@ namespace CALVETIX.IPEmotion.DataPool
 
         /// <summary>
         /// Gets or sets the data group for this value.
-        /// See more at <see cref="Vector.DataGroup"/>.
+        /// See more at <see cref="DataObject.DataGroup"/>.
         /// </summary>
         /// <value>The data group.</value>
         public override DataGroupBase DataGroup
@@ -2506,7 +2506,7 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// Gets <see cref="Graphic"/> symbol default if <see cref="DataNode.SpecialTask"/> is not set.
+        /// Gets <see cref="Graphic"/> symbol default if <see cref="DataObject.SpecialTask"/> is not set.
         /// </summary>
         protected override Image DefaultSymbol
         {
@@ -2611,7 +2611,7 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// Gets the storage rate information as string e.g. !(<see cref="DataNode.IsImplicit"/>) ?
+        /// Gets the storage rate information as string e.g. !(<see cref="NumericVector.IsImplicit"/>) ?
         /// Event controlled: Rate
         /// </summary>
         public override String StorageRateInfo

@@ -166,7 +166,7 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// Explicit implementation of the interface <see cref="DataPool.INumericVector">INumericVector</see>.
+        /// Explicit implementation of the interface <see cref="CALVETIX.IPEmotion.DataPool.INumericVector">INumericVector</see>.
         /// </summary>
         INumericVector ISignal.X
         {
@@ -177,7 +177,7 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// Explicit implementation of the interface <see cref="DataPool.INumericVector">INumericVector</see>.
+        /// Explicit implementation of the interface <see cref="CALVETIX.IPEmotion.DataPool.INumericVector">INumericVector</see>.
         /// </summary>
         INumericVector ISignal.Y
         {
@@ -1317,7 +1317,7 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// Gets an enumerator for the non-binary values of the vector of y values (<see cref="DataPool.Signal.Y">Y</see> property).
+        /// Gets an enumerator for the non-binary values of the vector of y values (<see cref="CALVETIX.IPEmotion.DataPool.Signal.Y">Y</see> property).
         /// </summary>
         /// <param name="startIndex">The index where the enumeration shall start.</param>
         /// <param name="endIndex">The index where the enumeration shall stop.</param>

@@ -86,7 +86,7 @@ namespace CALVETIX.IPEmotion.DataPool
         }
 
         /// <summary>
-        /// See <see cref="SimpleValueStore.IsThreadedAccessQualified"/> for more information.
+        /// See <see cref="NumericValueStore{T}.IsThreadedAccessQualified"/> for more information.
         /// </summary>
         public override bool IsThreadedAccessQualified
         {
