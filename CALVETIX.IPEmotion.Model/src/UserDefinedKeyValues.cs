@@ -58,7 +58,7 @@ namespace CALVETIX.IPEmotion.Model
        
        /// <summary>
         /// This method converts old (4.6.x) paramList for userdefined into new childs.
-       /// <see cref="ValueObject.AdaptFromValueObject"/>
+       /// <see cref="ValueObjectEx.AdaptFromValueObject"/>
         /// </summary>
         public override void AdaptFromValueObject()
         {
