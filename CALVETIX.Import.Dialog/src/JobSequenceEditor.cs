@@ -516,7 +516,7 @@ namespace CALVETIX.Import.Dialog
 		}
 
 		/// <summary>
-		/// HACK Wird vor <see cref="IPEGridView.RestoreLayoutFromStream(System.IO.Stream)"/> vom Dialog aufgerufen, um 
+		/// HACK Wird vor <see cref="DevExpress.XtraGrid.Views.Base.BaseView.RestoreLayoutFromStream(System.IO.Stream)"/> vom Dialog aufgerufen, um 
 		/// die abgespeicherte Ansicht für die Kontrollierte Spalten etc. auf die hier bekannten Standardwerte 
 		/// zurückzusetzen.
 		/// </summary>
@@ -536,7 +536,7 @@ namespace CALVETIX.Import.Dialog
 		}
 
 		/// <summary>
-		/// HACK Wird vor <see cref="IPEGridView.SaveLayoutToStream(System.IO.Stream)"/> vom Dialog aufgerufen um zu verhindern dass 
+		/// HACK Wird vor <see cref="DevExpress.XtraGrid.Views.Base.BaseView.SaveLayoutToStream(System.IO.Stream)"/> vom Dialog aufgerufen um zu verhindern dass 
 		/// Filter in die gespeicherte Ansicht geschrieben werden.
 		/// </summary>
 		internal void PrepareForRestoreSaveLayout()
