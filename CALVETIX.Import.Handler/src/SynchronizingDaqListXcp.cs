@@ -103,7 +103,7 @@ namespace CALVETIX.Import.Handler
         }
 
         /// <summary>
-        /// Resets the property with given name to the value defined in <see cref="OldItem"/>.
+        /// Resets the property with given name to the value defined in <see cref="SynchronizingProperty.OldValue"/>.
         /// </summary>
         public override void ResetProperty(SynchronizingProperty prop)
         {

@@ -16,7 +16,7 @@ namespace CALVETIX.Import.Handler
   /// </para>
   /// </summary>
   /// <threadsafety static="true" instance="false"/>
-  /// <seealso cref="CALVETIX.Import.Interfaces.ISynchronizable"/>
+  /// <seealso cref="CALVETIX.Import.Interfaces.ISynchronizableImporterObject"/>
   public class SynchronizingDltMessage : SynchronizingObject
   {
 #region Data

@@ -17,7 +17,7 @@ namespace CALVETIX.Import.Handler
   /// First childs are the protocols.
   /// </summary>
   /// <threadsafety static="true" instance="false"/>
-  /// <seealso cref="CALVETIX.Import.Interfaces.ISynchronizable"/>
+  /// <seealso cref="CALVETIX.Import.Interfaces.ISynchronizableImporterObject"/>
   public class SynchronizingEcu : SynchronizingObject
   {
 
