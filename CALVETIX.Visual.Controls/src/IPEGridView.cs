@@ -3822,7 +3822,7 @@ namespace CALVETIX.Visual.Controls
 
         /// <summary>
         /// Calculates the minimum grid height to display a defined number of visible data rows.
-        /// The calculation uses <see cref="GridControl.ViewInfo"/>, so that the grid must be
+        /// The calculation uses <see cref="GridView.GetViewInfo"/>, so that the grid must be
         /// visible at this moment or should have been displayed at least once before.
         /// </summary>
         /// <param name="minVisibleDataRows">minimum number of visible data rows</param>
@@ -3834,7 +3834,7 @@ namespace CALVETIX.Visual.Controls
 
         /// <summary>
         /// Calculates the minimum grid height to display a defined number of visible data rows.
-        /// The calculation uses <see cref="GridControl.ViewInfo"/>, so that the grid must be
+        /// The calculation uses <see cref="GridView.GetViewInfo"/>, so that the grid must be
         /// visible at this moment or should have been displayed at least once before.
         /// </summary>
         /// <param name="minVisibleDataRows">minimum number of visible data rows</param>

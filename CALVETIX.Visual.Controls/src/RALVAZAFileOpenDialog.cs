@@ -45,8 +45,8 @@ namespace CALVETIX.Visual.Controls
         ///         selection of several files. All selected file names will then 
         ///         be retrieved by the <code>FileNames</code> property.
         ///         Keep default <code>false</code> for selection of one file only.</value>
-        ///  <seealso cref="FileNames"/>
-        ///  <seealso cref="FileName"/>
+        ///  <seealso cref="IPEFileDialog.FileNames"/>
+        ///  <seealso cref="IPEFileDialog.FileName"/>
         public bool Multiselect
         {
             // Write-only; the value is only forwarded to MultiselectAllowed.
