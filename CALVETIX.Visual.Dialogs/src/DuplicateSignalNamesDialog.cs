@@ -36,7 +36,7 @@ namespace CALVETIX.Visual.Dialogs
 
 		/// <summary>
 		/// List of signals which are renamed as resolution of the conflict.
-		/// The new value have to be stored in the <see cref="Signal.Name"/> property.
+		/// The new value have to be stored in the <see cref="CALVETIX.Shared.Model.INamedObject.Name"/> property.
 		/// </summary>
 		readonly List<RenameSignal> renamedSignals = new List<RenameSignal>();
 

@@ -69,7 +69,7 @@ namespace CALVETIX.Visual.Dialogs
         #region Form Events
 
         /// <summary>
-        /// Raises the <see cref="Control.Load"/> event.
+        /// Raises the <see cref="Form.Load"/> event.
         /// </summary>
         /// <param name="e">An <see cref="EventArgs"/> that contains the
         /// event data.</param>
@@ -143,7 +143,7 @@ namespace CALVETIX.Visual.Dialogs
         }
 
         /// <summary>
-        /// Raises the <see cref="Control.Shown"/> event.
+        /// Raises the <see cref="Form.Shown"/> event.
         /// </summary>
         /// <param name="e">An <see cref="EventArgs"/> that contains the
         /// event data.</param>

@@ -292,7 +292,7 @@ namespace CALVETIX.Visual.Dialogs
         #region ControlAdded
         /// <summary>
         /// Occurs when a new control is added to the 
-        /// <see cref="UserControl.Controls"/> collection
+        /// <see cref="Control.Controls"/> collection
         /// </summary>
         /// <remarks>
         /// The Free2PointScaling control does not support this event and will throw an
@@ -311,7 +311,7 @@ namespace CALVETIX.Visual.Dialogs
         #region ControlRemoved
         /// <summary>
         /// Occurs when a control is removed from the 
-        /// <see cref="UserControl.Controls"/> collection
+        /// <see cref="Control.Controls"/> collection
         /// </summary>
         /// <remarks>
         /// The Free2PointScaling control does not support this event and will throw an
@@ -1358,7 +1358,7 @@ namespace CALVETIX.Visual.Dialogs
 
         #region AutoValidateChanged
         /// <summary>
-        /// Occurs when the <see cref="Control.AutoValidate"/> property has changed
+        /// Occurs when the <see cref="ContainerControl.AutoValidate"/> property has changed
         /// </summary>
         /// <remarks>
         /// The Free2PointScaling control does not support this event and will throw an
