@@ -16,8 +16,8 @@ namespace IPEmotionImportExcelAddIn
     /// <summary>
     /// Addin for importing IPEmotion XRA-Files into Microsoft Office Excel.
     /// </summary>
-    /// <seealso cref="https://msdn.microsoft.com/de-de/library/bb149086.aspx"/>
-    /// <seealso cref="https://msdn.microsoft.com/de-de/library/bb158434.aspx"/>
+    /// <seealso href="https://msdn.microsoft.com/de-de/library/bb149086.aspx"/>
+    /// <seealso href="https://msdn.microsoft.com/de-de/library/bb158434.aspx"/>
     public class IPEmotionImportExcelAddIn
     {
         #region constants/vars
