@@ -174,8 +174,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
     {
       // No command of this node produces script text, so recording emits nothing for it.
-      string pureCommandString = string.Empty;
-      return pureCommandString;
+      return string.Empty;
     }
   }
 }

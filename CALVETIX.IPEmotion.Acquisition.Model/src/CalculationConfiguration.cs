@@ -148,8 +148,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
     protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
     {
       // Recording yields no script for commands of this node.
-      string pureCommandString = string.Empty;
-      return pureCommandString;
+      return string.Empty;
     }
     #endregion
   }

@@ -264,8 +264,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override string HierarchieToScriptCode()
         {
             // Adds nothing to the base hierarchy report.
-            string retValue = base.HierarchieToScriptCode();
-            return retValue;
+            return base.HierarchieToScriptCode();
         }
 
         /// <summary>
@@ -279,8 +278,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
             // Delegates unchanged to the base conversion.
-            string retValue = base.CommandToVBScriptCode(command, parameter, hier);
-            return retValue;
+            return base.CommandToVBScriptCode(command, parameter, hier);
         }
         #endregion
     }

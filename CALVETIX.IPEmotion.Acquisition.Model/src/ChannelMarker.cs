@@ -48,8 +48,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override string HierarchieToScriptCode()
         {
             // Always empty, so no script path is recorded for markers.
-            string code = string.Empty;
-            return code;
+            return string.Empty;
         }
     }
 }

@@ -52,8 +52,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override string HierarchieToScriptCode()
         {
             // Always empty, so no script path is recorded for this parameter.
-            string code = string.Empty;
-            return code;
+            return string.Empty;
         }    
     }
 }

@@ -51,8 +51,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override string HierarchieToScriptCode()
         {
             // This channel always yields an empty path, so recorded scripts never address it.
-            string snippet = string.Empty;
-            return snippet;
+            return string.Empty;
         }
     }
 }

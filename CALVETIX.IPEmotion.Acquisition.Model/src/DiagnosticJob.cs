@@ -378,15 +378,13 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             // This adds nothing to the base hierarchy script, so the job's script code is exactly
             // the base result.
-            string script = base.HierarchieToScriptCode();
-            return script;
+            return base.HierarchieToScriptCode();
         }
 
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
             // Commands are rendered entirely by the base implementation.
-            string script = base.CommandToVBScriptCode(command, parameter, hier);
-            return script;
+            return base.CommandToVBScriptCode(command, parameter, hier);
         }
 
         #endregion

@@ -127,8 +127,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             // This override only forwards to the base result. It adds no lines of its own for this
             // protocol.
-            string strcode = base.HierarchieToScriptCode();
-            return strcode;
+            return base.HierarchieToScriptCode();
         }
 
         /// <summary>

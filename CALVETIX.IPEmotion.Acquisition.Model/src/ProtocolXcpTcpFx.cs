@@ -229,8 +229,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public override string HierarchieToScriptCode()
         {
             // This override only forwards to the base result and adds nothing of its own.
-            string strcode = base.HierarchieToScriptCode();
-            return strcode;
+            return base.HierarchieToScriptCode();
         }
 
         /// <summary>

@@ -695,8 +695,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
         {
             // Steps record no commands of their own.
-            string returnValue = string.Empty;
-            return returnValue;
+            return string.Empty;
         }
 
         public override int SelectNode()

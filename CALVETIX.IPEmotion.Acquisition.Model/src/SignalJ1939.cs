@@ -373,8 +373,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
 		protected override string CommandToVBScriptCode(string command, object[] parameter, string hier)
 		{
 			// No code to generate for this kind of task atm.
-			string sReturn = string.Empty;
-			return sReturn;
+			return string.Empty;
 		}
 		
 		/// <summary>
