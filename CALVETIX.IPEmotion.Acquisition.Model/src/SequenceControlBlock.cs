@@ -352,7 +352,6 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 return null;
             }
 
-            // The flag value is given here as a number, not the enum constant used elsewhere.
             ModelReader modelReader = new XmlModelReader(filename, AcquisitionConfiguration.ModelVersion);
             return (SequenceControlStepCheckChannel)modelReader.Read(AcquisitionConfiguration.Factory);
         }

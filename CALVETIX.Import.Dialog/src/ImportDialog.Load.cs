@@ -413,16 +413,16 @@ namespace CALVETIX.Import.Dialog
                         // try to find sort it into new daq list
                         else
                         {
-                            List<ImportedDialogDaqList> matchingOldDaqLists = daqLists.FindAll(o => o.Name.Equals(sig.DaqList.Name)
+                            List<ImportedDialogDaqList> candidateDaqLists = daqLists.FindAll(o => o.Name.Equals(sig.DaqList.Name)
                                 && o.EventNumber == sig.DaqList.EventNumber
                                 && o.ListNumber == sig.DaqList.ListNumber
                                 && o.DaqType == sig.DaqList.DaqType);
 
                             // Signals with no candidate list keep their original DAQ list.
-                            if (matchingOldDaqLists.Count < 1)
+                            if (candidateDaqLists.Count < 1)
                                 continue;
 
-                            reference = FindSignalDaqList(matchingOldDaqLists, sig);
+                            reference = FindSignalDaqList(candidateDaqLists, sig);
                             if (reference != null)
                             {
                                 sig.DaqList = reference;
