@@ -1,5 +1,7 @@
+using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
+using System.Security.Cryptography;
 using CALVETIX.Shared;
 namespace CALVETIX.IPEmotion.Base {
     /// <summary>
@@ -23,6 +25,8 @@ namespace CALVETIX.IPEmotion.Base {
         private string username;
         // password
         private string password;
+        // salted hash of the password, as the settings keep it
+        private string passwordHash;
         // admin is able to change user settings in the HBA configuration window
         private bool canConfigurate;
         private bool canViewConfigurate;
@@ -48,7 +52,36 @@ namespace CALVETIX.IPEmotion.Base {
         }
         public string Password {
             get { return password; }
-            set { password = value; FireUserChanged(); }
+            set { password = value; passwordHash = null; FireUserChanged(); }
+        }
+        /// <summary>
+        /// salted hash of the password, as the settings keep it
+        /// </summary>
+        public string PasswordHash {
+            get { return passwordHash ?? (passwordHash = HashPassword(password, NewSalt())); }
+            set { passwordHash = value; password = ""; }
+        }
+        /// <summary>
+        /// returns whether the given password is the password of this user
+        /// </summary>
+        public bool CheckPassword(string candidate) {
+            if (passwordHash == null) {
+                return password == candidate;
+            }
+            string[] parts = passwordHash.Split(':');
+            return parts.Length == 2 && HashPassword(candidate, Convert.FromBase64String(parts[0])) == passwordHash;
+        }
+        private static byte[] NewSalt() {
+            byte[] salt = new byte[16];
+            using (var random = RandomNumberGenerator.Create()) {
+                random.GetBytes(salt);
+            }
+            return salt;
+        }
+        private static string HashPassword(string text, byte[] salt) {
+            using (var pbkdf2 = new Rfc2898DeriveBytes(text, salt, 10000, HashAlgorithmName.SHA256)) {
+                return Convert.ToBase64String(salt) + ":" + Convert.ToBase64String(pbkdf2.GetBytes(32));
+            }
         }
         public bool CanConfigurate {
             get { return canConfigurate; }
@@ -146,7 +179,7 @@ namespace CALVETIX.IPEmotion.Base {
         {
             var userSetting = settings.MakeGroupNode(settings.SettingsRootNode, "user");
             settings.MakeEntry(userSetting, "name", username);
-            settings.MakeEntry(userSetting, "password", password);
+            settings.MakeEntry(userSetting, "passwordHash", PasswordHash);
             settings.MakeEntry(userSetting, "level", (int)level);
             settings.MakeEntry(userSetting, "configuration", canConfigurate);
             settings.MakeEntry(userSetting, "viewConfiguration", canViewConfigurate);
@@ -162,6 +195,7 @@ namespace CALVETIX.IPEmotion.Base {
         public void CopyFromUser(User newUser) {
             Username = newUser.Username;
             Password = newUser.Password;
+            passwordHash = newUser.passwordHash;
             CanConfigurate = newUser.CanConfigurate;
             CanViewConfigurate = newUser.CanViewConfigurate;
             canModifyStatus = newUser.CanModifyStatus;

@@ -131,7 +131,7 @@ namespace CALVETIX.IPEmotion.Base
 				{
 					reason = Resources.USER_ADMINISTRATION_ACCOUNT_NOT_ACTIVE;
 				}
-				else if (user.Password != password)
+				else if (!user.CheckPassword(password))
 				{
 					reason = Resources.USER_ADMINISTRATION_PASSWORD_WRONG;
 				}
@@ -427,6 +427,10 @@ namespace CALVETIX.IPEmotion.Base
 				user = new User();
 				user.Username = _settings.GetEntry(node, "name", "");
 				user.Password = _settings.GetEntry(node, "password", "");
+				if (_settings.GetEntry(node, "passwordHash", "") != "")
+				{
+					user.PasswordHash = _settings.GetEntry(node, "passwordHash", "");
+				}
 				user.LevelAsInt = Int32.Parse(_settings.GetEntry(node, "level", "0"));
 				user.CanModifyStatus = Convert.ToBoolean(_settings.GetEntry(node, "modifyStatus", "false"));
 				user.CanConfigurate = Convert.ToBoolean(_settings.GetEntry(node, "configuration", "false"));

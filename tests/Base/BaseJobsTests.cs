@@ -40,6 +40,10 @@ namespace CALVETIX.Tests.Base
             Assert.True(UserAdministration.AddUser(new User("Tester", "pw", UserLevel.Level1, false, false, false, false, true)));
             Assert.False(UserAdministration.AddUser(new User("Tester", "other", UserLevel.Level1, false, false, false, false, true)));
             UserAdministration.SaveUserAdministration();
+            var saved = new CommonSettings();
+            UserAdministration.UserList.Find(u => u.Username == "Tester").AppendUserToSettings(saved);
+            Assert.DoesNotContain(">pw<", saved.SettingsRootNode.OuterXml);
+            UserAdministration.LoadUserAdministration();
 
             Assert.Throws<UserAdministration.UserAdministrationException>(() => UserAdministration.LoginUser("Tester", "wrong"));
             Assert.True(UserAdministration.LoginUser("Tester", "pw"));
