@@ -415,6 +415,21 @@ namespace CALVETIX.GarleVia.Wrapper
                         spAdd.AddOperandOrInitParameter(spMulPart0);
                         spAdd.AddOperandOrInitParameter(spMulPart1);
                         elementList.Insert(i, spAdd);
+
+                        // The Add node takes the IF's place among its parent's operands, and each
+                        // node is linked to the operator now holding it (param0 to the left
+                        // product, the first of its two holders in the list).
+                        spAdd.ParentOperator = opElement.ParentOperator;
+                        if (opElement.ParentOperator != null)
+                        {
+                            opElement.ParentOperator.ReplaceOperand(opElement, spAdd);
+                        }
+                        spMulPart0.ParentOperator = spAdd;
+                        spMulPart1.ParentOperator = spAdd;
+                        spNot.ParentOperator = spMulPart1;
+                        param0.ParentOperator = spMulPart0;
+                        param1.ParentOperator = spMulPart0;
+                        param2.ParentOperator = spMulPart1;
                     }
                 }
             }

@@ -261,5 +261,14 @@ namespace CALVETIX.GarleVia.Wrapper
         {
             return operandList[index];
         }
+
+        /// <summary>
+        /// Puts newOperand in oldOperand's place among the operands, as Formula.ReplaceIf does with
+        /// the node that replaces an IF.
+        /// </summary>
+        internal void ReplaceOperand(FormulaElement oldOperand, FormulaElement newOperand)
+        {
+            operandList[operandList.IndexOf(oldOperand)] = newOperand;
+        }
     }
 }

@@ -582,12 +582,25 @@ namespace CALVETIX.GarleVia.Wrapper
                         thenMulOperator.AddOperandOrInitParameter(thenOperand);
                         this.elementList.Insert(elementIndex, thenMulOperator);
 
-                        // Only the list is rewritten; ParentOperator links and the operand list of
-                        // the IF's parent are not changed here.
                         Operator addOperator = new Operator(OperatorType.OPERATOR_ADD);
                         addOperator.AddOperandOrInitParameter(thenMulOperator);
                         addOperator.AddOperandOrInitParameter(elseMulOperator);
                         this.elementList.Insert(elementIndex, addOperator);
+
+                        // The add operator takes the IF's place among its parent's operands, and
+                        // each node is linked to the operator now holding it (the condition to the
+                        // then-multiply, the first of its two holders in the list).
+                        addOperator.ParentOperator = operatorElement.ParentOperator;
+                        if (operatorElement.ParentOperator != null)
+                        {
+                            operatorElement.ParentOperator.ReplaceOperand(operatorElement, addOperator);
+                        }
+                        thenMulOperator.ParentOperator = addOperator;
+                        elseMulOperator.ParentOperator = addOperator;
+                        notOperator.ParentOperator = elseMulOperator;
+                        ifOperand.ParentOperator = thenMulOperator;
+                        thenOperand.ParentOperator = thenMulOperator;
+                        elseOperand.ParentOperator = elseMulOperator;
                     }
                 }
             }

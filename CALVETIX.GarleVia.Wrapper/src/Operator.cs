@@ -337,6 +337,17 @@ namespace CALVETIX.GarleVia.Wrapper
 			// ArgumentOutOfRangeException.
 			return operandList[index];
 		}
+
+		/// <summary>
+		/// Puts newOperand in oldOperand's place among the operands, as Formula.ReplaceIf does with
+		/// the operator that replaces an IF.
+		/// </summary>
+		/// <param name="oldOperand">Operand to be replaced.</param>
+		/// <param name="newOperand">Operand taking its place.</param>
+		internal void ReplaceOperand(FormulaElement oldOperand, FormulaElement newOperand)
+		{
+			operandList[operandList.IndexOf(oldOperand)] = newOperand;
+		}
 	}
 
 	/// <summary>

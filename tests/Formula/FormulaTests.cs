@@ -143,5 +143,19 @@ namespace CALVETIX.Tests.Formula
             Assert.Equal(InternalDoubleType.SystemRate, ((InternalDouble)formula.GetElement(6)).InternalDoubleType);
             Assert.Equal(50.0, formula.CalcAutoSamplingRate());
         }
+
+        [Fact]
+        public void ReplaceIfHangsTheRewriteWhereANestedIfHung()
+        {
+            var formula = new Formula();
+            Assert.True(formula.Parse(new FormulaWorkspace(), "2 * IF(1 > 0; 3; 4)") && formula.BuildElements());
+            formula.ReplaceIf();
+
+            var root = (Operator)formula.GetStartElement();
+            var add = (Operator)root.GetOperand(1);
+            Assert.Equal(OperatorType.OPERATOR_ADD, add.OperatorType);
+            Assert.Same(root, add.ParentOperator);
+            Assert.Same(add, add.GetOperand(0).ParentOperator);
+        }
     }
 }
