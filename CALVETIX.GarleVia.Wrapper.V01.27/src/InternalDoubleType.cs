@@ -37,6 +37,6 @@ namespace CALVETIX.GarleVia.Wrapper
         /// 0x10 is 16, just above the two init parameter codes 0 and 1.
         /// </summary>
         PARAMETER_TYPE_VARIABLE_DOUBLE =    (0x10),
-        PARAMETER_TYPE_VARIABLE_DOUBLE_OPTIONAL =    (0x10)
+        PARAMETER_TYPE_VARIABLE_DOUBLE_OPTIONAL =    (0x10 | 0x8000)
     }
 }
