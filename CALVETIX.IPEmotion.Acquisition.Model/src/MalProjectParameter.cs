@@ -355,12 +355,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     (ConfigurationStatusType == StatusType.STATUS_ERROR || ConfigurationStatusType == StatusType.STATUS_WARNING);
         }
 
-        /// <summary>The project parameter type is empty or something else.</summary>
+        /// <summary>The project parameter type is NotEmpty or something else.</summary>
         public bool ParameterTypeNotEmpty
         {
             get
             {
-                return ParameterType == ProjectParameterType.Optional;
+                return ParameterType == ProjectParameterType.NotEmpty;
             }
         }
 

@@ -1,6 +1,7 @@
 using CALVETIX.IPEmotion.Acquisition.MalApi;
 using CALVETIX.IPEmotion.Acquisition.Model;
 using CALVETIX.Shared.Model;
+using CALVETIX.Shared.Types;
 using Xunit;
 
 namespace CALVETIX.Tests.AcquisitionModelNodes
@@ -16,6 +17,16 @@ namespace CALVETIX.Tests.AcquisitionModelNodes
             MalProjectParameter parameter = new MalProjectParameter(new IDServer()) { ParameterType = type };
 
             Assert.Equal(visible, parameter.IsVisible());
+        }
+
+        [Theory]
+        [InlineData(ProjectParameterType.NotEmpty, StatusType.STATUS_ERROR)]
+        [InlineData(ProjectParameterType.Optional, StatusType.STATUS_OK)]
+        public void EmptyValueIsAnErrorOnlyWhereAValueIsRequired(ProjectParameterType type, StatusType status)
+        {
+            MalProjectParameter parameter = new MalProjectParameter(new IDServer()) { ParameterType = type };
+
+            Assert.Equal(status, parameter.ConfigurationStatusType);
         }
     }
 }
