@@ -203,10 +203,10 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     return;
 
                 MalConnectorCanFd canFd = (MalConnectorCanFd)GetAncestorWithType(typeof(MalConnectorCanFd));
-                // The new value is compared with the connector's Baudrate, not its current
-                // DataRate, so a data rate equal to the arbitration baud rate is never written.
+                // The new value is compared with the connector's current DataRate, so only a
+                // changed data rate is written.
                 // Without a CAN FD connector among the ancestors the setter does nothing.
-                if (canFd != null && value != canFd.Baudrate)
+                if (canFd != null && value != canFd.DataRate)
                 {
                     canFd.DataRate = value;
                 }

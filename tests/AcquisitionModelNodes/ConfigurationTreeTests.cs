@@ -122,5 +122,18 @@ namespace CALVETIX.Tests.AcquisitionModelNodes
 
             Assert.Equal(new byte[] { 0xE8, 0x00 }, step.ReferenceValue);
         }
+
+        [Fact]
+        public void DataRateEqualToTheBaudRateIsWritten()
+        {
+            IDServer ids = new IDServer();
+            MalConnectorCanFd connector = new MalConnectorCanFd(ids) { BaudRate = 500000, DataRate = 2000000 };
+            ProtocolFreerunning protocol = new ProtocolFreerunning(ids);
+            connector.AddChild(protocol);
+
+            protocol.Datarate = 500000;
+
+            Assert.Equal(500000.0, connector.DataRate);
+        }
     }
 }
