@@ -745,12 +745,11 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                     crossReference.AdditionalInformation = TriggerStop.Formula;
                     channelCrossReference.AddCrossReference(crossReference);
                 }
-                // This runs inside the outer loop, so every step rebuilds its references once per
-                // entry in the list, not just once.
-                foreach (SequenceControlStep seqConStep in this.SequenceControlStepArray)
-                {
-                    seqConStep.BuildChannelCrossReference(channelCrossReferenceList);
-                }
+            }
+            // Each step walks the whole list itself, so it is called once, after the loop.
+            foreach (SequenceControlStep seqConStep in this.SequenceControlStepArray)
+            {
+                seqConStep.BuildChannelCrossReference(channelCrossReferenceList);
             }
         }
 

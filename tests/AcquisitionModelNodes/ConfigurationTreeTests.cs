@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using CALVETIX.IPEmotion.Acquisition.Model;
 using CALVETIX.Shared.Base.ErrorHandling;
 using CALVETIX.Shared.Base.UndoRedo;
@@ -134,6 +135,33 @@ namespace CALVETIX.Tests.AcquisitionModelNodes
             protocol.Datarate = 500000;
 
             Assert.Equal(500000.0, connector.DataRate);
+        }
+
+        [Fact]
+        public void SequenceControlStepIsReferencedOncePerChannel()
+        {
+            CALVETIX.Shared.Base.UnitConverter.Init(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "no-such-units-file.xml"));
+            IDServer ids = new IDServer();
+            AcquisitionConfiguration configuration = new AcquisitionConfiguration();
+            SignalCanDb speed = BuildHardwareTree(configuration, ids);
+            configuration.SetVariable(speed);
+            SequenceControl control = new SequenceControl();
+            configuration.AddChild(control);
+            control.AddChild(new ChannelFormulaTriggerStart(ids));
+            control.AddChild(new ChannelFormulaTriggerHold(ids));
+            control.AddChild(new ChannelFormulaTriggerStop(ids));
+            SequenceControlStepArray steps = new SequenceControlStepArray(ids);
+            control.AddChild(steps);
+            SequenceControlStepCheckChannel step = new SequenceControlStepCheckChannel();
+            steps.AddChild(step);
+            step.AddChild(new ChannelFormula(ids));
+            step.SourceChannel = speed;
+            ChannelCrossReference speedReference = new ChannelCrossReference(speed);
+            List<ChannelCrossReference> references = new List<ChannelCrossReference> { speedReference, new ChannelCrossReference(new SignalCanDb(ids)) };
+
+            control.BuildChannelCrossReference(references);
+
+            Assert.Single(speedReference.CrossReferenceList);
         }
     }
 }
