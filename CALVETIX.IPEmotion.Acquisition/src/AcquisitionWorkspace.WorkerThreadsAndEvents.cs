@@ -806,13 +806,15 @@ namespace CALVETIX.IPEmotion.Acquisition
         public void RegisterConfigurationChanged(
             AcquisitionConfigurationChangedEventHandler changedHandler)
         {
+            AcquisitionConfigurationChangedEventHandler oldHandlers = acquisitionConfigurationChangedEvent;
             AcquisitionConfigurationChanged -= changedHandler;
             AcquisitionConfigurationChanged += changedHandler;
             if (acquisitionDocument.Configuration != null)
             {
                 // The configuration event is wired straight to this workspace's own handler list,
-                // so it reaches every registered handler directly.
-                acquisitionDocument.Configuration.ConfigurationChanged -= acquisitionConfigurationChangedEvent;
+                // so it reaches every registered handler directly; the list wired before this
+                // registration is removed first.
+                acquisitionDocument.Configuration.ConfigurationChanged -= oldHandlers;
                 acquisitionDocument.Configuration.ConfigurationChanged += acquisitionConfigurationChangedEvent;
             }
         }

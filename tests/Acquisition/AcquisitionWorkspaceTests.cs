@@ -54,5 +54,26 @@ namespace CALVETIX.Tests.Acquisition
             Assert.Equal("12.50 bar", workspace.AcquisitionConfiguration.GetChannelByIdAndName(-1, "Setpoint").GetActualValueAsString(true));
             Assert.True(double.IsNaN(workspace.GetNumericalChannelValue("Unknown")));
         }
+
+        [Fact]
+        public void EachRegisteredConfigurationHandlerIsCalledOnce()
+        {
+            TestWorkspace.Open();
+            AcquisitionConfiguration saved = new AcquisitionConfiguration();
+            saved.Initialize();
+            string file = TestWorkspace.SaveConfiguration(saved);
+            AcquisitionWorkspace workspace = new AcquisitionWorkspace();
+            workspace.Init(new UndoManager());
+            workspace.LoadAcquisitionConfiguration(file, false, false);
+            File.Delete(file);
+            int first = 0, second = 0;
+            workspace.RegisterConfigurationChanged((sender, e) => first++);
+            workspace.RegisterConfigurationChanged((sender, e) => second++);
+
+            workspace.AcquisitionConfiguration.FireConfigurationChange(AcquisitionNodeGroups.Variable, ConfigurationActions.Modified);
+
+            Assert.Equal(1, first);
+            Assert.Equal(1, second);
+        }
     }
 }
