@@ -36,11 +36,12 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             // The step is added before testing the bound, so the start value the base set up is
             // never returned unless it already sits one step back.
+            currentIndex += increment;
             currentValue += iteratorIncrementValue;
 
-            // The end value is included, since iteration stops only once the value passes it in the
-            // direction of the increment.
-            if (iteratorIncrementValue >= 0 ? currentValue > iteratorEndValue : currentValue < iteratorEndValue)
+            // The end index is included; the bound is tested on the index, since a value with a zero
+            // step never passes the end value.
+            if (currentIndex > endIndex)
                 return false;
 
             return true;

@@ -37,11 +37,12 @@ namespace CALVETIX.IPEmotion.DataPool
         {
             // The step is added before testing the bound, so the first call moves one step past
             // the start value the base set up.
+            currentIndex += increment;
             currentValue += iteratorIncrementValue;
 
-            // The end value is included; iteration stops only after the value passes it in the
-            // direction of the increment.
-            if (iteratorIncrementValue >= 0 ? currentValue > iteratorEndValue : currentValue < iteratorEndValue)
+            // The end value is included; iteration stops only after the index passes the end
+            // index, since a value with a zero step never passes the end value.
+            if (currentIndex > endIndex)
                 return false;
 
             return true;

@@ -18,12 +18,14 @@ namespace CALVETIX.IPEmotion.DataPool
 
         /// <summary>
         /// Adds the increment before comparing, so the first call already steps once. Returns false
-        /// as soon as the value passes the end value.
+        /// as soon as the index passes the end index, since a value with a zero step never passes
+        /// the end value.
         /// </summary>
         public override bool MoveNext()
         {
+            currentIndex += increment;
             currentValue += iteratorIncrementValue;
-            if (currentValue > iteratorEndValue)
+            if (currentIndex > endIndex)
                 return false;
             return true;
         }

@@ -217,6 +217,22 @@ namespace CALVETIX.Tests.DataPool
             Assert.Equal(new[] { 4.0 }, single);
         }
 
+        private static double[] Walk(INumericValueStore store)
+        {
+            var values = new System.Collections.Generic.List<double>();
+            for (var walk = store.GetEnumerator(); walk.MoveNext() && values.Count <= store.Count;)
+            {
+                values.Add((double)walk.Current);
+            }
+            return values.ToArray();
+        }
+
+        [Fact]
+        public void ImplicitIntegerStoreWithZeroStepIsWalkedOnce()
+        {
+            Assert.Equal(new[] { 5.0, 5, 5 }, Walk(new ImplicitInt32ValueStore(3, 5, 0)));
+        }
+
         [Fact]
         public void AsciiTrafficWithTruncatedLastLineIsConverted()
         {
