@@ -129,8 +129,9 @@ namespace CALVETIX.IPEmotion.DataPool
                 this.decoder.Open();
 
                 // The bitmap shares the decoder's buffer, so the same image instance is returned
-                // after every decode.
-                this.image = new Bitmap(width, height, width * 3, System.Drawing.Imaging.PixelFormat.Format24bppRgb, this.decoder.PictureData);
+                // after every decode. The decoder widens the rows by width * 3 % 4 pixels, so that a
+                // row fills a multiple of four bytes; the stride follows.
+                this.image = new Bitmap(width, height, (width + width * 3 % 4) * 3, System.Drawing.Imaging.PixelFormat.Format24bppRgb, this.decoder.PictureData);
             }
             catch (Exception ex)
             {

@@ -169,6 +169,30 @@ namespace CALVETIX.Tests.DataPool
         }
 
         [Fact]
+        public void MotionFrameWithWidthNotAMultipleOfFourIsShown()
+        {
+            byte[] frame;
+            using (var bitmap = new System.Drawing.Bitmap(30, 24))
+            using (var jpeg = new MemoryStream())
+            {
+                using (var graphics = System.Drawing.Graphics.FromImage(bitmap))
+                {
+                    graphics.Clear(System.Drawing.Color.Red);
+                }
+                bitmap.Save(jpeg, System.Drawing.Imaging.ImageFormat.Jpeg);
+                frame = jpeg.ToArray();
+            }
+
+            using (var handler = new MotionHandler(MotionCodecId.MJPEG, MotionPixelFormat.YUVJ420P, 30, 24, null))
+            {
+                var image = handler.GetImage(frame, true);
+
+                Assert.NotNull(image);
+                Assert.Equal(new System.Drawing.Size(30, 24), image.Size);
+            }
+        }
+
+        [Fact]
         public void GroupCreatedAfterResetIsNumberedAsInAFreshPool()
         {
             var pool = new Pool();
