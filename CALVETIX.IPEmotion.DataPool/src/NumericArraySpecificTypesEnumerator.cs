@@ -163,15 +163,17 @@ namespace CALVETIX.IPEmotion.DataPool
 
         /// <summary>
         /// Each step adds iteratorIncrementValue (increment × step) to the previous value, so float
-        /// rounding accumulates, and the end test compares values rather than indices.
+        /// rounding accumulates; the end test compares indices, so the rounding cannot end the walk
+        /// early or late.
         /// </summary>
         public override bool MoveNext()
         {
-            // Optimierung: nur eine Addition statt zweier
+            // Optimierung: für den Wert nur eine Addition statt zweier
             // Optimierung: nur noch float-Addition statt der Addition für die ImplicitCalculation
             //              (bei der jedesmal ein unboxing des Base-Type und boxing des Results stattfindet)
+            currentIndex += increment;
             currentValue += iteratorIncrementValue;
-            if (currentValue > iteratorEndValue)
+            if (currentIndex > endIndex)
             {
                 return false;
             }

@@ -258,6 +258,13 @@ namespace CALVETIX.Tests.DataPool
         }
 
         [Fact]
+        public void ImplicitFloatStoreIsWalkedToItsLastValue()
+        {
+            Assert.Equal(10, Walk(new ImplicitFloatValueStore(10, 0f, 0.1f)).Length);
+            Assert.Equal(new[] { 10.0, 9, 8 }, Walk(new ImplicitFloatValueStore(3, 10f, -1f)));
+        }
+
+        [Fact]
         public void AsciiTrafficWithTruncatedLastLineIsConverted()
         {
             string source = Path.GetTempFileName();
