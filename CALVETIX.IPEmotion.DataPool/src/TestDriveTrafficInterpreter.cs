@@ -152,10 +152,11 @@ namespace CALVETIX.IPEmotion.DataPool
                 }
             }
 
-            // The offset is stored negated, so the UTC-to-display conversions subtract it. A
-            // "Timezone Offset" property below replaces this value entirely, including the
-            // daylight-saving adjustment, and is stored without negation.
-            trafficInfo.DisplayToUtcOffset = -TimeZoneInfo.Local.GetUtcOffset(DateTime.Now);
+            // The standard offset, without daylight saving, is stored negated, so the
+            // UTC-to-display conversions subtract it; the daylight-saving hour of the start time is
+            // added below. A "Timezone Offset" property below replaces this value entirely,
+            // including the daylight-saving adjustment, and is stored without negation.
+            trafficInfo.DisplayToUtcOffset = -TimeZoneInfo.Local.BaseUtcOffset;
             trafficInfo.IsLocalTimeUsed = TestDriveHelper.IsLocalTimeUsed(trafficDataGroup);
 
             // Vorgabe vom Kunden, Problem PC-4364

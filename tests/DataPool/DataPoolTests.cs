@@ -318,5 +318,35 @@ namespace CALVETIX.Tests.DataPool
             Assert.False(IpemotionTrafficInterpreter.HasMultipleInterfaces(traffic));
             Assert.Null(IpemotionTrafficInterpreter.CreateTrafficInterpreter(group.AddBlockSignal("data", 1, 0.0, 1.0, DataType.BLOCK)));
         }
+
+        [Fact]
+        public void TestDriveTrafficStartInSummerTimeIsShownWithOneSummerHour()
+        {
+            // A zone that is in summer time now, as the start time is.
+            string zone = TimeZoneInfo.FindSystemTimeZoneById("Europe/Berlin").IsDaylightSavingTime(DateTime.UtcNow) ? "Europe/Berlin" : "Australia/Sydney";
+            string oldZone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", zone);
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                var group = new Pool().CreateGroup("Traffic");
+                DateTime start = DateTime.UtcNow;
+                group.UserPropertyList.Add("TESTDrive Traffic start time", start.ToBinary().ToString());
+                group.UserPropertyList.Add("TESTDrive Traffic CAN timestamp", "0");
+                foreach (string name in new[] { "Time", "Interface", "MessageId", "DLC", "Info", "State" }.Concat(Enumerable.Range(0, 8).Select(i => "Data[" + i + "]")))
+                {
+                    group.AddVector(name, 1, DataType.FLOAT64);
+                }
+
+                var interpreter = TestDriveTrafficInterpreter.CreateTrafficInterpreter(group);
+
+                Assert.Equal(TimeZoneInfo.ConvertTimeFromUtc(start, TimeZoneInfo.Local), interpreter.ReferenceDisplayStartTime);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", oldZone);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
     }
 }
