@@ -313,7 +313,7 @@ namespace CALVETIX.IPEmotion.DataPool
         public override string HierarchieToScriptCode()
         {
             ScriptLanguage scriptLanguage = ScriptRecorder.Language;
-            // Hierarchy paths are produced only for C# script. Every other language gets an empty
+            // Hierarchy paths are produced only for VBScript. Every other language gets an empty
             // string.
             switch (scriptLanguage)
             {
