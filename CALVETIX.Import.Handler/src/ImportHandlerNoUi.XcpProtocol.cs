@@ -113,9 +113,7 @@ namespace CALVETIX.Import.Handler
             }
             else if (importedXcpProtoIxxatFlexRay != null)
             {
-                // Unlike the other branches, this one queries the count whether or not the
-                // protocol is new.
-                sysVarsExported = Importer.ProtocolSignalCount(ProtocolTypes.XCPonTCPfx) < 0;
+                sysVarsExported = (!newProtocol) ? Importer.ProtocolSignalCount(ProtocolTypes.XCPonTCPfx) < 0 : false;
             }
             else if (importedXcpProtoFlexRay != null)
             {

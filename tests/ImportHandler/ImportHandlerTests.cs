@@ -82,6 +82,15 @@ namespace CALVETIX.Tests.ImportHandler
                 return signalList.EcuList[0];
             }
 
+            public void Transfer(ImportedSignalList imported, IImporterInterface importer, IBusConnectorImporter connector)
+            {
+                signalList = imported;
+                BusConnector = connector;
+                Factory = new ImportedSignalList(connector, false);
+                Importer = importer;
+                TransferSelectedSignalsToModel(false, false, false, false);
+            }
+
             public Handler On(IBusConnectorImporter connector)
             {
                 BusConnector = connector;
@@ -230,6 +239,32 @@ namespace CALVETIX.Tests.ImportHandler
             var sync = new SynchronizingEcu(new Handler().On(connector), reimported, configured, MissingSignalHandling.DisableMissingSignals, false, false);
 
             Assert.Equal(new[] { "XCP on UDP" }, sync.Childs.Select(c => c.Name));
+        }
+
+        [Fact]
+        public void AnXcpOnTcpFxProtocolCreatedByTheImportTakesTheImportedTransportSettings()
+        {
+            TestWorkspace.Open();
+            var connector = Fake.Of<IBusConnectorImporter>("EcuList", new EcuList(), "GetSupportedSampleRates", new List<CALVETIX.Shared.Base.DoubleValueRange>());
+            var imported = new ImportedSignalList(connector, false);
+            IEcu ecu = imported.CreateEcu(ProtocolTypes.XCPonTCPfx);
+            ecu.Name = "Body";
+            IXcpProtocolIxxatFlexRay fx = imported.CreateXcpProtocolIxxatFlexRay(ecu);
+            fx.DestIpAddress = "192.168.1.5";
+            IXcpProtocol xcp = imported.CreateXcpProtocol(ecu, fx);
+            ecu.AddProtocol(xcp);
+            IXcpDaqList daq = new EditableDaqList { Name = "DAQ1", DaqType = DaqType.TimeSync };
+            xcp.AddDaqList(daq);
+            IXcpSignal signal = imported.CreateXcpSignal();
+            signal.Name = signal.SignalKey = "Rpm";
+            daq.AddSignal(signal, false);
+            ((IImportDialogSignal)signal).Selected = true;
+
+            // The importer reports system variables exported (a negative count) for every protocol.
+            new Handler().Transfer(imported, Fake.Of<IImporterInterface>("ProtocolSignalCount", -1), connector);
+
+            IXcpProtocol created = (IXcpProtocol)connector.EcuList.Cast<IEcu>().Single().Protocols[0];
+            Assert.Equal("192.168.1.5", ((IXcpProtocolIxxatFlexRay)created.TransportLayer).DestIpAddress);
         }
 
         [Fact]
