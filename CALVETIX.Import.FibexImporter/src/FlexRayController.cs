@@ -73,11 +73,12 @@ namespace CALVETIX.Import.FibexImporter
         private const uint   defaultListenTimeout               = 401202;
         private const ushort defaultMaxDrift                    = 32;
         /// <summary>
-        /// The default microtick equals the cluster's default sample clock period of 0.0125.
+        /// The default microtick is the default SamplesPerMicrotick of 2 times the cluster's default
+        /// sample clock period of 0.0125.
         /// </summary>
-        private const double defaultMicrotick                   = 0.0125;
+        private const double defaultMicrotick                   = 0.025;
         /// <summary>
-        /// MicroPerMacroNom defaults to 20, which together with Microtick 0.0125 gives 0.25 for one
+        /// MicroPerMacroNom defaults to 20, which together with Microtick 0.025 gives 0.5 for one
         /// macrotick, using the same units the cluster uses.
         /// </summary>
         private const double defaultMicroPerMacroNom            = 20;

@@ -72,6 +72,16 @@ namespace CALVETIX.Tests.Importers
             Assert.Equal(new object[] { "Speed", 8, 16, 0.5, -10.0 }, new object[] { speed.Name, speed.StartBit, speed.BitCount, scaling.Factor, scaling.Offset });
         }
 
+        [Fact]
+        public void AFibexControllerWithoutMicrotickGetsItsDefaultSamplesPerMicrotickTimesTheSampleClockPeriod()
+        {
+            var connector = Connector(ProtocolTypes.FlexRay);
+            new ImportHandlerNoUi().ImportCompleteProtocolsFromFile(TestWorkspace.DataFile("Chassis.xml"), ProtocolTypes.FlexRay, connector, new ImportedSignalList(connector, false), false);
+
+            var flexRay = (IFlexRayProtocol)connector.EcuList.Cast<IEcu>().Single().Protocols[0];
+            Assert.Equal(new[] { 2, 0.0125, 0.025 }, new[] { flexRay.SamplesPerMicrotick, flexRay.SampleClockPeriod, flexRay.Microtick });
+        }
+
         [Theory]
         [InlineData("Body.ldf", ProtocolTypes.LIN, null, "Normal,Service", "Service", "BCM_Command,BCM_Service")]
         [InlineData("Body.ldf", ProtocolTypes.LIN, "Service", null, null, "BCM_Command,BCM_Service")] // the caller names the schedule table
