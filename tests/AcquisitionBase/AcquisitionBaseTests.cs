@@ -152,6 +152,18 @@ namespace CALVETIX.Tests.AcquisitionBase
         }
 
         [Fact]
+        public void SignalWithoutScalingIsPackedAndReadWithFactorOneAndOffsetZero()
+        {
+            CanDbSignal signal = SpeedSignal(ByteOrder.INTEL, 8);
+            signal.OptScaling = null;
+            var data = new byte[8];
+            signal.GetMessageValue(1000, ref data);
+
+            Assert.Equal(new byte[] { 0xE8, 0x03 }, new[] { data[1], data[2] });
+            Assert.Equal(1000, signal.GetSignalValue(data));
+        }
+
+        [Fact]
         public void SignalValueIsPackedIntoACanFdFrame()
         {
             CanDbSignal signal = SpeedSignal(ByteOrder.MOTOROLA_FORW, 16);

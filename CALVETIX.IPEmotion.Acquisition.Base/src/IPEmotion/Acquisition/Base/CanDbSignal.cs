@@ -120,7 +120,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         /// </summary>
         public void GetMessageValue(double physicalValue, ref byte[] messageData)
         {
-            double signalRawValue = (physicalValue - ((IFactorOffsetScaling)OptScaling).Offset) / ((IFactorOffsetScaling)OptScaling).Factor;
+            var factorOffset = (IFactorOffsetScaling)OptScaling ?? new ImporterFactorOffsetScaling { Factor = 1 };
+            double signalRawValue = (physicalValue - factorOffset.Offset) / factorOffset.Factor;
             GetRawMessageValue(ref messageData, signalRawValue);
         }
 

@@ -246,9 +246,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             {
                 return double.NaN;
             }
-            // Casts directly, so a non factor offset scaling throws here; only the default branch
-            // handles null.
-            var factorOffset = (IFactorOffsetScaling)OptScaling;
+            // Without a scaling (null), factor 1 and offset 0 are used.
+            var factorOffset = (IFactorOffsetScaling)OptScaling ?? new ImporterFactorOffsetScaling { Factor = 1 };
             switch (DataType)
             {
                 case DataType.BIT:
