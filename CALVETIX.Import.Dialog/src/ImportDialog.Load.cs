@@ -222,7 +222,7 @@ namespace CALVETIX.Import.Dialog
                     }
 
                     // XcpPredefinedDaqListI generation
-                    if (ptype == ProtocolTypes.XCPonCAN || ptype == ProtocolTypes.XCPonTCPfx)
+                    if (ptype == ProtocolTypes.XCPonCAN || ptype == ProtocolTypes.XCPonCANFD)
                     {
                         foreach (IXcpDaqList dlist in xcpProtocol.DaqListList)
                         {

@@ -11,6 +11,7 @@ using CALVETIX.Tests.AcquisitionModel;
 using CALVETIX.Tests.Shared;
 using CALVETIX.Tests.VisualControls;
 using CALVETIX.Visual.Controls;
+using DevExpress.XtraVerticalGrid.Rows;
 using Xunit;
 
 namespace CALVETIX.Tests.ImportDialog
@@ -31,11 +32,14 @@ namespace CALVETIX.Tests.ImportDialog
                 ecu.Name = "Body";
                 ecu.A2LFile = SourceFileName;
                 ImportedEcuList.Add(ecu);
-                if (selectedProto == ProtocolTypes.XCPonUDP)
+                if (selectedProto == ProtocolTypes.XCPonUDP || selectedProto == ProtocolTypes.XCPonCANFD)
                 {
-                    IXcpProtocol xcp = factory.CreateXcpProtocol(ecu, factory.CreateXcpProtocolUdp(ecu));
+                    bool canFd = selectedProto == ProtocolTypes.XCPonCANFD;
+                    IXcpProtocol xcp = factory.CreateXcpProtocol(ecu, canFd ? (IXcpProtocolTransLayer)factory.CreateXcpProtocolCanFd(ecu) : factory.CreateXcpProtocolUdp(ecu));
                     ecu.AddProtocol(xcp);
-                    xcp.AddDaqList(DaqList = factory.CreateXcpDaqList(null));
+                    xcp.AddDaqList(DaqList = factory.CreateXcpDaqList(canFd ? factory.CreateXcpDaqCan() : null));
+                    if (canFd)
+                        ((IXcpDaqCan)DaqList).CanID = 0x321;
                     DaqList.Name = "DAQ1";
                     DaqList.MaxOdt = 4;
                     DaqList.DaqType = DaqType.TimeSync;
@@ -242,6 +246,36 @@ namespace CALVETIX.Tests.ImportDialog
             Assert.True(editable);
             Assert.Equal(4, afterBadValue);
             Assert.Equal(9, ((TestImporter)handler.Importer).DaqList.MaxOdt);
+        }
+
+        [Fact]
+        public void TheDaqListsOfXcpOnCanFdAreCanListsAndShowTheirCanId()
+        {
+            TestWorkspace.Open();
+            CALVETIX.Shared.Base.UnitConverter.Init(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "no-such-units-file.xml"));
+            var connector = Fake.Of<IBusConnectorImporter>("SupportedProtocols", ProtocolTypes.XCPonCANFD, "EcuList", new EcuList(),
+                "GetSupportedDataTypes", Enum.GetValues(typeof(DataType)).Cast<DataType>().ToList(), "GetDefaultSampleRate", 100.0);
+            IEnumerable<BaseRow> All(IEnumerable<BaseRow> rows) => rows.SelectMany(r => new[] { r }.Concat(All(r.ChildRows)));
+            object canId = null;
+            using (Ui.Answer<CALVETIX.Import.Dialog.ImportDialog>(dialog =>
+            {
+                canId = All(Ui.All<IPEVGrid>(dialog).First().Rows).FirstOrDefault(r => r.Name == "IMPORT_PROPERTY_XCP_DAQ_LIST_CAN_ID")?.Properties.Value;
+                dialog.Close();
+            }))
+            using (var owner = new Form())
+            {
+                try
+                {
+                    new Handler().Show(owner, connector, ProtocolTypes.XCPonCANFD);
+                }
+                finally
+                {
+                    // The dialog set these program-wide flags from the test factory's lists.
+                    DaqListFillLevelInfo.XcpDaqPropertyMaxDtoEditable = DaqListFillLevelInfo.XcpDaqPropertyMaxDtoEntriesEditable = false;
+                }
+            }
+
+            Assert.Equal(0x321u, canId);
         }
 
         [Fact]
