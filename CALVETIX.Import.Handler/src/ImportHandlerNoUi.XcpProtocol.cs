@@ -101,7 +101,7 @@ namespace CALVETIX.Import.Handler
             }
             else if (importedXcpProtoCan != null)
             {
-                sysVarsExported = (!newProtocol) ? Importer.ProtocolSignalCount(ProtocolTypes.FreeRunning) < 0 : false;
+                sysVarsExported = (!newProtocol) ? Importer.ProtocolSignalCount(ProtocolTypes.XCPonCAN) < 0 : false;
             }
             else if (importedXcpProtoTcp != null)
             {
@@ -117,7 +117,7 @@ namespace CALVETIX.Import.Handler
             }
             else if (importedXcpProtoFlexRay != null)
             {
-                sysVarsExported = (!newProtocol) ? Importer.ProtocolSignalCount(ProtocolTypes.FlexRay) < 0 : false;
+                sysVarsExported = (!newProtocol) ? Importer.ProtocolSignalCount(ProtocolTypes.XCPonFlexRay) < 0 : false;
             }
 
             SetProtocolProperties(sync, transportLayer, sysVarsExported, destXcpProto, importedXcpProto,

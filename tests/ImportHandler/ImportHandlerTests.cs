@@ -20,6 +20,7 @@ namespace CALVETIX.Tests.ImportHandler
             private IAcquisitionFactory factory;
             public string[] Signals = { "Engine.Rpm", "Engine.Temp" };
             public bool Cyclic = true;
+            public ProtocolTypes FakeProtocols;
 
             public void Init(string fileName, IBusConnectorImporter connector, IAcquisitionFactory inFactory) { SourceFileName = fileName; factory = inFactory; }
             public void PrescanFile() { }
@@ -52,7 +53,7 @@ namespace CALVETIX.Tests.ImportHandler
             public Dictionary<string, IVTabImporter> VerbalTables { get; } = new Dictionary<string, IVTabImporter>();
             public bool SetOnlyVTabIdentifier { get; }
             public ProtocolTypes AvailableProtocols => ProtocolTypes.FreeRunning;
-            public int ProtocolSignalCount(ProtocolTypes proto) => 2;
+            public int ProtocolSignalCount(ProtocolTypes proto) => (proto & FakeProtocols) != 0 ? -2 : 2;
             public IList<IEcu> ImportedEcuList { get; } = new List<IEcu>();
             public string ProjectVersion { get; }
             public string ProjectNumber { get; }
@@ -82,13 +83,13 @@ namespace CALVETIX.Tests.ImportHandler
                 return signalList.EcuList[0];
             }
 
-            public void Transfer(ImportedSignalList imported, IImporterInterface importer, IBusConnectorImporter connector)
+            public void Transfer(ImportedSignalList imported, IImporterInterface importer, IBusConnectorImporter connector, bool sync = false)
             {
                 signalList = imported;
                 BusConnector = connector;
                 Factory = new ImportedSignalList(connector, false);
                 Importer = importer;
-                TransferSelectedSignalsToModel(false, false, false, false);
+                TransferSelectedSignalsToModel(false, sync, false, false);
             }
 
             public Handler On(IBusConnectorImporter connector)
@@ -241,30 +242,63 @@ namespace CALVETIX.Tests.ImportHandler
             Assert.Equal(new[] { "XCP on UDP" }, sync.Childs.Select(c => c.Name));
         }
 
-        [Fact]
-        public void AnXcpOnTcpFxProtocolCreatedByTheImportTakesTheImportedTransportSettings()
+        /// <summary>An imported ECU "Body" of Body.a2l whose XCP protocol on the given layer holds the DAQ list with the selected signal "Rpm".</summary>
+        private static ImportedSignalList XcpImport(IBusConnectorImporter connector, ProtocolTypes type, Func<ImportedSignalList, IEcu, IXcpProtocolTransLayer> createLayer, IXcpDaqList daq)
         {
-            TestWorkspace.Open();
-            var connector = Fake.Of<IBusConnectorImporter>("EcuList", new EcuList(), "GetSupportedSampleRates", new List<CALVETIX.Shared.Base.DoubleValueRange>());
             var imported = new ImportedSignalList(connector, false);
-            IEcu ecu = imported.CreateEcu(ProtocolTypes.XCPonTCPfx);
+            IEcu ecu = imported.CreateEcu(type);
             ecu.Name = "Body";
-            IXcpProtocolIxxatFlexRay fx = imported.CreateXcpProtocolIxxatFlexRay(ecu);
-            fx.DestIpAddress = "192.168.1.5";
-            IXcpProtocol xcp = imported.CreateXcpProtocol(ecu, fx);
+            ecu.A2LFile = "Body.a2l";
+            IXcpProtocol xcp = imported.CreateXcpProtocol(ecu, createLayer(imported, ecu));
             ecu.AddProtocol(xcp);
-            IXcpDaqList daq = new EditableDaqList { Name = "DAQ1", DaqType = DaqType.TimeSync };
+            daq.Name = "DAQ1";
+            daq.DaqType = DaqType.TimeSync;
             xcp.AddDaqList(daq);
             IXcpSignal signal = imported.CreateXcpSignal();
             signal.Name = signal.SignalKey = "Rpm";
             daq.AddSignal(signal, false);
             ((IImportDialogSignal)signal).Selected = true;
+            return imported;
+        }
+
+        [Fact]
+        public void AnXcpOnTcpFxProtocolCreatedByTheImportTakesTheImportedTransportSettings()
+        {
+            TestWorkspace.Open();
+            var connector = Fake.Of<IBusConnectorImporter>("EcuList", new EcuList(), "GetSupportedSampleRates", new List<CALVETIX.Shared.Base.DoubleValueRange>());
+            ImportedSignalList imported = XcpImport(connector, ProtocolTypes.XCPonTCPfx, (factory, ecu) =>
+            {
+                IXcpProtocolIxxatFlexRay fx = factory.CreateXcpProtocolIxxatFlexRay(ecu);
+                fx.DestIpAddress = "192.168.1.5";
+                return fx;
+            }, new EditableDaqList());
 
             // The importer reports system variables exported (a negative count) for every protocol.
             new Handler().Transfer(imported, Fake.Of<IImporterInterface>("ProtocolSignalCount", -1), connector);
 
             IXcpProtocol created = (IXcpProtocol)connector.EcuList.Cast<IEcu>().Single().Protocols[0];
             Assert.Equal("192.168.1.5", ((IXcpProtocolIxxatFlexRay)created.TransportLayer).DestIpAddress);
+        }
+
+        [Fact]
+        public void AReimportThatOffersXcpOnCanOnlyAsAFakeKeepsTheCanIdsOfTheExistingProtocol()
+        {
+            TestWorkspace.Open();
+            var connector = Fake.Of<IBusConnectorImporter>("EcuList", new EcuList(), "GetSupportedSampleRates", new List<CALVETIX.Shared.Base.DoubleValueRange>());
+            foreach (uint master in new uint[] { 0x100, 0 })
+            {
+                ImportedSignalList imported = XcpImport(connector, ProtocolTypes.XCPonCAN, (factory, ecu) =>
+                {
+                    IXcpProtocolCan can = factory.CreateXcpProtocolCan(ecu);
+                    can.CanIDMaster = master;
+                    return can;
+                }, new ImportedXcpDaqListCan());
+                // The second file, synchronized into the first, has XCP on CAN only as a fake (a negative count).
+                new Handler().Transfer(imported, new TestImporter { FakeProtocols = master == 0 ? ProtocolTypes.XCPonCAN : ProtocolTypes.None }, connector, master == 0);
+            }
+
+            IXcpProtocol kept = (IXcpProtocol)connector.EcuList.Cast<IEcu>().Single().Protocols[0];
+            Assert.Equal(0x100u, ((IXcpProtocolCan)kept.TransportLayer).CanIDMaster);
         }
 
         [Fact]
