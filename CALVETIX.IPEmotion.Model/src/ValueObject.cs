@@ -89,8 +89,8 @@ namespace CALVETIX.IPEmotion.Model
       if (paramList.Contains(key) == true)
       {
         // Values are compared by ToString, so an unchanged value (for example 5 and "5") records
-        // no undo step and returns false; a null value or stored null throws here.
-        if (value.ToString() == paramList[key].ToString())
+        // no undo step and returns false; a null value equals only a stored null.
+        if (value?.ToString() == paramList[key]?.ToString())
           return false;
 
         // With an undo manager the change goes through a command so it can be undone; without one

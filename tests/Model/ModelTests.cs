@@ -54,6 +54,17 @@ namespace CALVETIX.Tests.Model
             Assert.Equal(ErrorCode.KeyNotExists, Assert.Throws<ExtendedApplicationException>(() => node.SetValue("rate", 1)).Code);
             Assert.Equal(ErrorCode.KeyAlreadyExists, Assert.Throws<ExtendedApplicationException>(() => node.AddValue("name", "b")).Code);
         }
+
+        [Fact]
+        public void UndoAwareSetReplacesAStoredNullAndStoresANull()
+        {
+            ValueObject values = new ValueObject();
+            values.SetOrAddValue("unit", null);
+
+            Assert.True(values.SetOrAddValue("unit", "V", new UndoManager()));
+            Assert.True(values.SetOrAddValue("unit", null, new UndoManager()));
+            Assert.Null(values.GetValue("unit"));
+        }
     }
 
     public class ModelFileTests : IDisposable
