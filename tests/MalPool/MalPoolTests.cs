@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
 using CALVETIX.IPEmotion.Model;
+using CALVETIX.Shared.Types;
 using CALVETIX.Tests.Shared;
 using Ionic.Zip;
 using Xunit;
@@ -99,6 +100,14 @@ namespace CALVETIX.Tests.MalPool
             Assert.True(harmonized.Harmonize(other, null));
             Assert.Equal(new[] { 10f, 50f }, new[] { harmonized.MinValue, harmonized.MaxValue });
             Assert.Equal(new[] { 10f, 50f }, new[] { other.MinValue, other.MaxValue });
+        }
+
+        [Theory]
+        [InlineData(DataType.INT16, new byte[] { 0x00, 0x80 })]
+        [InlineData(DataType.U_INT16, new byte[] { 0x00, 0x00 })]
+        public void SixteenBitNoValueDefaultIsTheTypesMinimum(DataType dataType, byte[] noValue)
+        {
+            Assert.Equal(noValue, new MalDataType { DataType = dataType }.NoValueValue);
         }
 
         [Theory]
