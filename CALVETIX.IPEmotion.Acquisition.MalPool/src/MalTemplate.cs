@@ -810,7 +810,7 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
 				// A virtual node may never be visible. Setting Visible to true on a virtual
 				// template throws, while false is always accepted.
 				if (value && Virtual)
-					throw new ParameterValueInvalidException(Properties.Resources.VALUE_NOT_AVAILABLE);
+					throw new ParameterValueInvalidException(string.Format(Properties.Resources.VALUE_NOT_AVAILABLE));
 				ChangeValue(PARAMETER_VISIBLE, value);
 			}
 		}

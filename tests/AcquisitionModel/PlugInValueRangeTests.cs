@@ -27,6 +27,17 @@ namespace CALVETIX.Tests.AcquisitionModel
         }
 
         [Fact]
+        public void ValueMissingFromTheListIsRefusedAsNotAvailable()
+        {
+            var mode = new MalParameterUInt8 { Name = "mode", InitValue = (byte)1 };
+            mode.ValueList = new MalValueList();
+            mode.ValueList.ChildList.Add(new MalValue((byte)1));
+            MalNode serial = new PlugIn().JoinSerialWithOneSystem(mode, out _);
+
+            Assert.Equal("}not available{", Assert.Throws<ParameterValueInvalidException>(() => serial.SetParameterValue("mode", 2)).Message);
+        }
+
+        [Fact]
         public void ValueOffTheResolutionIsRefusedWithTheResolution()
         {
             MalNode serial = new PlugIn().JoinSerialWithOneSystem(new MalParameterDouble { Name = "timeout", InitValue = 1, MinValue = 0, MaxValue = 10, Resolution = 0.25 }, out _);
