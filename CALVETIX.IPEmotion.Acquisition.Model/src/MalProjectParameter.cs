@@ -368,7 +368,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         {
             get
             {
-                if (ParameterType == ProjectParameterType.NotEmpty || ParameterType == ProjectParameterType.Auto)
+                if (ParameterType == ProjectParameterType.NoEdit || ParameterType == ProjectParameterType.Auto)
                     return true;
    
                 return false;

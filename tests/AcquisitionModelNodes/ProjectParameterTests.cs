@@ -28,5 +28,14 @@ namespace CALVETIX.Tests.AcquisitionModelNodes
 
             Assert.Equal(status, parameter.ConfigurationStatusType);
         }
+
+        [Theory]
+        [InlineData(ProjectParameterType.NotEmpty, false)]
+        [InlineData(ProjectParameterType.NoEdit, true)]
+        [InlineData(ProjectParameterType.Auto, true)]
+        public void OnlyParametersThatTheUserMayNotEditAreReadOnly(ProjectParameterType type, bool readOnly)
+        {
+            Assert.Equal(readOnly, new MalProjectParameter(new IDServer()) { ParameterType = type }.ParameterReadOnly);
+        }
     }
 }
