@@ -70,17 +70,14 @@ namespace CALVETIX.Tests.ImportHandler
         {
             public IEcu Import(IImporterInterface importer, IBusConnectorImporter connector, params string[] selected)
             {
-                signalList = new ImportedSignalList(connector, false);
-                BusConnector = connector;
-                Factory = new ImportedSignalList(connector, false);
-                Importer = importer;
-                importer.Init("Body.dbc", connector, signalList);
+                var imported = new ImportedSignalList(connector, false);
+                importer.Init("Body.dbc", connector, imported);
                 importer.PrescanFile();
                 importer.Import(ProtocolTypes.FreeRunning);
-                foreach (IImportDialogSignal signal in signalList.AllSignals)
+                foreach (IImportDialogSignal signal in imported.AllSignals)
                     signal.Selected = selected.Contains(signal.Name);
-                TransferSelectedSignalsToModel(false, false, false, false);
-                return signalList.EcuList[0];
+                Transfer(imported, importer, connector);
+                return imported.EcuList[0];
             }
 
             public void Transfer(ImportedSignalList imported, IImporterInterface importer, IBusConnectorImporter connector, bool sync = false)
