@@ -427,9 +427,10 @@ namespace CALVETIX.IPEmotion.Base
 				user = new User();
 				user.Username = _settings.GetEntry(node, "name", "");
 				user.Password = _settings.GetEntry(node, "password", "");
-				if (_settings.GetEntry(node, "passwordHash", "") != "")
+				string passwordHash = _settings.GetEntry(node, "passwordHash", "");
+				if (passwordHash != "")
 				{
-					user.PasswordHash = _settings.GetEntry(node, "passwordHash", "");
+					user.PasswordHash = passwordHash;
 				}
 				user.LevelAsInt = Int32.Parse(_settings.GetEntry(node, "level", "0"));
 				user.CanModifyStatus = Convert.ToBoolean(_settings.GetEntry(node, "modifyStatus", "false"));
