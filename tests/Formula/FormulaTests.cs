@@ -145,7 +145,7 @@ namespace CALVETIX.Tests.Formula
         }
 
         [Fact]
-        public void ReplaceIfHangsTheRewriteWhereANestedIfHung()
+        public void ReplaceIfPutsTheRewriteInTheNestedIfsPlace()
         {
             var formula = new Formula();
             Assert.True(formula.Parse(new FormulaWorkspace(), "2 * IF(1 > 0; 3; 4)") && formula.BuildElements());
