@@ -241,9 +241,9 @@ namespace CALVETIX.IPEmotion.Acquisition.MalPool
         {
             switch (dataType)
             {
-                case Ipe.DataType.INT8: return new Byte[] { 0xFF };
+                case Ipe.DataType.INT8: return new Byte[] { 0x80 };
                 case Ipe.DataType.INT16: return new Byte[] { 0x00, 0x80 };
-                case Ipe.DataType.U_INT8: return new Byte[] { 0x80 };
+                case Ipe.DataType.U_INT8: return new Byte[] { 0x00 };
                 case Ipe.DataType.BIT: return new Byte[] { 0x00 };
                 case Ipe.DataType.INT32: return new Byte[] { 0x00, 0x00, 0x00, 0x80 }; ;
                 case Ipe.DataType.U_INT16: return new Byte[] { 0x00, 0x00 };

@@ -111,6 +111,14 @@ namespace CALVETIX.Tests.MalPool
         }
 
         [Theory]
+        [InlineData(DataType.INT8, new byte[] { 0x80 })]
+        [InlineData(DataType.U_INT8, new byte[] { 0x00 })]
+        public void EightBitNoValueDefaultIsTheTypesMinimum(DataType dataType, byte[] noValue)
+        {
+            Assert.Equal(noValue, new MalDataType { DataType = dataType }.NoValueValue);
+        }
+
+        [Theory]
         [InlineData("8DTA", "LOGGER01", null, true)]
         [InlineData("8DTA", "LOGGER01", "0000", false)]
         [InlineData("3MSI", "LOGGER01", null, false)]
