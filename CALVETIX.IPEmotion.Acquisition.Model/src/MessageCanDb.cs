@@ -423,8 +423,8 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
       get { return this.Length; }
       set
       {
-        // Values above 8 are rejected, whatever IsFd holds.
-        if (value > 8)
+        // Values above 8 are rejected, except the CAN FD lengths (12 to 64) of a message marked FD.
+        if (value > 8 && !(this.IsFd && value <= 64 && CanMessageHelper.GetCanFdDlcFromLength((byte)value) != 255))
         {
           throw new ParameterValueInvalidException(Properties.Resources.VALUE_NOT_AVAILABLE);
         }

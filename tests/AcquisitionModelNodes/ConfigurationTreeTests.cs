@@ -138,6 +138,17 @@ namespace CALVETIX.Tests.AcquisitionModelNodes
         }
 
         [Fact]
+        public void MessageMarkedFdTakesAnFdDataLength()
+        {
+            MessageCanDb message = (MessageCanDb)BuildHardwareTree(new AcquisitionConfiguration(), new IDServer()).Parent;
+            message.IsFd = true;
+
+            message.Dlc = 64;
+
+            Assert.Equal(64, message.Length);
+        }
+
+        [Fact]
         public void SequenceControlStepIsReferencedOncePerChannel()
         {
             CALVETIX.Shared.Base.UnitConverter.Init(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "no-such-units-file.xml"));
