@@ -38,7 +38,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
         public void AddService(MalService newService)
         {
             // Duplicates are detected by reference, and a service already in the list is not
-            // administered again.
+            // added again.
             foreach (MalService service in this.serviceArray)
             {
                 if (service == newService)
@@ -47,8 +47,6 @@ namespace CALVETIX.IPEmotion.Acquisition.Model
                 }
             }
             this.serviceArray.Add(newService);
-            // A newly added service is administered at once as well as on every later call.
-            newService.DoAutoAdministration();
         }
 
         /// <summary>

@@ -148,6 +148,28 @@ namespace CALVETIX.Tests.AcquisitionModelNodes
             Assert.Equal(64, message.Length);
         }
 
+        private class CountingService : MalService
+        {
+            public int Runs;
+
+            public override void DoAutoAdministration()
+            {
+                Runs++;
+            }
+        }
+
+        [Fact]
+        public void AnAddedServiceIsAdministeredOnlyWhenTheAdministrationRuns()
+        {
+            CountingService service = new CountingService();
+            MalServiceAutoAdministration administration = new MalServiceAutoAdministration();
+
+            administration.AddService(service);
+            administration.DoAutoAdministration();
+
+            Assert.Equal(1, service.Runs);
+        }
+
         [Fact]
         public void SequenceControlStepIsReferencedOncePerChannel()
         {
