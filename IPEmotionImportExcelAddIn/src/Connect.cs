@@ -313,10 +313,9 @@ namespace IPEmotionImportExcelAddIn
         private string GetFormatId(int filterIndex)
         {
             string importFormatId;
-            // filterIndex is 1-based, so 1 maps to AllowedFormats[0]. Because the upper test is
-            // strict, the last entry of AllowedFormats is never chosen here; an index equal to
-            // Length falls back to entry 0, as do 0 and negative values.
-            if(filterIndex > 0 && filterIndex < IPEmotionImportExcelAddIn.AllowedFormats.Length)
+            // filterIndex is 1-based, so 1 maps to AllowedFormats[0] and Length to the last
+            // entry; 0, negative values and indexes beyond Length fall back to entry 0.
+            if(filterIndex > 0 && filterIndex <= IPEmotionImportExcelAddIn.AllowedFormats.Length)
             {
                 importFormatId = IPEmotionImportExcelAddIn.AllowedFormats[filterIndex - 1];
             }
