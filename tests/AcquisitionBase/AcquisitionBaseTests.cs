@@ -137,6 +137,26 @@ namespace CALVETIX.Tests.AcquisitionBase
             Assert.Equal(100.0.ToString("F1") + " km/h [DC]", identifier.ChildDataList[0].Data);
         }
 
+        [Fact]
+        public void FlexRaySignalIsReadFromItsBitPositionOffset()
+        {
+            var frame = new ImporterFlexRayFrame { FrameID = 5, Length = 8 };
+            var signal = new ImporterFlexRaySignal
+            {
+                Name = "Speed", Unit = "km/h", ByteOrder = ByteOrder.INTEL, StartBit = 0, BitCount = 16, BitMask = 0xFFFF,
+                DataType = DataType.U_INT16, OptScaling = new ImporterFactorOffsetScaling { Factor = 0.5, Offset = -10 },
+            };
+            frame.AddSignal(signal);
+            var traffic = new FlexrayTrafficData { Identifier = 5, Dlc = 8 };
+            traffic.DataBytes[0] = 0xFF;
+            traffic.DataBytes[1] = 0xDC;
+            var identifier = new FlexrayIdentifierData(traffic);
+            identifier.AddSignal(signal, 8);
+
+            // The signal starts 8 bits into the frame: 0xDC = 220, 220 * 0.5 - 10 = 100.
+            Assert.Equal(100.0.ToString("F3") + " km/h [DC]", identifier.ChildDataList[0].Data);
+        }
+
         [Theory]
         [InlineData(ByteOrder.INTEL, 8, 1, 2)]
         [InlineData(ByteOrder.MOTOROLA_FORW, 16, 2, 1)]

@@ -143,7 +143,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             {
                 string formatString = "F3";
 
-                double value = this.fibexSignal.GetSignalValue(this.identifierData.DataBytes);
+                double value = this.fibexSignal.GetSignalValue(this.DataBytes);
                 return value.ToString(formatString) + " " + this.fibexSignal.Unit + " " + this.RawData;
             }
         }
@@ -153,9 +153,28 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             get
             {
                 // Data provided raw
-                ulong value = BitConverter.ToUInt64(this.fibexSignal.GetSignalData(this.identifierData.DataBytes), 0);
+                ulong value = BitConverter.ToUInt64(this.fibexSignal.GetSignalData(this.DataBytes), 0);
                 string text = string.Format(this.identifierData.DataFormat, value);
                 return "[" + text + "]";
+            }
+        }
+
+        /// <summary>
+        /// Frame bytes moved down by the stored bit position offset, so the signal's bit position
+        /// counts from that offset in the frame.
+        /// </summary>
+        private byte[] DataBytes
+        {
+            get
+            {
+                byte[] frameBytes = this.identifierData.DataBytes;
+                byte[] bytes = new byte[frameBytes.Length];
+                for (int bit = this.bitPositionOffset; bit < 8 * frameBytes.Length; bit++)
+                {
+                    int target = bit - this.bitPositionOffset;
+                    bytes[target / 8] |= (byte)(((frameBytes[bit / 8] >> (bit % 8)) & 1) << (target % 8));
+                }
+                return bytes;
             }
         }
         public uint MessageCount
