@@ -84,14 +84,14 @@ namespace CALVETIX.Visual.Dialogs
                         return;
 
                     // additional Wertevalidation
-                    double actualSensorSupplyMin        = (tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorSupplyMin        ) != null )
+                    double actualSensorSupplyMin        = (tedsChannel?.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorSupplyMin        ) != null )
                                                           ? ((SpecificSensorDataBaseEntry)specificSensor).BaseSensor.SensorSupply.MinValue.Value
                                                           : double.NaN;
 
-                    double actualSensorSupplyMax        = (tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorSupplyMax        ) != null )
+                    double actualSensorSupplyMax        = (tedsChannel?.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorSupplyMax        ) != null )
                                                           ? ((SpecificSensorDataBaseEntry)specificSensor).BaseSensor.SensorSupply.MaxValue.Value
                                                           : double.NaN;
-                    double actualReferenceSensorSupply  = (tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.ReferenceSensorSupply) != null )
+                    double actualReferenceSensorSupply  = (tedsChannel?.TedsSensor.GetEditableProperty(TedsEditableProperty.ReferenceSensorSupply) != null )
                                                           ? ((SpecificSensorDataBaseEntry)specificSensor).BaseSensor.ReferenceSensorSupply.Value
                                                           : double.NaN;
 
@@ -274,7 +274,7 @@ namespace CALVETIX.Visual.Dialogs
                 return;
             }
 
-            IEditableTedsProperty editableSensor = tedsChannel.TedsSensor.GetEditableProperty(editableProperty);
+            IEditableTedsProperty editableSensor = tedsChannel?.TedsSensor.GetEditableProperty(editableProperty);
             if (editableSensor == null)
             {
                 e.Valid = false;

@@ -728,10 +728,10 @@ namespace CALVETIX.Visual.Dialogs
                         return;
                     }
 
-                    var outputMaxProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
+                    var outputMaxProperty = tedsChannel?.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
                     var minVal = outputMaxProperty != null ? ((SpecificSensorDataBaseEntry)specificSensor).SensorOutputRange.MinValue.Value : double.NaN;
 
-                    outputMaxProperty = tedsChannel.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
+                    outputMaxProperty = tedsChannel?.TedsSensor.GetEditableProperty(TedsEditableProperty.SensorOutputMax);
                     var maxVal = outputMaxProperty != null ? ((SpecificSensorDataBaseEntry)specificSensor).SensorOutputRange.MaxValue.Value : double.NaN;
 
                     if (fieldName.Equals("SensorOutputMin"))

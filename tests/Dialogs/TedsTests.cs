@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using CALVETIX.Acquisition.Model;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.SensorDatabase;
+using CALVETIX.Shared.Types;
 using CALVETIX.Tests.VisualControls;
 using CALVETIX.Visual.Dialogs;
 using Xunit;
@@ -188,6 +191,91 @@ namespace CALVETIX.Tests.Dialogs
             var comparer = new TEDSChannelComparer(sensor, null, 14);
 
             Assert.True(comparer.HasAdditionalInformation);
+        }
+
+        /// <summary>A device's ±10 V input that has read a TEDS sensor (not the TEDS editor's own channel).</summary>
+        private sealed class TedsDeviceChannel : IScalableChannel, ISensorChannel, ITedsSensorChannel
+        {
+            public string ChannelName => "AI1";
+            public string ChannelReference => ChannelName;
+            public PhysicalDimensionTypes PhysicalUnits => PhysicalDimensionTypes.Voltage;
+            public List<ISensorRange> MeasurementRanges { get; } = new List<ISensorRange> { new SensorRange("Voltage", PhysicalDimensionTypes.Voltage, "V", 10) };
+            public bool SupportsPolynomCoefficients => false;
+            public bool SupportsMultipointLinearization => false;
+            public bool SupportsVerbalTable => false;
+            public bool SupportsIntegerVerbalTable => false;
+            public bool CanAcquireData => false;
+            public double SampleRate => 0;
+            public double[] AcquireValues(int dataCount, string deviceMode, double sensorRangeMin, double sensorRangeMax) => null;
+            public string DeviceMode => "Voltage";
+            public double SensorRangeMinValue => -10;
+            public double SensorRangeMaxValue => 10;
+            public string SensorRangeUnit => "V";
+            public PhysicalDimensionTypes SensorRangeUnitType => PhysicalDimensionTypes.Voltage;
+            public string PhysicalUnit => "N";
+            public double ScalingFactor => 1;
+            public double ScalingOffset => 0;
+            public double FreeSensorMin => 0;
+            public double FreeSensorMax => 0;
+            public double[,] LinearizationValues { get; set; }
+            public double[] PolynomCoefficients { get; set; }
+            public IVTabRangeEntry[] VerbalTable { get; set; }
+            public string DefaultText { get; set; }
+            public bool SupportsSensor => true;
+            public double SensorSensitivity => 1000;
+            public double SensorSupply => 5;
+            public bool SensorSupplySymetric => false;
+            public double SensorPhysicalMax => 100;
+            public double SensorPhysicalMin => 0;
+            public bool SensorIsRatiometric => false;
+            public double SensorSensitivityPhysicalReferenceValue => 1;
+            public bool UnipolarSensorSupplySymetric => false;
+            public bool SupportsTedsSensor => true;
+            public ulong TedsId => 0x1234;
+            public ISpecificTedsSensorSpec TedsProperties { get; } = TedsSensor("100");
+        }
+
+        /// <summary>
+        /// The TEDS panel of a device channel that is not the TEDS editor's own channel takes a new
+        /// output maximum and reference supply (the TEDS checks are skipped) instead of throwing.
+        /// </summary>
+        [Fact]
+        public void TedsPanelOfADeviceChannelTakesANewOutputMaximumAndReferenceSupply()
+        {
+            UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
+            using (var form = new Form())
+            {
+                var panel = new TEDSProperties { Dock = DockStyle.Fill };
+                form.Controls.Add(panel);
+                panel.Init(new ScalingChannelSettings(new TedsDeviceChannel()), -10, 10, false);
+                bool refused = false;
+                Exception thrown = null;
+                object outputMax = null, referenceSupply = null;
+                Ui.ShowDialog(form, () =>
+                {
+                    var grid = Ui.All<DevExpress.XtraVerticalGrid.VGridControl>(panel).First(g => g.Name == "ipevGridSensorProperties");
+                    grid.InvalidValueException += (s, e) => refused = true;
+                    try
+                    {
+                        grid.FocusedRow = grid.Rows.GetRowByFieldName("SensorOutputMax");
+                        grid.SetCellValue(grid.FocusedRow, 0, "3 mV");
+                        outputMax = grid.FocusedRow.Properties.Value;
+                        grid.FocusedRow = grid.Rows.GetRowByFieldName("ReferenceSensorSupply");
+                        grid.SetCellValue(grid.FocusedRow, 0, "6 V");
+                        referenceSupply = grid.FocusedRow.Properties.Value;
+                    }
+                    catch (Exception e)
+                    {
+                        thrown = e;
+                    }
+                    form.Close();
+                });
+
+                Assert.Null(thrown);
+                Assert.False(refused);
+                Assert.Equal("0.003 V", outputMax);
+                Assert.Equal("6 V", referenceSupply);
+            }
         }
 
         private class WritableTedsEditor : TedsEditorForm
