@@ -29,6 +29,9 @@ namespace CALVETIX.Visual.Controls
         const int MenuColumnBestFitAllColumns = 9;
         const int MenuColumnFilter = 10;
 
+        // The filter-row toggle; the per-column filter toggle shares its id.
+        private DXMenuItem filterRowItem;
+
         public RALVAZAGridViewColumnMenu(IPEGridView view)
             : base(view)
         {
@@ -107,11 +110,10 @@ namespace CALVETIX.Visual.Controls
             }
 
             // Both filter toggles reuse the FilterClearFilter id. The click handler tells them
-            // apart by the same UserCanHideFilterRow test, so the two conditions must stay in
-            // step.
+            // apart by the item kept in filterRowItem.
             if (this.View is IPEGridView && ((IPEGridView)this.View).OptionsView.UserCanHideFilterRow)
             {
-                this.Items.Add(CreateMenuCheckItem(GridStringId.FilterClearFilter, this.View.OptionsView.ShowAutoFilterRow, GridMenuImages.Column.Images[MenuColumnFilter], true, pred));
+                this.Items.Add(filterRowItem = CreateMenuCheckItem(GridStringId.FilterClearFilter, this.View.OptionsView.ShowAutoFilterRow, GridMenuImages.Column.Images[MenuColumnFilter], true, pred));
                 pred = false;
             }
 
@@ -181,7 +183,7 @@ namespace CALVETIX.Visual.Controls
                 // The filter-row toggle shows or hides the auto filter row and enables the active
                 // filter along with it.
                 case GridStringId.FilterClearFilter:
-                    if (this.View is IPEGridView && ((IPEGridView)this.View).OptionsView.UserCanHideFilterRow)
+                    if (item == filterRowItem)
                     {
                         this.View.OptionsView.ShowAutoFilterRow = !this.View.OptionsView.ShowAutoFilterRow;
                         // ActiveFilterEnabled follows the filter row, so hiding the row also stops

@@ -84,5 +84,29 @@ namespace CALVETIX.Tests.VisualControls
             view.ClearColumnsFilter();
             Assert.Equal(4, view.RowCount);
         }
+
+        /// <summary>
+        /// In the column menu of a grid tagged for design whose filter row the user can hide, the
+        /// per-column filter toggle switches only the column's filtering: the filter row and the
+        /// filters stay.
+        /// </summary>
+        [Fact]
+        public void ColumnMenuFilterToggleOfADesignGridSwitchesOnlyTheColumnsFilter()
+        {
+            view.OptionsView.UserCanHideFilterRow = true;
+            view.OptionsView.ShowAutoFilterRow = true;
+            grid.Tag = "Design";
+            view.SetAutoFilterValue(view.Columns["Name"], "Speed");
+            var menu = new RALVAZAGridViewColumnMenu(view);
+            menu.Init(view.Columns["Rate"]);
+
+            var toggles = menu.Items.Where(i => Equals(i.Tag, DevExpress.XtraGrid.Localization.GridStringId.FilterClearFilter)).ToArray();
+            Assert.Equal(2, toggles.Length);
+            toggles[1].PerformClick();
+
+            Assert.False(view.Columns["Rate"].OptionsFilter.AllowFilter);
+            Assert.True(view.OptionsView.ShowAutoFilterRow);
+            Assert.Equal(2, view.RowCount);
+        }
     }
 }
