@@ -112,6 +112,10 @@ namespace CALVETIX.Shared.CompactFramework
         {
             lock (HistoryBuffer.syncObject)
             {
+                // Values below 1 count as 1, as in SetResolution; a limit of 0 would make AddPoint
+                // remove one point more than the buffer holds.
+                if (resolution < 1)
+                    resolution = 1;
                 // Other compressor types use the resolution itself as the limit. Stored points are
                 // not cut here; the new limit applies on the next AddPoint.
                 this.maxSize = resolution;

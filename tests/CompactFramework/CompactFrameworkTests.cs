@@ -46,6 +46,19 @@ namespace CALVETIX.Tests.CompactFramework
         }
 
         [Fact]
+        public void BufferResizedToResolutionZeroKeepsTheNewestPoint()
+        {
+            var buffer = new HistoryBuffer(100, RingBufferType.NONE, CompressorType.NONE);
+            buffer.Resize(0, double.MaxValue);
+            buffer.AddPoint(0, 1);
+            buffer.AddPoint(1, 2);
+            Range x = Range.Empty, y = Range.Empty;
+            buffer.GetRanges(ref x, ref y, false);
+            Assert.Equal(1, buffer.Count);
+            Assert.Equal(1, x.Min);
+        }
+
+        [Fact]
         public void RelativeTimeLabelSplitsIntoUnits()
         {
             string unit;
