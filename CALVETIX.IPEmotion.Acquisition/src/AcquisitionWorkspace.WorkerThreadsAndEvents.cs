@@ -567,10 +567,8 @@ namespace CALVETIX.IPEmotion.Acquisition
                 string sFile = ApplicationSettings.GetApplicationDataDirectory("UserSettings");
                 sFile += "ObjectPool.xml";
                 XmlModelWriter w = new XmlModelWriter(sFile, DocumentType.ObjectPool, IO_BUFFER_SIZE);
-                // The backing field is written; it is set because the getter was used in the loop
-                // above. With an empty list the getter is never called, so the field may still be
-                // null.
-                w.Write(objectPool);
+                // Written through the getter, which loads the pool when an empty list left it unread.
+                w.Write(ObjectPool);
                 w.Close();
             }
             catch (Exception ex)

@@ -1,8 +1,10 @@
+using System.Collections;
 using System.IO;
 using System.Linq;
 using CALVETIX.IPEmotion.Acquisition;
 using CALVETIX.IPEmotion.Acquisition.MalPool;
 using CALVETIX.IPEmotion.Acquisition.Model;
+using CALVETIX.Shared;
 using CALVETIX.Shared.Base.UndoRedo;
 using CALVETIX.Shared.Model;
 using CALVETIX.Tests.MalPool;
@@ -27,6 +29,19 @@ namespace CALVETIX.Tests.Acquisition
             MalConnection connection = workspace.MalSetup.ConnectionList.Cast<MalConnection>().Single();
             Assert.Equal(typeId, connection.MalDescription.TypeId);
             Assert.True(connection.Active);
+        }
+
+        [Fact]
+        public void NoChannelsAddedBeforeThePoolWasLoadedStillSaveThePool()
+        {
+            TestWorkspace.Open();
+            string file = ApplicationSettings.GetApplicationDataDirectory("UserSettings") + "ObjectPool.xml";
+            File.Delete(file);
+
+            new AcquisitionWorkspace().AddChannelToChannelPool(new ArrayList());
+
+            Assert.True(File.Exists(file));
+            File.Delete(file);
         }
 
         [Fact]
