@@ -591,7 +591,7 @@ namespace CALVETIX.IPEmotion.Acquisition
                 // The limit pool shares the same file and document type as the channel pool; both
                 // live in one ObjectPool document.
                 XmlModelWriter w = new XmlModelWriter(sFile, DocumentType.ObjectPool, IO_BUFFER_SIZE);
-                w.Write(objectPool);
+                w.Write(ObjectPool);
                 w.Close();
             }
             catch (Exception ex)

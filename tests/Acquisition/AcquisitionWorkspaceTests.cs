@@ -45,6 +45,19 @@ namespace CALVETIX.Tests.Acquisition
         }
 
         [Fact]
+        public void NoLimitsAddedBeforeThePoolWasLoadedStillSaveThePool()
+        {
+            TestWorkspace.Open();
+            string file = ApplicationSettings.GetApplicationDataDirectory("UserSettings") + "ObjectPool.xml";
+            File.Delete(file);
+
+            new AcquisitionWorkspace().AddLimitToLimitPool(new ArrayList());
+
+            Assert.True(File.Exists(file));
+            File.Delete(file);
+        }
+
+        [Fact]
         public void ChannelValueIsSetAndReadByNameOnceTheHardwareIsInitialized()
         {
             TestWorkspace.Open();
