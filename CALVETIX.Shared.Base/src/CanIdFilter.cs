@@ -370,9 +370,9 @@ namespace CALVETIX.Shared.Base
 						// Splits the accept around the deny: the part before it is emitted and the
 						// rest resumes after the deny's end. Example: accept 0x100-0x1FF and deny
 						// 0x150-0x15F give 0x100-0x14F and then 0x160-0x1FF.
-						if (accept.StartCanId <= deny.StartCanId)
+						if (accept.StartCanId < deny.StartCanId)
 						{
-							// If deny.StartCanId is 0, the subtraction wraps to uint.MaxValue.
+							// The deny starts above the accept's start, so the subtraction cannot wrap.
 							this.optimizedRanges.Add(new CanIdFilterRange()
 							{
 								StartCanId = accept.StartCanId,
@@ -381,6 +381,12 @@ namespace CALVETIX.Shared.Base
 
 							// Mutates the merged accept range in place; it is a fresh
 							// CanIdFilterRange built in this Update call.
+							accept.StartCanId = deny.EndCanId + 1u;
+						}
+						// A deny that starts at or below the accept's start and reaches into it
+						// only moves the accept's start past the deny's end.
+						else if (accept.StartCanId <= deny.EndCanId)
+						{
 							accept.StartCanId = deny.EndCanId + 1u;
 						}
 

@@ -39,6 +39,32 @@ namespace CALVETIX.Tests.SharedBase
         }
 
         [Fact]
+        public void DeniedIdsAreCutFromTheAcceptedRanges()
+        {
+            // A deny that starts below the accept and ends inside it moves the accept's start.
+            var filter = new CanIdFilter();
+            filter.AddFilterEntry(new CanIdFilterEntry(-1, 0x100, 0x1FF));
+            filter.AddFilterEntry(new CanIdFilterEntry(-1, 0x80, 0x10F) { Accept = false });
+            Assert.Single(filter.OptimizedRanges);
+            Assert.Equal(0x110u, filter.OptimizedRanges[0].StartCanId);
+            Assert.Equal(0xF0, filter.RequestedCanIdsCount);
+
+            // Accept and deny that begin at the same ID, zero included, leave only the IDs after the deny.
+            filter = new CanIdFilter();
+            filter.AddFilterEntry(new CanIdFilterEntry(-1, 0x0, 0xFF));
+            filter.AddFilterEntry(new CanIdFilterEntry(-1, 0x0, 0xF) { Accept = false });
+            filter.AddFilterEntry(new CanIdFilterEntry(-1, 0x200, 0x2FF));
+            filter.AddFilterEntry(new CanIdFilterEntry(-1, 0x200, 0x20F) { Accept = false });
+            Assert.Equal(2, filter.OptimizedRanges.Count);
+            Assert.Equal(0x10u, filter.OptimizedRanges[0].StartCanId);
+            Assert.Equal(0xFFu, filter.OptimizedRanges[0].EndCanId);
+            Assert.Equal(0x210u, filter.OptimizedRanges[1].StartCanId);
+            Assert.Equal(0x2FFu, filter.OptimizedRanges[1].EndCanId);
+            Assert.Equal(0x1E0, filter.RequestedCanIdsCount);
+            Assert.Equal(0x500u, filter.Mask);
+        }
+
+        [Fact]
         public void DatabaseMessagesKeepTheirConnectorsWhenSavedAndRead()
         {
             var calculator = new CanIdFilterCalculator();
