@@ -1008,7 +1008,8 @@ namespace CALVETIX.Shared.Base
 					}
 				}
 			}
-			catch
+			// A file save passes its error on, so the caller does not take the settings as saved.
+			catch when (!saveToXml)
 			{
 				// nothing to do
 			}

@@ -78,5 +78,14 @@ namespace CALVETIX.Tests.SharedBase
                 Assert.Equal(entry.MessageName == "EngineData" ? 0 : 1, entry.ConnectorIndex);
             }
         }
+
+        [Fact]
+        public void SavingToAFileThatCannotBeWrittenIsReported()
+        {
+            var calculator = new CanIdFilterCalculator();
+            calculator.AddCanId(-1, 0x100, true);
+            string path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "no-such-folder-" + System.Guid.NewGuid(), "filter.xml");
+            Assert.ThrowsAny<System.IO.IOException>(() => calculator.SaveToXmlFile(path));
+        }
     }
 }
