@@ -170,6 +170,8 @@ namespace CALVETIX.Shared.Base
 
 				this.FrameDataBytes[this.PosDlc] = dlc;
 				this.Dlc = dlc;
+				this.dataString = new byte[dlc];
+				System.Array.Copy(this.FrameDataBytes, PosFirstData, this.dataString, 0, dlc);
 			}
 
 			System.Array.Copy(idArray, 0, this.FrameDataBytes, this.PosId, idArray.Length);
@@ -212,6 +214,9 @@ namespace CALVETIX.Shared.Base
 				System.Array.Copy(payloadData, 0, this.FrameDataBytes, PosFirstData, dataLen);
 
 				this.Dlc = dlc;
+				// Bytes past dataLen up to the DLC's length stay zero, as when the frame is read back.
+				this.dataString = new byte[dlc.GetCanFdLengthFromDlc()];
+				System.Array.Copy(this.FrameDataBytes, PosFirstData, this.dataString, 0, this.dataString.Length);
 			}
 
 			System.Array.Copy(idArray, 0, this.FrameDataBytes, this.PosId, idArray.Length);

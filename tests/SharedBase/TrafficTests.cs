@@ -54,6 +54,19 @@ namespace CALVETIX.Tests.SharedBase
         }
 
         [Fact]
+        public void MadeCanFramesPrintTheirData()
+        {
+            var made = TrafficInterpretationHelper.CreateCanDataFrame(1, 0x123, 3, false, true, new byte[] { 0xAA, 0xBB, 0xCC });
+            Assert.Equal("1 123 Tx d 3 AA BB CC", made.ToString());
+
+            var data = new byte[12];
+            for (byte i = 0; i < data.Length; i++) data[i] = i;
+            // DLC 9 stands for 12 bytes.
+            var fd = (ITrafficData)TrafficInterpretationHelper.CreateCanFdDataFrame(1, 0x123, 9, 12, true, false, true, data);
+            Assert.Equal("CANFD 1 Tx 123 1 0 9 12 00 01 02 03 04 05 06 07 08 09 0A 0B", fd.ToTrafficAsciiString());
+        }
+
+        [Fact]
         public void LinFrameIsDecoded()
         {
             var frame = TrafficInterpretationHelper.HandleTraffic(Record(16, 0x81, 2, 0x3C, 0x11, 0x22), 0, DataType.LIN_TRAFFIC);
