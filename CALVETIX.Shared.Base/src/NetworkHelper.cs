@@ -313,17 +313,18 @@ namespace CALVETIX.Shared.Base
         /// <param name="ip">IP-Address of client.</param>
         /// <param name="subnet">Subnet mask of client.</param>
         /// <returns></returns>
-        public static int GetMaxHosts(IPAddress ip, IPAddress subnet)
+        public static System.Numerics.BigInteger GetMaxHosts(IPAddress ip, IPAddress subnet)
         {
             var wildBytes = GetWildCardMask(ip, subnet).GetAddressBytes();
             var nBytes = wildBytes.Length;
 
             var i = nBytes - 1;
-            var nAddr = 0;
+            // An IPv6 network counts past the int and long range (a /64 holds 2^64 addresses).
+            var nAddr = System.Numerics.BigInteger.Zero;
             // The loop stops before index 0, so the first byte of the wildcard is never counted.
             while (i > 0)
             {
-                nAddr = nAddr + (wildBytes[i] * System.Convert.ToInt32(System.Math.Pow(2, (nBytes - (i + 1)) * 8)));
+                nAddr = nAddr + (wildBytes[i] * System.Numerics.BigInteger.Pow(2, (nBytes - (i + 1)) * 8));
                 i--;
             }
 
