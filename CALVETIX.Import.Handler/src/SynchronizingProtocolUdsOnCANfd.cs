@@ -114,14 +114,6 @@ namespace CALVETIX.Import.Handler
             IUdsProtocolCanFd unew = prot as IUdsProtocolCanFd;
             IUdsProtocolCanFd uold = oldProt as IUdsProtocolCanFd;
 
-            // Sets bit 30 on the new protocol's tester CAN IDs before comparing, so an old ID that
-            // lacks the bit shows as a difference. For example, 0x7E0 becomes 0x400007E0. This
-            // changes the new importer object itself and runs once per constructed synchronizer.
-            unew.TesterRxCanID |= 0x40000000u;
-            unew.TesterTxCanID |= 0x40000000u;
-
-            // The base comparison runs after the flag is applied, so the recorded new values
-            // include bit 30.
             base.TestProperties(unew, uold);
 
             // Compared last, so the FD difference follows the shared UDS differences.

@@ -329,6 +329,26 @@ namespace CALVETIX.Tests.ImportHandler
         }
 
         [Fact]
+        public void SynchronizingAUdsOnCanFdProtocolLeavesTheTesterCanIdsOfTheImportAsTheyAre()
+        {
+            TestWorkspace.Open();
+            var factory = new ImportedSignalList(Fake.Of<IBusConnectorImporter>(), false);
+            var imported = new ImportedProtocolUdsOnCanFd { TesterRxCanID = 0x7E8, TesterTxCanID = 0x7E0 };
+            IEcu UdsEcu(IProtocol uds)
+            {
+                IEcu ecu = factory.CreateEcu(ProtocolTypes.UDSonCANFD);
+                ecu.Name = "Body";
+                ecu.AddProtocol(uds);
+                return ecu;
+            }
+
+            new SynchronizingEcu(new Handler(), UdsEcu(imported), UdsEcu(new ImportedProtocolUdsOnCanFd { TesterRxCanID = 0x7E8, TesterTxCanID = 0x7E0 }), MissingSignalHandling.DisableMissingSignals, false, false);
+
+            Assert.Equal(0x7E8u, imported.TesterRxCanID);
+            Assert.Equal(0x7E0u, imported.TesterTxCanID);
+        }
+
+        [Fact]
         public void MergingSignalsMarksOnlyTheDifferingPropertiesAsMixed()
         {
             var a = new ImportedCanDbSignal(false, "Rpm", "Rpm", "Rpm") { BitCount = 16, StartBit = 0 };
