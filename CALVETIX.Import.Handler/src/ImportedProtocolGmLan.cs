@@ -8,7 +8,7 @@ namespace CALVETIX.Import.Handler
   /// The PID and DPID lists start as null. Only the transmission class list is created up front, so
   /// AddTransmissionClass works right away.
   /// </summary>
-  public class ImportedProtocolGmLan : ImportedProtocolCanBased, IGmLanProtocol
+  public class ImportedProtocolGmLan : ImportedProtocolCanBased, IGmLanProtocol, IImportedProtocolGmLan
   {
     private IDPIDList dPIDList;
     private IPIDList pIDList;

@@ -442,6 +442,19 @@ namespace CALVETIX.Tests.ImportHandler
         }
 
         [Fact]
+        public void AGmLanSignalInATransmissionClassOfItsProtocolReadsTheProtocolSettings()
+        {
+            var gmLan = new ImportedProtocolGmLan { PhysicalRequestCanId = 0x241 };
+            var fast = new ImportedGmLanTransmissionClass(TransmissionCategory.Fast);
+            gmLan.AddTransmissionClass(fast);
+            var speed = new ImportedGmLanSignal(true, "Speed", "Speed", "Speed");
+
+            fast.AddSignal(speed); // as an importer fills the protocol
+
+            Assert.Equal(0x241u, speed.PhysicalRequestCanId);
+        }
+
+        [Fact]
         public void AFileTypeWithoutImporterIsRefused()
         {
             TestWorkspace.Open();
