@@ -73,8 +73,8 @@ namespace CALVETIX.Import.Handler
 
                     // Obtain delete list, declare signal for further processing if has to stay
                     IGmLanSignal oldMatchingSignal = null;
-                    // Only the first old signal with the same PID is examined, because of the
-                    // break below; any further signals with that key and PID stay in both maps.
+                    // Every old signal with the same PID is examined, for example each element of
+                    // a split array, and each one leaves the unmatched map.
                     foreach (IGmLanExSignal oldSignal in oldArraySignals)
                     {
                         // This cast assumes every IGmLanSignal in the import list is also an
@@ -104,7 +104,7 @@ namespace CALVETIX.Import.Handler
                             // queued for dropping, so the missing-signal pass below never touches
                             // it twice.
                             oldMatchingSignal = oldSignal;
-                            break;
+                            newSignalList[key].Remove(oldSignal);
                         }
                     }
                     // Remove declared signals from further processing

@@ -299,6 +299,31 @@ namespace CALVETIX.Tests.ImportHandler
         }
 
         [Fact]
+        public void AReimportOfASplitGmLanArrayReusesItsExistingElements()
+        {
+            TestWorkspace.Open();
+            var connector = Fake.Of<IBusConnectorImporter>("EcuList", new EcuList(), "GetSupportedSampleRates", new List<CALVETIX.Shared.Base.DoubleValueRange>());
+            for (int pass = 0; pass < 2; pass++)
+            {
+                var imported = new ImportedSignalList(connector, false);
+                IEcu ecu = imported.CreateEcu(ProtocolTypes.GMLan);
+                ecu.Name = "Body";
+                ecu.A2LFile = "Body.pdx";
+                IGmLanProtocol gmLan = imported.CreateGmLanProtocol(ecu);
+                ecu.AddProtocol(gmLan);
+                ITransmissionClass fast = imported.CreateGmLanTransmissionClass(TransmissionCategory.Fast);
+                gmLan.AddTransmissionClass(fast);
+                var speed = new ImportedGmLanSignal(true, "Speed", "Speed", "Speed") { PID = 0x10, ArrayIndex = 3, SplitArray = true };
+                fast.AddSignal(speed);
+                // The second pass imports the same file again, into the elements the first one created.
+                new Handler().Transfer(imported, Fake.Of<IImporterInterface>(), connector);
+            }
+
+            IGmLanProtocol kept = (IGmLanProtocol)connector.EcuList.Cast<IEcu>().Single().Protocols[0];
+            Assert.Equal(new[] { 0, 1, 2 }, kept.TransmissionClassList.Cast<ITransmissionClass>().SelectMany(c => c.GetSignalList()).Select(s => ((IArraySignal)s).ArrayIndex));
+        }
+
+        [Fact]
         public void ResettingTheSampleCountValuesOfADaqListRestoresTheOldValuesWithTheCurrentCount()
         {
             TestWorkspace.Open();
