@@ -53,12 +53,14 @@ namespace CALVETIX.Import.Handler
                         if (udsSignalsDict.ContainsKey(signalKey))
                         {
                             // Within one key, an existing signal counts as present only if an
-                            // imported signal has the same Address. Signals with the key but other
-                            // addresses stay in udsSignalsDict as missing.
-                            IUdsSignal udsSignal = udsSignalsDict[signalKey].Find(o => o.Address == signal.Address);
+                            // imported signal has the same Address; an array element, at the
+                            // Address the transfer below gives its index. Signals with the key but
+                            // other addresses stay in udsSignalsDict as missing.
+                            Predicate<IUdsSignal> present = o => o.Address == signal.Address + ((o.ArrayIndex > 0) ? (uint)(o.ArrayIndex * ((signal.BitCount + 7) / 8)) : 0);
+                            IUdsSignal udsSignal = udsSignalsDict[signalKey].Find(present);
                             if (udsSignal != null)
                             {
-                                udsSignalsDict[signalKey].Remove(udsSignal);
+                                udsSignalsDict[signalKey].RemoveAll(present);
                             }
                             else
                             {

@@ -324,6 +324,29 @@ namespace CALVETIX.Tests.ImportHandler
         }
 
         [Fact]
+        public void AReimportOfASplitUdsArrayReusesItsExistingElements()
+        {
+            TestWorkspace.Open();
+            var connector = Fake.Of<IBusConnectorImporter>("EcuList", new EcuList(), "GetSupportedSampleRates", new List<CALVETIX.Shared.Base.DoubleValueRange>());
+            for (int pass = 0; pass < 2; pass++)
+            {
+                var imported = new ImportedSignalList(connector, false);
+                IEcu ecu = imported.CreateEcu(ProtocolTypes.UDS);
+                ecu.Name = "Body";
+                ecu.A2LFile = "Body.pdx";
+                var uds = new ImportedProtocolUdsOnCan { TesterRxCanID = 0x7E8, TesterTxCanID = 0x7E0 };
+                ecu.AddProtocol(uds);
+                var speed = new ImportedUdsSignal(true, "Speed", "Speed", "Speed") { Address = 0x1000, BitCount = 16, ArrayIndex = 3, SplitArray = true };
+                uds.AddSignal(speed);
+                // The second pass imports the same file again, into the elements the first one created.
+                new Handler().Transfer(imported, Fake.Of<IImporterInterface>(), connector);
+            }
+
+            IUdsProtocolBase kept = (IUdsProtocolBase)connector.EcuList.Cast<IEcu>().Single().Protocols[0];
+            Assert.Equal(new[] { 0, 1, 2 }, kept.GetSignalList().Cast<IUdsSignal>().Select(s => s.ArrayIndex));
+        }
+
+        [Fact]
         public void ResettingTheSampleCountValuesOfADaqListRestoresTheOldValuesWithTheCurrentCount()
         {
             TestWorkspace.Open();
