@@ -313,16 +313,16 @@ namespace CALVETIX.Import.Handler
 			missingSignals = new List<IFlexRaySignal>();
 			foreach (IFlexRaySignal oldSignal in oldProtocolSignals)
 			{
-				// Set by FindSignal through its out parameter; it decides whether the old signal
-				// is treated as missing before sig is examined.
-				bool nameEqualIgnoringKey;
+				// Set by FindSignal through its out parameter when no new signal has the old
+				// signal's key; it decides whether the old signal is treated as missing before sig
+				// is examined.
+				bool missing;
 				// hasDuplicates is true when another old signal has an equal SignalKey, and it is
 				// passed to FindSignal so the search can take such duplicates into account.
 				bool hasDuplicates = oldProtocolSignals.FindAll(o => o.SignalKey.Equals(oldSignal.SignalKey)).Count > 1;
-				IFlexRaySignal sig = ImportHandlerNoUi.FindSignal(protocolSignals, oldSignal, true, hasDuplicates, out nameEqualIgnoringKey);
-				// A name match whose key differs is reported as missing, not mapped, and the loop
-				// moves on even if a signal was returned.
-				if (nameEqualIgnoringKey)
+				IFlexRaySignal sig = ImportHandlerNoUi.FindSignal(protocolSignals, oldSignal, true, hasDuplicates, out missing);
+				// An old signal whose key no new signal has is reported as missing, not mapped.
+				if (missing)
 				{
 					missingSignals.Add(oldSignal);
 					continue;
@@ -333,8 +333,8 @@ namespace CALVETIX.Import.Handler
 				}
 				else
 				{
-					// Old signals with no counterpart in the new protocol become conflicting
-					// signals; the caller reports them to the user by name.
+					// Old signals whose key is found but whose frame or PDU differs become
+					// conflicting signals; the caller reports them to the user by name.
 					conflictingSignals.Add(oldSignal);
 				}
 			}
