@@ -103,17 +103,11 @@ namespace CALVETIX.Tests.MalPool
         }
 
         [Theory]
-        [InlineData(DataType.INT16, new byte[] { 0x00, 0x80 })]
-        [InlineData(DataType.U_INT16, new byte[] { 0x00, 0x00 })]
-        public void SixteenBitNoValueDefaultIsTheTypesMinimum(DataType dataType, byte[] noValue)
-        {
-            Assert.Equal(noValue, new MalDataType { DataType = dataType }.NoValueValue);
-        }
-
-        [Theory]
         [InlineData(DataType.INT8, new byte[] { 0x80 })]
         [InlineData(DataType.U_INT8, new byte[] { 0x00 })]
-        public void EightBitNoValueDefaultIsTheTypesMinimum(DataType dataType, byte[] noValue)
+        [InlineData(DataType.INT16, new byte[] { 0x00, 0x80 })]
+        [InlineData(DataType.U_INT16, new byte[] { 0x00, 0x00 })]
+        public void EightAndSixteenBitNoValueDefaultIsTheTypesMinimum(DataType dataType, byte[] noValue)
         {
             Assert.Equal(noValue, new MalDataType { DataType = dataType }.NoValueValue);
         }
