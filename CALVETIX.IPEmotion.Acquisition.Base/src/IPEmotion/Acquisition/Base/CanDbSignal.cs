@@ -120,7 +120,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         /// </summary>
         public void GetMessageValue(double physicalValue, ref byte[] messageData)
         {
-            var factorOffset = (IFactorOffsetScaling)OptScaling ?? new ImporterFactorOffsetScaling { Factor = 1 };
+            var factorOffset = FactorOffsetScaling;
             double signalRawValue = (physicalValue - factorOffset.Offset) / factorOffset.Factor;
             GetRawMessageValue(ref messageData, signalRawValue);
         }

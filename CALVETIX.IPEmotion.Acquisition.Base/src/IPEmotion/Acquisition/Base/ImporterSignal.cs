@@ -246,8 +246,7 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
             {
                 return double.NaN;
             }
-            // Without a scaling (null), factor 1 and offset 0 are used.
-            var factorOffset = (IFactorOffsetScaling)OptScaling ?? new ImporterFactorOffsetScaling { Factor = 1 };
+            var factorOffset = FactorOffsetScaling;
             switch (DataType)
             {
                 case DataType.BIT:
@@ -305,6 +304,12 @@ namespace CALVETIX.IPEmotion.Acquisition.Base
         public IScaling OptScaling {
             get { return scaling; }
             set { scaling = value; }
+        }
+        /// <summary>
+        /// The scaling as factor and offset; without a scaling (null), factor 1 and offset 0.
+        /// </summary>
+        protected IFactorOffsetScaling FactorOffsetScaling {
+            get { return (IFactorOffsetScaling)OptScaling ?? new ImporterFactorOffsetScaling { Factor = 1 }; }
         }
         public double PhysMax {
             get; set;
