@@ -521,10 +521,10 @@ namespace CALVETIX.GarleVia.Wrapper
 					dllName += System.IO.Path.DirectorySeparatorChar;
 				dllName += buildName.InnerText;
 
-				// ChangeExtension replaces whatever extension the name node holds. A null
-				// binFileExtension removes the extension entirely, and an empty one leaves a
-				// trailing dot.
-				dllName = System.IO.Path.ChangeExtension(dllName, binFileExtension); // the result: change the file extension from .dll to .<binFileExtension>
+				// ChangeExtension replaces whatever extension the name node holds. Without a
+				// binFileExtension (null or empty), the name keeps its own extension.
+				if (!String.IsNullOrEmpty(binFileExtension))
+					dllName = System.IO.Path.ChangeExtension(dllName, binFileExtension); // the result: change the file extension from .dll to .<binFileExtension>
 
 				// This returns an empty string with errorInfo left unchanged, so a caller cannot
 				// tell a missing binary from a parse failure by errorInfo alone.

@@ -1596,12 +1596,14 @@ namespace CALVETIX.GarleVia.Wrapper
 				}
 				// The library path is the XML file's folder plus the "name" text, with its
 				// extension replaced. For example, "C:\ops\a.xml" with name "calc.dll" and
-				// extension ".dlm" gives "C:\ops\calc.dlm".
+				// extension ".dlm" gives "C:\ops\calc.dlm". Without an extension (null or empty),
+				// the name keeps its own.
 				string binFileName = System.IO.Path.GetDirectoryName(xmlFile);
 				if (!binFileName.EndsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
 					binFileName += System.IO.Path.DirectorySeparatorChar.ToString();
 				binFileName += nameNode.InnerText;
-				binFileName = System.IO.Path.ChangeExtension(binFileName, binFileExtension);
+				if (!string.IsNullOrEmpty(binFileExtension))
+					binFileName = System.IO.Path.ChangeExtension(binFileName, binFileExtension);
 				// Only this check and the missing-node checks above fail the whole file. Problems
 				// in a single operation set errorInfo and move on, so errorInfo holds only the
 				// last such message.
@@ -1787,7 +1789,7 @@ namespace CALVETIX.GarleVia.Wrapper
 					importNode.InnerXml = externDllImport.InnerXml;
 					// extract dll name from import statement
 					XmlNode importNameNode = importNode.SelectSingleNode("ParamList/name");
-					if (importNameNode != null)
+					if (importNameNode != null && !string.IsNullOrEmpty(binFileExtension))
 						importNameNode.InnerText = Path.ChangeExtension(importNameNode.InnerText, binFileExtension);
 				}
 				return (binFileName);

@@ -157,5 +157,23 @@ namespace CALVETIX.Tests.Formula
             Assert.Same(root, add.ParentOperator);
             Assert.Same(add, add.GetOperand(0).ParentOperator);
         }
+
+        [Fact]
+        public void UserOperationFileReadWithoutAnExtensionNamesItsLibraryAsWritten()
+        {
+            string dir = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString());
+            System.IO.Directory.CreateDirectory(dir);
+            try
+            {
+                string xml = System.IO.Path.Combine(dir, "ops.xml"), library = System.IO.Path.Combine(dir, "calc.dll");
+                System.IO.File.WriteAllText(xml, "<CALVETIX-Configuration-File><ExternDllImport><ParamList><name>calc.dll</name></ParamList></ExternDllImport></CALVETIX-Configuration-File>");
+                System.IO.File.WriteAllText(library, string.Empty);
+                Assert.Equal(library, FormulaWorkspace.ReadUserFunctions(xml, null, true));
+            }
+            finally
+            {
+                System.IO.Directory.Delete(dir, true);
+            }
+        }
     }
 }
