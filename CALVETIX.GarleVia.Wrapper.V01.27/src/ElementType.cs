@@ -14,16 +14,10 @@ namespace CALVETIX.GarleVia.Wrapper
         Undefined = -1
    }
 
-   public class FormulaElement
+   public partial class FormulaElement
    {
         public FormulaElement()
        {
-       }
-
-      public virtual ElementType GetElementType()
-      {
-          // Subclasses override this; the base class reports Undefined, which is -1.
-          return ElementType.Undefined;
        }
    }
 }

@@ -6,7 +6,7 @@ namespace CALVETIX.GarleVia.Wrapper
     /// Base node of the tree built by Formula.BuildElements. Its defaults mean "no history, no
     /// time, no constant value" unless a subclass overrides them.
     /// </summary>
-    public class FormulaElement
+    public partial class FormulaElement
     {
         private Operator parentOperator = null;
         public Operator ParentOperator
