@@ -1920,6 +1920,24 @@ namespace CALVETIX.Visual.Dialogs
                         }
                     }
                     break;
+                case "SensorOutputMin":
+                case "SensorOutputMax":
+                    if (tag is ISensorSpec)
+                    {
+                        e.Valid = false;
+                        try
+                        {
+                            // Parsed in the dimension of the sensor's output range, as the
+                            // matching write does.
+                            ValueWithUnit a = new ValueWithUnit((string)e.Value, ((ISensorSpec)tag).SensorOutputRange.PhysicalDimension);
+                            e.Valid = true;
+                        }
+                        catch (ApplicationException)
+                        {
+                            e.ErrorText = Properties.Resources.ERROR_TEXT_UNIT_CONVERSION_IMPOSSIBLE;
+                        }
+                    }
+                    break;
                 case "SensorSupplyCurrentMax":
                     if (tag != null)
                     {
@@ -2101,6 +2119,21 @@ namespace CALVETIX.Visual.Dialogs
                     if (sensor != null)
                     {
                         sensor.SensorSupply = new RangeWithUnit((string)e.Value, PhysicalDimensionTypes.Voltage);
+                        return true;
+                    }
+                    break;
+                case "SensorOutputMin":
+                case "SensorOutputMax":
+                    if (sensor != null)
+                    {
+                        // The value is stored in the base unit, so "500 mV" gives 0.5 V. The other
+                        // limit, the unit type and the symmetry are kept.
+                        RangeWithUnit range = sensor.SensorOutputRange;
+                        ValueWithUnit limit = new ValueWithUnit((string)e.Value, range.PhysicalDimension);
+                        if (fieldName.Equals("SensorOutputMin"))
+                            sensor.SensorOutputRange = new RangeWithUnit(limit.Value, range.MaxValue.Value, range.MinValue.UnitType, 0, range.IsSymetric);
+                        else
+                            sensor.SensorOutputRange = new RangeWithUnit(range.MinValue.Value, limit.Value, range.MaxValue.UnitType, 0, range.IsSymetric);
                         return true;
                     }
                     break;

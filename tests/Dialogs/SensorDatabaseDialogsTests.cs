@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using CALVETIX.Shared.Base;
 using CALVETIX.Shared.SensorDatabase;
+using CALVETIX.Shared.Types;
 using CALVETIX.Tests.VisualControls;
 using CALVETIX.Visual.Controls;
 using CALVETIX.Visual.Dialogs;
@@ -99,6 +100,36 @@ namespace CALVETIX.Tests.Dialogs
                 });
             }
             Assert.Equal("XY", sensor.CalibrationInitials);
+        }
+
+        /// <summary>
+        /// An output maximum edited in the editable main grid is accepted and written to the
+        /// sensor's output range in the base unit, keeping the minimum and the unit type.
+        /// </summary>
+        [Fact]
+        public void SensorPropertiesWritesEditedOutputMaximum()
+        {
+            UnitConverter.Init(Path.Combine(Path.GetTempPath(), "no-such-units-file.xml"));
+            var sensor = TedsTests.TedsSensor("1");
+            bool refused = false;
+            using (var form = new Form())
+            {
+                var properties = new SensorProperties { Editable = true, Dock = DockStyle.Fill };
+                form.Controls.Add(properties);
+                Ui.ShowDialog(form, () =>
+                {
+                    properties.Sensor = sensor;
+                    var grid = Ui.All<DevExpress.XtraVerticalGrid.VGridControl>(properties).First(g => g.Name == "ipevGridSensorProperties");
+                    grid.InvalidValueException += (s, e) => refused = true;
+                    grid.FocusedRow = grid.Rows.GetRowByFieldName("SensorOutputMax");
+                    grid.SetCellValue(grid.FocusedRow, 0, "500 mV");
+                    form.Close();
+                });
+            }
+            Assert.False(refused);
+            Assert.Equal(0.5, sensor.SensorOutputRange.MaxValue.Value, 9);
+            Assert.Equal(0, sensor.SensorOutputRange.MinValue.Value);
+            Assert.Equal(PhysicalDimensionTypes.Voltage, sensor.SensorOutputRange.PhysicalDimension);
         }
 
         /// <summary>
